@@ -1,0 +1,62 @@
+using System;
+using Elronex.AlphaService.Database;
+using Elronex.AlphaService.Networking.Peer;
+using Elronex.Library;
+using Elronex.ServiceBus;
+using NLog;
+
+namespace Elronex.AlphaService.Addin.Networking
+{
+    public class PeerNodeAddin : PeerNode
+    {
+        private static readonly Logger Logger = NLogManager.GetLogger(typeof(PeerNodeAddin));
+       
+        /// <summary>
+        /// The flag makes the getter read Environment.MachineName only on its first call and return
+        /// the cached value after that.
+        /// </summary>
+        private bool _humanReadableMachineNameRequested;
+        private string _humanReadableMachineName;
+        private readonly object _lockObject = new object();
+
+        public PeerNodeAddin(string id, IServiceBus serviceBus)
+            : base(id, serviceBus)
+        {
+            _lockObject = new object();
+        }
+
+        public override string HumanReadableMachineName
+        {
+            get
+            {
+                lock (_lockObject)
+                {
+                    if (!_humanReadableMachineNameRequested)
+                    {
+                        _humanReadableMachineName = Environment.MachineName;
+                        _humanReadableMachineNameRequested = true;
+                    }
+
+                    return _humanReadableMachineName;
+                }
+            }
+
+            set
+            {
+                // The value is persisted under the Common category, keyed by MachineName, and
+                // cached. A blank or whitespace value is stored as null. If the getter has never
+                // run, its first call replaces this cached value with Environment.MachineName.
+                lock (_lockObject)
+                {
+                    using (var repositoryGlobalSetting = new DatabaseRepository<GlobalSetting>())
+                    {
+                        repositoryGlobalSetting.UpdateValue(
+                            GlobalSettingCategory.Common,
+                            MachineName,
+                            _humanReadableMachineName = String.IsNullOrWhiteSpace(value) ? null : value);
+                    }
+                }
+            }
+        }
+    }
+}

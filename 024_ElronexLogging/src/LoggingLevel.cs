@@ -1,0 +1,12 @@
+namespace Elronex.Logging
+{
+    public enum LoggingLevel
+    {
+        /// <summary>
+        /// Numeric order matters: loggers treat lower values as more severe.
+        /// </summary>
+        Error = 1,
+        Info = 2,
+        Verbose = 3,
+    }
+}

@@ -1,0 +1,18 @@
+namespace Elronex.Device.AlphaBase
+{
+    /// <summary>
+    /// Declares the possible device states.
+    /// </summary>
+    public enum DiscoveryState
+    {
+        /// <summary>
+        /// A new device was discovered.
+        /// </summary>
+        New = 0,
+
+        /// <summary>
+        /// A known device was removed.
+        /// </summary>
+        Removed = 1,
+    }
+}

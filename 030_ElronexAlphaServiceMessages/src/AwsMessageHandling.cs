@@ -1,0 +1,11 @@
+namespace Elronex.AlphaService.Messages
+{
+    public enum AwsMessageHandling
+    {
+        /// <summary>
+        /// Selects how AWS messages are handled.
+        /// </summary>
+        Generic,
+        Specialized
+    }
+}

@@ -1,0 +1,21 @@
+namespace Elronex.Device.G1.Bt.Messages
+{
+    public enum G1BluetoothFirmwareFailureReason
+    {
+        /// <summary>
+        /// The numbers are explicit; changing them alters how existing values map to these names.
+        /// </summary>
+        No_Reason_Given = 0,
+        Could_Not_Read_Manifest = 1,
+        Manifest_Not_Preset = 2,
+        Not_Bluetooth_Update = 3,
+        Firmware_Cancelling = 4,
+        Firmware_Cancelled = 5,
+        Disconnected = 6,
+        Could_Not_Connect_To_Service = 7,
+        Could_Not_Connect_To_Device = 8,
+        Programming_Failed = 9,
+        Invalid_App_Version = 10,
+        Invalid_Bootloader_Version = 11
+    }
+}

@@ -1,0 +1,28 @@
+namespace Elronex.Device.M1.Bt.Messages
+{
+    /// <summary>
+    /// Firmware failure details. Pertains to IDevice programming implementations.
+    /// </summary>
+    public enum M1BluetoothFirmwareFailureReason
+    {
+        /// <summary>
+        /// 0 is the default value of the enum, so an uninitialized reason reads as No_Reason_Given.
+        /// </summary>
+        No_Reason_Given                 = 0,
+        Could_Not_Read_Manifest         = 1,
+        Manifest_Not_Preset             = 2,
+        Not_Bluetooth_Update            = 3,
+        /// <summary>
+        /// Cancelling is the state while a cancel is under way; Firmware_Cancelled is the finished
+        /// outcome.
+        /// </summary>
+        Firmware_Cancelling             = 4,
+        Firmware_Cancelled              = 5,
+        Disconnected                    = 6,
+        Could_Not_Connect_To_Service    = 7,
+        Could_Not_Connect_To_Device     = 8,
+        Programming_Failed              = 9,
+        Invalid_App_Version             = 10,
+        Invalid_Bootloader_Version      = 11,
+    };
+}

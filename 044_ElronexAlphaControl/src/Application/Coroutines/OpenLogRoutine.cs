@@ -1,0 +1,44 @@
+using System.ComponentModel.Composition;
+using Caliburn.Micro;
+using Microsoft.Win32;
+using Elronex.Library;
+
+namespace Elronex.AlphaControl.Application.Coroutines
+{
+    public class OpenLogRoutine : RoutineBase
+    {
+        public OpenLogRoutine()
+        {
+            //BuildUp is done in order to have the messenger brought in autmatically without reflection
+            IoC.BuildUp.Invoke(this);
+        }
+
+        [Import]
+        public IEventAggregator Messenger { get; set; }
+
+        public bool Result { get; private set; }
+        public string FileName { get; private set; }
+        public string Filter { get; set; }
+
+        public override void Execute(ActionExecutionContext context)
+        {
+            var path = Computer.PublicElronexFolder("alphaControl", "DataLog", true);
+
+            var openFileDialog = new OpenFileDialog
+            {
+                FileName = string.Empty,
+                Filter = Filter,
+                InitialDirectory = path
+            };
+
+            Result = openFileDialog.ShowDialog().Value;
+
+            if (Result)
+            {
+                FileName = openFileDialog.FileName;
+            }
+
+            RaiseCompletedEvent();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Elronex.Theme.Controls.Controls;
+
+namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
+{
+    public enum CloudConnectionRegisterDialogStatus
+    {
+        /// <summary>
+        /// Registering lasts while the request is still pending.
+        /// </summary>
+        Registering,
+        Succeeded,
+        Failed
+    }
+}

@@ -1,0 +1,8 @@
+namespace Elronex.AlphaControl.Controls
+{
+    public enum DisplayWidth
+    {
+        Default,
+        Small
+    }
+}

@@ -1,0 +1,9 @@
+namespace Elronex.AlphaControl.Controls
+{
+    internal enum SwipeDirection
+    {
+        None = 0,
+        RightToLeft,
+        LeftToRight        
+    }
+}

@@ -1,0 +1,65 @@
+using Elronex.AlphaControl.Domain.Models;
+using Elronex.AlphaControl.Domain.Models.G1TagModels;
+using Elronex.Device.G1.TagWriter.Messages;
+
+namespace Elronex.AlphaControl.Domain.Mapper
+{
+    public static class AssetTagMapper
+    {
+        /// <summary>
+        /// Returns null when the tag contents do not turn out to be an asset tag.
+        /// </summary>
+        public static AssetTagModel ToAssetTagModel(this G1TagContents contents)
+        {
+            var assetTag = G1ProtosTransforms.TagContentsToAssetTag(contents);
+            if (assetTag is ELRONEX.AssetTagInfo && (ELRONEX.AssetTagInfo)assetTag is ELRONEX.AssetTagInfo)
+            {
+                return new AssetTagModel((ELRONEX.AssetTagInfo)assetTag);
+            }
+            return null;
+        }
+    }
+
+    public static class G1BluetooothAudioPairingMapper
+    {
+        /// <summary>
+        /// Builds an audio pairing model with a fixed service UUID and empty PIN. Any exception,
+        /// including a null fromDb, is swallowed and yields null, so callers must check the result.
+        /// </summary>
+        public static G1BluetooothAudioPairingModel ToModel(this Models.BluetoothDeviceModel fromDb)
+        {
+            try
+            {
+                G1BluetooothAudioPairingModel model = new G1BluetooothAudioPairingModel()
+                {
+                    Uuid = "1112",
+                    Pin = "",
+                    Name = fromDb.Name,
+                    AddressAsLong = fromDb.AddressAsLong,
+                    ServiceType = ELRONEX.BluetoothPairingTag.PairingTag.ServiceTypes.AUDIO,
+                    PairingType = ELRONEX.BluetoothPairingTag.PairingTag.PairingTypes.AUDIO_
+                };
+                return model;
+            }
+            catch
+            {
+            }
+            return null;
+        }
+
+        public static G1TagContents ToTagContents(this G1BluetooothAudioPairingModel model)
+        {
+            var contents = G1ProtosTransforms.G1BluetooothAudioPairingToTagContents(model.ToProto());
+            return contents;
+        }
+        /// <summary>
+        /// Writes the pairing and the personnel record together as one combined tag.
+        /// </summary>
+        public static G1TagContents ToTagContents(this G1BluetooothAudioPairingModel model, PersonnelModel personnelModel)
+        {
+            var pairingProto = G1PersonnelMapper.ToTagContents(personnelModel);
+            var contents = G1ProtosTransforms.G1ComboToTagContents(model.ToProto(), pairingProto);
+            return contents;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace Elronex.AlphaControl.Presentation.Views.Dialogs
+{
+	public partial class M1LrrUpdateProgressDialogView : UserControl
+	{
+	}
+}

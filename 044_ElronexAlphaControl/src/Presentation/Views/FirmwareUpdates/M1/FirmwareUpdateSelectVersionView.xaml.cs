@@ -1,0 +1,16 @@
+#region Usings
+using System.Windows;
+using System.Windows.Controls;
+#endregion Usings
+
+namespace Elronex.AlphaControl.Presentation.Views.FirmwareUpdates.M1
+{
+	public partial class FirmwareUpdateSelectVersionView: UserControl
+	{
+		public FirmwareUpdateSelectVersionView()
+		{
+			// Loads the XAML-defined layout; this view has no code-behind logic.
+			InitializeComponent();
+		}
+	}
+}

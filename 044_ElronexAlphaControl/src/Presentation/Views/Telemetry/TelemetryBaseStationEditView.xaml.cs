@@ -1,0 +1,18 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Windows.Controls;
+
+namespace Elronex.AlphaControl.Presentation.Views.Telemetry
+{
+    // Interaction logic for TelemetryBaseStationEditView.xaml
+    [ExcludeFromCodeCoverage] //need to exclude this from code coverage, use GUI testing
+    public partial class TelemetryBaseStationEditView : UserControl
+    {
+        /// <summary>
+        /// No code-behind beyond loading the XAML.
+        /// </summary>
+        public TelemetryBaseStationEditView()
+        {
+            InitializeComponent();
+        }
+    }
+}

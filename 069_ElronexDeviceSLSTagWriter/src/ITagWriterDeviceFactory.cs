@@ -1,0 +1,7 @@
+namespace Elronex.Device.SLS.TagWriter
+{
+    public interface ITagWriterDeviceFactory
+    {
+        ITagWriterDevice GetDevice(string comPort);
+    }
+}

@@ -1,0 +1,45 @@
+using System.Linq;
+using Elronex.Device.SLS.TagWriter.Messages;
+
+namespace Elronex.Device.SLS.TagWriter.SpecialMessages
+{
+    /// <summary>
+    /// Passes the request through to the reader unchanged as one item and returns its answer as it
+    /// comes back.
+    /// </summary>
+    [SpecialMessage(Request = typeof(ISO15693WriteSingleBlockRequest), Response = typeof(ISO15693WriteSingleBlockResponse))]
+    class SpecialMessageISO15693WriteSingleBlock : SpecialMessage
+    {
+        public SpecialMessageISO15693WriteSingleBlock(ITWN4Message message) : base(message)
+        {
+            InitializeMessageItems();
+        }
+
+        public override bool CanProcess(ITWN4Message msg)
+        {
+            return msg is ISO15693WriteSingleBlockRequest || msg is ISO15693WriteSingleBlockResponse;
+        }
+
+        public override object GetResponse()
+        {
+            // Gives null until the single item has completed, which callers take to mean no
+            // response yet.
+            var completedItem = SpecialMessages.FirstOrDefault(item => item.State == SpecialMessageItemState.Completed);
+            return completedItem?.ResponseMessage;
+        }
+
+        private void InitializeMessageItems()
+        {
+            // Clears first so that the list only ever holds this one pass-through item.
+            SpecialMessages.Clear();
+            SpecialMessages.Add(
+                new SpecialMessageItem()
+                {
+                    Request = typeof(ISO15693WriteSingleBlockRequest),
+                    Response = typeof(ISO15693WriteSingleBlockResponse),
+                    RequestMessage = () => OriginMessage
+                }
+                );
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace GX2FtpUpdateLib {
+  public enum FtpErrorCodes {
+    Unknown,
+    InProgress,
+    Success,
+    Failure
+  }
+}

@@ -1,0 +1,7 @@
+namespace Elronex.Link.Reports
+	{
+	public interface ITaggable
+		{
+		int Tag { get; set; }
+		}
+	}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Elronex.Stellar.Data
+	{
+	public interface IRecordable
+		{
+		DateTime TimeStamp { get; set; }
+		}
+	}

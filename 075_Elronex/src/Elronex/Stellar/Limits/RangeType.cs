@@ -1,0 +1,9 @@
+namespace Elronex.Stellar.Limits
+	{
+	public enum RangeType
+		{
+		Alarm,
+		Calibration,
+		FullScale
+		}
+	}
