@@ -92,6 +92,13 @@ namespace Elronex.IrDA {
 			IrAdapter adapter;
 			string portName;
 
+			// A stand-in adapter named by the setting ELRONEX_IRADAPTER ("Type, Assembly") replaces
+			// the USB search on a machine without an infrared dongle.
+			var standIn = Environment.GetEnvironmentVariable("ELRONEX_IRADAPTER");
+			if (!string.IsNullOrEmpty(standIn)) {
+				return (IrAdapter)Activator.CreateInstance(Type.GetType(standIn, true));
+			}
+
 			if (GetPortName(ActisysVid, ActisysPid, out portName)) {
 				var port = CreateSerialPort(portName);
 				adapter = new ActisysAdapter(port);
@@ -144,10 +151,12 @@ namespace Elronex.IrDA {
 					Parity = Parity.None,
 					DataBits = 8,
 					StopBits = StopBits.One,
-					ReceivedBytesThreshold = 1,
 					ReadTimeout = 500,
 					WriteTimeout = 500
 				};
+			// Mono has no ReceivedBytesThreshold (it throws) and never raises DataReceived; Open
+			// polls there instead.
+			if (!IsMono) port.ReceivedBytesThreshold = 1;
 			
 			return port;
 		}
@@ -168,8 +177,27 @@ namespace Elronex.IrDA {
 			get { return Port.BytesToRead; }
 		}
 
+		private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+
 		public virtual void Open() {
 			Port.Open();
+			if (IsMono) {
+				new System.Threading.Thread(PollReceived) { IsBackground = true, Name = "IrAdapter read" }.Start();
+			}
+		}
+
+		/// <summary>
+		/// Stands in for DataReceived under Mono: raises it while bytes wait, until the port closes.
+		/// </summary>
+		private void PollReceived() {
+			try {
+				while (Port.IsOpen) {
+					if (Port.BytesToRead > 0) Fire(Port, null);
+					else System.Threading.Thread.Sleep(5);
+				}
+			} catch (Exception exception) {
+				Debug.WriteLine(exception.Message);
+			}
 		}
 
 		public virtual void Close() {
