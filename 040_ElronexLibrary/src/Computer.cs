@@ -50,6 +50,10 @@ namespace Elronex.Library {
     public static Guid UniqueIdOfComputer() {
       // Cached after the first call because each WMI query is slow. The cache is not locked, so
       // parallel first calls may both compute it.
+      if (string.IsNullOrEmpty(_uniqueIdOfComputer) && OSVersion.Platform == PlatformID.Unix) {
+        // No WMI under Mono: the system's stable machine id stands in for the hardware ids.
+        _uniqueIdOfComputer = GetHash("MACHINE >> " + File.ReadAllText(File.Exists("/etc/machine-id") ? "/etc/machine-id" : "/var/lib/dbus/machine-id").Trim());
+      }
       if (string.IsNullOrEmpty(_uniqueIdOfComputer)) {
         _uniqueIdOfComputer = GetHash("CPU >> " + GetCpuId() + "\n" + "BIOS >> " + GetBiosId() + "\n" + "BASE >> " + GetBaseId());
       }

@@ -49,6 +49,16 @@ namespace Elronex.Library.Extensions
             return list.OfType<TTarget>().Except(values.ToList());
         }
 
+        public static IEnumerable<T> Except<T>(this IEnumerable<T> list, params T[] values)
+        {
+            return Enumerable.Except(list, values);
+        }
+
+        public static bool ContainsAny<T>(this IEnumerable<T> list, IEnumerable<T> values)
+        {
+            return values.Any(list.Contains);
+        }
+
         /// <summary>
         /// Gets the generic type of a list.
         /// </summary>       

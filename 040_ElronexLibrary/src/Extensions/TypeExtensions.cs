@@ -17,6 +17,14 @@ namespace Elronex.Library.Extensions
             }
         }
 
+        public static void SafeDispose(this IDisposable disposableObject)
+        {
+            if (disposableObject != null)
+            {
+                disposableObject.Dispose();
+            }
+        }
+
         public static void InvokeIfType<T>(this object obj, Action<T> action) where T : class
         {
             if (obj is T)

@@ -1,0 +1,10 @@
+namespace Elronex.Library.Extensions
+{
+    public enum JoinFilter
+    {
+        None,
+        NullAndEmpty,
+        NullAndWhiteSpace,
+        NullOrWhiteSpace = NullAndWhiteSpace
+    }
+}

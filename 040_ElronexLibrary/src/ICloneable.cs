@@ -1,0 +1,5 @@
+namespace Elronex.Library {
+  public interface ICloneable<T> {
+    T Clone();
+  }
+}

@@ -1,0 +1,6 @@
+namespace Elronex.Library {
+  public interface IPropertyChangedExtEventArgsBase {
+    object OldValue { get; }
+    object NewValue { get; }
+  }
+}

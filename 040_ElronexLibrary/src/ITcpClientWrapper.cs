@@ -1,0 +1,4 @@
+namespace Elronex.Library {
+  public interface ITcpClientWrapper : ITcpClient {
+  }
+}

@@ -1,0 +1,12 @@
+namespace Elronex.Library.Measures
+{
+    public enum TemperatureScale
+    {
+        Celsius,
+        Fahrenheit,
+        Kelvin,
+        DegreeCelsius = Celsius,
+        DegreeFahrenheit = Fahrenheit,
+        Celius = Celsius
+    }
+}

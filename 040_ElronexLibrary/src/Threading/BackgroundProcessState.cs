@@ -1,0 +1,9 @@
+namespace Elronex.Library.Threading
+{
+	public enum BackgroundProcessState
+	{
+		Stopped,
+		Running,
+		Terminating
+	}
+}
