@@ -42,6 +42,16 @@ public class TagWriterDeviceResponse : global::ProtoBuf.IExtensible
     {
         [global::ProtoBuf.ProtoEnum(Name = @"NONE", Value = 0)]
         NONE = 0,
+        Ok = 0,
+        // Codes the host sets itself (never sent by a device).
+        Other = 1,
+        MsgNotExpected = 2,
+        AlphaScoutCrcFail = 3,
+        AlphaScoutTimeout = 4,
+        InternalError = 5,
+        InvalidBoardResponce = 6,
+        ValidationDataVerificationFailed = 7,
+        ScoutMessageSerialNumberMismatch = 8,
         [global::ProtoBuf.ProtoEnum(Name = @"TAGWRITER_ERROR", Value = 224)]
         TAGWRITER_ERROR = 224,
         [global::ProtoBuf.ProtoEnum(Name = @"TAGWRITER_INVALID_TAG", Value = 225)]
