@@ -5,7 +5,8 @@ namespace Elronex.ServiceBus
     public enum Priority
     { 
         Default,
-        High
+        High,
+        Normal = Default
     }
 
     public enum Receiver

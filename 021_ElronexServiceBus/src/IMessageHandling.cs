@@ -1,13 +1,16 @@
 namespace Elronex.ServiceBus
 {
     /// <summary>
-    /// Where a handled item goes back into the queue; None means it is not requeued.
+    /// Where a handled item goes back into the queue; None (also named Dispose) means it is not
+    /// requeued. Head is Top.
     /// </summary>
     public enum ReEnqueueAt
     { 
         None,
         Top,
-        Bottom
+        Bottom,
+        Dispose = None,
+        Head = Top
     }
 
     public interface IMessageHandling

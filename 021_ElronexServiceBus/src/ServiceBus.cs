@@ -10,7 +10,7 @@ namespace Elronex.ServiceBus
   using Elronex.ServiceBus.Interface;
   using NLog;
 
-  public class ServiceBus : IServiceBus
+  public class ServiceBus : IServiceBus, IItemProcessor
   {
     private static readonly NLog.Logger Logger = Elronex.Library.NLogManager.GetLogger(typeof(ServiceBus));
     /// <summary>

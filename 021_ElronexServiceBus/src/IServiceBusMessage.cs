@@ -1,0 +1,9 @@
+namespace Elronex.ServiceBus
+{
+    public interface IServiceBusMessage : IServiceBusMessageReceiver,
+        IServiceBusMessageAwait,
+        IServiceBusMessageTrace,
+        IServiceBusMessageSend
+    {
+    }
+}
