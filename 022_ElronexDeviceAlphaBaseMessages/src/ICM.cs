@@ -26,6 +26,9 @@ namespace Elronex.Device.AlphaBase.Messages
             BatteryLow = 0x10,
             Motion = 0x20,
             PumpFailure = 0x80,
+            Diagnostic = 1 << 12,
+            Service = 1 << 13,
+            Fault = 1 << 15,
         }
 
         /// <summary>
@@ -43,6 +46,13 @@ namespace Elronex.Device.AlphaBase.Messages
             high_alarm = 2,
             [ProtoEnum(Name = @"signal_failure", Value = 3)]
             signal_failure = 3,
+            None = none,
+            Low = low_alarm,
+            High = high_alarm,
+            Invalid = signal_failure,
+            WarningAlarm1 = low_alarm,
+            WarningAlarm2 = high_alarm,
+            SensorSignalFailure = signal_failure,
         }
 
         /// <summary>

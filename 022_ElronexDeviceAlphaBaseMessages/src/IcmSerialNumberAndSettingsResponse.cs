@@ -29,6 +29,24 @@ namespace Elronex.Device.AlphaBase.Messages
             /// </summary>
             [ProtoEnum(Name = @"high5500", Value = 3)]
             high5500 = 3,
+            LP = low,
+            MP = medium,
+            HP = high,
+            HPU = high5500,
+            BERUF3000X2600 = low,
+            BERUF3500X2600 = medium,
+            BERUF4500X2400 = high,
+            BERUF4500X2600 = high5500,
+        }
+
+        /// <summary>
+        /// Bits of device_features: accessories the telemetry adds to the ICM by itself.
+        /// </summary>
+        [Flags]
+        public enum icm_automatic_addable_devices
+        {
+            ADD_TELEMETRY_INDIVIDUAL_CMD = 0x01,
+            ADD_CHEMICAL_PROTECTION_SUITE = 0x02,
         }
 
         /// <summary>

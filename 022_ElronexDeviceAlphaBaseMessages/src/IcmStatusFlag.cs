@@ -33,5 +33,29 @@ namespace Elronex.Device.AlphaBase.Messages
 
         AlphaMitterLost = 1 << 14,
         AlphaHudLost = 1 << 15,
+
+        // Flags the host sets itself for a manually set incident state.
+        MANUALLY_CONSIDERED_ON_LOCATION = 1 << 16,
+        SELECTED_ACCESSORIES_END_BREATHING = 1 << 17,
+
+        // Other names callers use for the flags above.
+        FLASH_LIGHT = PassAlarmConfirmedOnBase,
+        IndicationLost = OnLocation,
+        RequestLost = OnWayBack,
+        DeviceNotConnected = AltairLost,
+        AlarmPressureReached = WithdrawalAlarm,
+        AcknowledgedAlarmPressureReached = WithdrawalConfirmed,
+        Passalarm = PassAlarmByLackOfMotion,
+        STATUS_TELEMETRY_MAN_DOWN = PassAlarmByLackOfMotion,
+        STATUS_LAMP_SELF_CHECK_RESULT = PassAlarmByLackOfMotion,
+        ManPass = PassAlarmByManual,
+        STATUS_TELEMETRY_ALARM = PassAlarmByManual,
+        ESCAPE_ACCEPTANCE_BUTTON_DISABLE_BIT = PassAlarmByManual,
+        TemperatureHigh = TemperatureAlarm,
+        BatteryLow = LowBatteryAlarm,
+        STATUS_BATTERY_LOW = LowBatteryAlarm,
+        EVACUATION_ALARM_RECEIVED = EvacuationAlarmReceived,
+        EVACUATION_ALARM_CONFIRMED = EvacuationAlarmConfirmed,
+        AlphaMitterConnectionDisturbed = AlphaMitterLost,
     }
 }
