@@ -132,7 +132,7 @@ namespace Microsoft.Reporting.WinForms
 
     public delegate void SubreportProcessingEventHandler(object sender, SubreportProcessingEventArgs e);
 
-    public class LocalReport
+    public class LocalReport : IDisposable
     {
         internal readonly List<ReportParameter> Parameters = new List<ReportParameter>();
         internal readonly List<string> Subreports = new List<string>();
@@ -148,6 +148,15 @@ namespace Microsoft.Reporting.WinForms
 
         public void LoadReportDefinition(Stream definition)
         {
+        }
+
+        public void ReleaseSandboxAppDomain()
+        {
+        }
+
+        public void Dispose()
+        {
+            DataSources.Clear();
         }
 
         public void LoadSubreportDefinition(string name, Stream definition)

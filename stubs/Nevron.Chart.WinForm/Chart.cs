@@ -126,6 +126,11 @@ namespace Nevron.Chart
 
     public class NDataSeriesDouble : List<double>
     {
+        public void Add(DateTime value)
+        {
+            Add(value.ToOADate());
+        }
+
         public NNumericValueFormatter ValueFormatter { get; set; }
     }
 

@@ -44,6 +44,22 @@ namespace Nevron.UI
 
 namespace Nevron.UI.WinForm
 {
+    using Nevron.UI.WinForm.Controls;
+
+    public static class NUIManager
+    {
+        public static NFrameAppearance GetPredefinedFrame(PredefinedFrame frame)
+        {
+            return new NFrameAppearance(frame);
+        }
+    }
+}
+
+namespace Nevron.UI.WinForm.Controls
+{
+    using Nevron.UI;
+    using Nevron.UI.WinForm;
+
     public enum PredefinedFrame
     {
         Default,
@@ -62,20 +78,6 @@ namespace Nevron.UI.WinForm
 
         public PredefinedFrame Frame { get; private set; }
     }
-
-    public static class NUIManager
-    {
-        public static NFrameAppearance GetPredefinedFrame(PredefinedFrame frame)
-        {
-            return new NFrameAppearance(frame);
-        }
-    }
-}
-
-namespace Nevron.UI.WinForm.Controls
-{
-    using Nevron.UI;
-    using Nevron.UI.WinForm;
 
     public enum ColorScheme
     {
@@ -232,7 +234,7 @@ namespace Nevron.UI.WinForm.Controls
     public class NImageInfo
     {
         public Image Image { get; set; }
-        public Image Shadow { get; set; }
+        public bool Shadow { get; set; }
     }
 
     public class NCommandProperties
@@ -292,6 +294,7 @@ namespace Nevron.UI.WinForm.Controls
         }
 
         public int CaptionHeight { get; set; }
+        public Size ImageSize { get; set; }
         public Size CommandSize { get; set; }
 
         protected override void OnCreateControl()
@@ -301,12 +304,12 @@ namespace Nevron.UI.WinForm.Controls
             foreach (var command in commands)
             {
                 var c = command;
-                var button = new ToolStripButton(c.Properties.Text, c.Properties.ImageInfo.Image, (s, e) => c.PerformClick())
+                // The caption is the tooltip text, so a command with a blank image stays findable.
+                var button = new ToolStripButton(c.Properties.Text ?? c.Properties.TooltipText, c.Properties.ImageInfo.Image, (s, e) => c.PerformClick())
                 {
                     ToolTipText = c.Properties.TooltipText,
-                    DisplayStyle = c.Properties.ImageInfo.Image != null ? ToolStripItemDisplayStyle.Image : ToolStripItemDisplayStyle.Text
+                    DisplayStyle = ToolStripItemDisplayStyle.ImageAndText
                 };
-                if (button.Text == null && button.Image == null) button.Text = c.Properties.TooltipText;
                 Items.Add(button);
             }
         }

@@ -7,6 +7,23 @@ using System.Linq;
 using System.Windows.Forms;
 using Nevron.UI.WinForm.Controls;
 
+namespace Nevron.UI.WinForm.Controls
+{
+    /// <summary>A document: its Client control is shown in a tab titled Text.</summary>
+    public class NUIDocument : IDisposable
+    {
+        public string Key { get; set; }
+        public string Text { get; set; }
+        public Control Client { get; set; }
+        public TabPage Page { get; set; }
+
+        public virtual void Dispose()
+        {
+            if (Page != null) Page.Dispose();
+        }
+    }
+}
+
 namespace Nevron.UI.WinForm.Docking
 {
     public interface INDockZone
@@ -83,20 +100,6 @@ namespace Nevron.UI.WinForm.Docking
     public class NTabStyle
     {
         public Font Font { get; set; }
-    }
-
-    /// <summary>A document: its Client control is shown in a tab titled Text.</summary>
-    public class NUIDocument : IDisposable
-    {
-        public string Key { get; set; }
-        public string Text { get; set; }
-        public Control Client { get; set; }
-        internal TabPage Page { get; set; }
-
-        public virtual void Dispose()
-        {
-            if (Page != null) Page.Dispose();
-        }
     }
 
     public class DocumentEventArgs : EventArgs

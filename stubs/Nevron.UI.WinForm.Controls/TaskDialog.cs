@@ -5,7 +5,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Nevron.GraphicsCore;
-using Nevron.UI.WinForm;
 
 namespace Nevron.UI.WinForm.Controls
 {

@@ -33,5 +33,13 @@ namespace Elronex.Internationalization.Globalization
 
         public int DeviceLanguageId { get; private set; }
 
+        /// <summary>
+        /// The native name with a capital first letter, as the language lists show it.
+        /// </summary>
+        public string Capitalize()
+        {
+            return ResourceStrings.Capitalize(this);
+        }
+
     }
 }

@@ -68,7 +68,7 @@ namespace Elronex.Detector
         /// Input is trimmed first, so padded names still match, but matching is case-sensitive.
         /// Null input throws. Names not listed return SupportedDevice.Unknown.
         /// </summary>
-        public static SupportedDevice ToSupportedDevice(String modelName)
+        public static SupportedDevice ToSupportedDevice(this String modelName)
         {
             var retVal = SupportedDevice.Unknown;
             switch (modelName.Trim())

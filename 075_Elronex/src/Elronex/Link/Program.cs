@@ -18,6 +18,8 @@ namespace Elronex.Link
         [STAThread]
         static void Main()
         {
+            Application.ThreadException += ApplicationOnThreadException;
+            AppDomain.CurrentDomain.UnhandledException += CurrentDomainOnUnhandledException;
             try
             {
                 //Nevron charts trial key.

@@ -31,12 +31,12 @@ namespace Elronex.Stellar
 
         #region IEnumerable<GasSensor> Members
 
-        IEnumerator<GasSensor> IEnumerable<GasSensor>.GetEnumerator()
+        IEnumerator IEnumerable.GetEnumerator()
         {
             return sensorList.GetEnumerator();
         }
 
-        public IEnumerator GetEnumerator()
+        public IEnumerator<GasSensor> GetEnumerator()
         {
             return sensorList.GetEnumerator();
         }

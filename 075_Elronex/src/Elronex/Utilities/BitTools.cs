@@ -16,7 +16,7 @@ namespace Elronex.Utilities
             return (value & (1 << zeroBasedIndex)) != 0;
         }
 
-        public static bool TestBit(ushort value, int zeroBasedIndex)
+        public static bool TestBit(this ushort value, int zeroBasedIndex)
         {
             return (value & (1 << zeroBasedIndex)) != 0;
         }
@@ -53,7 +53,7 @@ namespace Elronex.Utilities
         /// <param name="zeroBasedIndex"></param>
         /// <param name="flipTo"></param>
         /// <returns></returns>
-        public static ushort ChangeBit(ushort pageFlags, int zeroBasedIndex, bool flipTo)
+        public static ushort ChangeBit(this ushort pageFlags, int zeroBasedIndex, bool flipTo)
         {
             return (ushort) ChangeBit((ulong) pageFlags, zeroBasedIndex, flipTo);
         }

@@ -2,7 +2,6 @@ using System;
 using Elronex.Detector;
 using Elronex.Stellar;
 using Elronex.Stellar.Data;
-using Elronex.Stellar.Rules;
 
 namespace MELVATIA.StellarSeries
 {

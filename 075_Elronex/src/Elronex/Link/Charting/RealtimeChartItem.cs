@@ -1,5 +1,4 @@
 using Elronex.Internationalization;
-using Elronex.Link.Gui.AppStatistics;
 using Elronex.Stellar;
 using Nevron.Chart;
 using Nevron.Chart.WinForm;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using MELVATIA.StellarSeries;
-using Elronex.Extensions.TargetFrameworkHelpers;
 using Elronex.IrDA;
 using Elronex.Stellar.Data;
 using Elronex.Trace;

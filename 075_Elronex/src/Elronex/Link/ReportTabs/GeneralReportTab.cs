@@ -7,7 +7,6 @@ using Nevron.UI.WinForm.Controls;
 using Elronex.Internationalization;
 using Elronex.Link.Reports;
 using Elronex.Link.Reports.Parameters;
-using Elronex.Link.Reports.Sources;
 using Elronex.Link.Sessions;
 using Elronex.Stellar.Data;
 

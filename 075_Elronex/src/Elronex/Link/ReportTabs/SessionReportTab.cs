@@ -6,8 +6,6 @@ using Elronex.Stellar.Data;
 using Elronex.Link.Sessions;
 using Elronex.Link.Workspace;
 using Elronex.Link.Reports;
-using MELVATIA.StellarSeries.Data;
-using Elronex.Link.Utilities;
 using Elronex.Detector;
 using Elronex.Internationalization;
 

@@ -6,7 +6,6 @@ using MELVATIA.StellarSeries;
 using Elronex.IrDA;
 using Elronex.Link.Elronex.Stellar.Data;
 using Elronex.Link.Util;
-using Elronex.Link.Views;
 using Elronex.Stellar;
 using Elronex.Stellar.Data;
 using Elronex.Stellar.Primitives;

@@ -206,7 +206,7 @@ namespace Elronex.Link.UI
                         new ParameterlessCall(), Model.Deserialize, communicator);
 
 
-                    var device = Elronex.Detector.SupportedDeviceUtility.ToSupportedDevice(modelInfo.Item2.Name);
+                    var device = global::Elronex.Detector.SupportedDeviceUtility.ToSupportedDevice(modelInfo.Item2.Name);
                     var detector = DetectorMeta.LoadDetector(device, modelInfo.Item2.Revision);
 
                     // Get default alarm data from device
@@ -255,7 +255,7 @@ namespace Elronex.Link.UI
 
                     // The detector is loaded from the instrument on the link now, not taken from
                     // currentAdapter, so the write format matches that instrument.
-                    var device = Elronex.Detector.SupportedDeviceUtility.ToSupportedDevice(modelInfo.Item2.Name);
+                    var device = global::Elronex.Detector.SupportedDeviceUtility.ToSupportedDevice(modelInfo.Item2.Name);
                     var detector = DetectorMeta.LoadDetector(device, modelInfo.Item2.Revision);
 
                     // Setpoints are written before options, then everything is reread so the
@@ -357,7 +357,7 @@ namespace Elronex.Link.UI
             var modelInfo = api.CallEx(CallType.GetModelSoftwareVersion, 
                 new ParameterlessCall(), Model.Deserialize, adapter);
             currentAdapter = DetectorMeta.LoadDetector(
-                    Elronex.Detector.SupportedDeviceUtility.ToSupportedDevice(modelInfo.Item2.Name), modelInfo.Item2.Revision);
+                    global::Elronex.Detector.SupportedDeviceUtility.ToSupportedDevice(modelInfo.Item2.Name), modelInfo.Item2.Revision);
             
             foreach (var site in sites)
             {
@@ -416,7 +416,7 @@ namespace Elronex.Link.UI
             var modelInfo = api.CallEx(CallType.GetModelSoftwareVersion,
                 new ParameterlessCall(), Model.Deserialize, communicator: adapter);
             this.currentAdapter =
-                DetectorMeta.LoadDetector(Elronex.Detector.SupportedDeviceUtility.ToSupportedDevice(modelInfo.Item2.Name), modelInfo.Item2.Revision);
+                DetectorMeta.LoadDetector(global::Elronex.Detector.SupportedDeviceUtility.ToSupportedDevice(modelInfo.Item2.Name), modelInfo.Item2.Revision);
             
             foreach (var site in sites)
             {
@@ -583,7 +583,7 @@ namespace Elronex.Link.UI
                 new ParameterlessCall(), Model.Deserialize, communicator);
 
 
-                var device = Elronex.Detector.SupportedDeviceUtility.ToSupportedDevice(modelInfo.Item2.Name);
+                var device = global::Elronex.Detector.SupportedDeviceUtility.ToSupportedDevice(modelInfo.Item2.Name);
                 var detector = DetectorMeta.LoadDetector(device, modelInfo.Item2.Revision);
 
 

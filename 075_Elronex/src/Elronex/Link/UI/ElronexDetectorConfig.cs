@@ -8,8 +8,8 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using MELVATIA.StellarSeries;
+using MELVATIA.StellarSeries.StellarInteraction;
 using Elronex.Detector;
-using Elronex.Hardware.Interaction;
 using Elronex.IrDA;
 using Elronex.Link.Access;
 using Elronex.Link.Controls;
@@ -966,7 +966,7 @@ namespace Elronex.Link.UI
             this.txName = new System.Windows.Forms.TextBox();
             this.lbName = new System.Windows.Forms.Label();
             this.gbPeriodic = new System.Windows.Forms.GroupBox();
-            this.comPeriodic = new Elronex.Link.Controls.PeriodicIntervalComboBox();
+            this.comPeriodic = new global::Elronex.Link.Controls.PeriodicIntervalComboBox();
             this.cbAverage = new System.Windows.Forms.CheckBox();
             this.cbPeak = new System.Windows.Forms.CheckBox();
             this.gbCalibration = new System.Windows.Forms.GroupBox();
@@ -986,7 +986,7 @@ namespace Elronex.Link.UI
             this.comLanguage = new System.Windows.Forms.ComboBox();
             this.gbLanguage = new System.Windows.Forms.GroupBox();
             this.gbBacklight = new System.Windows.Forms.GroupBox();
-            this.comBacklight = new Elronex.Link.Controls.BacklightComboBox();
+            this.comBacklight = new global::Elronex.Link.Controls.BacklightComboBox();
             this.panel1 = new System.Windows.Forms.Panel();
             this.configBanner = new System.Windows.Forms.PictureBox();
             this.detectorLabel = new System.Windows.Forms.Label();

@@ -1413,7 +1413,7 @@ namespace Elronex.Link.UI
             }
             catch ( Exception ex ) {
                 Logger.WriteLine( string.Format( "Exception {0}\n{1}", ex.Message, ex.StackTrace ) );
-                Elronex.Trace.Logger.WriteLine(ex.Message);
+                global::Elronex.Trace.Logger.WriteLine(ex.Message);
                 DialogHelper.ShowFailureToConnectDialog( this ).Show( this );
             }
             finally {

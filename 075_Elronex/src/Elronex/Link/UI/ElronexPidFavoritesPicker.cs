@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using MELVATIA.StellarSeries;
 using MELVATIA.StellarSeries.StellarInteraction;
-using MELVATIA.StellarSeries.Vapor102;
 using Elronex.Detector;
 using Elronex.Extensions;
 using Elronex.Internationalization;

@@ -125,7 +125,7 @@ namespace Elronex.Link.UI
                     if (instrumentInfoReturn.Item1)
                     {
                         InstrumentInfo instrumentInfo = instrumentInfoReturn.Item2;
-                        isGood = Elronex.Stellar.DeviceRuleHelper.CanChangeResponseFactors(detector, instrumentInfo);
+                        isGood = global::Elronex.Stellar.DeviceRuleHelper.CanChangeResponseFactors(detector, instrumentInfo);
                         if (isGood) InitData();
                     }
                 }

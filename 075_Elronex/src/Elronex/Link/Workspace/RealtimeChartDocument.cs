@@ -20,7 +20,7 @@ namespace Elronex.Link.Workspace
         {
             chart = ChartFactory.GetRealTimeChart(plotSelections);
             Client = chart;
-            Text = Elronex.Internationalization.ResourceStrings.GetString("resRTChartTitle");
+            Text = global::Elronex.Internationalization.ResourceStrings.GetString("resRTChartTitle");
             Key = "REALTIME";
         }
 

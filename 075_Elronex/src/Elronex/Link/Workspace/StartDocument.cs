@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using Elronex.Link.Configuration;
-using Elronex.Link.Utilities;
 using Nevron.UI.WinForm.Controls;
 using Elronex.Internationalization;
 

@@ -3,7 +3,6 @@ using System;
 using Elronex.Trace;
 using Elronex.Serialization;
 using Elronex.Stellar.Primitives;
-using Elronex.Stellar.Serialization;
 
 namespace Elronex.Stellar.Data
 {

@@ -8,20 +8,6 @@ namespace Elronex.Stellar.Primitives
     /// The commands are set up this way, do not use the 
     /// native integer values in place of these enumerations.
     /// </summary>
-    public enum AvailableBaudRates :int
-    {
-        /// <summary>
-        /// Values are positions in the dropdown, fastest first, and the summary ties them to the
-        /// commands. Renumbering changes both.
-        /// </summary>
-        Rate115200 = 0,
-        Rate57600 = 1,
-        Rate38400 = 2,
-        Rate19200 = 3,
-        Rate9600 = 4,
-        RateNone = 5
-    }
-
     public static class AvailableBaudRate
     {
         /// <summary>

@@ -12,7 +12,14 @@ namespace Elronex.Stellar.Primitives
         /// Its default because the bit will usually be allocated somewhere, and zero will just mean nothing has been set.
         /// This prevents confusion by the bit being allocated but never set to anything.
         /// </summary>
+        [System.ComponentModel.Description("resInactive")]
         Default = 0,
+
+        Inactive = 0,
+
+        Deactive = 0,
+
+        [System.ComponentModel.Description("resActive")]
 
         /// <summary>
         /// Normally active state controls positive value - ie: High Response, BuzzerAlarm's, etc...
@@ -22,7 +29,9 @@ namespace Elronex.Stellar.Primitives
         /// <summary>
         /// Normal inactive state.
         /// </summary>
-        InActive = 2
+        InActive = 2,
+
+        Unavailable = 2
     }
 
     /// <summary>
@@ -33,7 +42,7 @@ namespace Elronex.Stellar.Primitives
         /// <summary>
         /// Only Active reads true; Default and InActive both read false.
         /// </summary>
-        public static bool GetBool(OptionState option)
+        public static bool GetBool(this OptionState option)
         {
             return option == OptionState.Active;
         }
@@ -42,7 +51,7 @@ namespace Elronex.Stellar.Primitives
         /// false maps to Default, not InActive, so InActive never survives a trip through GetBool
         /// and back.
         /// </summary>
-        public static OptionState FromBool(bool option)
+        public static OptionState FromBool(this bool option)
         {
             return option ? OptionState.Active : OptionState.Default;
         }

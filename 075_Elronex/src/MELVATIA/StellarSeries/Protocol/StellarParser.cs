@@ -25,6 +25,16 @@ namespace MELVATIA.StellarSeries.Protocol
 			this.action = WaitForHeader;
 		}
 
+		public StellarParser(int address)
+					: this((byte)address)
+		{
+		}
+
+		public StellarParser(global::Elronex.Stellar.DeviceId deviceId)
+					: this((byte)deviceId)
+		{
+		}
+
 		public event EventHandler<MessageReceivedEventArgs> OnMessage;
 
 		private void WaitForHeader(byte data)

@@ -8,6 +8,10 @@ namespace MELVATIA.StellarSeries.StellarInteraction
 		InProgress,
 		BlockDone,
 		NoMoreRecords,
-		Error = 0xF0
+		Error = 0xF0,
+		/// <summary>
+		/// No block answered yet.
+		/// </summary>
+		None = 0xFF
 		};
 	}

@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using Microsoft.Reporting.WinForms;
-using Elronex.Link.UI.Controls.Configuration;
 using Elronex.Stellar;
-using Elronex.Stellar.Device;
-using Elronex.Stellar.Device.Constants;
 using Elronex.Internationalization;
 
 namespace Elronex.Link.Reports.Parameters

@@ -1,6 +1,5 @@
 using System;
 using Elronex.Internationalization;
-using Elronex.Stellar.Device.Constants;
 
 namespace Elronex.Link.Reports.ReportObjects
 {

@@ -1,6 +1,5 @@
 using System;
 using Elronex.Stellar.Data;
-using Elronex.Stellar.Device.Constants;
 
 namespace Elronex.Link.Reports.ReportObjects
 {

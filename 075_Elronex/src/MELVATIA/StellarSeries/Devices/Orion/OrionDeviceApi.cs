@@ -3,7 +3,6 @@ using MELVATIA.StellarSeries.Protocol;
 using MELVATIA.StellarSeries.StellarInteraction;
 using Elronex.IrDA;
 using Elronex.Stellar;
-using Elronex.Stellar.Commonwealth;
 using Elronex.Stellar.Controllers;
 using Elronex.Stellar.Data;
 using Elronex.Stellar.Datalog;
