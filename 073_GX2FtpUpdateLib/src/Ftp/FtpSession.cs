@@ -33,8 +33,8 @@ namespace GX2FtpUpdateLib.Ftp {
     private const string RemoteGx2DirectoryOld = @"Nandflash\GX2.old";
 
     public FtpSession(FtpConnectionProperties credentials, ThreadSafeQueue<GX2UpdateTask> taskQueue) {
-      localFtpFileDirectory = AppDomain.CurrentDomain.BaseDirectory + @"GX2\";
-      localFtpFileDirectory = AppDomain.CurrentDomain.BaseDirectory + @"GX2\";
+      localFtpFileDirectory = AppDomain.CurrentDomain.BaseDirectory + "GX2" + Path.DirectorySeparatorChar;
+      localFtpFileDirectory = AppDomain.CurrentDomain.BaseDirectory + "GX2" + Path.DirectorySeparatorChar;
       ftpProps = credentials;
       queue = taskQueue;
     }
@@ -173,7 +173,7 @@ namespace GX2FtpUpdateLib.Ftp {
       if(ResetSettings && !CalStandLogging) return;
       string oldConfigDirectory = Path.Combine(RemoteGx2DirectoryOld, "ConfigFiles");
       string renamedConfigDirectory = Path.Combine(RemoteGx2DirectoryOld, "ConfigFiles_" + currentStatusIndex);
-      string returnedSettingsDirectory = Path.Combine(localFtpFileDirectory, RemoteGx2DirectoryOld,
+      string returnedSettingsDirectory = Path.Combine(localFtpFileDirectory, RemoteGx2DirectoryOld.Replace('\\', Path.DirectorySeparatorChar),
         "ConfigFiles_" + currentStatusIndex);
       if(ftpSession.DirectoryExists(oldConfigDirectory)) {
         ftpSession.RenameDirectory(oldConfigDirectory, renamedConfigDirectory);

@@ -70,14 +70,14 @@ namespace GX2FtpUpdateLib.GX2 {
     }
 
     public void UnzipFiles() {
-      if(Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + @"\GX2"))
-        Directory.Delete(AppDomain.CurrentDomain.BaseDirectory + @"\GX2", true);
+      if(Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GX2")))
+        Directory.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GX2"), true);
       using(var zipFiles =
         ZipFile.Read(
           Assembly.GetExecutingAssembly()
                   .GetManifestResourceStream("GX2FtpUpdateLib.Resources.GX2Binaries.zip"))) {
         foreach(var file in zipFiles.Where(file => !file.IsDirectory)) {
-          file.Extract(AppDomain.CurrentDomain.BaseDirectory + @"\GX2", ExtractExistingFileAction.OverwriteSilently);
+          file.Extract(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GX2"), ExtractExistingFileAction.OverwriteSilently);
         }
       }
     }

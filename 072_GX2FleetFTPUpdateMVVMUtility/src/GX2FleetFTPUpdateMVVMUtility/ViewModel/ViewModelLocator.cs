@@ -2,7 +2,7 @@ namespace GX2FleetFTPUpdateMVVMUtility.ViewModel
 {
     using GalaSoft.MvvmLight.Ioc;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     public class ViewModelLocator
     {
