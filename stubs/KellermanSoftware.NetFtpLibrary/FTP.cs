@@ -39,9 +39,9 @@ namespace KellermanSoftware.NetFtpLibrary {
     public bool IsBusy { get { return isBusy; } }
     public int PercentComplete { get { return percentComplete; } }
 
-    /// <summary>The working directory; set to an empty string it returns to the login directory.</summary>
+    /// <summary>The working directory, ending in '/'; set to an empty string it returns to the login directory.</summary>
     public string CurrentDirectory {
-      get { return Run(() => Client.GetWorkingDirectory()); }
+      get { return Run(() => Client.GetWorkingDirectory().TrimEnd('/') + "/"); }
       set { Run(() => { Client.SetWorkingDirectory(string.IsNullOrEmpty(value) ? homeDirectory : RemotePath(value)); return true; }); }
     }
 
@@ -108,7 +108,8 @@ namespace KellermanSoftware.NetFtpLibrary {
     public void DownloadDirectoryAsync(string localDirectory, string remoteDirectory) {
       string target = Path.Combine(localDirectory,
         RemotePath(remoteDirectory).TrimStart('/').Replace('/', Path.DirectorySeparatorChar));
-      Transfer(() => Client.DownloadDirectory(target, RemotePath(remoteDirectory), FtpFolderSyncMode.Update,
+      // The remote directory is named from the root so the files land directly in the target.
+      Transfer(() => Client.DownloadDirectory(target, AbsolutePath(remoteDirectory), FtpFolderSyncMode.Update,
                                               FtpLocalExists.Overwrite, FtpVerify.None, null, Progress));
     }
 
@@ -171,6 +172,11 @@ namespace KellermanSoftware.NetFtpLibrary {
       LastException = exception;
       FailureEvent?.Invoke(this, exception);
       return exception;
+    }
+
+    private string AbsolutePath(string path) {
+      path = RemotePath(path);
+      return path.StartsWith("/") ? path : Client.GetWorkingDirectory().TrimEnd('/') + "/" + path;
     }
 
     private static string RemotePath(string path) {

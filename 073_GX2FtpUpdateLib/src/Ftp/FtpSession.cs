@@ -33,8 +33,8 @@ namespace GX2FtpUpdateLib.Ftp {
     private const string RemoteGx2DirectoryOld = @"Nandflash\GX2.old";
 
     public FtpSession(FtpConnectionProperties credentials, ThreadSafeQueue<GX2UpdateTask> taskQueue) {
-      localFtpFileDirectory = AppDomain.CurrentDomain.BaseDirectory + "GX2" + Path.DirectorySeparatorChar;
-      localFtpFileDirectory = AppDomain.CurrentDomain.BaseDirectory + "GX2" + Path.DirectorySeparatorChar;
+      localFtpFileDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GX2") + Path.DirectorySeparatorChar;
+      localFtpFileDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GX2") + Path.DirectorySeparatorChar;
       ftpProps = credentials;
       queue = taskQueue;
     }
