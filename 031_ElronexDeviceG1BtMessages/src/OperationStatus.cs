@@ -15,6 +15,7 @@ namespace Elronex.Device.G1.Bt.Messages
         InProgress = 5,
         CouldNotConnect = 6,
         /// <summary> Has warnings.  Partial success </summary>
-        PassedWithWarnings = 7
+        PassedWithWarnings = 7,
+        Success = Passed, Error = Failed, Timeout = TimedOut
     }
 }

@@ -6,7 +6,7 @@ namespace ELRONEX
 {
 namespace Scba
 {
-namespace MIVANOR
+namespace G1
 {
 public partial class SystemConfiguration : VarintEncodingBase.Message {
 

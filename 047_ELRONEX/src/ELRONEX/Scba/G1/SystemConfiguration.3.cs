@@ -98,7 +98,7 @@ namespace ELRONEX.Scba.G1 {
     /// The list is created once and is readonly, so the repeated field is never null. An empty list
     /// means no occurrences were read.
     /// </summary>
-    private readonly global::System.Collections.Generic.List<global::ELRONEX.Scba.G1.UserDataState> m_userDataState = new global::System.Collections.Generic.List<global::ELRONEX.Scba.G1.UserDataState>();
+    private readonly global::System.Collections.Generic.List<global::ELRONEX.UserDataState> m_userDataState = new global::System.Collections.Generic.List<global::ELRONEX.UserDataState>();
 
     /// <summary>
     /// The value -1 means the size has not been computed yet. It is set when SerializedSize runs.

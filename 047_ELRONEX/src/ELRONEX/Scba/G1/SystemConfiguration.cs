@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using C16.Varint;
 
 namespace ELRONEX.Scba.G1 {
     public partial class SystemConfiguration : VarintEncodingBase.Message

@@ -1,0 +1,272 @@
+using System.Collections.Generic;
+using System.IO;
+using VarintEncodingBase;
+
+namespace Elronex.Device.G1.Bt.Messages {
+	/// <summary>
+	/// One found device: name (field 1), address text (field 2) and the address as a 64-bit number
+	/// (field 3).
+	/// </summary>
+	public class G1BluetoothDevice : VarintEncodingBase.Message
+	{
+		private bool updated;
+		public const int NAME_FIELD_NUMBER = 1;
+		private string m_name;
+
+		public const int ADDRESS_FIELD_NUMBER = 2;
+		private string m_address;
+
+		public const int ADDRESSASLONG_FIELD_NUMBER = 3;
+		private ulong? m_addressAsLong;
+
+		public bool HasName
+		{
+			get
+			{
+				return !string.IsNullOrEmpty(m_name);
+			}
+		}
+
+		public string name
+		{
+			get
+			{
+				if (!string.IsNullOrEmpty(m_name))
+				{
+					return m_name;
+				}
+				return string.Empty;
+			}
+			set
+			{
+				if (m_name != value)
+				{
+					object syncLock = G1BluetoothDeviceSyncLock;
+					lock (syncLock)
+					{
+						m_name = value;
+						updated = true;
+					}
+				}
+			}
+		}
+
+		public bool HasAddress
+		{
+			get
+			{
+				return !string.IsNullOrEmpty(m_address);
+			}
+		}
+
+		public string address
+		{
+			get
+			{
+				if (!string.IsNullOrEmpty(m_address))
+				{
+					return m_address;
+				}
+				return string.Empty;
+			}
+			set
+			{
+				if (m_address != value)
+				{
+					object syncLock = G1BluetoothDeviceSyncLock;
+					lock (syncLock)
+					{
+						m_address = value;
+						updated = true;
+					}
+				}
+			}
+		}
+
+		public bool HasAddressAsLong
+		{
+			get
+			{
+				return m_addressAsLong.HasValue;
+			}
+		}
+
+		public ulong addressAsLong
+		{
+			get
+			{
+				return m_addressAsLong.GetValueOrDefault();
+			}
+			set
+			{
+				ulong? num = m_addressAsLong;
+				ulong num2 = value;
+				// Stores when the value differs or none was set, so setting 0 on an unset field
+				// marks it present.
+				if (!(num.GetValueOrDefault() == num2 & num.HasValue))
+				{
+					object syncLock = G1BluetoothDeviceSyncLock;
+					lock (syncLock)
+					{
+						m_addressAsLong = value;
+						updated = true;
+					}
+				}
+			}
+		}
+
+		public override void WriteTo(Stream output)
+		{
+			object syncLock = G1BluetoothDeviceSyncLock;
+			lock (syncLock)
+			{
+				int serialized = SerializedSize();
+				CodedOutputStream codedOutput = CodedOutputStream.newInstance(output, serialized);
+				Write(codedOutput);
+				codedOutput.flush();
+			}
+		}
+
+		public override void WriteDelimitedTo(Stream output, int address)
+		{
+			object syncLock = G1BluetoothDeviceSyncLock;
+			lock (syncLock)
+			{
+				int num = SerializedSize() + CodedOutputStream.computeUInt32SizeNoTag(address);
+				int num2 = num;
+				num2 += CodedOutputStream.computeInt32SizeNoTag(num);
+				CodedOutputStream codedOutputStream = CodedOutputStream.newInstance(output, num2);
+				codedOutputStream.writeInt32NoTag(num);
+				codedOutputStream.writeUInt32NoTag(address);
+				Write(codedOutputStream);
+				codedOutputStream.flush();
+			}
+		}
+
+		public override byte[] GetBytes()
+		{
+			object syncLock = G1BluetoothDeviceSyncLock;
+			lock (syncLock)
+			{
+				byte[] result;
+				using (MemoryStream memoryStream = new MemoryStream())
+				{
+					WriteTo(memoryStream);
+					memoryStream.Seek(0L, SeekOrigin.Begin);
+					result = new byte[memoryStream.Length];
+					memoryStream.Read(result, 0, (int)memoryStream.Length);
+				}
+				return result;
+			}
+		}
+
+		public override byte[] GetBytesDelimited(int address)
+		{
+			object syncLock = G1BluetoothDeviceSyncLock;
+			lock (syncLock)
+			{
+				byte[] result;
+				using (MemoryStream memoryStream = new MemoryStream())
+				{
+					WriteDelimitedTo(memoryStream, address);
+					memoryStream.Seek(0L, SeekOrigin.Begin);
+					result = new byte[memoryStream.Length];
+					memoryStream.Read(result, 0, (int)memoryStream.Length);
+				}
+				return result;
+			}
+		}
+
+		protected override void Write(CodedOutputStream output)
+		{
+			object syncLock = G1BluetoothDeviceSyncLock;
+			lock (syncLock)
+			{
+				// All three fields are always written, unlike the other messages; unset strings go
+				// out as empty strings and an unset number as 0.
+				output.writeString(1, name);
+				output.writeString(2, address);
+				// The cast to long keeps all 64 bits, so addresses above long.MaxValue round-trip
+				// unchanged through the varint.
+				output.writeUInt64(3, (long)addressAsLong);
+				WriteUnknownFields(output);
+			}
+		}
+
+		protected override int SerializedSize()
+		{
+			int num = UnknownFieldsSerializedSize;
+			int num2 = memoizedSerializedSize;
+			// Recomputed only after a setter ran; unknown-field bytes are added outside the cache.
+			if (num2 != -1 && !updated)
+			{
+				return num2 + num;
+			}
+			object syncLock = G1BluetoothDeviceSyncLock;
+			lock (syncLock)
+			{
+				num2 = 0;
+				num2 += CodedOutputStream.computeStringSize(1, name);
+				num2 += CodedOutputStream.computeStringSize(2, address);
+				num2 += CodedOutputStream.computeUInt64Size(3, (long)addressAsLong);
+
+				memoizedSerializedSize = num2;
+				updated = false;
+			}
+			return num2 + num;
+		}
+
+		public static G1BluetoothDevice ParseG1BluetoothDevice(byte[] bytes)
+		{
+			return ParseG1BluetoothDevice(CodedInputStream.newInstance(bytes));
+		}
+
+		public static G1BluetoothDevice ParseG1BluetoothDevice(byte[] bytes, int offset, int length)
+		{
+			return ParseG1BluetoothDevice(CodedInputStream.newInstance(bytes, offset, length));
+		}
+
+		public static G1BluetoothDevice ParseG1BluetoothDevice(Stream stream)
+		{
+			return ParseG1BluetoothDevice(CodedInputStream.newInstance(stream));
+		}
+
+		private static G1BluetoothDevice ParseG1BluetoothDevice(CodedInputStream input)
+		{
+			G1BluetoothDevice gBluetoothDevice = new G1BluetoothDevice();
+			for (int num = input.readTag(); num != 0; num = input.readTag())
+			{
+				switch (num)
+				{
+				default:
+					gBluetoothDevice.ParseUnknownField(num, input);
+					break;
+				// Tags 10 and 18 are fields 1 and 2 as strings (n << 3 | 2); tag 24 is field 3 as
+				// a varint (3 << 3 | 0).
+				case 10:
+					gBluetoothDevice.name = input.readString();
+					break;
+				case 18:
+					gBluetoothDevice.address = input.readString();
+					break;
+				case 24:
+					// Reverses the signed cast made when writing, restoring the unsigned value.
+					gBluetoothDevice.addressAsLong = (ulong)input.readUInt64();
+					break;
+				}
+			}
+			return gBluetoothDevice;
+		}
+
+		private int memoizedSerializedSize = -1;
+		private static readonly object G1BluetoothDeviceSyncLock = new object();
+
+		public sealed class G1BluetoothDeviceBuilder : MessageBuilder<G1BluetoothDevice>
+		{
+			protected override G1BluetoothDevice Parse(CodedInputStream input)
+			{
+				return ParseG1BluetoothDevice(input);
+			}
+		}
+	}
+}
