@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Elronex.Library.Crc;
+using Elronex.ErrorDetection;
 
 namespace Elronex.Device.SLS.TagWriter.M1
 {
