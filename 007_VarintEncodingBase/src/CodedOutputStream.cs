@@ -110,11 +110,17 @@ namespace VarintEncodingBase
             buffer.Write(value, 0, value.Length);
         }
 
+        /// <summary>
+        /// A null message is written as an empty one, as EncodeMessageNoTag does.
+        /// </summary>
         public void writeMessage(int fieldNumber, Message value)
         {
             writeTag(fieldNumber, WireFormat.WIRETYPE_LENGTH_DELIMITED);
-            writeUInt32NoTag(value.GetSerializedSize());
-            value.WriteTo(this);
+            writeUInt32NoTag(value == null ? 0 : value.GetSerializedSize());
+            if (value != null)
+            {
+                value.WriteTo(this);
+            }
         }
 
         /// <summary>
@@ -207,7 +213,7 @@ namespace VarintEncodingBase
 
         public static int computeMessageSize(int fieldNumber, Message value)
         {
-            int size = value.GetSerializedSize();
+            int size = value == null ? 0 : value.GetSerializedSize();
             return computeTagSize(fieldNumber) + computeUInt32SizeNoTag(size) + size;
         }
 
