@@ -205,7 +205,7 @@ namespace Elronex.Library {
     /// Restarts this executable elevated through the "runas" verb, which needs UseShellExecute.
     /// Blocks until the new process exits.
     /// </summary>
-    public static Process RunAppWithArgs(ProcessStartInfoArgs processStartInfoArg, string[] extraArgs) {
+    public static Process RunAppWithArgs(ProcessStartInfoArgs processStartInfoArg, params string[] extraArgs) {
       List<string> args = new List<string>();
       args.Add(processStartInfoArg.ToString());
       if (extraArgs != null) {
@@ -229,9 +229,11 @@ namespace Elronex.Library {
     /// restarted app receives.
     /// </summary>
     public enum ProcessStartInfoArgs {
-      restartsvc,
-      register,
-      tagselect
+      InstallRestart,
+      Register,
+      TagWriterSelection,
+      StartApplication,
+      AdminInstallAndAdminUnInstallService
     };
   }
 }
