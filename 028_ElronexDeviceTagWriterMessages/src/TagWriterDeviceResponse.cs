@@ -43,15 +43,15 @@ public class TagWriterDeviceResponse : global::ProtoBuf.IExtensible
         [global::ProtoBuf.ProtoEnum(Name = @"NONE", Value = 0)]
         NONE = 0,
         Ok = 0,
-        // Codes the host sets itself (never sent by a device).
-        Other = 1,
-        MsgNotExpected = 2,
-        AlphaScoutCrcFail = 3,
-        AlphaScoutTimeout = 4,
-        InternalError = 5,
-        InvalidBoardResponce = 6,
-        ValidationDataVerificationFailed = 7,
-        ScoutMessageSerialNumberMismatch = 8,
+        // Codes the host sets itself; their low byte is 0, so no device byte maps onto them.
+        Other = 0x100,
+        MsgNotExpected = 0x200,
+        AlphaScoutCrcFail = 0x300,
+        AlphaScoutTimeout = 0x400,
+        InternalError = 0x500,
+        InvalidBoardResponce = 0x600,
+        ValidationDataVerificationFailed = 0x700,
+        ScoutMessageSerialNumberMismatch = 0x800,
         [global::ProtoBuf.ProtoEnum(Name = @"TAGWRITER_ERROR", Value = 224)]
         TAGWRITER_ERROR = 224,
         [global::ProtoBuf.ProtoEnum(Name = @"TAGWRITER_INVALID_TAG", Value = 225)]

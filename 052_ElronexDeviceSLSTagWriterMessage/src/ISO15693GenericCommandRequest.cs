@@ -28,6 +28,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             ALL_STAY_QUIET = 2,
             [ProtoEnum(Name = @"READ_SINGLE_BLOCK", Value = 32)]
             READ_SINGLE_BLOCK = 32,
+            Read_Single_Block = READ_SINGLE_BLOCK,
             [ProtoEnum(Name = @"WRITE_SINGLE_BLOCK", Value = 33)]
             WRITE_SINGLE_BLOCK = 33,
             [ProtoEnum(Name = @"LOCK_BLOCK", Value = 34)]

@@ -10,6 +10,9 @@ namespace Elronex.Device.SLS.TagWriter.Messages
         [global::ProtoBuf.ProtoEnum(Name = "SUCCESS", Value = 1)]
         SUCCESS = 1,
         [global::ProtoBuf.ProtoEnum(Name = "FAILED", Value = 2)]
-        FAILED = 2
+        FAILED = 2,
+        Success = SUCCESS,
+        Failed = FAILED,
+        Error = FAILED
     }
 }

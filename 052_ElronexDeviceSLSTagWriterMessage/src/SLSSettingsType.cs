@@ -97,5 +97,25 @@ namespace Elronex.Device.SLS.TagWriter.Messages
         /// </summary>
         [global::ProtoBuf.ProtoEnum(Name = "LAST_INCIDENT_SEQUENCE_NUMBER", Value = 0x0400 + 0x02)]
         LAST_INCIDENT_SEQUENCE_NUMBER = 0x0400 + 0x02,
+        backlight_low_threshold_in_bar = BACKLIGHT_LOW_THRESHOLD_IN_BAR,
+        backlight_max_timeout_in_msec = BACKLIGHT_MAX_TIMEOUT_IN_MSEC,
+        backlight_medium_threshold_in_bar = BACKLIGHT_MEDIUM_THRESHOLD_IN_BAR,
+        max_allowed_pressure_for_standby_in_bar = MAX_ALLOWED_PRESSURE_FOR_STANDBY_IN_BAR,
+        max_detected_pressure_in_bar = MAX_DETECTED_PRESSURE_IN_BAR,
+        min_required_pressure_to_start_in_bar = MIN_REQUIRED_PRESSURE_TO_START_IN_BAR,
+        min_required_supply_voltage_in_mv = MIN_REQUIRED_SUPPLY_VOLTAGE_IN_MV,
+        pressure_alarm_threshold_in_bar = PRESSURE_ALARM_THRESHOLD_IN_BAR,
+        pressure_low_threshold_in_bar = PRESSURE_LOW_THRESHOLD_IN_BAR,
+        pressure_medium_threshold_in_bar = PRESSURE_MEDIUM_THRESHOLD_IN_BAR,
+        scba_check_allow_pressure_drop_in_bar = SCBA_CHECK_ALLOW_PRESSURE_DROP_IN_BAR,
+        scba_check_duration_in_msec = SCBA_CHECK_DURATION_IN_MSEC,
+        scba_check_threshold_in_bar = SCBA_CHECK_THRESHOLD_IN_BAR,
+        scba_check_time_window_to_start_in_sec = SCBA_CHECK_TIME_WINDOW_TO_START_IN_SEC,
+        scout_mode_pressurized_time_in_sec = SCOUT_MODE_PRESSURIZED_TIME_IN_SEC,
+        scout_mode_working_time_in_sec = SCOUT_MODE_WORKING_TIME_IN_SEC,
+        supply_voltage_threshold_in_mv = SUPPLY_VOLTAGE_THRESHOLD_IN_MV,
+        temperature_warning_threshold_in_celsius = TEMPERATURE_WARNING_THRESHOLD_IN_CELSIUS,
+        motion_detection_pre_alarm_in_msec = TIME_BEFORE_MOTION_PRE_ALARM_IN_MSEC,
+        motion_detection_full_alarm_in_msec = TIME_BEFORE_MOTION_FULL_ALARM_IN_MSEC,
     }
 }

@@ -19,7 +19,9 @@ namespace Elronex.Device.SLS.TagWriter.Messages {
 			[ProtoEnum(Name = @"RIGHT", Value = 2)]
 			RIGHT = 2,
 			[ProtoEnum(Name = @"BOTH", Value = 3)]
-			BOTH = 3
+			BOTH = 3,
+			Led2 = RIGHT,
+			Led3 = BOTH
 		}
 
 		/// <summary>
@@ -34,7 +36,11 @@ namespace Elronex.Device.SLS.TagWriter.Messages {
 			[ProtoEnum(Name = @"OFF", Value = 1)]
 			OFF = 1,
 			[ProtoEnum(Name = @"BLINK", Value = 2)]
-			BLINK = 2
+			BLINK = 2,
+			LedOn = ON,
+			Off = OFF,
+			LedOff = OFF,
+			Blink = BLINK
 		}
 
 		#region Equals, hashcode, equal operator and HasValues

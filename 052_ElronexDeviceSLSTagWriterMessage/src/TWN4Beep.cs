@@ -65,6 +65,17 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             DISCONNECTED = 17,
             [ProtoEnum(Name = @"IMPERIAL_MARCH", Value = 255)]
             IMPERIAL_MARCH = 255,
+            SoundOK = SIMPLE_LOW,
+            Ready = SIMPLE_LOW,
+            Duration = SIMPLE_HIGH,
+            Push = SIMPLE_HIGH,
+            Custom = CUSTOM,
+            Note = CUSTOM,
+            Ok1 = CONNECTED,
+            A_11_200msec_700Hz = CONNECTED,
+            Ok2 = DISCONNECTED,
+            E_11_1000msec_3200Hz = DISCONNECTED,
+            ImperialMarch = IMPERIAL_MARCH,
         }
 
         private TWN4Beep.Beep _beep;

@@ -28,7 +28,8 @@ namespace Elronex.Device.TagWriter.Messages
             [ProtoEnum(Name = @"TAGWRITER_READ_TAG_FAILED", Value = 226)]
             TAGWRITER_READ_TAG_FAILED = 226,
             [ProtoEnum(Name = @"TAGWRITER_READWRITE_TIMEOUT", Value = 255)]
-            TAGWRITER_READWRITE_TIMEOUT = 255
+            TAGWRITER_READWRITE_TIMEOUT = 255,
+            st_CommunicationsError = 0x100
         }
 
         public SLSStatusResponse() { }
