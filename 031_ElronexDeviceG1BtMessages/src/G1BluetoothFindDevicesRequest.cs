@@ -1,0 +1,194 @@
+using System.IO;
+using VarintEncodingBase;
+
+namespace Elronex.Device.G1.Bt.Messages {
+	/// <summary>
+	/// Request to search for nearby devices offering a given service name (field 1).
+	/// </summary>
+	public class G1BluetoothFindDevicesRequest : Message
+	{
+		private bool updated;
+		public const int SERVICENAME_FIELD_NUMBER = 1;
+		private string m_serviceName;
+
+		public bool HasServiceName
+		{
+			get
+			{
+				// An empty name is treated as unset and is left out of the encoded bytes.
+				return !string.IsNullOrEmpty(m_serviceName);
+			}
+		}
+
+		public string serviceName
+		{
+			get
+			{
+				if (!string.IsNullOrEmpty(m_serviceName))
+				{
+					return m_serviceName;
+				}
+				return string.Empty;
+			}
+			set
+			{
+				// Only an actual change marks the message dirty and invalidates the cached size.
+				if (m_serviceName != value)
+				{
+					object syncLock = G1BluetoothFindDevicesRequestSyncLock;
+					lock (syncLock)
+					{
+						m_serviceName = value;
+						updated = true;
+					}
+				}
+			}
+		}
+
+		public override void WriteTo(Stream output)
+		{
+			object syncLock = G1BluetoothFindDevicesRequestSyncLock;
+			lock (syncLock)
+			{
+				int serialized = SerializedSize();
+				CodedOutputStream codedOutput = CodedOutputStream.newInstance(output, serialized);
+				Write(codedOutput);
+				codedOutput.flush();
+			}
+		}
+
+		public override void WriteDelimitedTo(Stream output, int address)
+		{
+			object syncLock = G1BluetoothFindDevicesRequestSyncLock;
+			lock (syncLock)
+			{
+				// The length prefix covers the address varint and the body, not the prefix itself.
+				int num = SerializedSize() + CodedOutputStream.computeUInt32SizeNoTag(address);
+				int num2 = num;
+				num2 += CodedOutputStream.computeInt32SizeNoTag(num);
+				CodedOutputStream codedOutputStream = CodedOutputStream.newInstance(output, num2);
+				codedOutputStream.writeInt32NoTag(num);
+				codedOutputStream.writeUInt32NoTag(address);
+				Write(codedOutputStream);
+				codedOutputStream.flush();
+			}
+		}
+
+		public override byte[] GetBytes()
+		{
+			object syncLock = G1BluetoothFindDevicesRequestSyncLock;
+			lock (syncLock)
+			{
+				byte[] result;
+				using (MemoryStream memoryStream = new MemoryStream())
+				{
+					WriteTo(memoryStream);
+					memoryStream.Seek(0L, SeekOrigin.Begin);
+					result = new byte[memoryStream.Length];
+					memoryStream.Read(result, 0, (int)memoryStream.Length);
+				}
+				return result;
+			}
+		}
+
+		public override byte[] GetBytesDelimited(int address)
+		{
+			object syncLock = G1BluetoothFindDevicesRequestSyncLock;
+			lock (syncLock)
+			{
+				byte[] result;
+				using (MemoryStream memoryStream = new MemoryStream())
+				{
+					WriteDelimitedTo(memoryStream, address);
+					memoryStream.Seek(0L, SeekOrigin.Begin);
+					result = new byte[memoryStream.Length];
+					memoryStream.Read(result, 0, (int)memoryStream.Length);
+				}
+				return result;
+			}
+		}
+
+		protected override void Write(CodedOutputStream output)
+		{
+			object syncLock = G1BluetoothFindDevicesRequestSyncLock;
+			lock (syncLock)
+			{
+				// With no service name and no unknown fields the body is zero bytes long.
+				if (HasServiceName)
+				{
+					output.writeString(1, serviceName);
+				}
+				WriteUnknownFields(output);
+			}
+		}
+
+		protected override int SerializedSize()
+		{
+			int num = UnknownFieldsSerializedSize;
+			int num2 = memoizedSerializedSize;
+			// Cached size is valid only while no setter has run since the last computation.
+			if (num2 != -1 && !updated)
+			{
+				return num2 + num;
+			}
+			object syncLock = G1BluetoothFindDevicesRequestSyncLock;
+			lock (syncLock)
+			{
+				num2 = 0;
+				if (HasServiceName)
+				{
+					num2 += CodedOutputStream.computeStringSize(1, serviceName);
+				}
+
+				memoizedSerializedSize = num2;
+				updated = false;
+			}
+			return num2 + num;
+		}
+
+		public static G1BluetoothFindDevicesRequest ParseG1BluetoothFindDevicesRequest(byte[] bytes)
+		{
+			return ParseG1BluetoothFindDevicesRequest(CodedInputStream.newInstance(bytes));
+		}
+
+		public static G1BluetoothFindDevicesRequest ParseG1BluetoothFindDevicesRequest(byte[] bytes, int offset, int length)
+		{
+			return ParseG1BluetoothFindDevicesRequest(CodedInputStream.newInstance(bytes, offset, length));
+		}
+
+		public static G1BluetoothFindDevicesRequest ParseG1BluetoothFindDevicesRequest(Stream stream)
+		{
+			return ParseG1BluetoothFindDevicesRequest(CodedInputStream.newInstance(stream));
+		}
+
+		private static G1BluetoothFindDevicesRequest ParseG1BluetoothFindDevicesRequest(CodedInputStream input)
+		{
+			G1BluetoothFindDevicesRequest gBluetoothFindDevicesRequest = new G1BluetoothFindDevicesRequest();
+			for (int num = input.readTag(); num != 0; num = input.readTag())
+			{
+				// Tag 10 is field 1 as a length-delimited string (1 << 3 | 2); any other tag is
+				// kept as an unknown field.
+				if (num == 10)
+				{
+					gBluetoothFindDevicesRequest.serviceName = input.readString();
+				}
+				else
+				{
+					gBluetoothFindDevicesRequest.ParseUnknownField(num, input);
+				}
+			}
+			return gBluetoothFindDevicesRequest;
+		}
+
+		private int memoizedSerializedSize = -1;
+		private static readonly object G1BluetoothFindDevicesRequestSyncLock = new object();
+
+		public sealed class G1BluetoothFindDevicesRequestBuilder : MessageBuilder<G1BluetoothFindDevicesRequest>
+		{
+			protected override G1BluetoothFindDevicesRequest Parse(CodedInputStream input)
+			{
+				return ParseG1BluetoothFindDevicesRequest(input);
+			}
+		}
+	}
+}
