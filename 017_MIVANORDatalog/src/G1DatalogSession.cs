@@ -57,15 +57,15 @@ namespace MIVANOR.Datalog
             // no sensor leaves its property null.
             foreach (var series in session.AllPeriodicSeries())
             {
-                if (series.SensorType == ELRONEX.Sensor.SensorInfo.SensorType.SCBA_SERIAL_SENSOR_PRESSURE)
+                if (series.SensorType == ELRONEX.Sensor.SensorInfo.SensorType.SENSOR_PRESSURE)
                 {
                     PressurePeriodics = series;
                 }
-                else if (series.SensorType == ELRONEX.Sensor.SensorInfo.SensorType.SCBA_SERIAL_SENSOR_MOTION)
+                else if (series.SensorType == ELRONEX.Sensor.SensorInfo.SensorType.SENSOR_MOTION)
                 {
                     MotionPeriodics = series;
                 }
-                else if (series.SensorType == ELRONEX.Sensor.SensorInfo.SensorType.SCBA_SERIAL_SENSOR_TEMPERATURE)
+                else if (series.SensorType == ELRONEX.Sensor.SensorInfo.SensorType.SENSOR_TEMPERATURE)
                 {
                     TemperaturePeriodics = series;
                 }
@@ -114,15 +114,15 @@ namespace MIVANOR.Datalog
             SensorInfo motionInfo = null, pressureInfo = null, tempInfo = null;
             foreach (var sensor in Config.sensorInfo)
             {
-                if (sensor.sensor == SensorInfo.SensorType.SCBA_SERIAL_SENSOR_PRESSURE)
+                if (sensor.sensor == SensorInfo.SensorType.SENSOR_PRESSURE)
                 {
                     pressureInfo = sensor;
                 }
-                else if (sensor.sensor == SensorInfo.SensorType.SCBA_SERIAL_SENSOR_MOTION)
+                else if (sensor.sensor == SensorInfo.SensorType.SENSOR_MOTION)
                 {
                     motionInfo = sensor;
                 }
-                else if(sensor.sensor == SensorInfo.SensorType.SCBA_SERIAL_SENSOR_TEMPERATURE)
+                else if(sensor.sensor == SensorInfo.SensorType.SENSOR_TEMPERATURE)
                 {
                     tempInfo = sensor;
                 }
@@ -147,53 +147,53 @@ namespace MIVANOR.Datalog
                 // serial that matches no configured sensor is dropped and never reaches the
                 // branches below.
                 if (item.HasSensorSerial &&
-                    (item.purpose == DatalogEvent.Purpose.AlarmStart ||
-                     item.purpose == DatalogEvent.Purpose.AlarmEnd ||
-                     item.purpose == DatalogEvent.Purpose.AlarmChange ||
-                     item.purpose == DatalogEvent.Purpose.AlarmAcknowledge))
+                    (item.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON ||
+                     item.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_OFF ||
+                     item.purpose == DatalogEvent.Purpose.PURPOSE_ALARM_RESET ||
+                     item.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ACKNOWLEDGED))
                 {
                     if (pressureInfo != null && item.sensorSerial == pressureInfo.serialNumber)
                     {
-                        if (item.alarmType == DatalogEvent.AlarmType.LowPressureDeficiency)
+                        if (item.alarmType == DatalogEvent.AlarmType.ALARMTYPE_DEFICIENCY)
                         {
                             PressureDeficiencyEvents.AddEvent(_converter.ToDateTime(item.utcTime), item);
                         }
-                        else if (item.alarmType == DatalogEvent.AlarmType.PressureRapidDrop)
+                        else if (item.alarmType == DatalogEvent.AlarmType.ALARMTYPE_RAPID_CHANGE)
                         {
                             PressureRapidDropEvents.AddEvent(_converter.ToDateTime(item.utcTime), item);
                         }
                     }
                     else if (motionInfo != null && item.sensorSerial == motionInfo.serialNumber)
                     {
-                        // Motion-sensor alarms logged with the LowPressureDeficiency type are
+                        // Motion-sensor alarms logged with the deficiency alarm type are
                         // filed as motion alarms; this mapping is kept as the code has it.
-                        if (item.alarmType == DatalogEvent.AlarmType.LowPressureDeficiency)
+                        if (item.alarmType == DatalogEvent.AlarmType.ALARMTYPE_DEFICIENCY)
                         {
                             MotionAlarmEvents.AddEvent(_converter.ToDateTime(item.utcTime), item);
                         }
-                        else if (item.alarmType == DatalogEvent.AlarmType.Manual)
+                        else if (item.alarmType == DatalogEvent.AlarmType.ALARMTYPE_MANUAL_ACTIVATION)
                         {
                             ManualAlarmEvents.AddEvent(_converter.ToDateTime(item.utcTime), item);
                         }
                     }
                     else if (tempInfo != null && item.sensorSerial == tempInfo.serialNumber)
                     {
-                        if (item.alarmType == DatalogEvent.AlarmType.HighTemperature)
+                        if (item.alarmType == DatalogEvent.AlarmType.ALARMTYPE_EXPOSURE)
                         {
                             TemperatureEvents.AddEvent(_converter.ToDateTime(item.utcTime), item);
                         }
                     }
                 }
-                else if (item.purpose == DatalogEvent.Purpose.StatusBattery ||
-                         item.purpose == DatalogEvent.Purpose.BatteryThreshold)
+                else if (item.purpose == DatalogEvent.Purpose.PURPOSE_BATTERY_LOW ||
+                         item.purpose == DatalogEvent.Purpose.PURPOSE_BATTERY_SHUTDOWN)
                 {
                     BatteryEvents.AddEvent(_converter.ToDateTime(item.utcTime), item);
                 }
-                else if (item.alarmType == DatalogEvent.AlarmType.Evacuation)
+                else if (item.alarmType == DatalogEvent.AlarmType.ALARMTYPE_EVACUATION)
                 {
                     EvacuationEvents.AddEvent(_converter.ToDateTime(item.utcTime), item);
                 }
-                else if (item.alarmType == DatalogEvent.AlarmType.Par)
+                else if (item.alarmType == DatalogEvent.AlarmType.ALARMTYPE_ACCOUNTABILITY)
                 {
                     ParEvents.AddEvent(_converter.ToDateTime(item.utcTime), item);
                 }

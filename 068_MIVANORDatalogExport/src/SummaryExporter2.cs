@@ -26,26 +26,26 @@ namespace MIVANOR.Datalog.Export
             // Equals the sum of the two lines above, since both count over the same sessions.
             writer.WriteLine("Total Records (periodic + event): {0}", _database.Sessions().Sum(t => t.PeriodicRecords.Count() + t.EventRecords.Count()));
 
-            int passOnCount = _database.Sessions().Sum(t => t.EventRecords.Count(e => e.purpose == ELRONEX.Datalog.DatalogEvent.Purpose.POWER_UP));
+            int passOnCount = _database.Sessions().Sum(t => t.EventRecords.Count(e => e.purpose == ELRONEX.Datalog.DatalogEvent.Purpose.PURPOSE_POWER_UP));
             writer.WriteLine("When Pass is turned on: {0}", passOnCount);
 
             // This count only includes SENSOR_ALARM_ON events from sensorSerial 1 with alarm type
-            // MOTION; other alarm-on events are not counted here.
-            int passAlarmCount = _database.Sessions().Sum(t => t.EventRecords.Count(e => e.purpose == ELRONEX.Datalog.DatalogEvent.Purpose.SENSOR_ALARM_ON && e.sensorSerial == 1 && e.alarmType == ELRONEX.Datalog.DatalogEvent.AlarmType.MOTION));
+            // DEFICIENCY (no motion); other alarm-on events are not counted here.
+            int passAlarmCount = _database.Sessions().Sum(t => t.EventRecords.Count(e => e.purpose == ELRONEX.Datalog.DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON && e.sensorSerial == 1 && e.alarmType == ELRONEX.Datalog.DatalogEvent.AlarmType.ALARMTYPE_DEFICIENCY));
             writer.WriteLine("When Pass activates any alarm or pre-alarm: {0}", passAlarmCount);
 
-            // Counts SHORT_ALARM alarm-on events from any sensor. A SHORT_ALARM on sensor 1 is
-            // never MOTION, so it cannot also land in the count above.
-            int passShortAlarmActiveCount = _database.Sessions().Sum(t => t.EventRecords.Count(e => e.purpose == ELRONEX.Datalog.DatalogEvent.Purpose.SENSOR_ALARM_ON && e.alarmType == ELRONEX.Datalog.DatalogEvent.AlarmType.SHORT_ALARM));
+            // Counts manual-activation alarm-on events from any sensor. A manual alarm on sensor 1 is
+            // never DEFICIENCY, so it cannot also land in the count above.
+            int passShortAlarmActiveCount = _database.Sessions().Sum(t => t.EventRecords.Count(e => e.purpose == ELRONEX.Datalog.DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON && e.alarmType == ELRONEX.Datalog.DatalogEvent.AlarmType.ALARMTYPE_MANUAL_ACTIVATION));
             writer.WriteLine("When Pass alarm is activated by the user: {0}", passShortAlarmActiveCount);
 
-            int resetCount = _database.Sessions().Sum(t => t.EventRecords.Count(e => e.purpose == ELRONEX.Datalog.DatalogEvent.Purpose.ALARM_RESET));
+            int resetCount = _database.Sessions().Sum(t => t.EventRecords.Count(e => e.purpose == ELRONEX.Datalog.DatalogEvent.Purpose.PURPOSE_ALARM_RESET));
             writer.WriteLine("When Pass was reset: {0}", resetCount);
 
-            int passOffCount = _database.Sessions().Sum(t => t.EventRecords.Count(e => e.purpose == ELRONEX.Datalog.DatalogEvent.Purpose.POWER_DOWN));
+            int passOffCount = _database.Sessions().Sum(t => t.EventRecords.Count(e => e.purpose == ELRONEX.Datalog.DatalogEvent.Purpose.PURPOSE_POWER_DOWN));
             writer.WriteLine("When Pass is turned off: {0}", passOffCount);
 
-            int lowPowerCount = _database.Sessions().Sum(t => t.EventRecords.Count(e => e.purpose == ELRONEX.Datalog.DatalogEvent.Purpose.BATTERY_LOW));
+            int lowPowerCount = _database.Sessions().Sum(t => t.EventRecords.Count(e => e.purpose == ELRONEX.Datalog.DatalogEvent.Purpose.PURPOSE_BATTERY_LOW));
             writer.WriteLine("When Pass low power source warning signal activates: {0}", lowPowerCount);
 
             // A plain sum of the six counts above; each event is counted in at most one of them.

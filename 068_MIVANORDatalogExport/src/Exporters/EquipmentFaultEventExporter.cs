@@ -39,7 +39,7 @@ namespace MIVANOR.Datalog.Export.Exporters
         {
             // Any other purpose gets no prefix, because only equipment-fault values carry a module
             // id in bits 12 and up.
-            if (datalogEvent.purpose != DatalogEvent.Purpose.EQUIPMENT_FAULT)
+            if (datalogEvent.purpose != DatalogEvent.Purpose.PURPOSE_EQUIP_FAULT)
             {
                 return string.Empty;
             }

@@ -26,44 +26,44 @@ namespace MIVANOR.Datalog.Export.Exporters
         /// </summary>
         private void InitPrinters()
         {
-            _printers.Add(DatalogEvent.Purpose.POWER_UP, new PowerUpEventExporter());
-            _printers.Add(DatalogEvent.Purpose.POWER_DOWN, new PowerDownEventExporter());
-            _printers.Add(DatalogEvent.Purpose.DEBUG_INFO, new DebugEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_POWER_UP, new PowerUpEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_POWER_DOWN, new PowerDownEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_DEBUG, new DebugEventExporter());
 
-            _printers.Add(DatalogEvent.Purpose.ALARM_RESET, new AlarmResetEventExporter());
-            _printers.Add(DatalogEvent.Purpose.SENSOR_ALARM_ON, new SensorAlarmOnEventExporter());
-            _printers.Add(DatalogEvent.Purpose.SENSOR_ALARM_ACKNOWLEDGED, new SensorAlarmAcknowledgedEventExporter());
-            _printers.Add(DatalogEvent.Purpose.SENSOR_ALARM_OFF, new SensorAlarmOffEventExporter());
-            _printers.Add(DatalogEvent.Purpose.EXTERNAL_ALARM_ON, new ExternalAlarmOnEventExporter());
-            _printers.Add(DatalogEvent.Purpose.EXTERNAL_ALARM_ACKNOWLEDGED, new ExternalAlarmAcknowledgedEventExporter());
-            _printers.Add(DatalogEvent.Purpose.EXTERNAL_ALARM_OFF, new ExternalAlarmOffEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_ALARM_RESET, new AlarmResetEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON, new SensorAlarmOnEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ACKNOWLEDGED, new SensorAlarmAcknowledgedEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_OFF, new SensorAlarmOffEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_ON, new ExternalAlarmOnEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_ACKNOWLEDGED, new ExternalAlarmAcknowledgedEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_OFF, new ExternalAlarmOffEventExporter());
 
-            _printers.Add(DatalogEvent.Purpose.BATTERY_LOW, new BatteryLowEventExporter());
-            _printers.Add(DatalogEvent.Purpose.BATTERY_SHUTDOWN, new BatteryShutdownEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_BATTERY_LOW, new BatteryLowEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_BATTERY_SHUTDOWN, new BatteryShutdownEventExporter());
 
-            _printers.Add(DatalogEvent.Purpose.TIME_CHANGE, new TimeChangeEventExporter());
-            _printers.Add(DatalogEvent.Purpose.SENSOR_CALIBRATION_START, new SensorCalibrationStartEventExporter());
-            _printers.Add(DatalogEvent.Purpose.SENSOR_CALIBRATION_END, new SensorCalibrationEndEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_TIME_CHANGE, new TimeChangeEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_SENSOR_CALIBRATION_START, new SensorCalibrationStartEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_SENSOR_CALIBRATION_END, new SensorCalibrationEndEventExporter());
 
-            _printers.Add(DatalogEvent.Purpose.EQUIPMENT_CHANGE, new EquipmentChangeEventExporter());
-            _printers.Add(DatalogEvent.Purpose.TAG_READ, new TagReadEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_CHANGE, new EquipmentChangeEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_TAG_READ, new TagReadEventExporter());
 
-            _printers.Add(DatalogEvent.Purpose.BUMP_TEST, new BumpTestEventExporter());
-            _printers.Add(DatalogEvent.Purpose.CONNECTION_MADE, new ConnectionMadeEventExporter());
-            _printers.Add(DatalogEvent.Purpose.CONNECTION_LOST, new ConnectionLostEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_BUMP_TEST, new BumpTestEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_CONNECTION_MADE, new ConnectionMadeEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_CONNECTION_LOST, new ConnectionLostEventExporter());
 
-            _printers.Add(DatalogEvent.Purpose.SENSOR_ERROR, new SensorErrorEventExporter());
-            _printers.Add(DatalogEvent.Purpose.OPERATIONAL_LIMIT, new OperationalLimitEventExporter());
-            _printers.Add(DatalogEvent.Purpose.OPERATIONAL_CHECK, new OperationalCheckEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_SENSOR_ERROR, new SensorErrorEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_OPERATIONAL_LIMIT, new OperationalLimitEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_OPERATIONAL_CHECK, new OperationalCheckEventExporter());
 
-            _printers.Add(DatalogEvent.Purpose.EQUIPMENT_FAULT, new EquipmentFaultEventExporter());
-            _printers.Add(DatalogEvent.Purpose.EQUIPMENT_FAULT_RESET, new EquipmentFaultResetEventExporter());
-            _printers.Add(DatalogEvent.Purpose.EQUIPMENT_DATA, new EquipmentDataEventExporter());
-            _printers.Add(DatalogEvent.Purpose.SETTINGS_CHANGED, new SettingsChangedEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_FAULT, new EquipmentFaultEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_RESET, new EquipmentFaultResetEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_DATA, new EquipmentDataEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_SETTINGS_CHANGE, new SettingsChangedEventExporter());
 
-            _printers.Add(DatalogEvent.Purpose.EQUIPMENT_ON, new EquipmentOnEventExporter());
-            _printers.Add(DatalogEvent.Purpose.EQUIPMENT_OFF, new EquipmentOffEventExporter());
-            _printers.Add(DatalogEvent.Purpose.EQUIPMENT_SOFTWARE_UPDATE, new EquipmentSoftwareUpdateEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_ON, new EquipmentOnEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_OFF, new EquipmentOffEventExporter());
+            _printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_SOFTWARE_UPDATE, new EquipmentSoftwareUpdateEventExporter());
         }
 
         /// <summary>
