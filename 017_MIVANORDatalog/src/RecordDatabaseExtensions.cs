@@ -20,7 +20,7 @@ namespace MIVANOR.Datalog
         {
             var stream = new MemoryStream();
 
-            var headerBytes = BinaryConverter.GetBytes(BlockHeader, Elronex.Serialization.ByteOrder.LittleEndian);
+            var headerBytes = BinaryConverter.GetBytes(BlockHeader, Elronex.Serialization.ByteOrder.BigEndian);
             stream.Write(headerBytes, 0, headerBytes.Length);
 
             // Throws if Config is null, so a session with no config cannot be exported.

@@ -38,7 +38,7 @@ namespace MIVANOR.Domain
             var messageAndQueryResultTp = ExecuteQuery(_messageHelper.PackFrame(protoBuffer, (ushort) setType,
                 IOLinkRestType.SET));
             var responseCode_CastFrom_Message =
-                ParseQuery(messageAndQueryResultTp.Item1, IOLinkMessageType.RESPONSE_CODE, Result.ParseResult);
+                ParseQuery(messageAndQueryResultTp.Item1, IOLinkMessageType.SIMPLE_RESULT, Result.ParseResult);
             return new Tuple<ResponseCode, Result, QueryResult>(
                 responseCode_CastFrom_Message.Item1, responseCode_CastFrom_Message.Item2,
                 messageAndQueryResultTp.Item2);
@@ -75,9 +75,9 @@ namespace MIVANOR.Domain
             // ReSharper disable once JoinDeclarationAndInitializer
             T data;
             data = null;
-            if (message.TypeId == IOLinkMessageType.RESPONSE_CODE)
+            if (message.TypeId == IOLinkMessageType.SIMPLE_RESULT)
             {
-                response = new ResponseCode(Result.ParseResult(message.MessageData, 0, message.MessageData.Length)
+                response = new ResponseCode((ResponseCode.CodeId) Result.ParseResult(message.MessageData, 0, message.MessageData.Length)
                     .outcome);
             }
             else if (message.TypeId == linkMessageId)
@@ -142,23 +142,23 @@ namespace MIVANOR.Domain
         
         public Tuple<ResponseCode, Result, QueryResult> SetSettings(SystemConfiguration settings)
         {
-            return ReSTSetTemplate(settings, IOLinkMessageType.SAVE_CONFIGURATION);
+            return ReSTSetTemplate(settings, IOLinkMessageType.G1_CONFIGURATION);
         }
 
         public Tuple<ResponseCode, Result, QueryResult> SetTime(UtcTimeUnix time)
         {
-            return ReSTSetTemplate(time, IOLinkMessageType.SELF_TIME);
+            return ReSTSetTemplate(time, IOLinkMessageType.RTC_TIME);
         }
 
 
         public Tuple<ResponseCode, LinkMessage, QueryResult, SystemConfiguration> GetSettings()
         {
-            return ReSTGetTemplate(IOLinkMessageType.SAVE_CONFIGURATION, SystemConfiguration.ParseSystemConfiguration);
+            return ReSTGetTemplate(IOLinkMessageType.G1_CONFIGURATION, SystemConfiguration.ParseSystemConfiguration);
         }
 
         public Tuple<ResponseCode, LinkMessage, QueryResult, TocResponse> GetToc()
         {
-            return ReSTGetTemplate(IOLinkMessageType.LOG_TOC, TocResponse.ParseTocResponse);
+            return ReSTGetTemplate(IOLinkMessageType.G1_TABLE_OF_CONTENTS, TocResponse.ParseTocResponse);
         }
 
         /// <summary>
@@ -166,13 +166,13 @@ namespace MIVANOR.Domain
         /// </summary>
         public Tuple<bool, ResponseCode, QueryResult, LoggedDataResponse> GetLogPartition(LoggedDataRequest request)
         {
-            return TryReSTGetParameteredTemplate(request, IOLinkMessageType.LOGGED_DATA, 
+            return TryReSTGetParameteredTemplate(request, IOLinkMessageType.G1_LOGGED_DATA, 
                 LoggedDataResponse.ParseLoggedDataResponse);
         }
 
         public Tuple<ResponseCode, LinkMessage, QueryResult, UtcTimeUnix> GetTime()
         {
-            return ReSTGetTemplate(IOLinkMessageType.SELF_TIME, UtcTimeUnix.ParseUtcTimeUnix);
+            return ReSTGetTemplate(IOLinkMessageType.RTC_TIME, UtcTimeUnix.ParseUtcTimeUnix);
         }
 
         public Tuple<ResponseCode, LinkMessage, QueryResult, DeviceInfo> GetDeviceInfo()
@@ -185,7 +185,7 @@ namespace MIVANOR.Domain
         /// </summary>
         public Tuple<ResponseCode, Result, QueryResult> ResetG1()
         {
-            return ReSTSetTemplate(new Power {state = Power.STATE.OFF}, IOLinkMessageType.POWER_CONTROL);
+            return ReSTSetTemplate(new Power {state = Power.STATE.OFF}, IOLinkMessageType.POWER);
         }
 
         /// <summary>

@@ -124,7 +124,7 @@ namespace MIVANOR.Domain
                 }
         }
     }
-    private void DataReceived(object sender, BinaryDataReceivedEventArgs e)
+    private void DataReceived(object sender, IO.Bluetooth.BinaryDataReceivedEventArgs e)
     {
         // Receive callbacks are serialized so bytes from overlapping events are fed to the parser
         // in order.
