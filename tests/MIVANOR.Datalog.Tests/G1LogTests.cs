@@ -53,7 +53,7 @@ namespace MIVANOR.Datalog.Tests
         /// Session 5 has a config (pressure sensor 0, motion sensor 1), two periodics and four events; session 7, in a
         /// second block, has no config of its own, one event, then a record with a bad CRC that ends that block.
         /// </summary>
-        internal static byte[] MakeLog()
+        public static byte[] MakeLog()
         {
             var config = new DatalogConfig { sessionID = 5, serialNumber = 4711 };
             config.AddSensorInfoItem(new SensorInfo { sensor = SensorInfo.SensorType.SENSOR_PRESSURE, name = "Cylinder", units = SensorInfo.Unit.UNIT_BAR, decimalPoint = 1, serialNumber = 0 });
