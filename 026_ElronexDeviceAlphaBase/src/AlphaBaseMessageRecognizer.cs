@@ -17,7 +17,7 @@ namespace Elronex.Device.AlphaBase
         /// <returns>
         /// The valid Alphabase message if exists, otherwise null
         /// </returns>
-        public static Byte[] ExtractNextMessage(ref MemoryStream buffer, bool removeBytesRead)
+        public static Byte[] ExtractNextMessage(ref MemoryStream buffer, bool removeBytesRead = true)
         {
             if (buffer.Length < MessageHelper.LeadingBytes.Length + MessageHelper.TrailingBytes.Length)
             {

@@ -14,5 +14,10 @@ namespace Elronex.Device.AlphaBase
         /// A known device was removed.
         /// </summary>
         Removed = 1,
+
+        // Names the add-in uses for the states above.
+        Erected = New,
+        Discovered = New,
+        Disconnected = Removed,
     }
 }

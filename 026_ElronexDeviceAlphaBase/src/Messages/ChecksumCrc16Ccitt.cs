@@ -1,4 +1,4 @@
-using Elronex.Library.Crc;
+using Elronex.ErrorDetection;
 
 namespace Elronex.Device.AlphaBase.Messages
 {
