@@ -2,7 +2,6 @@ namespace Elronex.Library.Extensions
 {
     public enum JoinFilter
     {
-        None,
         NullAndEmpty,
         NullAndWhiteSpace,
         NullOrWhiteSpace = NullAndWhiteSpace
