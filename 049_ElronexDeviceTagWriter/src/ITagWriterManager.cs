@@ -8,5 +8,5 @@ namespace Elronex.Device.TagWriter
     /// </summary>
     public delegate void DeviceStateChanged(DiscoveryState deviceState, FTDI.FT_DEVICE_INFO_NODE device);
 
-    public enum DiscoveryState { New, Removed }
+    public enum DiscoveryState { New, Removed, Arrived = New }
 }

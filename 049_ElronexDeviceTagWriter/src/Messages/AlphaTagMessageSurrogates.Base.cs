@@ -59,7 +59,7 @@ namespace Elronex.Device.TagWriter.Messages
                 }
                 catch
                 {
-                    return TagWriterDeviceResponse.ErrorCode.None;
+                    return TagWriterDeviceResponse.ErrorCode.NONE;
                 }
             }
         }
@@ -122,7 +122,7 @@ namespace Elronex.Device.TagWriter.Messages
             {
                 // Everything from the current position to the end. The CRC and trailer are
                 // excluded below, so the content stream holds only the payload.
-                byte[] streamBytes = stream.ToArray(stream.Position); // all
+                byte[] streamBytes = stream.ToArray(stream.Position, -1); // all
                 contentStream.Write(streamBytes, 0, streamBytes.Length - MessageHelper.TrailingBytes.Length - 2);
                 contentStream.Seek(0, SeekOrigin.Begin);
 

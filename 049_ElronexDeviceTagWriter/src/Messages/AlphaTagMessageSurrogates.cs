@@ -264,7 +264,7 @@ namespace Elronex.Device.TagWriter.Messages
                 }
             }
 
-            return TagWriterDeviceResponse.ErrorCode.None;
+            return TagWriterDeviceResponse.ErrorCode.NONE;
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Elronex.Device.TagWriter.Messages
                 }
                 catch
                 {
-                    return TagWriterDeviceResponse.ErrorCode.Okay;
+                    return TagWriterDeviceResponse.ErrorCode.NONE;
                 }
             }
         }
@@ -117,7 +117,7 @@ namespace Elronex.Device.TagWriter.Messages
 
             using (var contentStream = new MemoryStream())
             {
-                byte[] toArray = stream.ToArray(stream.Position);
+                byte[] toArray = stream.ToArray(stream.Position, -1);
 
                 // Drops the two CRC bytes and the trailing bytes, so only the content is parsed.
                 contentStream.Write(toArray, 0, toArray.Length - MessageHelper.TrailingBytes.Length -2);

@@ -6,7 +6,7 @@ namespace Elronex.Device.TagWriter.Messages
     /// <summary>
     /// Serialization goes through the surrogates, so the stream methods always throw.
     /// </summary>
-    public class TagWriterMessage : Device.Base.Message
+    public class TagWriterMessage : Elronex.Device.Base.Message
     {
         public object Object { get; set; }
 

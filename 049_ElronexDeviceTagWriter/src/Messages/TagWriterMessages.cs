@@ -8,6 +8,8 @@ namespace Elronex.Device.TagWriter.Messages
     {
         IcmTx = 0x03,
         AlphaScout = 0x04,
+        FiehawkM7 = IcmTx,
+        TG1257 = AlphaScout,
     }
 
     #endregion targeting

@@ -61,7 +61,7 @@ namespace Elronex.Device.TagWriter.SpecialMessages
                 // non-OK code; any other unmatched reply ends the request with MsgNotExpected.
                 if (message is TagWriterDeviceResponse response)
                 {
-                    if (response.error_code != TagWriterDeviceResponse.ErrorCode.OK)
+                    if (response.error_code != TagWriterDeviceResponse.ErrorCode.NONE)
                     {
                         ErrorOccurred = true;
                         ErrorResponse = response;

@@ -66,7 +66,7 @@ namespace Elronex.Device.TagWriter.SpecialMessages
                     result.firmware_build = ((AlphaScoutSettingsResponse)specialMessage.ResponseMessage).firmware_build;
                     result.firmware_release = ((AlphaScoutSettingsResponse)specialMessage.ResponseMessage).firmware_release;
                     result.serial_id = ((AlphaScoutSettingsResponse)specialMessage.ResponseMessage).serial_id;
-                    result.unit_type = ((AlphaScoutSettingsResponse)specialMessage.ResponseMessage).unit_type;
+                    result.unit_type = (AlphaScoutConfigurationResponse.UnitType)((AlphaScoutSettingsResponse)specialMessage.ResponseMessage).unit_type;
                     result.instrument_id = ((AlphaScoutSettingsResponse)specialMessage.ResponseMessage).instrument_id;
                 }
 

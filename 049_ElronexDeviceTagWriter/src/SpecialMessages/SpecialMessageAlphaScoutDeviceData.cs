@@ -64,7 +64,7 @@ namespace Elronex.Device.TagWriter.SpecialMessages
                     response.firmware_build = ((AlphaScoutSettingsResponse)specialMessage.ResponseMessage).firmware_build;
                     response.firmware_release = ((AlphaScoutSettingsResponse)specialMessage.ResponseMessage).firmware_release;
                     response.serial_id = ((AlphaScoutSettingsResponse)specialMessage.ResponseMessage).serial_id;
-                    response.unit_type = ((AlphaScoutSettingsResponse)specialMessage.ResponseMessage).unit_type;
+                    response.unit_type = (AlphaScoutDeviceDataResponse.UnitType)((AlphaScoutSettingsResponse)specialMessage.ResponseMessage).unit_type;
                     response.instrument_id = ((AlphaScoutSettingsResponse)specialMessage.ResponseMessage).instrument_id;
                 }
 

@@ -119,7 +119,7 @@ namespace Elronex.Device.TagWriter.SpecialMessages
                         // type, 0x10, 0x20].
                         crcPartialBuffer = response.data.ToList();
                         crcPartialBuffer.Insert(0, (byte)dataPagesResponse.instrument_id);
-                        crcPartialBuffer.Insert(1, (byte)MessageType.AlphaScoutCommandResponseDataPages);
+                        crcPartialBuffer.Insert(1, (byte)AlphaScoutMessageCommand.ResponseDataPages);
                     }
                 }
 

@@ -72,7 +72,7 @@ namespace Elronex.Device.TagWriter.SpecialMessages
             {
                 Request = typeof(AlphaScoutLastingTimeForFirefighterNameRequest),
                 Response = typeof(AlphaScoutLastingTimeForFirefighterNameResponse),
-                RequestMessage = () => new AlphaScoutLastingTimeForFirefighterNameRequest { instrument_id = _message.instrument_id, lasting_time = _message.lasting_time }
+                RequestMessage = () => new AlphaScoutLastingTimeForFirefighterNameRequest { instrument_id = _message.instrument_id, lasting_time = (AlphaScoutLastingTimeForFirefighterNameRequest.LastingTime)_message.lasting_time }
             });
 
             SpecialMessages.Add(new SpecialMessageItem
@@ -98,7 +98,7 @@ namespace Elronex.Device.TagWriter.SpecialMessages
                 {
                     Request = typeof(AlphaScoutRedundantAlarmRequest),
                     Response = typeof(AlphaScoutRedundantAlarmResponse),
-                    RequestMessage = () => new AlphaScoutRedundantAlarmRequest { instrument_id = _message.instrument_id, enable_mode = _message.enable_mode }
+                    RequestMessage = () => new AlphaScoutRedundantAlarmRequest { instrument_id = _message.instrument_id, autosleep = (AlphaScoutRedundantAlarmRequest.AutoSleep)_message.auto_sleep, display = (AlphaScoutRedundantAlarmRequest.DefaultDisplay)_message.default_display, pairing = (AlphaScoutRedundantAlarmRequest.Pairing)_message.pairing }
                 });
             }
 
@@ -124,7 +124,7 @@ namespace Elronex.Device.TagWriter.SpecialMessages
             {
                 Request = typeof(AlphaScoutTimeRemainingCalculationRequest),
                 Response = typeof(AlphaScoutTimeRemainingCalculationResponse),
-                RequestMessage = () => new AlphaScoutTimeRemainingCalculationRequest { instrument_id = _message.instrument_id, calc_pressure_point = _message.calc_pressure_point }
+                RequestMessage = () => new AlphaScoutTimeRemainingCalculationRequest { instrument_id = _message.instrument_id, calc_pressure_point = (AlphaScoutTimeRemainingCalculationRequest.CalcPressurePoint)_message.calc_pressure_point }
             });
 
             if (_device == TargetDevice.IcmTx)
@@ -133,7 +133,7 @@ namespace Elronex.Device.TagWriter.SpecialMessages
                 {
                     Request = typeof(AlphaScoutCylinderTypeRequest),
                     Response = typeof(AlphaScoutCylinderTypeResponse),
-                    RequestMessage = () => new AlphaScoutCylinderTypeRequest { instrument_id = _message.instrument_id, cylinder_type = _message.cylinder_type }
+                    RequestMessage = () => new AlphaScoutCylinderTypeRequest { instrument_id = _message.instrument_id, cylinder_type = (AlphaScoutCylinderTypeRequest.CylinderType)_message.cylinder_type }
                 });
             }
         }

@@ -3,7 +3,7 @@ using System;
 
 namespace Elronex.Device.TagWriter.SpecialMessages
 {
-    public enum SpecialMessageItemState { Pending, Requested, Completed }
+    public enum SpecialMessageItemState { Pending, Requested, Completed, NotRequested = Pending }
 
     internal interface ISpecialMessage
     {
