@@ -86,6 +86,8 @@ namespace Elronex.AlphaService.Networking
       incoming = 0,
             [ProtoEnum(Name = @"outgoing", Value = 1)]
       outgoing = 1,
+      Inbound = incoming,
+      Outbound = outgoing,
     }
 
     [ProtoContract(Name = @"PeerItemState")]

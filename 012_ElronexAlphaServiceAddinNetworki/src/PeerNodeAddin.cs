@@ -1,5 +1,7 @@
 using System;
+#if ALPHASERVICE_DATABASE
 using Elronex.AlphaService.Database;
+#endif
 using Elronex.AlphaService.Networking.Peer;
 using Elronex.Library;
 using Elronex.ServiceBus;
@@ -48,6 +50,7 @@ namespace Elronex.AlphaService.Addin.Networking
                 // run, its first call replaces this cached value with Environment.MachineName.
                 lock (_lockObject)
                 {
+#if ALPHASERVICE_DATABASE
                     using (var repositoryGlobalSetting = new DatabaseRepository<GlobalSetting>())
                     {
                         repositoryGlobalSetting.UpdateValue(
@@ -55,6 +58,9 @@ namespace Elronex.AlphaService.Addin.Networking
                             MachineName,
                             _humanReadableMachineName = String.IsNullOrWhiteSpace(value) ? null : value);
                     }
+#else
+                    _humanReadableMachineName = String.IsNullOrWhiteSpace(value) ? null : value;
+#endif
                 }
             }
         }

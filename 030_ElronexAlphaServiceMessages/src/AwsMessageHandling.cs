@@ -6,6 +6,8 @@ namespace Elronex.AlphaService.Messages
         /// Selects how AWS messages are handled.
         /// </summary>
         Generic,
-        Specialized
+        Specialized,
+        OnLocalControllerMessages,
+        Routed
     }
 }

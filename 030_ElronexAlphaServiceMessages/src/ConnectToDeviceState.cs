@@ -25,6 +25,15 @@ namespace Elronex.AlphaService.Messages
         DEVICE_NOT_FOUND = 4,
 
         [ProtoEnum(Name = "DEVICE_ALREADY_BLOCKED", Value = 5)]
-        DEVICE_ALREADY_BLOCKED = 5
+        DEVICE_ALREADY_BLOCKED = 5,
+
+        // Names the device parts and the client use for the same wire values.
+        Unknown = UNKNOWN, Undefined = UNKNOWN,
+        Ok = SUCCESS, Success = SUCCESS, Successful = SUCCESS, Connected = SUCCESS, DeviceConnectMessageAccepted = SUCCESS,
+        Failed = FAILED, Error = FAILED, ConnectError = FAILED, FatalError = FAILED, Connection_Failure = FAILED,
+        Rejected = REJECTED,
+        NotFound = DEVICE_NOT_FOUND, DeviceNotConnected = DEVICE_NOT_FOUND, DoesNotExist = DEVICE_NOT_FOUND, NoFreeTagWriter = DEVICE_NOT_FOUND,
+        Blocked = DEVICE_ALREADY_BLOCKED, Blocked_By_Other_Platform = DEVICE_ALREADY_BLOCKED, DeviceAlreadyConnected = DEVICE_ALREADY_BLOCKED,
+        AlreadyConnected = DEVICE_ALREADY_BLOCKED, DeviceAlreadyInUse = DEVICE_ALREADY_BLOCKED, TagWriterInUse = DEVICE_ALREADY_BLOCKED
     }
 }

@@ -5,6 +5,8 @@ namespace Elronex.AlphaService.Messages
         /// <summary>
         /// This is the only direction defined.
         /// </summary>
-        ToLocalNetwork
+        ToLocalNetwork,
+        None,
+        Default = ToLocalNetwork
     }
 }

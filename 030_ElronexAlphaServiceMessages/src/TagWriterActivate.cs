@@ -18,6 +18,12 @@ namespace Elronex.AlphaService.Messages
         M1_SLS = 2,
         
         [ProtoEnum(Name = "QUERY", Value = 3)]
-        QUERY = 3
+        QUERY = 3,
+
+        // Names the add-ins and the client use for the same wire values.
+        Inactive = UNDEFINED,
+        UP = G1, Eranio = G1,
+        SLS = M1_SLS, EraX = M1_SLS,
+        Query = QUERY
     }
 }

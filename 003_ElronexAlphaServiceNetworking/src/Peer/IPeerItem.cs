@@ -7,7 +7,10 @@ namespace Elronex.AlphaService.Networking.Peer
         New,
         Authenticating,
         Connected,
-        Disconnected
+        Disconnected,
+        Active = Connected,
+        Authenticated = Connected,
+        ReceiverAuthenticating = Authenticating
     }
 
     /// <summary>

@@ -20,7 +20,9 @@ namespace Elronex.AlphaService.Networking.Peer
 
 		private IPeerNode _node;
 
-		private PeerItemState _state;
+		// A new item has not authenticated yet: an incoming link must accept the remote's first
+		// 'authenticate' (see HandleAuthenticateMessage).
+		private PeerItemState _state = PeerItemState.Disconnected;
 
 		private bool _isClient;
 

@@ -418,7 +418,7 @@ namespace Elronex.AlphaService.Networking.Peer
     private static bool HasLocalNetworkAttribute(IExtensible message)
     {
       var attribute = message.GetType().GetAttribute<NetworkIgnoreMessageAttribute>();
-      return attribute == null || attribute.IgnoreDirection == IgnoreDirection.None;
+      return attribute == null || attribute.IgnoreDirection == NetworkIgnoreDirection.None;
     }
 
     private static bool IsMessageForwardedFromCloud(IMessageArgs args)

@@ -6,6 +6,9 @@ namespace Elronex.AlphaService.Messages.Helper
     {
         UtcAndSec, // Convert to UTC and back on serialize/deserialize. Granularity of seconds 
         Legacy,    // No UTC conversion and granularity of ticks
+        Utc = UtcAndSec,
+        DateTime = Legacy,
+        LocalTime = Legacy,
     }
     
     public static class ProtoBufExtensions
@@ -59,7 +62,7 @@ namespace Elronex.AlphaService.Messages.Helper
         /// <summary>
         /// Null, empty and all-zero bytes all yield null.
         /// </summary>
-        public static Guid? ToNullableGuid(byte[] bytes)
+        public static Guid? ToNullableGuid(this byte[] bytes)
         {
             if (bytes == null || bytes.Length == 0)
             {

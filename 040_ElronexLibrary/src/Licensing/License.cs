@@ -1,0 +1,51 @@
+namespace Elronex.Library.Licensing
+{
+    public class License : IAlphaControlLicense
+    {
+        private bool _isKeyValidated;
+
+        public string Name { get; set; }
+        public int MaxVersion { get; set; }
+        public LicenseTypes? LicenseType { get; set; }
+        public Regioncodes? Regioncode { get; set; }
+        public DeviceTypes? SupportedDevices { get; set; }
+        public int DaysLeft { get; set; }
+        public string Link { get; set; }
+
+        /// <summary>
+        /// Only a licence whose key passed IsLicenseKeyValid is valid; setting its fields does not
+        /// make it so.
+        /// </summary>
+        public bool IsValid
+        {
+            get { return _isKeyValidated && LicenseType.HasValue; }
+        }
+
+        /// <summary>
+        /// The algorithm that ties a key to name, version, type, region and devices is not part
+        /// of this code base, so no key can be verified: every key is refused.
+        /// </summary>
+        public bool IsLicenseKeyValid(string key)
+        {
+            _isKeyValidated = false;
+            return _isKeyValidated;
+        }
+
+        public void CopyFrom(IAlphaControlLicense license)
+        {
+            if (license == null)
+            {
+                return;
+            }
+
+            Name = license.Name;
+            MaxVersion = license.MaxVersion;
+            LicenseType = license.LicenseType;
+            Regioncode = license.Regioncode;
+            SupportedDevices = license.SupportedDevices;
+            DaysLeft = license.DaysLeft;
+            Link = license.Link;
+            _isKeyValidated = license.IsValid;
+        }
+    }
+}
