@@ -64,8 +64,8 @@ namespace Elronex.AlphaService.Networking.Integration.Tests
             // id is left at its default, so this covers an empty id.
             senderBus.Send(new PeerAuthenticate());
 
-            // A rejected peer stays in Authenticating and does not move on to any other state.
-            Assert.AreEqual(PeerItemState.Authenticating, peerItem.State);
+            // A rejected peer link is closed.
+            Assert.AreEqual(PeerItemState.Disconnected, peerItem.State);
          }
 
          Assert.IsNotNull(receivedResponse);
@@ -98,7 +98,7 @@ namespace Elronex.AlphaService.Networking.Integration.Tests
                id = "myNode",
             });
 
-            Assert.AreEqual(PeerItemState.Authenticating, peerItem.State);
+            Assert.AreEqual(PeerItemState.Disconnected, peerItem.State);
          }
 
          Assert.IsNotNull(receivedResponse);
@@ -135,7 +135,7 @@ namespace Elronex.AlphaService.Networking.Integration.Tests
                id = "myUnknownNode",
             });
 
-            Assert.AreEqual(PeerItemState.Authenticating, peerItem.State);
+            Assert.AreEqual(PeerItemState.Disconnected, peerItem.State);
          }
 
          Assert.IsNotNull(receivedResponse);

@@ -1,13 +1,13 @@
 using System;
+using System.IO;
+using System.Reflection;
+using Elronex.AlphaService.Messages;
+using ProtoBuf;
 
 using Moq;
 
 using Elronex.AlphaService.Networking.Peer;
-using Elronex.AlphaService.Networking.PeerRepository;
 using Elronex.ServiceBus;
-using Elronex.AlphaService.Networking.Port;
-using Elronex.AlphaService.Networking.Protocol;
-using Elronex.AlphaService.Networking.Utils;
 
 using NLog;
 
@@ -22,6 +22,25 @@ namespace Elronex.AlphaService.Networking.Integration.Tests
         
         public TcpClientServiceBus ServiceBus { get; private set; }
         public MessageQueueSyncForUnitTests MessageQueue { get; private set; }
+
+        /// <summary>
+        /// The item talks to its remote end over a TCP bus on a stream pair: it writes to
+        /// sendBuffer and reads receiveBuffer. The bus queue runs only on ForceReceive.
+        /// </summary>
+        public PeerItemWrapper( IPeerNode node, string id, Stream sendBuffer, Stream receiveBuffer )
+        {
+            // The link serializer of the peer network (see AutoDiscoveryBase.BuildItem).
+            var serializer = new Elronex.AlphaService.Messages.Serializer();
+            serializer.AppendProtoBufsFromAssembly( Assembly.GetAssembly( typeof( PeerAuthenticate ) ) );
+
+            var queueFactory = new MessageQueueSyncForUnitTestsFactory();
+            this.ServiceBus = new TcpClientServiceBus( new StreamTcpClient( id, sendBuffer, receiveBuffer ), new TcpSerializer( serializer ), queueFactory );
+            this.ServiceBus.Subscribe<IExtensible>();
+            this.ServiceBus.Subscribe<RawMessage>();
+            this.MessageQueue = queueFactory.Queue;
+
+            this.Item = new PeerItem( id, this.ServiceBus, node, new PeerNaming() );
+        }
 
         /// <summary>
         /// Nulling Item makes repeated Dispose calls harmless.
@@ -46,6 +65,16 @@ namespace Elronex.AlphaService.Networking.Integration.Tests
         }
     }
 
+    public class MessageQueueSyncForUnitTestsFactory : IMessageQueueFactory
+    {
+        public MessageQueueSyncForUnitTests Queue { get; private set; }
+
+        public IMessageQueue CreateMessageQueue( string name, Logger logger )
+        {
+            return this.Queue = new MessageQueueSyncForUnitTests( name, logger );
+        }
+    }
+
     public class MessageQueueSyncForUnitTests : MessageQueueSync
     {
         public MessageQueueSyncForUnitTests( string name, Logger logger )
@@ -56,7 +85,7 @@ namespace Elronex.AlphaService.Networking.Integration.Tests
         /// Exposes the protected base OnIdle so tests can drain the queue on demand instead of
         /// waiting for an idle cycle.
         /// </summary>
-        public void OnIdle()
+        public new void OnIdle()
         {
             base.OnIdle();
         }

@@ -69,7 +69,7 @@ namespace Elronex.Library {
     /// expression.
     /// </summary>
     public TAdd Add<TAdd>(TAdd item) where TAdd : T {
-      Add((T) item);
+      base.Add((T) item);
       return item;
     }
   }

@@ -39,7 +39,7 @@ namespace Elronex.AlphaService.Networking.AutoDiscovery
     {
       var factory = _serviceLocator.Resolve<IAutoDiscoveryFactory>();
 
-      var serializer = new Serializer();
+      var serializer = new Messages.Serializer();
       serializer.AppendProtoBufsFromAssembly(Assembly.GetAssembly(typeof(PeerAuthenticate)));
       // Ping and rename messages are removed from the peer TCP serializer, so these types are not
       // carried over TCP links.

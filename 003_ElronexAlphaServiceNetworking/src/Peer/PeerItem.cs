@@ -20,9 +20,7 @@ namespace Elronex.AlphaService.Networking.Peer
 
 		private IPeerNode _node;
 
-		// A new item has not authenticated yet: an incoming link must accept the remote's first
-		// 'authenticate' (see HandleAuthenticateMessage).
-		private PeerItemState _state = PeerItemState.Disconnected;
+		private PeerItemState _state;
 
 		private bool _isClient;
 
@@ -156,15 +154,15 @@ namespace Elronex.AlphaService.Networking.Peer
 		}
 
 		/// <summary>
-		/// Disconnected means an incoming connection, where the remote node speaks first and this
-		/// item answers with its own authenticate. Authenticating means this side has already sent
-		/// its authenticate. Any other state closes the link.
+		/// New means an incoming connection, where the remote node speaks first and this item
+		/// answers with its own authenticate. Authenticating means this side has already sent its
+		/// authenticate. Any other state closes the link.
 		/// </summary>
 		private void HandleAuthenticateMessage(IMessageArgs args, PeerAuthenticate msg)
 		{
-			// State.Disconnected -> is incoming connection (did not send 'authenticate' message before)
+			// State.New -> is incoming connection (did not send 'authenticate' message before)
 			// PeerItemState.Authenticating -> already connected while sending 'authenticate' to remote node 
-			if (State != PeerItemState.Disconnected && State != PeerItemState.Authenticating)
+			if (State != PeerItemState.New && State != PeerItemState.Authenticating)
 			{
 				Logger.Warn("{0}: Authentication message received while in wrong state ({1}) -> Closing", Id, State);
 
@@ -204,7 +202,7 @@ namespace Elronex.AlphaService.Networking.Peer
 
 				// The incoming side replies with its own authenticate and only becomes Connected
 				// when the remote's accept arrives.
-				if (State == PeerItemState.Disconnected)
+				if (State == PeerItemState.New)
 				{
 					if (Id == null)
 						Id = msg.id;

@@ -12,6 +12,7 @@ namespace Elronex.AlphaService
 	using Elronex.AlphaService.Messages;
 	using Elronex.AlphaService.Messages.Internal;
 	using Elronex.Library;
+	using Elronex.Library.Extensions;
 	using Elronex.Library.Licensing;
 	using Elronex.Library.Settings;
 	using Elronex.Library.Threading;
