@@ -108,7 +108,7 @@ namespace Elronex.Library.Licensing
         /// </summary>
         public LicensingRegistryInfoReturnCode RegisterLicense(RegistryInfo registryInfo)
         {
-            return RunElevated(Computer.ProcessStartInfoArgs.register, registryInfo.GenerateRegistryData());
+            return RunElevated(Computer.ProcessStartInfoArgs.Register, registryInfo.GenerateRegistryData());
         }
 
         public LicensingRegistryInfoReturnCode SetRegistryInfo(RegistryInfo registryInfo)
