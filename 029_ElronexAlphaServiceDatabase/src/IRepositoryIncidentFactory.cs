@@ -5,6 +5,6 @@ namespace Elronex.AlphaService.Database {
         /// Each flag sets the matching Entity Framework context option on the repository it
         /// creates.
         /// </summary>
-        IRepositoryIncident Create(bool lazy, bool detectChanges, bool validateOnSave);
+        IRepositoryIncident Create(bool readOnly, bool autoDetectChanges, bool reuseRepositories);
     }
 }

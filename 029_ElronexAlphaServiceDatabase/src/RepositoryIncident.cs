@@ -13,9 +13,9 @@ namespace Elronex.AlphaService.Database
     /// </summary>
     public class RepositoryIncidentFactory : IRepositoryIncidentFactory
     {
-        public IRepositoryIncident Create(bool lazy, bool detectChanges, bool validateOnSave)
+        public IRepositoryIncident Create(bool readOnly, bool autoDetectChanges, bool reuseRepositories)
         {
-            return new RepositoryIncident(lazy, detectChanges, validateOnSave);
+            return new RepositoryIncident(readOnly, autoDetectChanges, reuseRepositories);
         }
     }
 

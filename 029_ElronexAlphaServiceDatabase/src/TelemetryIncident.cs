@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Transactions;
-using Elronex.AlphaService.Database.Entity;
-using Elronex.AlphaService.Database.Repository;
 using Elronex.Library;
 using Elronex.Library.Extensions;
 using NLog;
-using Incident = Elronex.AlphaService.Database.Entity.Incident;
 
 namespace Elronex.AlphaService.Database
 {

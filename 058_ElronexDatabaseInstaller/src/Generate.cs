@@ -164,8 +164,8 @@ namespace Elronex.Database.Installer {
       switch (dataType.SqlDataType) {
       case SqlDataType.Char:
       case SqlDataType.NChar:
-      case SqlDataType.Varchar:
-      case SqlDataType.NVarchar:
+      case SqlDataType.VarChar:
+      case SqlDataType.NVarChar:
       case SqlDataType.Binary:
       case SqlDataType.VarBinary: {
           sw.Write(", MaxLength = ");
@@ -219,7 +219,7 @@ namespace Elronex.Database.Installer {
       }
     }
 
-    internal static Table GetTableInfo(Database db, string name) {
+    internal static Table GetTableInfo(Microsoft.SqlServer.Management.Smo.Database db, string name) {
       var table = new Table {
         Name = name
       };

@@ -290,5 +290,10 @@ namespace Elronex.Database.Installer
         /// Descending.
         /// </summary>
         Desc,
+
+        /// <summary>
+        /// Ascending, the name the table definitions use.
+        /// </summary>
+        Ascending = Asc,
     }
 }

@@ -1,7 +1,7 @@
+using Microsoft.SqlServer.Management.Smo;
+
 namespace Elronex.Database.Installer.Database.TableDefinition
 {
-
-  using Microsoft.SqlServer.Management.Smo;
 
   /// <summary>
   /// Defines the AlarmSetting table and its seed rows.

@@ -1,4 +1,3 @@
-using Elronex.A2Service.Database;
 using Microsoft.SqlServer.Management.Smo;
 using System;
 
