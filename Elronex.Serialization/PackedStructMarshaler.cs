@@ -6,12 +6,13 @@ namespace Elronex.Serialization
 {
     /// <summary>
     /// Packs a struct's fields in declaration order with no padding, each integer field in the
-    /// given byte order.
+    /// given byte order. Backing fields of auto-properties are not on the wire.
     /// </summary>
     public class PackedStructMarshaler<T> where T : struct
     {
         private static readonly FieldInfo[] Fields = typeof(T)
             .GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .Where(f => !f.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
             .OrderBy(f => f.MetadataToken)
             .ToArray();
 

@@ -32,7 +32,15 @@ namespace ApplicationLayer
             FailedImageCheck,
             CommunicationsFailure,
             ProtocolValidationFailure,
-            UserAborted
+            UserAborted,
+            /// <summary>Several updates (MultipleBootApp): at least one did not pass.</summary>
+            Failed,
+            // The names the G1 and M1 firmware updaters read.
+            NoError_Passed = Passed, Error_BootFailed = Failed, Error_VersionInvaslid = FailedImageCheck,
+            Error_Cancelled = UserAborted, Error_VerReject = ApplicationVersionMismatch,
+            Error_MapRejection = TargetVersionMismatch, Error_TimedOut = CommunicationsFailure,
+            kPass = Passed, kFail = FailedImageCheck, kProcFail = FailedWhileProgramming, kScbaCmdFail = Failed,
+            kComFail = CommunicationsFailure, kCancel = UserAborted, kUnknown = Unknown
         }
 
         protected BootApp(ILogger logger)
@@ -51,7 +59,7 @@ namespace ApplicationLayer
         }
 
         public bool Completed { get; protected set; }
-        public BootResults Results { get; private set; }
+        public BootResults Results { get; protected set; }
 
         public abstract ManualResetEvent StartBootProc();
 

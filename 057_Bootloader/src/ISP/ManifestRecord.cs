@@ -130,6 +130,7 @@ namespace ISP {
       FILL_PATTERN_UNSET = 0,
       PATTERN_FF = 1,
       PATTERN_00 = 2,
+      NO_PATTERN = FILL_PATTERN_UNSET,
     }
     /// <summary>
     /// Field numbers form the wire tag as (field &lt;&lt; 3) | wire type. Changing one breaks
