@@ -112,7 +112,7 @@ namespace Elronex.AlphaService.Telemetry
 
                 if (currentTeam != null)
                 {
-                    currentTeam.RemoveDevicesAndUpdate(timestamp, icm.Id);
+                    currentTeam.RemoveDevicesAndUpdate(timestamp, new[] { icm.Id });
 
                     // A team left with no devices is removed from the telemetry entirely.
                     if (!currentTeam.Devices.Any())
@@ -124,12 +124,12 @@ namespace Elronex.AlphaService.Telemetry
                 var currentDistributors = telemetry.GetSectorOfIcm(icm);
                 if (currentDistributors != null)
                 {
-                    currentDistributors.RemoveDevicesAndUpdate(timestamp, icm.Id);
+                    currentDistributors.RemoveDevicesAndUpdate(timestamp, new[] { icm.Id });
                 }
 
                 // The Contains check keeps a device from being added twice to the same team.
                 if (targetTeam != null && !targetTeam.Devices.Contains(icm.Id))
-                    targetTeam.AddDevicesAndUpdate(timestamp, icm.Id);
+                    targetTeam.AddDevicesAndUpdate(timestamp, new[] { icm.Id });
 
                 // A team whose id is Guid.Empty counts as no team, so the ICM is given a null team
                 // id.
@@ -139,7 +139,7 @@ namespace Elronex.AlphaService.Telemetry
                 {
                     if (currentSector != null && !currentSector.Devices.Contains(icm.Id))
                     {
-                        currentSector.AddDevicesAndUpdate(timestamp, icm.Id);
+                        currentSector.AddDevicesAndUpdate(timestamp, new[] { icm.Id });
                     }
                 }
                 else
@@ -351,7 +351,7 @@ namespace Elronex.AlphaService.Telemetry
                 var currentDistributors2 = telemetry.GetSectorOfLunar(lunar);
                 if (currentDistributors2 != null)
                 {
-                    currentDistributors2.RemoveDevicesAndUpdate(timeStamp, lunar.Id);
+                    currentDistributors2.RemoveDevicesAndUpdate(timeStamp, new[] { lunar.Id });
                 }
 
                 // Fügt Lunar zum einem neuen Team hinzu

@@ -24,7 +24,9 @@ namespace Elronex.AlphaService.Telemetry
         /// <summary>
         /// Data received by LAN-Backup and Cloud
         /// </summary>
-        Both = LocalNetwork | CloudConnection
+        Both = LocalNetwork | CloudConnection,
+        Local = LocalNetwork,
+        Cloud = CloudConnection
         #endregion
     }
 }

@@ -7,18 +7,6 @@ using System.ComponentModel;
 
 namespace Elronex.AlphaService.Telemetry.Devices
 {
-	/// <summary>
-	/// Extra equipment an ICM can carry; each value has a matching Has timestamp on IIcm.
-	/// </summary>
-	public enum IcmAddableDevices
-	{
-		Tic,
-		Escape,
-		Secondman,
-		Portable,
-		ChemicalProtectionSuite
-	}
-
     /// <summary>
     /// Wearer unit carrying the team, alarm, evacuation, PAR check and breathing state and time,
     /// and attached equipment.

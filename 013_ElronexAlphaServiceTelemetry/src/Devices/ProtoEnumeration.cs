@@ -29,7 +29,11 @@ namespace Elronex.AlphaService.Telemetry.Devices
 		StartedBreathing,
 		OnLocation,
 		OnWayBack,
-		Finished
+		Finished,
+		Acknowledged,
+		SetForDeletion,
+		Available,
+		WasOnLocation
 	}
 
 	/// <summary>

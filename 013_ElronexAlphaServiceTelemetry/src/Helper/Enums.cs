@@ -6,7 +6,12 @@ namespace Elronex.AlphaService.Telemetry.Helper
 	public enum CloneType
 	{
 		Shallow,
-		Deep
+		Deep,
+		Complete = Deep,
+		CompleteTeam = Deep,
+		NoTeams,
+		DeepNoNotifications,
+		OnlyConfiguration
 	}
 
 	/// <summary>

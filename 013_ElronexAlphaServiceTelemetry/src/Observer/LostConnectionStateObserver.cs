@@ -221,7 +221,7 @@ namespace Elronex.AlphaService.Telemetry.Observer
       if (telemetryNode == null)
         return;
 
-      var telemetryState = Telemetry.GetTelemetryState(telemetryNode);
+      var telemetryState = Telemetry.GetTelemetryState(new[] { telemetryNode });
       Telemetry.ServiceBus.Send(new Messages.Internal.TelemetryNodeState { TelemetryState = telemetryState });
     }
   }

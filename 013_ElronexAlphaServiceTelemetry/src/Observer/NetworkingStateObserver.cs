@@ -7,7 +7,6 @@ namespace Elronex.AlphaService.Telemetry.Observer
     using System.ComponentModel;
     using System.Linq;
 
-    using global::Elronex.AlphaService.Telemetry.Team;
     using global::Elronex.AlphaService.Telemetry.Telemetry;
     using global::Elronex.Library;
     using global::Elronex.Library.Extensions;

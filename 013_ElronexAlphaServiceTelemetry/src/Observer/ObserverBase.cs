@@ -6,7 +6,6 @@ namespace Elronex.AlphaService.Telemetry.Observer
     using System;
     
     using global::Elronex.AlphaService.Telemetry.Devices;
-    using global::Elronex.AlphaService.Telemetry.Team;
     using global::Elronex.AlphaService.Telemetry.Telemetry;
     using global::Elronex.Library;
     using global::Elronex.Library.Extensions;

@@ -40,7 +40,7 @@ namespace Elronex.AlphaService.Telemetry.Devices.BaseStations
 		{
 			_id = new Guid(protoBuf.guid);
 			CreatedAt = protoBuf.created_at.ToDateTime();
-			Severity = (AlphaService.Telemetry.Severity)protoBuf.severity;
+			Severity = (Devices.Severity)protoBuf.severity;
 			NotificationType = (BaseStationNotificationType)protoBuf.notification_type;
 			ConfirmedAt = protoBuf.confirmed_at.ToNullableDateTime();
 			NotificationConfirmer confirmer = null;

@@ -17,7 +17,9 @@ namespace Elronex.AlphaService.Telemetry.Devices.BaseStations
 	public enum AlphaBaseLogonState
 	{
 		LogonPending,
-		LogonCompleted
+		LogonCompleted,
+		NotLoggedOn = LogonPending,
+		Connected = LogonPending
 	}
 
 	public enum AlphaBasePowerSupply

@@ -2,7 +2,7 @@ using Elronex.AlphaService.Telemetry.Messages;
 using Elronex.AlphaService.Telemetry.Services;
 using Elronex.AlphaService.Telemetry.Helper;
 using ProtoBuf;
-using Elronex.Device.AlphaBase.Messages.IcmStatus;
+using static Elronex.Device.AlphaBase.Messages.IcmStatus;
 using Elronex.AlphaService.Messages.Helper;
 using Elronex.Library;
 using Elronex.Library.Extensions;

@@ -63,7 +63,7 @@ namespace Elronex.AlphaService.Telemetry.Devices.Peripherals
             // The Guid constructor throws if the message's guid is not exactly 16 bytes.
             _id = new Guid(protoBuf.guid);
             this.CreatedAt = protoBuf.created_at.ToDateTime();
-            this.Severity = (Enums.Severity)protoBuf.severity;
+            this.Severity = (Severity)protoBuf.severity;
             // A notification type that cannot be converted falls back to Unknown instead of
             // aborting the whole update.
             try

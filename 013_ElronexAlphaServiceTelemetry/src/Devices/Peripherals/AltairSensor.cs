@@ -5,7 +5,7 @@ namespace Elronex.AlphaService.Telemetry.Devices.Peripherals
     using System;
     using ProtoBuf;
     using Elronex.AlphaService.Telemetry.Helper;
-    using Elronex.Device.AlphaBase.Messages.IcmStatus;
+    using static Elronex.Device.AlphaBase.Messages.IcmStatus;
     using Elronex.Library.Extensions;
     using Elronex.AlphaService.Messages.Helper;
     using System.Collections.Generic;
@@ -125,7 +125,7 @@ namespace Elronex.AlphaService.Telemetry.Devices.Peripherals
             {
                 gas_type = GasType.ToProtoBuf(),
                 raw_value = RawValue,
-                alarm_status = AlarmStatus
+                alarm_status = (TelemetryStateAltairSensorAlarm)AlarmStatus
             };
         }
 

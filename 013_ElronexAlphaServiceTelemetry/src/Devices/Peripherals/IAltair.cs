@@ -10,7 +10,9 @@ namespace Elronex.AlphaService.Telemetry.Devices.Peripherals
 		ConfigurationMissing,
 		WarmUpMode,
 		Measuring,
-		Calibrating
+		Calibrating,
+		Unknown = ConfigurationMissing,
+		Measure = Measuring
 	}
 
 	public interface IAltair : IPeripheral

@@ -14,7 +14,6 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
     using Messages;
     using AlphaService.Messages;
     using Telemetry;    
-    using Constants = MessageConstants;
     using Elronex.AlphaService.Telemetry.Observer;
     using Elronex.Library;
     using Elronex.Library.Extensions;
@@ -780,7 +779,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
         /// <param name="device_features">The device features.</param>
         private void ApplyDeviceFeaturesToIcm(IIcm icm, IcmSerialNumberAndSettingsResponse.icm_device_type deviceType, int device_features)
         {
-            icm.DeviceType = deviceType;
+            icm.DeviceType = (TelemetryStateIcmDeviceType)deviceType;
             icm.DeviceFeatures = device_features;
 
             // Feature bits only count for specific device types. A bit that is set on any other

@@ -106,7 +106,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
         {
             // Only the RemoteAlphaMitter function gets a transmitter peripheral; a transmitter is
             // created only once a status arrives without a disturbed connection.
-            if (icm.Function == Function.RemoteAlphaMitter)
+            if (icm.Function == TelemetryStateIcmFunction.NORMAL)
             {
                 var alphaMitter = icm.Peripherals.FirstOfTypeOrNull<IAlphaMitter>();
                 if (message.AlarmStatus.Contains(IcmStatusFlag.AlphaMitterConnectionDisturbed))
@@ -132,7 +132,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
         {
             // Pressure is taken from the message only for a non-linked device whose transmitter is
             // connected, and other readings are ignored.
-            if (icm.Function == Function.RemoteAlphaMitter && !icm.IsCompanionLinked &&
+            if (icm.Function == TelemetryStateIcmFunction.NORMAL && !icm.IsCompanionLinked &&
                 icm.Peripherals.Any<IAlphaMitter>(peripheral => peripheral.IsConnected))
             {
                 var cylinder = icm.Peripherals.FirstOfTypeOrNull<ICylinder>();

@@ -115,7 +115,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
                     alphaScout.IncidentStatePhysicalDevice = alphaScout.IncidentState;
                 }
 
-                alphaScout.IncidentState = message.IncidentState;
+                alphaScout.SetIncidentState(message.IncidentState);
             }
             else if (icm is IVirtualIcm virtualAlphaScout)
             {

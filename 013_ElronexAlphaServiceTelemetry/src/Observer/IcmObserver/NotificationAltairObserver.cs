@@ -202,7 +202,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
 				Id = Guid.NewGuid(),
 				CreatedAt = DateTime.Now,
 				NotificationType = notificationType,
-				Severity = _notificationSeverity.ContainsKey(notificationType) ? _notificationSeverity[notificationType] : Severity.Info,
+				Severity = _notificationSeverity.ContainsKey(notificationType) ? _notificationSeverity[notificationType] : Severity.Information,
 				Team = teamOfIcm != null ? teamOfIcm.Clone(Helper.CloneType.Shallow) : null,
 				Icm = icmOfAltair.Clone(Helper.CloneType.Shallow),
 				Sensor = sensor

@@ -13,6 +13,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
     using Elronex.AlphaService.Telemetry.Helper;
     using Elronex.AlphaService.Telemetry.Messages;
     using Elronex.AlphaService.Telemetry.Messages.Internal;
+    using Elronex.Device.AlphaBase.Messages;
     using Elronex.Library.Extensions;
     using Elronex.Library.Threading;
     using Elronex.ServiceBus;
