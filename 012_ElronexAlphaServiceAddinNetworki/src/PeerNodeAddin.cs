@@ -45,7 +45,7 @@ namespace Elronex.AlphaService.Addin.Networking
 
             set
             {
-                // The value is persisted under the Common category, keyed by MachineName, and
+                // The value is persisted under the MachineNames category, keyed by MachineName, and
                 // cached. A blank or whitespace value is stored as null. If the getter has never
                 // run, its first call replaces this cached value with Environment.MachineName.
                 lock (_lockObject)
@@ -54,7 +54,7 @@ namespace Elronex.AlphaService.Addin.Networking
                     using (var repositoryGlobalSetting = new DatabaseRepository<GlobalSetting>())
                     {
                         repositoryGlobalSetting.UpdateValue(
-                            GlobalSettingCategory.Common,
+                            GlobalSettingCategory.MachineNames,
                             MachineName,
                             _humanReadableMachineName = String.IsNullOrWhiteSpace(value) ? null : value);
                     }
