@@ -37,9 +37,9 @@ namespace GX2FtpUpdateLib.GX2 {
     }
 
     public void WriteIpAddressesToFile() {
-      using(var entries = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory +
+      using(var entries = new StreamWriter(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
                                            "DefaultIpAddressList_" +
-                                           DateTime.Now.ToString("yyyy-M-d_hhmmss") + ".cfg")) {
+                                           DateTime.Now.ToString("yyyy-M-d_hhmmss") + ".cfg"))) {
         foreach(GX2UpdateEntry entry in gx2ListToBeUpdated) {
           if(gx2ListToBeUpdated.IndexOf(entry) != gx2ListToBeUpdated.Count - 1)
             entries.Write(entry.IpAddress + ", ");
