@@ -54,7 +54,7 @@ namespace Elronex.AlphaService.Addin.Networking
                     using (var repositoryGlobalSetting = new DatabaseRepository<GlobalSetting>())
                     {
                         repositoryGlobalSetting.UpdateValue(
-                            GlobalSettingCategory.Common,
+                            GlobalSettingCategory.MachineNames,
                             MachineName,
                             _humanReadableMachineName = String.IsNullOrWhiteSpace(value) ? null : value);
                     }
