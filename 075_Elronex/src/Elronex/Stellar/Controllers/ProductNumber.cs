@@ -6,7 +6,7 @@ namespace Elronex.Stellar.Controllers
     public enum ProductNumber : byte
     {
         Solaris = 0x10,
-        Altair = 0x20,
+        Altair = 0x33,
         AltairPro = 0x21,
         Altair2X = 0x22,
         Orion = 0x30,
