@@ -28,6 +28,9 @@ namespace Elronex.AlphaService.Networking
         MONITORING = 4,
 
         [ProtoEnum(Name = "LUNARSIM", Value = 0x05)]
-        LUNARSIM = 5
+        LUNARSIM = 5,
+
+        // The alphaCONTROL client's node.
+        Alpha = MONITORING
     }
 }
