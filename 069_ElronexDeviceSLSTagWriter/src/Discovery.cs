@@ -6,7 +6,6 @@ using NLog;
 
 namespace Elronex.Device.SLS.TagWriter
 {
-    public delegate void DeviceStateChanged(DiscoveryState state, DiscoveredTagWriter device);
 
     public class Discovery
     {

@@ -7,5 +7,6 @@ namespace Elronex.Device.SLS.TagWriter
     {
         New,
         Removed,
+        Added = New,
     }
 }

@@ -47,7 +47,7 @@ namespace Elronex.Device.SLS.TagWriter.SpecialMessages
 
                         using (var serializationStream = new MemoryStream(okMessage.MessageContent.ToArray()))
                         {
-                            response.configuration = Serializer.Deserialize<M1TagConfiguration>(serializationStream);
+                            response.configuration = ProtoBuf.Serializer.Deserialize<M1TagConfiguration>(serializationStream);
                         }
                         break;
                     case (byte)M1TagMessageType.Personnel:
@@ -55,7 +55,7 @@ namespace Elronex.Device.SLS.TagWriter.SpecialMessages
 
                         using (var serializationStream = new MemoryStream(okMessage.MessageContent.ToArray()))
                         {
-                            response.personnel = Serializer.Deserialize<M1TagPersonnel>(serializationStream);
+                            response.personnel = ProtoBuf.Serializer.Deserialize<M1TagPersonnel>(serializationStream);
                         }
                         break;
                     case (byte)M1TagMessageType.Tally:
@@ -63,7 +63,7 @@ namespace Elronex.Device.SLS.TagWriter.SpecialMessages
 
                         using (var serializationStream = new MemoryStream(okMessage.MessageContent.ToArray()))
                         {
-                            response.tally = Serializer.Deserialize<M1TagTally>(serializationStream);
+                            response.tally = ProtoBuf.Serializer.Deserialize<M1TagTally>(serializationStream);
                         }
                         break;
                     case (byte)M1TagMessageType.CpsMode:
@@ -71,7 +71,7 @@ namespace Elronex.Device.SLS.TagWriter.SpecialMessages
 
                         using (var serializationStream = new MemoryStream(okMessage.MessageContent.ToArray()))
                         {
-                            response.cpsMode = Serializer.Deserialize<TagCpsMode>(serializationStream);
+                            response.cpsMode = ProtoBuf.Serializer.Deserialize<TagCpsMode>(serializationStream);
                         }
                         break;
                     default:

@@ -31,22 +31,22 @@ namespace Elronex.Device.SLS.TagWriter.SpecialMessages
                 if (request.configuration != null)
                 {
                     messageType = (byte)M1TagMessageType.Configuration;
-                    Serializer.Serialize(stream, request.configuration);
+                    ProtoBuf.Serializer.Serialize(stream, request.configuration);
                 }
                 else if(request.personnel != null)
                 {
                     messageType = (byte)M1TagMessageType.Personnel;
-                    Serializer.Serialize(stream, request.personnel);
+                    ProtoBuf.Serializer.Serialize(stream, request.personnel);
                 }
                 else if (request.tally != null)
                 {
                     messageType = (byte)M1TagMessageType.Tally;
-                    Serializer.Serialize(stream, request.tally);
+                    ProtoBuf.Serializer.Serialize(stream, request.tally);
                 }
                 else if (request.cpsMode != null)
                 {
                     messageType = (byte)M1TagMessageType.CpsMode;
-                    Serializer.Serialize(stream, request.cpsMode);
+                    ProtoBuf.Serializer.Serialize(stream, request.cpsMode);
                 }
 
                 if (messageType != 0x00)
