@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Elronex.Device.Contracts;
+using Elronex.Device.SLS.TagWriter.Messages;
+using Elronex.ServiceBus;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Elronex.Device.SLS.TagWriter.Tests
+{
+    [TestClass]
+    public class SlsTagWriterTests
+    {
+        private static byte[] Write(object message)
+        {
+            return new Serializer(new SurrogateDictionary()).ToArray(new TagWriterMessage { Object = message });
+        }
+
+        [TestMethod]
+        public void Twn4SearchTagIsWrittenAndItsReplyReadAsExpected()
+        {
+            CollectionAssert.AreEqual(new byte[] { 0x05, 0x00, 0x20 }, Write(new TWN4SearchTagRequest()));
+
+            var deserializer = new Deserializer(new SurrogateDictionary()) { ExpectedMessageType = typeof(TWN4SearchTagResponse) };
+            var reply = (TWN4SearchTagResponse)((TagWriterMessage)deserializer.FromArray(new byte[] { 0x00, 0x01, 0x82, 0x40, 0x08, 1, 2, 3, 4, 5, 6, 7, 8 })).Object;
+
+            Assert.IsTrue(reply.result);
+            Assert.AreEqual("ISO15693", reply.TagTypeName);
+            Assert.AreEqual(64, reply.id_bit_count);
+            CollectionAssert.AreEqual(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }, reply.id);
+        }
+
+        [TestMethod]
+        public void SlsFramesCarryCrcTypeAndLength()
+        {
+            // [CRC-16/CCITT (0xFFFF) over type and length, low byte first][type 01][length 00]
+            CollectionAssert.AreEqual(new byte[] { 0x3E, 0x2E, 0x01, 0x00 }, Write(new SLSInfoRequest()));
+        }
+
+        [TestMethod]
+        public void SlsInfoRunsThroughTheNtagMailboxOfTheReader()
+        {
+            var reader = new FakeReader();
+            var info = RequestInfo(reader);
+
+            Assert.AreEqual("SLS ", info.product_id);
+            Assert.AreEqual(2, info.firmware_version.major);
+            CollectionAssert.AreEqual(new byte[] { 0xDE, 0xAD, 0xBE, 0xEF }, info.serial_number);
+            // 16 page writes of the request, sector 3, ready flag, sector 0, fast read of the reply
+            Assert.AreEqual(20, reader.Sent.Count);
+            CollectionAssert.AreEqual(new byte[] { 0x20, 0x01, 240, 0x3E, 0x2E, 0x01, 0x00 }, reader.Sent[0]);
+            CollectionAssert.AreEqual(new byte[] { 0x20, 0x02, 240, 16 }, reader.Sent.Last());
+
+            // a write the reader does not acknowledge ends the sequence
+            var refusing = new FakeReader { WriteStatus = 0x00 };
+            var failed = RequestInfo(refusing);
+            Assert.IsFalse(failed.result);
+            Assert.AreEqual("", failed.product_id);
+            Assert.AreEqual(1, refusing.Sent.Count);
+        }
+
+        private static SLSInfoResponse RequestInfo(FakeReader reader)
+        {
+            using (var bus = new TagWriterDeviceServiceBus("COM9", reader, new TagWriterFactory()))
+            using (var received = new ManualResetEvent(false))
+            {
+                SLSInfoResponse info = null;
+                bus.Subscribe<ITWN4Message>();
+                bus.Subscribe<SLSInfoResponse>((args, message) =>
+                {
+                    info = message;
+                    received.Set();
+                });
+
+                bus.Send(new SLSInfoRequest());
+
+                Assert.IsTrue(received.WaitOne(TimeSpan.FromSeconds(5)));
+                return info;
+            }
+        }
+
+        /// <summary>
+        /// Test double of a TWN4 reader with an SLS instrument on it: keeps the NTAG SRAM pages the
+        /// host writes and puts the instrument's answer where the host reads it.
+        /// </summary>
+        private class FakeReader : IDevice
+        {
+            private readonly Queue<byte[]> _replies = new Queue<byte[]>();
+            public readonly List<byte[]> Sent = new List<byte[]>();
+            public byte WriteStatus = 0x01;
+
+            public bool IsOpen => true;
+            public bool IsDataAvailable => _replies.Count > 0;
+            public void Open() { }
+            public void Close() { }
+            public void Dispose() { }
+
+            public void Send(byte[] bytes)
+            {
+                Sent.Add(bytes);
+                switch (bytes[1])
+                {
+                    case 0x01: // NTAG write
+                        _replies.Enqueue(new byte[] { 0x00, WriteStatus });
+                        break;
+                    case 0x07: // sector select
+                        _replies.Enqueue(new byte[] { 0x00, 0x01 });
+                        break;
+                    case 0x00: // read of the SRAM status page: byte 6 bit 3 = ready
+                        _replies.Enqueue(new byte[] { 0x00, 0x01, 0, 0, 0, 0, 0, 0, 0x08, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
+                        break;
+                    case 0x02: // fast read of the 64 byte mailbox
+                        var answer = new List<byte> { 0x00, 0x00, 0x81, 25, 0x01 };
+                        answer.AddRange(Encoding.ASCII.GetBytes("SLS DEV1ED01"));
+                        answer.AddRange(new byte[] { 1, 0, 7, 0, 2, 3, 9, 0, 0xDE, 0xAD, 0xBE, 0xEF });
+                        answer.AddRange(new byte[64 - answer.Count]);
+                        _replies.Enqueue(new byte[] { 0x00, 0x01, 64 }.Concat(answer).ToArray());
+                        break;
+                }
+            }
+
+            public byte[] Receive()
+            {
+                return _replies.Count > 0 ? _replies.Dequeue() : null;
+            }
+        }
+    }
+}
