@@ -27,7 +27,7 @@ namespace M1.Domain
                 }
                 else
                 {
-                    this.TypeId = ELRONEX.IOLinkMessageType.UNDEFINED;
+                    this.TypeId = default(ELRONEX.IOLinkMessageType); // 0: no message type has it, so Known is false
                 }
                 // The length field counts the type id, so the payload is Length - 2, clipped to
                 // the bytes present and never negative. Example: Length 7 with 9 bytes in total

@@ -40,7 +40,7 @@ namespace M1.Domain
         private Tuple<ResponseCode, ELRONEX.Result, QueryResult> RestSetTemplate(IOLinkMessageType setType)
         {
             var fullResponse = this.ExecuteQuery(_messageHelper.PackEmptyFrame((ushort)setType, IOLinkRestType.SET));
-            var returnData = ParseQuery<ELRONEX.Result>(fullResponse.Item1, IOLinkMessageType.RESULT, ELRONEX.Result.ParseResult);
+            var returnData = ParseQuery<ELRONEX.Result>(fullResponse.Item1, IOLinkMessageType.SIMPLE_RESULT, ELRONEX.Result.ParseResult);
 
             return new Tuple<ResponseCode, ELRONEX.Result, QueryResult>(returnData.Item1, returnData.Item2, fullResponse.Item2);
         }
@@ -49,7 +49,7 @@ namespace M1.Domain
             where T : Message
         {
             var fullResponse = this.ExecuteQuery(_messageHelper.PackFrame(protoBuffer, (ushort) setType, IOLinkRestType.SET));
-            var returnData = ParseQuery<ELRONEX.Result>(fullResponse.Item1, IOLinkMessageType.RESULT, ELRONEX.Result.ParseResult);
+            var returnData = ParseQuery<ELRONEX.Result>(fullResponse.Item1, IOLinkMessageType.SIMPLE_RESULT, ELRONEX.Result.ParseResult);
             return new Tuple<ResponseCode, ELRONEX.Result, QueryResult>(returnData.Item1, returnData.Item2, fullResponse.Item2);
 
         }
@@ -89,7 +89,7 @@ namespace M1.Domain
 
             // This check comes first because a RESULT can also answer a GET, for example to report
             // a refusal.
-            if (message.TypeId == IOLinkMessageType.RESULT)
+            if (message.TypeId == IOLinkMessageType.SIMPLE_RESULT)
             {
                 var result = ELRONEX.Result.ParseResult(message.MessageData, 0, message.MessageData.Length);
                 responseCode = new ResponseCode((ResponseCode.CodeId)result.outcome);
@@ -152,22 +152,22 @@ namespace M1.Domain
 
         public Tuple<ResponseCode, ELRONEX.Result, QueryResult> SetSettings(ELRONEX.Scba.M1.SystemConfiguration settings)
         {
-            return RestSetTemplate(settings, IOLinkMessageType.SYSTEM_CONFIGURATION);
+            return RestSetTemplate(settings, IOLinkMessageType.M1_SYSTEM_CONFIGURATION);
         }
         
         public Tuple<ResponseCode, ELRONEX.Result, QueryResult> SetTime(ELRONEX.UtcTimeUnix time)
         {
-            return RestSetTemplate(time, IOLinkMessageType.UTC_TIME_UNIX);
+            return RestSetTemplate(time, IOLinkMessageType.RTC_TIME);
         }
 
         public Tuple<ResponseCode, LinkMessage, QueryResult, SystemConfiguration> GetSettings()
         {
-            return RestGetTemplate(IOLinkMessageType.SYSTEM_CONFIGURATION, SystemConfiguration.ParseSystemConfiguration);
+            return RestGetTemplate(IOLinkMessageType.M1_SYSTEM_CONFIGURATION, SystemConfiguration.ParseSystemConfiguration);
         }
         
         public Tuple<ResponseCode, LinkMessage, QueryResult, UtcTimeUnix> GetTime()
         {
-            return RestGetTemplate(IOLinkMessageType.UTC_TIME_UNIX, UtcTimeUnix.ParseUtcTimeUnix);
+            return RestGetTemplate(IOLinkMessageType.RTC_TIME, UtcTimeUnix.ParseUtcTimeUnix);
         }
 
         public Tuple<ResponseCode, LinkMessage, QueryResult, DeviceInfo> GetDeviceInfo()
@@ -177,7 +177,7 @@ namespace M1.Domain
 
         public Tuple<ResponseCode, LinkMessage, QueryResult, ExtendedDeviceInfo> GetExtendedDeviceInfo()
         {
-            return RestGetTemplate(IOLinkMessageType.EXTENDED_DEVICE_INFO, ExtendedDeviceInfo.ParseExtendedDeviceInfo);
+            return RestGetTemplate(IOLinkMessageType.M1_EXTENDED_DEVICE_INFO, ExtendedDeviceInfo.ParseExtendedDeviceInfo);
         }
 
         /// <summary>
@@ -191,12 +191,12 @@ namespace M1.Domain
 
         public Tuple<ResponseCode, LinkMessage, QueryResult, EventLogInfo> GetLogInfo()
         {
-            return RestGetTemplate(IOLinkMessageType.EVENT_LOG_INFO, EventLogInfo.ParseEventLogInfo);
+            return RestGetTemplate(IOLinkMessageType.M1_EVENT_LOG_INFO, EventLogInfo.ParseEventLogInfo);
         }
 
         public Tuple<bool, ResponseCode, QueryResult, EventLogData> GetLogData(EventLogData logDataRequest)
         {
-            return TryRestGetParameteredTemplate(logDataRequest, IOLinkMessageType.EVENT_LOG_DATA, EventLogData.ParseEventLogData);
+            return TryRestGetParameteredTemplate(logDataRequest, IOLinkMessageType.M1_EVENT_LOG_DATA, EventLogData.ParseEventLogData);
         }
 
         /// <summary>
@@ -204,17 +204,17 @@ namespace M1.Domain
         /// </summary>
         public Tuple<ResponseCode, ELRONEX.Result, QueryResult> ResetM1ServiceTime()
         {
-            return RestSetTemplate(IOLinkMessageType.RESET_TIME_TO_SERVICE);
+            return RestSetTemplate(IOLinkMessageType.M1_SERVICE_TIME);
         }
 
         public Tuple<bool, ResponseCode, QueryResult, StorageAccess> GetStorageAccessData(StorageAccess storageAccessRequest)
         {
-            return TryRestGetParameteredTemplate(storageAccessRequest, IOLinkMessageType.STORAGE_ACCESS, StorageAccess.ParseStorageAccess);
+            return TryRestGetParameteredTemplate(storageAccessRequest, IOLinkMessageType.M1_STORAGE_ACCESS, StorageAccess.ParseStorageAccess);
         }
 
         public Tuple<ResponseCode, ELRONEX.Result, QueryResult> SetStorgeAccessData(StorageAccess storageAccess)
         {
-            return RestSetTemplate(storageAccess, IOLinkMessageType.STORAGE_ACCESS);
+            return RestSetTemplate(storageAccess, IOLinkMessageType.M1_STORAGE_ACCESS);
         }
     }
 }

@@ -114,7 +114,7 @@ namespace M1.Domain
             }
         }
 
-        private void DataReceived(object sender, BinaryDataReceivedEventArgs e)
+        private void DataReceived(object sender, IO.Bluetooth.BinaryDataReceivedEventArgs e)
         {
             // Received chunks are fed to the parser one at a time so that bytes from different
             // events are not interleaved.

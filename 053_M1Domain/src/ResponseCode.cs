@@ -8,7 +8,8 @@ namespace M1.Domain
         public enum CodeId
         {
             Nack = 0,
-            Ack = 1
+            Ack = 1,
+            Success = Ack // the name the M1 device layer checks
         };
 
         public ResponseCode()

@@ -19,7 +19,8 @@ namespace ELRONEX.Scba.M1 {
         public const int TARGET_FIELD_NUMBER = 1;
         public enum TargetEnum {
             CMMAIN = 0,
-            CMDISPLAY = 1
+            CMDISPLAY = 1,
+            eEEPROM = CMMAIN  // name the M1 storage writes use
         }
 
         private TargetEnum? m_target;
