@@ -11,7 +11,10 @@ namespace Elronex.AlphaService.Telemetry
     {
         Local,
         Custom,
-        Global
+        Global,
+        Default = Local,
+        Gui = Local,
+        NoFiltering = Global
     }
 
     /// <summary>

@@ -15,7 +15,8 @@ namespace Elronex.AlphaService.Telemetry
         /// <summary>
         /// Node is lost. State Update has been missed. Data is up-to-date.
         /// </summary>
-        Lost
+        Lost,
+        Disconnected = Lost
         #endregion
     }
 }

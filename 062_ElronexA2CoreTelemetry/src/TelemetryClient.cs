@@ -18,7 +18,7 @@ namespace Elronex.A2.Core.Telemetry
     {
         #region members
 
-        protected IObserver<INotifyPropertyChanged> _clientObserver;
+        protected Elronex.AlphaService.Telemetry.Observer.IObserver<INotifyPropertyChanged> _clientObserver;
 
         protected readonly object _observerLock = new object();
         protected IObserverFactory _localObserverFactory;
@@ -37,7 +37,7 @@ namespace Elronex.A2.Core.Telemetry
         /// <param name="serviceBusFactory">Service Bus for telemetry client to communicate on the network.</param>
         /// <param name="telemetryDatabaseShim"></param>
         /// <param name="settings">Instance to read settings.</param>
-        public TelemetryClient(string name, IServiceBusFactory serviceBusFactory, ITelemetryDatabaseShim telemetryDatabaseShim, ISettings settings, IObserver<INotifyPropertyChanged> clientObserver, ITelemetryNodeInfo telemetryNodeInfo)
+        public TelemetryClient(string name, IServiceBusFactory serviceBusFactory, ITelemetryDatabaseShim telemetryDatabaseShim, ISettings settings, Elronex.AlphaService.Telemetry.Observer.IObserver<INotifyPropertyChanged> clientObserver, ITelemetryNodeInfo telemetryNodeInfo)
             : base(name, serviceBusFactory, telemetryDatabaseShim, telemetryNodeInfo)
         {
             _settings = settings;

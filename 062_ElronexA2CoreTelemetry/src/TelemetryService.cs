@@ -1015,9 +1015,9 @@ namespace Elronex.A2.Core.Telemetry
             Dispose(true);
         }
 
-        public new WriteLock WriteLock => base.WriteLock;
+        public new WriteLock WriteLock => SynchonizedNotifyPropertyChangedBase.WriteLock;
 
-        public new Elronex.AlphaService.Telemetry.Helper.ReadLock ReadLock => base.ReadLock;
+        public new Elronex.AlphaService.Telemetry.Helper.ReadLock ReadLock => SynchonizedNotifyPropertyChangedBase.ReadLock;
 
         #region Events
 
@@ -1237,7 +1237,7 @@ namespace Elronex.A2.Core.Telemetry
 
         private void InitializeObserver()
         {
-            _observer = new TelemetryClientObserver();
+            _observer = new TelemetryClientObserver(_serviceBusFactory);
             _observer.CollectionChanged += ObserverOnCollectionChanged;
             _observer.PropertyChanged += ObserverOnPropertyChanged;
         }

@@ -21,6 +21,7 @@ namespace Elronex.AlphaService.Telemetry.Helper
 	{
 		Unknown,
 		ByProperty,
-		ByDeserialization
+		ByDeserialization,
+		Gui
 	}
 }

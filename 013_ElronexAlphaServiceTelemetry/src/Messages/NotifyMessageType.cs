@@ -242,7 +242,8 @@ public enum TelemetryStateIcmEvacuation
     [ProtoEnum(Name="RECEIVED", Value=2)]
     RECEIVED,
     [ProtoEnum(Name="CONFIRMED", Value=3)]
-    CONFIRMED
+    CONFIRMED,
+    EvacuationStarted = REQUESTED
 };
 
 [ProtoContract(Name="TelemetryStateIcmEventType")]
@@ -296,7 +297,8 @@ public enum TelemetryStateIcmLogonState
     [ProtoEnum(Name="PENDING", Value=1)]
     PENDING,
     [ProtoEnum(Name="COMPLETED", Value=2)]
-    COMPLETED
+    COMPLETED,
+    LoggedOn = COMPLETED
 };
 
 [ProtoContract(Name="TelemetryStateIcmNotificationType")]
