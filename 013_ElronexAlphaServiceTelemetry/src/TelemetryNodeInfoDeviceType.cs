@@ -32,7 +32,12 @@ namespace Elronex.AlphaService.Telemetry
         /// <summary>
         /// Cloud, no physical device
         /// </summary>
-        Cloud
+        Cloud,
+        /// <summary>
+        /// The service add-in and alphaCONTROL run on a local monitoring PC.
+        /// </summary>
+        Addin = LocalMonitoring,
+        A2 = LocalMonitoring
         #endregion
     }
 }

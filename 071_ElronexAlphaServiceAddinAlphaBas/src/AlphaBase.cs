@@ -11,6 +11,9 @@ using Elronex.Device;
 using Elronex.Device.AlphaBase;
 using Elronex.Device.AlphaBase.Messages;
 using Elronex.Device.Contracts;
+using IDevice = Elronex.Device.Contracts.IDevice;
+using Serializer = Elronex.AlphaService.Messages.Serializer;
+using ServiceBusEndPointNames = Elronex.AlphaService.Contracts.ServiceBusEndPointNames;
 using Elronex.Library;
 using Elronex.Library.Extensions;
 using Elronex.ServiceBus;
@@ -182,7 +185,7 @@ namespace Elronex.AlphaService.Addin.AlphaBase
 
             using (telemetry.WriteLock.Acquire())
             {
-                _baseStation.State = TelemetryStateBaseStationState.Logon;
+                _baseStation.State = TelemetryStateBaseStationState.BASE_CONNECTED;
             }
 
             // Logon is called outside the write lock, after the state is set to Logon.
@@ -201,13 +204,13 @@ namespace Elronex.AlphaService.Addin.AlphaBase
                 // All returns true on an empty list, so a base with no handhelds is removed.
                 empty = _baseStation.Icms.All(icm =>
                 {
-                    var check = icm.State != TelemetryStateIcmState.Closed;
+                    var check = icm.State != TelemetryStateIcmState.CONNECTED;
                     if (!check)
                     {
                         var scout = icm as IAlphaScout;
                         if (scout != null)
                         {
-                            check = scout.LogonState != TelemetryStateIcmLogonState.Connected;
+                            check = scout.LogonState != TelemetryStateIcmLogonState.COMPLETED;
                         }
                     }
 
@@ -248,7 +251,7 @@ namespace Elronex.AlphaService.Addin.AlphaBase
         {
             using (var repository = new DatabaseRepository<GlobalSetting>(true, true, true))
             {
-                var localIcmName = repository.Select(GlobalSettingCategory.AlphaBaseName, usbSerialNumber);
+                var localIcmName = repository.Select(GlobalSettingCategory.BaseStationNames, usbSerialNumber);
                 // A missing row, or one whose value is blank or whitespace, both give null.
                 return localIcmName == null ? null : string.IsNullOrWhiteSpace(localIcmName.Value) ? null : localIcmName.Value;
             }
@@ -263,8 +266,8 @@ namespace Elronex.AlphaService.Addin.AlphaBase
         {
             using (telemetry.WriteLock.Acquire())
             {
-                _baseStation.State = TelemetryStateBaseStationState.Logoff;
-                _baseStation.Icms.ForEach(icm => icm.State = TelemetryStateIcmState.Suspended);
+                _baseStation.State = TelemetryStateBaseStationState.BASE_LINK_LOST_USB;
+                _baseStation.Icms.ForEach(icm => icm.State = TelemetryStateIcmState.LINK_LOST_USB);
             }
             // Cleared so a later Dispose does not dispose the entry that stays in telemetry.
             _baseStation = null;

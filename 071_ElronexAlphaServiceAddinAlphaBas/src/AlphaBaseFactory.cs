@@ -3,6 +3,7 @@ using Elronex.AlphaService.Telemetry.Devices;
 using Elronex.AlphaService.Telemetry.Devices.BaseStations;
 using Elronex.Device.AlphaBase;
 using Elronex.Device.Contracts;
+using IDevice = Elronex.Device.Contracts.IDevice;
 using Elronex.Library;
 using Elronex.ServiceBus;
 using System;

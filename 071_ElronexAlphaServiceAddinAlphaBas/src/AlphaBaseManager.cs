@@ -11,7 +11,10 @@ using Elronex.Library.Extensions;
 using Elronex.ServiceBus;
 using Elronex.AlphaService.Messages;
 using Elronex.AlphaService.Messages.Internal;
+using Elronex.Device.AlphaBase.Messages;
 using NLog;
+using Serializer = Elronex.AlphaService.Messages.Serializer;
+using ServiceBusEndPointNames = Elronex.AlphaService.Contracts.ServiceBusEndPointNames;
 using System;
 using System.Linq;
 using System.Reflection;
@@ -255,7 +258,7 @@ namespace Elronex.AlphaService.Addin.AlphaBase
                     response.devices.AddRange(baseStations.Select(device => new AvailableBaseStationsResponse.BaseStationDevice
                     {
                         guid = device.Id.ToByteArray(),
-                        device_type = AvailableBaseStationsResponse.BaseStationType.AlphBase,
+                        device_type = AvailableBaseStationsResponse.BaseStationType.alpha_base,
                         name = device.Name,
                         serial_number = device.SerialNumber,
                         usb_serial_number = device.UsbSerialNumber,
