@@ -65,7 +65,10 @@ namespace Elronex.AlphaService
 			foreach (var addin in _addins.ToList())
 			{
 				if (!Try(addin, "initialize", addin.Initialize))
+				{
 					_addins.Remove(addin);
+					Try(addin, "dispose", addin.Dispose);
+				}
 			}
 
 			foreach (var addin in _addins.Where(addin => !(addin is ICheckingAddin)))
