@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Globalization;
+using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using Elronex.AlphaControl.Reports.Controls;
 using Elronex.AlphaControl.Reports.Exceptions;
