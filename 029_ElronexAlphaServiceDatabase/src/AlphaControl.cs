@@ -49,7 +49,7 @@ namespace Elronex.AlphaService.Database
         {
             // A null initializer stops Entity Framework from creating or migrating the database;
             // the schema must already exist and match these mappings.
-            Database.SetInitializer<AlphaControl>(null);
+            System.Data.Entity.Database.SetInitializer<AlphaControl>(null);
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace Elronex.AlphaService.Database
                     // Only logs that have a serial-number sub-entry are listed. serial_number
                     // takes the first sub-entry, which is the serial number only while each log
                     // has exactly one.
-                    result.logs.AddRange(logRepository.Query().Where(l => l.LogSubs.Any(ls => ls.LogValueType == Database.LogValueType.AlphaScout_SerialNumer)).Select(r => new DatabaseLogAlphaScout()
+                    result.logs.AddRange(logRepository.Query().Where(l => l.LogSubs.Any(ls => ls.LogValueType == Elronex.AlphaService.Database.LogValueType.AlphaScout_SerialNumer)).Select(r => new DatabaseLogAlphaScout()
                     {
                         serial_number = r.LogSubs.First().Value,
                         user = r.UserName,
@@ -61,7 +61,7 @@ namespace Elronex.AlphaService.Database
                     // them.
                     foreach (var l in log)
                     {
-                        var databaseLog = new Database.Log()
+                        var databaseLog = new Elronex.AlphaService.Database.Log()
                         {
                             NameOfSetting = l.name_of_setting,
                             NewValue = l.new_value,
@@ -70,11 +70,11 @@ namespace Elronex.AlphaService.Database
                         };
                         // Every log gets one sub-entry. For log types other than serial number, it
                         // is added without a type or value being set.
-                        var logSub = new Database.LogSub();
+                        var logSub = new Elronex.AlphaService.Database.LogSub();
                         switch (l.logtype)
                         {
-                            case LogType.AlphaScout_SerialNumer:
-                                logSub.LogValueType = Database.LogValueType.AlphaScout_SerialNumer;
+                            case DatabaseLogType.ALPHASCOUT:
+                                logSub.LogValueType = Elronex.AlphaService.Database.LogValueType.AlphaScout_SerialNumer;
                                 logSub.Value = l.key1;
                                 break;
                             default:

@@ -843,9 +843,9 @@ namespace Elronex.AlphaService.Database
         {
             return Elronex.Library.ServiceLocator.Instance.Resolve<IDatabaseRepositoryFactory>().
                 CreateDatabaseRepository<TEntity>(
-                                                  updateable: true,
-                                                  canCreateCommandObject: true,
-                                                  shared: true
+                                                  true,
+                                                  true,
+                                                  true
                                                  );
         }
     }

@@ -72,8 +72,8 @@ namespace Elronex.AlphaService.Database
                         }
                     }
                     return _pressureThresholdCompliance.Value.Equals(Elronex.AlphaService.Database.PressureThresholdCompliance.En)
-                               ? PressureThresholdComplianceMode.En
-                               : PressureThresholdComplianceMode.Nfpa;
+                               ? PressureThresholdComplianceMode.EN
+                               : PressureThresholdComplianceMode.NFPA;
                 }
             }
         }

@@ -469,6 +469,12 @@ namespace Elronex.Database.Installer
         {
             sc = new ServiceController("MSDTC");
 
+            // The transaction coordinator is a Windows service; other hosts have none to start.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                return true;
+            }
+
             if (sc.Status != ServiceControllerStatus.Running)
             {
                 try

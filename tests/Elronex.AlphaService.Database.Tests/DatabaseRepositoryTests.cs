@@ -16,7 +16,7 @@ namespace Elronex.AlphaService.Database.Tests
         public static void CreateDatabase(TestContext context)
         {
             path = FirebirdServer.NewDatabasePath("repository");
-            Assert.IsTrue(FirebirdServer.Installer(path).CreateCompleteDatabase("en"));
+            Assert.IsTrue(FirebirdServer.CreateDatabase(path));
             FirebirdServer.UseDatabase(path);
         }
 

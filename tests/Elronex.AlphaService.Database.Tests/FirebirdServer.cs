@@ -30,6 +30,24 @@ namespace Elronex.AlphaService.Database.Tests
         }
 
         /// <summary>
+        /// Creates the database with the installer and closes its pooled connections, so that another process may
+        /// change or drop it.
+        /// </summary>
+        public static bool CreateDatabase(string path)
+        {
+            var created = Installer(path).CreateCompleteDatabase("en");
+            FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
+            return created;
+        }
+
+        public static bool Exists(string path)
+        {
+            var exists = Installer(path).ExistDatabase();
+            FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
+            return exists;
+        }
+
+        /// <summary>
         /// Registers settings read from a file, as the service does, with the connection to the given database.
         /// </summary>
         public static void UseDatabase(string path)

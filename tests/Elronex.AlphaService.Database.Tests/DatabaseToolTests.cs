@@ -1,0 +1,107 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using FirebirdSql.Data.FirebirdClient;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Elronex.AlphaService.Database.Tests
+{
+    /// <summary>
+    /// The database tool (Elronex.DatabaseCompare.exe) run as its users run it, against the Firebird server.
+    /// </summary>
+    [TestClass]
+    public class DatabaseToolTests
+    {
+        [TestMethod]
+        public void Create_MakesTablesSeedDataAndAccount()
+        {
+            var path = FirebirdServer.NewDatabasePath("create");
+            try
+            {
+                Assert.AreEqual(0, RunTool("create firebird", path, FirebirdServer.Password, "language en"));
+
+                Assert.AreEqual(50, Scalar(path, "SELECT COUNT(*) FROM RDB$RELATIONS WHERE RDB$SYSTEM_FLAG = 0"));
+                Assert.AreEqual(33, Scalar(path, "SELECT COUNT(*) FROM \"Events\""));
+                Assert.AreEqual(109, Scalar(path, "SELECT COUNT(*) FROM \"AltairGasSetting\""));
+                Assert.AreEqual(1, Scalar(path, "SELECT COUNT(*) FROM SEC$USERS WHERE SEC$USER_NAME = 'APN'"));
+            }
+            finally
+            {
+                FirebirdServer.Installer(path).DeleteDatabase();
+            }
+        }
+
+        [TestMethod]
+        public void Update_MigratesToTheCurrentDataVersion()
+        {
+            var path = FirebirdServer.NewDatabasePath("update");
+            Assert.IsTrue(FirebirdServer.CreateDatabase(path));
+            try
+            {
+                Assert.AreEqual(0, Scalar(path, "SELECT COUNT(*) FROM \"GlobalSetting\" WHERE \"Key\" = 'DatabaseMigrationVersion'"));
+
+                Assert.AreEqual(0, RunTool("update firebird", path, FirebirdServer.Password, "language en"));
+
+                Assert.AreEqual("1", Scalar(path, "SELECT \"Value\" FROM \"GlobalSetting\" WHERE \"Key\" = 'DatabaseMigrationVersion'"));
+                Assert.AreEqual(50, Scalar(path, "SELECT COUNT(*) FROM RDB$RELATIONS WHERE RDB$SYSTEM_FLAG = 0"));
+            }
+            finally
+            {
+                FirebirdServer.Installer(path).DeleteDatabase();
+            }
+        }
+
+        [TestMethod]
+        public void Delete_DropsTheDatabase_OnlyWithTheRightPassword()
+        {
+            var path = FirebirdServer.NewDatabasePath("delete");
+            Assert.IsTrue(FirebirdServer.CreateDatabase(path));
+
+            Assert.AreEqual(1, RunTool("delete firebird", path, "wrong-password", string.Empty));
+            Assert.IsTrue(FirebirdServer.Exists(path));
+
+            Assert.AreEqual(0, RunTool("delete firebird", path, FirebirdServer.Password, string.Empty));
+            Assert.IsFalse(FirebirdServer.Exists(path));
+        }
+
+        private static int RunTool(string job, string path, string password, string more)
+        {
+            var exe = Path.Combine(Path.GetDirectoryName(typeof(DatabaseToolTests).Assembly.Location), "Elronex.DatabaseCompare.exe");
+            var arguments = job + " server " + FirebirdServer.Host + " database " + path + " user " + FirebirdServer.User +
+                            " password " + password + " " + more + " nowait quiet";
+            var onWindows = Environment.OSVersion.Platform != PlatformID.Unix;
+            var start = new ProcessStartInfo(onWindows ? exe : "mono", onWindows ? arguments : "\"" + exe + "\" " + arguments)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            using (var process = Process.Start(start))
+            {
+                var output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
+                Assert.IsTrue(process.WaitForExit(300000), output);
+                Console.WriteLine(output);
+                return process.ExitCode;
+            }
+        }
+
+        private static object Scalar(string path, string sql)
+        {
+            var builder = new FbConnectionStringBuilder
+            {
+                DataSource = FirebirdServer.Host,
+                Database = path,
+                UserID = FirebirdServer.User,
+                Password = FirebirdServer.Password,
+                Pooling = false
+            };
+            using (var connection = new FbConnection(builder.ToString()))
+            using (var command = new FbCommand(sql, connection))
+            {
+                connection.Open();
+                var value = command.ExecuteScalar();
+                return value is string text ? (object)text.Trim() : Convert.ToInt32(value);
+            }
+        }
+    }
+}
