@@ -24,5 +24,10 @@ namespace Elronex.Device.M1.Bt.Messages
         Programming_Failed              = 9,
         Invalid_App_Version             = 10,
         Invalid_Bootloader_Version      = 11,
+        // Names the M1 module manager (061) sets.
+        kNoError = No_Reason_Given, kCancelled = Firmware_Cancelled, kInstallFail = Programming_Failed,
+        kDeviceTransferFail = Disconnected, kRestartFail = Could_Not_Connect_To_Device,
+        kModuleRestartFailed = Could_Not_Connect_To_Service, BinFile_Missing_Manifest = Manifest_Not_Preset,
+        BinFile_Bad_Format = Could_Not_Read_Manifest, BinFile_Not_Bluetooth_Bin = Not_Bluetooth_Update,
     };
 }

@@ -11,6 +11,9 @@ namespace Elronex.Device.M1.Bt.Messages
         Reset_Waiting = 0,
         Reset_Pending = 1,
         Reset_Failed = 2,
-        Reset_Success = 3
+        Reset_Success = 3,
+        // Names the M1 module manager (061) sets and reads.
+        kNotPerformed = Reset_Waiting, rstNotStarted = Reset_Waiting, kRebooting = Reset_Pending, rstInProgress = Reset_Pending,
+        kFailed = Reset_Failed, kPassed = Reset_Success
     }
 }

@@ -14,5 +14,8 @@ namespace Elronex.Device.M1.Bt.Messages
         InProgress = 5,
         CouldNotConnect = 6,
         PassedWithWarnings = 7,
+        // Names the M1 module manager (061) sets.
+        Success = Passed, Failure = Failed, Error = Failed,
+        kCompleted = Passed, kFailed = Failed, kError = Failed, kInterrupted = Failed, kExecutingStatus = InProgress, kPending = None,
     }
 }

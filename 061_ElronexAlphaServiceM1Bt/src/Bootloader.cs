@@ -147,14 +147,15 @@ namespace Elronex.AlphaService.M1.Bt
             return BootAppFactory.BuildMultipleQueryNoEndApp(fws, string.Empty, 3, 2000, 2000, 25, bluetoothAddress, logger, queryCompleted);
         }
         /// <summary>
-        /// Only the startup and application-A images count as radio-module images.
+        /// Only the long range radio application images count as radio-module images.
         /// </summary>
         private static bool IsLrr(M1FirmwareTransferRequest.FirmwareType type)
         {
             switch (type)
             {
-                case M1FirmwareTransferRequest.FirmwareType.kLrrStartup:
-                case M1FirmwareTransferRequest.FirmwareType.kLrrApplicationA:
+                case M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application:
+                case M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application_UK:
+                case M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application_CSMA:
                     return true;
             }
             return false; 

@@ -642,7 +642,7 @@ namespace Elronex.AlphaService.M1.Bt
 
         private void BeginFirmwareDownload(IMessageArgs args, M1BluetoothFirmwareProgramRequest request)
         {
-            if (args.IsFor == Receiver.Android)
+            if (args.IsFor == Receiver.Other)
             {
                 return;
             }

@@ -327,7 +327,7 @@ namespace Elronex.AlphaService.M1.Bt
             return null;
          }
 
-         if (manifest.communicationMode != ISP.ManifestRecord.CommunicationMode.BlueTooth)
+         if (manifest.communicationMode != ISP.ManifestRecord.CommunicationMode.BT_CLIENT)
          {
             var progress = new M1BluetoothFirmwareProgressResponse
             {
