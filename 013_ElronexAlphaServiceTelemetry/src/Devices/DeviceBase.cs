@@ -11,7 +11,7 @@ namespace Elronex.AlphaService.Telemetry.Devices
 	/// <summary>
 	/// Abstraction of a team/users device
 	/// </summary>
-	public abstract class DeviceBase : SynchonizedNotifyPropertyChangedBase, IDevice
+	public abstract class DeviceBase : SynchonizedNotifyPropertyChangedBase, IDevice, IDisposable
 	{
 		protected bool _disposed;
 
