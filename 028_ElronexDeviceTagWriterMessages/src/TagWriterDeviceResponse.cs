@@ -43,6 +43,10 @@ public class TagWriterDeviceResponse : global::ProtoBuf.IExtensible
         [global::ProtoBuf.ProtoEnum(Name = @"NONE", Value = 0)]
         NONE = 0,
         Ok = 0,
+        NoError = 0,
+        NO_ERROR = 0,
+        ERROR_OK = 0,
+        Success = 0,
         // Codes the host sets itself; their low byte is 0, so no device byte maps onto them.
         Other = 0x100,
         MsgNotExpected = 0x200,
@@ -85,7 +89,8 @@ public class TagWriterDeviceResponse : global::ProtoBuf.IExtensible
         [global::ProtoBuf.ProtoEnum(Name = @"TAGWRITER_NOT_READY_FC", Value = 252)]
         TAGWRITER_NOT_READY_FC = 252,
         [global::ProtoBuf.ProtoEnum(Name = @"TAGWRITER_READWRITE_TIMEOUT", Value = 255)]
-        TAGWRITER_READWRITE_TIMEOUT = 255
+        TAGWRITER_READWRITE_TIMEOUT = 255,
+        Timeout = TAGWRITER_READWRITE_TIMEOUT
     }
 
 }
