@@ -215,7 +215,7 @@ namespace Elronex.AlphaService.Mobile
             {
                 return new AvailableCloudConnectionResponse.Connection
                 {
-                    state = AvailableCloudConnectionResponse.Connection.State.Cloud_Not_Registered
+                    state = AvailableCloudConnectionResponse.Connection.State.NOT_REGISTERED
                 };
             }
 

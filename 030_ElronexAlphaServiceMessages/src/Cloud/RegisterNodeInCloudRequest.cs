@@ -2,15 +2,20 @@ using ProtoBuf;
 
 namespace Elronex.AlphaService.Messages.Cloud
 {
-    /// <summary>
-    /// Field numbering starts at 2 here; field 1 is not declared, so a peer sending field 1 has it
-    /// kept only in the extension object.
-    /// </summary>
     [ProtoContract(Name = "RegisterNodeInCloudRequest")]
     public class RegisterNodeInCloudRequest : IExtensible
     {
         private IExtension extensionObject;
         private string _code = "";
+        private string _name = "";
+
+        [ProtoMember(1, IsRequired = false, Name = @"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [System.ComponentModel.DefaultValue("")]
+        public string name
+        {
+            get { return _name; }
+            set { _name = value; }
+        }
         
         [ProtoMember(2, IsRequired = false, Name = @"code", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [System.ComponentModel.DefaultValue("")]

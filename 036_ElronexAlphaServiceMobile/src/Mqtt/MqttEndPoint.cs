@@ -102,8 +102,8 @@ namespace Elronex.AlphaService.Mobile.Mqtt
             return new AvailableCloudConnectionResponse.Connection
             {
                 state = State.Equals(MobileEndPointState.Connected)
-                    ? AvailableCloudConnectionResponse.Connection.State.ConnectionAvailable
-                    : AvailableCloudConnectionResponse.Connection.State.ConnectionNotAvailable
+                    ? AvailableCloudConnectionResponse.Connection.State.CONNECTED
+                    : AvailableCloudConnectionResponse.Connection.State.NOT_CONNECTED
             };
         }
 

@@ -148,10 +148,10 @@ namespace Elronex.AlphaService.Mobile.RestApi
             switch (this.State)
             {
                 case MobileEndPointState.Connected:
-                    _return.state = AvailableCloudConnectionResponse.Connection.State.Connected;
+                    _return.state = AvailableCloudConnectionResponse.Connection.State.CONNECTED;
                     break;
                 default:
-                    _return.state = AvailableCloudConnectionResponse.Connection.State.Not_Connected;
+                    _return.state = AvailableCloudConnectionResponse.Connection.State.NOT_CONNECTED;
                     break;
             }
             return _return;

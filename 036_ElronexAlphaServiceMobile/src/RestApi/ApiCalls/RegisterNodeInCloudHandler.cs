@@ -84,7 +84,7 @@ namespace Elronex.AlphaService.Mobile.RestApi.ApiCalls
                 {
                     Logger.Warn("Skipping registration -> Node '{0}' already registered", this._clientId);
 
-                    response.state = RegisterNodeInCloudResponse.State.Already_Registered;
+                    response.state = RegisterNodeInCloudResponse.State.ALREADY_REGISTERED;
 
                     return response;
                 }
@@ -101,17 +101,17 @@ namespace Elronex.AlphaService.Mobile.RestApi.ApiCalls
                     Logger.Error("Registering node in cloud failed: web request failed ({0})", webResponse.Content);
 
                     // 404 means the registration code was not recognized; any other non-timeout
-                    // failure maps to Unknown_Error.
+                    // failure maps to FAILED.
                     switch (webResponse.StatusCode)
                     {
                         case HttpStatusCode.NotFound:
-                            response.state = RegisterNodeInCloudResponse.State.Invalid_Registration_Code;
+                            response.state = RegisterNodeInCloudResponse.State.INVALID_CREDENTIALS;
                             break;
                         case HttpStatusCode.RequestTimeout:
-                            response.state = RegisterNodeInCloudResponse.State.Timeout;
+                            response.state = RegisterNodeInCloudResponse.State.TIMEOUT;
                             break;
                         default:
-                            response.state = RegisterNodeInCloudResponse.State.Unknown_Error;
+                            response.state = RegisterNodeInCloudResponse.State.FAILED;
                             break;
                     }
 
@@ -122,7 +122,7 @@ namespace Elronex.AlphaService.Mobile.RestApi.ApiCalls
                 {
                     Logger.Error("Registering node in cloud failed: Invalid headers", webResponse.Content);
 
-                    // The exception is caught below and turns the state into Unknown_Error.
+                    // The exception is caught below and turns the state into FAILED.
                     throw new InvalidDataException("Invalid headers");
                 }
 
@@ -144,25 +144,25 @@ namespace Elronex.AlphaService.Mobile.RestApi.ApiCalls
                 response.node_name = message.name;
                 response.customer_name = this.GetHeader(webResponse, RESPONSE_HEADER_COMPANY_NAME);
 
-                response.state = RegisterNodeInCloudResponse.State.OK;
+                response.state = RegisterNodeInCloudResponse.State.SUCCESS;
             }
             catch (Exception ex)
             {
                 Logger.Fatal("Registering node in cloud failed: {0}", ex.Message);
 
-                // A state already set before the failure is kept; only Undefined becomes
-                // Unknown_Error.
+                // A state already set before the failure is kept; only UNKNOWN becomes
+                // FAILED.
                 if (response.state.Equals(
                     RegisterNodeInCloudResponse
                         .State
-                        .Undefined))
+                        .UNKNOWN))
                 {
-                    response.state = RegisterNodeInCloudResponse.State.Unknown_Error;
+                    response.state = RegisterNodeInCloudResponse.State.FAILED;
                 }
             }
 
             // Only OK triggers the completion message, which makes the connection data reload.
-            this._success = response.state == RegisterNodeInCloudResponse.State.OK;
+            this._success = response.state == RegisterNodeInCloudResponse.State.SUCCESS;
 
             return response;
         }
