@@ -2,6 +2,9 @@ using ProtoBuf;
 
 namespace Elronex.AlphaService.Messages.Cloud
 {
+    /// <summary>
+    /// The node's name (field 1) and the registration code (field 2).
+    /// </summary>
     [ProtoContract(Name = "RegisterNodeInCloudRequest")]
     public class RegisterNodeInCloudRequest : IExtensible
     {
