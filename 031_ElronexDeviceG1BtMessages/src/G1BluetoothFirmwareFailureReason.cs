@@ -16,6 +16,12 @@ namespace Elronex.Device.G1.Bt.Messages
         Could_Not_Connect_To_Device = 8,
         Programming_Failed = 9,
         Invalid_App_Version = 10,
-        Invalid_Bootloader_Version = 11
+        Invalid_Bootloader_Version = 11,
+        // Names the G1 firmware updater (042) sets.
+        G1BluetoothFirmwareFailureReason_None = No_Reason_Given, G1BluetoothFirmwareFailureReason_BadData = Manifest_Not_Preset,
+        G1BluetoothFirmwareFailureReason_InternalError = Could_Not_Read_Manifest, G1BluetoothFirmwareFailureReason_Incompatible = Not_Bluetooth_Update,
+        G1BluetoothFirmwareFailureReason_Cancelled = Firmware_Cancelled, G1BluetoothFirmwareFailureReason_Timeout = Disconnected,
+        G1BluetoothFirmwareFailureReason_TimeoutConnect = Could_Not_Connect_To_Device, G1BluetoothFirmwareFailureReason_VersionReject = Invalid_App_Version,
+        G1BluetoothFirmwareFailureReason_GroupReject = Invalid_Bootloader_Version
     }
 }

@@ -16,6 +16,9 @@ namespace Elronex.Device.G1.Bt.Messages
         CouldNotConnect = 6,
         /// <summary> Has warnings.  Partial success </summary>
         PassedWithWarnings = 7,
-        Success = Passed, Error = Failed, Timeout = TimedOut
+        Success = Passed, Error = Failed, Timeout = TimedOut,
+        // Names the G1 firmware updater (042) sets.
+        OperationStatus_Success = Passed, OperationStatus_Failed = Failed, OperationStatus_Aborted = Failed,
+        OperationStatus_Inprogress = InProgress, OperationStatus_Cancelled = Cancelled, OperationStatus_Rejected = PassedWithWarnings
     }
 }

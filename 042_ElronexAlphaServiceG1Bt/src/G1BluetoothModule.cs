@@ -595,8 +595,8 @@ namespace Elronex.AlphaService.G1.Bt
 
         private void BeginFirmwareDownload(IMessageArgs args, G1BluetoothFirmwareProgramRequest request)
         {
-            // Ignores requests whose IsFor is IncludeMe.
-            if (args.IsFor == Receiver.IncludeMe) return;
+            // Ignores requests broadcast to every endpoint.
+            if (args.IsFor == Receiver.All) return;
             try
             {
                 // Copies the device list so the updater does not share the request's collection.

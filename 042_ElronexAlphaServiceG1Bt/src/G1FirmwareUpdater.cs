@@ -292,7 +292,7 @@ namespace Elronex.AlphaService.G1.Bt
                 SendMessage(sendResponseItem);
                 return null;
             }
-            if (manifest.communicationMode != ManifestRecord.CommunicationMode.Mode_Bluetooth)
+            if (manifest.communicationMode != ManifestRecord.CommunicationMode.BT_CLIENT)
             {
                 var response = new G1BluetoothFirmwareProgressResponse
                 {
@@ -352,17 +352,17 @@ namespace Elronex.AlphaService.G1.Bt
         }
 
         /// <summary>
-        /// Devices are reset once per firmware type present, in the order FlipAndDot, Main,
-        /// Bootloader. The shared state flags tell each Bootloader whether a full reset has already
+        /// Devices are reset once per firmware type present, in the order CM graphics, CM,
+        /// SSM. The shared state flags tell each Bootloader whether a full reset has already
         /// been done.
         /// </summary>
         internal void Step1_Reset()
         {
             G1FirmwareUpdaterState.IsInStep1 = true;
             G1FirmwareUpdaterState.ResetPerformed = false;
-            Step1_Reset(FirmwareType.FirmwareType_FlipAndDot);
-            Step1_Reset(FirmwareType.FirmwareType_Main);
-            Step1_Reset(FirmwareType.FirmwareType_Bootloader);
+            Step1_Reset(FirmwareType.FirmwareType_CM_Graphics);
+            Step1_Reset(FirmwareType.FirmwareType_CM);
+            Step1_Reset(FirmwareType.FirmwareType_SSM);
 
             G1FirmwareUpdaterState.IsInStep1 = false;
         }
@@ -380,7 +380,7 @@ namespace Elronex.AlphaService.G1.Bt
             {
                 Step1_Reset(firmwareType, bootloader);
             }
-            G1FirmwareUpdaterState.CurrentFirmwareType = FirmwareType.FirmwareType_Undefined;
+            G1FirmwareUpdaterState.CurrentFirmwareType = FirmwareType.FirmwareType_None;
             // After the first type that has a file, later types use PrepareConnectedDeviceAsync
             // instead of a full device reset.
             G1FirmwareUpdaterState.ResetPerformed = true;
@@ -1080,7 +1080,7 @@ namespace Elronex.AlphaService.G1.Bt
 
             public void WriteLine(LoggingLevel logLevel, string format, params object[] parameters)
             {
-                // Levels are remapped: Error goes to Fatal, Trace to Info and Debug to Trace.
+                // Levels are remapped: Error goes to Fatal, Trace (the same level as Debug) to Info.
                 // Other levels are not written to NLog at all, but they are still scanned.
                 switch (logLevel)
                 {
@@ -1089,9 +1089,6 @@ namespace Elronex.AlphaService.G1.Bt
                         break;
                     case LoggingLevel.Trace:
                         _log.Info(format, parameters);
-                        break;
-                    case LoggingLevel.Debug:
-                        _log.Trace(format, parameters);
                         break;
                 }
                 // Every line written through this logger also goes to the scanner, whatever the
