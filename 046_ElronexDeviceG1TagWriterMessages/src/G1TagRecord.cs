@@ -73,8 +73,24 @@ namespace Elronex.Device.G1.TagWriter.Messages
 			BT_PAIRING_MSG = 13,
 
 			[global::ProtoBuf.ProtoEnumAttribute(Name="INVALID_MSG", Value=14)]
-			INVALID_MSG = 14
+			INVALID_MSG = 14,
 
+			// Names the G1 tag-writer add-in uses for the tag records it reads.
+			None = END_OF_TAG_MSG,
+			Personnel = PERSONNEL_MSG,
+			SystemConfiguration = CONFIGURATION_MSG,
+			TagAssignment = RESOURCE_ASSIGNMENT_MSG,
+			PairingTag = BT_PAIRING_MSG,
+			Unknown = INVALID_MSG,
+			Empty = 15,
+			ScbaTelemetry = 16,
+			ScbaData = 17,
+			GasMonitorTelemetry = 18,
+			PersonalAlertData = 19,
+			MFTrackData = 20,
+			ScbaAlarm = 21,
+			OldMultiRecordLogFile = 22,
+			MultiRecordLogFile = 23
 		}
 
 		#endregion

@@ -43,8 +43,14 @@ namespace Elronex.Device.G1.TagWriter.Messages
 			TransponderFoundAsset = 3,
 
 			[global::ProtoBuf.ProtoEnumAttribute(Name="TransponderFoundUnknown", Value=4)]
-			TransponderFoundUnknown = 4
+			TransponderFoundUnknown = 4,
 
+			// Names the G1 tag-writer add-in and box use.
+			NoTagFound = DevicePresent,
+			Disconnected = DeviceNoAvailable,
+			MasterTagFound = TransponderFoundG1,
+			CombinationTagFound = 5,
+			ScbaTagFound = 6
 		}
 
 		#endregion
