@@ -34,6 +34,14 @@ namespace Elronex.AlphaService.Addin.MobileTests
         /// </summary>
         Mock<IDatabaseRepository<CloudRegistration>> _mockRepoCloudRegistration;
 
+        [TestInitialize]
+        public void Setup()
+        {
+            _mockRepoCloudRegistration = new Mock<IDatabaseRepository<CloudRegistration>>();
+            _mockRepositoryFactory = new Mock<IDatabaseRepositoryFactory>();
+            _mockRepositoryFactory.Setup(m => m.CreateDatabaseRepository<CloudRegistration>(It.IsAny<bool>(), It.IsAny<bool>(), It.IsAny<bool>())).Returns(_mockRepoCloudRegistration.Object);
+        }
+
         #region Registration Tests
         /// <summary>
         /// Make sure database shim implements same object in the same way to make it easier to use the code.

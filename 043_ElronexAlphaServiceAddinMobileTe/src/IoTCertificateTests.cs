@@ -10,7 +10,7 @@ namespace Elronex.AlphaService.Addin.MobileTests
 {
     /// <summary>
     /// Tests where IotCertificate names and stores its certificate file and how loading and saving
-    /// fail. No setup of the mocks is shown here, so each test needs them built first.
+    /// fail. The mocks are built before each test.
     /// </summary>
     [TestClass]
     public class IoTCertificateTests
@@ -19,7 +19,7 @@ namespace Elronex.AlphaService.Addin.MobileTests
         /// Only the directory part of this path is compared, so the certificate is expected beside
         /// the settings file.
         /// </summary>
-        private const string DEFAULT_SETTINGS_FILENAME = @"c:\tmp\test\settings.xml";
+        private static readonly string DEFAULT_SETTINGS_FILENAME = @"c:\tmp\test\settings.xml".Replace('\\', Path.DirectorySeparatorChar);
         private Mock<IServiceLocator> _mockServiceLocator;
         #region member variables
         #region mock instances
@@ -27,6 +27,17 @@ namespace Elronex.AlphaService.Addin.MobileTests
         #endregion mock instances
         private MobileSettings _mobileSettings;
         #endregion member variables
+
+        [TestInitialize]
+        public void Setup()
+        {
+            _mobileSettings = new MobileSettings();
+            _mockSettings = new Mock<Library.Settings.ISettings>();
+            _mockSettings.SetupGet(m => m.FileName).Returns(DEFAULT_SETTINGS_FILENAME);
+            _mockSettings.Setup(m => m.Read(It.IsAny<MobileSettings>())).Returns(() => _mobileSettings);
+            _mockServiceLocator = new Mock<IServiceLocator>();
+            _mockServiceLocator.Setup(m => m.Resolve<Library.Settings.ISettings>()).Returns(_mockSettings.Object);
+        }
 
         [TestMethod]
         public void FileName_ReturnsSettingsPath()

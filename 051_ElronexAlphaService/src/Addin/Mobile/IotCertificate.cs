@@ -2,6 +2,7 @@ using Elronex.AlphaService.Mobile;
 using Elronex.Library;
 using Elronex.Library.Settings;
 using System.IO;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 
 namespace Elronex.AlphaService.Addin.Mobile
@@ -51,7 +52,15 @@ namespace Elronex.AlphaService.Addin.Mobile
 
         public X509Certificate2 LoadFromFile()
         {
-            return new X509Certificate2(FileName, PWD);
+            try
+            {
+                return new X509Certificate2(FileName, PWD);
+            }
+            catch (IOException ex)
+            {
+                // Mono reports a missing file as an IO error where .NET Framework throws CryptographicException.
+                throw new CryptographicException(ex.Message, ex);
+            }
         }
 
         /// <summary>
