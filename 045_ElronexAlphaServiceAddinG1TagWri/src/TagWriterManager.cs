@@ -77,10 +77,10 @@ namespace Elronex.AlphaService.Addin.G1.TagWriter
             // request.
             var tagType = _tagWriter.AvailableTagType switch
             {
-                Lib.TagManager.G1TagType.SecureMRZ => AvailableG1TagWriterResponse.G1TagWriterDevice.TagType.SecureMrz,
-                Lib.TagManager.G1TagType.TrustedMRZ => AvailableG1TagWriterResponse.G1TagWriterDevice.TagType.TrustedMrz,
-                Lib.TagManager.G1TagType.SecureMRZTrustedData => AvailableG1TagWriterResponse.G1TagWriterDevice.TagType.SecureMrzWithTrustedData,
-                _ => AvailableG1TagWriterResponse.G1TagWriterDevice.TagType.Unknown,
+                Lib.TagManager.G1TagType.SecureMRZ => AvailableG1TagWriterResponse.G1TagWriterDevice.TagType.G1,
+                Lib.TagManager.G1TagType.TrustedMRZ => AvailableG1TagWriterResponse.G1TagWriterDevice.TagType.G1,
+                Lib.TagManager.G1TagType.SecureMRZTrustedData => AvailableG1TagWriterResponse.G1TagWriterDevice.TagType.G1,
+                _ => AvailableG1TagWriterResponse.G1TagWriterDevice.TagType.UNKNOWN,
             };
 
             // An unavailable writer gives an empty device list, not an error.
@@ -120,7 +120,7 @@ namespace Elronex.AlphaService.Addin.G1.TagWriter
                         response.state = ConnectToDeviceState.DoesNotExist;
                         // A missing or mismatched device is answered only when the request was
                         // addressed to this sender; otherwise nothing is replied.
-                        return args.IsFor == Receiver.Sender ? response : null;
+                        return args.IsFor == Receiver.Me ? response : null;
                     }
 
                     // The first client to connect holds the writer; later requests are told who

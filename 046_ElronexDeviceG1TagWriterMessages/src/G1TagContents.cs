@@ -50,8 +50,16 @@ namespace Elronex.Device.G1.TagWriter.Messages
 			ASSET_TAG = 7,
 
 			[global::ProtoBuf.ProtoEnumAttribute(Name="INVALID_TAG", Value=8)]
-			INVALID_TAG = 8
+			INVALID_TAG = 8,
 
+			// Names the service add-in (045) uses; there is no log-file tag kind here.
+			None = RESERVED_TAG,
+			Personnel = PERSONNEL_TAG,
+			ResourceAssignment = RESOURCE_ASSIGNMENT_TAG,
+			SystemConfiguration = CONFIGURATION_TAG,
+			BluetoothPairing = BLUETOOTH_PAIRING_TAG,
+			Unknown = INVALID_TAG,
+			LogFile = INVALID_TAG
 		}
 
 		#endregion

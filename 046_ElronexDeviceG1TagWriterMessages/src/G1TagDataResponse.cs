@@ -51,8 +51,16 @@ namespace Elronex.Device.G1.TagWriter.Messages
 			TIMEOUT_ERROR = 6,
 
 			[global::ProtoBuf.ProtoEnumAttribute(Name="UNKNOWN_ERROR", Value=7)]
-			UNKNOWN_ERROR = 7
+			UNKNOWN_ERROR = 7,
 
+			// Names the service add-in (045) answers with.
+			Success = READ_SUCCESSFUL,
+			TagWritten = WRITE_SUCCESSFUL,
+			CommunitationFailure = MODULE_COMMUNICATION_ERROR,
+			TagFailure = TAG_COMMUNICATION_ERROR,
+			DataFormatFailure = DATA_COMMUNICATION_ERROR,
+			TimedOut = TIMEOUT_ERROR,
+			Failure = UNKNOWN_ERROR
 		}
 
 		#endregion

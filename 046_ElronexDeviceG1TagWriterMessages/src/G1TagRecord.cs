@@ -73,8 +73,24 @@ namespace Elronex.Device.G1.TagWriter.Messages
 			BT_PAIRING_MSG = 13,
 
 			[global::ProtoBuf.ProtoEnumAttribute(Name="INVALID_MSG", Value=14)]
-			INVALID_MSG = 14
+			INVALID_MSG = 14,
 
+			// Names the service add-in (045) uses; the G1 record kinds no tag here holds are INVALID_MSG.
+			None = END_OF_TAG_MSG,
+			Personnel = PERSONNEL_MSG,
+			SystemConfiguration = CONFIGURATION_MSG,
+			TagAssignment = RESOURCE_ASSIGNMENT_MSG,
+			PairingTag = BT_PAIRING_MSG,
+			Unknown = INVALID_MSG,
+			Empty = INVALID_MSG,
+			ScbaTelemetry = INVALID_MSG,
+			ScbaData = INVALID_MSG,
+			GasMonitorTelemetry = INVALID_MSG,
+			PersonalAlertData = INVALID_MSG,
+			MFTrackData = INVALID_MSG,
+			ScbaAlarm = INVALID_MSG,
+			OldMultiRecordLogFile = INVALID_MSG,
+			MultiRecordLogFile = INVALID_MSG
 		}
 
 		#endregion

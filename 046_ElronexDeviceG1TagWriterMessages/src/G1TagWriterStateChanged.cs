@@ -43,7 +43,14 @@ namespace Elronex.Device.G1.TagWriter.Messages
 			TransponderFoundAsset = 3,
 
 			[global::ProtoBuf.ProtoEnumAttribute(Name="TransponderFoundUnknown", Value=4)]
-			TransponderFoundUnknown = 4
+			TransponderFoundUnknown = 4,
+
+			// Names the G1 tag writer box (070) and the service add-in (045) report the states by.
+			NoTagFound = DevicePresent,
+			Disconnected = DeviceNoAvailable,
+			MasterTagFound = TransponderFoundG1,
+			CombinationTagFound = TransponderFoundG1,
+			ScbaTagFound = TransponderFoundG1
 
 		}
 

@@ -243,8 +243,8 @@ namespace Lib.TagManager
                 int tagSize = GetTagSize(transponder);
                 var tagContent = CreateContent(ELRONEX.TagType.Dynamic, tagSize);
 
-                tagContent.Add(new StructMessage<Messages.StructMessages.MacAddressMessage>(new Messages.StructMessages.MacAddressMessage(pairingData.MacAddress), ELRONEX.MessageType.BluetoothMacAddress));
-                tagContent.Add(new StructMessage<Messages.StructMessages.PinCodeMessage>(new Messages.StructMessages.PinCodeMessage(pairingData.PinCode), ELRONEX.MessageType.BluetoothPin));
+                tagContent.Add(new StructMessage<global::Messages.StructMessages.MacAddressMessage>(new global::Messages.StructMessages.MacAddressMessage(pairingData.MacAddress), ELRONEX.MessageType.BluetoothMacAddress));
+                tagContent.Add(new StructMessage<global::Messages.StructMessages.PinCodeMessage>(new global::Messages.StructMessages.PinCodeMessage(pairingData.PinCode), ELRONEX.MessageType.BluetoothPin));
 
                 mTagHelper.WriteTagFrame(transponder, tagContent, false);
 

@@ -27,11 +27,11 @@ namespace Lib.TagManager
                 // The MAC and PIN struct messages receive the list itself, while the varint
                 // parsers receive a copied array.
                 case ELRONEX.MessageType.BluetoothMacAddress:
-                    message = new Tag.Domain.TagMessages.StructMessage<MacAddressMessage>(new Messages.StructMessages.MacAddressMessage(data), messageType);
+                    message = new Tag.Domain.TagMessages.StructMessage<MacAddressMessage>(new global::Messages.StructMessages.MacAddressMessage(data), messageType);
                     break;
                 
                 case ELRONEX.MessageType.BluetoothPin:
-                    message = new Tag.Domain.TagMessages.StructMessage<PinCodeMessage>(new Messages.StructMessages.PinCodeMessage(data), messageType);
+                    message = new Tag.Domain.TagMessages.StructMessage<PinCodeMessage>(new global::Messages.StructMessages.PinCodeMessage(data), messageType);
                     break;
                 
                 case ELRONEX.MessageType.SystemConfiguration:

@@ -1,6 +1,5 @@
 using System;
 using Tag.Domain;
-using Tag.Domain.TagRecords;
 
 
 namespace Lib.TagManager
@@ -16,6 +15,13 @@ namespace Lib.TagManager
         None = 0,
         G1Tag,
         Asset,
-        Other
+        Other,
+        // Kinds of G1 tag the writer box (070) and the service add-in (045) tell apart.
+        Combi,
+        Master,
+        Scba,
+        SecureMRZ,
+        TrustedMRZ,
+        SecureMRZTrustedData
     }
 }

@@ -10,5 +10,6 @@ namespace Tag.MultiIsoInterface.Elatec
     {
         TWN3 = 0x01,
         TWN4 = 0x02,
+        Twn3 = TWN3,
     }
 }

@@ -8,6 +8,8 @@ namespace Tag.MultiIsoInterface.Elatec
         Unknown = 0,
         Mifare = 0x01,
         MultiISO = 0x02,
+        // The name the tag domain (063) reads the reader's module by.
+        RfidModule = MultiISO,
     }
 
 }

@@ -65,7 +65,9 @@ namespace Tag.MultiIsoInterface.Exceptions
             InvalidBlockFormat,
             BadValueOperation,
             OperationalModeFailure,
-            UnknownCommand
+            UnknownCommand,
+            TransponderCommandFailed,
+            InvalidTransponderData
         }
 
         /// <summary>

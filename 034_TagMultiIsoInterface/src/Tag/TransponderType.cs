@@ -27,6 +27,21 @@ namespace Tag.MultiIsoInterface.Tag
         Sri4K,
         Srix4K,
         PicoPass,
-        All
+        All,
+
+        // Names the tag domain (063) and tag manager (064) use for the types above.
+        Tag_it_1 = TagitHfiPlusInlay,
+        Tag_it_2 = TagitHfiPlusChip,
+        Tag_it_3 = TagitHfiStd,
+        Tag_it_4 = TagitHfiPro,
+        S12_1 = CodeSl2,
+        S12_2 = CodeSl2S,
+        Tag13_56MHz_G1 = CodeSl2,
+        Tag13_56MHz_G2 = CodeSl2S,
+        Tag13_56MHz_RW = TagitHfiPlusInlay,
+        Tag13_56MHz_ISO15693 = ISO15693,
+        // Asset tag kinds the tag manager (064) names; no reader reports them.
+        HardAssetTag = All + 1,
+        Gen1AssetTag
     }
 }

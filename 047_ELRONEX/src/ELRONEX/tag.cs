@@ -30,7 +30,34 @@ namespace ELRONEX
         /// <summary>
         /// This is the last value and sits just past the valid codes.
         /// </summary>
-        INVALID_MSG = 0x14
+        INVALID_MSG = 0x14,
+
+        // Names the tag libraries (063/064) use for the same codes.
+        EndOfList = END_OF_TAG_MSG,
+        EndOfTag = END_OF_TAG_MSG,
+        BluetoothMacAddress = BT_ADDR_MSG,
+        BluetoothPin = BT_PIN_MSG,
+        Personnel = PERSONNEL_MSG,
+        SystemConfiguration = CONFIGURATION_MSG,
+        ResourceAssignment = RESOURCE_ASSIGNMENT_MSG,
+        AssetTagInfo = ASSET_MSG,
+        GalTag = ASSET_MSG,
+        BluetoothPairingTag = BT_PAIRING_MSG,
+
+        // Names the G1 tag writer add-in (045) uses. The G1 record kinds from Empty on have no
+        // code here; their values lie past a byte, so no tag byte reads as one of them.
+        None = END_OF_TAG_MSG,
+        TagAssignment = RESOURCE_ASSIGNMENT_MSG,
+        PairingTag = BT_PAIRING_MSG,
+        Empty = 0x100,
+        ScbaTelemetry,
+        ScbaData,
+        G1GasMonitor,
+        G1PersonalAlertData,
+        MFTrackData,
+        ScbaAlarm,
+        OldMultiRecordLogFile,
+        MultiRecordLogFile
     };
 
     /// <summary>
@@ -41,5 +68,15 @@ namespace ELRONEX
         RESERVED_TAG = 0,
         ISO_ASSET_STANDARD = 0x3,
         GX2_CYLINDER_TAG = 0x6,
+
+        // Names the tag libraries (063/064/014) use. Unspecified marks content read from no tag
+        // and is never written; G1 skip-list tags (Dynamic) carry no DSFID of their own; FF is
+        // the blank DSFID an erase writes.
+        None = RESERVED_TAG,
+        Unspecified = -1,
+        Asset = ISO_ASSET_STANDARD,
+        Dynamic = RESERVED_TAG,
+        FF = 0xFF,
+        GS = FF,
     };
 }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Tag.Domain.Messages.StructMessages;
+using Messages.StructMessages;
 using ELRONEX;
 
 namespace Tag.Domain.TagMessages

@@ -1,4 +1,5 @@
 using System;
+using Tag.Domain.TagMessages;
 using Elronex.Extensions;
 using Tag.MultiIsoInterface.Exceptions;
 using Tag.MultiIsoInterface.Tag;

@@ -1,4 +1,3 @@
-using Tag.Domain.EventArgs;
 
 namespace Lib.TagManager.Messages
 {
