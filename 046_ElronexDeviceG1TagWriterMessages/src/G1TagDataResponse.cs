@@ -53,7 +53,7 @@ namespace Elronex.Device.G1.TagWriter.Messages
 			[global::ProtoBuf.ProtoEnumAttribute(Name="UNKNOWN_ERROR", Value=7)]
 			UNKNOWN_ERROR = 7,
 
-			// Names the service add-in (045) answers with.
+			// Names the G1 tag-writer add-in uses.
 			Success = READ_SUCCESSFUL,
 			TagWritten = WRITE_SUCCESSFUL,
 			CommunitationFailure = MODULE_COMMUNICATION_ERROR,
@@ -61,6 +61,7 @@ namespace Elronex.Device.G1.TagWriter.Messages
 			DataFormatFailure = DATA_COMMUNICATION_ERROR,
 			TimedOut = TIMEOUT_ERROR,
 			Failure = UNKNOWN_ERROR
+
 		}
 
 		#endregion

@@ -45,13 +45,12 @@ namespace Elronex.Device.G1.TagWriter.Messages
 			[global::ProtoBuf.ProtoEnumAttribute(Name="TransponderFoundUnknown", Value=4)]
 			TransponderFoundUnknown = 4,
 
-			// Names the G1 tag writer box (070) and the service add-in (045) report the states by.
+			// Names the G1 tag-writer add-in and box use.
 			NoTagFound = DevicePresent,
 			Disconnected = DeviceNoAvailable,
 			MasterTagFound = TransponderFoundG1,
-			CombinationTagFound = TransponderFoundG1,
-			ScbaTagFound = TransponderFoundG1
-
+			CombinationTagFound = 5,
+			ScbaTagFound = 6
 		}
 
 		#endregion
