@@ -209,7 +209,7 @@ namespace Elronex.AlphaService.Mobile
 
         private AvailableCloudConnectionResponse.Connection GetConnectionInfo(IMobileEndPoint connectionEndPoint, RegistrationInfo cloudRegistration)
         {
-            // Without a registration both connections report Cloud_Not_Registered, whatever state
+            // Without a registration both connections report NOT_REGISTERED, whatever state
             // the endpoint is in.
             if (cloudRegistration == null)
             {
