@@ -29,7 +29,7 @@ namespace Elronex.AlphaService.Database
                     // has exactly one.
                     result.logs.AddRange(logRepository.Query().Where(l => l.LogSubs.Any(ls => ls.LogValueType == Elronex.AlphaService.Database.LogValueType.AlphaScout_SerialNumer)).Select(r => new DatabaseLogAlphaScout()
                     {
-                        serial_number = r.LogSubs.First().Value,
+                        serial_number = r.LogSubs.FirstOrDefault().Value,
                         user = r.UserName,
                         Timestamp = r.TimeStamp,
                         name_of_setting = r.NameOfSetting,

@@ -120,7 +120,10 @@ namespace Elronex.Database.Installer
                 MinPoolSize = 0,
                 MaxPoolSize = 50,
                 PacketSize = 8192,
-                ServerType = FbServerType.Default
+                ServerType = FbServerType.Default,
+                // Each statement runs on its own connection; enlisted in the update's TransactionScope they
+                // would be separate uncommitted transactions that cannot see each other's tables.
+                Enlist = false
             };
 
             // An unknown character-set name is skipped silently and the server default charset

@@ -44,6 +44,7 @@ namespace Elronex.AlphaService.Database.Tests
 
                 Assert.AreEqual("1", Scalar(path, "SELECT \"Value\" FROM \"GlobalSetting\" WHERE \"Key\" = 'DatabaseMigrationVersion'"));
                 Assert.AreEqual(50, Scalar(path, "SELECT COUNT(*) FROM RDB$RELATIONS WHERE RDB$SYSTEM_FLAG = 0"));
+                Assert.AreEqual(33, Scalar(path, "SELECT COUNT(*) FROM \"Events\""));
             }
             finally
             {

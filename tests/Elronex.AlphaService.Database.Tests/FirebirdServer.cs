@@ -57,7 +57,7 @@ namespace Elronex.AlphaService.Database.Tests
                 file,
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><config><root><Database>" +
                 "<ConnectionString>User=" + User + ";Password=" + Password + ";Database=" + path + ";DataSource=" + Host +
-                ";Port=3050;Dialect=3;Charset=UTF8;Pooling=false</ConnectionString>" +
+                ";Port=3050;Dialect=3;Charset=UTF8;Pooling=false;Enlist=false</ConnectionString>" +
                 "<Provider>Elronex.FirebirdSql.Data.FirebirdClient</Provider></Database></root></config>");
             ServiceLocator.Instance.Remove<ISettings>();
             ServiceLocator.Instance.Add<ISettings>(new Settings(file));
