@@ -63,11 +63,11 @@ namespace DevExpress.XtraReports.UI
             }
         }
 
-        public void ExportToPdf(Stream stream) => Write(stream, "\t", line => line);
+        public void ExportToPdf(Stream stream) => Write(stream, "\t", OneLine);
 
-        public void ExportToXls(Stream stream) => Write(stream, "\t", line => line);
+        public void ExportToXls(Stream stream) => Write(stream, "\t", OneLine);
 
-        public void ExportToXlsx(Stream stream) => Write(stream, "\t", line => line);
+        public void ExportToXlsx(Stream stream) => Write(stream, "\t", OneLine);
 
         public void ExportToCsv(Stream stream) => Write(stream, ",", line => "\"" + line.Replace("\"", "\"\"") + "\"");
 
@@ -80,8 +80,13 @@ namespace DevExpress.XtraReports.UI
         public void ExportToRtf(Stream stream)
         {
             Write(stream, @"{\rtf1\ansi", "}", @"\tab ",
-                  text => text.Replace(@"\", @"\\").Replace("{", @"\{").Replace("}", @"\}"), string.Empty, @"\par");
+                  text => OneLine(text.Replace(@"\", @"\\").Replace("{", @"\{").Replace("}", @"\}"), @"\line "), string.Empty, @"\par");
         }
+
+        /// <summary>A value's line breaks, so that each printed band stays one line of the export.</summary>
+        private static string OneLine(string text) => OneLine(text, " ");
+
+        private static string OneLine(string text, string lineBreak) => text.Replace("\r\n", "\n").TrimEnd('\n').Replace("\n", lineBreak);
 
         private void Write(Stream stream, string separator, Func<string, string> escape)
         {
