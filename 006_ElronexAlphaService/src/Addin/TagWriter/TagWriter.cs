@@ -11,7 +11,6 @@ using Elronex.Device.TagWriter;
 using Elronex.Device.TagWriter.Messages;
 using Elronex.Library;
 using Elronex.ServiceBus;
-using Elronex.ServiceBus.Custom;
 using NLog;
 using ProtoBuf;
 using Act = System.Action;
@@ -253,7 +252,7 @@ namespace Elronex.AlphaService.Addin.TagWriter
 				// the written data, then a read-back must match the echo. A null result means the
 				// wait timed out; a TagWriterDeviceResponse from the device is passed through as
 				// is.
-				if (args.IsFor == Receiver.Self || args.Source == ConnectedEndPoint)
+				if (args.IsFor == Receiver.Me || args.Source == ConnectedEndPoint)
 				{
 					_device.Message.Await<object>(TimeSpan.FromSeconds(30)).ExecuteAsync((responseArgs, response) =>
 					{
@@ -308,7 +307,7 @@ namespace Elronex.AlphaService.Addin.TagWriter
 
 		private void ProcessPrivateMessageAlphaTagDataRequest(IMessageArgs args, AlphaTagDataRequest message)
 		{
-			if (_device != null && args.IsFor == Receiver.Self && args.Sender == ConnectedEndPoint)
+			if (_device != null && args.IsFor == Receiver.Me && args.Sender == ConnectedEndPoint)
 			{
 				_logger.Trace("Message received from {0}: {1}", args.Sender, message);
 				// The timer is armed before the request is sent so a reply cannot arrive before it
@@ -320,7 +319,7 @@ namespace Elronex.AlphaService.Addin.TagWriter
 
 		private void ProcessPrivateAlphaScoutMessageData(IMessageArgs args, ITagWriterAlphaScoutMessageData message)
 		{
-			if (_device != null && args.IsFor == Receiver.Self && args.Sender == ConnectedEndPoint)
+			if (_device != null && args.IsFor == Receiver.Me && args.Sender == ConnectedEndPoint)
 			{
 				_logger.Trace("Message received from {0}: {1}", args.Sender, message);
 				// For scout data, a timeout is reported as a serial number mismatch, not

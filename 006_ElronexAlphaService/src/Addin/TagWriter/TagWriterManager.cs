@@ -136,7 +136,7 @@ namespace Elronex.AlphaService.Addin.TagWriter
 						// An unknown serial is answered only when the request was addressed to
 						// this node, so a broadcast request does not get a not-connected reply
 						// from every node.
-						return (args.IsFor == Receiver.Self) ? response : null;
+						return (args.IsFor == Receiver.Me) ? response : null;
 					}
 
 					// Is device used by another peer?
