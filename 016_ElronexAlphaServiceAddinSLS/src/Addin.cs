@@ -315,7 +315,7 @@ namespace Elronex.AlphaService.Addin.SLS
         {
             // Only messages addressed to add-ins from the connected client reach the device;
             // others, or any after disposal, are dropped.
-            if (_device == null || (args.IsFor != Receiver.AddinsOnly) || args.Sender != ConnectedEndPoint)
+            if (_device == null || (args.IsFor != Receiver.Me) || args.Sender != ConnectedEndPoint)
             {
                 return;
             }

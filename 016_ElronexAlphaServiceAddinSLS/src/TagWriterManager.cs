@@ -30,7 +30,7 @@ namespace Elronex.AlphaService.Addin.SLS
 
 			// The device message contracts must be registered with the serializer before the bus
 			// subscriptions can decode them.
-			Serializer.Instance.AppendProtoBufsFromAssembly(typeof(Elronex.Device.SLS.TagWriter.Messages.SLSInfoRequest).Assembly);
+			Elronex.AlphaService.Messages.Serializer.Instance.AppendProtoBufsFromAssembly(typeof(Elronex.Device.SLS.TagWriter.Messages.SLSInfoRequest).Assembly);
 
 			SetupServiceBus();
 		}
