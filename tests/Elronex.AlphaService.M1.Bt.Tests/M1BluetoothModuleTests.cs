@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Threading;
+using Elronex.AlphaService.Contracts;
+using Elronex.AlphaService.Messages;
+using Elronex.Device.M1.Bt;
+using Elronex.Device.M1.Bt.Messages;
+using Elronex.ServiceBus;
+using ELRONEX.Scba.M1;
+using IO.Bluetooth;
+using M1.Domain;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
+using SystemConfiguration = ELRONEX.Scba.M1.SystemConfiguration;
+using UtcTimeUnix = ELRONEX.UtcTimeUnix;
+
+namespace Elronex.AlphaService.M1.Bt.Tests
+{
+    /// <summary>
+    /// The M1 module as alphaCONTROL runs it: its device endpoint on an internal queue, a client endpoint on the same
+    /// queue sending requests, and a double in place of the Bluetooth module.
+    /// </summary>
+    [TestClass]
+    public class M1BluetoothModuleTests
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private readonly Mock<IBluetoothModule> _module = new Mock<IBluetoothModule>();
+        private readonly BlockingCollection<object> _received = new BlockingCollection<object>();
+        private string _queue;
+        private ServiceBus.ServiceBus _client;
+        private M1BluetoothModule _m1;
+
+        private static readonly M1BluetoothDevice Unit = new M1BluetoothDevice { name = "M1 4711", address = "00:11:22:33:44:55", addressAsLong = 0x001122334455 };
+
+        [TestInitialize]
+        public void Connect()
+        {
+            _queue = "test.M1." + Guid.NewGuid();
+            _client = new ServiceBus.ServiceBus("client", _queue);
+            _client.Subscribe<object>((args, message) => _received.Add(message));
+            var factory = new Mock<IBluetoothModuleFactory>();
+            factory.Setup(f => f.GetModule()).Returns(_module.Object);
+            _m1 = new M1BluetoothModule(new QueueBusFactory(_queue), factory.Object);
+            _m1.ConnectToEndpoint("client");
+            Assert.AreEqual(ConnectToDeviceState.Connected, Next<ConnectToM1BluetoothModuleResponse>().state);
+        }
+
+        [TestCleanup]
+        public void Disconnect()
+        {
+            _m1.Dispose();
+            _client.Dispose();
+        }
+
+        [TestMethod]
+        public void ConfigRequest_IsAnsweredWithTheUnitsConfigurationAndTime()
+        {
+            var config = new SystemConfiguration { pressureLedAlarm = 55, displayTimeout = 30 };
+            _module.Setup(m => m.DownloadConfigFromDeviceAsync(It.Is<IBluetoothDeviceInfo>(i => i.AddressAsLong == 0x001122334455),
+                    It.IsAny<Action<bool, SystemConfiguration, UtcTimeUnix, int, double, Exception>>()))
+                .Callback<IBluetoothDeviceInfo, Action<bool, SystemConfiguration, UtcTimeUnix, int, double, Exception>>(
+                    (info, done) => done(true, config, new UtcTimeUnix { time = 1700000000 }, 12, 60.5, null));
+
+            Send(new M1BluetoothConfigRequest { device = Unit });
+
+            var response = Next<M1BluetoothConfigResponse>();
+            Assert.AreEqual(OperationStatus.Passed, response.status);
+            Assert.AreEqual(55, SystemConfiguration.ParseSystemConfiguration(response.serializedConfigProto).pressureLedAlarm);
+            Assert.AreEqual(1700000000u, UtcTimeUnix.ParseUtcTimeUnix(response.serializedTimeProto).time);
+            Assert.AreEqual(60.5, response.systemPressureAlarm);
+        }
+
+        [TestMethod]
+        public void ConfigRequest_UnreachableUnit_AnswersCouldNotConnect()
+        {
+            _module.Setup(m => m.DownloadConfigFromDeviceAsync(It.IsAny<IBluetoothDeviceInfo>(),
+                    It.IsAny<Action<bool, SystemConfiguration, UtcTimeUnix, int, double, Exception>>()))
+                .Callback<IBluetoothDeviceInfo, Action<bool, SystemConfiguration, UtcTimeUnix, int, double, Exception>>(
+                    (info, done) => done(false, null, null, 0, 0, new CouldNotConnectException()));
+
+            Send(new M1BluetoothConfigRequest { device = Unit });
+
+            Assert.AreEqual(OperationStatus.CouldNotConnect, Next<M1BluetoothConfigResponse>().status);
+        }
+
+        [TestMethod]
+        public void LogRequest_SetsTheClockThenSendsTheLogIn200ByteBlocks()
+        {
+            // The real download task of the M1 device layer, over an M1 API double holding a 450-byte log.
+            var log = Enumerable.Range(0, 450).Select(i => (byte)i).ToArray();
+            var api = new Mock<IM1Api>();
+            api.Setup(a => a.TryConnect()).Returns(true);
+            api.Setup(a => a.GetLogInfo()).Returns(Tuple.Create(new ResponseCode(), (LinkMessage)null, (QueryResult)null, new EventLogInfo { size = 450 }));
+            api.Setup(a => a.GetLogData(It.IsAny<EventLogData>())).Returns<EventLogData>(r => Tuple.Create(true, new ResponseCode(), (QueryResult)null,
+                new EventLogData { offset = r.offset, count = r.count, data = log.Skip((int)r.offset).Take((int)r.count).ToArray() }));
+            var apiFactory = new Mock<IM1ApiFactory>();
+            apiFactory.Setup(f => f.Create(0x001122334455, "SPP_Service", "1234", It.IsAny<log4net.ILog>())).Returns(api.Object);
+            _module.Setup(m => m.SetTimeAsync(It.IsAny<IBluetoothDeviceInfo>(), It.IsAny<Action<bool, Exception>>()))
+                .Callback<IBluetoothDeviceInfo, Action<bool, Exception>>((info, done) => done(true, null));
+            _module.Setup(m => m.DownloadLogTask(It.IsAny<IBluetoothDeviceInfo>(), It.IsAny<Guid>(), It.IsAny<Action<ITask, IDataLogInfo>>(),
+                    It.IsAny<Action<ITask, IDataLogData>>(), It.IsAny<Action<ITask, Exception>>(), It.IsAny<Action<ITask>>()))
+                .Returns<IBluetoothDeviceInfo, Guid, Action<ITask, IDataLogInfo>, Action<ITask, IDataLogData>, Action<ITask, Exception>, Action<ITask>>(
+                    (info, id, logInfo, data, error, completed) => new LogDownloaderTask(apiFactory.Object, info, id, logInfo, data, error, completed));
+            var requestId = Guid.NewGuid();
+
+            Send(new M1BluetoothLogRequest { device = Unit, requestId = requestId.ToByteArray() });
+
+            Assert.AreEqual(450u, Next<M1BluetoothLogInfoResponse>().size);
+            var blocks = Enumerable.Range(0, 3).Select(i => Next<M1BluetoothLogDataResponse>()).ToList();
+            CollectionAssert.AreEqual(new uint[] { 0, 1, 2 }, blocks.Select(b => b.dataBlock).ToArray());
+            CollectionAssert.AreEqual(log, blocks.SelectMany(b => b.data).ToArray());
+            var completed = Next<M1BluetoothLogCompleted>();
+            Assert.AreEqual(OperationStatus.Passed, completed.status);
+            Assert.AreEqual(requestId, new Guid(completed.requestId));
+            _module.Verify(m => m.SetTimeAsync(It.IsAny<IBluetoothDeviceInfo>(), It.IsAny<Action<bool, Exception>>()), Times.Once());
+        }
+
+        private void Send(object message)
+        {
+            _client.Send(new MessageQueueItem { Message = message, ReceiverEndpoint = _m1ServiceEndpoint() });
+        }
+
+        private string _m1ServiceEndpoint()
+        {
+            return ServiceBusEndPointNameHelper.Concat(ServiceBusEndPointNames.M1Bluetooth, "BluetoothDevice_M1");
+        }
+
+        private T Next<T>()
+        {
+            object message;
+            while (_received.TryTake(out message, Wait))
+            {
+                if (message is T)
+                    return (T)message;
+            }
+            Assert.Fail("No " + typeof(T).Name + " arrived");
+            return default(T);
+        }
+
+        /// <summary>Creates buses on one internal queue, as alphaCONTROL's M1 service bus factory does.</summary>
+        private class QueueBusFactory : IServiceBusFactory
+        {
+            private readonly string _queue;
+
+            public QueueBusFactory(string queue)
+            {
+                _queue = queue;
+            }
+
+            public IServiceBus Create(string nameOfEndpoint)
+            {
+                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue);
+            }
+
+            public IServiceBus Create(string nameOfEndpoint, string nameOfMessageQueue)
+            {
+                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue);
+            }
+
+            public IServiceBus Create(string nameOfEndpoint, string nameOfMessageQueue, IMessageQueueFactory messageQueueFactory)
+            {
+                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue, messageQueueFactory);
+            }
+
+            public IServiceBus Create(Library.ITcpClient tcpClient)
+            {
+                throw new NotSupportedException();
+            }
+        }
+    }
+}
