@@ -34,7 +34,7 @@ if ! [ -f client.pfx ]; then
   # 3DES/SHA1 PKCS#12, the form Mono reads (OpenSSL 3 defaults to AES/PBKDF2).
   openssl pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -inkey client.key -in client.crt -passout "pass:$PFX_PASSWORD" -out client.pfx
 fi
-cert-sync --quiet --user "$DIR/ca.crt" >/dev/null 2>&1 || true
+cert-sync --user "$DIR/ca.crt" >/dev/null
 
 cat > mosquitto.conf <<CONF
 per_listener_settings false

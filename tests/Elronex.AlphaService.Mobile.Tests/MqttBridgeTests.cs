@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Concurrent;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Threading;
+using Elronex.AlphaService.Contracts;
+using Elronex.AlphaService.Messages;
+using Elronex.AlphaService.Mobile.Mqtt;
+using Elronex.AlphaService.Telemetry.Messages;
+using Elronex.Library;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
+using Newtonsoft.Json.Linq;
+using uPLibrary.Networking.M2Mqtt;
+
+namespace Elronex.AlphaService.Mobile.Tests
+{
+    /// <summary>
+    /// The MQTT bridge through the broker of .ci/setup.d/mosquitto.sh: bus messages marked for the cloud go out as JSON
+    /// on the node's topic, and a message published to that topic comes back onto the service bus.
+    /// </summary>
+    [TestClass]
+    public class MqttBridgeTests
+    {
+        private const string CertificateFolder = "/tmp/elronex-mqtt/";
+        private const string TopicPrefix = "5dbf018c-0a31-43a7-a022-96f998ca69a8/a2/1/d2d7b23c-f9e5-43ba-9cc2-819ba5ff8cad/";
+
+        private class RecordingClientFactory : IMqttClientFactory
+        {
+            public IMqttClient Client;
+
+            public IMqttClient Create(IMqttConnectionData connectionData)
+            {
+                return Client = new MqttClientFactory().Create(connectionData);
+            }
+        }
+
+        private static X509Certificate2 ClientCertificate()
+        {
+            return new X509Certificate2(CertificateFolder + "client.pfx", "PFX_PASSWORD_PLACEHOLDER");
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (var i = 0; i < 100 && !condition(); i++)
+            {
+                Thread.Sleep(100);
+            }
+            return condition();
+        }
+
+        [TestMethod]
+        public void CloudMessage_IsPublishedAsJson_AndMessageFromTheCloudArrivesOnTheBus()
+        {
+            Serializer.Instance.AppendProtoBufsFromAssembly(typeof(CommandEcbEcoName).Assembly);
+            var certificate = new Mock<IIotCertificate>();
+            certificate.Setup(m => m.LoadFromFile()).Returns(ClientCertificate);
+            var shim = new Mock<IDatabaseShim>();
+            shim.Setup(m => m.GetCloudRegistrationInfo("mqtt-test-node")).Returns(new RegistrationInfo { IotConnectionString = "localhost" });
+            var locator = new Mock<IServiceLocator>();
+            locator.Setup(m => m.Resolve<IMqttSerializer>()).Returns(new MqttSerializer());
+            locator.Setup(m => m.Resolve<IDatabaseShim>()).Returns(shim.Object);
+            locator.Setup(m => m.Resolve<IIotCertificate>()).Returns(certificate.Object);
+
+            var cloud = new MqttClient("localhost", 8883, true, null, ClientCertificate(), MqttSslProtocols.TLSv1_2);
+            var fromNode = new BlockingCollection<string>();
+            cloud.MqttMsgPublishReceived += (s, e) => fromNode.Add(e.Topic + " " + Encoding.ASCII.GetString(e.Message));
+            Assert.AreEqual(0, cloud.Connect("mqtt-test-cloud"));
+            cloud.Subscribe(new[] { TopicPrefix + "#" }, new byte[] { 1 });
+
+            var clientFactory = new RecordingClientFactory();
+            var queue = "mqtt.test." + Guid.NewGuid();
+            var received = new BlockingCollection<CommandEcbEcoName>();
+            using (var bus = new ServiceBus.ServiceBus("mqtt.test.in", queue))
+            using (new MqttServiceBusFactory(locator.Object, new MobileSettings { ClientId = "mqtt-test-node", IotPort = 8883 })
+                       .Create(clientFactory, "mqtt.test.out", queue))
+            {
+                bus.Subscribe<CommandEcbEcoName>((args, message) => received.Add(message));
+                Assert.IsTrue(WaitFor(() => clientFactory.Client != null && clientFactory.Client.IsConnected), "node did not connect");
+                Thread.Sleep(500);
+
+                bus.Send(new CommandEcbEcoName { eco_name = "to the cloud", node_name = "Station 1" });
+
+                Assert.IsTrue(fromNode.TryTake(out var published, 10000), "nothing published");
+                Assert.IsTrue(published.StartsWith(TopicPrefix + "eco_name {"), published);
+                var payload = Convert.FromBase64String(JToken.Parse(published.Substring(published.IndexOf(' ') + 1)).SelectToken("payload").Value<string>());
+
+                var fromCloud = new JObject
+                {
+                    ["id"] = Guid.NewGuid().ToString(),
+                    ["utc_timestamp"] = DateTime.UtcNow,
+                    ["payload"] = Convert.ToBase64String(new MqttSerializer().SerializeMessage(new CommandEcbEcoName { eco_name = "from the cloud" }))
+                };
+                cloud.Publish(TopicPrefix + "eco_name", Encoding.ASCII.GetBytes(fromCloud.ToString()), 1, false);
+
+                Assert.IsTrue(received.TryTake(out var message, 10000), "nothing arrived from the cloud");
+                Assert.AreEqual("from the cloud", message.eco_name);
+                Assert.IsTrue(payload.Length > 0);
+            }
+            cloud.Disconnect();
+        }
+    }
+}
