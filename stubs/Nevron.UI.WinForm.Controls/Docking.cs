@@ -159,7 +159,16 @@ namespace Nevron.UI.WinForm.Docking
         public void RemoveDocument(NUIDocument document)
         {
             if (document == null || !documents.Remove(document)) return;
-            if (document.Page != null) Tabs.TabPages.Remove(document.Page);
+            if (document.Page != null)
+            {
+                // Focus and selection leave the page first: Mono's TabControl fails when the
+                // selected page that holds the focus is removed.
+                var form = Tabs.FindForm();
+                if (form != null) form.ActiveControl = null;
+                var index = Tabs.TabPages.IndexOf(document.Page);
+                if (index > 0 && Tabs.SelectedIndex == index) Tabs.SelectedIndex = index - 1;
+                Tabs.TabPages.Remove(document.Page);
+            }
             if (DocumentClosed != null) DocumentClosed(this, new DocumentEventArgs(document));
         }
 
