@@ -29,7 +29,7 @@ namespace Elronex.IrDA.StandIn
         private const byte SessionRecord = 0x16;
 
         private readonly object sync = new object();
-        private readonly Queue<byte> input = new Queue<byte>();
+                private readonly Queue<byte> input = new Queue<byte>();
         private readonly List<byte> request = new List<byte>();
         private readonly List<KeyValuePair<string, byte[]>> replies = new List<KeyValuePair<string, byte[]>>();
         private readonly Dictionary<ushort, ushort> stores = new Dictionary<ushort, ushort>();
@@ -44,12 +44,30 @@ namespace Elronex.IrDA.StandIn
 
         public StellarInstrument(string valuesFile) : base(new SerialPort())
         {
-            logs[PeriodicLog] = new List<byte[]>();
-            logs[SessionLog] = new List<byte[]>();
             if (string.IsNullOrEmpty(valuesFile) || !File.Exists(valuesFile))
                 throw new MissingIrAdapterException("Instrument values file not found: " + valuesFile);
-            Load(File.ReadAllLines(valuesFile));
+            lock (Instruments)
+            {
+                // One instrument per values file for the life of the process, so what a connection
+                // writes is there for the next connection, as in a real instrument.
+                StellarInstrument known;
+                if (Instruments.TryGetValue(valuesFile, out known))
+                {
+                    sync = known.sync;
+                    replies = known.replies;
+                    stores = known.stores;
+                    logs = known.logs;
+                    header = known.header;
+                    return;
+                }
+                logs[PeriodicLog] = new List<byte[]>();
+                logs[SessionLog] = new List<byte[]>();
+                Load(File.ReadAllLines(valuesFile));
+                Instruments[valuesFile] = this;
+            }
         }
+
+        private static readonly Dictionary<string, StellarInstrument> Instruments = new Dictionary<string, StellarInstrument>();
 
         /// <summary>
         /// Writes made to the instrument, one parameter list per Set command (for tests and runs).
@@ -154,6 +172,11 @@ namespace Elronex.IrDA.StandIn
         }
 
         private void Answer(byte[] frame)
+        {
+            lock (replies) AnswerLocked(frame);
+        }
+
+        private void AnswerLocked(byte[] frame)
         {
             var commandType = frame[3];
             var command = frame[4];

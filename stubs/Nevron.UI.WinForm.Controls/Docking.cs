@@ -14,7 +14,23 @@ namespace Nevron.UI.WinForm.Controls
     {
         public string Key { get; set; }
         public string Text { get; set; }
-        public Control Client { get; set; }
+        private Control client;
+
+        /// <summary>The control shown in the document's tab; a new one replaces the old.</summary>
+        public Control Client
+        {
+            get { return client; }
+            set
+            {
+                if (Page != null && client != null) Page.Controls.Remove(client);
+                client = value;
+                if (Page != null && client != null)
+                {
+                    client.Dock = DockStyle.Fill;
+                    Page.Controls.Add(client);
+                }
+            }
+        }
         public TabPage Page { get; set; }
 
         public virtual void Dispose()

@@ -188,7 +188,7 @@ namespace Nevron.UI.WinForm.Controls
                 for (var i = UserButtons.Length - 1; i >= 0; i--)
                 {
                     var element = UserButtons[i];
-                    var button = new Button { Text = element.Text, AutoSize = true, Enabled = element.Enabled };
+                    var button = new Button { Text = element.Text, Width = 100, Height = 28, Enabled = element.Enabled };
                     element.Button = button;
                     button.Click += (s, e) =>
                     {

@@ -26,7 +26,7 @@ namespace Elronex.Link.UI
                 Dock = DockStyle.Fill,
                 TextAlign = ContentAlignment.MiddleCenter
             };
-            var ok = new Button { Text = ResourceStrings.GetString("resOK"), DialogResult = DialogResult.OK, Dock = DockStyle.Bottom, Height = 32 };
+            var ok = new Button { Text = ResourceStrings.GetString("resOk"), DialogResult = DialogResult.OK, Dock = DockStyle.Bottom, Height = 32 };
             Controls.Add(text);
             Controls.Add(ok);
             AcceptButton = ok;

@@ -29,7 +29,7 @@ namespace Elronex.Link.UI
             cbSession = new CheckBox { Text = ResourceStrings.GetString("resSessionLog"), Checked = Settings.Default.GetSession, Location = new Point(16, 42), Width = 320 };
             cbTime = new CheckBox { Text = ResourceStrings.GetString("resSynchTime"), Checked = Settings.Default.AutomaticTimeUpdate, Location = new Point(16, 72), Width = 320 };
             cbReport = new CheckBox { Text = ResourceStrings.GetString("resShowReportAutomatically"), Checked = Settings.Default.AutomaticShowReport, Location = new Point(16, 102), Width = 320 };
-            var ok = new Button { Text = ResourceStrings.GetString("resOK"), DialogResult = DialogResult.OK, Location = new Point(176, 146), Width = 80 };
+            var ok = new Button { Text = ResourceStrings.GetString("resOk"), DialogResult = DialogResult.OK, Location = new Point(176, 146), Width = 80 };
             var cancel = new Button { Text = ResourceStrings.GetString("resCancel"), DialogResult = DialogResult.Cancel, Location = new Point(264, 146), Width = 80 };
             ok.Click += (sender, e) => SaveOptions();
             Controls.AddRange(new Control[] { cbPeriodic, cbSession, cbTime, cbReport, ok, cancel });

@@ -23,7 +23,7 @@ namespace Elronex.Link.UI
 
             var prompt = new Label { Text = ResourceStrings.GetString("resPasswordPrompt"), Location = new Point(12, 12), Size = new Size(356, 36) };
             password = new TextBox { UseSystemPasswordChar = true, Location = new Point(12, 52), Width = 356 };
-            var ok = new Button { Text = ResourceStrings.GetString("resOK"), DialogResult = DialogResult.OK, Location = new Point(196, 90), Width = 80 };
+            var ok = new Button { Text = ResourceStrings.GetString("resOk"), DialogResult = DialogResult.OK, Location = new Point(196, 90), Width = 80 };
             var cancel = new Button { Text = ResourceStrings.GetString("resCancel"), DialogResult = DialogResult.Cancel, Location = new Point(288, 90), Width = 80 };
             Controls.AddRange(new Control[] { prompt, password, ok, cancel });
             AcceptButton = ok;
