@@ -209,13 +209,13 @@ namespace Elronex.AlphaService.Mobile
 
         private AvailableCloudConnectionResponse.Connection GetConnectionInfo(IMobileEndPoint connectionEndPoint, RegistrationInfo cloudRegistration)
         {
-            // Without a registration both connections report Cloud_Not_Registered, whatever state
+            // Without a registration both connections report NOT_REGISTERED, whatever state
             // the endpoint is in.
             if (cloudRegistration == null)
             {
                 return new AvailableCloudConnectionResponse.Connection
                 {
-                    state = AvailableCloudConnectionResponse.Connection.State.Cloud_Not_Registered
+                    state = AvailableCloudConnectionResponse.Connection.State.NOT_REGISTERED
                 };
             }
 

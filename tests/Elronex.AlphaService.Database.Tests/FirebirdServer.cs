@@ -30,6 +30,24 @@ namespace Elronex.AlphaService.Database.Tests
         }
 
         /// <summary>
+        /// Creates the database with the installer and closes its pooled connections, so that another process may
+        /// change or drop it.
+        /// </summary>
+        public static bool CreateDatabase(string path)
+        {
+            var created = Installer(path).CreateCompleteDatabase("en");
+            FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
+            return created;
+        }
+
+        public static bool Exists(string path)
+        {
+            var exists = Installer(path).ExistDatabase();
+            FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
+            return exists;
+        }
+
+        /// <summary>
         /// Registers settings read from a file, as the service does, with the connection to the given database.
         /// </summary>
         public static void UseDatabase(string path)
@@ -39,7 +57,7 @@ namespace Elronex.AlphaService.Database.Tests
                 file,
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><config><root><Database>" +
                 "<ConnectionString>User=" + User + ";Password=" + Password + ";Database=" + path + ";DataSource=" + Host +
-                ";Port=3050;Dialect=3;Charset=UTF8;Pooling=false</ConnectionString>" +
+                ";Port=3050;Dialect=3;Charset=UTF8;Pooling=false;Enlist=false</ConnectionString>" +
                 "<Provider>Elronex.FirebirdSql.Data.FirebirdClient</Provider></Database></root></config>");
             ServiceLocator.Instance.Remove<ISettings>();
             ServiceLocator.Instance.Add<ISettings>(new Settings(file));
