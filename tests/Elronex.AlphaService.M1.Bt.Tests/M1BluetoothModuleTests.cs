@@ -116,6 +116,51 @@ namespace Elronex.AlphaService.M1.Bt.Tests
             _module.Verify(m => m.SetTimeAsync(It.IsAny<IBluetoothDeviceInfo>(), It.IsAny<Action<bool, Exception>>()), Times.Once());
         }
 
+        [TestMethod]
+        public void FirmwareProgram_ResetsTheUnitAndReportsTheFailedQueryWhenNoUnitAnswers()
+        {
+            // The whole firmware job: announce, transfer, manifest check, reset through the module, then the boot stack
+            // over the Bluetooth stand-in, which reaches no unit on this machine.
+            if (!Library.ServiceLocator.Instance.Contains<Library.Threading.IBackgroundFactory>())
+                Library.ServiceLocator.Instance.Add<Library.Threading.IBackgroundFactory>(new Library.Threading.BackgroundFactory());
+            _module.Setup(m => m.ResetDeviceAsync(It.IsAny<IBluetoothDeviceInfo>(), It.IsAny<Action<bool>>()))
+                .Callback<IBluetoothDeviceInfo, Action<bool>>((info, done) => done(true));
+            var image = System.Text.Encoding.ASCII.GetBytes(Srec());
+            var requestId = Guid.NewGuid().ToByteArray();
+            var device = new M1BluetoothFirmwareUpdateDevice { device = Unit };
+            device.AddFileNumbersItem(1);
+            var request = new M1BluetoothFirmwareProgramRequest { requestId = requestId, resetTimeout = 1000 };
+            request.AddDevicesItem(device);
+            request.AddFileTransfersItem(new M1FirmwareTransferRequest { fileNumber = 1, firmwareSize = image.Length, numberOfParts = 1,
+                type = M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Main_Application });
+
+            Send(request);
+            Assert.AreEqual(OperationStatus.Passed, Next<M1BluetoothFirmwareProgramResponse>().status);
+            Send(new M1FirmwareTransferPart { requestId = requestId, fileNumber = 1, firmwarePart = image, partLength = image.Length });
+            Assert.AreEqual(OperationStatus.Passed, Next<M1FirmwareTransferPartResponse>().status);
+
+            M1BluetoothFirmwareProgress progress;
+            do
+            {
+                progress = Next<M1BluetoothFirmwareProgressResponse>().progress.Single();
+            } while (progress.status == OperationStatus.InProgress);
+            Assert.AreEqual(OperationStatus.Failed, progress.status);
+            Assert.AreEqual(M1BluetoothResetStatus.kFailed, progress.resetStatus);
+            Assert.AreEqual(M1BluetoothFirmwareFailureReason.kModuleRestartFailed, progress.statuses.Single().reason);
+            _module.Verify(m => m.ResetDeviceAsync(It.Is<IBluetoothDeviceInfo>(i => i.AddressAsLong == 0x001122334455), It.IsAny<Action<bool>>()), Times.Once());
+        }
+
+        private static string Srec()
+        {
+            var g = new RecordBase.ManifestGenerator();
+            var manifest = g.BuildManifest(g.BuildSoftwareVersion(1, 2, 3),
+                g.BuildCommunicationSettings(64, ISP.ManifestRecord.BaudRates._9600, ISP.ManifestRecord.DataBits._8, ISP.ManifestRecord.StopBits._1, ISP.ManifestRecord.Parity.NONE),
+                g.BuildTargetInformation(1, 0, 0, 7, 1), null, null, g.BuildBlueToothSettings("1234", 9),
+                ISP.ManifestRecord.CommunicationMode.BT_CLIENT, ISP.ManifestRecord.FileFormat.SREC,
+                ISP.ManifestRecord.NetworkFraming.DIRECT_FRAMING, ISP.ManifestRecord.FillPattern.PATTERN_FF);
+            return SRecordEncrypter.S0ManifestRecord.Build(manifest) + "S107100001020304DE" + Environment.NewLine + "S9030000FC" + Environment.NewLine;
+        }
+
         private void Send(object message)
         {
             _client.Send(new MessageQueueItem { Message = message, ReceiverEndpoint = _m1ServiceEndpoint() });

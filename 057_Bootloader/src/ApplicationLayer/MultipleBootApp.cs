@@ -151,6 +151,11 @@ namespace ApplicationLayer
                 Logger.WriteLine(LoggingLevel.Error, "Timeout limit has been reached: {0}", cfe.Message);
                 return BootResults.CommunicationsFailure;
             }
+            catch (Exception e)
+            {
+                Logger.WriteLine(LoggingLevel.Error, "Unexpected Exception: {0} {1} {2}", e.Message, Environment.NewLine, e.StackTrace);
+                return BootResults.Unknown;
+            }
         }
     }
 }
