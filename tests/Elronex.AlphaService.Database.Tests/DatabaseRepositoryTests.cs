@@ -17,12 +17,18 @@ namespace Elronex.AlphaService.Database.Tests
         {
             path = FirebirdServer.NewDatabasePath("repository");
             Assert.IsTrue(FirebirdServer.CreateDatabase(path));
+        }
+
+        [TestInitialize]
+        public void UseDatabase()
+        {
             FirebirdServer.UseDatabase(path);
         }
 
         [ClassCleanup]
         public static void DropDatabase()
         {
+            FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
             FirebirdServer.Installer(path).DeleteDatabase();
         }
 

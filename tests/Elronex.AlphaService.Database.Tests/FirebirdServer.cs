@@ -52,7 +52,7 @@ namespace Elronex.AlphaService.Database.Tests
         /// </summary>
         public static void UseDatabase(string path)
         {
-            var file = Path.Combine(Path.GetTempPath(), "elronex-db-tests-" + Guid.NewGuid().ToString("N") + ".xml");
+            var file = Path.ChangeExtension(path, ".xml");
             File.WriteAllText(
                 file,
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><config><root><Database>" +
