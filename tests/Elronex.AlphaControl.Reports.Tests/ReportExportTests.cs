@@ -139,6 +139,46 @@ namespace Elronex.AlphaControl.Reports.Tests
         }
 
         [TestMethod]
+        public void AlphaScoutIncidentHistoryReport_FromStoredIncident_ExportsEachPairAndLeavesOutNoneEvents()
+        {
+            var model = new AlphaScoutIncidentHistoryModel { AlphaScoutSerialNumber = "DEC:255 / HEX:0000FF" };
+            foreach (IncidentLogReportModel log in IncidentLog())
+            {
+                var pair = new ScoutIncidentPair { Incident = log.Incident, AlphaScoutModel = log.AlphaScoutItems.Single() };
+                pair.AlphaScoutEventLog.AddRange(pair.AlphaScoutModel.EventLog);
+                pair.AlphaScoutEventLog.Add(new AlphaScoutLogModel { EventType = EventTypes.None, EventText = "None" });
+                model.ScoutIncidentPairs.Add(pair);
+            }
+
+            var text = Export(new AlphaScoutIncidentHistoryReport(), new object[] { model }, ReportHelper.ExportReportFileFormat.Xlsx);
+
+            StringAssert.Contains(text, "DEC:255 / HEX:0000FF");
+            StringAssert.Contains(text, "INC-4711");
+            StringAssert.Contains(text, "Battery low");
+            Assert.IsFalse(text.Contains("None"), text);
+        }
+
+        [TestMethod]
+        public void IncidentReportFactory_DeviceLogModels_ExportTheirValuesToPdfFiles()
+        {
+            var models = new IIncidentReportModel[]
+            {
+                new AlphaLinkReportModel { SerialNumber = "AS-1", AlphaTagUser = "Miller" },
+                new G1ReportModel { SerialNumber = "G1-1" },
+                new SlsReportModel { SerialNumber = "SLS-1" },
+                new M1ReportModel { SerialNumber = "M1-1", TagUser = "Miller" },
+            };
+
+            foreach (var model in models)
+            {
+                var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+                new IncidentReportFactory().GetReport(model).ExportToPdf(file);
+                StringAssert.Contains(File.ReadAllText(file), model.SerialNumber, model.GetType().Name);
+                File.Delete(file);
+            }
+        }
+
+        [TestMethod]
         public void GetReports_IncidentReports_ListsTheFourReportsAlphaControlExpects()
         {
             var types = ReportHelper.GetReports(ReportType.IncidentReport).Select(r => r.EncapsulatedReportType).ToList();
