@@ -24,7 +24,7 @@ namespace Lib.FirmwareDownloads
         /// <returns>the firmware package or null</returns>
         public static IFirmwarePackage ExtractPackage(string path, IPackage package)
         {
-            return ExtractPackage(path, new PhysicalFileSystem(Path.Combine(path, "..")), package);
+            return ExtractPackage(path, new PhysicalFileSystem(path + "\\.."), package);
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace Lib.FirmwareDownloads
         public static IFirmwarePackage GetPackageInformation(IPackage package)
         {
             string tempPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            return GetPackageInformation(tempPath, new PhysicalFileSystem(Path.Combine(tempPath, "..")), package);
+            return GetPackageInformation(tempPath, new PhysicalFileSystem(tempPath + "\\.."), package);
         }
 
         /// <summary>
