@@ -14,7 +14,23 @@ namespace Nevron.UI.WinForm.Controls
     {
         public string Key { get; set; }
         public string Text { get; set; }
-        public Control Client { get; set; }
+        private Control client;
+
+        /// <summary>The control shown in the document's tab; a new one replaces the old.</summary>
+        public Control Client
+        {
+            get { return client; }
+            set
+            {
+                if (Page != null && client != null) Page.Controls.Remove(client);
+                client = value;
+                if (Page != null && client != null)
+                {
+                    client.Dock = DockStyle.Fill;
+                    Page.Controls.Add(client);
+                }
+            }
+        }
         public TabPage Page { get; set; }
 
         public virtual void Dispose()
@@ -159,7 +175,16 @@ namespace Nevron.UI.WinForm.Docking
         public void RemoveDocument(NUIDocument document)
         {
             if (document == null || !documents.Remove(document)) return;
-            if (document.Page != null) Tabs.TabPages.Remove(document.Page);
+            if (document.Page != null)
+            {
+                // Focus and selection leave the page first: Mono's TabControl fails when the
+                // selected page that holds the focus is removed.
+                var form = Tabs.FindForm();
+                if (form != null) form.ActiveControl = null;
+                var index = Tabs.TabPages.IndexOf(document.Page);
+                if (index > 0 && Tabs.SelectedIndex == index) Tabs.SelectedIndex = index - 1;
+                Tabs.TabPages.Remove(document.Page);
+            }
             if (DocumentClosed != null) DocumentClosed(this, new DocumentEventArgs(document));
         }
 
