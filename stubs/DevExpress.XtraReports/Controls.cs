@@ -38,8 +38,11 @@ namespace DevExpress.XtraReports.UI
 
         public XRControl this[int index] => _items[index];
 
+        /// <summary>A control already held stays where it is (derived reports add the base's bands again).</summary>
         public void Add(XRControl control)
         {
+            if (_items.Contains(control))
+                return;
             control.Parent = _owner;
             _items.Add(control);
         }
