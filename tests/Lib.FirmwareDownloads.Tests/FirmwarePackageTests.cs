@@ -23,7 +23,10 @@ namespace Lib.FirmwareDownloads.Tests
                 Directory.CreateDirectory(output);
 
                 Assert.IsTrue(FirmwareCreator.PackageFirmware(FirmwareType.Unknown, new Version(1, 2, 3, 4), pm, cm, "", "", "", "",
-                    "test firmware", output));
+                    "test firmware", output, new System.Collections.Generic.Dictionary<System.Globalization.CultureInfo, string>
+                    {
+                        { new System.Globalization.CultureInfo("de-DE"), "Testfirmware" }
+                    }));
 
                 var manager = FirmwareManagerFactory.GetManager("G1Firmwares", "http://127.0.0.1:9/none", Path.Combine(work, "store"));
                 var package = manager.AddPackage(Path.Combine(output, "G1Firmwares.1.2.3.4.g1fw"));
@@ -34,6 +37,8 @@ namespace Lib.FirmwareDownloads.Tests
                 CollectionAssert.AreEquivalent(new[] { UpdatablePart.PowerModule, UpdatablePart.ControlModule }, parts.Keys.ToArray());
                 Assert.AreEqual(File.ReadAllText(cm), File.ReadAllText(parts[UpdatablePart.ControlModule]));
                 Assert.AreEqual(1, manager.GetLocalFirmwareList().Count());
+                package.SwitchCulture(new System.Globalization.CultureInfo("de-DE"));
+                Assert.AreEqual("Testfirmware", package.Description);
             }
             finally
             {
