@@ -113,8 +113,16 @@ namespace Elronex.AutoUpdater
                 .Where(p => p.IsReleaseVersion())
                 .OrderByDescending(p => p.Version)
                 .FirstOrDefault();
-            var available = newest != null && newest.Version.Version > CurrentVersion;
+            var available = newest != null && Normalize(newest.Version.Version) > Normalize(CurrentVersion);
             return new UpdateCheck { UpdateAvailable = available, UpdatePackage = newest };
+        }
+
+        /// <summary>
+        /// Missing components count as 0, so 2.1 and 2.1.0.0 are the same version.
+        /// </summary>
+        private static Version Normalize(Version version)
+        {
+            return new Version(version.Major, version.Minor, Math.Max(version.Build, 0), Math.Max(version.Revision, 0));
         }
 
         public IPreparedUpdate PrepareUpdate(IUpdateCheck update, Action<int> progress = null)
