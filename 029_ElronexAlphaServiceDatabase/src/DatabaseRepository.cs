@@ -62,6 +62,14 @@ namespace Elronex.AlphaService.Database
             return this.context.Set<TEntity>().Where(predicate).ToList();
         }
 
+        /// <summary>
+        /// Filters the rows in memory, so the predicate may call methods the database cannot run.
+        /// </summary>
+        public IEnumerable<TEntity> SelectContext(Func<TEntity, bool> predicate)
+        {
+            return this.context.Set<TEntity>().AsEnumerable().Where(predicate).ToList();
+        }
+
         public TEntity FirstOrDefault(Expression<Func<TEntity, bool>> predicate)
         {
             return this.context.Set<TEntity>().FirstOrDefault(predicate);
