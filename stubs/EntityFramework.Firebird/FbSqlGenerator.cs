@@ -128,14 +128,6 @@ namespace EntityFramework.Firebird
                     return select;
                 }
 
-                case DbSkipExpression skip:
-                {
-                    var select = this.Input(skip.Input.Expression, s => s.IsPlain);
-                    select.OrderBy = this.Bind(skip.Input.VariableName, select.Columns, () => this.SortKeys(skip.SortOrder));
-                    select.Skip = this.Value(skip.Count);
-                    return select;
-                }
-
                 case DbLimitExpression limit:
                 {
                     var select = this.Input(limit.Argument, s => s.First == null);
@@ -154,7 +146,7 @@ namespace EntityFramework.Firebird
 
                 case DbDistinctExpression distinct:
                 {
-                    var select = this.Input(distinct.Argument, s => s.First == null && s.Skip == null);
+                    var select = this.Input(distinct.Argument, s => s.First == null);
                     select.Projection = select.Projection ?? select.Columns;
                     select.Distinct = true;
                     return select;
@@ -296,11 +288,6 @@ namespace EntityFramework.Firebird
             if (select.First != null)
             {
                 sql.Append("FIRST (").Append(select.First).Append(") ");
-            }
-
-            if (select.Skip != null)
-            {
-                sql.Append("SKIP (").Append(select.Skip).Append(") ");
             }
 
             if (select.Distinct)
@@ -524,15 +511,16 @@ namespace EntityFramework.Firebird
                     return "CAST(" + this.Value(cast.Argument) + " AS " + TypeName(cast.ResultType) + ")";
                 case DbElementExpression element:
                     return "(" + this.Render(this.Relation(element.Argument)) + ")";
-                case DbFunctionExpression function when !IsPredicateFunction(function):
-                    return this.Function(function);
+                case DbFunctionExpression function when function.Function.FullName == "Edm.IndexOf":
+                    // string.Contains: the 1-based position of the first argument in the second, 0 if absent.
+                    return "POSITION(" + this.Value(function.Arguments[0]) + " IN " + this.Value(function.Arguments[1]) + ")";
                 default:
                     if (IsPredicate(e))
                     {
                         return "CASE WHEN " + this.Predicate(e) + " THEN 1 ELSE 0 END";
                     }
 
-                    throw new NotSupportedException("Firebird provider: expression " + e.ExpressionKind);
+                    throw new NotSupportedException("Firebird provider: expression " + ((e as DbFunctionExpression)?.Function.FullName ?? e.ExpressionKind.ToString()));
             }
         }
 
@@ -555,13 +543,8 @@ namespace EntityFramework.Firebird
                 case DbExpressionKind.In:
                     return true;
                 default:
-                    return e is DbFunctionExpression function && IsPredicateFunction(function);
+                    return false;
             }
-        }
-
-        private static bool IsPredicateFunction(DbFunctionExpression function)
-        {
-            return function.Function.NamespaceName == "Edm" && (function.Function.Name == "Contains" || function.Function.Name == "StartsWith" || function.Function.Name == "EndsWith");
         }
 
         private string Predicate(DbExpression e)
@@ -603,83 +586,8 @@ namespace EntityFramework.Firebird
                     return this.Value(@in.Item) + " IN (" + string.Join(", ", @in.List.Select(this.Value)) + ")";
                 case DbConstantExpression constant when constant.Value is bool flag:
                     return flag ? "1 = 1" : "1 = 0";
-                case DbFunctionExpression function when IsPredicateFunction(function):
-                {
-                    var a = function.Arguments.Select(this.Value).ToList();
-                    switch (function.Function.Name)
-                    {
-                        case "Contains": return "POSITION(" + a[1] + " IN " + a[0] + ") > 0";
-                        case "StartsWith": return a[0] + " STARTING WITH " + a[1];
-                        default: return "RIGHT(" + a[0] + ", CHAR_LENGTH(" + a[1] + ")) = " + a[1];
-                    }
-                }
-
                 default:
                     return this.Value(e) + " = 1";
-            }
-        }
-
-        private string Function(DbFunctionExpression function)
-        {
-            var a = function.Arguments.Select(this.Value).ToList();
-            if (function.Function.NamespaceName != "Edm")
-            {
-                return function.Function.Name + "(" + string.Join(", ", a) + ")";
-            }
-
-            switch (function.Function.Name)
-            {
-                case "ToLower": return "LOWER(" + a[0] + ")";
-                case "ToUpper": return "UPPER(" + a[0] + ")";
-                case "Trim": return "TRIM(" + a[0] + ")";
-                case "LTrim": return "TRIM(LEADING FROM " + a[0] + ")";
-                case "RTrim": return "TRIM(TRAILING FROM " + a[0] + ")";
-                case "Length": return "CHAR_LENGTH(" + a[0] + ")";
-                case "Concat": return "(" + a[0] + " || " + a[1] + ")";
-                case "IndexOf": return "POSITION(" + a[0] + " IN " + a[1] + ")";
-                case "Substring": return "SUBSTRING(" + a[0] + " FROM " + a[1] + " FOR " + a[2] + ")";
-                case "Left": return "LEFT(" + a[0] + ", " + a[1] + ")";
-                case "Right": return "RIGHT(" + a[0] + ", " + a[1] + ")";
-                case "Replace": return "REPLACE(" + a[0] + ", " + a[1] + ", " + a[2] + ")";
-                case "CurrentDateTime": return "CURRENT_TIMESTAMP";
-                case "Year":
-                case "Month":
-                case "Day":
-                case "Hour":
-                case "Minute": return "EXTRACT(" + function.Function.Name.ToUpperInvariant() + " FROM " + a[0] + ")";
-                case "Second": return "CAST(FLOOR(EXTRACT(SECOND FROM " + a[0] + ")) AS INTEGER)";
-                case "TruncateTime": return "CAST(CAST(" + a[0] + " AS DATE) AS TIMESTAMP)";
-                case "Abs": return "ABS(" + a[0] + ")";
-                case "Floor": return "FLOOR(" + a[0] + ")";
-                case "Ceiling": return "CEILING(" + a[0] + ")";
-                case "Round": return "ROUND(" + a[0] + (a.Count > 1 ? ", " + a[1] : ", 0") + ")";
-            }
-
-            if (function.Function.Name.StartsWith("Add", StringComparison.Ordinal))
-            {
-                return "DATEADD(" + a[1] + " " + DatePart(function.Function.Name.Substring(3)) + " TO " + a[0] + ")";
-            }
-
-            if (function.Function.Name.StartsWith("Diff", StringComparison.Ordinal))
-            {
-                return "DATEDIFF(" + DatePart(function.Function.Name.Substring(4)) + " FROM " + a[0] + " TO " + a[1] + ")";
-            }
-
-            throw new NotSupportedException("Firebird provider: function " + function.Function.FullName);
-        }
-
-        private static string DatePart(string unit)
-        {
-            switch (unit)
-            {
-                case "Years": return "YEAR";
-                case "Months": return "MONTH";
-                case "Days": return "DAY";
-                case "Hours": return "HOUR";
-                case "Minutes": return "MINUTE";
-                case "Seconds": return "SECOND";
-                case "Milliseconds": return "MILLISECOND";
-                default: throw new NotSupportedException("Firebird provider: date part " + unit);
             }
         }
 
@@ -769,7 +677,6 @@ namespace EntityFramework.Firebird
             public string GroupBy;
             public string OrderBy;
             public string First;
-            public string Skip;
             public bool Distinct;
             public bool Grouped;
             public bool IsJoin;
@@ -779,7 +686,7 @@ namespace EntityFramework.Firebird
             /// <summary>
             /// Rows pass through unchanged: a WHERE or ORDER BY may still be added.
             /// </summary>
-            public bool IsPlain => this.Projection == null && this.First == null && this.Skip == null && !this.Grouped && !this.Distinct;
+            public bool IsPlain => this.Projection == null && this.First == null && !this.Grouped && !this.Distinct;
 
             /// <summary>
             /// Only a FROM clause: it can stand inside a join.
