@@ -157,7 +157,10 @@ namespace Elronex.Device.TagWriter
 
             if (_communication != null)
             {
-                var message = _communication.Receive() as TagWriterMessage;
+                // Reads what the device has sent without waiting: the idle call runs on the queue's
+                // thread, and waiting here for a silent writer kept the requests queued for it
+                // from ever being sent.
+                var message = _communication.Receive(0) as TagWriterMessage;
                 if (message != null)
                 {
                     Send(new MessageQueueItem()
