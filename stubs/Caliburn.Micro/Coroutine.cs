@@ -21,12 +21,10 @@ namespace Caliburn.Micro
         public bool WasCancelled { get; set; }
     }
 
-    /// <summary>What a result runs in: the view (and the element, event and target) it was started from.</summary>
+    /// <summary>What a result runs in: the view (and the event, target and method) it was started from.</summary>
     public class ActionExecutionContext
     {
         public DependencyObject View { get; set; }
-
-        public FrameworkElement Source { get; set; }
 
         public object Target { get; set; }
 

@@ -1,11 +1,15 @@
 // Stand-in for Caliburn.Micro 1.x (WPF; not served): Execute, running work on the UI thread.
 using System;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using System.Windows;
 using System.Windows.Threading;
 
 namespace Caliburn.Micro
 {
+    /// <summary>
+    /// Runs work on the dispatcher the bootstrapper took at start; before that (or without a UI, e.g. in tests)
+    /// the work runs at once on the calling thread.
+    /// </summary>
     public static class Execute
     {
         private static Dispatcher _dispatcher;
@@ -16,61 +20,34 @@ namespace Caliburn.Micro
             _dispatcher = Dispatcher.CurrentDispatcher;
         }
 
-        private static Dispatcher UiDispatcher
-        {
-            get
-            {
-                if (_dispatcher != null)
-                {
-                    return _dispatcher;
-                }
-
-                var application = System.Windows.Application.Current;
-                return application != null ? application.Dispatcher : null;
-            }
-        }
-
-        private static bool RunsInline
-        {
-            get
-            {
-                var dispatcher = UiDispatcher;
-                return dispatcher == null || dispatcher.CheckAccess() || dispatcher.HasShutdownFinished;
-            }
-        }
-
-        /// <summary>Runs the action on the UI thread and waits for it (inline when already there or without UI).</summary>
+        /// <summary>Runs the action on the UI thread and waits for it (at once when already there).</summary>
         public static void OnUIThread(this System.Action action)
         {
-            if (RunsInline)
+            if (_dispatcher == null)
             {
                 action();
+                return;
             }
-            else
-            {
-                UiDispatcher.Invoke(action);
-            }
+
+            InvokeOnDispatcher(action);
         }
 
-        /// <summary>Queues the action on the UI thread without waiting (inline without UI).</summary>
+        /// <summary>Queues the action on the UI thread without waiting.</summary>
         public static void BeginOnUIThread(this System.Action action)
         {
-            var dispatcher = UiDispatcher;
-            if (dispatcher == null || dispatcher.HasShutdownFinished)
+            if (_dispatcher == null)
             {
                 action();
+                return;
             }
-            else
-            {
-                dispatcher.BeginInvoke(action);
-            }
+
+            BeginInvokeOnDispatcher(action);
         }
 
         /// <summary>Queues the action on the UI thread; the task ends when it has run.</summary>
         public static Task OnUIThreadAsync(this System.Action action)
         {
-            var dispatcher = UiDispatcher;
-            if (dispatcher == null || dispatcher.HasShutdownFinished)
+            if (_dispatcher == null)
             {
                 try
                 {
@@ -85,7 +62,39 @@ namespace Caliburn.Micro
                 }
             }
 
-            return dispatcher.InvokeAsync(action).Task;
+            return InvokeAsyncOnDispatcher(action);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void InvokeOnDispatcher(System.Action action)
+        {
+            if (_dispatcher.CheckAccess() || _dispatcher.HasShutdownFinished)
+            {
+                action();
+            }
+            else
+            {
+                _dispatcher.Invoke(action);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void BeginInvokeOnDispatcher(System.Action action)
+        {
+            if (_dispatcher.HasShutdownFinished)
+            {
+                action();
+            }
+            else
+            {
+                _dispatcher.BeginInvoke(action);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static Task InvokeAsyncOnDispatcher(System.Action action)
+        {
+            return _dispatcher.InvokeAsync(action).Task;
         }
     }
 }

@@ -300,46 +300,13 @@ namespace Caliburn.Micro
         private static void Invoke(FrameworkElement element, MethodInfo method, RoutedEventArgs e)
         {
             var target = element.DataContext;
-            if (target == null || !method.DeclaringType.IsInstanceOfType(target))
+            if (target != null && method.DeclaringType.IsInstanceOfType(target))
             {
-                return;
-            }
-
-            object returned;
-            try
-            {
-                returned = method.Invoke(target, null);
-            }
-            catch (TargetInvocationException ex)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
-                return;
-            }
-
-            var context = new ActionExecutionContext
-            {
-                View = FindView(element),
-                Source = element,
-                Target = target,
-                Method = method,
-                EventArgs = e
-            };
-
-            var results = returned as IEnumerable<IResult>;
-            if (results != null)
-            {
-                Coroutine.BeginExecute(results.GetEnumerator(), context);
-                return;
-            }
-
-            var result = returned as IResult;
-            if (result != null)
-            {
-                Coroutine.BeginExecute(new List<IResult> { result }.GetEnumerator(), context);
+                ActionInvoker.Run(element, target, method, null, e);
             }
         }
 
-        private static DependencyObject FindView(DependencyObject element)
+        internal static DependencyObject FindView(DependencyObject element)
         {
             for (var current = element; current != null; current = LogicalTreeHelper.GetParent(current) ?? System.Windows.Media.VisualTreeHelper.GetParent(current))
             {
