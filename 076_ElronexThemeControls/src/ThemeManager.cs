@@ -69,7 +69,28 @@ namespace Elronex.Theme
         {
             _themeType = themeType;
             _accent = accent;
+            PublishResources();
 
+            OnPropertyChanged(nameof(ThemeType));
+            OnPropertyChanged(nameof(Accent));
+            OnPropertyChanged(nameof(Foreground));
+            OnPropertyChanged(nameof(Background));
+        }
+
+        /// <summary>
+        /// Publishes the current theme's brushes unless the application already holds them.
+        /// </summary>
+        internal void EnsureResources()
+        {
+            var application = Application.Current;
+            if (application != null && !application.Resources.Contains(BackgroundBrushKey))
+            {
+                PublishResources();
+            }
+        }
+
+        private void PublishResources()
+        {
             var application = Application.Current;
             if (application != null)
             {
@@ -77,11 +98,6 @@ namespace Elronex.Theme
                 application.Resources[ForegroundBrushKey] = new SolidColorBrush(Foreground);
                 application.Resources[AccentBrushKey] = new SolidColorBrush(Accent);
             }
-
-            OnPropertyChanged(nameof(ThemeType));
-            OnPropertyChanged(nameof(Accent));
-            OnPropertyChanged(nameof(Foreground));
-            OnPropertyChanged(nameof(Background));
         }
 
         private void OnPropertyChanged(string propertyName)

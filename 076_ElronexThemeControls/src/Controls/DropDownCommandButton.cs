@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 
@@ -17,10 +18,13 @@ namespace Elronex.Theme.Controls
             "Submenu", typeof(Submenu), typeof(DropDownCommandButton), new PropertyMetadata(null, OnSubmenuChanged));
 
         private readonly Popup _popup;
+        private readonly Border _border = new Border();
 
         public DropDownCommandButton()
         {
-            _popup = new Popup { PlacementTarget = this, Placement = PlacementMode.Top, StaysOpen = false };
+            ThemeManager.Instance.EnsureResources();
+            _border.SetResourceReference(Border.BackgroundProperty, ThemeManager.AccentBrushKey);
+            _popup = new Popup { PlacementTarget = this, Placement = PlacementMode.Top, StaysOpen = false, Child = _border };
             AddLogicalChild(_popup);
             AddHandler(ClickEvent, new RoutedEventHandler(OnAnyClick));
         }
@@ -48,7 +52,7 @@ namespace Elronex.Theme.Controls
 
         private static void OnSubmenuChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((DropDownCommandButton)d)._popup.Child = (Submenu)e.NewValue;
+            ((DropDownCommandButton)d)._border.Child = (Submenu)e.NewValue;
         }
 
         private void OnAnyClick(object sender, RoutedEventArgs e)

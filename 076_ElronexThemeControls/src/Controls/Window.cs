@@ -14,6 +14,7 @@ namespace Elronex.Theme.Controls
 
         public Window()
         {
+            ThemeManager.Instance.EnsureResources();
             SetResourceReference(BackgroundProperty, ThemeManager.BackgroundBrushKey);
             SetResourceReference(ForegroundProperty, ThemeManager.ForegroundBrushKey);
         }
