@@ -190,17 +190,13 @@ namespace Caliburn.Micro
 
         void IDeactivate.Deactivate(bool close)
         {
-            if (!IsActive && !close)
+            if (!IsActive && !(IsInitialized && close))
             {
                 return;
             }
 
-            var wasActive = IsActive;
             IsActive = false;
-            if (wasActive || close)
-            {
-                OnDeactivate(close);
-            }
+            OnDeactivate(close);
 
             var deactivated = Deactivated;
             if (deactivated != null)

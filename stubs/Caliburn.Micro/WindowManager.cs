@@ -81,15 +81,23 @@ namespace Caliburn.Micro
                         return;
                     }
 
-                    var answeredAtOnce = false;
+                    var asking = true;
                     var answer = false;
                     guard.CanClose(canClose =>
                     {
-                        answeredAtOnce = true;
-                        answer = canClose;
+                        if (asking)
+                        {
+                            answer = canClose;
+                        }
+                        else if (canClose)
+                        {
+                            closeAllowed = true;
+                            window.Close();
+                        }
                     });
+                    asking = false;
 
-                    e.Cancel = !answeredAtOnce || !answer;
+                    e.Cancel = !answer;
                 };
                 window.Closing += onClosing;
             }
