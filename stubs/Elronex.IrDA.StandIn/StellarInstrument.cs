@@ -4,8 +4,10 @@
 //   header = 47                     first byte of every reply frame
 //   reply 0103 = 41 4C 54 ...       payload of the reply to command 0x0103 (any parameters)
 //   reply 0304 01 = ...             the same, only for requests whose parameters start with 01
-//   store 0121 0120                 a Set 0x0121 echoes its parameters and becomes the reply to
-//                                   Get 0x0120 for the same first parameter byte
+//   store 0127 0122                 a Set 0x0127 echoes its parameters and becomes the reply to
+//                                   Get 0x0122
+//   store 0121 0120 site            the same, for the Get whose first parameter (the sensor site)
+//                                   equals the Set's first parameter byte
 //   periodic = 01 ...               one periodic log record (frame bytes 5.., i.e. record type on)
 //   session = 01 ...                one session log record
 // Unknown commands get a negative acknowledgement (status 0x15) without data.
@@ -32,7 +34,7 @@ namespace Elronex.IrDA.StandIn
                 private readonly Queue<byte> input = new Queue<byte>();
         private readonly List<byte> request = new List<byte>();
         private readonly List<KeyValuePair<string, byte[]>> replies = new List<KeyValuePair<string, byte[]>>();
-        private readonly Dictionary<ushort, ushort> stores = new Dictionary<ushort, ushort>();
+        private readonly Dictionary<ushort, KeyValuePair<ushort, bool>> stores = new Dictionary<ushort, KeyValuePair<ushort, bool>>();
         private readonly Dictionary<byte, List<byte[]>> logs = new Dictionary<byte, List<byte[]>>();
         private readonly Dictionary<byte, int> logPositions = new Dictionary<byte, int>();
         private byte header = 0x47;
@@ -92,7 +94,8 @@ namespace Elronex.IrDA.StandIn
                         replies.Add(new KeyValuePair<string, byte[]>(string.Join(" ", key.Skip(1)).ToUpperInvariant(), value));
                         break;
                     case "store":
-                        stores[ushort.Parse(key[1], NumberStyles.HexNumber)] = ushort.Parse(key[2], NumberStyles.HexNumber);
+                        stores[ushort.Parse(key[1], NumberStyles.HexNumber)] = new KeyValuePair<ushort, bool>(
+                            ushort.Parse(key[2], NumberStyles.HexNumber), key.Length > 3 && key[3] == "site");
                         break;
                     case "periodic":
                         logs[PeriodicLog].Add(value);
@@ -187,12 +190,14 @@ namespace Elronex.IrDA.StandIn
                 return;
             }
             var code = (ushort)((commandType << 8) | command);
-            ushort getCode;
-            if (stores.TryGetValue(code, out getCode))
+            KeyValuePair<ushort, bool> store;
+            if (stores.TryGetValue(code, out store))
             {
                 lock (Written) Written.Add(string.Format("{0:X4} {1}", code, BitConverter.ToString(parameters).Replace("-", " ")));
-                var key = string.Format("{0:X4} {1:X2}", getCode, parameters.Length > 0 ? parameters[0] : 0);
-                replies.RemoveAll(r => r.Key == key || r.Key == key.Substring(0, 4));
+                var key = store.Value && parameters.Length > 0
+                    ? string.Format("{0:X4} {1:X2}", store.Key, parameters[0])
+                    : store.Key.ToString("X4");
+                replies.RemoveAll(r => r.Key == key);
                 replies.Insert(0, new KeyValuePair<string, byte[]>(key, parameters));
                 Send(commandType, command, parameters, Ack);
                 return;
