@@ -1,7 +1,5 @@
 using System;
-#if ALPHASERVICE_DATABASE
 using Elronex.AlphaService.Database;
-#endif
 using Elronex.AlphaService.Networking.Peer;
 using Elronex.Library;
 using Elronex.ServiceBus;
@@ -50,7 +48,6 @@ namespace Elronex.AlphaService.Addin.Networking
                 // run, its first call replaces this cached value with Environment.MachineName.
                 lock (_lockObject)
                 {
-#if ALPHASERVICE_DATABASE
                     using (var repositoryGlobalSetting = new DatabaseRepository<GlobalSetting>())
                     {
                         repositoryGlobalSetting.UpdateValue(
@@ -58,9 +55,6 @@ namespace Elronex.AlphaService.Addin.Networking
                             MachineName,
                             _humanReadableMachineName = String.IsNullOrWhiteSpace(value) ? null : value);
                     }
-#else
-                    _humanReadableMachineName = String.IsNullOrWhiteSpace(value) ? null : value;
-#endif
                 }
             }
         }

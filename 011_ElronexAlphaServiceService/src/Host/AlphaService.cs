@@ -144,10 +144,7 @@ namespace Elronex.AlphaService
 
 			_license = ReadLicense();
 			Register(_license);
-
-#if ELRONEX_FTDI
 			Register<Elronex.Ftdi.IFtdi>(new Elronex.Ftdi.FTDI());
-#endif
 		}
 
 		private static void Register<T>(T service)
