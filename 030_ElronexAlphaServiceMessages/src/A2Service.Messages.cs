@@ -187,13 +187,7 @@ namespace Elronex.AlphaService.Messages
         [global::ProtoBuf.ProtoEnumAttribute(Name=@"NOT_CONNECTED", Value=4)]
         NOT_CONNECTED = 4,
         [global::ProtoBuf.ProtoEnumAttribute(Name=@"INVALID_CERTIFICATE", Value=5)]
-        INVALID_CERTIFICATE = 5,
-        // Names the cloud add-in uses for the same wire values.
-        Cloud_Not_Registered = NOT_REGISTERED,
-        Connected = CONNECTED,
-        ConnectionAvailable = CONNECTED,
-        Not_Connected = NOT_CONNECTED,
-        ConnectionNotAvailable = NOT_CONNECTED
+        INVALID_CERTIFICATE = 5
       }
 
     }

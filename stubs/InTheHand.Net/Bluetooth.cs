@@ -119,12 +119,10 @@ namespace InTheHand.Net.Bluetooth
     }
 }
 
+// The boot stack's Bluetooth device (057) imports this namespace and takes nothing from it.
 namespace InTheHand.Net.Bluetooth.AttributeIds
 {
     public static class UniversalAttributeId
     {
-        public const int ServiceRecordHandle = 0x0000;
-        public const int ServiceClassIdList = 0x0001;
-        public const int ProtocolDescriptorList = 0x0004;
     }
 }

@@ -71,15 +71,7 @@ namespace Elronex.AlphaService.Messages.Cloud
             EXPIRED_CREDENTIALS = 6,
 
             [global::ProtoBuf.ProtoEnum(Name=@"ALREADY_REGISTERED", Value=7)]
-            ALREADY_REGISTERED = 7,
-
-            // Names the cloud add-in uses for the same wire values.
-            Undefined = UNKNOWN,
-            OK = SUCCESS,
-            Unknown_Error = FAILED,
-            Timeout = TIMEOUT,
-            Invalid_Registration_Code = INVALID_CREDENTIALS,
-            Already_Registered = ALREADY_REGISTERED
+            ALREADY_REGISTERED = 7
         }
 
     }
