@@ -60,19 +60,9 @@ namespace Elronex.Device.G1.Bt
 
         public void RefreshDevicesAsync(Action<IBluetoothDeviceInfo> deviceFoundCallback, Action<IEnumerable<IBluetoothDeviceInfo>, Exception> completedCallback, string serviceFilter = null)
         {
-            CancelDiscovery();
+            _discovery?.Cancel();
             _discovery = new Discovery(deviceFoundCallback, completedCallback, serviceFilter, Logger);
             _discovery.Start(255, false, true, true, false);
-        }
-
-        public void CancelDiscovery()
-        {
-            var discovery = _discovery;
-            _discovery = null;
-            if (discovery != null)
-            {
-                discovery.Cancel();
-            }
         }
 
         public void DownloadConfigFromDeviceAsync(IBluetoothDeviceInfo info, Action<bool, SystemConfiguration, Exception> completed)

@@ -17,8 +17,6 @@ namespace Elronex.Device.G1.Bt
 
         void RefreshDevicesAsync(Action<IBluetoothDeviceInfo> deviceFoundCallback, Action<IEnumerable<IBluetoothDeviceInfo>, Exception> completedCallback, string serviceFilter = null);
 
-        void CancelDiscovery();
-
         void DownloadConfigFromDeviceAsync(IBluetoothDeviceInfo info, Action<bool, SystemConfiguration, Exception> completed);
 
         void UploadConfigToDeviceAsync(IBluetoothDeviceInfo info, SystemConfiguration config, Action<bool, Exception> completed);
