@@ -4,9 +4,6 @@ using System.Collections.Generic;
 namespace Elronex.Library {
   public interface IDisposableList<T> : IList<T>, IDisposable where T : IDisposable {
     bool Dispose(T item);
-    void DisposeAll();
-    void DisposeRange(int index, int range);
-    void DisposeAt(int index);
     TAdd Add<TAdd>(TAdd item) where TAdd : T;
   }
 }
