@@ -7,7 +7,7 @@ using Elronex.AlphaControl.Application.ViewModels.Settings.SystemSettings;
 using Elronex.AlphaControl.Domain.Licensing;
 using Elronex.AlphaControl.Foundation;
 using Elronex.AlphaControl.Properties;
-using Elronex.Library.Computer;
+using static Elronex.Library.Computer;
 using Elronex.Library.Licensing;
 
 namespace Elronex.AlphaControl

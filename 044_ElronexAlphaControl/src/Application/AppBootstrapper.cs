@@ -19,7 +19,7 @@ using Caliburn.Micro;
 using Elronex.A2.Core.AlphaPersonalNetwork; // don't remove this, we need this for IoC container configuration
 using Elronex.A2.Core.Telemetry;
 using Elronex.A2.Reports; // don't remove this, we need this for IoC container configuration
-using AlphaPersonalNetworkManualConnections = Elronex.AlphaControl.Infrastructure.AlphaService.AutoDiscovery.AlphaPersonalNetworkManualConnections;
+using AlphaPersonalNetworkManualConnections = Elronex.AlphaService.Networking.AutoDiscovery.ManualConnections;
 using Microsoft.Shell;
 using Elronex.AccessManagement;
 using Elronex.AccessManagement.Interfaces;

@@ -1,4 +1,4 @@
-using Elronex.AlphaControl.Domain.Models.DatalogModel;
+using static Elronex.AlphaControl.Domain.Models.DatalogModel;
 using Elronex.AlphaService.Database.Models;
 using DatalogType = Elronex.AlphaService.Database.Models.DatalogType;
 

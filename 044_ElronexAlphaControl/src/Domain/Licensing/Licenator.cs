@@ -229,7 +229,7 @@ namespace Elronex.AlphaControl.Domain.Licensing
 		{
 			Logger.Fatal("License info not found - terminating process");
 
-			AppBootstrapper.ShowTaskDialog(Resources.MessageLicenseInvalidHeader, Resources.MessageLicenseInvalidContent);
+			AppBootstrapper.ShowTaskDialog(Resources.MessageLicenseInvalidHeader, Resources.MessageLicenseInvalidContent, null);
 
 			// Shutdown is queued after the dialog call so the dialog is shown first.
 			Execute.OnUIThreadAsync(() => System.Windows.Application.Current.Shutdown());
@@ -239,7 +239,7 @@ namespace Elronex.AlphaControl.Domain.Licensing
 		{
 			Logger.Fatal("Invalid licence info found - terminating process");
 
-			AppBootstrapper.ShowTaskDialog(Resources.MessageLicenseInvalidHeader, Resources.MessageLicenseInvalidContent);
+			AppBootstrapper.ShowTaskDialog(Resources.MessageLicenseInvalidHeader, Resources.MessageLicenseInvalidContent, null);
 
 			Execute.OnUIThreadAsync(() => System.Windows.Application.Current.Shutdown());
 		}

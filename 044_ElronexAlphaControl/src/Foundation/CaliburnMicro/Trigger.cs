@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Interactivity;
 using Caliburn.Micro;
+using TriggerBase = System.Windows.Interactivity.TriggerBase;
 
 namespace Elronex.AlphaControl.Foundation.CaliburnMicro
 {

@@ -1,4 +1,4 @@
-using ELRONEX.Scba.M1.SystemConfiguration;
+using static ELRONEX.Scba.M1.SystemConfiguration;
 using System;
 using System.Windows;
 using System.Windows.Data;

@@ -14,7 +14,6 @@ using Elronex.AlphaControl.Application.ViewModels.Hub;
 using Elronex.AlphaControl.Infrastructure.AlphaService.Cloud;
 using Elronex.AlphaControl.Infrastructure.AlphaService.Hub;
 using Elronex.AlphaControl.Infrastructure.IOP;
-using Elronex.AlphaControl.Infrastructure.ServiceBus;
 using Elronex.Device.Hub.Messages;
 using Elronex.ServiceBus;
 using Elronex.Library;

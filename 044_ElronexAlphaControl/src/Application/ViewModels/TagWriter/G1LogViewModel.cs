@@ -2,7 +2,6 @@ using Caliburn.Micro;
 using Elronex.AccessManagement.Enums;
 using Elronex.AlphaCIFSync.Models;
 using Elronex.AlphaControl.Application.Coroutines;
-using Elronex.AlphaControl.Application.Extensions;
 using Elronex.AlphaControl.Business_Infrastructure;
 using Elronex.AlphaControl.Domain;
 using Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices;

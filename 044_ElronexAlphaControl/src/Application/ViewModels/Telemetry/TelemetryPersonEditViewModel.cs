@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using Caliburn.Micro;
 using Elronex.A2.Core.Telemetry;
-using Elronex.AlphaControl.Application.Extensions;
 using Elronex.AlphaControl.Application.ViewModels.Basic;
 using Elronex.AlphaControl.Domain.Mapper;
 using Elronex.AlphaControl.Domain.Models;

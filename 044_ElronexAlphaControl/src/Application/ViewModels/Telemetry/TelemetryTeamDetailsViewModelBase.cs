@@ -11,7 +11,6 @@ using Elronex.A2.Core.Telemetry;
 using Elronex.AlphaControl.Application.Messages;
 using Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups;
 using Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles;
-using Elronex.AlphaControl.Domain.Helper;
 using Elronex.AlphaControl.Domain.Mapper;
 using Elronex.AlphaControl.Domain.Messages;
 using Elronex.AlphaService.Database;

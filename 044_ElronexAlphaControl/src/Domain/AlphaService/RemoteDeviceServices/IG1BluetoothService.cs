@@ -1,5 +1,4 @@
 using System;
-using Elronex.AlphaControl.Infrastructure.Events;
 using Elronex.Device.G1.Bt.Messages;
 using Elronex.Library;
 using Elronex.Library.Licensing;

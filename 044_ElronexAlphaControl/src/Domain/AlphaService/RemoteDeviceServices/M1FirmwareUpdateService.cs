@@ -16,7 +16,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
     using Elronex.AlphaControl.Domain.Models;
     using Elronex.AlphaControl.Infrastructure.AlphaService;
     using Elronex.AlphaControl.Infrastructure.M1.FirmwareUpdates;
-    using Elronex.AlphaControl.Infrastructure.M1.FirmwareUpdates.FirmwarePackage;
+    using static Elronex.AlphaControl.Infrastructure.M1.FirmwareUpdates.FirmwarePackage;
     using Elronex.AlphaService.Contracts;
     using Elronex.AlphaService.Messages;
     using Elronex.AlphaService.Messages.Internal;

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Elronex.AlphaControl.Domain.Helper;
 using protoELRONEX = ELRONEX;
 
 namespace Elronex.AlphaControl.Domain.Models.G1TagModels {

@@ -1,4 +1,4 @@
-using ELRONEX.Scba.G1.SystemConfiguration;
+using static ELRONEX.Scba.G1.SystemConfiguration;
 
 namespace Elronex.AlphaControl.Domain.Models.G1TagModels
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ELRONEX.Scba.G1.SystemConfiguration;
+using static ELRONEX.Scba.G1.SystemConfiguration;
 
 namespace Elronex.AlphaControl.Domain.Models.G1TagModels
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Caliburn.Micro;
-using Elronex.AlphaControl.Application.ViewModels.Action;
 using Elronex.AlphaControl.Application.ViewModels.Dialogs;
 using Elronex.AlphaControl.Application.ViewModels.M1;
 using Elronex.AlphaControl.Application.ViewModels.M1.Devices;

@@ -16,7 +16,6 @@ using Elronex.Device.TagWriter.Messages.Device;
 using Elronex.AlphaControl.Infrastructure.AlphaService;
 using Elronex.AlphaControl.Infrastructure.AlphaService.TagWriter;
 using Elronex.AlphaControl.Properties;
-using Elronex.AlphaControl.Settings;
 using Elronex.Library.Settings;
 using Elronex.AlphaService.Database;
 using Elronex.AlphaService.Database.Messages;

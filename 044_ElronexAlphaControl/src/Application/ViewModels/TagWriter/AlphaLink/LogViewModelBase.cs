@@ -1,6 +1,5 @@
 using Caliburn.Micro;
 using Elronex.AlphaControl.Application.Coroutines;
-using Elronex.AlphaControl.Application.ViewModels.Extensions;
 using Elronex.AlphaControl.Domain;
 using Elronex.AlphaControl.Domain.Mapper;
 using Elronex.AlphaControl.Presentation.Views.TagWriter;
@@ -23,7 +22,6 @@ using System.Windows.Media;
 using Elronex.AlphaControl.Domain.Models;
 using Elronex.AlphaControl.Reports.G1;
 using DatalogViewModel = Elronex.AlphaControl.Domain.Models.DatalogViewModel;
-using Elronex.AlphaControl.Application.Helper;
 using AttributeHelper = Elronex.AlphaControl.Application.Helper.AttributeHelper;
 using System.Windows.Media.Imaging;
 using System.Resources;

@@ -7,7 +7,6 @@ using System.Timers;
 using System.Windows;
 using Caliburn.Micro;
 using Elronex.AlphaControl.Application.Coroutines;
-using Elronex.AlphaControl.Application.Events;
 using Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.RadioConfigTags;
 using Elronex.AlphaControl.Domain.Exceptions;
 using Elronex.AlphaControl.Domain.Models;

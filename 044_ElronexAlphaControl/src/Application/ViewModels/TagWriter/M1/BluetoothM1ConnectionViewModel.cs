@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Windows;
 using Caliburn.Micro;
 using Elronex.AlphaControl.Application.Coroutines;
-using Elronex.AlphaControl.Application.Events;
 using Elronex.AlphaControl.Application.ViewModels.Filtering;
 using Elronex.AlphaControl.Domain;
 using Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices;

@@ -2,8 +2,6 @@ using System;
 using System.Dynamic;
 using System.Windows.Threading;
 using Caliburn.Micro;
-using Elronex.AlphaControl.Application.Events;
-using Elronex.AlphaControl.Infrastructure.TagWriter;
 using NLog;
 using Tag.MultiIsoInterface.Tag;
 using Tag.MultiIsoInterface.Tag.Model.M1.RecordElements;

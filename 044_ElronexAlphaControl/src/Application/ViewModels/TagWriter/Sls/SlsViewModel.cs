@@ -23,7 +23,6 @@ using Elronex.AlphaControl.Infrastructure.AlphaService;
 using Elronex.AlphaControl.Application.ViewModels.TagWriter.Pdm;
 using Elronex.AlphaControl.Properties;
 using Elronex.AlphaControl.Reports.Domain;
-using Elronex.AlphaControl.Settings;
 using Elronex.AlphaService.Database;
 using Elronex.AlphaService.Database.Messages;
 using Elronex.AlphaService.Database.Models;

@@ -1,5 +1,5 @@
 using Elronex.AlphaService.Telemetry.Devices.Peripherals;
-using Elronex.Device.AlphaBase.Messages.IcmStatus;
+using static Elronex.Device.AlphaBase.Messages.IcmStatus;
 using Elronex.Library;
 using Elronex.Library.Measures;
 using System.Xml.Serialization;

@@ -11,7 +11,7 @@ using Elronex.A2.Core.Telemetry;
 using Elronex.AlphaService.Telemetry;
 using Elronex.AlphaService.Telemetry.Devices;
 using Elronex.AlphaService.Telemetry.Devices.Peripherals;
-using Elronex.Device.AlphaBase.Messages.IcmStatus;
+using static Elronex.Device.AlphaBase.Messages.IcmStatus;
 using Elronex.Library;
 
 namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles {

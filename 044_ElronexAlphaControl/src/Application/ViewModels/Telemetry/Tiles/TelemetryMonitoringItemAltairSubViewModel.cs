@@ -8,7 +8,7 @@ using Elronex.AlphaControl.Foundation.CaliburnMicro;
 using Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles;
 using Elronex.AlphaService.Telemetry.Devices;
 using Elronex.AlphaService.Telemetry.Devices.Peripherals;
-using Elronex.Device.AlphaBase.Messages.IcmStatus;
+using static Elronex.Device.AlphaBase.Messages.IcmStatus;
 using Elronex.Library;
 
 namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 using Caliburn.Micro;
 using Elronex.A2.Core.Telemetry;
-using Elronex.AlphaControl.Extensions;
 using Elronex.AlphaService.Telemetry;
 using Elronex.AlphaService.Telemetry.Devices;
 using Elronex.AlphaService.Telemetry.Devices.Peripherals;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using Caliburn.Micro;
 using Elronex.A2.Core.Telemetry;
-using Elronex.AlphaControl.Extensions;
 using Elronex.AlphaControl.Properties;
 using Elronex.AlphaService.Telemetry;
 using Elronex.AlphaService.Telemetry.Devices;

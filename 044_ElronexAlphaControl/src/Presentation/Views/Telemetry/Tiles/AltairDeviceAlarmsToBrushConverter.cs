@@ -1,6 +1,6 @@
 namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
 {
-	using Elronex.Device.AlphaBase.Messages.IcmStatus;
+	using static Elronex.Device.AlphaBase.Messages.IcmStatus;
 	using System;
 	using System.Collections.Generic;
 	using System.Globalization;

@@ -7,7 +7,7 @@ using Elronex.AlphaControl.Domain.Models.G1TagModels;
 using Elronex.AlphaControl.Properties;
 using Elronex.Device.G1.TagWriter.Messages;
 using Elronex.Library.Extensions;
-using ELRONEX.Scba.G1.SystemConfiguration;
+using static ELRONEX.Scba.G1.SystemConfiguration;
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.SpecialTags
 {

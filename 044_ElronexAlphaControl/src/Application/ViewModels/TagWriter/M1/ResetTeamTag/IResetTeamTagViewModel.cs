@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using Caliburn.Micro;
-using Elronex.AlphaControl.Commands;
 using Elronex.AlphaControl.Application.Coroutines;
 using Elronex.AlphaControl.Properties;
 using Elronex.Device.SLS.TagWriter.Messages;

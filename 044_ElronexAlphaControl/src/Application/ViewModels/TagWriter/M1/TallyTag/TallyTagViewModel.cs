@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using Elronex.AlphaControl.Services.Validation;
 using Elronex.Device.SLS.TagWriter.Messages;
 using Tag.MultiIsoInterface.Tag;
-using Elronex.AlphaControl.Commands;
 using Elronex.AlphaControl.Application.Coroutines;
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.TallyTag

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Elronex.A2.Model.TagWriter.AlphaLink;
 using Elronex.AlphaControl.Presentation.Views.EventLog;
-using Elronex.AlphaControl.Resources;
 
 namespace Elronex.AlphaControl.Presentation.Views.TagWriter.AlphaLink.AlphaLinkSettings
 {
