@@ -138,7 +138,7 @@ namespace Elronex.AlphaControl.Application
             
             // Export all services which want to be injected in any component
             batch.AddExportedValue<IEventAggregator>(eventAggregator);
-            batch.AddExportedValue<ISettings>(Settings.CreateSettings(eventAggregator));
+            batch.AddExportedValue<ISettings>(Domain.Settings.Settings.CreateSettings(eventAggregator));
             batch.AddExportedValue<IAlphaPersonalNetworkService>(AlphaPersonalNetworkService.CreateInstance(new AlphaPersonalNetworkSettings()));
             batch.AddExportedValue<IDatabaseRepositoryFactory>(new DatabaseRepositoryFactory());
             batch.AddExportedValue<IServiceBusFactory>(new ServiceBusFactory());
@@ -573,7 +573,7 @@ namespace Elronex.AlphaControl.Application
                     {
                         var user2 = user.ToUserModel();
                         user2.BuildPrincipal(principal);
-                        principal.Language = user.Language;
+                        principal.Language = user.Language();
                     }
                 }
             }

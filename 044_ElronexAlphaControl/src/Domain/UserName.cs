@@ -29,15 +29,15 @@ namespace Elronex.AlphaControl.Domain
             var result = string.Empty;
             switch (displayUserName)
             {
-                case GlobalSettingDisplayUserName.LastnameFirstname:
+                case GlobalSettingDisplayUserName.LastNameCommaFirstName:
                     // With no first name, only the last name is used, so no dangling comma is
                     // left.
                     result = !string.IsNullOrWhiteSpace(firstName) ? $"{lastName}, {firstName}" : lastName;
                     break;
-                case GlobalSettingDisplayUserName.FirstnameLastname:
+                case GlobalSettingDisplayUserName.FirstNameLastName:
                     result = !string.IsNullOrWhiteSpace(firstName) ? $"{firstName} {lastName}" : lastName;
                     break;
-                case GlobalSettingDisplayUserName.Lastname:
+                case GlobalSettingDisplayUserName.LastName:
                     result = lastName;
                     break;
             }

@@ -106,9 +106,9 @@ namespace Elronex.AlphaControl.Application.ViewModels
             {
                 using (var db = new AlphaService.Database.DatabaseRepository<AlphaService.Database.User>(true, true, true))
                 {
-                    // The record must carry all of New, Valid and NotOld and must not be
-                    // Deactivated to count as a usable default login.
-                    var autoLogin = db.SelectContext(record => record.ID == DEFAULT_LOGIN_USER && record.HasState(UserStateOptions.New | UserStateOptions.Valid | UserStateOptions.NotOld) && !record.HasState(UserStateOptions.Deactivated)).FirstOrDefault();
+                    // The default user logs in by itself only while it may log in without a
+                    // password and is not deactivated.
+                    var autoLogin = db.SelectContext(record => record.ID == DEFAULT_LOGIN_USER && record.HasState(UserStateOptions.IsAllowedToLoginWithoutPassword) && !record.HasState(UserStateOptions.IsDeactivated)).FirstOrDefault();
                     if (autoLogin != null)
                     {
                         defaultLoginResult.DbUser = autoLogin;

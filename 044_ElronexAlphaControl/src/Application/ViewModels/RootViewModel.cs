@@ -223,7 +223,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
 
         public bool IsGroupedByNone
         {
-            get { return IsGroupedBy(TelemetryGrouping.GroupedByNone); }
+            get { return IsGroupedBy(TelemetryGrouping.None); }
             // The setter does nothing on purpose. It only exists so that a two-way binding can be
             // attached, while the real state is always read from the telemetry view through
             // IsGroupedBy.
@@ -232,13 +232,13 @@ namespace Elronex.AlphaControl.Application.ViewModels
 
         public bool IsGroupedByState
         {
-            get { return IsGroupedBy(TelemetryGrouping.GroupedByState); }
+            get { return IsGroupedBy(TelemetryGrouping.State); }
             set { /*no-op*/ }
         }
 
         public bool IsGroupedByPressure
         {
-            get { return IsGroupedBy(TelemetryGrouping.GroupedByPressure); }
+            get { return IsGroupedBy(TelemetryGrouping.Pressure); }
             set { /*no-op*/ }
         }
         #endregion // GroupedBy
@@ -440,7 +440,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
             if (CanGroupByNone)
             {
                 HideBottomAppBar();
-                _messenger.Publish(new TelemetryGroupByMessage(TelemetryGrouping.GroupedByNone));
+                _messenger.Publish(new TelemetryGroupByMessage(TelemetryGrouping.None));
             }
         }
 
@@ -449,7 +449,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
             if (CanGroupByState)
             {
                 HideBottomAppBar();
-                _messenger.Publish(new TelemetryGroupByMessage(TelemetryGrouping.GroupedByState));
+                _messenger.Publish(new TelemetryGroupByMessage(TelemetryGrouping.State));
             }
         }
 
@@ -458,7 +458,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
             if (CanGroupByPressure)
             {
                 HideBottomAppBar();
-                _messenger.Publish(new TelemetryGroupByMessage(TelemetryGrouping.GroupedByPressure));
+                _messenger.Publish(new TelemetryGroupByMessage(TelemetryGrouping.Pressure));
             }
         }
         public void ShowTelemetryFilter()

@@ -13,6 +13,7 @@ using Elronex.AlphaControl.Application.Coroutines;
 using Elronex.AlphaControl.Application.Messages;
 using Elronex.AlphaControl.Application.ViewModels.MemberManagement;
 using Elronex.AlphaControl.Application.ViewModels.Settings;
+using Elronex.AlphaControl.Application.ViewModels.Settings.SystemSettings;
 using Elronex.AlphaControl.Domain;
 using Elronex.AlphaControl.Domain.Mapper;
 using Elronex.AlphaControl.Domain.Models;

@@ -23,9 +23,9 @@ namespace Elronex.AlphaControl.Domain.Mapper
                             FirstName = databaseUser.Person.FirstName,
                             LastName = databaseUser.Person.LastName,
                             RawImage = databaseUser.UserImage,
-                            Image = databaseUser.Image,
+                            Image = databaseUser.Image(),
                             Password = databaseUser.Password,
-                            Language = databaseUser.Language
+                            Language = databaseUser.Language()
                          };
 
             // Rights are added here for each role and again by the query below, so a right can
@@ -63,16 +63,15 @@ namespace Elronex.AlphaControl.Domain.Mapper
 
             // A direct cast: a StartModule value with no matching MainMenuActionItem member is
             // kept as its number.
-            retval.StartupAction = (MainMenuActionItem)databaseUser.StartModule;
-            // Inverted: the Inaccessible state means the user is not active.
-            retval.IsActive = !databaseUser.HasState(UserStateOptions.Inaccessible);
-            // The AccountAvailable state is what grants a password change.
-            retval.IsAllowedToChangePassword = databaseUser.HasState(UserStateOptions.AccountAvailable);
-            retval.IsAllowedToLoginWithoutPassword = databaseUser.HasState(UserStateOptions.NoLogonRequired);
-            retval.IsChangeOfPasswordRequired = databaseUser.HasState(UserStateOptions.LogonPasswordMustChange);
-            retval.IsAllowedToChangeUser = databaseUser.HasState(UserStateOptions.AllowUserChange);
-            retval.IsAdministrator = databaseUser.HasState(UserStateOptions.Administrator);
-            retval.IsA2Controller = databaseUser.HasState(UserStateOptions.A2Controller);
+            retval.StartupAction = (MainMenuActionItem)databaseUser.StartModule();
+            // Inverted: the deactivated state means the user is not active.
+            retval.IsActive = !databaseUser.HasState(UserStateOptions.IsDeactivated);
+            retval.IsAllowedToChangePassword = databaseUser.HasState(UserStateOptions.IsAllowedToChangePassword);
+            retval.IsAllowedToLoginWithoutPassword = databaseUser.HasState(UserStateOptions.IsAllowedToLoginWithoutPassword);
+            retval.IsChangeOfPasswordRequired = databaseUser.HasState(UserStateOptions.IsChangeOfPasswordRequired);
+            retval.IsAllowedToChangeUser = databaseUser.HasState(UserStateOptions.IsAllowedToChangeUser);
+            retval.IsAdministrator = databaseUser.HasState(UserStateOptions.IsAdministrator);
+            retval.IsA2Controller = databaseUser.HasState(UserStateOptions.IsA2Controller);
 
             return retval;
             }
@@ -111,7 +110,7 @@ namespace Elronex.AlphaControl.Domain.Mapper
 
         /// <summary>
         /// Same report shape as the overload above, but read straight from the database states.
-        /// IsDeactivated mirrors Inaccessible here as well.
+        /// IsDeactivated mirrors the deactivated state here as well.
         /// </summary>
         public static UserReportModel ToReportModel(this User databaseUser)
             {
@@ -119,8 +118,8 @@ namespace Elronex.AlphaControl.Domain.Mapper
                          {
                             FirstName = databaseUser.Person.FirstName,
                             LastName = databaseUser.Person.LastName,
-                            IsAdministrator = databaseUser.HasState(UserStateOptions.Administrator),
-                            IsDeactivated = databaseUser.HasState(UserStateOptions.Inaccessible),
+                            IsAdministrator = databaseUser.HasState(UserStateOptions.IsAdministrator),
+                            IsDeactivated = databaseUser.HasState(UserStateOptions.IsDeactivated),
                             UserName = databaseUser.UserName,
                          };
 
@@ -190,18 +189,18 @@ namespace Elronex.AlphaControl.Domain.Mapper
 
                 // Handle updated values
                 // Handle Language
-                var userSetting = retval.UserSettings.FirstOrDefault(x => x.Key == UserSettings.UserLanguage);
+                var userSetting = retval.UserSettings.FirstOrDefault(x => x.Key == (int)UserSettingOptions.Language);
                 if (userSetting != null)
                     {
                     userSetting.Value = userModel.Language;
                     }
                 else
                     {
-                    retval.UserSettings.Add(new UserSetting {Key = UserSettings.UserLanguage, Value = userModel.Language});
+                    retval.UserSettings.Add(new UserSetting {Key = (int)UserSettingOptions.Language, Value = userModel.Language});
                     }
 
                 // Handle startup
-                userSetting = retval.UserSettings.FirstOrDefault(x => x.Key == UserSettings.StartupAction);
+                userSetting = retval.UserSettings.FirstOrDefault(x => x.Key == (int)UserSettingOptions.StartModule);
 
                 if (userSetting != null)
                     {
@@ -213,20 +212,20 @@ namespace Elronex.AlphaControl.Domain.Mapper
                     {
                     retval.UserSettings.Add(new UserSetting
                                             {
-                                               Key = UserSettings.StartupAction,
+                                               Key = (int)UserSettingOptions.StartModule,
                                                Value = ((int)userModel.StartupAction).ToString()
                                             });
                     }
                 }
 
-            // Inverse of ToUserModel: an inactive model sets Inaccessible.
-            retval.SetState(UserStateOptions.Inaccessible, !userModel.IsActive);
-            retval.SetState(UserStateOptions.AccountAvailable, userModel.IsAllowedToChangePassword);
-            retval.SetState(UserStateOptions.NoLogonRequired, userModel.IsAllowedToLoginWithoutPassword);
-            retval.SetState(UserStateOptions.LogonPasswordMustChange, userModel.IsChangeOfPasswordRequired);
-            retval.SetState(UserStateOptions.AllowUserChange, userModel.IsAllowedToChangeUser);
-            retval.SetState(UserStateOptions.Administrator, userModel.IsAdministrator);
-            retval.SetState(UserStateOptions.A2Controller, userModel.IsA2Controller);
+            // Inverse of ToUserModel: an inactive model sets the deactivated state.
+            retval.SetState(UserStateOptions.IsDeactivated, !userModel.IsActive);
+            retval.SetState(UserStateOptions.IsAllowedToChangePassword, userModel.IsAllowedToChangePassword);
+            retval.SetState(UserStateOptions.IsAllowedToLoginWithoutPassword, userModel.IsAllowedToLoginWithoutPassword);
+            retval.SetState(UserStateOptions.IsChangeOfPasswordRequired, userModel.IsChangeOfPasswordRequired);
+            retval.SetState(UserStateOptions.IsAllowedToChangeUser, userModel.IsAllowedToChangeUser);
+            retval.SetState(UserStateOptions.IsAdministrator, userModel.IsAdministrator);
+            retval.SetState(UserStateOptions.IsA2Controller, userModel.IsA2Controller);
 
             return retval;
             }

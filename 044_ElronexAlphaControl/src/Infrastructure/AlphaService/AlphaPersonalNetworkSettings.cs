@@ -42,7 +42,7 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService
                     {
                         // A missing setting caches null and is not queried again until
                         // invalidated.
-                        _humanReadableMachineName = repository.Select(GlobalSettingCategory.Alpha, PeerNode.GetMachineName())?.Value;
+                        _humanReadableMachineName = repository.Select(GlobalSettingCategory.MachineNames, PeerNode.GetMachineName())?.Value;
                         _humanReadableMachineNameRequested = true;
                     }
                 }
@@ -65,7 +65,7 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService
 
                 using (DatabaseRepository<GlobalSetting> repository = new DatabaseRepository<GlobalSetting>(true, true, true))
                 {
-                    repository.UpdateValue(GlobalSettingCategory.Alpha, PeerNode.GetMachineName(), _humanReadableMachineName);
+                    repository.UpdateValue(GlobalSettingCategory.MachineNames, PeerNode.GetMachineName(), _humanReadableMachineName);
                 }
             }
         }

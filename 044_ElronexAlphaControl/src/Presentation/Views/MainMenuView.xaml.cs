@@ -110,7 +110,7 @@ namespace Elronex.AlphaControl.Presentation.Views
 
             // Labels that share a default font size all take the smallest size any of them shrank
             // to, so tiles of one kind read alike.
-            var texts = this.GetChildrenByType<TextBlockAutoShrink>().ToList();
+            var texts = this.GetChildrenByType<TextBlockAutoShrink>(item => true).ToList();
             texts
                 .GroupBy(item => item.DefaultFontSize)
                 .ForEach(group =>

@@ -281,9 +281,8 @@ namespace Elronex.AlphaControl.Presentation.Views
         {
             var commonSettings = new CommonSettings();
             Caliburn.Micro.IoC.Get<Library.Settings.ISettings>().Read(commonSettings);
-            // The light button is hidden only when no theme is stored; the dark button is hidden
-            // while dark is already active.
-            AppBarButtonLightTheme.Visibility = commonSettings.Theme == Domain.Settings.Theme.None ? Visibility.Collapsed : Visibility.Visible;
+            // Each theme button is hidden while its theme is already active.
+            AppBarButtonLightTheme.Visibility = commonSettings.Theme == Domain.Settings.Theme.Light ? Visibility.Collapsed : Visibility.Visible;
             AppBarButtonDarkTheme.Visibility = commonSettings.Theme == Domain.Settings.Theme.Dark ? Visibility.Collapsed : Visibility.Visible;
         }
 

@@ -136,7 +136,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.AlphaControl
         protected override IEnumerable<Expression<Func<Database.AlarmSetting, bool>>> GetWherePredicate(ExpressionTarget expressionTarget)
         {
             if (expressionTarget.Equals(ExpressionTarget.Database))
-                yield return record => record.AlarmType == (int)_alarmType;
+                yield return record => record.AlarmType == _alarmType;
         }
 
         protected override Database.AlarmSetting ConvertToDatabaseObject(AlarmSettingModel viewObject)

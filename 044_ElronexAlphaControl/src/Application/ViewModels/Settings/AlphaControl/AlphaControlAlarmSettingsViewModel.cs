@@ -21,7 +21,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.AlphaControl
         public AlphaControlAlarmSettingsViewModel()
         {
             // No reload is made here, unlike the Altair and keyword pages.
-            _viewModel = new AlphaControlAlarmSettingsBaseViewModel(AlarmSettingAlarmType.Both);
+            _viewModel = new AlphaControlAlarmSettingsBaseViewModel(AlarmSettingAlarmType.Alarm);
         }
 
         #endregion

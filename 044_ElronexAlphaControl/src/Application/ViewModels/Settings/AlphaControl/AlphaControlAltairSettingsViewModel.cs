@@ -22,7 +22,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.AlphaControl
 
         public AlphaControlAltairSettingsViewModel()
         {
-            _viewModel = new AlphaControlAlarmSettingsBaseViewModel(AlarmSettingAlarmType.Altair);
+            _viewModel = new AlphaControlAlarmSettingsBaseViewModel(AlarmSettingAlarmType.Altair5);
 
             // Loads the data at construction so the page opens filled.
             _viewModel.ReloadDataCollection();

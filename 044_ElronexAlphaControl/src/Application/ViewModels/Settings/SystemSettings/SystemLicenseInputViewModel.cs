@@ -325,7 +325,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.SystemSettings
       public void Register()
       {
          // Create license with info from the view
-         License validationLicense = new License();
+         var validationLicense = new Elronex.Library.Licensing.License();
          // Stored in a field because RegisteringErrorText reuses it later to look up who holds the
          // key.
          _validationSerial = string.Format("{0}-{1}-{2}-{3}-{4}", KeyFirstPart, KeySecondPart, KeyThirdPart, KeyFourthPart, KeyFifthPart);
@@ -454,7 +454,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.SystemSettings
       /// Resets _licenseVersion on success and fills it with the deprecated version on failure so
       /// the error text can name it.
       /// </summary>
-      bool IsLicenseValid(License l, string validationSerial)
+      bool IsLicenseValid(Elronex.Library.Licensing.License l, string validationSerial)
       {
          var licenseService = ServiceLocator.Instance.Resolve<ILicensingService>();
 

@@ -18,7 +18,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.SystemSettings
       /// Private and non-virtual, so the base class's Register never calls this method; it keeps
       /// using its own IsLicenseValid.
       /// </summary>
-      bool IsLicenseValid(License l, string validationSerial)
+      bool IsLicenseValid(Elronex.Library.Licensing.License l, string validationSerial)
       {
          return ServiceLocator.Instance
             .Resolve<ILicensingService>().IsLicenseValid(l, validationSerial);

@@ -68,8 +68,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.SystemSettings
                                                                using (ServiceController controller = new ServiceController(ServiceName))
                                                                {
                                                                   return controller.Status == ServiceControllerStatus.Running
-                                                                     ? ServiceStatus.System
-                                                                     : ServiceStatus.SystemStopped;
+                                                                     ? ServiceStatus.Running
+                                                                     : ServiceStatus.Stopped;
                                                                }
                                                             }
                                                             catch (InvalidOperationException)
