@@ -33,13 +33,6 @@ namespace Elronex.Device.SLS.TagWriter.Tests
         }
 
         [TestMethod]
-        public void SlsFramesCarryCrcTypeAndLength()
-        {
-            // [CRC-16/CCITT (0xFFFF) over type and length, low byte first][type 01][length 00]
-            CollectionAssert.AreEqual(new byte[] { 0x3E, 0x2E, 0x01, 0x00 }, Write(new SLSInfoRequest()));
-        }
-
-        [TestMethod]
         public void SlsInfoRunsThroughTheNtagMailboxOfTheReader()
         {
             var reader = new FakeReader();
@@ -48,7 +41,8 @@ namespace Elronex.Device.SLS.TagWriter.Tests
             Assert.AreEqual("SLS ", info.product_id);
             Assert.AreEqual(2, info.firmware_version.major);
             CollectionAssert.AreEqual(new byte[] { 0xDE, 0xAD, 0xBE, 0xEF }, info.serial_number);
-            // 16 page writes of the request, sector 3, ready flag, sector 0, fast read of the reply
+            // 16 page writes of the request, sector 3, ready flag, sector 0, fast read of the reply; the first page
+            // starts with the SLS frame: [CRC-16/CCITT (0xFFFF) over type and length, low byte first][type 01][length 00]
             Assert.AreEqual(20, reader.Sent.Count);
             CollectionAssert.AreEqual(new byte[] { 0x20, 0x01, 240, 0x3E, 0x2E, 0x01, 0x00 }, reader.Sent[0]);
             CollectionAssert.AreEqual(new byte[] { 0x20, 0x02, 240, 16 }, reader.Sent.Last());
