@@ -8,7 +8,7 @@ namespace Elronex.AlphaControl.Application
     /// </summary>
     public interface IEditShell
     {
-        object EditViewModel { get; set; }
+        object EditViewModel { get; }
 
         void Accept();
 

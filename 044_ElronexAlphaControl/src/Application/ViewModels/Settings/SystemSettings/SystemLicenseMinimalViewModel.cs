@@ -1,3 +1,4 @@
+using Elronex.AlphaControl.Foundation.CaliburnMicro;
 using System.ComponentModel.Composition;
 using System.Linq.Expressions;
 using Caliburn.Micro;
@@ -9,6 +10,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.SystemSettings
 {
     [PartCreationPolicy(CreationPolicy.NonShared)]
     [Export(typeof(SystemLicenseMinimalViewModel))]
+    [View(ViewType = typeof(Presentation.Views.SystemLicenseMinimalView))]
     public class SystemLicenseMinimalViewModel : SystemLicenseInputViewModel
     {
         /// <summary>

@@ -348,7 +348,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.UserAdministratio
             {
                 SetSetting(destination, dbSetting, UserSettingOptions.Language, source.Language);
                 // Stored as the enum's integer value in text form.
-                SetSetting(destination, dbSetting, UserSettingOptions.StartupAction, ((int)source.StartupAction).ToString());
+                SetSetting(destination, dbSetting, UserSettingOptions.StartModule, ((int)source.StartupAction).ToString());
             }
         }
 
@@ -455,13 +455,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.UserAdministratio
 
             using (var dbStates = new DatabaseRepository<UserState>(context))
             {
-                SetState(destination, dbStates, UserStateOptions.Administrator, source.IsAdministrator);
-                SetState(destination, dbStates, UserStateOptions.AllowToChangePassword, source.IsAllowedToChangePassword);
-                SetState(destination, dbStates, UserStateOptions.AllowToChangeUser, source.IsAllowedToChangeUser);
-                SetState(destination, dbStates, UserStateOptions.AllowToLoginWithoutPassword, source.IsAllowedToLoginWithoutPassword);
-                SetState(destination, dbStates, UserStateOptions.AlphaController, source.IsA2Controller);
-                SetState(destination, dbStates, UserStateOptions.ChangePasswordOnNextLogon, source.IsChangeOfPasswordRequired);
-                SetState(destination, dbStates, UserStateOptions.Disabled, !source.IsActive);
+                SetState(destination, dbStates, UserStateOptions.IsAdministrator, source.IsAdministrator);
+                SetState(destination, dbStates, UserStateOptions.IsAllowedToChangePassword, source.IsAllowedToChangePassword);
+                SetState(destination, dbStates, UserStateOptions.IsAllowedToChangeUser, source.IsAllowedToChangeUser);
+                SetState(destination, dbStates, UserStateOptions.IsAllowedToLoginWithoutPassword, source.IsAllowedToLoginWithoutPassword);
+                SetState(destination, dbStates, UserStateOptions.IsA2Controller, source.IsA2Controller);
+                SetState(destination, dbStates, UserStateOptions.IsChangeOfPasswordRequired, source.IsChangeOfPasswordRequired);
+                SetState(destination, dbStates, UserStateOptions.IsDeactivated, !source.IsActive);
             }
 
             // Do not change access rights of pre-defined user
