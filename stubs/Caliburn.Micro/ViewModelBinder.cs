@@ -139,7 +139,7 @@ namespace Caliburn.Micro
 
         private static bool IsViewModelType(Type type)
         {
-            return type != null && !type.IsValueType && type != typeof(string) && type != typeof(object)
+            return type != null && !type.IsValueType && type != typeof(string)
                 && !typeof(UIElement).IsAssignableFrom(type) && !typeof(IEnumerable).IsAssignableFrom(type)
                 && !typeof(System.Windows.Media.ImageSource).IsAssignableFrom(type);
         }
@@ -174,6 +174,13 @@ namespace Caliburn.Micro
         /// <summary>As an ItemsControl; SelectedItem to "Selected&lt;Singular&gt;", "Active&lt;Singular&gt;" or "Current&lt;Singular&gt;".</summary>
         private static bool BindSelector(Type viewModelType, string path, PropertyInfo property, FrameworkElement element, ElementConvention convention)
         {
+            if (property != null && (property.PropertyType == typeof(string) || !typeof(IEnumerable).IsAssignableFrom(property.PropertyType)))
+            {
+                // A single value, not a list: it is the text of a combo box, else the selected item.
+                var valueProperty = element is ComboBox && property.PropertyType == typeof(string) ? ComboBox.TextProperty : Selector.SelectedItemProperty;
+                return SetBindingWithoutBindingOverwrite(viewModelType, path, property, element, convention, valueProperty);
+            }
+
             if (!BindItemsControl(viewModelType, path, property, element, convention))
             {
                 return false;
