@@ -6,6 +6,7 @@ using Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles;
 using Elronex.Device.AlphaBase.Messages;
 using Elronex.AlphaService.Database;
 using Elronex.Library.Extensions;
+using Elronex.AlphaControl.Application.ViewModels.Telemetry;
 
 namespace Elronex.AlphaControl.Application
 {

@@ -4,6 +4,7 @@ using System.Windows.Data;
 using Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles;
 using Elronex.AlphaService.Telemetry.Devices;
 using Elronex.Library.Extensions;
+using Elronex.AlphaControl.Application.ViewModels.Telemetry;
 
 namespace Elronex.AlphaControl.Application
 {

@@ -4,6 +4,7 @@ using Caliburn.Micro;
 using Elronex.AlphaControl.Application.Messages;
 using Elronex.AlphaControl.Application.ViewModels.Dialogs;
 using Elronex.AlphaControl.Services.Media;
+using System.Windows;
 
 namespace Elronex.AlphaControl.Application.Coroutines
 {

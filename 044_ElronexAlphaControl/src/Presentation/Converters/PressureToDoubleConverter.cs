@@ -5,6 +5,7 @@ using System.Windows.Markup;
 using Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles;
 using Elronex.Device.AlphaBase.Messages;
 using Elronex.Library.Measures;
+using System.Windows.Data;
 
 namespace Elronex.AlphaControl.Presentation.Converters
 {

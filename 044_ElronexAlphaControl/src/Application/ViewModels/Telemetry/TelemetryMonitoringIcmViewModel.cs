@@ -9,6 +9,7 @@ using Elronex.AlphaControl.Domain.Extensions;
 using Elronex.AlphaService.Telemetry.Devices;
 using Elronex.AlphaService.Telemetry.Devices.Handhelds;
 using Elronex.AlphaService.Telemetry.Devices.Peripherals;
+using Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles;
 
 namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 {

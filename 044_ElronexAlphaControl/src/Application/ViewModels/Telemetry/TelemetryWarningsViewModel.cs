@@ -18,6 +18,7 @@ using Elronex.AlphaService.Telemetry.Devices;
 using Elronex.AlphaService.Telemetry.Devices.Peripherals;
 using Elronex.Device.AlphaBase.Messages;
 using Elronex.Library.Extensions;
+using Elronex.Library;
 
 namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 {

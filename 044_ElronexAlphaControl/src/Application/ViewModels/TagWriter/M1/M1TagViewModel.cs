@@ -23,6 +23,7 @@ using Tag.MultiIsoInterface.Tag;
 using Elronex.AlphaControl.Application.Coroutines;
 using Elronex.AlphaControl.Application.Messages;
 using Elronex.AlphaControl.Properties;
+using Elronex.AlphaControl.Domain.AlphaService;
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
 {

@@ -31,6 +31,7 @@ using Elronex.Library;
 using Elronex.Library.Extensions;
 using Elronex.Library.Settings;
 using NLog;
+using Elronex.AlphaControl.Infrastructure.AlphaService.TagWriter;
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Sls
 {

@@ -1,0 +1,224 @@
+// Interfaces the view models and services implement and their callers use through, declared where the callers
+// look for them; their members are the ones the callers use.
+
+namespace Elronex.AlphaControl.Application
+{
+    public interface IPropertyGroupDescription
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.Cloud
+{
+    public interface ICloudConnectionRegisterRoutine
+    {
+    }
+
+    public interface ICloudServiceEditViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.Cloud.Controls
+{
+    public interface ICloudConnectionUnRegisterRoutine
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates
+{
+    public interface IFirmwareUpdateChildViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaTag
+{
+    public interface IM7SubViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
+{
+    public interface IAssetTagContentViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
+{
+    public interface IG1ConfigBaseViewModel
+    {
+    }
+
+    public interface IG1DeviceViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
+{
+    public interface IAssetTagViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ConfigTags
+{
+    public interface IG1BluetoothNameTagViewModel
+    {
+    }
+
+    public interface IG1BluetoothNameViewModel
+    {
+    }
+
+    public interface IG1ConfigViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
+{
+    public interface ICpsTagParentViewModel
+    {
+    }
+
+    public interface IM1ConfigMainViewModel
+    {
+    }
+
+    public interface IM1DeviceViewModel
+    {
+    }
+
+    public interface IM1TagWelcomeViewModel
+    {
+    }
+
+    public interface ITallyTagParentViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.ConfigTransfer
+{
+    public interface IM1ConfigTransferDetailsViewModel
+    {
+    }
+
+    public interface IM1ConfigTransferMainViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.FirmwareSwitch
+{
+    public interface IM1FirmwareSwitchMainViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
+{
+    public interface IFilterEditViewModel
+    {
+    }
+
+    public interface IMessengerConfirmAlternateRoutine
+    {
+    }
+
+    public interface ITelemetryMonitoringViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Helper
+{
+    public interface ITelemetryMonitoringBaseStationMainSubViewModel
+    {
+    }
+
+    public interface ITelemetryMonitoringSectorMainSubViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
+{
+    public interface ITelemetryContextViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
+{
+    public interface ITelemetryMonitoringIcmMainSubViewModel
+    {
+    }
+
+    public interface ITelemetryMonitoringUnassignedDataProvider
+    {
+    }
+
+    public interface ITelemetryMonitoringUnassignedMainSubViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Domain
+{
+    public interface IG1ServiceBusFactory
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
+{
+    public interface IG1BluetoothModuleDeviceService
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Domain.Scba
+{
+    public interface IM1ServiceBusFactory
+    {
+    }
+
+    public interface IScbaServiceBusFactory
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Infrastructure.AlphaService
+{
+    public interface ICanBusDevice
+    {
+    }
+
+    public interface IScbaBluetoothFirmwareDevice
+    {
+    }
+
+    public interface IScbaBluetoothModule
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Infrastructure.AlphaService.Cloud
+{
+    public interface IHubConfigurationEditViewModel
+    {
+    }
+}
+
+namespace Elronex.AlphaControl.Infrastructure.AlphaService.TagWriter
+{
+    public interface ITagWriterDevice
+    {
+    }
+}
