@@ -188,13 +188,13 @@ namespace Elronex.AlphaService.Addin.AlphaBase
                 _baseStation.State = TelemetryStateBaseStationState.BASE_CONNECTED;
             }
 
-            // Logon is called outside the write lock, after the state is set to Logon.
+            // Logon is called outside the write lock, after the state is set to BASE_CONNECTED.
             _baseStation.Logon();
         }
 
         /// <summary>
-        /// If every handheld is open, or closed but not a connected scout, the entry is removed;
-        /// otherwise it is kept as logged off with its handhelds suspended.
+        /// If every handheld is either not connected or a connected scout not logged on, the entry is
+        /// removed; otherwise it is kept, the base and its handhelds marked as having lost their USB link.
         /// </summary>
         public void DisconnectFromTelemetry(ITelemetry telemetry)
         {

@@ -104,7 +104,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
 
         private void ApplyIcmStatusAlphaMitterValues(IAlphaScout icm, IcmStatus message)
         {
-            // Only the RemoteAlphaMitter function gets a transmitter peripheral; a transmitter is
+            // Only the NORMAL function gets a transmitter peripheral; a transmitter is
             // created only once a status arrives without a disturbed connection.
             if (icm.Function == TelemetryStateIcmFunction.NORMAL)
             {

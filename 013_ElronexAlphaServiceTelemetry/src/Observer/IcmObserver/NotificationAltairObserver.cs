@@ -37,7 +37,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
 		/// <summary>
 		/// Maps a <see cref="Peripherals.AltairNotificationType"/> to a severity.
 		/// <br/>
-		/// If a <see cref="Peripherals.AltairNotificationType"/> is not in this dictionary the severity is set to <see cref="Severity.Info"/>.
+		/// If a <see cref="Peripherals.AltairNotificationType"/> is not in this dictionary the severity is set to <see cref="Severity.Information"/>.
 		/// </summary>
 		private readonly IDictionary<Peripherals.AltairNotificationType, Severity> _notificationSeverity = new Dictionary<Peripherals.AltairNotificationType, Severity>
 		{
@@ -196,7 +196,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
 
 			// Team and ICM are stored as shallow clones, so the notification holds its own
 			// snapshot rather than the live objects. Types missing from _notificationSeverity get
-			// Severity.Info.
+			// Severity.Information.
 			return new Peripherals.AltairNotification
 			{
 				Id = Guid.NewGuid(),

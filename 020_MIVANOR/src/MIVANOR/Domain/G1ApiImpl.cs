@@ -64,7 +64,7 @@ namespace MIVANOR.Domain
         private delegate T ProtoParse<out T>(byte[] buffer, int startIndex, int length) where T : Message;
 
         /// <summary>
-        /// A RESPONSE_CODE reply yields its outcome and a null payload; the expected type yields
+        /// A SIMPLE_RESULT reply yields its outcome and a null payload; the expected type yields
         /// Ack with the parsed payload; any other type throws.
         /// </summary>
         private static Tuple<ResponseCode, T> ParseQuery<T>(LinkMessage message, IOLinkMessageType linkMessageId,

@@ -161,7 +161,7 @@ namespace Elronex.AlphaService.Mobile.RestApi.ApiCalls
                 }
             }
 
-            // Only OK triggers the completion message, which makes the connection data reload.
+            // Only SUCCESS triggers the completion message, which makes the connection data reload.
             this._success = response.state == RegisterNodeInCloudResponse.State.SUCCESS;
 
             return response;
