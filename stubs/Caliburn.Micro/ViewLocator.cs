@@ -80,8 +80,23 @@ namespace Caliburn.Micro
                 return new TextBlock { Text = string.Format("Cannot find view for {0}.", modelType) };
             }
 
-            return (UIElement)Activator.CreateInstance(viewType);
+            var view = (UIElement)Activator.CreateInstance(viewType);
+            InitializeComponent(view);
+            return view;
         };
+
+        /// <summary>
+        /// Loads the XAML of a view that has no code-behind calling InitializeComponent (a view with one has
+        /// loaded it already and the generated method returns at once).
+        /// </summary>
+        public static void InitializeComponent(object element)
+        {
+            var method = element.GetType().GetMethod("InitializeComponent", BindingFlags.Public | BindingFlags.Instance);
+            if (method != null)
+            {
+                method.Invoke(element, null);
+            }
+        }
 
         /// <summary>
         /// The view of a model: a model that is its own view, the view it already has for the context when that view
