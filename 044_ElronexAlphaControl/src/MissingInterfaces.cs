@@ -58,19 +58,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
     }
 }
 
-namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
-{
-    public interface IAssetTagViewModel
-    {
-    }
-}
-
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ConfigTags
 {
-    public interface IG1BluetoothNameTagViewModel
-    {
-    }
-
     public interface IG1BluetoothNameViewModel
     {
     }

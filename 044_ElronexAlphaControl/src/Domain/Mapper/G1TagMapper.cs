@@ -9,12 +9,12 @@ namespace Elronex.AlphaControl.Domain.Mapper
         /// <summary>
         /// Returns null when the tag contents do not turn out to be an asset tag.
         /// </summary>
-        public static AssetTagModel ToAssetTagModel(this G1TagContents contents)
+        public static Models.AssetTagModel ToAssetTagModel(this G1TagContents contents)
         {
             var assetTag = G1ProtosTransforms.TagContentsToAssetTag(contents);
             if (assetTag is ELRONEX.AssetTagInfo && (ELRONEX.AssetTagInfo)assetTag is ELRONEX.AssetTagInfo)
             {
-                return new AssetTagModel((ELRONEX.AssetTagInfo)assetTag);
+                return new Models.AssetTagModel((ELRONEX.AssetTagInfo)assetTag);
             }
             return null;
         }

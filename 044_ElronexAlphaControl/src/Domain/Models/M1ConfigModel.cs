@@ -33,13 +33,13 @@ namespace Elronex.AlphaControl.Domain.Models
         private const CylinderSize DEFAULT_CYLINDER_SIZE = CylinderSize.one_6_8l;
         private const uint DEFAULT_CYLINDER_TYPE = 2;
 
-        private const SystemConfiguration.PressureUnitTypeDef DEFAULT_DISPLAY_UNIT = SystemConfiguration.PressureUnitTypeDef.ePressureUnitType_bar;
+        private const SystemConfiguration.PressureUnitTypeDef DEFAULT_DISPLAY_UNIT = SystemConfiguration.PressureUnitTypeDef.PRESSURE_UNIT_BAR;
         private const uint DEFAULT_DISPLAY_TIMEOUT = 15000;
-        private const SystemConfiguration.RemainingTimeDef DEFAULT_REMAINING_TIME = SystemConfiguration.RemainingTimeDef.eRemainingTime_Off;
+        private const SystemConfiguration.RemainingTimeDef DEFAULT_REMAINING_TIME = SystemConfiguration.RemainingTimeDef.TILL_EMPTY_CYLINDER;
 
         private const OverhaulAlarmInterval DEFAULT_OVERHAUL_ALARM_INTERVAL = OverhaulAlarmInterval.SixYears;
 
-        private const SystemConfiguration.StartScreenDef DEFAULT_START_SCREEN = SystemConfiguration.StartScreenDef.eStartScreen_Operation;
+        private const SystemConfiguration.StartScreenDef DEFAULT_START_SCREEN = SystemConfiguration.StartScreenDef.PRESSURE_SCREEN;
 
         private const double MAXIMUM_PRESSURE_SOUND_WARNING_IN_BAR = 300;
         private const double DEFAULT_PRESSURE_SOUND_WARNING_FIRST = 200;
@@ -64,7 +64,7 @@ namespace Elronex.AlphaControl.Domain.Models
 
         private const double DEFAULT_TIGHTNESS_CHECK_ACTIVATION_PRESSURE = 160;
         private const uint DEFAULT_TIGHTNESS_CHECK_ACTIVATION_TIME = 30;
-        private const SystemConfiguration.ScbaCheckProcedureDef DEFAULT_TIGHTNESS_CHECK_PROCEDURE = SystemConfiguration.ScbaCheckProcedureDef.eScbaCheck_Disabled;
+        private const SystemConfiguration.ScbaCheckProcedureDef DEFAULT_TIGHTNESS_CHECK_PROCEDURE = SystemConfiguration.ScbaCheckProcedureDef.DURATION_15SEC_PRESSURE_DROP_2BAR;
         private const double MINIMUM_PRESSURE_TIGHTNESS_CHECK_ACTIVATION_PRESSURE = 60;
         private const double MaxiMUM_PRESSURE_TIGHTNESS_CHECK_ACTIVATION_PRESSURE = 320;
 
@@ -250,7 +250,7 @@ namespace Elronex.AlphaControl.Domain.Models
                     _displayUnit = value;
                     // The scale must change before the notifications below, because every pressure
                     // getter converts its stored bar value with it.
-                    _pressureScale = _displayUnit == SystemConfiguration.PressureUnitTypeDef.ePressureUnitType_psi ? PressureScale.psi : PressureScale.bar;
+                    _pressureScale = _displayUnit == SystemConfiguration.PressureUnitTypeDef.PRESSURE_UNIT_MPA ? PressureScale.psi : PressureScale.bar;
                     // While this flag is set, the pressure and selection setters ignore writes.
                     // Re-raising their notifications can make bound controls write back values
                     // already converted to the new unit, and those would be read as the new unit
@@ -344,8 +344,8 @@ namespace Elronex.AlphaControl.Domain.Models
 
         public bool PressureSoundWarningIsEnabled
         {
-            get => _pressureSoundWarningState == SystemConfiguration.OperationalState.Activated;
-            set => PressureSoundWarningState = value ? SystemConfiguration.OperationalState.Activated : SystemConfiguration.OperationalState.Deactivated;
+            get => _pressureSoundWarningState == SystemConfiguration.OperationalState.ENABLED;
+            set => PressureSoundWarningState = value ? SystemConfiguration.OperationalState.ENABLED : SystemConfiguration.OperationalState.DISABLED;
         }
 
         public double PressureSoundWarningFirst
@@ -511,8 +511,8 @@ namespace Elronex.AlphaControl.Domain.Models
 
         public bool MotionDetectionIsEnabled
         {
-            get => _motionDetectionState == SystemConfiguration.OperationalState.Activated;
-            set => MotionDetectionState = value ? SystemConfiguration.OperationalState.Activated : SystemConfiguration.OperationalState.Deactivated;
+            get => _motionDetectionState == SystemConfiguration.OperationalState.ENABLED;
+            set => MotionDetectionState = value ? SystemConfiguration.OperationalState.ENABLED : SystemConfiguration.OperationalState.DISABLED;
         }
 
         private uint _motionPreAlarmTimeFirst;
@@ -607,8 +607,8 @@ namespace Elronex.AlphaControl.Domain.Models
 
         public bool DeleteTagAfter24hIsEnabled
         {
-            get => _deleteTagAfter24h == SystemConfiguration.OperationalState.Activated;
-            set => DeleteTagAfter24h = value ? SystemConfiguration.OperationalState.Activated : SystemConfiguration.OperationalState.Deactivated;
+            get => _deleteTagAfter24h == SystemConfiguration.OperationalState.ENABLED;
+            set => DeleteTagAfter24h = value ? SystemConfiguration.OperationalState.ENABLED : SystemConfiguration.OperationalState.DISABLED;
         }
 
         private Dictionary<SystemConfiguration.ScbaCheckProcedureDef, string> _tightnessCheckProcedures;
@@ -844,14 +844,14 @@ namespace Elronex.AlphaControl.Domain.Models
             // The message holds a state and a year threshold, which are folded into one interval.
             // A missing state means six years. Deactivated means disabled. Activated means ten
             // years only for a threshold of exactly 10, and six years otherwise.
-            _overhaulAlarmState = config.HasOverhaulAlarmState ? config.overhaulAlarmState : SystemConfiguration.OperationalState.Deactivated;
+            _overhaulAlarmState = config.HasOverhaulAlarmState ? config.overhaulAlarmState : SystemConfiguration.OperationalState.DISABLED;
             if (!config.HasOverhaulAlarmState)
             {
                 _overhaulAlarm = OverhaulAlarmInterval.SixYears;
             }
             else
             {
-                if (config.overhaulAlarmState == SystemConfiguration.OperationalState.Deactivated)
+                if (config.overhaulAlarmState == SystemConfiguration.OperationalState.DISABLED)
                 {
                     _overhaulAlarm = OverhaulAlarmInterval.Disabled;
                 }
@@ -894,16 +894,16 @@ namespace Elronex.AlphaControl.Domain.Models
             // The base ID is kept as a six-digit upper-case hex string, matching the 0..0xFFFFFF
             // range the validation accepts. For example, 0x00ABCD becomes "00ABCD".
             _preferredBaseId = config.HasPreferredBaseId ? config.preferredBaseId.ToString("X6") : "000000";
-            _deleteTagAfter24h = (config.HasDeleteTagAfter24H ? config.deleteTagAfter24H : SystemConfiguration.OperationalState.Deactivated);
+            _deleteTagAfter24h = (config.HasDeleteTagAfter24H ? config.deleteTagAfter24H : SystemConfiguration.OperationalState.DISABLED);
         }
 
         private void LoadPressureSoundWarningSettingsFromProto(SystemConfiguration config)
         {
-            _pressureSoundWarningState = (config.HasPressureSoundWarningState ? config.pressureSoundWarningState : SystemConfiguration.OperationalState.Activated);
+            _pressureSoundWarningState = (config.HasPressureSoundWarningState ? config.pressureSoundWarningState : SystemConfiguration.OperationalState.ENABLED);
             // When the sound warning is not activated, the stored thresholds are ignored and the
             // defaults of 200 and 100 bar are loaded.
-            _pressureSoundWarningFirst = _pressureSoundWarningState == SystemConfiguration.OperationalState.Activated && config.HasPressureSoundWarningFirst ? config.pressureSoundWarningFirst : DEFAULT_PRESSURE_SOUND_WARNING_FIRST;
-            _pressureSoundWarningSecond = _pressureSoundWarningState == SystemConfiguration.OperationalState.Activated && config.HasPressureSoundWarningSecond ? config.pressureSoundWarningSecond : DEFAULT_PRESSURE_SOUND_WARNING_SECOND;
+            _pressureSoundWarningFirst = _pressureSoundWarningState == SystemConfiguration.OperationalState.ENABLED && config.HasPressureSoundWarningFirst ? config.pressureSoundWarningFirst : DEFAULT_PRESSURE_SOUND_WARNING_FIRST;
+            _pressureSoundWarningSecond = _pressureSoundWarningState == SystemConfiguration.OperationalState.ENABLED && config.HasPressureSoundWarningSecond ? config.pressureSoundWarningSecond : DEFAULT_PRESSURE_SOUND_WARNING_SECOND;
         }
 
         private void LoadPressureLedSettingsFromProto(SystemConfiguration config)
@@ -914,7 +914,7 @@ namespace Elronex.AlphaControl.Domain.Models
 
         private void LoadMotionDetectionSettingsFromProto(SystemConfiguration config)
         {
-            _motionDetectionState = (config.HasMotionAlarmState ? config.motionAlarmState : SystemConfiguration.OperationalState.Activated);
+            _motionDetectionState = (config.HasMotionAlarmState ? config.motionAlarmState : SystemConfiguration.OperationalState.ENABLED);
             _motionPreAlarmTimeFirst = (config.HasMotionPreAlarmTimeFirst ? config.motionPreAlarmTimeFirst : DEFAULT_MOTION_PRE_ALARM);
             _motionAlarmTime = (config.HasMotionAlarmTime ? config.motionAlarmTime : DEFAULT_MOTION_ALARM_TIME);
         }
@@ -928,12 +928,12 @@ namespace Elronex.AlphaControl.Domain.Models
 
         private void LoadLrrLinkWarningToneSettingsFromProto(SystemConfiguration config)
         {
-            _lrrLinkWarningTone = config.HasLrrLinkWarningTone ? config.lrrLinkWarningTone : SystemConfiguration.OperationalState.Deactivated;
+            _lrrLinkWarningTone = config.HasLrrLinkWarningTone ? config.lrrLinkWarningTone : SystemConfiguration.OperationalState.DISABLED;
         }
 
         private void LoadFullAlarmConfirmationSettingsFromProto(SystemConfiguration config)
         {
-            _fullAlarmConfirmation = config.HasFullAlarmConfirmation ? config.fullAlarmConfirmation : SystemConfiguration.OperationalState.Deactivated;
+            _fullAlarmConfirmation = config.HasFullAlarmConfirmation ? config.fullAlarmConfirmation : SystemConfiguration.OperationalState.DISABLED;
         }
 
         /// <summary>
@@ -964,7 +964,7 @@ namespace Elronex.AlphaControl.Domain.Models
             config.remainingTime = RemainingTime;
 
             // The year threshold is written only when the alarm is enabled: 6 or 10.
-            config.overhaulAlarmState = OverhaulAlarm == OverhaulAlarmInterval.Disabled ? SystemConfiguration.OperationalState.Deactivated : SystemConfiguration.OperationalState.Activated;
+            config.overhaulAlarmState = OverhaulAlarm == OverhaulAlarmInterval.Disabled ? SystemConfiguration.OperationalState.DISABLED : SystemConfiguration.OperationalState.ENABLED;
             if (OverhaulAlarm != OverhaulAlarmInterval.Disabled)
             {
                 config.thresholdOverhaulAlarmYearsSinceLastService = OverhaulAlarm == OverhaulAlarmInterval.SixYears ? 6U : 10U;
@@ -1019,8 +1019,8 @@ namespace Elronex.AlphaControl.Domain.Models
 
         public bool LrrLinkWarningToneIsEnabled
         {
-            get => _lrrLinkWarningTone == SystemConfiguration.OperationalState.Activated;
-            set => LrrLinkWarningTone = value ? SystemConfiguration.OperationalState.Activated : SystemConfiguration.OperationalState.Deactivated;
+            get => _lrrLinkWarningTone == SystemConfiguration.OperationalState.ENABLED;
+            set => LrrLinkWarningTone = value ? SystemConfiguration.OperationalState.ENABLED : SystemConfiguration.OperationalState.DISABLED;
         }
 
         private SystemConfiguration.OperationalState _fullAlarmConfirmation;
@@ -1039,8 +1039,8 @@ namespace Elronex.AlphaControl.Domain.Models
 
         public bool FullAlarmConfirmationIsEnabled
         {
-            get => _fullAlarmConfirmation == SystemConfiguration.OperationalState.Activated;
-            set => FullAlarmConfirmation = value ? SystemConfiguration.OperationalState.Activated : SystemConfiguration.OperationalState.Deactivated;
+            get => _fullAlarmConfirmation == SystemConfiguration.OperationalState.ENABLED;
+            set => FullAlarmConfirmation = value ? SystemConfiguration.OperationalState.ENABLED : SystemConfiguration.OperationalState.DISABLED;
         }
     }
 }

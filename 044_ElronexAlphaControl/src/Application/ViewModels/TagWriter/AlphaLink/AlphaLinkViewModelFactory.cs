@@ -8,7 +8,6 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 
     using Elronex.AlphaControl.Domain;
     using Elronex.AlphaControl.Domain.AlphaService;
-    using Elronex.AlphaControl.Domain.TagWriter.AlphaLink;
     using Elronex.Device.SLS.TagWriter.Messages;
     using Elronex.Device.TagWriter.Messages;
     #endregion

@@ -1,5 +1,4 @@
 using System.Windows;
-using Elronex.AlphaControl.Application.Resources.Language;
 using Elronex.Library.Settings;
 using Elronex.Library.Ui.Primitives;
 

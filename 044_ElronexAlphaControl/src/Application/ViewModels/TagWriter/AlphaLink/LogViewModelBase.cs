@@ -22,7 +22,6 @@ using System.Windows.Media;
 using Elronex.AlphaControl.Domain.Models;
 using Elronex.AlphaControl.Reports.G1;
 using DatalogViewModel = Elronex.AlphaControl.Domain.Models.DatalogViewModel;
-using AttributeHelper = Elronex.AlphaControl.Application.Helper.AttributeHelper;
 using System.Windows.Media.Imaging;
 using System.Resources;
 using Elronex.AlphaControl.Properties;

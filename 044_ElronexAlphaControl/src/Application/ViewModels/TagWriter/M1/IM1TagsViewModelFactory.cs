@@ -1,6 +1,5 @@
 using Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.PersonnelTags;
 using Elronex.AlphaControl.Domain.Models;
-using Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag;
 using Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.ResetTeamTag;
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1

@@ -10,7 +10,6 @@ using Elronex.Library.Extensions;
 using NLog;
 using Tag.MultiIsoInterface.Interfaces;
 using Tag.MultiIsoInterface.Tag;
-using Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag;
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
 {

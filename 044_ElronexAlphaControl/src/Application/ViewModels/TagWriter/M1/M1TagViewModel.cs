@@ -7,7 +7,6 @@ using System.Reflection;
 using Caliburn.Micro;
 using Elronex.A2.Core.AlphaPersonalNetwork;
 using Elronex.Device.M1.Bt;
-using Elronex.A2Service.M1.Bt;
 using Elronex.Library;
 using Elronex.Library.Extensions;
 using Elronex.Device.SLS.TagWriter.Messages;

@@ -4,7 +4,6 @@ using System.Windows.Threading;
 using Caliburn.Micro;
 using NLog;
 using Tag.MultiIsoInterface.Tag;
-using Tag.MultiIsoInterface.Tag.Model.M1.RecordElements;
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
 {

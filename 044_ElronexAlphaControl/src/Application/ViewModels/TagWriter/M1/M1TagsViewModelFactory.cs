@@ -10,7 +10,6 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
     using AlphaControl.Domain.Models;
     using ResetTeamTag;
     using TallyTag;
-    using Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag;
 
     /// <summary>
     /// A single shared factory that builds the child views for all tag screens and passes each one

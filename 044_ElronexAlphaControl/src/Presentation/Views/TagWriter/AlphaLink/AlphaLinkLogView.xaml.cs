@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Charts;
-using Elronex.A2.Model.Model.Firehawk;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,4 +1,3 @@
-using Elronex.A2.Model.TagWriter.AlphaTag;
 using System.Windows.Controls;
 
 namespace Elronex.AlphaControl.Presentation.Views.TagWriter.AlphaTag

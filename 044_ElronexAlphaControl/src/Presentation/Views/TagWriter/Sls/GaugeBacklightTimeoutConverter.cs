@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Data;
-using Elronex.A2.Model.TagWriter.Sls;
 
 namespace Elronex.AlphaControl.Presentation.Views.TagWriter.Sls
 {

@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Charts;
 using Elronex.A2.Licensing;
-using Elronex.A2.Model.Model.Firehawk;
 using System.Windows;
 using System.Windows.Controls;
 

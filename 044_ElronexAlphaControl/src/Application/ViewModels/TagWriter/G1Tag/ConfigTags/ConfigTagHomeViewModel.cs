@@ -10,7 +10,6 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ConfigTags
     using Elronex.AlphaControl.Properties;
     using Elronex.AlphaService.Database;
     using Caliburn.Micro;
-    using Elronex.AlphaControl.Application.Views.TagWriter.G1Tags.PersonnelTags;
     using Elronex.Device.G1.TagWriter.Messages;
     using System;
     using Elronex.Library;

@@ -68,6 +68,18 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.CopyTag
 
     #endregion events
 
+    #region event handlers
+
+    /// <summary>
+    /// Copying is allowed only while the writer reports it is ready for writing, as for erasing.
+    /// </summary>
+    public void DeviceStateChanged(Device.G1.TagWriter.Messages.G1TagWriterStateChanged.DeviceState state)
+    {
+      CanCopy = (state == Device.G1.TagWriter.Messages.G1TagWriterStateChanged.DeviceState.ReadyForWriting);
+    }
+
+    #endregion event handlers
+
     #region action methods
 
     public void CopyTag()

@@ -3,7 +3,6 @@ using Caliburn.Micro;
 using Elronex.Device.SLS.TagWriter.Messages;
 using Elronex.Library.Extensions;
 using Tag.MultiIsoInterface.Tag;
-using Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag;
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.CopyTag
 {

@@ -4,7 +4,6 @@ using Elronex.AlphaControl.Application.Coroutines;
 using Elronex.Device.SLS.TagWriter.Messages;
 using Elronex.Library.Extensions;
 using Tag.MultiIsoInterface.Tag;
-using Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag;
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.EraseTag
 {

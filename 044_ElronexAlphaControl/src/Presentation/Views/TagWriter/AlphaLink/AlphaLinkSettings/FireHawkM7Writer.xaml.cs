@@ -1,8 +1,6 @@
 using Elronex.A2.Licensing;
-using Elronex.A2.Model.TagWriter;
 using System.Windows;
 using System.Windows.Controls;
-using Elronex.A2.Model.TagWriter.AlphaLink;
 using Elronex.AlphaControl.Presentation.Views.EventLog;
 
 namespace Elronex.AlphaControl.Presentation.Views.TagWriter.AlphaLink.AlphaLinkSettings
