@@ -30,33 +30,21 @@ namespace Lib.TagManager.Tests
         }
 
         [TestMethod]
-        public void PersonnelTag()
+        public void PersonnelResourceConfigurationAndAssetTags()
         {
             // identifier (1) "A1", lastName (2) "Doe"
             var personnel = Single<ELRONEX.PersonnelTag.Personnel>(Parse(0x07, 0x0B, 0xC6, 0xAF, 0x0A, 0x02, 0x41, 0x31, 0x12, 0x03, 0x44, 0x6F, 0x65), MessageType.PERSONNEL_MSG);
             Assert.AreEqual("A1", personnel.identifier);
             Assert.AreEqual("Doe", personnel.lastName);
-        }
 
-        [TestMethod]
-        public void ResourceAssignmentTag()
-        {
             // identifier (1) "E12"
             var assignment = Single<ELRONEX.PersonnelTag.ResourceAssignment>(Parse(0x0A, 0x07, 0x40, 0x39, 0x0A, 0x03, 0x45, 0x31, 0x32), MessageType.RESOURCE_ASSIGNMENT_MSG);
             Assert.AreEqual("E12", assignment.identifier);
-        }
 
-        [TestMethod]
-        public void ConfigurationTag()
-        {
             // periodicLogInterval (40, varint tag 0xC0 0x02) = 30
             var configuration = Single<ELRONEX.Scba.G1.SystemConfiguration>(Parse(0x08, 0x05, 0xB0, 0x95, 0xC0, 0x02, 0x1E), MessageType.CONFIGURATION_MSG);
             Assert.AreEqual(30u, configuration.periodicLogInterval);
-        }
 
-        [TestMethod]
-        public void AssetTag()
-        {
             // productionSite (1) = 5, serialNumber (5) "S42"
             var asset = Single<AssetTagInfo>(Parse(0x0B, 0x09, 0x89, 0x0B, 0x08, 0x05, 0x2A, 0x03, 0x53, 0x34, 0x32), MessageType.ASSET_MSG);
             Assert.AreEqual(5, asset.productionSite);
