@@ -19,19 +19,16 @@ namespace Elronex.Stellar.Primitives
 
         Deactive = 0,
 
-        [System.ComponentModel.Description("resActive")]
-
         /// <summary>
         /// Normally active state controls positive value - ie: High Response, BuzzerAlarm's, etc...
         /// </summary>
+        [System.ComponentModel.Description("resActive")]
         Active = 1,
 
         /// <summary>
         /// Normal inactive state.
         /// </summary>
-        InActive = 2,
-
-        Unavailable = 2
+        InActive = 2
     }
 
     /// <summary>
