@@ -31,7 +31,7 @@ namespace Elronex.IrDA.StandIn
         private const byte SessionRecord = 0x16;
 
         private readonly object sync = new object();
-                private readonly Queue<byte> input = new Queue<byte>();
+        private readonly Queue<byte> input = new Queue<byte>();
         private readonly List<byte> request = new List<byte>();
         private readonly List<KeyValuePair<string, byte[]>> replies = new List<KeyValuePair<string, byte[]>>();
         private readonly Dictionary<ushort, KeyValuePair<ushort, bool>> stores = new Dictionary<ushort, KeyValuePair<ushort, bool>>();

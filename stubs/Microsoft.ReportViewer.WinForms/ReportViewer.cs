@@ -14,8 +14,7 @@ namespace Microsoft.Reporting.WinForms
 {
     public enum ProcessingMode
     {
-        Local,
-        Remote
+        Local
     }
 
     public interface IReportViewerMessages

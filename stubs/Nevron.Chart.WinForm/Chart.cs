@@ -13,16 +13,15 @@ using Nevron.GraphicsCore;
 namespace Nevron.GraphicsCore
 {
     public enum NRelativeUnit { ParentPercentage }
-    public enum NGraphicsUnit { Pixel, Point }
-    public enum ShadowType { None, Solid }
+    public enum NGraphicsUnit { Pixel }
+    public enum ShadowType { Solid }
 
     public struct NLength
     {
-        public NLength(float value, NRelativeUnit unit) : this() { Value = value; Relative = true; }
+        public NLength(float value, NRelativeUnit unit) : this() { Value = value; }
         public NLength(float value, NGraphicsUnit unit) : this() { Value = value; }
         public NLength(float value) : this() { Value = value; }
         public float Value { get; set; }
-        public bool Relative { get; set; }
     }
 
     public struct NPointL
@@ -83,7 +82,7 @@ namespace Nevron.GraphicsCore
         public NShadowStyle ShadowStyle { get; private set; }
     }
 
-    public enum PointShape { Ellipse, LineCross, Bar }
+    public enum PointShape { Ellipse, LineCross }
 
     public class NMarkerStyle
     {
@@ -101,19 +100,19 @@ namespace Nevron.Dom
 
 namespace Nevron.Chart
 {
-    public enum StandardAxis { PrimaryY = 0, PrimaryX = 1, SecondaryY = 2, SecondaryX = 3, Depth = 4 }
-    public enum ChartWallType { Back, Left, Floor }
-    public enum BoundsMode { None, Fit, Stretch }
-    public enum PredefinedProjection { Orthogonal, Perspective }
-    public enum SeriesType { Line, Bar, Point }
-    public enum LegendMode { Automatic, Manual, Disabled }
-    public enum LegendExpandMode { RowsOnly, ColsOnly }
-    public enum LegendMarkShape { Rectangle, LineDiagonalCross }
-    public enum SeriesLegendMode { None, Series, DataPoints }
-    public enum PanelSide { Left, Right, Top, Bottom }
+    public enum StandardAxis { PrimaryY, PrimaryX, Depth }
+    public enum ChartWallType { Left }
+    public enum BoundsMode { Stretch }
+    public enum PredefinedProjection { Orthogonal }
+    public enum SeriesType { Line }
+    public enum LegendMode { Manual }
+    public enum LegendExpandMode { ColsOnly }
+    public enum LegendMarkShape { LineDiagonalCross }
+    public enum SeriesLegendMode { Series }
+    public enum PanelSide { Left }
     public enum RenderDevice { GDI, OpenGL }
-    public enum NDateTimeUnit { Millisecond, Second, Minute, Hour, Day, Week, Month, Year }
-    public enum ScaleLabelAngleMode { View, Scale, UseCustomAngle }
+    public enum NDateTimeUnit { Second, Minute, Hour, Day, Month, Year }
+    public enum ScaleLabelAngleMode { UseCustomAngle }
     public enum AxisValueSnapMode { None, Ruler, RulerMinMax }
 
     public class NNumericValueFormatter
@@ -239,10 +238,8 @@ namespace Nevron.Chart
 
     public class NRangeAxisView : NAxisView
     {
-        public NRangeAxisView(NRange1DD range, bool minAuto, bool maxAuto) { Range = range; MinAuto = minAuto; MaxAuto = maxAuto; }
+        public NRangeAxisView(NRange1DD range, bool minAuto, bool maxAuto) { Range = range; }
         public NRange1DD Range { get; private set; }
-        public bool MinAuto { get; private set; }
-        public bool MaxAuto { get; private set; }
     }
 
     public class NNumericAxisPagingView { }
@@ -306,8 +303,7 @@ namespace Nevron.Chart
 
     public class NGuideline
     {
-        public NGuideline(PanelSide side) { Side = side; Targets = new List<INGuidelineTarget>(); }
-        public PanelSide Side { get; private set; }
+        public NGuideline(PanelSide side) { Targets = new List<INGuidelineTarget>(); }
         public List<INGuidelineTarget> Targets { get; private set; }
     }
 

@@ -62,11 +62,7 @@ namespace Nevron.UI.WinForm.Controls
 
     public enum PredefinedFrame
     {
-        Default,
-        Office2007,
-        Vista,
-        VistaPlus,
-        XP
+        VistaPlus
     }
 
     public class NFrameAppearance
@@ -81,9 +77,7 @@ namespace Nevron.UI.WinForm.Controls
 
     public enum ColorScheme
     {
-        Default,
-        Gnome,
-        Office2007Blue
+        Gnome
     }
 
     public class NPalette

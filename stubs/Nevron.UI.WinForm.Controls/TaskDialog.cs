@@ -17,8 +17,7 @@ namespace Nevron.UI.WinForm.Controls
     public enum TaskDialogProgressType
     {
         None,
-        Standard,
-        Marquee
+        Standard
     }
 
     public enum TaskDialogNotification
