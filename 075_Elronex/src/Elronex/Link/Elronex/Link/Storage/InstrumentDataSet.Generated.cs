@@ -619,10 +619,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public void AddSensorSocketRow(SensorSocketRow row) {
-                this.Rows.Add(row);
-            }
-
             public override global::System.Data.DataTable Clone() {
                 SensorSocketDataTable cln = ((SensorSocketDataTable)(base.Clone()));
                 cln.InitVars();
@@ -646,10 +642,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 base.Columns.Add(this.columnSite);
                 this.columnSocketType = new global::System.Data.DataColumn("SocketType", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnSocketType);
-            }
-
-            public SensorSocketRow NewSensorSocketRow() {
-                return ((SensorSocketRow)(this.NewRow()));
             }
 
             protected override global::System.Data.DataRow NewRowFromBuilder(global::System.Data.DataRowBuilder builder) {
@@ -3146,10 +3138,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public void AddOffRecordMMBRow(OffRecordMMBRow row) {
-                this.Rows.Add(row);
-            }
-
             public override global::System.Data.DataTable Clone() {
                 OffRecordMMBDataTable cln = ((OffRecordMMBDataTable)(base.Clone()));
                 cln.InitVars();
@@ -3170,10 +3158,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 base.Columns.Add(this.columnLogIndex);
                 this.columnData = new global::System.Data.DataColumn("Data", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnData);
-            }
-
-            public OffRecordMMBRow NewOffRecordMMBRow() {
-                return ((OffRecordMMBRow)(this.NewRow()));
             }
 
             protected override global::System.Data.DataRow NewRowFromBuilder(global::System.Data.DataRowBuilder builder) {
