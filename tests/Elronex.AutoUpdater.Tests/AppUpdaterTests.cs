@@ -14,11 +14,6 @@ namespace Elronex.AutoUpdater.Tests
     [TestClass]
     public class AppUpdaterTests
     {
-        private class Version20 : IAppVersionProvider
-        {
-            public Version CurrentVersion { get { return new Version(2, 0); } }
-        }
-
         private string feed;
 
         [TestInitialize]
@@ -47,7 +42,7 @@ namespace Elronex.AutoUpdater.Tests
         public void NewerPackageIsFoundFetchedAndItsSetupExtracted()
         {
             var updater = AppUpdaterBuilder.BuildApplicationUpdater("ElronexLink", "http://updates.example/SoftwareUpdates",
-                null, null, new Version20(), null, "setup.exe");
+                null, null, new VersionOf(new Version(2, 0)), null, "setup.exe");
 
             var check = updater.CheckForUpdateBlocking();
             Assert.IsTrue(check.UpdateAvailable);
