@@ -32,36 +32,36 @@ namespace Elronex.AlphaControl.Domain.Exporter
         {
             // Power-up events use the local PowerUpEventExporterNew, which adds battery type and
             // voltage to the line.
-            this._printers.Add(DatalogEvent.Purpose.PowerUp, (IEventExporter)new PowerUpEventExporterNew());
-            this._printers.Add(DatalogEvent.Purpose.PowerDown, (IEventExporter)new PowerDownEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.Debug, (IEventExporter)new DebugEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.AlarmReset, (IEventExporter)new AlarmResetEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.SensorAlarmOn, (IEventExporter)new SensorAlarmOnEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.SensorAlarmAcknowledged, (IEventExporter)new SensorAlarmAcknowledgedEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.SensorAlarmOff, (IEventExporter)new SensorAlarmOffEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.ExternalAlarmOn, (IEventExporter)new ExternalAlarmOnEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.ExternalAlarmAcknowledged, (IEventExporter)new ExternalAlarmAcknowledgedEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.ExternalAlarmOff, (IEventExporter)new ExternalAlarmOffEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.BatteryLow, (IEventExporter)new BatteryLowEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.BatteryShutdown, (IEventExporter)new BatteryShutdownEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.TimeChange, (IEventExporter)new TimeChangeEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.SensorCalibrationStart, (IEventExporter)new SensorCalibrationStartEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.SensorCalibrationEnd, (IEventExporter)new SensorCalibrationEndEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.EquipmentChange, (IEventExporter)new EquipmentChangeEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.TagRead, (IEventExporter)new TagReadEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.BumpTest, (IEventExporter)new BumpTestEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.ConnectionMade, (IEventExporter)new ConnectionMadeEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.ConnectionLost, (IEventExporter)new ConnectionLostEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.SensorError, (IEventExporter)new SensorErrorEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.OperationalLimit, (IEventExporter)new OperationalLimitEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.OperationalCheck, (IEventExporter)new OperationalCheckEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.EquipmentFault, (IEventExporter)new EquipmentFaultEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.EquipmentFaultReset, (IEventExporter)new EquipmentFaultResetEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.EquipmentData, (IEventExporter)new EquipmentDataEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.SettingsChanged, (IEventExporter)new SettingsChangedEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.EquipmentOn, (IEventExporter)new EquipmentOnEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.EquipmentOff, (IEventExporter)new EquipmentOffEventExporter());
-            this._printers.Add(DatalogEvent.Purpose.EquipmentSoftwareUpdate, (IEventExporter)new EquipmentSoftwareUpdateEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_POWER_UP, (IEventExporter)new PowerUpEventExporterNew());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_POWER_DOWN, (IEventExporter)new PowerDownEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_DEBUG, (IEventExporter)new DebugEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_ALARM_RESET, (IEventExporter)new AlarmResetEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON, (IEventExporter)new SensorAlarmOnEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ACKNOWLEDGED, (IEventExporter)new SensorAlarmAcknowledgedEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_OFF, (IEventExporter)new SensorAlarmOffEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_ON, (IEventExporter)new ExternalAlarmOnEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_ACKNOWLEDGED, (IEventExporter)new ExternalAlarmAcknowledgedEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_OFF, (IEventExporter)new ExternalAlarmOffEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_BATTERY_LOW, (IEventExporter)new BatteryLowEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_BATTERY_SHUTDOWN, (IEventExporter)new BatteryShutdownEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_TIME_CHANGE, (IEventExporter)new TimeChangeEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_SENSOR_CALIBRATION_START, (IEventExporter)new SensorCalibrationStartEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_SENSOR_CALIBRATION_END, (IEventExporter)new SensorCalibrationEndEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_CHANGE, (IEventExporter)new EquipmentChangeEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_TAG_READ, (IEventExporter)new TagReadEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_BUMP_TEST, (IEventExporter)new BumpTestEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_CONNECTION_MADE, (IEventExporter)new ConnectionMadeEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_CONNECTION_LOST, (IEventExporter)new ConnectionLostEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_SENSOR_ERROR, (IEventExporter)new SensorErrorEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_OPERATIONAL_LIMIT, (IEventExporter)new OperationalLimitEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_OPERATIONAL_CHECK, (IEventExporter)new OperationalCheckEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_FAULT, (IEventExporter)new EquipmentFaultEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_RESET, (IEventExporter)new EquipmentFaultResetEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_DATA, (IEventExporter)new EquipmentDataEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_SETTINGS_CHANGE, (IEventExporter)new SettingsChangedEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_ON, (IEventExporter)new EquipmentOnEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_OFF, (IEventExporter)new EquipmentOffEventExporter());
+            this._printers.Add(DatalogEvent.Purpose.PURPOSE_EQUIP_SOFTWARE_UPDATE, (IEventExporter)new EquipmentSoftwareUpdateEventExporter());
         }
 
         /// <summary>

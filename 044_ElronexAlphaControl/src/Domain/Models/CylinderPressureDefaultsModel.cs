@@ -111,7 +111,7 @@ namespace Elronex.AlphaControl.Domain.Models
             // EN bottle standard.
             switch (settings.PressureThresholdCompliance)
             {
-                case PressureThresholdCompliance.EN:
+                case PressureThresholdCompliance.En:
                     return BottleStandard.EN;
                 case PressureThresholdCompliance.Nfpa:
                     return BottleStandard.NFPA;

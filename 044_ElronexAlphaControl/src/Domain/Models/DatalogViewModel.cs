@@ -716,11 +716,11 @@ namespace Elronex.AlphaControl.Domain.Models
                     StartStopSegment(PressureWarning, startPoint, data.TimeStamp.Equals(timeForAlarm) ?
                         data :
                         new TimeValue { TimeStamp = timeForAlarm, Value = PressureAlarmThreshold });
-                    var point = data.TimeStamp.Equals(timeForAlarm) ?
+                    var alarmPoint = data.TimeStamp.Equals(timeForAlarm) ?
                         data :
                         new TimeValue { TimeStamp = timeForAlarm, Value = PressureAlarmThreshold };
-                    var nextPoint = data.TimeStamp.Equals(timeForAlarm) ? null : data;
-                    StartSegment(PressureAlarm, point, nextPoint);
+                    var alarmNextPoint = data.TimeStamp.Equals(timeForAlarm) ? null : data;
+                    StartSegment(PressureAlarm, alarmPoint, alarmNextPoint);
                     break;
             }
         }

@@ -221,7 +221,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Reporting
         {
             var incidentStatistic = new IncidentStatisticReportModel();
             var reportModel = new List<IncidentStatisticReportModel> { incidentStatistic };
-            using (IDatabaseRepository<Incident> repoIncidents = _dbRepoFactory.CreateDatabaseRepository<Incident>(withAlphaScouts : true, withIncidentData : true, includeProtoBufs : true))
+            using (IDatabaseRepository<Incident> repoIncidents = _dbRepoFactory.CreateDatabaseRepository<Incident>())
             {
                 // Ordered by timestamp so that the items are added to the statistic in
                 // chronological order.

@@ -131,7 +131,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Reporting {
         }
 
         private string GetOrganisationName() {
-            var license = (ServiceLocator.Instance.Resolve<IAlphaControlLicense>() as ISerialNumber);
+            var license = ServiceLocator.Instance.Resolve<IAlphaControlLicense>();
             var name = license.Name;
             if (string.IsNullOrEmpty(name)) {
                 // When the license has no name, the report shows this fixed placeholder and is

@@ -140,11 +140,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.AlphaControl
             {
                 if (PressureThresholdCompliance == value) return;
                 Settings.PressureThresholdCompliance = value;
-                // Switching to NONE_NFPA resets the NFPA alarm level to Level_C. This goes through
+                // Switching to Nfpa resets the NFPA alarm level to High. This goes through
                 // the property setter, so the same change notifications are raised.
-                if (PressureThresholdCompliance == PressureThresholdCompliance.NONE_NFPA)
+                if (PressureThresholdCompliance == PressureThresholdCompliance.Nfpa)
                 {
-                    PressureThresholdNfpaAlarm = PressureThresholdNfpaAlarm.Level_C;
+                    PressureThresholdNfpaAlarm = PressureThresholdNfpaAlarm.High;
                 }
                 
                 NotifyOfPropertyChange(() => PressureThresholdCompliance);
@@ -158,10 +158,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.AlphaControl
             {
                 if (PressureThresholdNfpaAlarm == value) return;
                 
-                // ManualAlarmReleased takes effect only after the user confirms the low pressure
+                // Low takes effect only after the user confirms the low pressure
                 // warning. The notification is raised even after a refusal, so the bound control
                 // reverts to the old value.
-                if (value == PressureThresholdNfpaAlarm.ManualAlarmReleased)
+                if (value == PressureThresholdNfpaAlarm.Low)
                 {
                     var confirmation = new MessengerConfirmationRoutine(Resources.PressureThresholdComplianceLowPressureWarning);
                     confirmation.Completed += (sender, args) =>

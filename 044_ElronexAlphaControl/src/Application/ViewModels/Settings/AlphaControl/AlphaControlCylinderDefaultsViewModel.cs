@@ -44,19 +44,19 @@ public class AlphaControlCylinderDefaultsViewModel : DataViewModelBase<BottleSet
     #endregion
 
     /// <summary>
-    /// TestEN makes the list read-only; the same check guards delete, new and save below so the
+    /// En makes the list read-only; the same check guards delete, new and save below so the
     /// buttons stay consistent.
     /// </summary>
     public bool CanEditDetails =>
         ServiceLocator.Instance.Resolve<IGlobalSettingMapper>().PressureThresholdCompliance !=
-        PressureThresholdCompliance.TestEN;
+        PressureThresholdCompliance.En;
 
     #region Overrides of DataViewModelBase
 
     protected override bool CheckCanDelete()
     {
         return ServiceLocator.Instance.Resolve<IGlobalSettingMapper>().PressureThresholdCompliance !=
-               PressureThresholdCompliance.TestEN && base.CheckCanDelete();
+               PressureThresholdCompliance.En && base.CheckCanDelete();
     }
 
     #endregion
@@ -66,14 +66,14 @@ public class AlphaControlCylinderDefaultsViewModel : DataViewModelBase<BottleSet
     /// </summary>
     public bool CanNew =>
         ServiceLocator.Instance.Resolve<IGlobalSettingMapper>().PressureThresholdCompliance !=
-        PressureThresholdCompliance.TestEN && CheckCanSave();
+        PressureThresholdCompliance.En && CheckCanSave();
 
     #region Overrides of DataViewModelBase
 
     protected override bool CheckCanSave()
     {
         return ServiceLocator.Instance.Resolve<IGlobalSettingMapper>().PressureThresholdCompliance !=
-               PressureThresholdCompliance.TestEN && base.CheckCanSave();
+               PressureThresholdCompliance.En && base.CheckCanSave();
     }
 
     protected override IEnumerable<Expression<Func<BottleSetting, bool>>> GetWherePredicate(
@@ -82,10 +82,10 @@ public class AlphaControlCylinderDefaultsViewModel : DataViewModelBase<BottleSet
         // The filter applies only to database queries; other targets get no predicate.
         if (expressionTarget.Equals(ExpressionTarget.Database))
         {
-            // Agreement mode shows only EN cylinders, every other mode shows only non-EN ones, so
+            // En mode shows only EN cylinders, every other mode shows only non-EN ones, so
             // each standard keeps its own default.
             if (ServiceLocator.Instance.Resolve<IGlobalSettingMapper>().PressureThresholdCompliance ==
-                PressureThresholdCompliance.Agreement)
+                PressureThresholdCompliance.En)
             {
                 yield return record => record.BottleStandardID == BottleStandard.EN;
             }

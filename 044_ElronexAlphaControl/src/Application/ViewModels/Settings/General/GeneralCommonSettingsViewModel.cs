@@ -87,10 +87,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.General
 
             Settings.PressureThresholdCompliance = value;
 
-            // Choosing AbandonEvacuate forces the NFPA alarm to AlarmPressureSensor2Tanks through
+            // Choosing Nfpa forces the NFPA alarm to High through
             // the wrapper setter, so that change is notified too.
-            if(PressureThresholdCompliance == PressureThresholdCompliance.AbandonEvacuate)
-               PressureThresholdNfpaAlarm = PressureThresholdNfpaAlarm.AlarmPressureSensor2Tanks;
+            if(PressureThresholdCompliance == PressureThresholdCompliance.Nfpa)
+               PressureThresholdNfpaAlarm = PressureThresholdNfpaAlarm.High;
 
             NotifyOfPropertyChange(() => PressureThresholdCompliance);
          }
@@ -107,9 +107,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.General
             if (PressureThresholdNfpaAlarm == value)
                return;
 
-            // LowTank needs the user to confirm the warning first; on cancel the stored value
+            // Low needs the user to confirm the warning first; on cancel the stored value
             // stays and the notification still fires so the bound control snaps back to it.
-            if (value == PressureThresholdNfpaAlarm.LowTank)
+            if (value == PressureThresholdNfpaAlarm.Low)
             {
                ServiceLocator.Instance.Resolve<ICoRoutineFactory>().ConfirmationDialog(null, Resources.PressureThresholdComplianceLowPressureWarning)
                   .Execute(a =>
