@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.Xpf.Printing (not served): the print preview. No previewer is rebuilt: the
+// Stand-in for DevExpress.Xpf.Printing (not served): the print preview (dialog and window). No previewer is rebuilt: the
 // report builds its document and no window is shown.
 using System.Windows;
 using DevExpress.XtraReports;
@@ -8,6 +8,11 @@ namespace DevExpress.Xpf.Printing
     public static class PrintHelper
     {
         public static void ShowPrintPreviewDialog(Window owner, IReport report)
+        {
+            report.CreateDocument();
+        }
+
+        public static void ShowPrintPreview(Window owner, IReport report)
         {
             report.CreateDocument();
         }
