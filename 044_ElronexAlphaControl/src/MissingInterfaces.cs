@@ -5,6 +5,7 @@ namespace Elronex.AlphaControl.Application
 {
     public interface IPropertyGroupDescription
     {
+        bool IsInvalid(Elronex.AlphaService.Telemetry.Devices.IIcm icm, System.ComponentModel.PropertyChangedEventArgs args);
     }
 }
 
@@ -127,11 +128,15 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
     {
     }
 
-    public interface IMessengerConfirmAlternateRoutine
+    public interface IMessengerConfirmAlternateRoutine : Caliburn.Micro.IResult
     {
+        Coroutines.AlternateMessageBoxResult Result { get; }
+        string CheckBoxText { get; set; }
+        bool IsChecked { get; set; }
+        Dialogs.ConfirmationDialogIcon Icon { get; set; }
     }
 
-    public interface ITelemetryMonitoringViewModel
+    public interface ITelemetryMonitoringViewModel : IViewModelBase
     {
     }
 }
@@ -157,10 +162,6 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
 namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 {
     public interface ITelemetryMonitoringIcmMainSubViewModel
-    {
-    }
-
-    public interface ITelemetryMonitoringUnassignedDataProvider
     {
     }
 

@@ -1,7 +1,6 @@
 namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 {
   using AlphaControl.Application.Messages;
-  using AlphaControl.Application.Models.Pressure;
   using AlphaControl.Properties;
   using AlphaControl.Application.ViewModels.Telemetry.Popups;
   using AlphaControl.Application.ViewModels.Telemetry.Tiles;
