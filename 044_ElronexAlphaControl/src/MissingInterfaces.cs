@@ -49,8 +49,21 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
 {
-    public interface IG1ConfigBaseViewModel
+    public interface IG1ConfigBaseViewModel : Caliburn.Micro.IActivate, System.ComponentModel.INotifyPropertyChanged
     {
+        bool CanGoBack { get; }
+
+        bool CanWrite { get; }
+
+        Elronex.Device.G1.TagWriter.Messages.G1TagContents TagForWriting { get; }
+
+        bool Back();
+
+        bool CanDisplayTag(Elronex.Device.G1.TagWriter.Messages.G1TagContents contents, bool forceDisplay);
+
+        void DisplayTag(Elronex.Device.G1.TagWriter.Messages.G1TagContents contents);
+
+        void OnTagWriterStateChanged(Elronex.Device.G1.TagWriter.Messages.G1TagWriterStateChanged.DeviceState state);
     }
 
     public interface IG1DeviceViewModel
@@ -58,19 +71,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
     }
 }
 
-namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
-{
-    public interface IAssetTagViewModel
-    {
-    }
-}
-
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ConfigTags
 {
-    public interface IG1BluetoothNameTagViewModel
-    {
-    }
-
     public interface IG1BluetoothNameViewModel
     {
     }
@@ -171,7 +173,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 
 namespace Elronex.AlphaControl.Domain
 {
-    public interface IG1ServiceBusFactory
+    public interface IG1ServiceBusFactory : Elronex.AlphaService.Contracts.IServiceBusFactory
     {
     }
 }
@@ -185,27 +187,33 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
 
 namespace Elronex.AlphaControl.Domain.Scba
 {
-    public interface IM1ServiceBusFactory
+    public interface IM1ServiceBusFactory : Elronex.AlphaService.Contracts.IServiceBusFactory
     {
     }
 
-    public interface IScbaServiceBusFactory
+    public interface IScbaServiceBusFactory : Elronex.AlphaService.Contracts.IServiceBusFactory
     {
     }
 }
 
 namespace Elronex.AlphaControl.Infrastructure.AlphaService
 {
-    public interface ICanBusDevice
+    public interface ICanBusDevice : IBlockableDevice
     {
     }
 
-    public interface IScbaBluetoothFirmwareDevice
+    public interface IScbaBluetoothFirmwareDevice : IBlockableDevice
     {
+        System.Guid Id { get; set; }
+
+        void Copy(Elronex.AlphaService.Messages.BluetoothDiscoveredDevice sourceDevice);
     }
 
-    public interface IScbaBluetoothModule
+    public interface IScbaBluetoothModule : IBlockableDevice
     {
+        System.Guid Id { get; set; }
+
+        void Copy(Elronex.AlphaService.Messages.BluetoothDiscoveredDevice sourceDevice);
     }
 }
 
@@ -218,7 +226,7 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService.Cloud
 
 namespace Elronex.AlphaControl.Infrastructure.AlphaService.TagWriter
 {
-    public interface ITagWriterDevice
+    public interface ITagWriterDevice : IBlockableDevice
     {
     }
 }
