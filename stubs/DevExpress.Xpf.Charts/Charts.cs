@@ -1,6 +1,6 @@
-// Stand-in for DevExpress.Xpf.Charts (not served): the chart control, XY diagram, panes, axes and series the
-// log views declare in XAML and set up in code. No chart renderer is rebuilt: the elements keep what is set on
-// them (series, data members, bindings); the diagram takes its place in the layout and draws nothing.
+// Stand-in for DevExpress.Xpf.Charts (the WPF chart library is not served): only the elements and members the
+// alphaCONTROL log views declare in XAML and set up in code. It holds the diagram, panes, axes and series and their
+// bound data; it draws nothing itself (a renderer stand-in that lets the views load and the view models run).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -21,16 +21,69 @@ namespace DevExpress.Xpf.Charts
         DateTime
     }
 
-    /// <summary>A chart part declared in XAML (named, holds values set on it).</summary>
-    public abstract class ChartElement : FrameworkElement
+    [ContentProperty("Diagram")]
+    public class ChartControl : ContentControl
+    {
+        private XYDiagram2D diagram;
+
+        public XYDiagram2D Diagram
+        {
+            get { return diagram; }
+            set
+            {
+                diagram = value;
+                Content = value;
+            }
+        }
+
+        public event EventHandler<CustomDrawCrosshairEventArgs> CustomDrawCrosshair;
+
+        protected virtual void OnCustomDrawCrosshair(CustomDrawCrosshairEventArgs e)
+        {
+            CustomDrawCrosshair?.Invoke(this, e);
+        }
+    }
+
+    [ContentProperty("Series")]
+    public class XYDiagram2D : Control
+    {
+        public static readonly DependencyProperty SeriesAxisYProperty = DependencyProperty.RegisterAttached(
+            "SeriesAxisY", typeof(AxisY2D), typeof(XYDiagram2D));
+
+        public static readonly DependencyProperty SeriesPaneProperty = DependencyProperty.RegisterAttached(
+            "SeriesPane", typeof(Pane), typeof(XYDiagram2D));
+
+        public XYDiagram2D()
+        {
+            Series = new SeriesCollection();
+            Panes = new Collection<Pane>();
+            SecondaryAxesY = new Collection<SecondaryAxisY2D>();
+        }
+
+        public SeriesCollection Series { get; }
+
+        public Collection<Pane> Panes { get; }
+
+        public Collection<SecondaryAxisY2D> SecondaryAxesY { get; }
+
+        public AxisY2D AxisY { get; set; }
+
+        public Pane DefaultPane { get; set; }
+
+        public static AxisY2D GetSeriesAxisY(DependencyObject series) => (AxisY2D)series.GetValue(SeriesAxisYProperty);
+
+        public static void SetSeriesAxisY(DependencyObject series, AxisY2D value) => series.SetValue(SeriesAxisYProperty, value);
+
+        public static Pane GetSeriesPane(DependencyObject series) => (Pane)series.GetValue(SeriesPaneProperty);
+
+        public static void SetSeriesPane(DependencyObject series, Pane value) => series.SetValue(SeriesPaneProperty, value);
+    }
+
+    public class Pane : FrameworkElement
     {
     }
 
-    public class Pane : ChartElement
-    {
-    }
-
-    public class AxisY2D : ChartElement
+    public class AxisY2D : FrameworkElement
     {
     }
 
@@ -38,28 +91,20 @@ namespace DevExpress.Xpf.Charts
     {
     }
 
-    public class PaneCollection : ObservableCollection<Pane>
-    {
-    }
-
-    public class SecondaryAxisYCollection : ObservableCollection<SecondaryAxisY2D>
-    {
-    }
-
     public class SeriesCollection : ObservableCollection<Series>
     {
     }
 
-    public abstract class Series : ChartElement
+    public abstract class Series : FrameworkElement
     {
-        public static readonly DependencyProperty DisplayNameProperty =
-            DependencyProperty.Register("DisplayName", typeof(string), typeof(Series));
+        public static readonly DependencyProperty DisplayNameProperty = DependencyProperty.Register(
+            "DisplayName", typeof(string), typeof(Series));
 
-        public static readonly DependencyProperty DataSourceProperty =
-            DependencyProperty.Register("DataSource", typeof(object), typeof(Series));
+        public static readonly DependencyProperty DataSourceProperty = DependencyProperty.Register(
+            "DataSource", typeof(object), typeof(Series));
 
-        public static readonly DependencyProperty VisibleProperty =
-            DependencyProperty.Register("Visible", typeof(bool), typeof(Series), new PropertyMetadata(true));
+        public static readonly DependencyProperty VisibleProperty = DependencyProperty.Register(
+            "Visible", typeof(bool), typeof(Series), new PropertyMetadata(true));
 
         public string DisplayName
         {
@@ -80,42 +125,45 @@ namespace DevExpress.Xpf.Charts
         }
 
         public ScaleType ArgumentScaleType { get; set; }
+
         public string ArgumentDataMember { get; set; }
+
         public string ValueDataMember { get; set; }
+
         public string ToolTipHintDataMember { get; set; }
-        public string CrosshairLabelPattern { get; set; }
+
         public bool LabelsVisibility { get; set; }
+
+        public string CrosshairLabelPattern { get; set; }
     }
 
     public abstract class XYSeries : Series
     {
-        public static readonly DependencyProperty BrushProperty =
-            DependencyProperty.Register("Brush", typeof(SolidColorBrush), typeof(XYSeries));
+        public static readonly DependencyProperty BrushProperty = DependencyProperty.Register(
+            "Brush", typeof(Brush), typeof(XYSeries));
 
-        public SolidColorBrush Brush
+        public Brush Brush
         {
-            get { return (SolidColorBrush)GetValue(BrushProperty); }
+            get { return (Brush)GetValue(BrushProperty); }
             set { SetValue(BrushProperty, value); }
         }
     }
 
-    public abstract class XYSeries2D : XYSeries
+    public class LineSeries2D : XYSeries
     {
+        public int MarkerSize { get; set; }
+
+        public bool MarkerVisible { get; set; }
+
+        public Line2DAnimationBase SeriesAnimation { get; set; }
     }
 
-    public class AreaSeries2D : XYSeries2D
+    public class AreaSeries2D : XYSeries
     {
     }
 
     public class AreaStepSeries2D : AreaSeries2D
     {
-    }
-
-    public class LineSeries2D : XYSeries2D
-    {
-        public int MarkerSize { get; set; }
-        public bool MarkerVisible { get; set; }
-        public Line2DAnimationBase SeriesAnimation { get; set; }
     }
 
     public abstract class Line2DAnimationBase
@@ -127,104 +175,18 @@ namespace DevExpress.Xpf.Charts
     {
     }
 
-    [ContentProperty("Series")]
-    public abstract class Diagram : Control
+    public class CrosshairElement
     {
-        private readonly SeriesCollection _series = new SeriesCollection();
-
-        public SeriesCollection Series
-        {
-            get { return _series; }
-        }
-    }
-
-    public class XYDiagram2D : Diagram
-    {
-        public static readonly DependencyProperty SeriesAxisYProperty =
-            DependencyProperty.RegisterAttached("SeriesAxisY", typeof(AxisY2D), typeof(XYDiagram2D));
-
-        public static readonly DependencyProperty SeriesPaneProperty =
-            DependencyProperty.RegisterAttached("SeriesPane", typeof(Pane), typeof(XYDiagram2D));
-
-        private readonly PaneCollection _panes = new PaneCollection();
-        private readonly SecondaryAxisYCollection _secondaryAxesY = new SecondaryAxisYCollection();
-
-        public static AxisY2D GetSeriesAxisY(DependencyObject series)
-        {
-            return (AxisY2D)series.GetValue(SeriesAxisYProperty);
-        }
-
-        public static void SetSeriesAxisY(DependencyObject series, AxisY2D value)
-        {
-            series.SetValue(SeriesAxisYProperty, value);
-        }
-
-        public static Pane GetSeriesPane(DependencyObject series)
-        {
-            return (Pane)series.GetValue(SeriesPaneProperty);
-        }
-
-        public static void SetSeriesPane(DependencyObject series, Pane value)
-        {
-            series.SetValue(SeriesPaneProperty, value);
-        }
-
-        public Pane DefaultPane { get; set; }
-        public AxisY2D AxisY { get; set; }
-
-        public PaneCollection Panes
-        {
-            get { return _panes; }
-        }
-
-        public SecondaryAxisYCollection SecondaryAxesY
-        {
-            get { return _secondaryAxesY; }
-        }
-    }
-
-    public class CrosshairGroupHeaderElement
-    {
-        public CrosshairGroupHeaderElement()
-        {
-            Visible = true;
-        }
-
-        public bool Visible { get; set; }
+        public bool Visible { get; set; } = true;
     }
 
     public class CrosshairElementGroup
     {
-        public CrosshairElementGroup()
-        {
-            HeaderElement = new CrosshairGroupHeaderElement();
-        }
-
-        public CrosshairGroupHeaderElement HeaderElement { get; private set; }
+        public CrosshairElement HeaderElement { get; } = new CrosshairElement();
     }
 
     public class CustomDrawCrosshairEventArgs : EventArgs
     {
-        public CustomDrawCrosshairEventArgs(List<CrosshairElementGroup> crosshairElementGroups)
-        {
-            CrosshairElementGroups = crosshairElementGroups;
-        }
-
-        public List<CrosshairElementGroup> CrosshairElementGroups { get; private set; }
-    }
-
-    public delegate void CustomDrawCrosshairEventHandler(object sender, CustomDrawCrosshairEventArgs e);
-
-    /// <summary>Shows its diagram as its content, so the diagram is laid out in the view.</summary>
-    [ContentProperty("Diagram")]
-    public class ChartControl : ContentControl
-    {
-        public event CustomDrawCrosshairEventHandler CustomDrawCrosshair;
-
-        public Diagram Diagram
-        {
-            get { return Content as Diagram; }
-            set { Content = value; }
-        }
+        public List<CrosshairElementGroup> CrosshairElementGroups { get; } = new List<CrosshairElementGroup>();
     }
 }
