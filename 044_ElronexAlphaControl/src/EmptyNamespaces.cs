@@ -37,6 +37,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.ScbaServices { }
 namespace Elronex.AlphaControl.Domain.Constants { }
 namespace Elronex.AlphaControl.Domain.Exceptions { }
 namespace Elronex.AlphaControl.Domain.Extensions.Telemetry { }
+namespace Elronex.AlphaControl.Domain.G1 { }
 namespace Elronex.AlphaControl.Domain.G1Bluetooth { }
 namespace Elronex.AlphaControl.Domain.M1 { }
 namespace Elronex.AlphaControl.Domain.MVVMHelper { }

@@ -65,6 +65,22 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
         void DisplayTag(Elronex.Device.G1.TagWriter.Messages.G1TagContents contents);
 
         void OnTagWriterStateChanged(Elronex.Device.G1.TagWriter.Messages.G1TagWriterStateChanged.DeviceState state);
+
+        bool CanAdd { get; }
+
+        bool CanReset { get; }
+
+        bool CanSave { get; }
+
+        bool CanEdit { get; }
+
+        void Add();
+
+        void Reset();
+
+        void Save();
+
+        void Edit();
     }
 
     public interface IG1DeviceViewModel
@@ -74,11 +90,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ConfigTags
 {
-    public interface IG1BluetoothNameViewModel
+    public interface IG1BluetoothNameViewModel : Bluetooth.IG1ConfigBaseViewModel
     {
     }
 
-    public interface IG1ConfigViewModel
+    public interface IG1ConfigViewModel : Bluetooth.IG1ConfigBaseViewModel
     {
     }
 }
@@ -89,15 +105,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
     {
     }
 
-    public interface IM1ConfigMainViewModel
-    {
-    }
-
     public interface IM1DeviceViewModel
-    {
-    }
-
-    public interface IM1TagWelcomeViewModel
     {
     }
 
@@ -109,17 +117,6 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.ConfigTransfer
 {
     public interface IM1ConfigTransferDetailsViewModel
-    {
-    }
-
-    public interface IM1ConfigTransferMainViewModel
-    {
-    }
-}
-
-namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.FirmwareSwitch
-{
-    public interface IM1FirmwareSwitchMainViewModel
     {
     }
 }
@@ -172,13 +169,6 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
     }
 }
 
-namespace Elronex.AlphaControl.Domain
-{
-    public interface IG1ServiceBusFactory : Elronex.AlphaService.Contracts.IServiceBusFactory
-    {
-    }
-}
-
 namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
 {
     public interface IG1BluetoothModuleDeviceService
@@ -188,6 +178,10 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
 
 namespace Elronex.AlphaControl.Domain.Scba
 {
+    public interface IG1ServiceBusFactory : Elronex.AlphaService.Contracts.IServiceBusFactory
+    {
+    }
+
     public interface IM1ServiceBusFactory : Elronex.AlphaService.Contracts.IServiceBusFactory
     {
     }

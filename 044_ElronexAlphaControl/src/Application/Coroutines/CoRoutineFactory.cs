@@ -37,6 +37,7 @@ namespace Elronex.AlphaControl.Application.Coroutines
         ICoRoutineResult InfoDialog(string message);
 
         ICoRoutineResult ConfirmationDialog(string header, string text);
+        ICoRoutineResult ConfirmationDialog(string header, string text, ViewModels.Dialogs.ConfirmationDialogIcon icon);
 
         ICoRoutineResult SetFocus(string controlName, DependencyObject view);
 
@@ -146,6 +147,11 @@ namespace Elronex.AlphaControl.Application.Coroutines
         public ICoRoutineResult ConfirmationDialog(string header, string text)
         {
             return _resultFactory.Create(new MessengerConfirmationRoutine(header, text), null);
+        }
+
+        public ICoRoutineResult ConfirmationDialog(string header, string text, ViewModels.Dialogs.ConfirmationDialogIcon icon)
+        {
+            return _resultFactory.Create(new MessengerConfirmationRoutine(header, text) { Icon = icon }, null);
         }
 
         public ICoRoutineResult SetFocus(string controlName, DependencyObject view)

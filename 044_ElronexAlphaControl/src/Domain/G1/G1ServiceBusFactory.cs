@@ -58,14 +58,6 @@ namespace Elronex.AlphaControl.Domain.G1
             );
         }
 
-        /// <summary>
-        /// A bus over an existing TCP client, as the application's service bus factory makes it.
-        /// </summary>
-        public IServiceBus Create(Elronex.Library.ITcpClient tcpClient)
-        {
-            return new TcpClientServiceBus(tcpClient, new Elronex.AlphaService.Messages.TcpSerializer());
-        }
-
         #endregion
     } // end G1ServiceBusFactory class
 } // end G1 namespace

@@ -11,7 +11,7 @@ namespace Elronex.AlphaControl.Presentation.Views.TagWriter
         public G1LogView()
         {
             this.InitializeComponent();
-            this.LogView.CustomInit(this.chartControl1, this.MaxEventSeriesCount);
+            LogView.CustomInit(this.chartControl1, this.MaxEventSeriesCount);
         }
 
         /// <summary>

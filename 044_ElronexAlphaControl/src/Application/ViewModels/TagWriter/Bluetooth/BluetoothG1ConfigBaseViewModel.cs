@@ -33,6 +33,7 @@ using Elronex.Library.Extensions;
 using NLog;
 
 using Elronex.AlphaControl.Application.Messages;
+using OperationStatus = Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices.OperationStatus;
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
 {

@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using Elronex.Library;
 
 using Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag;
+using Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ConfigTags;
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
 {

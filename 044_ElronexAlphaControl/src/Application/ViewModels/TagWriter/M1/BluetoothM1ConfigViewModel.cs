@@ -20,6 +20,7 @@ using Elronex.Library.Extensions;
 using NLog;
 using VarintEncodingBase;
 using Resources = Elronex.AlphaControl.Properties.Resources;
+using OperationStatus = Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices.OperationStatus;
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
 {
@@ -235,7 +236,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
             // locator.
             StopLookingForADevice();
 
-            _bluetoothHelper.DisposeIncludingDeviceLocator();
+            _bluetoothHelper.DisposeIncludingDeviceLocator(false);
             _configManager.SafeDispose();
         }
 

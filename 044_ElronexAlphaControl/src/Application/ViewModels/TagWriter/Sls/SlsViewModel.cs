@@ -13,6 +13,7 @@ using Elronex.Device.TagWriter.Messages;
 using Elronex.AlphaControl.Application.Coroutines;
 using Elronex.AlphaControl.Application.Messages;
 using Elronex.AlphaControl.Application.ViewModels.Dialogs;
+using Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink;
 using Elronex.AlphaControl.Application.ViewModels.Filtering;
 using Elronex.AlphaControl.Business_Infrastructure;
 using Elronex.AlphaControl.Domain;

@@ -9,7 +9,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.ConfigTransfe
     /// </summary>
     [Export(typeof(IM1ConfigTransferMainViewModel))]
     [PartCreationPolicy(CreationPolicy.NonShared)]
-    public class M1ConfigTransferMainViewModel : M1WizardViewModelBase<IM1WizardViewModel>, IM1ConfigTransferMainViewModel
+    public class M1ConfigTransferMainViewModel : M1WizardViewModelBase<IM1WizardViewModel>, IM1ConfigTransferMainViewModel, IM1WizardViewModelParent
     {
         private const int AvailableSteps = 4;
 

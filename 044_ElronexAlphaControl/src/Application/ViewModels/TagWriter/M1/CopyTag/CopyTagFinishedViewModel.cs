@@ -33,7 +33,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.CopyTag
         public void OnTagWriterStateChanged(ITransponderInfo transponderInfo)
         {
             // Copy is allowed only for Srix4k or Icode2 tags; a null transponder disables it.
-            CanCopy = transponderInfo != null && transponderInfo.TransponderType.IsIn(TransponderType.Srix4k, TransponderType.Icode2);
+            CanCopy = transponderInfo != null && transponderInfo.TransponderType.IsIn(TransponderType.Srix4K, TransponderType.CodeSl2);
         }
 
         public CopyTagFinishedViewModel(ICopyTagParentViewModel parent)

@@ -33,7 +33,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.CopyTag
         public void OnTagWriterStateChanged(ITransponderInfo transponderInfo)
         {
             // Same tag rule as the other copy steps: Srix4k or Icode2 only.
-            CanCopy = transponderInfo != null && transponderInfo.TransponderType.IsIn(TransponderType.Srix4k, TransponderType.Icode2);
+            CanCopy = transponderInfo != null && transponderInfo.TransponderType.IsIn(TransponderType.Srix4K, TransponderType.CodeSl2);
         }
 
         public CopyTagWriteViewModel(ICopyTagParentViewModel parent)

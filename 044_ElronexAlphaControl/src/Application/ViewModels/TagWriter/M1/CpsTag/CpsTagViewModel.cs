@@ -95,7 +95,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.CpsTag
             _transponderInfo = transponderInfo;
             // Only Icode2 tags can take a CPS write, unlike erase and copy, which also accept
             // Srix4k.
-            CanWrite = _transponderInfo != null && _transponderInfo.TransponderType == TransponderType.Icode2;
+            CanWrite = _transponderInfo != null && _transponderInfo.TransponderType == TransponderType.CodeSl2;
         }
 
         public bool CanResetToDefaults => true;

@@ -53,7 +53,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.EraseTag
         {
             // Erase is enabled only while a tag is present and it is Srix4k or Icode2; a null
             // transponder disables it.
-            CanErase = transponderInfo != null && transponderInfo.TransponderType.IsIn(TransponderType.Srix4k, TransponderType.Icode2);
+            CanErase = transponderInfo != null && transponderInfo.TransponderType.IsIn(TransponderType.Srix4K, TransponderType.CodeSl2);
         }
     }
 }
