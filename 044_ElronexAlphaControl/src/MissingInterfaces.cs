@@ -169,27 +169,24 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
     }
 }
 
-namespace Elronex.AlphaControl.Domain
-{
-    public interface IG1ServiceBusFactory
-    {
-    }
-}
-
 namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
 {
-    public interface IG1BluetoothModuleDeviceService
+    public interface IG1BluetoothModuleDeviceService : IBluetoothModuleDeviceService
     {
     }
 }
 
 namespace Elronex.AlphaControl.Domain.Scba
 {
-    public interface IM1ServiceBusFactory
+    public interface IG1ServiceBusFactory : IScbaServiceBusFactory
     {
     }
 
-    public interface IScbaServiceBusFactory
+    public interface IM1ServiceBusFactory : IScbaServiceBusFactory
+    {
+    }
+
+    public interface IScbaServiceBusFactory : Elronex.AlphaService.Contracts.IServiceBusFactory
     {
     }
 }
@@ -200,11 +197,11 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService
     {
     }
 
-    public interface IScbaBluetoothFirmwareDevice
+    public interface IScbaBluetoothFirmwareDevice : IScbaBluetoothDevice
     {
     }
 
-    public interface IScbaBluetoothModule
+    public interface IScbaBluetoothModule : IBluetoothDevice
     {
     }
 }
@@ -218,7 +215,7 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService.Cloud
 
 namespace Elronex.AlphaControl.Infrastructure.AlphaService.TagWriter
 {
-    public interface ITagWriterDevice
+    public interface ITagWriterDevice : IBlockableDevice
     {
     }
 }

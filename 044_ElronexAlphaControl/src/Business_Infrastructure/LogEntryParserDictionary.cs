@@ -1,4 +1,3 @@
-using Elronex.AlphaControl.Log.Parsers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using Elronex.AlphaService.Database;
 using Elronex.AlphaService.Database.Models;
 using Elronex.Library.Extensions;
 using Elronex.Library.Measures;
-using UnitOfTemperature = Elronex.Library.Measures.UnitOfTemperature;
 
 namespace Elronex.AlphaControl.Business_Infrastructure
 {

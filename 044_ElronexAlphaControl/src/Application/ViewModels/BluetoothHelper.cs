@@ -201,7 +201,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
         private void DevicesFound(IEnumerable<IBlockableDevice> blockableDevices)
         {
             // Bluetooth modules never go into Devices; they are only candidates for a connection.
-            var moduleModels = new List<BluetoothModuleModel>(blockableDevices.Where(t => t is IG1BluetoothModule).Select(t => new BluetoothModuleModel(t as IG1BluetoothModule)));
+            var moduleModels = new List<BluetoothModuleModel>(blockableDevices.Where(t => t is IScbaBluetoothModule).Select(t => new BluetoothModuleModel(t as IScbaBluetoothModule)));
 
             if (BluetoothModule == null)
             {
@@ -218,7 +218,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
 
         private void DevicesChange(IEnumerable<IBlockableDevice> blockableDevices)
         {
-            var moduleModels = new List<BluetoothModuleModel>(blockableDevices.Where(t => t is IG1BluetoothModule).Select(t => new BluetoothModuleModel(t as IG1BluetoothModule)));
+            var moduleModels = new List<BluetoothModuleModel>(blockableDevices.Where(t => t is IScbaBluetoothModule).Select(t => new BluetoothModuleModel(t as IScbaBluetoothModule)));
 
             if (BluetoothModule == null)
             {
@@ -259,7 +259,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
                 var deviceService = new G1BluetoothModuleService(_serviceBusFactory);
                 deviceService.Connect(module, (result, exception) =>
                 {
-                    if (result == TagWriterConnectResult.Connected)
+                    if (result == TagWriterConnectResult.Success)
                     {
                         // Only a connected service is stored, and the setter attaches the
                         // disconnect handler.
@@ -432,7 +432,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
                     {
                         ShowErrorMessage(Resources.MessageTimeout);
                     }
-                    else if (result.status == OperationStatus.Ok)
+                    else if (result.status == Elronex.Device.G1.Bt.Messages.OperationStatus.Success)
                     {
                         var canbusModels = Devices.OfType<CanBusDeviceModel>().ToList();
 
@@ -455,7 +455,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
 
                             // This reads BluetoothModule at callback time; it has to still be
                             // connected when the response arrives.
-                            var model = new BluetoothDeviceModel(new G1BluetoothFirmwareDevice(BluetoothModule.RemoteNode, BluetoothModule.Device.Node, discoveredDevice));
+                            var model = new BluetoothDeviceModel(new ScbaBluetoothFirmwareDevice(BluetoothModule.RemoteNode, BluetoothModule.Device.Node, discoveredDevice));
                             Devices.Add(model);
                         }
 

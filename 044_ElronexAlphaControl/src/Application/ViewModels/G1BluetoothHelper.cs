@@ -39,7 +39,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
 
                 deviceService.Connect(module, (result, exception) =>
                 {
-                    if (result == TagWriterConnectResult.Ok)
+                    if (result == TagWriterConnectResult.Success)
                     {
                         BluetoothModule = deviceService;
                     }

@@ -7,6 +7,7 @@ using Elronex.AlphaControl.Infrastructure.AlphaService;
 using Elronex.AlphaControl.Properties;
 using Elronex.AlphaService.Messages;
 using Elronex.Device.M1.Bt.Messages;
+using OperationStatus = Elronex.Device.M1.Bt.Messages.OperationStatus;
 using Elronex.Library;
 using Elronex.Library.Extensions;
 using NLog;
@@ -88,7 +89,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
 				}
 				else
 				{
-					if (result.status == OperationStatus.SUCCESS)
+					if (result.status == OperationStatus.Success)
 					{
 						// The list is cleared only on a successful response, so a failed search
 						// keeps the previous results.

@@ -17,7 +17,6 @@ using Elronex.AlphaControl.Infrastructure.IOP;
 using Elronex.Device.Hub.Messages;
 using Elronex.ServiceBus;
 using Elronex.Library;
-using Elronex.A2Service.Messages.Cloud;
 using Elronex.Library.Extensions;
 using Elronex.AlphaControl.Application.ViewModels.Activities;
 using Elronex.AlphaControl.Application.ViewModels.Cloud.Controls;

@@ -7,7 +7,6 @@ using Elronex.Device.Hub.Messages;
 using Elronex.AlphaService.Contracts;
 using Elronex.ServiceBus;
 using Elronex.AlphaControl.Application.ViewModels.Versioning;
-using PresentationFramework.MessageBoxes;
 using Elronex.AlphaService.Telemetry.Device;
 
 namespace Elronex.AlphaControl.Application.ViewModels.Cloud

@@ -14,7 +14,6 @@ using Elronex.AlphaService.Messages;
 using Elronex.AlphaService.Telemetry;
 using System.ComponentModel.Composition;
 using Elronex.AlphaControl.Application.ViewModels.Hub;
-using PresentationFramework.MessageBoxes;
 using Elronex.Device.Hub;
 using Elronex.AlphaControl.Application.ViewModels.Versioning;
 using Elronex.AlphaControl.Application.ViewModels.AlphaPersonalDevice;

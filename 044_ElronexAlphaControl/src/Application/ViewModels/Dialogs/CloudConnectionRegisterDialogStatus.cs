@@ -1,4 +1,3 @@
-using Elronex.Theme.Controls.Controls;
 
 namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
 {

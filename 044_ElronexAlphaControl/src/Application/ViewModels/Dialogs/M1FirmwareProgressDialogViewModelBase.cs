@@ -6,6 +6,7 @@ using Elronex.AlphaControl.Infrastructure.AlphaService.RemoteDeviceServices;
 using Elronex.AlphaControl.Interfaces;
 using Elronex.AlphaControl.Properties;
 using Elronex.Device.M1.Bt.Messages;
+using OperationStatus = Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices.OperationStatus;
 using NLog;
 
 namespace Elronex.AlphaControl.Application.ViewModels.Dialogs

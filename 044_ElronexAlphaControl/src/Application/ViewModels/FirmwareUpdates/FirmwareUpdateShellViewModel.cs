@@ -15,13 +15,6 @@ using System.ComponentModel;
 
 namespace Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates
 {
-    public interface IFirmwareUpdateShellNavigator : INavigationChild
-    {
-        FirmwarePackageModel SelectedUpdate { get; set; }
-        void ShowSelectFirmwareVersion();
-        void SelectFirmwarePackage(IFirmwarePackage package);
-    }
-
     public class FirmwareUpdateShellViewModel : EditChildViewModelBase, IEditShell, IFirmwareUpdateShellNavigator
     {
         private G1BluetoothModuleManager _configManager;

@@ -57,7 +57,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
             // Subscribe before arming the timeout and before sending, so a fast response cannot
             // arrive with no handler in place.
             ServiceBus.Subscribe<ConnectToTagWriterResponse>(
-                (args, response) => OnUIThread(
+                (args, response) => Caliburn.Micro.Execute.OnUIThread(
                     () =>
                     {
                         // Stop the timer first so the timeout callback cannot also report a result

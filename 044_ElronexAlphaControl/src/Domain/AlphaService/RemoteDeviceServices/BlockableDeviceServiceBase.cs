@@ -168,7 +168,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
             where TMessage : class
         {
             ServiceBus.Subscribe<TMessage>(RemoteDeviceNode,
-                (args, response) => OnUIThread(() =>
+                (args, response) => Caliburn.Micro.Execute.OnUIThread(() =>
                 {
                     CancelWaitForTimeout();
                     ServiceBus.UnSubscribe<TMessage>();
@@ -206,7 +206,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                 completed(null, null);
             };
             Action<IMessageArgs, object> receiveAction = null;
-            receiveAction = (args, response) => OnUIThread(() =>
+            receiveAction = (args, response) => Caliburn.Micro.Execute.OnUIThread(() =>
             {
                 CancelWaitForTimeout();
                 ServiceBus.UnSubscribe<object>();

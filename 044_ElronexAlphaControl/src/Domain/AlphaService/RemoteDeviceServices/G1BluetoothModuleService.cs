@@ -17,7 +17,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
     /// </summary>
     [PartCreationPolicy(CreationPolicy.NonShared)]
     [Export(typeof(IBluetoothModuleDeviceService))]
-    public class G1BluetoothModuleService : G1BluetoothBaseService<BluetoothModuleModel>, IBluetoothModuleDeviceService
+    public class G1BluetoothModuleService : G1BluetoothBaseService<BluetoothModuleModel>, IG1BluetoothModuleDeviceService
     {
         #region Constructors and Destructors
 
@@ -50,7 +50,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
             // Subscribe before arming the timeout and before sending, so an early reply is not
             // missed.
             ServiceBus.Subscribe<ConnectToG1BluetoothModuleResponse>(
-                (args, response) => OnUIThread(
+                (args, response) => Caliburn.Micro.Execute.OnUIThread(
                     () =>
                     {
                         CancelWaitForTimeout();

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Lib.FirmwareDownloads;
-using Elronex.AlphaControl.Domain.G1;
+using Elronex.AlphaControl.Domain.Scba;
 using Elronex.AlphaControl.Domain.Models;
 using Elronex.AlphaControl.Infrastructure.AlphaService;
 using Elronex.AlphaService.Contracts;

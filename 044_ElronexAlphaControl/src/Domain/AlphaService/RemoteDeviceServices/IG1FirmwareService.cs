@@ -10,53 +10,6 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
     using Tag.MultiIsoInterface;
 
     /// <summary>
-    /// File counts and byte counts are reported separately, so progress can be shown both per file
-    /// and per byte.
-    /// </summary>
-    public class UploadProgressMadeEventArgs : EventArgs
-    {
-        public uint FilesProcessed { get; set; }
-        public uint TotalFileCount { get; set; }
-
-        public uint BytesProcessed { get; set; }
-        public uint TotalBytes { get; set; }
-
-        public string Name { get; set; }
-    }
-
-    /// <summary>
-    /// Progress of the programming phase, which is reported apart from the upload.
-    /// </summary>
-    public class ProgrammingProgressMadeEventArgs : EventArgs
-    {
-        public int PercentDone { get; set; }
-    }
-
-    /// <summary>
-    /// FailedDevices starts out as an empty list, so handlers can enumerate it without a null
-    /// check.
-    /// </summary>
-    public class ProgrammingCompleteEventArgs : EventArgs
-    {
-        public ProgrammingCompleteEventArgs()
-        {
-            FailedDevices = new List<string>();
-        }
-
-        public bool Succeeded { get; set; }
-
-        public string Message { get; set; }
-        public Exception Exception { get; set; }
-
-        public List<string> FailedDevices { get; set; }
-
-        /// <summary>
-        /// LrrErrors has no initializer and can be null.
-        /// </summary>
-        public List<LrrUpgradeResponse.LrrErrors> LrrErrors { get; set; }
-    }
-
-    /// <summary>
     /// One update run over a set of devices; uploading and programming each raise their own
     /// progress events, and ProgrammingCompleted reports the end result.
     /// </summary>

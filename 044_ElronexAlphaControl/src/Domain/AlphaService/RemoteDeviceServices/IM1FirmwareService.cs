@@ -7,40 +7,6 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
     using Elronex.AlphaControl.Infrastructure.M1.FirmwareUpdates;
 
     /// <summary>
-    /// Upload progress counted in bytes only, with no per-file counts.
-    /// </summary>
-    public class M1UploadProgressMadeEventArgs : EventArgs
-    {
-        public uint BytesProcessed { get; set; }
-        public uint TotalBytes { get; set; }
-
-        public string Name { get; set; }
-    }
-
-    public class M1ProgrammingProgressMadeEventArgs : EventArgs
-    {
-        public int PercentDone { get; set; }
-    }
-
-    /// <summary>
-    /// FailedDevices starts out as an empty list, so handlers never see it null.
-    /// </summary>
-    public class M1ProgrammingCompleteEventArgs : EventArgs
-    {
-        public M1ProgrammingCompleteEventArgs()
-        {
-            FailedDevices = new List<string>();
-        }
-
-        public bool Succeeded { get; set; }
-
-        public string Message { get; set; }
-        public Exception Exception { get; set; }
-
-        public List<string> FailedDevices { get; set; }
-    }
-
-    /// <summary>
     /// One M1 update run; the events fire in order of upload progress, programming progress, and
     /// finally completion.
     /// </summary>

@@ -53,7 +53,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
         {
             Passed = passed;
             Error = error;
-            Reason = M1BluetoothFirmwareFailureReason.NoReason;
+            Reason = M1BluetoothFirmwareFailureReason.No_Reason_Given;
         }
 
         public M1ProgrammingCompleteEventArgs(bool passed, Exception error, M1BluetoothFirmwareFailureReason reason)

@@ -278,11 +278,11 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                 switch (f.Type)
                 {
                     case FirmwareType.CmMainApplication:
-                        type = M1FirmwareTransferRequest.FirmwareType.ApplicationFirmware;
+                        type = M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Main_Application;
                         ++NumberOfFirmwaresBeingProgrammed;
                         break;
                     case FirmwareType.CmDisplayApplication:
-                        type = M1FirmwareTransferRequest.FirmwareType.DisplayFirmware;
+                        type = M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Display_Application;
                         ++NumberOfFirmwaresBeingProgrammed;
                         break;
                     case FirmwareType.CmMainBootloader:
@@ -293,7 +293,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                             continue;
                         }
 
-                        type = M1FirmwareTransferRequest.FirmwareType.ApplicationBootLoader;
+                        type = M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Main_Bootloader;
                         ++NumberOfFirmwaresBeingProgrammed;
                         break;
                     case FirmwareType.CmDisplayBootloader:
@@ -302,21 +302,19 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                             continue;
                         }
 
-                        type = M1FirmwareTransferRequest.FirmwareType.DisplayBootLoader;
+                        type = M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Display_Bootloader;
                         ++NumberOfFirmwaresBeingProgrammed;
                         break;
                     case FirmwareType.LrrApplication:
-                        type = M1FirmwareTransferRequest.FirmwareType.LrrApplication;
+                        type = M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application;
                         ++NumberOfFirmwaresBeingProgrammed;
                         break;
                     case FirmwareType.LrrApplication_UK:
-                        type = M1FirmwareTransferRequest.FirmwareType.LrrApplication_UK;
+                        type = M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application_UK;
                         ++NumberOfFirmwaresBeingProgrammed;
                         break;
                     case FirmwareType.LrrApplication_CSMA:
-                        // The CSMA package type is mapped to the LrrApplication_CSMD transfer
-                        // type.
-                        type = M1FirmwareTransferRequest.FirmwareType.LrrApplication_CSMD;
+                        type = M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application_CSMA;
                         ++NumberOfFirmwaresBeingProgrammed;
                         break;
                     default:
@@ -387,7 +385,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
             if (IsProgramming)
             {
                 SendNodeDisconnect();
-                ProgrammingFail(M1BluetoothFirmwareFailureReason.FailureReasonUnknown);
+                ProgrammingFail(M1BluetoothFirmwareFailureReason.No_Reason_Given);
                 _sendNextFileChunkResetEvent.Set();
             }
         }
@@ -736,7 +734,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                 return;
             }
 
-            ProgrammingFail(M1BluetoothFirmwareFailureReason.NetworkingNodeLost);
+            ProgrammingFail(M1BluetoothFirmwareFailureReason.Disconnected);
         }
 
         /// <summary>
@@ -759,7 +757,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                 return;
             }
 
-            ProgrammingFail(M1BluetoothFirmwareFailureReason.NetworkingNodeLost);
+            ProgrammingFail(M1BluetoothFirmwareFailureReason.Disconnected);
         }
 
         protected void AddMatchingFileNumbersItem(bool matching, ExtendedDeviceInfo.RegionCodeEnum regionCode, Tuple<int, long, int, M1FirmwareTransferRequest.FirmwareType, string> transfer, M1BluetoothFirmwareUpdateDevice fwUpdateDevice)
@@ -857,7 +855,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
         {
             this.Passed = passed;
             this.Error = error;
-            this.Reason = Device.G1.Bt.Messages.G1BluetoothFirmwareFailureReason.NoFailure;
+            this.Reason = Device.G1.Bt.Messages.G1BluetoothFirmwareFailureReason.No_Reason_Given;
         }
 
         public ProgrammingCompleteEventArgs(bool passed, Exception error, Device.G1.Bt.Messages.G1BluetoothFirmwareFailureReason reason)
