@@ -11,8 +11,8 @@ namespace Elronex.Stellar.Primitives
     public static class AvailableBaudRate
     {
         /// <summary>
-        /// RateNone gives 0. An integer cast to the enum outside 0 to 5 throws
-        /// ArgumentOutOfRangeException.
+        /// RateNone gives 0. A value that is not a single rate (combined bits, an undefined number)
+        /// throws ArgumentOutOfRangeException.
         /// </summary>
         public static int ToNumericRate(AvailableBaudRates rate)
         {
