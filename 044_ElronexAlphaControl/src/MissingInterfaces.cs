@@ -5,6 +5,7 @@ namespace Elronex.AlphaControl.Application
 {
     public interface IPropertyGroupDescription
     {
+        bool IsInvalid(Elronex.AlphaService.Telemetry.Devices.IIcm icm, System.ComponentModel.PropertyChangedEventArgs args);
     }
 }
 
@@ -49,8 +50,21 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
 
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
 {
-    public interface IG1ConfigBaseViewModel
+    public interface IG1ConfigBaseViewModel : Caliburn.Micro.IActivate, System.ComponentModel.INotifyPropertyChanged
     {
+        bool CanGoBack { get; }
+
+        bool CanWrite { get; }
+
+        Elronex.Device.G1.TagWriter.Messages.G1TagContents TagForWriting { get; }
+
+        bool Back();
+
+        bool CanDisplayTag(Elronex.Device.G1.TagWriter.Messages.G1TagContents contents, bool forceDisplay);
+
+        void DisplayTag(Elronex.Device.G1.TagWriter.Messages.G1TagContents contents);
+
+        void OnTagWriterStateChanged(Elronex.Device.G1.TagWriter.Messages.G1TagWriterStateChanged.DeviceState state);
     }
 
     public interface IG1DeviceViewModel
@@ -58,19 +72,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
     }
 }
 
-namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
-{
-    public interface IAssetTagViewModel
-    {
-    }
-}
-
 namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ConfigTags
 {
-    public interface IG1BluetoothNameTagViewModel
-    {
-    }
-
     public interface IG1BluetoothNameViewModel
     {
     }
@@ -127,11 +130,15 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
     {
     }
 
-    public interface IMessengerConfirmAlternateRoutine
+    public interface IMessengerConfirmAlternateRoutine : Caliburn.Micro.IResult
     {
+        Coroutines.AlternateMessageBoxResult Result { get; }
+        string CheckBoxText { get; set; }
+        bool IsChecked { get; set; }
+        Dialogs.ConfirmationDialogIcon Icon { get; set; }
     }
 
-    public interface ITelemetryMonitoringViewModel
+    public interface ITelemetryMonitoringViewModel : IViewModelBase
     {
     }
 }
@@ -157,10 +164,6 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
 namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 {
     public interface ITelemetryMonitoringIcmMainSubViewModel
-    {
-    }
-
-    public interface ITelemetryMonitoringUnassignedDataProvider
     {
     }
 
@@ -193,7 +196,7 @@ namespace Elronex.AlphaControl.Domain.Scba
 
 namespace Elronex.AlphaControl.Infrastructure.AlphaService
 {
-    public interface ICanBusDevice
+    public interface ICanBusDevice : IBlockableDevice
     {
     }
 
