@@ -29,7 +29,6 @@ namespace Elronex.AutoUpdater
     public interface IPreparedUpdate
     {
         string PackageFile { get; }
-        IPackage UpdatePackage { get; }
     }
 
     public interface IInstalledUpdate
@@ -65,7 +64,7 @@ namespace Elronex.AutoUpdater
             return new AppUpdater(packageId, server,
                 tempDirectory ?? Path.Combine(Path.GetTempPath(), packageId + "Update"),
                 installDirectory ?? AppDomain.CurrentDomain.BaseDirectory,
-                versionProvider, credentials, setupName ?? "setup.exe");
+                versionProvider, setupName ?? "setup.exe");
         }
     }
 
@@ -76,18 +75,16 @@ namespace Elronex.AutoUpdater
         private readonly string tempDirectory;
         private readonly string installDirectory;
         private readonly IAppVersionProvider versionProvider;
-        private readonly ICredentials credentials;
         private readonly string setupName;
 
         public AppUpdater(string packageId, string server, string tempDirectory, string installDirectory,
-            IAppVersionProvider versionProvider, ICredentials credentials, string setupName)
+            IAppVersionProvider versionProvider, string setupName)
         {
             this.packageId = packageId;
             this.server = server;
             this.tempDirectory = tempDirectory;
             this.installDirectory = installDirectory;
             this.versionProvider = versionProvider;
-            this.credentials = credentials;
             this.setupName = setupName;
         }
 
@@ -144,7 +141,7 @@ namespace Elronex.AutoUpdater
                 }
             }
             if (progress != null) progress(100);
-            return new PreparedUpdate { PackageFile = file, UpdatePackage = update.UpdatePackage };
+            return new PreparedUpdate { PackageFile = file };
         }
 
         public IInstalledUpdate ApplyPreparedUpdateBlocking(IPreparedUpdate update)
@@ -191,7 +188,6 @@ namespace Elronex.AutoUpdater
         private class PreparedUpdate : IPreparedUpdate
         {
             public string PackageFile { get; set; }
-            public IPackage UpdatePackage { get; set; }
         }
 
         private class InstalledUpdate : IInstalledUpdate
