@@ -445,7 +445,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
                         // twice becomes a different model.
                         foreach (var device in result.devices)
                         {
-                            var discoveredDevice = new G1BluetoothDiscoveredDevice
+                            var discoveredDevice = new BluetoothDiscoveredDevice
                             {
                                 address = device.address,
                                 address_as_long = (long)device.addressAsLong,

@@ -78,7 +78,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates
                 Cancel();
                 return;
             }
-            Back();
+            Back(null);
         }
 
         public override void ActivateItem(object item)

@@ -54,7 +54,7 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService.Cloud
             NodeName = sourceConnection.node_name;
             CustomerName = sourceConnection.customer_name;
             IsRegistered = sourceConnection.is_registered;
-            DeviceType = sourceConnection.device_type;
+            DeviceType = (TypeOfDevice)sourceConnection.device_type;
             Version = GetVersion(sourceConnection);
             SessionGuid = sourceConnection.SessionGuid;
             ResponseCounter = sourceConnection.response_counter;

@@ -109,7 +109,7 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService.Cloud
 
         protected virtual IServiceBus CreateServiceBus(string nameOfEndpoint, string nameOfMessageQueue, bool isActive)
         {
-            return new ServiceBus(nameOfEndpoint, nameOfMessageQueue, isActive);
+            return new Elronex.ServiceBus.ServiceBus(nameOfEndpoint, nameOfMessageQueue, isActive);
         }
 
         protected virtual IBackgroundProcess CreateBackgroundAction(Action processAction, bool isInfinite)
