@@ -1,15 +1,12 @@
 // Stand-in for Nevron's licensing classes (Nevron.System/Nevron.Presentation, not served):
-// keeps the key the program hands in; nothing here checks or unlocks anything.
+// takes the key the program hands in; nothing here checks or unlocks anything.
 namespace Nevron
 {
     public class NLicense
     {
         public NLicense(string key)
         {
-            Key = key;
         }
-
-        public string Key { get; private set; }
     }
 
     public sealed class NLicenseManager
@@ -21,13 +18,10 @@ namespace Nevron
             get { return instance; }
         }
 
-        public NLicense License { get; private set; }
-
         public bool LockLicense { get; set; }
 
         public void SetLicense(NLicense license)
         {
-            if (!LockLicense) License = license;
         }
     }
 }
