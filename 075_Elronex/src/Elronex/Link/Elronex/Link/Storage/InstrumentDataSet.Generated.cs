@@ -360,18 +360,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public InstrumentRow this[int index] {
-                get {
-                    return ((InstrumentRow)(this.Rows[index]));
-                }
-            }
-
             public void AddInstrumentRow(InstrumentRow row) {
                 this.Rows.Add(row);
             }
@@ -607,18 +595,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public SensorSocketRow this[int index] {
-                get {
-                    return ((SensorSocketRow)(this.Rows[index]));
-                }
-            }
-
             public override global::System.Data.DataTable Clone() {
                 SensorSocketDataTable cln = ((SensorSocketDataTable)(base.Clone()));
                 cln.InitVars();
@@ -796,18 +772,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
             public global::System.Data.DataColumn AlarmByteDataColumn {
                 get {
                     return this.columnAlarmByteData;
-                }
-            }
-
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public SensorRow this[int index] {
-                get {
-                    return ((SensorRow)(this.Rows[index]));
                 }
             }
 
@@ -1066,18 +1030,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public InfoRow this[int index] {
-                get {
-                    return ((InfoRow)(this.Rows[index]));
-                }
-            }
-
             public void AddInfoRow(InfoRow row) {
                 this.Rows.Add(row);
             }
@@ -1234,18 +1186,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public GasRecordRow this[int index] {
-                get {
-                    return ((GasRecordRow)(this.Rows[index]));
-                }
-            }
-
             public void AddGasRecordRow(GasRecordRow row) {
                 this.Rows.Add(row);
             }
@@ -1372,18 +1312,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
             public global::System.Data.DataColumn TemperatureColumn {
                 get {
                     return this.columnTemperature;
-                }
-            }
-
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public AtmosphericRecordRow this[int index] {
-                get {
-                    return ((AtmosphericRecordRow)(this.Rows[index]));
                 }
             }
 
@@ -1537,18 +1465,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
             public global::System.Data.DataColumn SerialColumn {
                 get {
                     return this.columnSerial;
-                }
-            }
-
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public ModelRow this[int index] {
-                get {
-                    return ((ModelRow)(this.Rows[index]));
                 }
             }
 
@@ -1715,18 +1631,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public TagRecordRow this[int index] {
-                get {
-                    return ((TagRecordRow)(this.Rows[index]));
-                }
-            }
-
             public void AddTagRecordRow(TagRecordRow row) {
                 this.Rows.Add(row);
             }
@@ -1877,18 +1781,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
             public global::System.Data.DataColumn AlarmValueColumn {
                 get {
                     return this.columnAlarmValue;
-                }
-            }
-
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public AlarmRecordRow this[int index] {
-                get {
-                    return ((AlarmRecordRow)(this.Rows[index]));
                 }
             }
 
@@ -2059,18 +1951,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
             public global::System.Data.DataColumn EventStringColumn {
                 get {
                     return this.columnEventString;
-                }
-            }
-
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public GenericRecordRow this[int index] {
-                get {
-                    return ((GenericRecordRow)(this.Rows[index]));
                 }
             }
 
@@ -2255,18 +2135,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
             public global::System.Data.DataColumn BatteryVoltsColumn {
                 get {
                     return this.columnBatteryVolts;
-                }
-            }
-
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public OffRecordMMARow this[int index] {
-                get {
-                    return ((OffRecordMMARow)(this.Rows[index]));
                 }
             }
 
@@ -2481,18 +2349,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public OffRecordMMCRow this[int index] {
-                get {
-                    return ((OffRecordMMCRow)(this.Rows[index]));
-                }
-            }
-
             public void AddOffRecordMMCRow(OffRecordMMCRow row) {
                 this.Rows.Add(row);
             }
@@ -2691,18 +2547,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
             public global::System.Data.DataColumn BatteryVoltsColumn {
                 get {
                     return this.columnBatteryVolts;
-                }
-            }
-
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public OffRecordNonMMRow this[int index] {
-                get {
-                    return ((OffRecordNonMMRow)(this.Rows[index]));
                 }
             }
 
@@ -2924,18 +2768,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public OnRecordRow this[int index] {
-                get {
-                    return ((OnRecordRow)(this.Rows[index]));
-                }
-            }
-
             public void AddOnRecordRow(OnRecordRow row) {
                 this.Rows.Add(row);
             }
@@ -3126,18 +2958,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public OffRecordMMBRow this[int index] {
-                get {
-                    return ((OffRecordMMBRow)(this.Rows[index]));
-                }
-            }
-
             public override global::System.Data.DataTable Clone() {
                 OffRecordMMBDataTable cln = ((OffRecordMMBDataTable)(base.Clone()));
                 cln.InitVars();
@@ -3270,18 +3090,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
             public global::System.Data.DataColumn RecordIntervalColumn {
                 get {
                     return this.columnRecordInterval;
-                }
-            }
-
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public LogRow this[int index] {
-                get {
-                    return ((LogRow)(this.Rows[index]));
                 }
             }
 
@@ -3536,18 +3344,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
             public global::System.Data.DataColumn SimpleCalColumn {
                 get {
                     return this.columnSimpleCal;
-                }
-            }
-
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public GeneralOptionsRow this[int index] {
-                get {
-                    return ((GeneralOptionsRow)(this.Rows[index]));
                 }
             }
 
@@ -3860,18 +3656,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public AlarmOptionsRow this[int index] {
-                get {
-                    return ((AlarmOptionsRow)(this.Rows[index]));
-                }
-            }
-
             public void AddAlarmOptionsRow(AlarmOptionsRow row) {
                 this.Rows.Add(row);
             }
@@ -3991,18 +3775,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
             public global::System.Data.DataColumn ByteDataColumn {
                 get {
                     return this.columnByteData;
-                }
-            }
-
-            public int Count {
-                get {
-                    return this.Rows.Count;
-                }
-            }
-
-            public DatalogInfoRow this[int index] {
-                get {
-                    return ((DatalogInfoRow)(this.Rows[index]));
                 }
             }
 
