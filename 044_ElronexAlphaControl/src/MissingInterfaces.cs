@@ -130,7 +130,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 
     public interface IMessengerConfirmAlternateRoutine : Caliburn.Micro.IResult
     {
-        Coroutines.AlternateMessageBoxResult Result { get; }
+        Dialogs.AlternateMessageBoxResult Result { get; }
         string CheckBoxText { get; set; }
         bool IsChecked { get; set; }
         Dialogs.ConfirmationDialogIcon Icon { get; set; }

@@ -53,7 +53,7 @@ namespace Elronex.AlphaControl.Application
             // The branches are checked from the top band down, so the order of the tests matters.
             // With the compressed-gas rule, 50% is Medium because it is not > 66. Under the
             // default rule, 50% is Good.
-            if (CurrentPressureThresholdCompliance == PressureThresholdCompliance.BreathingAirCompressedGas17)
+            if (CurrentPressureThresholdCompliance == PressureThresholdCompliance.En)
             {
                 if (pressurePercentage > 66)
                 {

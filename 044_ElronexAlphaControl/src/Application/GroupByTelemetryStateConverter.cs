@@ -24,15 +24,15 @@ namespace Elronex.AlphaControl.Application
             {
                 switch (subView.IncidentState)
                 {
-                    case IcmIncidentState.Alert:
-                        return IcmIncidentState.Alert;
-                    case IcmIncidentState.Failure:
-                        return IcmIncidentState.Failure;
-                    case IcmIncidentState.Alarm:
-                        return IcmIncidentState.Alarm;
+                    case IcmIncidentState.OnLocation:
+                        return IcmIncidentState.OnLocation;
+                    case IcmIncidentState.OnWayBack:
+                        return IcmIncidentState.OnWayBack;
+                    case IcmIncidentState.StartedBreathing:
+                        return IcmIncidentState.StartedBreathing;
                 }
             }
-            return IcmIncidentState.Normal;
+            return IcmIncidentState.Activated;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -24,10 +24,10 @@ namespace Elronex.AlphaControl.Application
         public GroupDescriptionTelemetryState()
             : base(null, new GroupByTelemetryStateConverter())
         {
-            GroupNames.Add(IcmIncidentState.Normal);
-            GroupNames.Add(IcmIncidentState.Alarm);
-            GroupNames.Add(IcmIncidentState.Alert);
-            GroupNames.Add(IcmIncidentState.Failure);
+            GroupNames.Add(IcmIncidentState.Activated);
+            GroupNames.Add(IcmIncidentState.StartedBreathing);
+            GroupNames.Add(IcmIncidentState.OnLocation);
+            GroupNames.Add(IcmIncidentState.OnWayBack);
         }
 
         public bool IsInvalid(IIcm icm, PropertyChangedEventArgs args)

@@ -7,14 +7,6 @@ using Elronex.AlphaControl.Services.Media;
 
 namespace Elronex.AlphaControl.Application.Coroutines
 {
-    public enum AlternateMessageBoxResult
-    {
-        Yes,
-        No,
-        Alternation,
-        SecondAlternation,
-    }
-
     /// <summary>
     /// Confirmation over the shell with up to two alternate buttons besides yes and no; modelled on
     /// MessengerConfirmationRoutine. No cancels the routine.

@@ -13,19 +13,19 @@ namespace Elronex.AlphaControl.Domain.Mapper
     {
       switch (notificationType)
       {
-        case IcmNotificationType.DisableSensor:
+        case IcmNotificationType.LowBatteryAlarm:
           return new Guid("00000000-0000-0000-0000-000000000005");
-        case IcmNotificationType.EnableSensor:
+        case IcmNotificationType.TemperatureAlarm:
           return new Guid("00000000-0000-0000-0000-000000000004");
-        case IcmNotificationType.EventRequested:
+        case IcmNotificationType.RadioLinkLost:
           return new Guid("00000000-0000-0000-0000-000000000006");
-        case IcmNotificationType.RecordedEvent:
+        case IcmNotificationType.LackOfMotionAlarm:
           return new Guid("00000000-0000-0000-0000-000000000001");
-        case IcmNotificationType.Status:
+        case IcmNotificationType.ManualAlarm:
           return new Guid("00000000-0000-0000-0000-000000000002");
-        case IcmNotificationType.Telemetry:
+        case IcmNotificationType.PressureAlarm:
           return new Guid("00000000-0000-0000-0000-000000000003");
-        case IcmNotificationType.SupportDetectionSoftware:
+        case IcmNotificationType.RemainingTimeAlarm:
           return new Guid("00000000-0000-0000-0000-000000000007");
         default:
           // A new enum member with no row here throws instead of mapping to a wrong record.

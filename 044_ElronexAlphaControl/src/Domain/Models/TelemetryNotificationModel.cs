@@ -208,17 +208,17 @@ namespace Elronex.AlphaControl.Domain.Models
             {
                 switch (IcmNotification.NotificationType)
                 {
-                    case IcmNotificationType.BatteryLevelCritical:
+                    case IcmNotificationType.LowBatteryAlarm:
                         return Resources.TelemetryAlarmIcmBatteryLow;
-                    case IcmNotificationType.Temperature:
+                    case IcmNotificationType.TemperatureAlarm:
                         return Resources.TelemetryAlarmIcmTemperature;
                     case IcmNotificationType.RadioLinkLost:
                         return Resources.TelemetryAlarmIcmRadioLinkLost;
-                    case IcmNotificationType.Pressure:
+                    case IcmNotificationType.PressureAlarm:
                         return Resources.TelemetryAlarmIcmPressure;
-                    case IcmNotificationType.FfHasNoMotion:
+                    case IcmNotificationType.LackOfMotionAlarm:
                         return Resources.TelemetryAlarmIcmNoMotion;
-                    case IcmNotificationType.Manual:
+                    case IcmNotificationType.ManualAlarm:
                         return Resources.TelemetryAlarmIcmManual;
                     default:
                         // Unmapped types fall back to the enum name instead of a localized text.

@@ -54,15 +54,15 @@ namespace Elronex.AlphaControl.Domain.Models
                         return Resources.TelemetryAlarmAltairBatteryLow;
                     case AltairNotificationType.PumpFailure:
                         return Resources.TelemetryAlarmAltairPumpFailure;
-                    case AltairNotificationType.SensorSignalFail:
+                    case AltairNotificationType.SensorSignalFailure:
                         return Resources.TelemetryAlarmAltairSensorSignalFailure;
                     case AltairNotificationType.SensorHighAlarm:
                         return Resources.TelemetryAlarmAltairSensorHighAlarm;
                     case AltairNotificationType.SensorLowAlarm:
                         return Resources.TelemetryAlarmAltairSensorLowAlarm;
-                    case AltairNotificationType.MotionOrInstantAlarm:
+                    case AltairNotificationType.LackOfMotionAlarm:
                         return Resources.TelemetryAlarmAltairMotionOrInstantAlarm;
-                    case AltairNotificationType.StateLost:
+                    case AltairNotificationType.Lost:
                         return Resources.TelemetryAltairStateLost;
                     default:
                         return AltairNotification.NotificationType.ToString();
@@ -116,15 +116,15 @@ namespace Elronex.AlphaControl.Domain.Models
                     return gasId;
                 case AltairNotificationType.PumpFailure:
                     return gasId;
-                case AltairNotificationType.SensorSignalFail:
+                case AltairNotificationType.SensorSignalFailure:
                     return icmId;
                 case AltairNotificationType.SensorHighAlarm:
                     return icmId;
                 case AltairNotificationType.SensorLowAlarm:
                     return icmId;
-                case AltairNotificationType.MotionOrInstantAlarm:
+                case AltairNotificationType.LackOfMotionAlarm:
                     return icmId;
-                case AltairNotificationType.StateLost:
+                case AltairNotificationType.Lost:
                     return icmId;
                 default:
                     throw new ArgumentOutOfRangeException();

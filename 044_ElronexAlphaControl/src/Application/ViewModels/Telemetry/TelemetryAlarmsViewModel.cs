@@ -240,7 +240,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                 // Only these two "no upload since docking station removed" types need an
                 // acknowledgement sent to the device itself. Other alarms are just confirmed
                 // locally.
-                if (notification != null && notification.NotificationType.IsIn(IcmNotificationType.NoUploadSinceDockingStationRemoved, IcmNotificationType.NoUploadSinceDockingStationRemovedDuringMagnetDrill))
+                if (notification != null && notification.NotificationType.IsIn(IcmNotificationType.LackOfMotionAlarm, IcmNotificationType.ManualAlarm))
                 {
                     SendManualAckToIcm(notification.Icm);
                 }
@@ -315,7 +315,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                 {
                     _telemetryService.GetIcmsOfTeam(teamToEvacuate)
                         .Where(icm => icm.CanEvacuate)
-                        .ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.Requested);
+                        .ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.REQUESTED);
 
                     Logger.Info("Alarm {0}: Evacuate team {1} ({2})", notification.Model.Id, teamToEvacuate.Name, notification.Model.Message);
 
@@ -335,7 +335,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                         // The ICM is matched by Id against the live service list, not through the
                         // alarm's copy, so that the state change reaches the tracked device.
                         _telemetryService.Icms.Where(icm => icm.Id == icmToEvacuate.Id && icm.CanEvacuate)
-                            .ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.Requested);
+                            .ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.REQUESTED);
 
                         Logger.Info("Alarm {0}: Evacuate icm {1} ({2})", notification.Model.Id, icmToEvacuate.GetNameForDisplay(), notification.Model.Message);
                     }
@@ -569,7 +569,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             // The flag is set locally before the command is sent. A fresh endpoint name with a new
             // GUID makes each short-lived bus unique, and the bus is disposed after the single
             // send.
-            icm.DeviceStatus |= IcmStatusFlag.ManualAcknowledgement;
+            icm.DeviceStatus |= IcmStatusFlag.PassAlarmConfirmedOnBase;
 
             string uniqueId = ServiceBusEndPointNameHelper.Concat(ServiceBusEndPointNames.Telemetry, Guid.NewGuid().ToString());
             using (IServiceBus serviceBus = _telemetryService.CreateServiceBus(uniqueId))

@@ -400,7 +400,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 
             // The monitoring filter is reset to exactly this station before the monitoring view is
             // requested.
-            _telemetryService.MonitoringFilter.FilterType = ViewStateType.Monitoring;
+            _telemetryService.MonitoringFilter.FilterType = ViewStateType.Custom;
             _telemetryService.MonitoringFilter.ClearBaseStations();
             _telemetryService.MonitoringFilter.ClearSectors();
             _telemetryService.MonitoringFilter.AddMonitoring(baseStation);

@@ -342,14 +342,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                 //Actualiza los estados de selección
                 switch (_telemetryService.MonitoringFilter.FilterType)
                 {
-                    case ViewStateType.BaseStations:
+                    case ViewStateType.Local:
                         SelectedFilterType = FilterType.BaseStations;
                         _sectors.ForEach((sector) => sector.IsSelected = false);
                         // The plain base stations state means all local stations, so only local
                         // stations are marked.
                         _baseStations.ForEach(station => station.IsSelected = station.IsLocal);
                         break;
-                    case ViewStateType.Sections:
+                    case ViewStateType.Custom:
                         // A sections state with no monitored sectors is shown as a base station
                         // selection.
                         SelectedFilterType = _telemetryService.MonitoringFilter.MonitoredSectors.Any() ? FilterType.Sections : FilterType.BaseStations;
@@ -508,12 +508,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             if (_baseStations.All(station => (station.IsLocal && station.IsSelected) ||
                                          (!station.IsLocal && !station.IsSelected)))
             {
-                _telemetryService.MonitoringFilter.FilterType = ViewStateType.BaseStations;
+                _telemetryService.MonitoringFilter.FilterType = ViewStateType.Local;
 
             }
             else
             {
-                _telemetryService.MonitoringFilter.FilterType = ViewStateType.Sections;
+                _telemetryService.MonitoringFilter.FilterType = ViewStateType.Custom;
                 // Iterates over a copy, because RemoveMonitoring changes the collection being
                 // read.
                 foreach (var item in _telemetryService.MonitoringFilter.MonitoredBaseStations.ToList())
@@ -553,7 +553,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             var hasChanged = false;
             var oldState = _telemetryService.MonitoringFilter.FilterType;
 
-            _telemetryService.MonitoringFilter.FilterType = ViewStateType.Sections;
+            _telemetryService.MonitoringFilter.FilterType = ViewStateType.Custom;
             // Iterates over a copy, because RemoveMonitoring changes the collection being read.
             foreach (var item in _telemetryService.MonitoringFilter.MonitoredSectors.ToList())
             {

@@ -84,7 +84,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
     {
       switch (groupedBy)
       {
-        case TelemetryGrouping.Team:
+        case TelemetryGrouping.None:
           return Resources.TelemetryHeadline_TeamView;
         case TelemetryGrouping.State:
           return Resources.TelemetryHeadline_TeamView_ByStatus;
@@ -380,7 +380,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         case TelemetryGrouping.Pressure:
           message.IsGroupedBy = this._viewSource.GroupDescriptions.FirstOrDefault() is GroupDescriptionTelemetryPressure;
           break;
-        case TelemetryGrouping.Team:
+        case TelemetryGrouping.None:
           message.IsGroupedBy = this._viewSource.GroupDescriptions.Count == 0;
           break;
       }

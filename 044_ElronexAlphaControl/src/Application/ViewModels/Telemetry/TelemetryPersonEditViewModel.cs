@@ -63,7 +63,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         {
             // With US compliance, only NFPA and NIOSH cylinders are offered. Every other setting
             // offers EN cylinders only.
-            var allowedBottleStandards = _serviceLocator.Resolve<IGlobalSettingMapper>().PressureThresholdCompliance == PressureThresholdCompliance.US
+            var allowedBottleStandards = _serviceLocator.Resolve<IGlobalSettingMapper>().PressureThresholdCompliance == PressureThresholdCompliance.Nfpa
                 ? new[] {BottleStandard.NFPA, BottleStandard.NIOSH}
                 : new[] {BottleStandard.EN};
 
@@ -447,7 +447,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 
                 // If this is an AlphaScout in search mode with no cylinder, they may add a cylinder
                 IAlphaScout scout = _currentIcm as IAlphaScout;
-                if (scout != null && scout.Function == TelemetryStateIcmFunction.Search && !scout.Peripherals.OfType<ICylinder>().Any())
+                if (scout != null && scout.Function == TelemetryStateIcmFunction.COMPANION && !scout.Peripherals.OfType<ICylinder>().Any())
                     return true;
 
                 return false;
@@ -470,7 +470,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                     return true; // The display of "Last known" pressure is better than zero, apparently
 
                 IAlphaScout scout = _currentIcm as IAlphaScout;
-                if (scout != null && scout.Function == TelemetryStateIcmFunction.Search)
+                if (scout != null && scout.Function == TelemetryStateIcmFunction.COMPANION)
                     return true;
 
                 return false;
@@ -489,13 +489,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         /// </summary>
         public bool EscapeIsChecked
         {
-            get { return _additionalDevices.Contains(IcmAddableDevices.EscapeCylinder); }
+            get { return _additionalDevices.Contains(IcmAddableDevices.Escape); }
             set
             {
                 if (value)
-                    AddAdditionalDevice(IcmAddableDevices.EscapeCylinder);
+                    AddAdditionalDevice(IcmAddableDevices.Escape);
                 else
-                    RemoveAdditionalDevice(IcmAddableDevices.EscapeCylinder);
+                    RemoveAdditionalDevice(IcmAddableDevices.Escape);
                 NotifyOfPropertyChange(() => EscapeIsChecked);
             }
         }
@@ -505,13 +505,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         /// </summary>
         public bool TicIsChecked
         {
-            get { return _additionalDevices.Contains(IcmAddableDevices.ThermalImagingHelmetCamera); }
+            get { return _additionalDevices.Contains(IcmAddableDevices.Tic); }
             set
             {
                 if (value)
-                    AddAdditionalDevice(IcmAddableDevices.ThermalImagingHelmetCamera);
+                    AddAdditionalDevice(IcmAddableDevices.Tic);
                 else
-                    RemoveAdditionalDevice(IcmAddableDevices.ThermalImagingHelmetCamera);
+                    RemoveAdditionalDevice(IcmAddableDevices.Tic);
                 NotifyOfPropertyChange(() => TicIsChecked);
             }
         }
@@ -521,13 +521,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         /// </summary>
         public bool PortableIsChecked
         {
-            get { return _additionalDevices.Contains(IcmAddableDevices.PortableDevice); }
+            get { return _additionalDevices.Contains(IcmAddableDevices.Portable); }
             set
             {
                 if (value)
-                    AddAdditionalDevice(IcmAddableDevices.PortableDevice);
+                    AddAdditionalDevice(IcmAddableDevices.Portable);
                 else
-                    RemoveAdditionalDevice(IcmAddableDevices.PortableDevice);
+                    RemoveAdditionalDevice(IcmAddableDevices.Portable);
                 NotifyOfPropertyChange(() => PortableIsChecked);
             }
         }
@@ -537,13 +537,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         /// </summary>
         public bool SecondManIsChecked
         {
-            get { return _additionalDevices.Contains(IcmAddableDevices.SecondFirefighter); }
+            get { return _additionalDevices.Contains(IcmAddableDevices.Secondman); }
             set
             {
                 if (value)
-                    AddAdditionalDevice(IcmAddableDevices.SecondFirefighter);
+                    AddAdditionalDevice(IcmAddableDevices.Secondman);
                 else
-                    RemoveAdditionalDevice(IcmAddableDevices.SecondFirefighter);
+                    RemoveAdditionalDevice(IcmAddableDevices.Secondman);
                 NotifyOfPropertyChange(() => SecondManIsChecked);
             }
         }

@@ -1388,7 +1388,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                 List<IIcm> activeIcms = _telemetryService.Nodes
                     .Where(node => telemetryNodeIdsConnectedToDb.Contains(node.Id))
                                 .SelectMany(node => node.BaseStations)
-                                .Where(station => station.State == TelemetryStateBaseStationState.Normal)
+                                .Where(station => station.State == TelemetryStateBaseStationState.BASE_CONNECTED)
                                 .SelectMany(station => station.Icms)
                                 .Where(icm => icm.State == TelemetryStateIcmState.Normal).ToList();
 
@@ -1495,7 +1495,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             var model = new TelemetryNotificationModelIcm(notification, _telemetryService, _serviceLocator.Resolve<IIoC>());
 
             /// prevent identical icm alarms showing up twice 
-            if (notification.NotificationType != IcmNotificationType.StillCo2
+            if (notification.NotificationType != IcmNotificationType.RemainingTimeAlarm
                 || _notifications.Count(n => n.Details == model.Details
                     && n.AdditionalDetails == model.AdditionalDetails
                     && n.Notification.GetType() == model.Notification.GetType()
@@ -1730,7 +1730,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                                       // StillCo2 models stay in the list even after the device
                                       // withdraws the notification; they leave only once confirmed
                                       // and flagged as removed.
-                                      if (icmNotification == null || icmNotification.NotificationType != IcmNotificationType.StillCo2)
+                                      if (icmNotification == null || icmNotification.NotificationType != IcmNotificationType.RemainingTimeAlarm)
                                       {
                                           this.RemoveNotificationModel(model);
                                       }

@@ -47,10 +47,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         {
             switch (groupedBy)
             {
-                case TelemetryGrouping.Location:
+                case TelemetryGrouping.None:
                     return Properties.Resources.TelemetryHeadline_HoldingBin;
 
-                case TelemetryGrouping.Status:
+                case TelemetryGrouping.State:
                     return Properties.Resources.TelemetryHeadline_HoldingBin_ByStatus;
 
                 case TelemetryGrouping.Pressure:

@@ -63,10 +63,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                 case DisplayTimerType.RemainingTime:
                     TeamTime = CalcRemainingTime();
                     break;
-                case DisplayTimerType.StartedBreathing:
+                case DisplayTimerType.SinceStartedBreathing:
                     TeamTime = CalcStartedBreathing();
                     break;
-                case DisplayTimerType.Countdown:
+                case DisplayTimerType.TimerCountDown:
                     TeamTime = CalcTimerCountdown();
                     break;
             }
@@ -84,7 +84,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             var name = string.Empty;
             switch (groupedBy)
             {
-                case TelemetryGrouping.TeamEntity:
+                case TelemetryGrouping.None:
                     name = Elronex.AlphaControl.Properties.Resources.TelemetryHeadline_TeamDetailsView;
                     break;
                 case TelemetryGrouping.State:
@@ -151,9 +151,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 
         public bool TeamRemainingTimeAlarm { get; private set; }
 
-        public bool IsTimerCountDown => _displayTimerType == DisplayTimerType.Countdown;
+        public bool IsTimerCountDown => _displayTimerType == DisplayTimerType.TimerCountDown;
 
-        public bool IsTimerCountUp => _displayTimerType == DisplayTimerType.StartedBreathing;
+        public bool IsTimerCountUp => _displayTimerType == DisplayTimerType.SinceStartedBreathing;
 
         public bool IsTimerRemaining => _displayTimerType == DisplayTimerType.RemainingTime;
 
@@ -348,13 +348,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                     NotifyOfPropertyChange(() => TeamTime);
                     NotifyOfPropertyChange(() => TeamRemainingTimeAlarm);
                     break;
-                case DisplayTimerType.StartedBreathing:
+                case DisplayTimerType.SinceStartedBreathing:
                     TeamTime = CalcStartedBreathing();
                     TeamRemainingTimeAlarm = HasRemainingTimeAlarm();
                     NotifyOfPropertyChange(() => TeamTime);
                     NotifyOfPropertyChange(() => TeamRemainingTimeAlarm);
                     break;
-                case DisplayTimerType.Countdown:
+                case DisplayTimerType.TimerCountDown:
                     TeamTime = CalcTimerCountdown();
                     TeamRemainingTimeAlarm = HasRemainingTimeAlarm();
                     NotifyOfPropertyChange(() => TeamTime);

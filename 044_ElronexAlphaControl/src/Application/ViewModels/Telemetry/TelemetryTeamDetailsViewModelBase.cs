@@ -221,7 +221,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                     message.IsGroupedBy = _viewSource.GroupDescriptions.FirstOrDefault() is GroupDescriptionTelemetryPressure;
                     break;
 
-                case TelemetryGrouping.Nothing:
+                case TelemetryGrouping.None:
                     message.IsGroupedBy = _viewSource.GroupDescriptions.Count == 0;
                     break;
 

@@ -67,7 +67,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 
         private IEnumerable<IIcm> GetTeamIcmsWithChangeablePressure(ITeam team)
         {
-            return _telemetryService.GetIcmsOfTeam(team).Where(x => x.Peripherals.FirstOfTypeOrNull<ICylinder>() != null && x.IncidentState >= IcmIncidentState.On)
+            return _telemetryService.GetIcmsOfTeam(team).Where(x => x.Peripherals.FirstOfTypeOrNull<ICylinder>() != null && x.IncidentState >= IcmIncidentState.Activated)
                 .Where(x => x is IVirtualIcm || x is IAlphaScout && (((IAlphaScout) x).IsCompanionWithManuallyAttachedCylinder || x.HasLostLink));
         }
 

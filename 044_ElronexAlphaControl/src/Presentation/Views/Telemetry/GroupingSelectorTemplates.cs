@@ -22,7 +22,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
         /// </summary>
         public override DataTemplate SelectTemplate(object item, DependencyObject container)
         {
-            var currentPressureThresholdCompliance = PressureThresholdCompliance.TwoThirds;
+            var currentPressureThresholdCompliance = PressureThresholdCompliance.En;
 
             // A container that is not a PivotItemsControl gives a null here; the catch then keeps
             // the TwoThirds default.
@@ -62,7 +62,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
                 {
                     // TwoThirds uses PressureTemplate; every other compliance value uses
                     // PressureTemplateNfpa.
-                    if(currentPressureThresholdCompliance == PressureThresholdCompliance.TwoThirds)
+                    if(currentPressureThresholdCompliance == PressureThresholdCompliance.En)
                     {
                         return PressureTemplate;
                     }
@@ -93,11 +93,11 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
                 {
                     case IcmIncidentState.Activated:
                         return Resources.TelemetryGroupDescriptionIncidentStatusActivated;   
-                    case IcmIncidentState.Breathing:
+                    case IcmIncidentState.StartedBreathing:
                         return Resources.TelemetryGroupDescriptionIncidentStatusBreathing;
                     case IcmIncidentState.OnLocation:
                         return Resources.TelemetryGroupDescriptionIncidentStatusOnLocation;
-                    case IcmIncidentState.Retreat:
+                    case IcmIncidentState.OnWayBack:
                         return Resources.TelemetryGroupDescriptionIncidentStatusRetreat;
                     case IcmIncidentState.Finished:
                         return Resources.TelemetryGroupDescriptionIncidentStatusFinished;
@@ -129,7 +129,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
 
             // The converter parameter selects the standard; a missing or wrong-typed parameter
             // fails the cast and TwoThirds stays.
-            var pressureThresholdCompliance = PressureThresholdCompliance.TwoThirds;
+            var pressureThresholdCompliance = PressureThresholdCompliance.En;
 
             try
             {
@@ -151,15 +151,15 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
                         // Each resource is a format string with one placeholder. For example, Good
                         // under FiftyFiftyPercent formats with "50%", and under any other standard
                         // with "2/3".
-                        percent = pressureThresholdCompliance == PressureThresholdCompliance.FiftyFiftyPercent ? "50%" : "2/3";
+                        percent = pressureThresholdCompliance == PressureThresholdCompliance.Nfpa ? "50%" : "2/3";
                         break;
                     case GroupDescriptionTelemetryPressureType.Medium:
                         resource = Resources.TelemetryGroupDescriptionPressureTypeMedium;
-                        percent = pressureThresholdCompliance == PressureThresholdCompliance.FiftyFiftyPercent ? "35%" : "1/3";
+                        percent = pressureThresholdCompliance == PressureThresholdCompliance.Nfpa ? "35%" : "1/3";
                         break;
                     case GroupDescriptionTelemetryPressureType.Bad:
                         resource = Resources.TelemetryGroupDescriptionPressureTypeBad;
-                        percent = pressureThresholdCompliance == PressureThresholdCompliance.FiftyFiftyPercent ? "35%" : "1/3";
+                        percent = pressureThresholdCompliance == PressureThresholdCompliance.Nfpa ? "35%" : "1/3";
                         break;
                     default:
                         return null;

@@ -150,7 +150,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
             var model = notificationItem.Notification as TelemetryNotificationModelAltair;
             if (model != null)
             {
-                if (model.NotificationType.Equals(AltairNotificationType.TeamEvacuateRequested))
+                if (model.NotificationType.Equals(AltairNotificationType.Unknown))
                 {
                     return Visibility.Visible;
                 }

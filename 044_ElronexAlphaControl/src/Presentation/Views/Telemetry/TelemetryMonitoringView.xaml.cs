@@ -54,7 +54,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
 
         public PressureThresholdCompliance CurrentPressureThresholdCompliance
         {
-            get { return PressureThresholdCompliance.TwoThirds; }
+            get { return PressureThresholdCompliance.En; }
         }
 
         private static void IsContextPopupOpenChanged(DependencyObject dependencyObject,

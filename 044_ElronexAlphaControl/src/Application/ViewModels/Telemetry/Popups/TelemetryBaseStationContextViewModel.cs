@@ -70,7 +70,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
 
             // The filter is cleared of other stations and sectors so only this station is
             // monitored.
-            _telemetryService.MonitoringFilter.FilterType = ViewStateType.Monitoring;
+            _telemetryService.MonitoringFilter.FilterType = ViewStateType.Custom;
             _telemetryService.MonitoringFilter.ClearBaseStations();
             _telemetryService.MonitoringFilter.ClearSectors();
             _telemetryService.MonitoringFilter.AddMonitoring(CurrentItem);

@@ -193,7 +193,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                     return false;
 
                 IIcm icm = CurrentIcm;
-                return icm != null && icm.Evacuation == TelemetryStateIcmEvacuation.Confirmed;
+                return icm != null && icm.Evacuation == TelemetryStateIcmEvacuation.CONFIRMED;
             }
         }
         
@@ -266,7 +266,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 // For other physical devices, allowed only while the incident state is still
                 // before TelemetricOnLocation in enum order, so reordering IcmIncidentState
                 // changes this rule.
-                return ((int)(CurrentIcm.IncidentState)) < ((int)IcmIncidentState.TelemetricOnLocation);
+                return ((int)(CurrentIcm.IncidentState)) < ((int)IcmIncidentState.OnLocation);
             }
         }
 
@@ -336,7 +336,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 // Pressure can only be edited from NormalUse onward in enum order, and only where
                 // it is not measured live: virtual wearers, manual-cylinder companions, or scouts
                 // whose link is lost.
-                if(((int)(CurrentIcm.IncidentState)) < ((int)IcmIncidentState.NormalUse)) return false;
+                if(((int)(CurrentIcm.IncidentState)) < ((int)IcmIncidentState.Activated)) return false;
 
                 return CurrentIcm is IVirtualIcm ||
                        CurrentIcm is IAlphaScout &&
@@ -515,7 +515,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
         {
             if (CanEvacuateSelectedItem)
             {
-                CurrentIcm.Evacuation = TelemetryStateIcmEvacuation.Requested;
+                CurrentIcm.Evacuation = TelemetryStateIcmEvacuation.REQUESTED;
             }
 
             Close();
@@ -525,7 +525,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
         {
             if (CanEvacuateConfirmSelectedItem)
             {
-                CurrentIcm.Evacuation = TelemetryStateIcmEvacuation.Confirmed;
+                CurrentIcm.Evacuation = TelemetryStateIcmEvacuation.CONFIRMED;
             }
 
             Close();
@@ -535,7 +535,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
         {
             if (CanEvacuateResetSelectedItem)
             {
-                CurrentIcm.Evacuation = TelemetryStateIcmEvacuation.Nothing;
+                CurrentIcm.Evacuation = TelemetryStateIcmEvacuation.NONE;
             }
 
             Close();

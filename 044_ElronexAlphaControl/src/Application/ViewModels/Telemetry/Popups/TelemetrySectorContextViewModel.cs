@@ -69,7 +69,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 return _telemetryService.Icms
                                         .Except(_telemetryService.GetIcmsOfSector(AffectedSector()))
                                         .OfType<IAlphaScout>()
-                                        .Where(icm => icm.Function == TelemetryStateIcmFunction.BodyWorn)
+                                        .Where(icm => icm.Function == TelemetryStateIcmFunction.NORMAL)
                                         .Where(icm => _telemetryService.GetTeamOfIcm(icm) == null)
                                         .OrderBy(icm => icm.FirefighterName);
             }
@@ -158,7 +158,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 }
 
                 // Reset only applies to devices whose evacuation was already confirmed.
-                return (Sector as TelemetryMonitoringSectorViewModel)?.DataProvider.Items.Any(icm => icm.Evacuation == TelemetryStateIcmEvacuation.EvacuationConfirmed) ?? false;
+                return (Sector as TelemetryMonitoringSectorViewModel)?.DataProvider.Items.Any(icm => icm.Evacuation == TelemetryStateIcmEvacuation.CONFIRMED) ?? false;
             }
         }
 
@@ -202,7 +202,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
             {
                 // The filter is reset to exactly this sector before the monitoring view is told to
                 // show.
-                _telemetryService.MonitoringFilter.FilterType = ViewStateType.Monitoring;
+                _telemetryService.MonitoringFilter.FilterType = ViewStateType.Custom;
                 _telemetryService.MonitoringFilter.ClearBaseStations();
                 _telemetryService.MonitoringFilter.ClearSectors();
                 _telemetryService.MonitoringFilter.AddMonitoring(sector);
@@ -220,7 +220,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
             {
                 (Sector as TelemetryMonitoringSectorViewModel)?.DataProvider.Items
                         .Where(icm => icm.CanEvacuate)
-                        .ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.Evacuation);
+                        .ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.REQUESTED);
             }
 
             Close();
@@ -244,7 +244,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
             {
                 (Sector as TelemetryMonitoringSectorViewModel)?.DataProvider.Items
                         .Where(icm => icm.CanConfirmEvacuation)
-                        .ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.EvacuationConfirmed);
+                        .ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.CONFIRMED);
             }
             Close();
         }
@@ -254,8 +254,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
             if (CanEvacuateResetSelectedItem)
             {
                 (Sector as TelemetryMonitoringSectorViewModel)?.DataProvider.Items
-                    .Where(icm => icm.Evacuation == TelemetryStateIcmEvacuation.EvacuationConfirmed)
-                    .ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.Normal);
+                    .Where(icm => icm.Evacuation == TelemetryStateIcmEvacuation.CONFIRMED)
+                    .ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.NONE);
             }
 
             Close();

@@ -159,7 +159,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 ITeam team = AffectedTeam();
                 // Reset applies only to ICMs whose evacuation was confirmed; started but
                 // unconfirmed evacuations stay untouched.
-                return team != null && AffectedIcms(team).Any(icm => icm.Evacuation == TelemetryStateIcmEvacuation.Confirmed);
+                return team != null && AffectedIcms(team).Any(icm => icm.Evacuation == TelemetryStateIcmEvacuation.CONFIRMED);
             }
         }
 
@@ -227,7 +227,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                     return true;
 
                 // OnLocation is allowed while any physical ICM is still below Standby.
-                return physicalIcms.Any(icm => icm.IncidentState < IcmIncidentState.Standby);
+                return physicalIcms.Any(icm => icm.IncidentState < IcmIncidentState.OnLocation);
 
             }
         }
@@ -273,14 +273,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
             //But why? Well, it looks like if there are no visible timer, there would be no way to stop a timer. So if a team
             //already has a started timer, it is working even when not visible. So to avoid the fact that the user cannot see any timers,
             //a timer may only be turned off if it is visible.
-            get { return _displayTimerType == DisplayTimerType.ForTeams && !(Team is TelemetryMonitoringUnassignedViewModel) && !(_telemetryService is TelemetryServiceReplay) && !CanStopTimer; }
+            get { return _displayTimerType == DisplayTimerType.TimerCountDown && !(Team is TelemetryMonitoringUnassignedViewModel) && !(_telemetryService is TelemetryServiceReplay) && !CanStopTimer; }
         }
 
         public bool CanStopTimer
         {
             get
             {
-                if (_displayTimerType != DisplayTimerType.ForTeams)
+                if (_displayTimerType != DisplayTimerType.TimerCountDown)
                 {
                     return false;
                 }
@@ -501,7 +501,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 {
                     // Only ICMs that report CanEvacuate are switched to Started, so ICMs already
                     // evacuating keep their state.
-                    AffectedIcms(team).Where(icm => icm.CanEvacuate).ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.Started);
+                    AffectedIcms(team).Where(icm => icm.CanEvacuate).ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.REQUESTED);
                 }
             }
             Close();
@@ -518,7 +518,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
 
                 if (team != null)
                 {
-                    AffectedIcms(team).Where(icm => icm.CanConfirmEvacuation).ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.Confirmed);
+                    AffectedIcms(team).Where(icm => icm.CanConfirmEvacuation).ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.CONFIRMED);
                 }
             }
             Close();
@@ -535,7 +535,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
 
                 if (team != null)
                 {
-                    AffectedIcms(team).Where(icm => icm.Evacuation == TelemetryStateIcmEvacuation.Confirmed).ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.None);
+                    AffectedIcms(team).Where(icm => icm.Evacuation == TelemetryStateIcmEvacuation.CONFIRMED).ForEach(icm => icm.Evacuation = TelemetryStateIcmEvacuation.NONE);
                 }
             }
             Close();

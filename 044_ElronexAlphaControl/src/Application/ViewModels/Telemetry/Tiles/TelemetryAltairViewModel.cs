@@ -191,7 +191,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles {
 
             // Readings come only from connected devices in measurement mode with a known gas type,
             // grouped by gas. Two detectors reporting the same gas become one entry.
-            var sensors = availableAltairDevices.Where(altair => altair.DeviceStatus == AltairStatus.Measurement)
+            var sensors = availableAltairDevices.Where(altair => altair.DeviceStatus == AltairStatus.Measuring)
                 .SelectMany(altair => altair.Sensors).Where(sensor => sensor.GasType != null).GroupBy(sensor => sensor.GasType.Value).ToList();
 
             // States and alarms use all connected devices, not just measuring ones, so a
@@ -222,7 +222,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles {
         void UpdateDeviceState(IList<IAltair> availableDevices, IList<IAltair> attachedDevices)
         {
             var newDeviceStates = new List<AltairDeviceState>();
-            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.Measurement))
+            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.Measuring))
             {
                 newDeviceStates.Add(AltairDeviceState.Measuring);
             }
@@ -230,15 +230,15 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles {
             {
                 newDeviceStates.Add(AltairDeviceState.Lost);
             }
-            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.Off))
+            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.Unknown))
             {
                 newDeviceStates.Add(AltairDeviceState.ConfigurationMissing);
             }
-            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.Calibration))
+            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.Calibrating))
             {
                 newDeviceStates.Add(AltairDeviceState.Calibrating);
             }
-            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.WarmUp))
+            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.WarmUpMode))
             {
                 newDeviceStates.Add(AltairDeviceState.WarmUpMode);
             }
@@ -266,15 +266,15 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles {
         /// </summary>
         SensorAlarmState GroupedAlarmState(IEnumerable<IAltairSensor> sensors)
         {
-            if (sensors.Any(sensor => sensor.AlarmStatus == AltairSensorAlarm.ThresholdMax))
+            if (sensors.Any(sensor => sensor.AlarmStatus == AltairSensorAlarm.High))
             {
                 return SensorAlarmState.Alarm;
             }
-            if (sensors.Any(sensor => sensor.AlarmStatus == AltairSensorAlarm.ThresholdMinor))
+            if (sensors.Any(sensor => sensor.AlarmStatus == AltairSensorAlarm.Low))
             {
                 return SensorAlarmState.Warning;
             }
-            if (sensors.Any(sensor => sensor.AlarmStatus == AltairSensorAlarm.ExceedsMaxRange))
+            if (sensors.Any(sensor => sensor.AlarmStatus == AltairSensorAlarm.Invalid))
             {
                 return SensorAlarmState.Warning;
             }

@@ -308,7 +308,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
       return Items.Where(item =>
       {
         return item is VirtualIcm || item.Peripherals.OfType<IAlphaMitter>().Any(alphaMitter => alphaMitter.IsConnected) || item.Peripherals.OfType<IVirtualCylinder>().Any();
-      }).Where(item => item is VirtualIcm || item is IAlphaScout && !((IAlphaScout)item).Function.IsIn(Elronex.AlphaService.Telemetry.Messages.TelemetryStateIcmFunction.Standby, Elronex.AlphaService.Telemetry.Messages.TelemetryStateIcmFunction.Off)).Where(item => item.Peripherals.OfType<ICylinder>().Any());
+      }).Where(item => item is VirtualIcm || item is IAlphaScout && !((IAlphaScout)item).Function.IsIn(Elronex.AlphaService.Telemetry.Messages.TelemetryStateIcmFunction.REPEATER, Elronex.AlphaService.Telemetry.Messages.TelemetryStateIcmFunction.BEEPER)).Where(item => item.Peripherals.OfType<ICylinder>().Any());
     }
   }
 }

@@ -118,7 +118,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
                     IEnumerable<IMonitoredItem> monitoredSectors = node.ViewState.MonitoredAlphaBases.ToSyncEnumerable();
                     // Supervisors in tile view count as watching every base station; the first
                     // one's name is kept as a fallback display name.
-                    if (node.ViewState.ViewType == ViewStateType.TileView)
+                    if (node.ViewState.ViewType == ViewStateType.Global)
                     {
                         if (string.IsNullOrEmpty(firstOtherSupervisorFullName))
                         {
@@ -130,8 +130,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 
                         WatchedBy.OtherSupervisorsCount++;
                     }
-                    else if ((node.ViewState.ViewType == ViewStateType.DashboardView) ||
-                                (node.ViewState.ViewType == ViewStateType.DetailView))
+                    else if ((node.ViewState.ViewType == ViewStateType.Local) ||
+                                (node.ViewState.ViewType == ViewStateType.Custom))
                     {
                         // Dashboard and detail views count only when this base station is among
                         // the node's monitored items; the first such supervisor becomes the

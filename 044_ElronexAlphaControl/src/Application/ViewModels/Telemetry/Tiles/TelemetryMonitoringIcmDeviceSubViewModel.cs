@@ -141,7 +141,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
         }
         else
         {
-          return TelemetryStateIcmFunction.Undefined;
+          return TelemetryStateIcmFunction.NORMAL;
         }
       }
     }

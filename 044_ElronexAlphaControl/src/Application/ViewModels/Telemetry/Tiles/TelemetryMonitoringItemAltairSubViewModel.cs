@@ -225,17 +225,17 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
             {
                 newDeviceStates.Add(AltairDeviceState.Lost);
             }
-            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.Configuration))
+            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.ConfigurationMissing))
             {
                 newDeviceStates.Add(AltairDeviceState.ConfigurationMissing);
             }
 
-            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.Calibration))
+            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.Calibrating))
             {
                 newDeviceStates.Add(AltairDeviceState.Calibrating);
             }
 
-            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.WarmUp))
+            if (availableDevices.Any(altair => altair.DeviceStatus == AltairStatus.WarmUpMode))
             {
                 newDeviceStates.Add(AltairDeviceState.WarmUpMode);
             }
@@ -251,24 +251,24 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
         /// </summary>
         private SensorAlarmState GroupedAlarmState(IEnumerable<IAltairSensor> sensors)
         {
-            if (sensors.Any(sensor => sensor.AlarmStatus == AltairSensorAlarm.Emergency))
+            if (sensors.Any(sensor => sensor.AlarmStatus == AltairSensorAlarm.High))
             {
                 return SensorAlarmState.Alarm;
             }
 
-            if (sensors.Any(sensor => sensor.AlarmStatus == AltairSensorAlarm.PreAlarm))
+            if (sensors.Any(sensor => sensor.AlarmStatus == AltairSensorAlarm.Low))
             {
                 return SensorAlarmState.Warning;
             }
 
-            if (sensors.Any(sensor => sensor.AlarmStatus == AltairSensorAlarm.Inititalizing))
+            if (sensors.Any(sensor => sensor.AlarmStatus == AltairSensorAlarm.None))
             {
                 return SensorAlarmState.Warning;
             }
 
             // These device-wide alarms make any group without a sensor alarm Undefined, whichever
             // device they come from.
-            if (DeviceAlarms.Contains(AltairDeviceAlarm.SkyrocketEffect) || DeviceAlarms.Contains(AltairDeviceAlarm.MaintenanceMode))
+            if (DeviceAlarms.Contains(AltairDeviceAlarm.PumpFailure) || DeviceAlarms.Contains(AltairDeviceAlarm.Service))
             {
                 return SensorAlarmState.Undefined;
             }

@@ -248,21 +248,21 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
                 if (alphaScout != null)
                 {
                     // Is the AlphaScout a repeater?
-                    if (alphaScout.Function == TelemetryStateIcmFunction.Repeater)
+                    if (alphaScout.Function == TelemetryStateIcmFunction.REPEATER)
                     {
                         assignToMemberInfoStates(userIndex, MemberInfoState.Repeater);
                         continue;
                     }
 
                     // Is the AlphaScout a beeper?
-                    if (alphaScout.Function == TelemetryStateIcmFunction.Beeper)
+                    if (alphaScout.Function == TelemetryStateIcmFunction.BEEPER)
                     {
                         assignToMemberInfoStates(userIndex, MemberInfoState.Beeper);
                         continue;
                     }
 
                     // Is the AlphaScout a companion?
-                    if (alphaScout.Function == TelemetryStateIcmFunction.Companion && !alphaScout.Peripherals.Any<ICylinder>())
+                    if (alphaScout.Function == TelemetryStateIcmFunction.COMPANION && !alphaScout.Peripherals.Any<ICylinder>())
                     {
                         assignToMemberInfoStates(userIndex, MemberInfoState.Companion);
                         continue;

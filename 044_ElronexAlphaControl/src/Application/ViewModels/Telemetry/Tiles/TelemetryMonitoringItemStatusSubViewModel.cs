@@ -111,7 +111,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
     {
       get
       {
-        return GetIncidentStateTime(IcmIncidentState.OnWay);
+        return GetIncidentStateTime(IcmIncidentState.StartedBreathing);
       }
     }
 
@@ -119,7 +119,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
     {
       get
       {
-        return GetIncidentStateTime(IcmIncidentState.AtLocation);
+        return GetIncidentStateTime(IcmIncidentState.OnLocation);
       }
     }
 
@@ -127,7 +127,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
     {
       get
       {
-        return GetIncidentStateTime(IcmIncidentState.Return);
+        return GetIncidentStateTime(IcmIncidentState.OnWayBack);
       }
     }
 
@@ -143,7 +143,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
     {
       get
       {
-        return GetIncidentStatePressure(IcmIncidentState.OnWay);
+        return GetIncidentStatePressure(IcmIncidentState.StartedBreathing);
       }
     }
 
@@ -151,7 +151,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
     {
       get
       {
-        return GetIncidentStatePressure(IcmIncidentState.AtLocation);
+        return GetIncidentStatePressure(IcmIncidentState.OnLocation);
       }
     }
 
@@ -159,7 +159,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
     {
       get
       {
-        return GetIncidentStatePressure(IcmIncidentState.Return);
+        return GetIncidentStatePressure(IcmIncidentState.OnWayBack);
       }
     }
 
@@ -217,7 +217,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
       {
         if (!_dataProvider.Items.Any())
         {
-          return TelemetryStateIcmEvacuation.AllClear;
+          return TelemetryStateIcmEvacuation.NONE;
         }
 
         return _dataProvider.Items.Min(item => item.Evacuation);
@@ -321,13 +321,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
       {
         case IcmIncidentState.Activated:
           return _dataProvider.Items.Where(item => item.StartedAt != null).Min(item => item.StartedAt);
-        case IcmIncidentState.OnWay:
+        case IcmIncidentState.StartedBreathing:
           return _dataProvider.Items.Where(item => item.StartBreathingRecognizedAt != null).Min(item => item.StartBreathingRecognizedAt);
-        case IcmIncidentState.AtLocation:
+        case IcmIncidentState.OnLocation:
           return _dataProvider.Items.Where(item => item.IncidentStartedAt != null).Min(item => item.IncidentStartedAt);
-        case IcmIncidentState.Return:
+        case IcmIncidentState.OnWayBack:
           return _dataProvider.Items.Where(item => item.OnWayHomeStartedAt != null).Max(item => item.OnWayHomeStartedAt);
-        case IcmIncidentState.Finish:
+        case IcmIncidentState.Finished:
           return _dataProvider.Items.Where(item => item.FinishedAt != null).Max(item => item.FinishedAt);
         default:
           return null;
@@ -359,28 +359,28 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
             break;
           }
 
-        case IcmIncidentState.OnWay:
+        case IcmIncidentState.StartedBreathing:
           {
             var cylinders = _dataProvider.Items.Where(item => item.StartBreathingRecognizedAt != null).SelectMany(item => item.Peripherals.OfType<ICylinder>()).Where(item => item.History.StartBreathingRecognizedPressure.Psi > 0.0);
             pressure = (cylinders.Any()) ? cylinders.Min(item => item.History.StartBreathingRecognizedPressure) : null;
             break;
           }
 
-        case IcmIncidentState.AtLocation:
+        case IcmIncidentState.OnLocation:
           {
             var cylinders = _dataProvider.Items.Where(item => item.IncidentStartedAt != null).SelectMany(item => item.Peripherals.OfType<ICylinder>()).Where(item => item.History.IncidentStartedPressure.Psi > 0.0);
             pressure = (cylinders.Any()) ? cylinders.Min(item => item.History.IncidentStartedPressure) : null;
             break;
           }
 
-        case IcmIncidentState.Return:
+        case IcmIncidentState.OnWayBack:
           {
             var cylinders = _dataProvider.Items.Where(item => item.OnWayHomeStartedAt != null).SelectMany(item => item.Peripherals.OfType<ICylinder>()).Where(item => item.History.OnWayHomeStartedPressure.Psi > 0.0);
             pressure = (cylinders.Any()) ? cylinders.Min(item => item.History.OnWayHomeStartedPressure) : null;
             break;
           }
 
-        case IcmIncidentState.Finish:
+        case IcmIncidentState.Finished:
           {
             var cylinders = _dataProvider.Items.Where(item => item.FinishedAt != null).SelectMany(item => item.Peripherals.OfType<ICylinder>()).Where(item => item.History.FinishedPressure.Psi > 0.0);
             pressure = (cylinders.Any()) ? cylinders.Min(item => item.History.FinishedPressure) : null;

@@ -61,11 +61,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
     /// <summary>
     ///   Gibt <see langword="true" /> zurück wenn es sich um Repeater-Geräte handelt, ansonsten <see langword="false" />.
     /// </summary>
-    public virtual bool IsRepeater => AreAllDevicesHaveFunction(TelemetryStateIcmFunction.Repeater);
+    public virtual bool IsRepeater => AreAllDevicesHaveFunction(TelemetryStateIcmFunction.REPEATER);
 
-    public virtual bool IsBeeper => AreAllDevicesHaveFunction(TelemetryStateIcmFunction.Beeper);
+    public virtual bool IsBeeper => AreAllDevicesHaveFunction(TelemetryStateIcmFunction.BEEPER);
 
-    public virtual bool IsCompanion => AreAllDevicesHaveFunction(TelemetryStateIcmFunction.Companion);
+    public virtual bool IsCompanion => AreAllDevicesHaveFunction(TelemetryStateIcmFunction.COMPANION);
 
     public DateTime? DeviceAddedEscape => DeviceAdded("Escape");
 
@@ -95,13 +95,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
         // Finished report the latest. Each is null when no device has the matching timestamp.
         switch (IncidentState)
         {
-          case IcmIncidentState.Alarm1:
+          case IcmIncidentState.Activated:
             return _dataProvider.Items.Where(item => item.StartedAt != null).Min(item => item.StartedAt);
-          case IcmIncidentState.Alarm2:
+          case IcmIncidentState.StartedBreathing:
             return _dataProvider.Items.Where(item => item.StartBreathingRecognizedAt != null).Min(item => item.StartBreathingRecognizedAt);
-          case IcmIncidentState.Mayday:
+          case IcmIncidentState.OnLocation:
             return _dataProvider.Items.Where(item => item.IncidentStartedAt != null).Min(item => item.IncidentStartedAt);
-          case IcmIncidentState.OnWayHome:
+          case IcmIncidentState.OnWayBack:
             return _dataProvider.Items.Where(item => item.OnWayHomeStartedAt != null).Max(item => item.OnWayHomeStartedAt);
           case IcmIncidentState.Finished:
             return _dataProvider.Items.Where(item => item.FinishedAt != null).Max(item => item.FinishedAt);
@@ -128,9 +128,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
       {
         // A single device always counts, whatever its function. With several devices, only virtual
         // ICMs and AlphaScouts that are neither repeaters nor beepers count.
-        List<IIcm> list = _dataProvider.Items.Count() <= 1 ? _dataProvider.Items.ToList() : _dataProvider.Items.Where(item => item is IVirtualIcm || item is IAlphaScout icm && !icm.Function.IsIn(TelemetryStateIcmFunction.Repeater, TelemetryStateIcmFunction.Beeper)).ToList();
+        List<IIcm> list = _dataProvider.Items.Count() <= 1 ? _dataProvider.Items.ToList() : _dataProvider.Items.Where(item => item is IVirtualIcm || item is IAlphaScout icm && !icm.Function.IsIn(TelemetryStateIcmFunction.REPEATER, TelemetryStateIcmFunction.BEEPER)).ToList();
         if (!list.Any())
-          return TelemetryStateIcmEvacuation.Unknown;
+          return TelemetryStateIcmEvacuation.NONE;
         // Takes the lowest evacuation value of the counted devices.
         return list.Min(item => item.Evacuation);
       }
@@ -141,33 +141,33 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
       get
       {
         // Same device selection as EvacuationState.
-        List<IIcm> list = _dataProvider.Items.Count() <= 1 ? _dataProvider.Items.ToList() : _dataProvider.Items.Where(item => item is IVirtualIcm || item is IAlphaScout icm && !icm.Function.IsIn(TelemetryStateIcmFunction.Repeater, TelemetryStateIcmFunction.Beeper)).ToList();
+        List<IIcm> list = _dataProvider.Items.Count() <= 1 ? _dataProvider.Items.ToList() : _dataProvider.Items.Where(item => item is IVirtualIcm || item is IAlphaScout icm && !icm.Function.IsIn(TelemetryStateIcmFunction.REPEATER, TelemetryStateIcmFunction.BEEPER)).ToList();
         if (!list.Any())
-          return IcmIncidentState.NotAttached;
+          return IcmIncidentState.None;
         // Precedence: all Finished, then all OnWayHome, then any Mayday, any OnWayHome, any
         // Finished, Alarm2, Alarm1. For example, one Finished device plus one Alarm1 device gives
         // Finished.
         if (list.All(item => item.IncidentState == IcmIncidentState.Finished))
           return IcmIncidentState.Finished;
-        if (list.All(item => item.IncidentState == IcmIncidentState.OnWayHome))
-          return IcmIncidentState.OnWayHome;
-        if (list.Any(item => item.IncidentState == IcmIncidentState.Mayday))
+        if (list.All(item => item.IncidentState == IcmIncidentState.OnWayBack))
+          return IcmIncidentState.OnWayBack;
+        if (list.Any(item => item.IncidentState == IcmIncidentState.OnLocation))
         {
           list.Any(item => item is PhysicalIcm physicalIcm && physicalIcm.IsManualSet());
-          return IcmIncidentState.Mayday;
+          return IcmIncidentState.OnLocation;
         }
-        if (list.Any(item => item.IncidentState == IcmIncidentState.OnWayHome))
+        if (list.Any(item => item.IncidentState == IcmIncidentState.OnWayBack))
         {
           list.Any(item => item is PhysicalIcm physicalIcm && physicalIcm.IsManualSet());
-          return IcmIncidentState.OnWayHome;
+          return IcmIncidentState.OnWayBack;
         }
         if (list.Any(item => item.IncidentState == IcmIncidentState.Finished))
           return IcmIncidentState.Finished;
-        if (list.Any(item => item.IncidentState == IcmIncidentState.Alarm2))
-          return IcmIncidentState.Alarm2;
-        if (list.Any(item => item.IncidentState == IcmIncidentState.Alarm1))
-          return IcmIncidentState.Alarm1;
-        return IcmIncidentState.NotAttached;
+        if (list.Any(item => item.IncidentState == IcmIncidentState.StartedBreathing))
+          return IcmIncidentState.StartedBreathing;
+        if (list.Any(item => item.IncidentState == IcmIncidentState.Activated))
+          return IcmIncidentState.Activated;
+        return IcmIncidentState.None;
       }
     }
 
@@ -284,7 +284,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
         if (items[index].DeviceStatus.Contains(IcmStatusFlag.TemperatureHigh))
           collection.Add(RadioLinkState.TemperatureHigh);
         // Both PASS alarms and PASS warnings are shown as PassAlarm.
-        if (items[index].DeviceStatus.Contains(IcmStatusFlag.PassAlarm) || items[index].DeviceStatus.Contains(IcmStatusFlag.PassWarning))
+        if (items[index].DeviceStatus.Contains(IcmStatusFlag.PassAlarmByLackOfMotion) || items[index].DeviceStatus.Contains(IcmStatusFlag.PassAlarmByManual))
           collection.Add(RadioLinkState.PassAlarm);
         if (items[index] is IAlphaScout alphaScout)
         {
@@ -355,7 +355,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
             break;
           viewModel.Time = TimeSpan.Zero;
           break;
-        case DisplayTimerType.StartBreathingTime:
+        case DisplayTimerType.SinceStartedBreathing:
           // Null when no device has started breathing. Otherwise devices without a start time
           // count as the current system time, so the earliest recorded start wins whenever it lies
           // before now.

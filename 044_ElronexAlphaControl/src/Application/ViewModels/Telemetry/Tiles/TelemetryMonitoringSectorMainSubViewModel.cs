@@ -84,7 +84,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 	            {
 	                var watchedItems = node.ViewState.MonitoredSectors.ToSyncEnumerable();
 
-	                if (node.ViewState.ViewType == ViewStateType.PendingView)
+	                if (node.ViewState.ViewType == ViewStateType.Global)
 	                {
 	                    if (string.IsNullOrEmpty(defaultName))
 	                    {
@@ -92,7 +92,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 	                    }
 	                    WatchedBy.OtherSupervisorsCount++;
 	                }
-	                else if (node.ViewState.ViewType == ViewStateType.MonitoringView || node.ViewState.ViewType == ViewStateType.TeamTimeView)
+	                else if (node.ViewState.ViewType == ViewStateType.Custom || node.ViewState.ViewType == ViewStateType.Local)
 	                {
 	                    if (watchedItems.Any(monitoredSector => monitoredSector.Id == _dataProvider.Sector.Id))
 	                    {
@@ -171,7 +171,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 			{
                 using (_telemetryService.ReadLock.Acquire())
                 {
-                    return _dataProvider.Items.Count(item => item.IncidentState == IcmIncidentState.WITHDRAWAL);
+                    return _dataProvider.Items.Count(item => item.IncidentState == IcmIncidentState.OnWayBack);
                 }
 			}
 		}
@@ -200,7 +200,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
                     // The filtered list is materialised inside the lock; Min runs after the lock
                     // is released.
                     items = _dataProvider.Items.Count() <= 1 ? _dataProvider.Items.ToList() :
-                        _dataProvider.Items.Where(item => item is IVirtualIcm || (item is IAlphaScout && !((IAlphaScout)item).Function.IsIn(TelemetryStateIcmFunction.TEAM, TelemetryStateIcmFunction.LEADER))).ToList();
+                        _dataProvider.Items.Where(item => item is IVirtualIcm || (item is IAlphaScout && !((IAlphaScout)item).Function.IsIn(TelemetryStateIcmFunction.REPEATER, TelemetryStateIcmFunction.BEEPER))).ToList();
                 }
 			    return items.Any() ? items.Min(item => item.Evacuation) : TelemetryStateIcmEvacuation.NONE;
 			}

@@ -153,7 +153,7 @@ public class TelemetryMonitoringTeamMainSubViewModel :
 
 		// Any display type other than par timer leaves the par timer handling and falls back to
 		// the base timer.
-		if (_displayTimerType != DisplayTimerType.ParTimer)
+		if (_displayTimerType != DisplayTimerType.TimerCountDown)
 		{
 			if (timerViewModel != null)
 			{

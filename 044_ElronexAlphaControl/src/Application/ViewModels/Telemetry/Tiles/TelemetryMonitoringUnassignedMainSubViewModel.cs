@@ -45,7 +45,7 @@ public class TelemetryMonitoringUnassignedMainSubViewModel :
 	{
 		get
 		{
-			return IcmIncidentState.NoIncident;
+			return IcmIncidentState.None;
 		}
 	}
 

@@ -47,12 +47,12 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
                 var alarms = (IEnumerable<AltairDeviceAlarm>)value;
 
                 // Both CO alarms give WarningBrush; only the order of the checks differs.
-                if (alarms.Contains(AltairDeviceAlarm.CoAlarmUpper))
+                if (alarms.Contains(AltairDeviceAlarm.Fault))
                 {
                     return WarningBrush;
                 }
 
-                if (alarms.Contains(AltairDeviceAlarm.CoWarning))
+                if (alarms.Contains(AltairDeviceAlarm.Diagnostic))
                 {
                     return WarningBrush;
                 }

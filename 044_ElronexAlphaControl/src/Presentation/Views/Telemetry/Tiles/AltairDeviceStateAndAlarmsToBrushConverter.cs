@@ -68,12 +68,12 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
                     return this.WarningBrush;
                 }
 
-                if (alarms.Contains(AltairDeviceAlarm.CoAlarmUpper))
+                if (alarms.Contains(AltairDeviceAlarm.Fault))
                 {
                     return this.WarningBrush;
                 }
 
-                if (alarms.Contains(AltairDeviceAlarm.CoWarning))
+                if (alarms.Contains(AltairDeviceAlarm.Diagnostic))
                 {
                     return this.WarningBrush;
                 }

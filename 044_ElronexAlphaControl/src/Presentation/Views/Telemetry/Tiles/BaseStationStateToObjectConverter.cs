@@ -19,9 +19,9 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
             // The value must be a boxed TelemetryStateBaseStationState.
             switch ((TelemetryStateBaseStationState)value)
             {
-                case TelemetryStateBaseStationState.UsbConnectionLost:
+                case TelemetryStateBaseStationState.BASE_LINK_LOST_USB:
                     return UsbConnectionLost;
-                case TelemetryStateBaseStationState.NetworkConnectionLost:
+                case TelemetryStateBaseStationState.BASE_LINK_LOST_LAN:
                     return NetworkConnectionLost;
                 // Any state other than the two lost ones, Connected included, shows as Connected.
                 default:

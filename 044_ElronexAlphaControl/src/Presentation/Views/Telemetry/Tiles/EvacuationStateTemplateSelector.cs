@@ -51,23 +51,23 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
                 switch (evacuationState)
                 {
                     // Unknown gets an empty template, so no evacuation indicator is drawn.
-                    case TelemetryStateIcmEvacuation.Unknown:
+                    case TelemetryStateIcmEvacuation.NONE:
                         {
                             // NOTE: We cannot return 'null' here! Always use a new empty DataTemplate instance instead.
                             return new DataTemplate();
                         }
 
-                    case TelemetryStateIcmEvacuation.Requested:
+                    case TelemetryStateIcmEvacuation.REQUESTED:
                         {
                             return RequestedTemplate;
                         }
 
-                    case TelemetryStateIcmEvacuation.Received:
+                    case TelemetryStateIcmEvacuation.RECEIVED:
                         {
                             return ReceivedTemplate;
                         }
 
-                    case TelemetryStateIcmEvacuation.Confirmed:
+                    case TelemetryStateIcmEvacuation.CONFIRMED:
                         {
                             return ConfirmedTemplate;
                         }
@@ -145,17 +145,17 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
                 // transparent.
                 switch (testEvacuationState)
                 {
-                    case TelemetryStateIcmEvacuation.Requested:
+                    case TelemetryStateIcmEvacuation.REQUESTED:
                         {
                             return RequestedBrush;
                         }
 
-                    case TelemetryStateIcmEvacuation.Received:
+                    case TelemetryStateIcmEvacuation.RECEIVED:
                         {
                             return ReceivedBrush;
                         }
 
-                    case TelemetryStateIcmEvacuation.Confirmed:
+                    case TelemetryStateIcmEvacuation.CONFIRMED:
                         {
                             return ConfirmedBrush;
                         }

@@ -18,13 +18,13 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
       try
       {
         var function = (TelemetryStateIcmFunction)value;
-        if (function == TelemetryStateIcmFunction.None)
+        if (function == TelemetryStateIcmFunction.NORMAL)
           return null;
-        if (function == TelemetryStateIcmFunction.BeeperPager)
+        if (function == TelemetryStateIcmFunction.BEEPER)
           return Resources.AlphaTagBeeperPager;
-        if (function == TelemetryStateIcmFunction.CompanionName)
+        if (function == TelemetryStateIcmFunction.COMPANION)
           return Resources.AlphaTagCompanionName;
-        if (function == TelemetryStateIcmFunction.Repeater)
+        if (function == TelemetryStateIcmFunction.REPEATER)
           return Resources.AlphaTagRepeater;
         // Unknown functions, and values that fail the cast, are returned unchanged.
         return value;

@@ -61,7 +61,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
                 {
                     // NotActivated is handled on purpose rather than left to the base fallback, so
                     // the tile gets an explicitly empty template.
-                    case IcmIncidentState.NotActivated:
+                    case IcmIncidentState.None:
                         {
                             // NOTE: We cannot return 'null' here! Always use a new empty DataTemplate instance instead.
                             return new DataTemplate();
@@ -134,7 +134,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
             {
                 // Every state except NotActivated shows the element, including undefined numeric
                 // values.
-                return incidentState == IcmIncidentState.NotActivated ? Visibility.Collapsed : Visibility.Visible;
+                return incidentState == IcmIncidentState.None ? Visibility.Collapsed : Visibility.Visible;
             }
             catch
             {
