@@ -129,7 +129,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 
     public interface IMessengerConfirmAlternateRoutine : Caliburn.Micro.IResult
     {
-        Coroutines.AlternateMessageBoxResult Result { get; }
+        Dialogs.AlternateMessageBoxResult Result { get; }
         string CheckBoxText { get; set; }
         bool IsChecked { get; set; }
         Dialogs.ConfirmationDialogIcon Icon { get; set; }
@@ -171,18 +171,18 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 
 namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
 {
-    public interface IG1BluetoothModuleDeviceService
+    public interface IG1BluetoothModuleDeviceService : IBluetoothModuleDeviceService
     {
     }
 }
 
 namespace Elronex.AlphaControl.Domain.Scba
 {
-    public interface IG1ServiceBusFactory : Elronex.AlphaService.Contracts.IServiceBusFactory
+    public interface IG1ServiceBusFactory : IScbaServiceBusFactory
     {
     }
 
-    public interface IM1ServiceBusFactory : Elronex.AlphaService.Contracts.IServiceBusFactory
+    public interface IM1ServiceBusFactory : IScbaServiceBusFactory
     {
     }
 
@@ -197,18 +197,12 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService
     {
     }
 
-    public interface IScbaBluetoothFirmwareDevice : IBlockableDevice
+    public interface IScbaBluetoothFirmwareDevice : IScbaBluetoothDevice
     {
-        System.Guid Id { get; set; }
-
-        void Copy(Elronex.AlphaService.Messages.BluetoothDiscoveredDevice sourceDevice);
     }
 
-    public interface IScbaBluetoothModule : IBlockableDevice
+    public interface IScbaBluetoothModule : IBluetoothDevice
     {
-        System.Guid Id { get; set; }
-
-        void Copy(Elronex.AlphaService.Messages.BluetoothDiscoveredDevice sourceDevice);
     }
 }
 

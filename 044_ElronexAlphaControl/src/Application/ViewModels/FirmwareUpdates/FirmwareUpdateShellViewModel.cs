@@ -15,13 +15,6 @@ using System.ComponentModel;
 
 namespace Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates
 {
-    public interface IFirmwareUpdateShellNavigator : INavigationChild
-    {
-        FirmwarePackageModel SelectedUpdate { get; set; }
-        void ShowSelectFirmwareVersion();
-        void SelectFirmwarePackage(IFirmwarePackage package);
-    }
-
     public class FirmwareUpdateShellViewModel : EditChildViewModelBase, IEditShell, IFirmwareUpdateShellNavigator
     {
         private G1BluetoothModuleManager _configManager;
@@ -85,7 +78,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates
                 Cancel();
                 return;
             }
-            Back();
+            Back(null);
         }
 
         public override void ActivateItem(object item)
