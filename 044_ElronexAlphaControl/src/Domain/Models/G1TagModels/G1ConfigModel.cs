@@ -122,7 +122,7 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
                 if (_isNfpa == null)
                 {
                     IGlobalSettingMapper mapper = ServiceLocator.Instance.Resolve<IGlobalSettingMapper>();
-                    _isNfpa = mapper.PressureThresholdCompliance.Equals(AlphaService.Database.PressureThresholdCompliance.NFPA);
+                    _isNfpa = mapper.PressureThresholdCompliance.Equals(Elronex.AlphaService.Database.PressureThresholdCompliance.Nfpa);
                 }
                 return _isNfpa.Value;
             }
@@ -534,7 +534,7 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
         /// </summary>
         private IEnumerable<proto.HudDisplayModeType> GetFilter(AlphaControlSettingsModel settings)
         {
-            if (settings.PressureThresholdCompliance == AlphaService.Database.PressureThresholdCompliance.ELRONEX)
+            if (settings.PressureThresholdCompliance == Elronex.AlphaService.Database.PressureThresholdCompliance.En)
             {
                 return new[] { proto.HudDisplayModeType.Disabled, proto.HudDisplayModeType.DeviceOnly };
             }
@@ -713,7 +713,7 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
         /// </summary>
         protected override bool HasChildErrors
         {
-            get { return this.HasChildrenErrors(BacklightTiltBehavior, TicBacklightTiltDownBehavior); }
+            get { return BacklightTiltBehavior.HasErrors || TicBacklightTiltDownBehavior.HasErrors; }
         }
     }
 }

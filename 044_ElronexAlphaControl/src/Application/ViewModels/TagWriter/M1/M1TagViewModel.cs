@@ -532,7 +532,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
             // Every send shows the overlay, and the reply callback always hides it first, whatever
             // the outcome.
             ShowOverlay();
-            TagWriterDevice.Send(message, (result, exception) =>
+            TagWriterDevice.Send<object>(message, (result, exception) =>
             {
                 HideOverlay();
 
