@@ -24,13 +24,13 @@ namespace Elronex.AlphaControl.Business_Infrastructure
         public String FireFighterName { get; private set; }
         public String TeamName { get; private set; }
 
-        public AlphaLinkLog() : this(DatalogType.AlphaLink, new DatabaseRepositoryFactory(), new FileImpl()) { }
+        public AlphaLinkLog() : this(DatalogType.alphaScout, new DatabaseRepositoryFactory(), new FileImpl()) { }
 
         public AlphaLinkLog(DatalogType logType) : this(logType, new DatabaseRepositoryFactory(), new FileImpl()) { }
 
-        public AlphaLinkLog(IDatabaseRepositoryFactory datalogDbReproFactory) : this(DatalogType.AlphaLink, datalogDbReproFactory, new FileImpl()) { }
+        public AlphaLinkLog(IDatabaseRepositoryFactory datalogDbReproFactory) : this(DatalogType.alphaScout, datalogDbReproFactory, new FileImpl()) { }
 
-        public AlphaLinkLog(IFileImpl fileReader) : this(DatalogType.AlphaLink, new DatabaseRepositoryFactory(), fileReader) { }
+        public AlphaLinkLog(IFileImpl fileReader) : this(DatalogType.alphaScout, new DatabaseRepositoryFactory(), fileReader) { }
 
         public AlphaLinkLog(DatalogType logType, IDatabaseRepositoryFactory datalogDbReproFactory, IFileImpl logFileReader)
             : base(logType, datalogDbReproFactory, logFileReader)
@@ -129,11 +129,11 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             }
             if (binary[116] == 170)
             {
-                FireFighterName = MessageHelper.ByteArrayToString(binary.Skip(117).Take(31).ToArray());
+                FireFighterName = MessageHelper.ByteArrayToString(binary.Skip(117).Take(31).ToArray(), 0);
             }
             if (binary[148] == 170)
             {
-                TeamName = MessageHelper.ByteArrayToString(binary.Skip(149).Take(31).ToArray());
+                TeamName = MessageHelper.ByteArrayToString(binary.Skip(149).Take(31).ToArray(), 0);
             }
             return true;
         }
@@ -218,15 +218,15 @@ namespace Elronex.AlphaControl.Business_Infrastructure
         /// </summary>
         private void ProcessLogData(DatalogViewModel data)
         {
-            if (_compliance == PressureThresholdCompliance.NFPA)
+            if (_compliance == PressureThresholdCompliance.Nfpa)
             {
                 data.PressureWarningThreshold = (int)(data.MaxPressure * 0.5);
                 switch (_alarmThreshold)
                 {
-                    case PressureThresholdNfpaAlarm.FiftyMaxPres:
+                    case PressureThresholdNfpaAlarm.Low:
                         data.PressureAlarmThreshold = data.MaxPressure * 25 / 100;
                         break;
-                    case PressureThresholdNfpaAlarm.Sufficiently_30_35:
+                    case PressureThresholdNfpaAlarm.High:
                         data.PressureAlarmThreshold = data.MaxPressure * 35 / 100;
                         break;
                 }

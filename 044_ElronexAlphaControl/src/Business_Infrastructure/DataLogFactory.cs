@@ -11,7 +11,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
       switch (logType)
       {
         case DatalogType.M7:
-        case DatalogType.AlphaLink:
+        case DatalogType.alphaScout:
           // M7 and AlphaLink share one log class, which receives the type so it can tell them
           // apart.
           return new AlphaLinkLog(logType);
@@ -54,7 +54,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
 
         default:
           // Any domain type without its own case, AlphaLink included, maps to AlphaLink.
-          return DatalogType.AlphaLink;
+          return DatalogType.alphaScout;
       }
     }
   }

@@ -27,7 +27,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
 		}
 
 		private SlsLog(IDatabaseRepositoryFactory datalogDbReproFactory, IFileImpl logFileReader) :
-				base(DatalogType.SLS, datalogDbReproFactory, logFileReader)
+				base(DatalogType.SingleLineScout, datalogDbReproFactory, logFileReader)
 		{
 		}
 
@@ -325,18 +325,18 @@ namespace Elronex.AlphaControl.Business_Infrastructure
 
 		private void ProcessLogData(DatalogViewModel data)
 		{
-			if (_compliance == PressureThresholdCompliance.Regulation_NFPA_1981_2013)
+			if (_compliance == PressureThresholdCompliance.Nfpa)
 			{
 				// Warning threshold is 50% of max pressure; alarm threshold 25% or 35% depending
 				// on setting. Example: max 300 gives warning 150 and alarm 75 or 105.
 				data.PressureWarningThreshold = (int)(data.MaxPressure * 0.5);
 				switch (_alarmThreshold)
 				{
-					case PressureThresholdNfpaAlarm.T_25:
+					case PressureThresholdNfpaAlarm.Low:
 						data.PressureAlarmThreshold = (data.MaxPressure * 25 / 100);
 						break;
 
-					case PressureThresholdNfpaAlarm.T_35:
+					case PressureThresholdNfpaAlarm.High:
 						data.PressureAlarmThreshold = (data.MaxPressure * 35 / 100);
 						break;
 				}

@@ -152,7 +152,7 @@ namespace Elronex.AlphaControl.Domain.Models
             }
         }
 
-        public bool AccessPointEnabled => _wifiMode.IsIn(HubConfiguration.WifiMode.AccesPoint, HubConfiguration.WifiMode.SimultaneousAccessPointAndClient);
+        public bool AccessPointEnabled => _wifiMode.IsIn(HubConfiguration.WifiMode.Hotspot, HubConfiguration.WifiMode.Both);
 
         public string HubConfigWifiKeyWatermarkClientMode => HubConfigWifiKeyWatermark(true);
 
@@ -189,7 +189,7 @@ namespace Elronex.AlphaControl.Domain.Models
             }
         }
 
-        public bool ClientModeEnabled => _wifiMode.IsIn(HubConfiguration.WifiMode.Client, HubConfiguration.WifiMode.SimultaneousAccessPointAndClient);
+        public bool ClientModeEnabled => _wifiMode.IsIn(HubConfiguration.WifiMode.Client, HubConfiguration.WifiMode.Both);
 
         public string ClientModeSsid
         {
@@ -812,7 +812,7 @@ namespace Elronex.AlphaControl.Domain.Models
         /// </summary>
         private static IEnumerable<object> GetFilterOutWifiModes()
         {
-            return new List<HubConfiguration.WifiMode> { HubConfiguration.WifiMode.SimultaneousAccessPointAndClient }
+            return new List<HubConfiguration.WifiMode> { HubConfiguration.WifiMode.Both }
                 .Select(t => Enum.GetName(t.GetType(), t)).ToArray();
         }
 
