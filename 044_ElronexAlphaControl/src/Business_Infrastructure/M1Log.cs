@@ -39,7 +39,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
         {
         }
 
-        private M1Log(IDatabaseRepositoryFactory datalogDbReproFactory, IFileImpl logFileReader) : base(DatalogType.AlphaControl, datalogDbReproFactory, logFileReader)
+        private M1Log(IDatabaseRepositoryFactory datalogDbReproFactory, IFileImpl logFileReader) : base(DatalogType.M1, datalogDbReproFactory, logFileReader)
         {
         }
 
@@ -268,7 +268,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
                             activeFailures[failure.TimeStamp].Add(failure.FailureCode);
                         }
                         break;
-                    case FailureState.Resolved:
+                    case FailureState.NoFailure:
                         if (activeFailures[failure.TimeStamp].Contains(failure.FailureCode))
                         {
                             activeFailures[failure.TimeStamp].Remove(failure.FailureCode);
@@ -323,7 +323,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
         /// </summary>
         private void ProcessStateEntryAlarms(DateTime time, DatalogViewModel data, M1LogStateEntry stateEntry)
         {
-            OpenCloseAlarm(data.RadioLink, stateEntry.LrrConnection == LrrConnectionState.Connected && stateEntry.LrrLink != LrrLinkState.LinkQualityPoor
+            OpenCloseAlarm(data.RadioLink, stateEntry.LrrConnection == LrrConnectionState.Connected && stateEntry.LrrLink != LrrLinkState.NoLink
                                               ? new TimeValue(DatalogViewModel.AlarmTypes.RadioLinkAlarm, time)
                                               : new TimeValue(time));
             OpenCloseAlarm(data.Evacuation, stateEntry.EvacuationAlarm == AlarmState.Alarm
@@ -332,10 +332,10 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             OpenCloseAlarm(data.EvacConfirm, stateEntry.EvacuationAlarm == AlarmState.AlarmAcknowledged
                                                  ? new TimeValue(DatalogViewModel.AlarmTypes.EvacConfirmedAlarm, time)
                                                  : new TimeValue(time));
-            OpenCloseAlarm(data.LowBattery, stateEntry.BatteryAlarm != BatteryAlarmState.NoBatteryAlarm
+            OpenCloseAlarm(data.LowBattery, stateEntry.BatteryAlarm != AlarmState.NoAlarm
                                                 ? new TimeValue(DatalogViewModel.AlarmTypes.BatteryAlarm, time)
                                                 : new TimeValue(time));
-            OpenCloseAlarm(data.ManualAlarm, stateEntry.ManualAlarm != ManualAlarmState.NoManualAlarm
+            OpenCloseAlarm(data.ManualAlarm, stateEntry.ManualAlarm != AlarmStateRemotelyConfirmable.NoAlarm
                                                  ? new TimeValue(DatalogViewModel.AlarmTypes.ManualAlarm, time)
                                                  : new TimeValue(time));
             OpenCloseAlarm(data.MotionAlarm,
@@ -343,7 +343,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             OpenCloseAlarm(data.MotionPreAlarm, stateEntry.MotionAlarm == MotionAlarmState.PreAlarm
                                                     ? new TimeValue(DatalogViewModel.AlarmTypes.MotionPreAlarm, time)
                                                     : new TimeValue(time));
-            OpenCloseAlarm(data.PressureAlarmEvents, stateEntry.SystemPressureAlarm != PressureAlarmState.NoPressureAlarm
+            OpenCloseAlarm(data.PressureAlarmEvents, stateEntry.SystemPressureAlarm != SystemPressureAlarmState.NoAlarm
                                                          ? new TimeValue(DatalogViewModel.AlarmTypes.PressureAlarm, time)
                                                          : new TimeValue(time));
             OpenCloseAlarm(data.MagneticKeyPresent,
@@ -354,19 +354,19 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             OpenCloseAlarm(data.AcousticAlarmsDisabled, stateEntry.MagneticKey == MagneticKeyState.KeyPresentPiezoInMuteState
                                                             ? new TimeValue(DatalogViewModel.AlarmTypes.AcousticAlarmsDisabled, time)
                                                             : new TimeValue(time));
-            OpenCloseAlarm(data.IncidentLocationStatus, stateEntry.IncidentLocationReached != IncidentLocationReachedState.NoAlarm
+            OpenCloseAlarm(data.IncidentLocationStatus, stateEntry.IncidentLocationReached != IncidentLocationReachedState.IncidentLocationNotReached
                                                             ? new TimeValue(DatalogViewModel.AlarmTypes.IncidentLocationStatus, time)
                                                             : new TimeValue(time));
-            OpenCloseAlarm(data.WithdrawalAlarm, stateEntry.WithdrawalAlarm != WithdrawalAlarmState.NoWithdrawalAlarm
+            OpenCloseAlarm(data.WithdrawalAlarm, stateEntry.WithdrawalAlarm != AlarmState.NoAlarm
                                                      ? new TimeValue(DatalogViewModel.AlarmTypes.WithdrawalAlarm, time)
                                                      : new TimeValue(time));
-            OpenCloseAlarm(data.OverhaulAlarm, stateEntry.OverhaulAlarm != OverhaulAlarmState.NoOverhaulAlarm
+            OpenCloseAlarm(data.OverhaulAlarm, stateEntry.OverhaulAlarm != OverhaulAlarmState.NoAlarm
                                                    ? new TimeValue(DatalogViewModel.AlarmTypes.OverhaulAlarm, time)
                                                    : new TimeValue(time));
-            OpenCloseAlarm(data.FreeFallAlarm, stateEntry.FreeFallAlarm != FreeFallAlarmState.NoFreeFallAlarm
+            OpenCloseAlarm(data.FreeFallAlarm, stateEntry.FreeFallAlarm != AlarmStateRemotelyConfirmable.NoAlarm
                                                    ? new TimeValue(DatalogViewModel.AlarmTypes.FreeFallAlarm, time)
                                                    : new TimeValue(time));
-            OpenCloseAlarm(data.RemainingTimeALarm, stateEntry.RemainingTimeAlarm != RemainingTimeAlarmState.NoRemainingTimeAlarm
+            OpenCloseAlarm(data.RemainingTimeALarm, stateEntry.RemainingTimeAlarm != AlarmState.NoAlarm
                                                         ? new TimeValue(DatalogViewModel.AlarmTypes.RemainingTimeAlarm, time)
                                                         : new TimeValue(time));
             OpenCloseAlarm(data.AltairConnection, stateEntry.AltairConnection == AltairConnectionState.Connected
@@ -590,10 +590,10 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             // Under this compliance setting, warning is 50% of the maximum pressure and alarm is
             // 35% or 25%. For example, a maximum of 300 gives a warning of 150 and an alarm of 105
             // or 75.
-            if(_compliance == PressureThresholdCompliance.SixtyBarEn168502)
+            if(_compliance == PressureThresholdCompliance.Nfpa)
             {
                 data.PressureWarningThreshold = (int)(data.MaxPressure * 0.5);
-                data.PressureAlarmThreshold = _alarmThreshold == PressureThresholdNfpaAlarm.RatioThirtyFive ? data.MaxPressure * 35 / 100 : data.MaxPressure * 25 / 100;
+                data.PressureAlarmThreshold = _alarmThreshold == PressureThresholdNfpaAlarm.High ? data.MaxPressure * 35 / 100 : data.MaxPressure * 25 / 100;
             }
             CompressEvents(session, data);
 
