@@ -281,7 +281,7 @@ namespace Elronex.AlphaControl.Domain.Models
             {
                 switch (TeamNotification.NotificationType)
                 {
-                    case TeamNotificationType.ParTimer:
+                    case TeamNotificationType.ParTimerElapsed:
                         return Resources.TelemetryAlarmParTimerElapsed;
                     default:
                         return TeamNotification.NotificationType.ToString();

@@ -40,13 +40,13 @@ namespace Elronex.AlphaControl.Domain.Models
             {
                 switch (BaseStationNotification.NotificationType)
                 {
-                    case BaseStationNotificationType.SupplyVoltageLost:
+                    case BaseStationNotificationType.PowerLost:
                         return Resources.TelemetryAlarmBaseSupplyVoltageLost;
                     case BaseStationNotificationType.BatteryLow:
                         return Resources.TelemetryAlarmBaseBatteryLow;
                     case BaseStationNotificationType.UsbConnectionLost:
                         return Resources.TelemetryAlarmBaseUsbConnectionLost;
-                    case BaseStationNotificationType.NetworkLost:
+                    case BaseStationNotificationType.NetworkConnectionLost:
                         return Resources.TelemetryAlarmBaseNetworkConnectionLost;
                     default:
                         return BaseStationNotification.NotificationType.ToString();

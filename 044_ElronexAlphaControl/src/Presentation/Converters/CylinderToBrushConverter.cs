@@ -33,7 +33,7 @@ namespace Elronex.AlphaControl.Presentation.Converters
             if ( cylinderViewModel == null )
                 return DependencyProperty.UnsetValue;
 
-            var alarm = cylinderViewModel.GetPressureAlarm( );
+            var alarm = TelemetryCylinderViewModel.GetPressureAlarm( cylinderViewModel );
             // Every alarm state other than Warning and Alarm gets DefaultBrush. A brush left unset
             // in XAML yields null, which paints nothing.
             switch ( alarm )

@@ -42,7 +42,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.BaseStations
 
                 // A1 devices and firmware older than 1.18 show only the last two serial
                 // characters; for example "123456" shows "56".
-                if (Device.DeviceType == AlphaBaseDeviceType.A1 || Device.FirmwareVersion < new Version(1, 18))
+                if (Device.DeviceType == AlphaBaseDeviceType.GlobalCommunicationServerRevision001 || Device.FirmwareVersion < new Version(1, 18))
                 {
                     return Device.Serial.Substring(Device.Serial.Length - 2, 2);
                 }

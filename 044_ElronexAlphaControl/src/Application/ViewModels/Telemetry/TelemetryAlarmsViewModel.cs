@@ -78,7 +78,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             _viewSource.Filter += (sender, args) =>
             {
                 ITelemetryNotificationModel model = ((NotificationItem) args.Item).Notification;
-                args.Accepted = model.Severity == Severity.Critical && model.IsShownInList;
+                args.Accepted = model.Severity == Severity.Alarm && model.IsShownInList;
             };
             // The newest OrderDate comes first.
             _viewSource.SortDescriptions.Add(new SortDescription(NameOf<NotificationItem>.Property(p => p.OrderDate), ListSortDirection.Descending));

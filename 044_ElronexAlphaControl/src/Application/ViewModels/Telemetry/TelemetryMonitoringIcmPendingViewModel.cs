@@ -208,7 +208,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         {
             // Units the monitoring filter excludes in pending mode are ignored entirely, including
             // their logon changes.
-            if (!_telemetryService.MonitoringFilter.IsMonitored(sender, isPending: true))
+            if (!_telemetryService.MonitoringFilter.IsMonitored(sender, useVisibilityFilter: false))
                 return;
 
             // Only a logon state change can add a unit to this list or remove it. Other property

@@ -393,7 +393,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                     // none exists is a new one created. Its members are the current ICMs plus this
                     // one.
                     sector = _telemetryService.Sectors.FirstOrDefault(sector1 => sector1.Name.Equals(SectorName, StringComparison.OrdinalIgnoreCase))
-                        ?? new Sector { Name = SectorName };
+                        ?? new AlphaService.Telemetry.Sector { Name = SectorName };
                     _telemetryService.AddOrUpdateSector(sector, (_telemetryService.GetIcmsOfSector(sector)).Concat(new[] { icm }));
                 }
             }

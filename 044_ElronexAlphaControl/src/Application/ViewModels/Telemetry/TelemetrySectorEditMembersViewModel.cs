@@ -124,7 +124,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         {
             // Reads the underlying source, not the view, so teams hidden by the filter stay
             // selected.
-            return _teams.Source.Cast<SelectableTeam>().Where(t => t.IsSelected).Select(t => t.Team);
+            return ((System.Collections.IEnumerable)_teams.Source).Cast<SelectableTeam>().Where(t => t.IsSelected).Select(t => t.Team);
         }
 
         #endregion

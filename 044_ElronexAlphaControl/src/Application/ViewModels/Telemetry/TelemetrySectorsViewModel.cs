@@ -127,7 +127,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
       // The unassigned group is not in the service's sector list, so a placeholder sector carrying
       // only the reserved id stands in for it in the filter.
       var sector = sectorItem.Id == TelemetryService.UnassignedSectorId
-                     ? new Sector { Id = TelemetryService.UnassignedSectorId }
+                     ? new AlphaService.Telemetry.Sector { Id = TelemetryService.UnassignedSectorId }
                      : _telemetryService.Sectors.FirstOrDefault(item => item.Id == sectorItem.Id) as ISector;
       if (sector == null) return;
 

@@ -997,7 +997,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                             CreatedAt = _telemetryService.SystemTime,
                             Severity = Severity.Warning,
                             IsLocal = true,
-                            NotificationType = TeamNotificationType.TimerElapsed,
+                            NotificationType = TeamNotificationType.ParTimerElapsed,
                             Team = message.Team.Clone(CloneType.CompleteTeam),
                         });
                 };
@@ -1390,7 +1390,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                                 .SelectMany(node => node.BaseStations)
                                 .Where(station => station.State == TelemetryStateBaseStationState.BASE_CONNECTED)
                                 .SelectMany(station => station.Icms)
-                                .Where(icm => icm.State == TelemetryStateIcmState.Normal).ToList();
+                                .Where(icm => icm.State == TelemetryStateIcmState.CONNECTED).ToList();
 
                 Logger.Trace("Cancellation sequence: step 8 (Has any telemetry on db still active items?) [nodes:{0}]", activeIcms.Count);
 
@@ -1414,7 +1414,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                     // This list is taken again under the read lock, and the nodes passed in as a
                     // parameter are not used. Only active nodes qualify, and the first one with a
                     // base station receives the devices.
-                    clientNodes = _telemetryService.Nodes.Except(new[] { _telemetryService.LocalNode }).Where(node => node.State == TelemetryNodeState.Active).ToList();
+                    clientNodes = _telemetryService.Nodes.Except(new[] { _telemetryService.LocalNode }).Where(node => node.State == TelemetryNodeState.Connected).ToList();
                     localManualIcms = _telemetryService.LocalNode.BaseStations.SelectMany(station => station.Icms).ToList();
 
                     // Only virtual (manual) ICMs are serialised for transfer. Physical ones on the

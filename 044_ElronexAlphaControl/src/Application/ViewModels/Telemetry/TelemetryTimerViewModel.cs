@@ -149,7 +149,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             try
             {
                 // Stopped or finished timers are not read, so the last shown values stay frozen.
-                if (!_telemetryTimer.State.IsIn(TelemetryTimerState.Stopped, TelemetryTimerState.Finished))
+                if (!_telemetryTimer.State.IsIn(TelemetryTimerState.Stopped, TelemetryTimerState.Elapsed))
                 {
                     UpdateValues();
                 }

@@ -367,10 +367,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                 return;
             }
 
-            (EditViewModel as IDisposable).DoAction(disposable => disposable.Dispose());
+            (EditViewModel as IDisposable)?.Dispose();
             EditViewModel = viewModel;
 
-            (EditViewModel as IEditChild).DoAction(child => child.EditShell = this);
+            if (EditViewModel is IEditChild child) child.EditShell = this;
             NotifyOfPropertyChange(() => EditViewModel);
         }
 

@@ -180,7 +180,7 @@ namespace Elronex.AlphaControl.Presentation.Controls.PivotViewer
             // Only create a group if the template is defined (e.g. container is a PivotViewer)
             var pivotControl = FindPivotItemsControl(this);
             // Frame stays null when the panel is not inside a PivotItemsControl's template.
-            resultGroup.Frame = pivotControl?.CreatePivotGroupFromTemplate(collectionViewGroup);
+            resultGroup.Frame = pivotControl?.CreatePivotGroupFromTemplate(collectionViewGroup) as FrameworkElement;
 
             return resultGroup;
         }

@@ -179,7 +179,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
             {
                 var settingsService = ServiceLocator.Instance.Resolve<ISettings>();
                 // Reads before writing so the other telemetry settings keep their stored values.
-                var settings = settingsService.Read(defaultValue: new TelemetrySettings());
+                var settings = settingsService.Read(new TelemetrySettings());
                 settings.CanShowNumericKeypad = value;
                 settingsService.Write(settings);
             }

@@ -17,7 +17,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering.FilterProvider
 
             // For preset modes this overwrites FromDate and ToDate and raises change
             // notifications, so the bound UI shows the computed range.
-            if (SelectionMode != TimeRangeSelection.Manual)
+            if (SelectionMode != TimeRangeSelection.Custom)
             {
                 ToDate = filterToDate;
 

@@ -62,7 +62,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering.FilterProvider
 
                 // Switching to Manual clears any range set by an earlier preset, so Manual starts
                 // unbounded.
-                if (selectionMode == TimeRangeSelection.Manual)
+                if (selectionMode == TimeRangeSelection.Custom)
                 {
                     ResetDateRanges();
                 }
@@ -75,7 +75,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering.FilterProvider
         /// Manual counts as active only once a date moves off its defaults. The default end date
         /// changes at UTC midnight, so a range left open from yesterday then reports active.
         /// </summary>
-        public bool CanBeApplied => (SelectionMode != TimeRangeSelection.Manual || FromDate != DateTime.MinValue || ToDate != GetUtcFullDay());
+        public bool CanBeApplied => (SelectionMode != TimeRangeSelection.Custom || FromDate != DateTime.MinValue || ToDate != GetUtcFullDay());
 
         public ExpressionTarget Target => ExpressionTarget.Database;
 

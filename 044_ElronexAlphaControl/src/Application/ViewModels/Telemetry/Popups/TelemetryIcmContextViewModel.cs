@@ -298,7 +298,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 {
                     // A logged-on scout can be deleted only when its State is non-zero; a scout
                     // that is not logged on can always be deleted.
-                    return icm.LogonState != TelemetryStateIcmLogonState.Logon || icm.State != 0;
+                    return icm.LogonState != TelemetryStateIcmLogonState.COMPLETED || icm.State != 0;
                 }
 
                 if (CurrentIcm is IVirtualIcm)

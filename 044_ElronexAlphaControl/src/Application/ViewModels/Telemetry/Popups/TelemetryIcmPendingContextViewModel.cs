@@ -84,7 +84,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 if (CurrentIcm is IAlphaScout alphaScout)
                 {
                     // Allow deletion unless the ICM is logged on and online.
-                    return alphaScout.LogonState != TelemetryStateIcmLogonState.Success || alphaScout.State != TelemetryStateIcm.Online;
+                    return alphaScout.LogonState != TelemetryStateIcmLogonState.COMPLETED || alphaScout.State != TelemetryStateIcmState.CONNECTED;
                 }
 
                 // Virtual devices hold no live link, so they can always be removed.

@@ -393,7 +393,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 {
                     sectors.Remove(sector);
 
-                    yield return new Sector()
+                    yield return new AlphaService.Telemetry.Sector()
                     {
                         Id = Guid.Empty,
                         Name = Resources.TelemetrySectorNameUnassigned

@@ -43,7 +43,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 
       // In Standard mode the line between warning and alarm scales with the rated pressure; in any
       // other mode it is a fixed psi value chosen by rated class.
-      if (_pressureThresholdNfpaAlarm == PressureThresholdNfpaAlarm.Standard)
+      if (_pressureThresholdNfpaAlarm == PressureThresholdNfpaAlarm.Low)
       {
         if (currentPressure.Psi >= maxPressure.Psi * Cylinder.AlarmFactorNonCompliant)
         {

@@ -445,10 +445,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 
                     switch (alphaBase.PowerSupply)
                     {
-                        case AlphaBasePowerSupply.Mains: return PowerState.PowerPlug;
+                        case AlphaBasePowerSupply.ExternalPowerSource: return PowerState.PowerPlug;
                         // On battery, a level below the notification threshold shows as low power;
                         // a level equal to the threshold already counts as full.
-                        case AlphaBasePowerSupply.Battery: return (alphaBase.Power < ConnectedDeviceAlphaBaseObserver.MinBatteryPowerLevelBeforeNotificationIsRaised) ? PowerState.LowPower : PowerState.FullPower;
+                        case AlphaBasePowerSupply.Battery: return (alphaBase.Power < ConnectedDeviceAlphaBaseObserver.MinBatteryPowerLevelBeforeNotificationIsRaised) ? PowerState.BatteryLow : PowerState.Battery;
                         default: return PowerState.Unknown;
                     }
                 }

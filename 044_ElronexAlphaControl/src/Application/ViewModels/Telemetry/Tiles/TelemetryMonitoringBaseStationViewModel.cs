@@ -11,6 +11,7 @@ using Elronex.AlphaService.Telemetry.Devices;
 using Elronex.AlphaService.Telemetry.Devices.BaseStations;
 using Elronex.AlphaService.Telemetry.Messages;
 using Elronex.Library.Extensions;
+using Elronex.AlphaControl.Foundation.Extensions;
 using Elronex.ServiceBus;
 
 namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
@@ -155,7 +156,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 		private void TelemetryServiceOnBaseStationChanged(IBaseStation sender, PropertyChangedEventArgs args)
 		{
 			// Only a Name change on this station raises Name; other property changes are ignored.
-			if (sender == this.DataProvider.BaseStation && args.PropertyName == Elronex.Library.Extensions.ReflectionExtensions.GetProperty<IBaseStation, string>(x => x.Name).Name)
+			if (sender == this.DataProvider.BaseStation && args.PropertyName == NameOf<IBaseStation>.Property(x => x.Name))
 			{
 				this.NotifyOfPropertyChange(() => this.Name);
 			}

@@ -184,7 +184,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
                 {
                     SensorState = GroupedAlarmState(sensorGroup),
                     SensorType = sensorGroup.Key,
-                    SensorValue = sensorGroup.First().ValuePriority.Equals(AltairSensorValuePriority.Max)
+                    SensorValue = sensorGroup.First().ValuePriority.Equals(AltairSensorValuePriority.High)
                         ? sensorGroup.Max(sensor => sensor.RawValue)
                         : sensorGroup.Min(sensor => sensor.RawValue)
                 });

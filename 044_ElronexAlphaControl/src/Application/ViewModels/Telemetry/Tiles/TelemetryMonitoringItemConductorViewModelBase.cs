@@ -293,7 +293,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
                         case PressureAlarm.Alarm:
                             assignToMemberInfoStates(userIndex, MemberInfoState.Alarm);
                             break;
-                        case PressureAlarm.NoAlarm:
+                        case PressureAlarm.None:
                         default:
                             assignToMemberInfoStates(userIndex, MemberInfoState.None);
                             break;
@@ -380,7 +380,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
         {
             // Only logon changes alter which devices the filter lets through, so the buffer is
             // dropped before testing membership.
-            if (e.PropertyName == nameof(IIcm.LogonState))
+            if (e.PropertyName == nameof(IAlphaScout.LogonState))
             {
                 // Reading Items after this rebuilds the list, so the sender is checked against the
                 // fresh filter result.

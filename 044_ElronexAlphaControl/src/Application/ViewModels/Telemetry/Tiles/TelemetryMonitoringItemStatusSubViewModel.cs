@@ -87,7 +87,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
     /// </summary>
     protected DateTime? DeviceAdded(string addedDevice)
     {
-      IcmAddableDevices? addableDevice = Handhelds.Icm.IcmAddableDevice(addedDevice);
+      IcmAddableDevices? addableDevice = AlphaService.Telemetry.Devices.Handhelds.Icm.IcmAddableDevice(addedDevice);
 
       if (addableDevice == null)
       {

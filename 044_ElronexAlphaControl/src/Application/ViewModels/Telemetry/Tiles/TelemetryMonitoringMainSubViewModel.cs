@@ -298,7 +298,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
           IAltair altair = items[index].Peripherals.FirstOfTypeOrNull<IAltair>();
           // The Contains check covers the whole collection across all devices, so an Altair alarm
           // adds PassAlarm only if no device has added it yet.
-          if (altair != null && altair.AlarmStatus.HasFlag(IcmStatus.AltairDeviceAlarm) && !collection.Contains(RadioLinkState.PassAlarm))
+          if (altair != null && altair.AlarmStatus != IcmStatus.AltairDeviceAlarm.None && !collection.Contains(RadioLinkState.PassAlarm))
             collection.Add(RadioLinkState.PassAlarm);
         }
         else if (items[index] is IVirtualIcm virtualIcm)

@@ -78,7 +78,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 		{
 			// Only a FirefighterName change on this tile's own handheld re-reads Name; every event
 			// is still passed on to the base.
-			if (sender == DataProvider.Icm && args.PropertyName == PropertyNameOf<Elronex.AlphaService.Telemetry.Devices.IIcm>.Property(p => p.FirefighterName))
+			if (sender == DataProvider.Icm && args.PropertyName == Elronex.AlphaControl.Foundation.Extensions.NameOf<Elronex.AlphaService.Telemetry.Devices.IIcm>.Property(p => p.FirefighterName))
 			{
 				NotifyOfPropertyChange(() => Name);
 			}

@@ -57,7 +57,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 			: base(telemetryService)
 		{
 			// The sector tile compares against this id to refresh on changes in any sector.
-			Sector = new Sector { Id = TelemetryService.UnassignedSectorId, Name = Resources.TelemetrySectorNameUnassigned };
+			Sector = new Sector { Id = global::Elronex.A2.Core.Telemetry.TelemetryService.UnassignedSectorId, Name = Resources.TelemetrySectorNameUnassigned };
 		}
 
 		#region ISectorDataProvider Implementation

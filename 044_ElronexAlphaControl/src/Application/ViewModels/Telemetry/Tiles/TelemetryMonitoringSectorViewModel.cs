@@ -245,7 +245,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
         {
             // The unassigned sector refreshes on any sector's device change, since a device
             // leaving any sector may become unassigned.
-            if (sender == DataProvider.Sector || (DataProvider.Sector.Id == TelemetryService.UnassignedSectorId))
+            if (sender == DataProvider.Sector || (DataProvider.Sector.Id == global::Elronex.A2.Core.Telemetry.TelemetryService.UnassignedSectorId))
             {
                 Invalidate();
             }
@@ -259,7 +259,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
         private void TelemetryServiceOnSectorTeamsChanged(ISector sender, NotifyCollectionChangedEventArgs args)
         {
             // As with devices, the unassigned sector refreshes for every sector's team change.
-            if (sender == DataProvider.Sector || (DataProvider.Sector.Id == TelemetryService.UnassignedSectorId))
+            if (sender == DataProvider.Sector || (DataProvider.Sector.Id == global::Elronex.A2.Core.Telemetry.TelemetryService.UnassignedSectorId))
             {
                 Invalidate();
             }

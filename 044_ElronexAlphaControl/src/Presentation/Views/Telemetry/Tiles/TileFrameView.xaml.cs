@@ -1,6 +1,7 @@
 namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
 {
 	using Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles;
+	using Elronex.AlphaControl.Application.ViewModels.Telemetry;
 	using System;
 	using System.Globalization;
 	using System.Windows;
