@@ -663,14 +663,14 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
             if (MediumPressureSoundState.HasValue) config.mediumPressureSoundState = MediumPressureSoundState.Value;
             // The medium pressure sound type is sent only while its sound state is Enabled. With
             // the state Disabled or null, a stored sound type is left out of the message.
-            if (MediumPressureSoundState.HasValue && MediumPressureSoundState.Value == proto.OperationalState.Enabled && MediumPressureSoundType.HasValue) config.mediumPressureSound = MediumPressureSoundType.Value;
+            if (MediumPressureSoundState.HasValue && MediumPressureSoundState.Value == proto.OperationalState.ENABLED && MediumPressureSoundType.HasValue) config.mediumPressureSound = MediumPressureSoundType.Value;
             if (MediumPressureAlarmThreshold.HasValue) config.mediumPressureAlarm = MediumPressureAlarmThreshold.Value;
             if (PressureDropAlarmState.HasValue) config.pressureDropAlarmState = PressureDropAlarmState.Value;
             if (PressureTimeRemaining.HasValue) config.pressureTimeRemaining = PressureTimeRemaining.Value;
             if (PressureLightState.HasValue) config.pressureLightState = PressureLightState.Value;
             // The pressure light threshold is sent only while the light state is Enabled.
             // Otherwise the stored threshold is left out of the message.
-            if (PressureLightState.HasValue && PressureLightState.Value == proto.OperationalState.Enabled && PressureLightAlarm.HasValue) config.pressureLightAlarm = PressureLightAlarm.Value;
+            if (PressureLightState.HasValue && PressureLightState.Value == proto.OperationalState.ENABLED && PressureLightAlarm.HasValue) config.pressureLightAlarm = PressureLightAlarm.Value;
             if (ThermalAlarm.Exists)
             {
                 config.thermalAlarmMode = ThermalAlarm.ToProto();

@@ -93,17 +93,17 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
             {
                 switch (userState.resource)
                 {
-                    case UserDataState.RESOURCE.USER_TAG:
-                        ResetTags = (userState.change == UserDataState.CHANGE.CLEAR);
+                    case UserDataState.RESOURCE.USER_DATA_TAGS:
+                        ResetTags = (userState.change == UserDataState.CHANGE.RESET);
                         break;
-                    case UserDataState.RESOURCE.USER_CONFIGURATION:
-                        ResetConfig = (userState.change == UserDataState.CHANGE.CLEAR);
+                    case UserDataState.RESOURCE.USER_DATA_CONFIG:
+                        ResetConfig = (userState.change == UserDataState.CHANGE.RESET);
                         break;
-                    case UserDataState.RESOURCE.USER_OVERHAUL:
-                        ResetOverhaul = (userState.change == UserDataState.CHANGE.CLEAR);
+                    case UserDataState.RESOURCE.USER_DATA_OVERHAUL:
+                        ResetOverhaul = (userState.change == UserDataState.CHANGE.RESET);
                         break;
-                    case UserDataState.RESOURCE.BLUETOOTH_BONDING:
-                        ResetBluetoothBonding = (userState.change == UserDataState.CHANGE.CLEAR);
+                    case UserDataState.RESOURCE.USER_DATA_BLUETOOTH_BONDING:
+                        ResetBluetoothBonding = (userState.change == UserDataState.CHANGE.RESET);
                         break;
                 }
 
@@ -160,19 +160,19 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
             var list = new List<UserDataState>();
             if (ResetTags)
             {
-                list.Add(new UserDataState { resource = UserDataState.RESOURCE.USER_TAG, change = UserDataState.CHANGE.CLEAR });
+                list.Add(new UserDataState { resource = UserDataState.RESOURCE.USER_DATA_TAGS, change = UserDataState.CHANGE.RESET });
             }
             if (ResetConfig)
             {
-                list.Add(new UserDataState { resource = UserDataState.RESOURCE.USER_CONFIGURATION, change = UserDataState.CHANGE.CLEAR });
+                list.Add(new UserDataState { resource = UserDataState.RESOURCE.USER_DATA_CONFIG, change = UserDataState.CHANGE.RESET });
             }
             if (ResetOverhaul)
             {
-                list.Add(new UserDataState { resource = UserDataState.RESOURCE.USER_OVERHAUL, change = UserDataState.CHANGE.CLEAR });
+                list.Add(new UserDataState { resource = UserDataState.RESOURCE.USER_DATA_OVERHAUL, change = UserDataState.CHANGE.RESET });
             }
             if (ResetBluetoothBonding)
             {
-                list.Add(new UserDataState { resource = UserDataState.RESOURCE.BLUETOOTH_BONDING, change = UserDataState.CHANGE.CLEAR });
+                list.Add(new UserDataState { resource = UserDataState.RESOURCE.USER_DATA_BLUETOOTH_BONDING, change = UserDataState.CHANGE.RESET });
             }
             return list;
         }

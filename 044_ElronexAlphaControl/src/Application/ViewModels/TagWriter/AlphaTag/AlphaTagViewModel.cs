@@ -142,7 +142,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaTag
                 StopDeviceLocator();
                 deviceService.Connect(alphaDevice, (TagWriterConnectResult result, Exception exception) =>
                 {
-                    if (TagWriterConnectResult.Connected == result)
+                    if (TagWriterConnectResult.Success == result)
                     {
                         TagWriterDevice = deviceService;
                     }

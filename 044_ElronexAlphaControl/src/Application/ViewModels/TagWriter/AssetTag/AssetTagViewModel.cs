@@ -123,7 +123,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
 
             deviceService.Connect(g1Device, (result, exception) =>
             {
-                if (result == TagWriterConnectResult.Connected)
+                if (result == TagWriterConnectResult.Success)
                 {
                     TagWriterDevice = deviceService;
                     ConnectedDevice = g1Device;

@@ -143,15 +143,15 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
 
             switch (userDataState.resource)
             {
-                case UserDataState.RESOURCE.CONFIG_0:
+                case UserDataState.RESOURCE.USER_DATA_CONFIG:
                     return Resources.G1SpecialResetConfigName;
-                case UserDataState.RESOURCE.LOGS:
+                case UserDataState.RESOURCE.USER_DATA_LOGS:
                     return Resources.G1SpecialResetLogsName;
-                case UserDataState.RESOURCE.OVERHAUL:
+                case UserDataState.RESOURCE.USER_DATA_OVERHAUL:
                     return Resources.G1SpecialResetOverhaulName;
-                case UserDataState.RESOURCE.BLUETOOTH_BONDINGS:
+                case UserDataState.RESOURCE.USER_DATA_BLUETOOTH_BONDING:
                     return Resources.G1SpecialResetBluetoothBondingName;
-                case UserDataState.RESOURCE.TAGS:
+                case UserDataState.RESOURCE.USER_DATA_TAGS:
                     return Resources.G1SpecialResetTagsName;
                 default:
                     return Resources.G1UnknownTagMessage;

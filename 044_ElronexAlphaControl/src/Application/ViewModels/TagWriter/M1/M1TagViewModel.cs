@@ -212,7 +212,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
 
             deviceService.Connect(tagWriter, (result, exception) =>
             {
-                if (result == TagWriterConnectResult.Succeeded)
+                if (result == TagWriterConnectResult.Success)
                 {
                     TagWriterDevice = deviceService;
                 }
