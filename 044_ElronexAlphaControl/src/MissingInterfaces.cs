@@ -11,8 +11,11 @@ namespace Elronex.AlphaControl.Application
 
 namespace Elronex.AlphaControl.Application.ViewModels.Cloud
 {
-    public interface ICloudConnectionRegisterRoutine
+    public interface ICloudConnectionRegisterRoutine : Caliburn.Micro.IResult, System.IDisposable
     {
+        bool Succeeded { get; }
+
+        void UpdateCloudService(Elronex.AlphaControl.Infrastructure.AlphaService.Cloud.CloudService cloudService);
     }
 
     public interface ICloudServiceEditViewModel
@@ -22,8 +25,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
 
 namespace Elronex.AlphaControl.Application.ViewModels.Cloud.Controls
 {
-    public interface ICloudConnectionUnRegisterRoutine
+    public interface ICloudConnectionUnRegisterRoutine : Caliburn.Micro.IResult, System.IDisposable
     {
+        bool Succeeded { get; }
+
+        void UpdateCloudService(Elronex.AlphaControl.Infrastructure.AlphaService.Cloud.CloudService cloudService);
     }
 }
 

@@ -162,11 +162,11 @@ namespace Elronex.AlphaControl.Application.ViewModels
                 var user = repository.FirstOrDefault(record => record.ID == Principal.AppIdentity.Id);
 
                 user.Password = dialogRoutine.DialogViewModel.NewPassword.EncryptWithAes();
-                // Removes only the first state carrying RequiredPasswordChange. Any further such
+                // Removes only the first state carrying IsChangeOfPasswordRequired. Any further such
                 // states stay on the user.
                 var changePassword =
                     user.UserStates.FirstOrDefault(
-                        x => x.HasState(UserStateOptions.RequiredPasswordChange));
+                        x => x.HasState(UserStateOptions.IsChangeOfPasswordRequired));
                 user.UserStates.Remove(changePassword);
                 // Cleared before SaveChanges, so if saving fails the principal no longer demands a
                 // change while the database still does.
