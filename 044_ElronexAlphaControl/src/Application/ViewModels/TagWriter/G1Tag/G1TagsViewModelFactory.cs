@@ -91,6 +91,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
             return new BluetoothNameTagEditViewModel(fromDb, _messenger);
         }
 
+        public IAssetTagViewModel CreateAssetViewModel(AssetTagModel fromTag)
+        {
+            return new AssetTags.AssetTagViewModel(fromTag);
+        }
+
         public IG1ConfigTagViewModel CreateConfigTagHome(IG1ConfigTagsViewModelParent parent)
         {
             return new ConfigTagHomeViewModel(this, parent);

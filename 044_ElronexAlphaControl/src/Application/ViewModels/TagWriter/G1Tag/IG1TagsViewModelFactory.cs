@@ -137,6 +137,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         IG1BluetoothNameTagViewModel CreateBluetoothRenameTagHome(G1RenameModel fromDb);
 
         /// <summary>
+        /// An asset tag read in is shown by its own view model.
+        /// </summary>
+        IAssetTagViewModel CreateAssetViewModel(AssetTagModel fromTag);
+
+        /// <summary>
         /// Config tags follow the home, edit and details pattern.
         /// </summary>
         IG1ConfigTagViewModel CreateConfigTagHome(IG1ConfigTagsViewModelParent parent);

@@ -973,7 +973,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Sls
                         // The data is prefixed with a header holding the current time and the
                         // serial from ViewModelDeviceData. If the log cannot be parsed, the method
                         // returns without any message.
-                        if (!log.ReadLog(message.data.AddLogHeader(DateTime.Now, ViewModelDeviceData.Serial), null)) return;
+                        if (!log.ReadLog(CompressingDataLog.AddLogHeader(message.data, DateTime.Now, ViewModelDeviceData.Serial), null)) return;
 
                         var downloadLogCount = 0;
                         List<Guid> logIds = new List<Guid>();
