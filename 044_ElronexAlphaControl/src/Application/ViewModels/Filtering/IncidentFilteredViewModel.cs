@@ -93,7 +93,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
 
             if (!Settings.IsReplayMode && newActiveRecord != null)
             {
-                EditViewModel = new TelemetryIncidentDataViewModel(ServiceLocator.Instance, this);
+                EditViewModel = new TelemetryIncidentDataViewModel(ServiceLocator.Instance, this, null);
 
                 var incident = DataCollection.FirstOrDefault(r => r.ID == newActiveRecord.ID);
 
@@ -109,12 +109,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
 
         public void PrintSelectedRecords()
         {
-            EditViewModel = new SelectReportDialogViewModel(this, ReportType.Incident);
+            EditViewModel = new SelectReportDialogViewModel(this, ReportType.IncidentReport);
         }
 
         public void ExportSelectedRecords()
         {
-            EditViewModel = new SelectReportDialogViewModel(this, ReportType.Incident, true);
+            EditViewModel = new SelectReportDialogViewModel(this, ReportType.IncidentReport, true);
         }
 
         public void StartReplay()
@@ -140,7 +140,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
                 var dlg = new FolderBrowserDialog
                 {
                     Description = Resources.FilterExportTitle,
-                    SelectedPath = Computer.PublicElronexFolder("alphaControl", @"Incidents")
+                    SelectedPath = Computer.PublicElronexFolder("alphaControl", @"Incidents", false)
                 };
 
                 DialogResult result = dlg.ShowDialog();
@@ -199,7 +199,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
                             DefaultExt = ".incident",
                             OverwritePrompt = true,
                             Title = Resources.FilterExportTitle,
-                            InitialDirectory = Computer.PublicElronexFolder("alphaControl", @"Incidents")
+                            InitialDirectory = Computer.PublicElronexFolder("alphaControl", @"Incidents", false)
                         };
 
                         var result = dlg.ShowDialog();
@@ -230,7 +230,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
                 Title = Resources.FilterImportTitle,
                 DefaultExt = ".incident",
                 Multiselect = true,
-                InitialDirectory = Computer.PublicElronexFolder("alphaControl", @"Incidents")
+                InitialDirectory = Computer.PublicElronexFolder("alphaControl", @"Incidents", false)
             };
 
             var result = dlg.ShowDialog();
@@ -296,7 +296,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
 
                 Invoke.Async(() =>
                 {
-                    using (var repository = new RepositoryIncident())
+                    using (var repository = new RepositoryIncident(true, true, true))
                     {
                         foreach (var fvm in FilteredDataCollection.Where(x => x.IsChecked).ToList())
                         {
@@ -352,7 +352,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
 
         private bool ExportSingleIncident(Guid incidentID, string filename)
         {
-            using (var repo = new RepositoryIncident())
+            using (var repo = new RepositoryIncident(true, true, true))
             {
                 repo.DatabaseContext.Configuration.ProxyCreationEnabled = false;
                 repo.DatabaseContext.Database.CommandTimeout = 120;
