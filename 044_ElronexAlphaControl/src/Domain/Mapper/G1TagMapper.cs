@@ -36,7 +36,7 @@ namespace Elronex.AlphaControl.Domain.Mapper
                     Pin = "",
                     Name = fromDb.Name,
                     AddressAsLong = fromDb.AddressAsLong,
-                    ServiceType = ELRONEX.BluetoothPairingTag.PairingTag.ServiceTypes.AUDIO,
+                    ServiceType = ELRONEX.BluetoothPairingTag.PairingTag.ServiceTypes.AudioGateway,
                     PairingType = ELRONEX.BluetoothPairingTag.PairingTag.PairingTypes.AUDIO_
                 };
                 return model;

@@ -25,7 +25,7 @@ namespace Elronex.AlphaControl.Presentation.Converters
 				var input = (double)values[0];
 				// Bar shows one decimal and any other unit shows none, so 203.46 gives "203.5" or
 				// "203". Formatting uses the thread culture, not the culture argument.
-				var output = ((PressureUnitTypeDef)values[1]) == PressureUnitTypeDef.Bar ? "F1" : "F0";
+				var output = ((PressureUnitTypeDef)values[1]) == PressureUnitTypeDef.PRESSURE_UNIT_BAR ? "F1" : "F0";
 				return input.ToString(output);
 			}
 			catch

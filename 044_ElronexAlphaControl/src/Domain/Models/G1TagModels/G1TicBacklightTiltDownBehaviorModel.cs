@@ -32,7 +32,7 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
         {
             // Only the timeout behavior with exactly 10 or 300 seconds maps to a choice; anything
             // else loads as not set.
-            if (behavior.HasBehavior && behavior.HasDuration && (behavior.behavior == SystemConfiguration.BacklightTiltDownBehaviorType.BACKLIGHT_TIME_OUT))
+            if (behavior.HasBehavior && behavior.HasDuration && (behavior.behavior == SystemConfiguration.BacklightTiltDownBehaviorType.BACKLIGHT_TILT_DOWN_TIMEOUT))
             {
                 switch (behavior.duration)
                 {
@@ -70,7 +70,7 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
 
             return new SystemConfiguration.TicBacklightTiltDownBehavior
             {
-                behavior = SystemConfiguration.BacklightTiltDownBehaviorType.BACKLIGHT_TIME_OUT,
+                behavior = SystemConfiguration.BacklightTiltDownBehaviorType.BACKLIGHT_TILT_DOWN_TIMEOUT,
                 duration = (uint)(TicTiltDownSelection == TicBacklightTiltDownSelection.ENTER_SLEEP_MODE_AFTER_10_SECONDS ? 10 : 300)
             };
         }

@@ -162,16 +162,16 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         {
             switch (config.trainingMode)
             {
-                case SystemConfiguration.TrainingModeType.BATTERY:
+                case SystemConfiguration.TrainingModeType.TRAINING_BATTERY:
                     return Resources.G1SpecialTrainingBatteryName;
-                case SystemConfiguration.TrainingModeType.DISABLED:
+                case SystemConfiguration.TrainingModeType.TRAINING_DISABLED:
                     return Resources.G1SpecialTrainingDisabledName;
-                case SystemConfiguration.TrainingModeType.EVAC:
+                case SystemConfiguration.TrainingModeType.TRAINING_EVAC:
                     return Resources.G1SpecialTrainingEvacName;
                 // STANDARD is shown with the pass-delay training name.
-                case SystemConfiguration.TrainingModeType.STANDARD:
+                case SystemConfiguration.TrainingModeType.TRAINING_PASS_DELAY:
                     return Resources.G1SpecialTrainingPassDelayName;
-                case SystemConfiguration.TrainingModeType.TEMP:
+                case SystemConfiguration.TrainingModeType.TRAINING_TEMPERATURE:
                     return Resources.G1SpecialTrainingTempName;
                 default:
                     return Resources.G1UnknownTagMessage;

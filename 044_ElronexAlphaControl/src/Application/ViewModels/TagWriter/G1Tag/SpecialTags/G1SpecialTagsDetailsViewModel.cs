@@ -58,13 +58,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.SpecialTag
             TrainingTags = new List<SpecialTag>()
             {
                 new SpecialTag("G1SpecialTrainingDisabledName", "G1SpecialTrainingDisabledDescription",
-                    new G1ConfigModel {TrainingMode = TrainingModeType.TrainingDisabled}),
+                    new G1ConfigModel {TrainingMode = TrainingModeType.TRAINING_DISABLED}),
                 new SpecialTag("G1SpecialTrainingEvacName", "G1SpecialTrainingEvacDescription",
-                    new G1ConfigModel {TrainingMode = TrainingModeType.TrainingModeEvac}),
+                    new G1ConfigModel {TrainingMode = TrainingModeType.TRAINING_EVAC}),
                 new SpecialTag("G1SpecialTrainingBatteryName", "G1SpecialTrainingBatteryDescription",
-                    new G1ConfigModel {TrainingMode = TrainingModeType.TrainingModeBattery}),
+                    new G1ConfigModel {TrainingMode = TrainingModeType.TRAINING_BATTERY}),
                 new SpecialTag("G1SpecialTrainingTempName", "G1SpecialTrainingTempDescription",
-                    new G1ConfigModel {TrainingMode = TrainingModeType.TrainingModeTemperature})
+                    new G1ConfigModel {TrainingMode = TrainingModeType.TRAINING_TEMPERATURE})
             };
         }
 
