@@ -12,7 +12,7 @@ namespace Elronex.AlphaControl.Application
     {
         /// <summary>
         /// Sector tiles are grouped here too, unlike in the pressure converter. Any state other
-        /// than Alert, Failure or Alarm, including unknown values, falls back to Normal.
+        /// than StartedBreathing, OnLocation or OnWayBack, including unknown values, falls back to Activated.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {

@@ -8,7 +8,7 @@ namespace Elronex.AlphaControl.Application
 {
     /// <summary>
     /// Groups tiles by incident state. The group names are added in order, so the groups always
-    /// appear Normal, Alarm, Alert, Failure, even when empty.
+    /// appear Activated, StartedBreathing, OnLocation, OnWayBack, even when empty.
     /// </summary>
     public class GroupDescriptionTelemetryState : PropertyGroupDescription, IPropertyGroupDescription
     {

@@ -1727,7 +1727,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                                   if (model.CanRemove)
                                   {
                                       IIcmNotification icmNotification = model.Notification as IIcmNotification;
-                                      // StillCo2 models stay in the list even after the device
+                                      // RemainingTimeAlarm models stay in the list even after the device
                                       // withdraws the notification; they leave only once confirmed
                                       // and flagged as removed.
                                       if (icmNotification == null || icmNotification.NotificationType != IcmNotificationType.RemainingTimeAlarm)

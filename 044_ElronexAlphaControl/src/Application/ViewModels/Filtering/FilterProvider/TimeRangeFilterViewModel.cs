@@ -44,7 +44,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering.FilterProvider
                         FromDate = utcToday.AddYears(-1);
                         break;
                     default:
-                        // Any mode other than Manual without a case here throws once the predicate
+                        // Any mode other than Custom without a case here throws once the predicate
                         // is built.
                         throw new ArgumentOutOfRangeException();
                 }

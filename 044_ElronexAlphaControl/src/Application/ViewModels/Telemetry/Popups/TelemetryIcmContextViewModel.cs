@@ -264,7 +264,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 }
 
                 // For other physical devices, allowed only while the incident state is still
-                // before TelemetricOnLocation in enum order, so reordering IcmIncidentState
+                // before OnLocation in enum order, so reordering IcmIncidentState
                 // changes this rule.
                 return ((int)(CurrentIcm.IncidentState)) < ((int)IcmIncidentState.OnLocation);
             }
@@ -333,7 +333,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 if(CurrentIcm.Peripherals.FirstOfTypeOrNull<ICylinder>() == null)
                     return false;
 
-                // Pressure can only be edited from NormalUse onward in enum order, and only where
+                // Pressure can only be edited from Activated onward in enum order, and only where
                 // it is not measured live: virtual wearers, manual-cylinder companions, or scouts
                 // whose link is lost.
                 if(((int)(CurrentIcm.IncidentState)) < ((int)IcmIncidentState.Activated)) return false;

@@ -226,7 +226,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 if (!physicalIcms.Any())
                     return true;
 
-                // OnLocation is allowed while any physical ICM is still below Standby.
+                // OnLocation is allowed while any physical ICM is still below OnLocation.
                 return physicalIcms.Any(icm => icm.IncidentState < IcmIncidentState.OnLocation);
 
             }

@@ -303,7 +303,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
     private IEnumerable<IIcm> ValidItems()
     {
       // A device counts when it is virtual or has a connected AlphaMitter or a virtual cylinder,
-      // is virtual or an AlphaScout not in Standby or Off, and carries at least one cylinder. The
+      // is virtual or an AlphaScout not a repeater or beeper, and carries at least one cylinder. The
       // last condition keeps First() in the pressure getters from throwing.
       return Items.Where(item =>
       {

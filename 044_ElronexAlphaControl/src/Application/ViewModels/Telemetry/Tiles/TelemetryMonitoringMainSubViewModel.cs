@@ -91,7 +91,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
       {
         if (!_dataProvider.Items.Any())
           return null;
-        // Alarm and Mayday states report the earliest time across devices, while OnWayHome and
+        // Activated, StartedBreathing and OnLocation report the earliest time across devices, while OnWayBack and
         // Finished report the latest. Each is null when no device has the matching timestamp.
         switch (IncidentState)
         {
@@ -144,8 +144,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
         List<IIcm> list = _dataProvider.Items.Count() <= 1 ? _dataProvider.Items.ToList() : _dataProvider.Items.Where(item => item is IVirtualIcm || item is IAlphaScout icm && !icm.Function.IsIn(TelemetryStateIcmFunction.REPEATER, TelemetryStateIcmFunction.BEEPER)).ToList();
         if (!list.Any())
           return IcmIncidentState.None;
-        // Precedence: all Finished, then all OnWayHome, then any Mayday, any OnWayHome, any
-        // Finished, Alarm2, Alarm1. For example, one Finished device plus one Alarm1 device gives
+        // Precedence: all Finished, then all OnWayBack, then any OnLocation, any OnWayBack, any
+        // Finished, StartedBreathing, Activated. For example, one Finished device plus one Activated device gives
         // Finished.
         if (list.All(item => item.IncidentState == IcmIncidentState.Finished))
           return IcmIncidentState.Finished;

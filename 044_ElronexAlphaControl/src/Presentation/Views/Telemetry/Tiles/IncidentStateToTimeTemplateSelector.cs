@@ -59,7 +59,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
             {
                 switch (incidentState)
                 {
-                    // NotActivated is handled on purpose rather than left to the base fallback, so
+                    // None is handled on purpose rather than left to the base fallback, so
                     // the tile gets an explicitly empty template.
                     case IcmIncidentState.None:
                         {
@@ -106,7 +106,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
     }
 
     /// <summary>
-    /// A converter returning <see cref="Visibility.Collapsed"/> if <see cref="IcmIncidentState"/> is 'NotActivated'; otherwise <see cref="Visibility.Visible"/>.
+    /// A converter returning <see cref="Visibility.Collapsed"/> if <see cref="IcmIncidentState"/> is 'None'; otherwise <see cref="Visibility.Visible"/>.
     /// </summary>
     public class IncidentStateToVisibilityConverter : IValueConverter
     {
@@ -132,7 +132,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
 
             try
             {
-                // Every state except NotActivated shows the element, including undefined numeric
+                // Every state except None shows the element, including undefined numeric
                 // values.
                 return incidentState == IcmIncidentState.None ? Visibility.Collapsed : Visibility.Visible;
             }
@@ -181,7 +181,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
 
             try
             {
-                // NotActivated has no case, so it shares the "none" text with undefined values.
+                // None has no case, so it shares the "none" text with undefined values.
                 switch (incidentState)
                 {
                     case IcmIncidentState.Activated:
