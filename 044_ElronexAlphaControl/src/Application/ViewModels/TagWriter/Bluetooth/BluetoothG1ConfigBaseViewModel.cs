@@ -382,7 +382,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
                         var tagContents = new G1TagContents {tagType = G1TagContents.TagType.Zone_0};
                         tagContents.records.Add(new G1TagRecord
                         {
-                            messageType = G1TagRecord.MessageType.Config,
+                            messageType = G1TagRecord.MessageType.CONFIGURATION_MSG,
                             serializedMessage = result.serializedProto
                         });
 
@@ -421,7 +421,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
                 // nothing is sent if there is none.
                 if (configToWrite.tagType != G1TagContents.TagType.Zone_0) return;
 
-                var serializedMessage = configToWrite.records.Where(record => record.messageType == G1TagRecord.MessageType.Config).Select(record => record.serializedMessage).LastOrDefault();
+                var serializedMessage = configToWrite.records.Where(record => record.messageType == G1TagRecord.MessageType.CONFIGURATION_MSG).Select(record => record.serializedMessage).LastOrDefault();
                 if (serializedMessage == null) return;
 
                 ShowOverlay();

@@ -72,9 +72,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         /// </summary>
         public override bool CanDisplayTag(G1TagContents contents, bool forceDisplay)
         {
-            if (contents.tagType == G1TagContents.TagType.SystemConfig)
+            if (contents.tagType == G1TagContents.TagType.SystemConfiguration)
             {
-                if (contents.records.Any(t => t.messageType == G1TagRecord.MessageType.DeviceConfig))
+                if (contents.records.Any(t => t.messageType == G1TagRecord.MessageType.CONFIGURATION_MSG))
                 {
                     var config = G1ProtosTransforms.TagContentsToG1SystemConfiguration(contents);
 
