@@ -89,8 +89,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates.M1
             _logger.Info("Send M1BluetoothDeviceInfoExtendedRequest for " + m1Device.name);
             // Only the region code is requested here; CheckServiceMode asks for RIH_DeviceInfo
             // instead.
-            _bluetoothHelper.BluetoothModule.Send(
-                new M1BluetoothDeviceInfoExtendedRequest { device = m1Device, requestedDeviceInfo = M1BluetoothDeviceInfoExtendedRequest.RequestedDeviceInfo.RIH_RegionCode },
+            _bluetoothHelper.BluetoothModule.Send<M1BluetoothDeviceInfoExtendedResponse>(
+                new M1BluetoothDeviceInfoExtendedRequest { device = m1Device, requestedDeviceInfo = M1BluetoothDeviceInfoExtendedRequest.RequestedDeviceInfo.OnlyExtendedDeviceInfo },
                 (result, exception) =>
                     {
                         string msg = string.Empty;
@@ -159,8 +159,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates.M1
                 name = deviceModel.Name
             };
             _logger.Info("Send M1BluetoothDeviceInfoExtendedRequest for " + device.name);
-            _bluetoothHelper.BluetoothModule.Send(
-                new M1BluetoothDeviceInfoExtendedRequest { device = device, requestedDeviceInfo = M1BluetoothDeviceInfoExtendedRequest.RequestedDeviceInfo.RIH_DeviceInfo },
+            _bluetoothHelper.BluetoothModule.Send<M1BluetoothDeviceInfoExtendedResponse>(
+                new M1BluetoothDeviceInfoExtendedRequest { device = device, requestedDeviceInfo = M1BluetoothDeviceInfoExtendedRequest.RequestedDeviceInfo.OnlyDeviceInfo },
                 (result, exception) => findCompleted(exception == null && result != null && result.status == OperationStatus.Success));
         }
     }
