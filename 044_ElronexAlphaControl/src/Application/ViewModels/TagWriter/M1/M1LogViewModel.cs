@@ -98,7 +98,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
             {
                 // With no sessions the result is treated as not done, so CurrentSession is only
                 // read when a session exists.
-                switch (LogSessions.Any() ? CurrentSession.ShortCheckResult : DatalogViewModel.ShortCheckResults.NotDone)
+                switch (LogSessions.Any() ? CurrentSession.ShortCheckResult : DatalogViewModel.ShortCheckResults.Unset)
                 {
                     case DatalogViewModel.ShortCheckResults.Canceled:
                         return Properties.Resources.IncidentLog_ShortCheckResult_Canceled;
