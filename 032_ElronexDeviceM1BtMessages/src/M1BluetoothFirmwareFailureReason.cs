@@ -24,6 +24,9 @@ namespace Elronex.Device.M1.Bt.Messages
         Programming_Failed              = 9,
         Invalid_App_Version             = 10,
         Invalid_Bootloader_Version      = 11,
+        // Reasons alphaCONTROL (044) reports or reads that no member above means.
+        Timed_Out = 12, Exception_While_Transferring = 13, Already_Up_To_Date = 14, Device_Not_Found = 15, Device_Failed = 16,
+        Lrr_Not_Installed = 17,
         // Names the M1 module manager (061) sets.
         kNoError = No_Reason_Given, kCancelled = Firmware_Cancelled, kInstallFail = Programming_Failed,
         kDeviceTransferFail = Disconnected, kRestartFail = Could_Not_Connect_To_Device,

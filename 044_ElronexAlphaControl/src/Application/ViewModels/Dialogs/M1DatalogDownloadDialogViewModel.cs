@@ -19,7 +19,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
   /// Dialog that downloads one device's data log, imports only records not already stored, and
   /// hands the new record IDs back when it is dismissed.
   /// </summary>
-  public class M1DatalogDownloadDialogViewModel : ViewModelBase
+  public class M1DatalogDownloadDialogViewModel : ViewModelBase, IModelDialogViewModel
   {
     private readonly IBluetoothModuleDeviceService _service;
     private readonly Action<bool, IEnumerable<Guid>> _onDismissed;

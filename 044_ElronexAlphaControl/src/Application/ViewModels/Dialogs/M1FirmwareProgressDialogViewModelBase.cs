@@ -15,7 +15,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
   /// Shared base for firmware progress dialogs. It subscribes to the updater's events in the
   /// constructor and never unsubscribes.
   /// </summary>
-  public abstract class M1FirmwareProgressDialogViewModelBase<T> : ViewModelBase
+  public abstract class M1FirmwareProgressDialogViewModelBase<T> : ViewModelBase, IModelDialogViewModel
     where T: IM1FirmwareUpdateService
   {
     public double UploadProgress { get; protected set; }
@@ -27,14 +27,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
     /// </summary>
     protected readonly IDictionary<M1BluetoothFirmwareFailureReason, string> _failureReasonStatusText = new Dictionary<M1BluetoothFirmwareFailureReason, string>
                                                                                                     {
-                                                                                                      {M1BluetoothFirmwareFailureReason.FailedToConnect, Resources.M1FirmwareStatus_CouldNotConnect},
-                                                                                                      {M1BluetoothFirmwareFailureReason.LostConnectionAfterReset, Resources.M1FirmwareStatus_DeviceFailedToRespond},
-                                                                                                      {M1BluetoothFirmwareFailureReason.InvalidName, Resources.M1FirmwareStatus_BadFile},
-                                                                                                      {M1BluetoothFirmwareFailureReason.FailedToMoveToBootloader, Resources.M1FirmwareStatus_DeviceFailedToRespond},
-                                                                                                      {M1BluetoothFirmwareFailureReason.Cancelled, Resources.M1FirmwareStatus_Cancelling},
-                                                                                                      {M1BluetoothFirmwareFailureReason.InvalidProtocol, Resources.M1FirmwareStatus_BadFile},
-                                                                                                      {M1BluetoothFirmwareFailureReason.WrongUpdate, Resources.M1FirmwareStatus_WrongUpdate},
-                                                                                                      {M1BluetoothFirmwareFailureReason.CouldNotProgram, Resources.M1FirmwareStatus_ProgrammingFailed},
+                                                                                                      {M1BluetoothFirmwareFailureReason.Could_Not_Connect_To_Device, Resources.M1FirmwareStatus_CouldNotConnect},
+                                                                                                      {M1BluetoothFirmwareFailureReason.Disconnected, Resources.M1FirmwareStatus_DeviceFailedToRespond},
+                                                                                                      {M1BluetoothFirmwareFailureReason.Could_Not_Read_Manifest, Resources.M1FirmwareStatus_BadFile},
+                                                                                                      {M1BluetoothFirmwareFailureReason.Could_Not_Connect_To_Service, Resources.M1FirmwareStatus_DeviceFailedToRespond},
+                                                                                                      {M1BluetoothFirmwareFailureReason.Firmware_Cancelled, Resources.M1FirmwareStatus_Cancelling},
+                                                                                                      {M1BluetoothFirmwareFailureReason.Not_Bluetooth_Update, Resources.M1FirmwareStatus_BadFile},
+                                                                                                      {M1BluetoothFirmwareFailureReason.Invalid_App_Version, Resources.M1FirmwareStatus_WrongUpdate},
+                                                                                                      {M1BluetoothFirmwareFailureReason.Programming_Failed, Resources.M1FirmwareStatus_ProgrammingFailed},
                                                                                                     };
 
     private string _statusText;

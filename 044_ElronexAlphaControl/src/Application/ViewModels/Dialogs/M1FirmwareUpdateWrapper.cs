@@ -102,50 +102,50 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
     private readonly IDictionary<M1BluetoothFirmwareFailureReason, string> _btFailureReasonTexts = new Dictionary<M1BluetoothFirmwareFailureReason, string>
                                                                                                      {
                                                                                                        {
-                                                                                                         M1BluetoothFirmwareFailureReason.Timedout,
+                                                                                                         M1BluetoothFirmwareFailureReason.Timed_Out,
                                                                                                          Resources.M1FirmwareStatus_TimedoutToService
                                                                                                          },
                                                                                                          {
-                                                                                                           M1BluetoothFirmwareFailureReason.InvalidName,
+                                                                                                           M1BluetoothFirmwareFailureReason.Could_Not_Read_Manifest,
                                                                                                            Resources.M1FirmwareStatus_BadFile
                                                                                                            },
                                                                                                            {
-                                                                                                             M1BluetoothFirmwareFailureReason.InvalidProtocol,
+                                                                                                             M1BluetoothFirmwareFailureReason.Not_Bluetooth_Update,
                                                                                                              Resources.M1FirmwareStatus_BadFile
                                                                                                              },
                                                                                                              {
-                                                                                                               M1BluetoothFirmwareFailureReason.WrongUpdate,
+                                                                                                               M1BluetoothFirmwareFailureReason.Invalid_App_Version,
                                                                                                                Resources.M1FirmwareStatus_WrongUpdate
                                                                                                                },
                                                                                                                {
-                                                                                                                 M1BluetoothFirmwareFailureReason.Cancelled,
+                                                                                                                 M1BluetoothFirmwareFailureReason.Firmware_Cancelled,
                                                                                                                  Resources.M1FirmwareStatus_Cancelling
                                                                                                                  },
                                                                                                                  {
-                                                                                                                   M1BluetoothFirmwareFailureReason.ExceptionWhileTransferringFirmware,
+                                                                                                                   M1BluetoothFirmwareFailureReason.Exception_While_Transferring,
                                                                                                                    Resources.M1FirmwareStatus_Cancelling
                                                                                                                    },
                                                                                                                    {
-                                                                                                                     M1BluetoothFirmwareFailureReason.FailedToMoveToBootloader,
+                                                                                                                     M1BluetoothFirmwareFailureReason.Could_Not_Connect_To_Service,
                                                                                                                      Resources.M1FirmwareStatus_DeviceFailedToRespond
                                                                                                                      },
                                                                                                                      {
-                                                                                                                       M1BluetoothFirmwareFailureReason.LostConnectionAfterReset,
+                                                                                                                       M1BluetoothFirmwareFailureReason.Disconnected,
                                                                                                                        Resources.M1FirmwareStatus_DeviceFailedToRespond
                                                                                                                        },
                                                                                                                        {
-                                                                                                                         M1BluetoothFirmwareFailureReason.FailedToConnect,
+                                                                                                                         M1BluetoothFirmwareFailureReason.Could_Not_Connect_To_Device,
                                                                                                                          Resources.M1FirmwareStatus_CouldNotConnect
                                                                                                                          },
                                                                                                                          {
-                                                                                                                           M1BluetoothFirmwareFailureReason.CouldNotProgram,
+                                                                                                                           M1BluetoothFirmwareFailureReason.Programming_Failed,
                                                                                                                            Resources.M1FirmwareStatus_ProgrammingFailed
                                                                                                                            },
                                                                                                                            {
-                                                                                                                             M1BluetoothFirmwareFailureReason.AlreadyUpToDate,
+                                                                                                                             M1BluetoothFirmwareFailureReason.Already_Up_To_Date,
                                                                                                                              Resources.M1FirmwareStatus_AlreadyUpToDate
                                                                                                                              },
-                                                                                                                             {M1BluetoothFirmwareFailureReason.BootloaderIncompatibleWithFirmware, Resources.M1FirmwareStatus_IncompatibleBootloader}
+                                                                                                                             {M1BluetoothFirmwareFailureReason.Invalid_Bootloader_Version, Resources.M1FirmwareStatus_IncompatibleBootloader}
                                                                                                    };
 
     protected readonly NLog.Logger Logger = NLogManager.GetLogger(typeof(M1FirmwareUpdateWrapper));
@@ -245,7 +245,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
 
     public bool WaitForReset
     {
-      get { return _resetStatus == M1BluetoothResetStatus.Waiting; }
+      get { return _resetStatus == M1BluetoothResetStatus.Reset_Waiting; }
     }
 
     public SolidColorBrush StatusColor
@@ -255,11 +255,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
         // Resetting is yellow, Fail red, Pass green, and any other state grey.
         switch (_resetStatus)
         {
-          case M1BluetoothResetStatus.Resetting:
+          case M1BluetoothResetStatus.Reset_Pending:
             return new SolidColorBrush(Color.FromArgb(0xff, 0xd8, 0xd8, 0));
-          case M1BluetoothResetStatus.Fail:
+          case M1BluetoothResetStatus.Reset_Failed:
             return new SolidColorBrush(Color.FromArgb(0xff, 0xff, 0, 0));
-          case M1BluetoothResetStatus.Pass:
+          case M1BluetoothResetStatus.Reset_Success:
             return new SolidColorBrush(Color.FromArgb(0xff, 0x00, 0x99, 0));
           default:
             return new SolidColorBrush(Color.FromArgb(0xff, 0x7f, 0x7f, 0x7f));
@@ -295,27 +295,27 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
           individualStatus.StatusText = GetUpdateStatusText(status);
         }
         // NONE marks a stage with nothing to program.
-        individualStatus.ValidForUpdate = status.type != M1FirmwareTransferRequest.FirmwareType.NONE;
+        individualStatus.ValidForUpdate = status.type != M1FirmwareTransferRequest.FirmwareType.FirmwareType_None;
         individualStatus.Type = status.type;
         // Types not listed leave the previous name unchanged. All three LRR variants share one
         // display name.
         switch (status.type)
         {
-          case M1FirmwareTransferRequest.FirmwareType.CM_DISPLAY_APPLICATION:
+          case M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Display_Application:
             individualStatus.Name = Resources.M1FirmwareType_CM_Display_Application;
             break;
-          case M1FirmwareTransferRequest.FirmwareType.CM_MAIN_APPLICATION:
+          case M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Main_Application:
             individualStatus.Name = Resources.M1FirmwareType_CM_Main_Application;
             break;
-          case M1FirmwareTransferRequest.FirmwareType.CM_DISPLAY_BOOTLOADER:
+          case M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Display_Bootloader:
             individualStatus.Name = Resources.M1FirmwareType_CM_Display_Bootloader;
             break;
-          case M1FirmwareTransferRequest.FirmwareType.CM_MAIN_BOOTLOADER:
+          case M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Main_Bootloader:
             individualStatus.Name = Resources.M1FirmwareType_CM_Main_Bootloader;
             break;
-          case M1FirmwareTransferRequest.FirmwareType.LRR_APPLICATION_ISIS:
-          case M1FirmwareTransferRequest.FirmwareType.LRR_APPLICATION_MSU:
-          case M1FirmwareTransferRequest.FirmwareType.LRR_APPLICATION_DIRECT_WIRED:
+          case M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application:
+          case M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application_UK:
+          case M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application_CSMA:
             individualStatus.Name = Resources.M1FirmwareType_LRR_Application;
             break;
         }

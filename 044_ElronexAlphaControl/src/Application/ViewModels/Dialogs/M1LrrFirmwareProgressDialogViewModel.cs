@@ -75,14 +75,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
 			StatusText = string.Empty
 		};
 
-		private readonly M1FirmwareTransferRequest.FirmwareType _newLrrType = M1FirmwareTransferRequest.FirmwareType.LRRFirmware_NAInternational;
+		private readonly M1FirmwareTransferRequest.FirmwareType _newLrrType = M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application_CSMA;
 
 		public M1LrrUpdateWrapper(IBlockableDevice model, M1BluetoothLrrUpdateService updater) : base(model, updater)
 		{
 			// Defaults to the NA/International LRR image, and only the USA region switches it.
-			if (updater._newRegionCode == ExtendedDeviceInfo.RegionCodeEnum.USA)
+			if (updater._newRegionCode == ExtendedDeviceInfo.RegionCodeEnum.REGION_OTHER)
 			{
-				_newLrrType = M1FirmwareTransferRequest.FirmwareType.LRRFirmware_USA;
+				_newLrrType = M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application;
 			}
 		}
 
@@ -92,7 +92,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
 		protected override bool IgnoreStatus(M1IndividualStatus status)
 		{
 			// N/A statuses
-			if (status.reason == M1BluetoothFirmwareFailureReason.LrrNotInstalledInM1)
+			if (status.reason == M1BluetoothFirmwareFailureReason.Lrr_Not_Installed)
 			{
 				return true;
 			}
@@ -107,12 +107,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
 		/// </summary>
 		public override void UpdateType(IEnumerable<M1IndividualStatus> statuses)
 		{
-			var main = Statuses.FirstOrDefault(s => s.Type == M1FirmwareTransferRequest.FirmwareType.MainApplication);
+			var main = Statuses.FirstOrDefault(s => s.Type == M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Main_Application);
 			if (main != null)
 			{
 				MainApplication = main;
 			}
-			var display = Statuses.FirstOrDefault(s => s.Type == M1FirmwareTransferRequest.FirmwareType.DisplayApplication);
+			var display = Statuses.FirstOrDefault(s => s.Type == M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Display_Application);
 			if (display != null)
 			{
 				DisplayApplication = display;

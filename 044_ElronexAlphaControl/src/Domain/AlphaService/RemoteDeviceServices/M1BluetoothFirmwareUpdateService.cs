@@ -77,7 +77,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
             // Connect call below still runs.
             if (string.IsNullOrEmpty(networkNode))
             {
-                ProgrammingFail(M1BluetoothFirmwareFailureReason.DeviceNotFound);
+                ProgrammingFail(M1BluetoothFirmwareFailureReason.Device_Not_Found);
             }
 
             Connect<M1BluetoothFirmwareProgramResponse>(startProgramming, networkNode,
@@ -88,7 +88,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                             if (response == null || e != null ||
                                 response.status != OperationStatus.Passed.AsM1OperationStatus())
                             {
-                                ProgrammingFail(M1BluetoothFirmwareFailureReason.DeviceFailed);
+                                ProgrammingFail(M1BluetoothFirmwareFailureReason.Device_Failed);
                                 return false;
                             }
 
@@ -103,7 +103,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                     device = new M1BluetoothDevice {address = device.Key.Address, addressAsLong = (ulong) device.Key.AddressAsLong, name = device.Key.Name}
                 };
             // A device that reports no region code is treated as US.
-            ExtendedDeviceInfo.RegionCodeEnum regionCode = device.Value.HasRegionCode ? device.Value.regionCode : ExtendedDeviceInfo.RegionCodeEnum.US;
+            ExtendedDeviceInfo.RegionCodeEnum regionCode = device.Value.HasRegionCode ? device.Value.regionCode : ExtendedDeviceInfo.RegionCodeEnum.REGION_OTHER;
             Logger.Warn(string.Format("AddDeviceItem {0} regionCode={1}", device.Key.Name, regionCode));
             foreach (var fileTransferItem in _transfers)
             {
@@ -111,14 +111,14 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                 {
                     // Master radio firmware is selected for US and UK. Modem firmware is selected
                     // for Europe, and the special master firmware only for AzSpecial.
-                    case M1FirmwareTransferRequest.FirmwareType.LrrMasterFirmware:
-                        AddMatchingFileNumbersItem(regionCode == ExtendedDeviceInfo.RegionCodeEnum.US || regionCode == ExtendedDeviceInfo.RegionCodeEnum.UK, regionCode, fileTransferItem, programTransmission);
+                    case M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application:
+                        AddMatchingFileNumbersItem(regionCode == ExtendedDeviceInfo.RegionCodeEnum.REGION_OTHER || regionCode == ExtendedDeviceInfo.RegionCodeEnum.REGION_UK, regionCode, fileTransferItem, programTransmission);
                         break;
-                    case M1FirmwareTransferRequest.FirmwareType.LrrModemFirmware:
-                        AddMatchingFileNumbersItem(regionCode == ExtendedDeviceInfo.RegionCodeEnum.Europe, regionCode, fileTransferItem, programTransmission);
+                    case M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application_CSMA:
+                        AddMatchingFileNumbersItem(regionCode == ExtendedDeviceInfo.RegionCodeEnum.REGION_EU_CSMA, regionCode, fileTransferItem, programTransmission);
                         break;
-                    case M1FirmwareTransferRequest.FirmwareType.LrrCameleonMasterFirmware:
-                        AddMatchingFileNumbersItem(regionCode == ExtendedDeviceInfo.RegionCodeEnum.AzSpecial, regionCode, fileTransferItem, programTransmission);
+                    case M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application_UK:
+                        AddMatchingFileNumbersItem(regionCode == ExtendedDeviceInfo.RegionCodeEnum.REGION_AUS, regionCode, fileTransferItem, programTransmission);
                         break;
                     // Firmware types without a region rule are always added for the device.
                     default:

@@ -102,7 +102,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
             // The failure is reported, but the Connect call below still runs with the empty node.
             if (string.IsNullOrEmpty(networkNode))
             {
-                ProgrammingFail(M1BluetoothFirmwareFailureReason.DeviceNotFound);
+                ProgrammingFail(M1BluetoothFirmwareFailureReason.Device_Not_Found);
             }
 
             Connect<M1BluetoothFirmwareProgramResponse>(startProgramming, networkNode,
@@ -114,7 +114,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                         if (response == null || e != null ||
                             response.status != OperationStatus.Passed.AsM1OperationStatus())
                         {
-                            ProgrammingFail(M1BluetoothFirmwareFailureReason.DeviceFailed);
+                            ProgrammingFail(M1BluetoothFirmwareFailureReason.Device_Failed);
                             return false;
                         }
 
@@ -138,14 +138,14 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                 {
                     // Unlike the full update, only US selects the master firmware here, so UK gets
                     // no master radio file on a region change.
-                    case M1FirmwareTransferRequest.FirmwareType.LrrMasterFirmware:
-                        AddMatchingFileNumbersItem(regionCode == ExtendedDeviceInfo.RegionCodeEnum.US , regionCode, fileTransferItem, programTransmission);
+                    case M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application:
+                        AddMatchingFileNumbersItem(regionCode == ExtendedDeviceInfo.RegionCodeEnum.REGION_OTHER , regionCode, fileTransferItem, programTransmission);
                         break;
-                    case M1FirmwareTransferRequest.FirmwareType.LrrCameleonMasterFirmware:
-                        AddMatchingFileNumbersItem(regionCode == ExtendedDeviceInfo.RegionCodeEnum.AzSpecial, regionCode, fileTransferItem, programTransmission);
+                    case M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application_UK:
+                        AddMatchingFileNumbersItem(regionCode == ExtendedDeviceInfo.RegionCodeEnum.REGION_AUS, regionCode, fileTransferItem, programTransmission);
                         break;
                     // Modem firmware is never sent on a region change, even for Europe.
-                    case M1FirmwareTransferRequest.FirmwareType.LrrModemFirmware:
+                    case M1FirmwareTransferRequest.FirmwareType.FirmwareType_LRR_Application_CSMA:
                         // do not add this file for update on LRR
                         break;
                     default:

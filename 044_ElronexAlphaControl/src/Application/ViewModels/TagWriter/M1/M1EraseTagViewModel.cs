@@ -96,7 +96,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
             {
                 return _transponderInfo != null &&
                     _transponderInfo.TransponderType.IsIn(
-                        TransponderType.I_CODE_SLIx, TransponderType.ISO15693);
+                        TransponderType.CodeSl2, TransponderType.ISO15693);
             }
         }
 

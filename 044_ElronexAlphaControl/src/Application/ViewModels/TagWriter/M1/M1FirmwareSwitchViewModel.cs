@@ -58,10 +58,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
             {
                 switch (CurrentRegionCode)
                 {
-                    case ExtendedDeviceInfo.RegionCodeEnum.Eu:
-                        return ExtendedDeviceInfo.RegionCodeEnum.Na;
-                    case ExtendedDeviceInfo.RegionCodeEnum.Na:
-                        return ExtendedDeviceInfo.RegionCodeEnum.Eu;
+                    case ExtendedDeviceInfo.RegionCodeEnum.REGION_EU_CSMA:
+                        return ExtendedDeviceInfo.RegionCodeEnum.REGION_OTHER;
+                    case ExtendedDeviceInfo.RegionCodeEnum.REGION_OTHER:
+                        return ExtendedDeviceInfo.RegionCodeEnum.REGION_EU_CSMA;
                     default:
                         return CurrentRegionCode;
                 }

@@ -271,7 +271,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
 	            Execute.OnUIThread(() =>
 	            {
 		            // Only a broken pipe disables reading; other device errors are ignored here.
-		            if (e.ErrorCode == LsDeviceErrorCode.M1_BROKEN_PIPE)
+		            if (e.ErrorCode == Elronex.Device.TagWriter.Messages.TagWriterDeviceResponse.ErrorCode.TAGWRITER_ERROR)
 		            {
                             CanRead = false;
                             NotifyOfPropertyChange(() => CanRead);
@@ -289,7 +289,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
                 ? new Transponder(args.Response.id)
                 : null;
 
-            CanRead = (transponder != null) && transponder.TransponderType.IsIn(TransponderType.ISO15693, TransponderType.M1);
+            CanRead = (transponder != null) && transponder.TransponderType.IsIn(TransponderType.ISO15693, TransponderType.CodeSl2);
             // Remembered so a later failed read can show the tally-specific unknown-tag text.
             _isTally = transponder != null && transponder.TransponderType == TransponderType.ISO15693;
             NotifyOfPropertyChange(() => CanRead);

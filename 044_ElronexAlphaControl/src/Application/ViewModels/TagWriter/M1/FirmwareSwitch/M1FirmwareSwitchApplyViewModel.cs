@@ -44,9 +44,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.FirmwareSwitc
             // Eu devices currently run TDMA and go to CSMA; Na devices run CSMA and go to TDMA.
             switch (regionCode)
             {
-                case ExtendedDeviceInfo.RegionCodeEnum.Eu:
+                case ExtendedDeviceInfo.RegionCodeEnum.REGION_EU_CSMA:
                     return String.Format(Resources.M1FirmwareSwitchStep4Description, Resources.M1ProtocolTDMA, Resources.M1ProtocolCSMA);
-                case ExtendedDeviceInfo.RegionCodeEnum.Na:
+                case ExtendedDeviceInfo.RegionCodeEnum.REGION_OTHER:
                     return String.Format(Resources.M1FirmwareSwitchStep4Description, Resources.M1ProtocolCSMA, Resources.M1ProtocolTDMA);
 
             }

@@ -51,7 +51,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.FirmwareSwitc
             {
                 // No device selected blocks moving on regardless of region.
                 if (selectedDevice == null) return false;
-                return regionCode == ExtendedDeviceInfo.RegionCodeEnum.Eu || regionCode == ExtendedDeviceInfo.RegionCodeEnum.Na;
+                return regionCode == ExtendedDeviceInfo.RegionCodeEnum.REGION_EU_CSMA || regionCode == ExtendedDeviceInfo.RegionCodeEnum.REGION_OTHER;
             }
         }
 
@@ -105,13 +105,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.FirmwareSwitc
         {
             switch (regionCode)
             {
-                case ExtendedDeviceInfo.RegionCodeEnum.Eu:
-                case ExtendedDeviceInfo.RegionCodeEnum.Na:
+                case ExtendedDeviceInfo.RegionCodeEnum.REGION_EU_CSMA:
+                case ExtendedDeviceInfo.RegionCodeEnum.REGION_OTHER:
                     base.Next();
                     return;
                 // Uk and Au units cannot switch protocol, so an error is shown and the step stays.
-                case ExtendedDeviceInfo.RegionCodeEnum.Uk:
-                case ExtendedDeviceInfo.RegionCodeEnum.Au:
+                case ExtendedDeviceInfo.RegionCodeEnum.REGION_UK:
+                case ExtendedDeviceInfo.RegionCodeEnum.REGION_AUS:
                     ServiceLocator.Resolve<ICoRoutineFactory>().ErrorDialog(Resources.M1ProtocolSwitchIncompatible).Execute();
                     return;
                 default:
@@ -135,16 +135,16 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.FirmwareSwitc
             Logger.Info(String.Format("M1FirmwareSwitchSelectSourceViewModel handle regionCode {0} with selected {1}",regionCode, this.selectedDevice));
             switch (regionCode)
             {
-                case ExtendedDeviceInfo.RegionCodeEnum.Eu:
+                case ExtendedDeviceInfo.RegionCodeEnum.REGION_EU_CSMA:
                     CurrentFirmwareType = String.Format(Resources.M1FirmwareSwitchStep2FirmwareType, Resources.M1ProtocolTDMA);
                     NextAction = Resources.M1ProtocolSwitchToCSMA;
                     break;
-                case ExtendedDeviceInfo.RegionCodeEnum.Na:
+                case ExtendedDeviceInfo.RegionCodeEnum.REGION_OTHER:
                     CurrentFirmwareType = String.Format(Resources.M1FirmwareSwitchStep2FirmwareType, Resources.M1ProtocolCSMA);
                     NextAction = Resources.M1ProtocolSwitchToTDMA;
                     break;
-                case ExtendedDeviceInfo.RegionCodeEnum.Uk:
-                case ExtendedDeviceInfo.RegionCodeEnum.Au:
+                case ExtendedDeviceInfo.RegionCodeEnum.REGION_UK:
+                case ExtendedDeviceInfo.RegionCodeEnum.REGION_AUS:
                     CurrentFirmwareType = Resources.M1ProtocolSwitchNoUpdate;
                     NextAction = Resources.M1ProtocolSwitchIncompatible;
                     break;

@@ -33,12 +33,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.PersonnelTags
                     {
                         if (args.PropertyName.Equals("HasErrors"))
                         {
-                            CanWrite = _transponderInfo != null && _transponderInfo.TransponderType == TransponderType.IAI_M1 && !Personnel.HasErrors;
+                            CanWrite = _transponderInfo != null && _transponderInfo.TransponderType == TransponderType.CodeSl2 && !Personnel.HasErrors;
                         }
                     };
                 // Recomputed here because replacing the model can change HasErrors without raising
                 // a PropertyChanged on the new instance.
-                CanWrite = _transponderInfo != null && _transponderInfo.TransponderType == TransponderType.IAI_M1 && !Personnel.HasErrors;
+                CanWrite = _transponderInfo != null && _transponderInfo.TransponderType == TransponderType.CodeSl2 && !Personnel.HasErrors;
             }
         }
 

@@ -40,7 +40,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.PersonnelTags
                 _selectedRecord = value;
                 // A record can be written only to an attached M1 tag, and only while one is
                 // selected.
-                CanWrite = _transponderInfo != null && _transponderInfo.TransponderType == TransponderType.IAI_M1 &&
+                CanWrite = _transponderInfo != null && _transponderInfo.TransponderType == TransponderType.CodeSl2 &&
                            _selectedRecord != null;
                 NotifyOfPropertyChange(() => SelectedRecord);
             }

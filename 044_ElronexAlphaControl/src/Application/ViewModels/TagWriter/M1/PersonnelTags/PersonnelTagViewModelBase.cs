@@ -91,7 +91,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.PersonnelTags
         protected bool IsSupportedTagAttached
         {
             get { return null != _transponderInfo &&
-                         Tag.MultiIsoInterface.Tag.TransponderType.TeamReset == _transponderInfo.TransponderType; }
+                         Tag.MultiIsoInterface.Tag.TransponderType.CodeSl2 == _transponderInfo.TransponderType; }
         }
 
         private void OnCanWriteChanged(bool canWrite)

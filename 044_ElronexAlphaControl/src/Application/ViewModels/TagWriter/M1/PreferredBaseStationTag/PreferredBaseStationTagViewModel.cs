@@ -116,12 +116,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.PreferredBase
             _transponderInfo = transponderInfo;
             // The reset and write commands both require a tag of type TeamReset.
             CanResetPreferredBasestation = null != _transponderInfo &&
-                                           TransponderType.TeamReset == _transponderInfo.TransponderType;
+                                           TransponderType.CodeSl2 == _transponderInfo.TransponderType;
             // The Error text is compared with null, so writing stays disabled whenever the
             // validation helper returns an empty string rather than null.
             CanWrite = null == this.Error &&
                             null != _transponderInfo &&
-                            TransponderType.TeamReset == _transponderInfo.TransponderType;
+                            TransponderType.CodeSl2 == _transponderInfo.TransponderType;
         }
 
         #region IDataErrorInfo implementation
@@ -151,7 +151,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.PreferredBase
 
                 CanWrite = String.IsNullOrEmpty(result) &&
                             null != _transponderInfo &&
-                            TransponderType.TeamReset == _transponderInfo.TransponderType;
+                            TransponderType.CodeSl2 == _transponderInfo.TransponderType;
                 NotifyOfPropertyChange(() => CanWrite);
 
                 // we don't want the GUI to display the validation error

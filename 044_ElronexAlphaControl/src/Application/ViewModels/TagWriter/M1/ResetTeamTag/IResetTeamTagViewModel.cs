@@ -105,7 +105,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.ResetTeamTag
         public void OnTagWriterStateChanged(ITransponderInfo transponderInfo)
         {
             CanResetTeamTag = null != transponderInfo &&
-                              TransponderType.TeamReset == transponderInfo.TransponderType;
+                              TransponderType.CodeSl2 == transponderInfo.TransponderType;
         }
     }
 }

@@ -115,7 +115,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.TallyTag
                 // Writing needs a tally tag on the reader and a serial number with no validation
                 // error.
                 CanWrite = null != _transponderInfo &&
-                           TransponderType.TagTallynumberSeven == _transponderInfo.TransponderType &&
+                           TransponderType.ISO15693 == _transponderInfo.TransponderType &&
                            String.IsNullOrEmpty(result);
                 NotifyOfPropertyChange(() => CanWrite);
 
@@ -160,7 +160,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.TallyTag
             // The Error text is compared with null, so this stays false whenever the validation
             // helper returns an empty string rather than null.
             CanWrite = null != _transponderInfo &&
-                           TransponderType.TagTallynumberSeven == _transponderInfo.TransponderType &&
+                           TransponderType.ISO15693 == _transponderInfo.TransponderType &&
                            null == this.Error;
         }
 
