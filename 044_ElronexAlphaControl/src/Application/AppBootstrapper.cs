@@ -182,7 +182,7 @@ namespace Elronex.AlphaControl.Application
                     ServiceLocator.Instance.Remove<ITelemetryIncident>();
                     ServiceLocator.Instance.Add<ITelemetryIncident>(incidentService);
 
-                    return new TelemetryService(
+                    return new Domain.AlphaService.TelemetryService(
                         settings, 
                         new TelemetryDatabaseShim(incidentService),
                         CreateTelemetryNodeInfo());
@@ -203,7 +203,7 @@ namespace Elronex.AlphaControl.Application
                     ServiceLocator.Instance.Remove<ITelemetryIncident>();
                     ServiceLocator.Instance.Add<ITelemetryIncident>(incidentService);
 
-                    return new TelemetryServiceReplay(
+                    return new Domain.AlphaService.TelemetryServiceReplay(
                         settings, 
                         new TelemetryDatabaseShim(incidentService),
                         CreateTelemetryNodeInfo());

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Elronex.Library.Extensions;
 using System.Collections.Specialized;
 using Caliburn.Micro;
+using Elronex.AlphaControl.Foundation.Extensions;
 using Elronex.A2.Core.Telemetry;
 using Elronex.AlphaService.Telemetry;
 using Elronex.AlphaService.Telemetry.Helper;

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Collections.Specialized;
 using Caliburn.Micro;
+using Elronex.AlphaControl.Foundation.Extensions;
 using Elronex.A2.Core.Telemetry;
 using Elronex.AlphaService.Telemetry;
 using Elronex.AlphaService.Telemetry.Devices;
@@ -23,7 +24,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService
             : base(settings, telemetryDatabaseShim, telemetryNodeInfo)
         {
             // Replay starts by showing every device in the monitoring sector, not a narrower view.
-            MonitoringFilter.FilterType = ViewStateType.AllDevicesInMonitoringSector;
+            MonitoringFilter.FilterType = ViewStateType.NoFiltering;
         }
 
         public TelemetryServiceReplay(ITelemetryServiceSettings settings, ITelemetryDatabaseShim telemetryDatabaseShim,
@@ -32,7 +33,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService
         {
             // Keeps the same starting filter as the constructor without a service bus, so both
             // paths start out alike.
-            MonitoringFilter.FilterType = ViewStateType.AllDevicesInMonitoringSector;
+            MonitoringFilter.FilterType = ViewStateType.NoFiltering;
         }
 
         /// <summary>
