@@ -223,12 +223,12 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             {
                 if (!item.HasPurpose) continue;
 
-                if(item.purpose == DatalogEvent.Purpose.DataErrorEvent)
+                if(item.purpose == DatalogEvent.Purpose.PURPOSE_EQUIP_FAULT)
                 {
                     OpenCloseAlarm(s.ErrorAlarm, DatalogViewModel.AlarmTypes.ErrorAlarm, item);
                 }
 
-                if (item.purpose == DatalogEvent.Purpose.LcdTemperatureEvent)
+                if (item.purpose == DatalogEvent.Purpose.PURPOSE_OPERATIONAL_LIMIT)
                 {
                     OpenCloseAlarm(s.LcdTempAlarm, DatalogViewModel.AlarmTypes.LcdTempAlarm, item);
                 }
@@ -240,7 +240,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             var sts = new List<TimeValue>();
             if (s.BottleSize != null)
             {
-                var p = session.Config.sensorInfo.FirstOrDefault(sensor => sensor.sensor.Equals(ELRONEX.Sensor.SensorInfo.SensorType.Pressure));
+                var p = session.Config.sensorInfo.FirstOrDefault(sensor => sensor.sensor.Equals(ELRONEX.Sensor.SensorInfo.SensorType.SENSOR_PRESSURE));
                 if (p != null)
                 {
                     double lastPressure = 0;
@@ -336,7 +336,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             Pressure warningThreshold = Pressure.MinValue;
             foreach (var item in session.Config.sensorInfo)
             {
-                if (item.sensor == ELRONEX.Sensor.SensorInfo.SensorType.Pressure)
+                if (item.sensor == ELRONEX.Sensor.SensorInfo.SensorType.SENSOR_PRESSURE)
                 {
                     var sensorFullscalePsi = item.fullScale;
 
@@ -387,7 +387,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
 
             var currentEventState = new Dictionary<DatalogEvent.AlarmPriority, EventData>();
             // This maps each priority in use to its alarm type and target list. Priorities 3 and 2
-            // are always present, and 1 and 0 only under GER compliance.
+            // are always present, and 1 and 0 only under EN compliance.
             var alarmPrioTypeMappings1 = new Dictionary<DatalogEvent.AlarmPriority, Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>>();
 
             InitializeSetPressureAlarmEvents(alarmPriosUsed, s, alarmPrioTypeMappings1, currentEventState, graphsOpened);
@@ -413,9 +413,9 @@ namespace Elronex.AlphaControl.Business_Infrastructure
 
                 // A SetMode at any priority opens that priority and closes the others, so only one
                 // pressure level is shown as active at once.
-                if (currentEventState.Any(x => x.Value.Event != null && x.Value.Event.purpose == DatalogEvent.Purpose.SetMode))
+                if (currentEventState.Any(x => x.Value.Event != null && x.Value.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON))
                 {
-                    var kvp = currentEventState.First(x => x.Value.Event != null && x.Value.Event.purpose == DatalogEvent.Purpose.SetMode);
+                    var kvp = currentEventState.First(x => x.Value.Event != null && x.Value.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON);
                     CloseOtherOpenedEventGraphs(kvp.Value, alarmPriosUsed, graphsOpened, alarmPrioTypeMappings1);
 
                     graphsOpened[kvp.Key] = OpenCloseAlarm(alarmPrioTypeMappings1[kvp.Value.Event.alarmPriority].Item2, alarmPrioTypeMappings1[kvp.Value.Event.alarmPriority].Item1, kvp.Value, true);
@@ -439,19 +439,19 @@ namespace Elronex.AlphaControl.Business_Infrastructure
 
         private static List<DatalogEvent.AlarmPriority> GetUsedAlarmPriorities()
         {
-            // GER compliance adds priorities 1 and 0 (the remaining-pressure bands) to the two
+            // EN compliance adds priorities 1 and 0 (the remaining-pressure bands) to the two
             // always tracked.
             var compliance = ServiceLocator.Instance.Resolve<IGlobalSettingMapper>().PressureThresholdCompliance
-                .Equals(PressureThresholdCompliance.GER);
+                .Equals(PressureThresholdCompliance.En);
 
             var alarmPriosUsed = new List<DatalogEvent.AlarmPriority>
             {
-                DatalogEvent.AlarmPriority.AlarmPriority3, DatalogEvent.AlarmPriority.AlarmPriority2
+                DatalogEvent.AlarmPriority.ALARM_PRIORITY_ALARM, DatalogEvent.AlarmPriority.ALARM_PRIORITY_WARNING
             };
             if (compliance)
             {
-                alarmPriosUsed.Add(DatalogEvent.AlarmPriority.AlarmPriority1);
-                alarmPriosUsed.Add(DatalogEvent.AlarmPriority.AlarmPriority0);
+                alarmPriosUsed.Add(DatalogEvent.AlarmPriority.ALARM_PRIORITY_CAUTION);
+                alarmPriosUsed.Add(DatalogEvent.AlarmPriority.ALARM_PRIORITY_NONE);
             }
 
             return alarmPriosUsed;
@@ -461,10 +461,10 @@ namespace Elronex.AlphaControl.Business_Infrastructure
         {
             var alarmPrioMappings1 = new Dictionary<DatalogEvent.AlarmPriority, Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>>
             {
-                { DatalogEvent.AlarmPriority.AlarmPriority3, new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.LowAirAlarm, s.LowAirAlarm)},
-                { DatalogEvent.AlarmPriority.AlarmPriority2, new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.MediumPressureAlarm, s.MediumPressureAlarm)},
-                { DatalogEvent.AlarmPriority.AlarmPriority1,  new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.RemainingPressureBelow75Percent, s.RemainingPressureBelow75Percent)},
-                { DatalogEvent.AlarmPriority.AlarmPriority0,  new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.RemainingPressureOver75Percent, s.RemainingPressureOver75Percent)},
+                { DatalogEvent.AlarmPriority.ALARM_PRIORITY_ALARM, new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.LowAirAlarm, s.LowAirAlarm)},
+                { DatalogEvent.AlarmPriority.ALARM_PRIORITY_WARNING, new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.MediumPressureAlarm, s.MediumPressureAlarm)},
+                { DatalogEvent.AlarmPriority.ALARM_PRIORITY_CAUTION,  new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.RemainingPressureBelow75Percent, s.RemainingPressureBelow75Percent)},
+                { DatalogEvent.AlarmPriority.ALARM_PRIORITY_NONE,  new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.RemainingPressureOver75Percent, s.RemainingPressureOver75Percent)},
             };
             foreach (var item in alarmPriosUsed)
             {
@@ -501,11 +501,11 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             {
                 // SetMode opens the alarm and either clear purpose closes it. Other purposes are
                 // ignored.
-                if (datalogEvent.Event.purpose == DatalogEvent.Purpose.SetMode)
+                if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON)
                 {
                     finishAlarm = OpenCloseAlarm(s.PressureDropAlarm, DatalogViewModel.AlarmTypes.PressureDropAlarm, datalogEvent, true);
                 }
-                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.ClearAlarm_InactiveMode || datalogEvent.Event.purpose == DatalogEvent.Purpose.ClearAlarm_AlarmNotDisabled)
+                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_OFF || datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_ALARM_RESET)
                 {
                     finishAlarm = OpenCloseAlarm(s.PressureDropAlarm, DatalogViewModel.AlarmTypes.PressureDropAlarm, datalogEvent, false);
                 }
@@ -522,15 +522,15 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             var finishEvaConfirmLog = false;
             foreach (var datalogEvent in session.EvacuationEvents.Events)
             {
-                if (datalogEvent.Event.purpose == DatalogEvent.Purpose.EvacuationStart)
+                if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_ON)
                 {
                     finishEvaLog = OpenCloseAlarm(s.Evacuation, DatalogViewModel.AlarmTypes.EvacuationAlarm, datalogEvent, true);
                 }
-                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.EvacuationConfirmedStart)
+                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_ACKNOWLEDGED)
                 {
                     finishEvaConfirmLog = OpenCloseAlarm(s.EvacConfirm, DatalogViewModel.AlarmTypes.EvacConfirmedAlarm, datalogEvent, true);
                 }
-                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.EvacuationEnd)
+                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_OFF)
                 {
                     // An evacuation end closes only the segments that are currently open, so an
                     // end without a start adds nothing.
@@ -558,7 +558,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
         {
             // A low-battery notification never clears. Each one is drawn from its time to the
             // session end.
-            foreach (var datalogEvent in session.BatteryEvents.Events.Where(x => x.Event.purpose == DatalogEvent.Purpose.LowBateryNotification))
+            foreach (var datalogEvent in session.BatteryEvents.Events.Where(x => x.Event.purpose == DatalogEvent.Purpose.PURPOSE_BATTERY_LOW))
             {
                 OpenAlarmToFinish(s.LowBattery, DatalogViewModel.AlarmTypes.BatteryAlarm, datalogEvent, session);
             }
@@ -569,11 +569,11 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             var finishAlarm = false;
             foreach (var datalogEvent in session.TemperatureEvents.Events)
             {
-                if (datalogEvent.Event.purpose == DatalogEvent.Purpose.SetMode)
+                if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON)
                 {
                     finishAlarm = OpenCloseAlarm(s.TemperatureAlarm, DatalogViewModel.AlarmTypes.TemperatureAlarm, datalogEvent, true);
                 }
-                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.ClearAlarm_InactiveMode || datalogEvent.Event.purpose == DatalogEvent.Purpose.ClearAlarm_AlarmNotDisabled)
+                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_OFF || datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_ALARM_RESET)
                 {
                     finishAlarm = OpenCloseAlarm(s.TemperatureAlarm, DatalogViewModel.AlarmTypes.TemperatureAlarm, datalogEvent, false);
                 }
@@ -593,7 +593,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             {
                 // A priority 3 SetMode is the full motion alarm. It first closes an open pre-alarm
                 // so the two do not overlap.
-                if (datalogEvent.Event.purpose == DatalogEvent.Purpose.SetMode && datalogEvent.Event.alarmPriority == DatalogEvent.AlarmPriority.AlarmPriority3)
+                if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON && datalogEvent.Event.alarmPriority == DatalogEvent.AlarmPriority.ALARM_PRIORITY_ALARM)
                 {
                     if (finishPreMotionAlarm)
                     {
@@ -602,7 +602,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
 
                     finishMotionAlarm = OpenCloseAlarm(s.MotionAlarm, DatalogViewModel.AlarmTypes.MotionAlarm, datalogEvent, true);
                 }
-                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.ClearAlarm_AlarmNotDisabled)
+                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_ALARM_RESET)
                 {
                     if (finishPreMotionAlarm)
                     {
@@ -618,7 +618,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
                     // After a clear the full motion alarm is never finished at session end.
                     finishMotionAlarm = false;
                 }
-                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.SetMode && datalogEvent.Event.alarmPriority == DatalogEvent.AlarmPriority.AlarmPriority2)
+                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON && datalogEvent.Event.alarmPriority == DatalogEvent.AlarmPriority.ALARM_PRIORITY_WARNING)
                 {
                     // took special care of the overlapping
                     finishPreMotionAlarm = OpenCloseAlarm(s.MotionPreAlarm, DatalogViewModel.AlarmTypes.MotionPreAlarm, datalogEvent, true);
@@ -640,11 +640,11 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             var finishAlarm = false;
             foreach (var datalogEvent in session.ManualAlarmEvents.Events)
             {
-                if (datalogEvent.Event.purpose == DatalogEvent.Purpose.SetMode)
+                if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON)
                 {
                     finishAlarm = OpenCloseAlarm(s.ManualAlarm, DatalogViewModel.AlarmTypes.ManualAlarm, datalogEvent, true);
                 }
-                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.ClearAlarm_InactiveMode || datalogEvent.Event.purpose == DatalogEvent.Purpose.ClearAlarm_AlarmNotDisabled)
+                else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_OFF || datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_ALARM_RESET)
                 {
                     finishAlarm = OpenCloseAlarm(s.ManualAlarm, DatalogViewModel.AlarmTypes.ManualAlarm, datalogEvent, false);
                 }

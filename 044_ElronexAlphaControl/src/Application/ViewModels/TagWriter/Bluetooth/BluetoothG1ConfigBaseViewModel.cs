@@ -378,8 +378,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
                     if (result.status.AsOperationStatus().Equals(OperationStatus.Passed))
                     {
                         // The configuration read over Bluetooth is wrapped as a single Config
-                        // record in a Zone_0 tag, so the same tag view model can display it.
-                        var tagContents = new G1TagContents {tagType = G1TagContents.TagType.Zone_0};
+                        // record in a SystemConfiguration tag, so the same tag view model can display it.
+                        var tagContents = new G1TagContents {tagType = G1TagContents.TagType.SystemConfiguration};
                         tagContents.records.Add(new G1TagRecord
                         {
                             messageType = G1TagRecord.MessageType.CONFIGURATION_MSG,
@@ -417,9 +417,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
                     (_bluetoothWorking))
                     return;
 
-                // Only Zone_0 tags are sent. The last Config record is the one written, and
+                // Only SystemConfiguration tags are sent. The last Config record is the one written, and
                 // nothing is sent if there is none.
-                if (configToWrite.tagType != G1TagContents.TagType.Zone_0) return;
+                if (configToWrite.tagType != G1TagContents.TagType.SystemConfiguration) return;
 
                 var serializedMessage = configToWrite.records.Where(record => record.messageType == G1TagRecord.MessageType.CONFIGURATION_MSG).Select(record => record.serializedMessage).LastOrDefault();
                 if (serializedMessage == null) return;

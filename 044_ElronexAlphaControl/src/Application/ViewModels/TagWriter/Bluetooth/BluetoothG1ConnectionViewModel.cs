@@ -218,9 +218,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
             if (SelectedDevice == null) yield break;
 
             BottleSize cylinder = null;
-            // A cylinder size is asked for only under CsaZ94 pressure compliance. If the dialog is
+            // A cylinder size is asked for only under NFPA pressure compliance. If the dialog is
             // cancelled, the result is null and the download is skipped.
-            if ((ServiceLocator.Instance.Resolve<IGlobalSettingMapper>()).PressureThresholdCompliance.Equals(PressureThresholdCompliance.CsaZ94))
+            if ((ServiceLocator.Instance.Resolve<IGlobalSettingMapper>()).PressureThresholdCompliance.Equals(PressureThresholdCompliance.Nfpa))
             {
                 var selectCylinderSizeRoutine = new G1DatalogSelectCylinderSizeDialogRoutine();
                 yield return selectCylinderSizeRoutine;
