@@ -11,11 +11,13 @@ namespace Elronex.AlphaControl.Presentation.Views
     public partial class LogInView : UserControl
     {
         /// <summary>
-        /// Code-behind only loads the XAML; login behaviour is bound through the view model.
+        /// Loads the XAML; a PasswordBox cannot be bound, so its value is handed to the view model's
+        /// Password, which the login reads.
         /// </summary>
         public LogInView()
         {
             InitializeComponent();
+            Password.PasswordChanged += (sender, args) => ((LogInViewModel)DataContext).Password = Password.Password;
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using Elronex.AlphaControl.Application.ViewModels;
+using Elronex.AlphaControl.Application.ViewModels.Settings.UserAdministration;
 
 namespace Elronex.AlphaControl.Presentation.Views.Settings.UserAdministration
 {
@@ -13,6 +14,9 @@ namespace Elronex.AlphaControl.Presentation.Views.Settings.UserAdministration
         public MyAccountView()
         {
             InitializeComponent();
+            // A PasswordBox cannot be bound: its value is handed to the properties the password save reads.
+            pswdbxPassword.PasswordChanged += (sender, args) => ((MyAccountViewModel)DataContext).NewPassword = pswdbxPassword.Password;
+            pswdbxConfirmPassword.PasswordChanged += (sender, args) => ((MyAccountViewModel)DataContext).ConfirmedPassword = pswdbxConfirmPassword.Password;
         }
 
         #endregion Constructors 
