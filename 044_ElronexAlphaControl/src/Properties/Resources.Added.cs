@@ -12,5 +12,45 @@ namespace Elronex.AlphaControl.Properties
                 return ResourceManager.GetString("SettingsSystemTagWriterSelectionDescription", resourceCulture);
             }
         }
+
+        internal static string FileImportDatalog
+        {
+            get
+            {
+                return ResourceManager.GetString("FileImportDatalog", resourceCulture);
+            }
+        }
+
+        internal static string EmptyDatalogMessage
+        {
+            get
+            {
+                return ResourceManager.GetString("EmptyDatalogMessage", resourceCulture);
+            }
+        }
+
+        internal static string EmptyDatalogTitle
+        {
+            get
+            {
+                return ResourceManager.GetString("EmptyDatalogTitle", resourceCulture);
+            }
+        }
+
+        internal static string FilteredDatalogImportAllLogExists
+        {
+            get
+            {
+                return ResourceManager.GetString("FilteredDatalogImportAllLogExists", resourceCulture);
+            }
+        }
+
+        internal static string FilteredDatalogImportSomeLogExists
+        {
+            get
+            {
+                return ResourceManager.GetString("FilteredDatalogImportSomeLogExists", resourceCulture);
+            }
+        }
     }
 }

@@ -242,12 +242,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
                         var imported = 0;
                         try
                         {
-                            using (var repository = ServiceLocator.Instance.Resolve<IDatabaseRepositoryFactory>().CreateDatalogRepository())
+                            using (var repository = ServiceLocator.Instance.Resolve<IDatabaseRepositoryFactory>().CreateDatabaseRepository<DatalogRecord>())
                             {
                                 foreach (var l in logs)
                                 {
                                     total += 1;
-                                    var existing = repository.Select().FirstOrDefault(x =>
+                                    var existing = repository.SelectAll().FirstOrDefault(x =>
                                         x.SerialNumber == l.InternalSerialNumber &&
                                         x.StartOfRecord.Date == l.StartDate.Date &&
                                         x.StartOfRecord.TimeOfDay == l.StartDate.TimeOfDay) == null;
@@ -256,7 +256,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
                                         if (l.Bytes != null)
                                         {
                                             imported += 1;
-                                            repository.Add(ConvertLogToDatalogRecord(l));
+                                            repository.Insert(ConvertLogToDatalogRecord(l));
                                         }
 
                                     }
@@ -478,7 +478,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
                     break;
                 case ".g1log":
                     var settings = ServiceLocator.Instance.Resolve<IGlobalSettingMapper>();
-                    if (settings.PressureThresholdCompliance.Equals(PressureThresholdCompliance.Cylinder))
+                    if (settings.PressureThresholdCompliance.Equals(PressureThresholdCompliance.Nfpa))
                     {
                         defaultBottle = GetDefaultBottleSize();
                         if (defaultBottle == null)

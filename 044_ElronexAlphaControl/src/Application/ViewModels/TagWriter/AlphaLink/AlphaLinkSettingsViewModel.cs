@@ -160,14 +160,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 			record.TemperatureUnit = _temperatureScale;
 			record.TemperatureWarningTopLevel = AlarmTemperature;
 			record.TemperatureWarningBottomLevel = AlarmTemperatureMin;
-			record.IsCalculateToZero = PressurePoint == AlphaScoutGetSettingsResponse.CalcPressurePoint.Zero;
-			record.IsLastingTime24Hours = LastingTime == AlphaScoutGetSettingsResponse.LastingTime.Hour8;
+			record.IsCalculateToZero = PressurePoint == AlphaScoutGetSettingsResponse.CalcPressurePoint.CalcToZeroPSI;
+			record.IsLastingTime24Hours = LastingTime == AlphaScoutGetSettingsResponse.LastingTime.Forever;
 			record.IsAutoSleepEnabled = IsAutoSleepEnabled;
 			record.IsDefaultDisplayRemainingTime = IsDefaultDisplay;
 			record.IsPairingTagRequired = IsPairingTagRequired;
 
 			//Search for self test data
-			using (var repository = new AlphaService.Database.DatabaseRepository<AlphaService.Database.AlphaScoutSelfTestHistory>(doVacuum: true, writeLog: true, detectChanges: true))
+			using (var repository = new AlphaService.Database.DatabaseRepository<AlphaService.Database.AlphaScoutSelfTestHistory>(true, true, true))
 			{
 				var serialNumber = record.AlphaScoutSerialNumber.ToString();
 
@@ -259,11 +259,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 			{
 				switch (_cylinderType)
 				{
-					case AlphaScoutGetSettingsResponse.CylinderType.LowPressure:
+					case AlphaScoutGetSettingsResponse.CylinderType.LP:
 						return AlphaLinkSettingsCylinderType.LowPressure;
-					case AlphaScoutGetSettingsResponse.CylinderType.MediumPressure:
+					case AlphaScoutGetSettingsResponse.CylinderType.MP:
 						return AlphaLinkSettingsCylinderType.MediumPressure;
-					case AlphaScoutGetSettingsResponse.CylinderType.HighPressure:
+					case AlphaScoutGetSettingsResponse.CylinderType.HP:
 					default:
 						return AlphaLinkSettingsCylinderType.HighPressure;
 				}
@@ -273,13 +273,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 				switch (value)
 				{
 					case AlphaLinkSettingsCylinderType.LowPressure:
-						_cylinderType = AlphaScoutGetSettingsResponse.CylinderType.LowPressure;
+						_cylinderType = AlphaScoutGetSettingsResponse.CylinderType.LP;
 						break;
 					case AlphaLinkSettingsCylinderType.MediumPressure:
-						_cylinderType = AlphaScoutGetSettingsResponse.CylinderType.MediumPressure;
+						_cylinderType = AlphaScoutGetSettingsResponse.CylinderType.MP;
 						break;
 					default:
-						_cylinderType = AlphaScoutGetSettingsResponse.CylinderType.HighPressure;
+						_cylinderType = AlphaScoutGetSettingsResponse.CylinderType.HP;
 						break;
 				}
 
@@ -723,14 +723,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 		public void PrintSettings()
 		{
 			// The last argument tells the dialog whether to export (true) or print (false).
-			EditViewModel = new SelectReportDialogViewModel(this, _deviceType == TagWriterDevice.ScoutTagWriter ?
-				ReportType.AlphaScoutDeviceWorldSettings : ReportType.AlphaFireHawkDeviceSettings, false);
+			EditViewModel = new SelectReportDialogViewModel(this, ReportType.AlphaLink, false);
 		}
 
 		public void ExportSettings()
 		{
-			EditViewModel = new SelectReportDialogViewModel(this, _deviceType == TagWriterDevice.ScoutTagWriter ?
-				ReportType.AlphaScoutDeviceWorldSettings : ReportType.AlphaFireHawkDeviceSettings, true);
+			EditViewModel = new SelectReportDialogViewModel(this, ReportType.AlphaLink, true);
 		}
 
 		/// <summary>
@@ -775,7 +773,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 
 			if (_deviceType == TagWriterDevice.FireHawkM7Writer)
 			{
-				settings.CalculatePressure = PressurePoint == AlphaScoutGetSettingsResponse.CalcPressurePoint.Zero ? 0 : 170;
+				settings.CalculatePressure = PressurePoint == AlphaScoutGetSettingsResponse.CalcPressurePoint.CalcToZeroPSI ? 0 : 170;
 				settings.LastingTime = (int)LastingTime == 170;
 				settings.TemperatureAlarm = UseAlarmTemperature ? Temperature.FromCelsius(71).AD : 0;
 				settings.SetTimeFromPC = SetTimeFromPC;
@@ -784,7 +782,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 			else
 			{
 				settings.AutoSleep = IsAutoSleepEnabled;
-				settings.CalculatePressure = PressurePoint == AlphaScoutGetSettingsResponse.CalcPressurePoint.Zero ? 0 : 170;
+				settings.CalculatePressure = PressurePoint == AlphaScoutGetSettingsResponse.CalcPressurePoint.CalcToZeroPSI ? 0 : 170;
 				settings.HighLevel = (int)_alarmTop.Bar;
 				settings.MediumLevel = (int)_alarmMiddle.Bar;
 				settings.LowLevel = (int)_alarmBottom.Bar;
@@ -845,8 +843,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 				// those fields keep their current values.
 				if (requestMessage is M7FactorySettings || requestMessage is M7DefaultSettings)
 				{
-					PressurePoint = requestMessage.CalculatePressure == 0 ? AlphaScoutGetSettingsResponse.CalcPressurePoint.Zero : AlphaScoutGetSettingsResponse.CalcPressurePoint.Twenty_fifth_percentage;
-					LastingTime = requestMessage.LastingTime ? AlphaScoutGetSettingsResponse.LastingTime.Hour24 : AlphaScoutGetSettingsResponse.LastingTime.Hour8;
+					PressurePoint = requestMessage.CalculatePressure == 0 ? AlphaScoutGetSettingsResponse.CalcPressurePoint.CalcToZeroPSI : AlphaScoutGetSettingsResponse.CalcPressurePoint.CalcToLowPressureSetPoint;
+					LastingTime = requestMessage.LastingTime ? AlphaScoutGetSettingsResponse.LastingTime.Forever : AlphaScoutGetSettingsResponse.LastingTime.Delete;
 					_alarmTemperature = Temperature.FromAD(requestMessage.TemperatureAlarm);
 					NotifyOfPropertyChange(() => AlarmTemperature);
 					UseAlarmTemperature = requestMessage.TemperatureAlarm != 0;
@@ -856,14 +854,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 				else
 				{
 					IsAutoSleepEnabled = requestMessage.AutoSleep;
-					PressurePoint = requestMessage.CalculatePressure == 0 ? AlphaScoutGetSettingsResponse.CalcPressurePoint.Zero : AlphaScoutGetSettingsResponse.CalcPressurePoint.Twenty_fifth_percentage;
+					PressurePoint = requestMessage.CalculatePressure == 0 ? AlphaScoutGetSettingsResponse.CalcPressurePoint.CalcToZeroPSI : AlphaScoutGetSettingsResponse.CalcPressurePoint.CalcToLowPressureSetPoint;
 					_alarmTop = Pressure.FromBar(requestMessage.HighLevel);
 					_alarmMiddle = Pressure.FromBar(requestMessage.MediumLevel);
 					_alarmBottom = Pressure.FromBar(requestMessage.LowLevel);
 					NotifyOfPropertyChange(() => AlarmTop);
 					NotifyOfPropertyChange(() => AlarmMiddle);
 					NotifyOfPropertyChange(() => AlarmBottom);
-					LastingTime = requestMessage.LastingTime ? AlphaScoutGetSettingsResponse.LastingTime.Hour24 : AlphaScoutGetSettingsResponse.LastingTime.Hour8;
+					LastingTime = requestMessage.LastingTime ? AlphaScoutGetSettingsResponse.LastingTime.Forever : AlphaScoutGetSettingsResponse.LastingTime.Delete;
 					IsPairingTagRequired = requestMessage.Pairing;
 					IsDefaultDisplay = requestMessage.DefaultDisplay;
 					_alarmTemperature = Temperature.FromAD(requestMessage.TemperatureAlarm);
@@ -893,17 +891,17 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 			// dropped rather than rounded. A disabled temperature alarm is sent as a level of 0.
 			return new AlphaScoutSetSettingsRequest
 			{
-				auto_sleep = IsAutoSleepEnabled ? AlphaScoutSetSettingsRequest.AutoSleep.True : AlphaScoutSetSettingsRequest.AutoSleep.False,
-				calc_pressure_point = PressurePoint,
+				auto_sleep = IsAutoSleepEnabled ? AlphaScoutSetSettingsRequest.AutoSleep.Minutes : AlphaScoutSetSettingsRequest.AutoSleep.Off,
+				calc_pressure_point = (AlphaScoutSetSettingsRequest.CalcPressurePoint)PressurePoint,
 				high_level = (byte)_alarmTop.Bar,
 				medium_level = (byte)_alarmMiddle.Bar,
 				low_level = (byte)_alarmBottom.Bar,
-				lasting_time = LastingTime,
-				pairing = IsPairingTagRequired ? AlphaScoutSetSettingsRequest.Pairing.True : AlphaScoutSetSettingsRequest.Pairing.False,
-				default_display = IsDefaultDisplay ? AlphaScoutSetSettingsRequest.DefaultDisplay.True : AlphaScoutSetSettingsRequest.DefaultDisplay.False,
+				lasting_time = (AlphaScoutSetSettingsRequest.LastingTime)LastingTime,
+				pairing = IsPairingTagRequired ? AlphaScoutSetSettingsRequest.Pairing.TagRequired : AlphaScoutSetSettingsRequest.Pairing.OpenParing,
+				default_display = IsDefaultDisplay ? AlphaScoutSetSettingsRequest.DefaultDisplay.RemainingTime : AlphaScoutSetSettingsRequest.DefaultDisplay.CurrentPressure,
 				temp_level = UseAlarmTemperature ? _alarmTemperature.AD : 0,
 				RealTimeClock = _systemDateTime,
-				cylinder_type = _cylinderType
+				cylinder_type = (AlphaScoutSetSettingsRequest.CylinderType)_cylinderType
 			};
 		}
 
@@ -914,14 +912,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 		private void SetData(AlphaScoutSettings settings)
 		{
 			IsAutoSleepEnabled = settings.AutoSleep;
-			PressurePoint = settings.CalculatePressure == 0 ? AlphaScoutGetSettingsResponse.CalcPressurePoint.Zero : AlphaScoutGetSettingsResponse.CalcPressurePoint.Twenty_fifth_percentage;
+			PressurePoint = settings.CalculatePressure == 0 ? AlphaScoutGetSettingsResponse.CalcPressurePoint.CalcToZeroPSI : AlphaScoutGetSettingsResponse.CalcPressurePoint.CalcToLowPressureSetPoint;
 			_alarmTop = Pressure.FromBar(settings.HighLevel);
 			_alarmMiddle = Pressure.FromBar(settings.MediumLevel);
 			_alarmBottom = Pressure.FromBar(settings.LowLevel);
 			NotifyOfPropertyChange(() => AlarmTop);
 			NotifyOfPropertyChange(() => AlarmMiddle);
 			NotifyOfPropertyChange(() => AlarmBottom);
-			LastingTime = settings.LastingTime ? AlphaScoutGetSettingsResponse.LastingTime.Hour24 : AlphaScoutGetSettingsResponse.LastingTime.Hour8;
+			LastingTime = settings.LastingTime ? AlphaScoutGetSettingsResponse.LastingTime.Forever : AlphaScoutGetSettingsResponse.LastingTime.Delete;
 			IsPairingTagRequired = settings.Pairing;
 			IsDefaultDisplay = settings.DefaultDisplay;
 			_alarmTemperature = Temperature.FromAD(settings.TemperatureAlarm);

@@ -217,7 +217,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
             {
                 switch (e.ErrorCode)
                 {
-                    case (TagWriterConnectResult.NoBluetooth):
+                    case (TagWriterDeviceResponse.ErrorCode.SCOUT_NOT_CONNECTED):
                         _isDataLinkActive = false;
                         NotifyOfPropertyChange(() => CanWrite);
                         NotifyOfPropertyChange(() => IsValidData);
@@ -585,7 +585,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
                 // The device reports several settings as booleans while the request uses enums.
                 // Each enum is therefore reduced to the same boolean before comparing, because
                 // values of different types never compare equal.
-                CompareData(logs, _oldData.auto_sleep, settings.auto_sleep == AlphaScoutSetSettingsRequest.AutoSleep.Enabled, "auto_sleep");
+                CompareData(logs, _oldData.auto_sleep, settings.auto_sleep == AlphaScoutSetSettingsRequest.AutoSleep.Minutes, "auto_sleep");
                 // Enum values are compared through their names, so the old and new values are
                 // logged as readable text.
                 CompareData(logs, _oldData.calc_pressure_point.ToString(), settings.calc_pressure_point.ToString(), "calc_pressure_point");
@@ -594,8 +594,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
                 CompareData(logs, _oldData.medium_level, settings.medium_level, "medium_level");
                 CompareData(logs, _oldData.low_level, settings.low_level, "low_level");
                 CompareData(logs, _oldData.lasting_time.ToString(), settings.lasting_time.ToString(), "lasting_time");
-                CompareData(logs, _oldData.pairing, settings.pairing == AlphaScoutSetSettingsRequest.Pairing.Locked, "pairing");
-                CompareData(logs, _oldData.standard_display, settings.default_display == AlphaScoutSetSettingsRequest.DefaultDisplay.Standard, "display");
+                CompareData(logs, _oldData.pairing, settings.pairing == AlphaScoutSetSettingsRequest.Pairing.TagRequired, "pairing");
+                CompareData(logs, _oldData.standard_display, settings.default_display == AlphaScoutSetSettingsRequest.DefaultDisplay.RemainingTime, "display");
                 CompareData(logs, _oldData.temp_level, settings.temp_level, "temp_level");
                 // The clock is compared against DateTime.MinValue, so any real clock value is
                 // logged on every write.
@@ -617,15 +617,15 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
                     // The baseline advances only after a send, so the next write logs only what
                     // changed since this one. Nothing here updates real_time_clock, because it is
                     // never read back.
-                    _oldData.auto_sleep = settings.auto_sleep == AlphaScoutSetSettingsRequest.AutoSleep.Enabled;
-                    _oldData.calc_pressure_point = settings.calc_pressure_point;
-                    _oldData.cylinder_type = settings.cylinder_type;
+                    _oldData.auto_sleep = settings.auto_sleep == AlphaScoutSetSettingsRequest.AutoSleep.Minutes;
+                    _oldData.calc_pressure_point = (AlphaScoutGetSettingsResponse.CalcPressurePoint)settings.calc_pressure_point;
+                    _oldData.cylinder_type = (AlphaScoutGetSettingsResponse.CylinderType)settings.cylinder_type;
                     _oldData.high_level = settings.high_level;
                     _oldData.medium_level = settings.medium_level;
                     _oldData.low_level = settings.low_level;
-                    _oldData.lasting_time = settings.lasting_time;
-                    _oldData.pairing = settings.pairing == AlphaScoutSetSettingsRequest.Pairing.Locked;
-                    _oldData.standard_display = settings.default_display == AlphaScoutSetSettingsRequest.DefaultDisplay.Standard;
+                    _oldData.lasting_time = (AlphaScoutGetSettingsResponse.LastingTime)settings.lasting_time;
+                    _oldData.pairing = settings.pairing == AlphaScoutSetSettingsRequest.Pairing.TagRequired;
+                    _oldData.standard_display = settings.default_display == AlphaScoutSetSettingsRequest.DefaultDisplay.RemainingTime;
                     _oldData.temp_level = settings.temp_level;
                 }
             }
@@ -643,7 +643,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
             {
                 logs.log.Add(new DatabaseLog()
                 {
-                    logtype = DatabaseLogType.SettingsChange,
+                    logtype = DatabaseLogType.ALPHASCOUT,
                     Timestamp = DateTime.Now,
                     name_of_setting = name,
                     old_value = oldValue.ToString(),
@@ -735,8 +735,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
                 {
                     // The device description decides whether the data is parsed as a Firehawk or
                     // an AlphaScout log.
-                    AlphaLinkLog log = new AlphaLinkLog(AlphaTagWriterDevice.IsFirehawkDevice(_tagWriterDevice.Device.Description) ? DatalogType.Firehawk : DatalogType.AlphaScout);
-                    if (log.ReadLog(CompressingDataLog.AddLogHeader(response.data, DateTime.Now, response.serial_id.ToString())))
+                    AlphaLinkLog log = new AlphaLinkLog(AlphaTagWriterDevice.IsFirehawkDevice(_tagWriterDevice.Device.Description) ? DatalogType.M7 : DatalogType.alphaScout);
+                    if (log.ReadLog(CompressingDataLog.AddLogHeader(response.data, DateTime.Now, response.serial_id.ToString()), null))
                     {
                         List<Guid> newIds = new List<Guid>();
 

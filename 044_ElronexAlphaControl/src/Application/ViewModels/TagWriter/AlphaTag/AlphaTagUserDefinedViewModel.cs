@@ -81,10 +81,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaTag
         {
             AlphaTagUserDefined data = messageData as AlphaTagUserDefined;
             // Without matching data, the row falls back to both alarms disabled and appearance
-            // Set1. This way the controls never show stale values from an earlier read.
-            PrimaryAlarm = (data == null ? AlphaTagUserDefined.AlarmType.Disabled : data.primary_alarm);
-            SecondaryAlarm = (data == null ? AlphaTagUserDefined.AlarmType.Disabled : data.secondary_alarm);
-            Appearance = (data == null ? AlphaTagUserDefined.AppearanceType.Set1 : data.appearance);
+            // ONCE. This way the controls never show stale values from an earlier read.
+            PrimaryAlarm = (data == null ? AlphaTagUserDefined.AlarmType.OFF : data.primary_alarm);
+            SecondaryAlarm = (data == null ? AlphaTagUserDefined.AlarmType.OFF : data.secondary_alarm);
+            Appearance = (data == null ? AlphaTagUserDefined.AppearanceType.ONCE : data.appearance);
         }
     }
 }

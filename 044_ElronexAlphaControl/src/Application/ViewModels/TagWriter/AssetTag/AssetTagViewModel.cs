@@ -238,7 +238,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
             {
                 _state = value;
                 if (ActiveItem != null) ActiveItem.OnTagWriterStateChanged(_state);
-                CanRead = _state == DeviceState.Read;
+                CanRead = _state == DeviceState.DevicePresent;
 
                 this.NotifyOfPropertyChange(() => CanRead);
             }
@@ -331,7 +331,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
             // then makes TryConnectingToDevice return without connecting.
             ConnectedDevice = null;
             
-            State = DeviceState.Searching;
+            State = DeviceState.DeviceNoAvailable;
 
             if (TagWriterDevice != null)
             {
@@ -376,7 +376,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
                     {
                         ActiveItem.DisplayTag(response.tagContents);
                     }
-                    else if (response.tagContents.tagType == G1TagContents.TagType.tagNone)
+                    else if (response.tagContents.tagType == G1TagContents.TagType.None)
                     {
                         _serviceLocator.Resolve<ICoRoutineFactory>().InfoDialog(Resources.G1EmptyTagMessage);
                     }
@@ -412,7 +412,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
                     ShowErrorMessage(Resources.MessageTimeout);
                     return;
                 }
-                if (result.results == G1TagDataResponse.Results.Result_OK)
+                if (result.results == G1TagDataResponse.Results.Success)
                 {
                     successAction(result);
                 }
@@ -463,7 +463,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
             TagWriterDevice = null;
             connection?.Dispose();
             
-            State = DeviceState.Searching;
+            State = DeviceState.DeviceNoAvailable;
 
             if (_isOverlayVisible) HideOverlay();
 

@@ -87,8 +87,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
         /// </summary>
         public bool CanDisplayTag(G1TagContents contents, bool forceDisplay)
         {
-            return contents.tagType == G1TagContents.TagType.tagAssetTag &&
-                   contents.records.Any(t => t.messageType == G1TagRecord.MessageType.AssetTag);
+            return contents.tagType == G1TagContents.TagType.ASSET_TAG &&
+                   contents.records.Any(t => t.messageType == G1TagRecord.MessageType.ASSET_MSG);
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
         /// </summary>
         public void OnTagWriterStateChanged(G1TagWriterStateChanged.DeviceState state)
         {
-            CanRead = state == G1TagWriterStateChanged.DeviceState.Read;
+            CanRead = state == G1TagWriterStateChanged.DeviceState.DevicePresent;
         }
 
         public void Handle(CultureChangeMessage message)

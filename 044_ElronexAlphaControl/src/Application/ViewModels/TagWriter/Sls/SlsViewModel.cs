@@ -367,7 +367,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Sls
             Invoke.Async(() =>
                 Execute.OnUIThread(() =>
                 {
-                    if (e.ErrorCode == TagWriterDeviceErrorArgs.Reason.ErrorWireless)
+                    if (e.ErrorCode == TagWriterDeviceResponse.ErrorCode.SCOUT_NOT_CONNECTED)
                     {
                         IsDataLinkActive = false;
                     }
