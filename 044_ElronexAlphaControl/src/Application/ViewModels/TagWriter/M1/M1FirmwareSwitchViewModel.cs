@@ -7,6 +7,7 @@ using Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates.M1;
 using Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.FirmwareSwitch;
 using Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices;
 using Elronex.AlphaControl.Domain.Models;
+using Elronex.Device.M1.Bt;
 using Elronex.Device.M1.Bt.Messages;
 using Elronex.Library;
 using ELRONEX.Scba.M1;
@@ -16,7 +17,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
     /// <summary>
     /// Screen of the M1 firmware switch (TDMA/CSMA radio protocol): the wizard selects a device, whose region
     /// code the filtering search reads, a firmware version and applies it; the LRR update dialog checks the
-    /// service mode and sets the long-range-radio mode through this screen.
+    /// service mode and writes the new region through this screen.
     /// </summary>
     public class M1FirmwareSwitchViewModel : BluetoothM1WizardViewModelBase<IM1FirmwareSwitchMainViewModel>, IFirmwareSwitchOwner, IFilteringSearchConsumer
     {
@@ -112,39 +113,20 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
         }
 
         /// <summary>
-        /// Switches the long-range-radio mode of the selected device on in its configuration (read, changed,
-        /// written back), then goes on with <paramref name="completed"/>.
+        /// Writes the new region code of the selected device into its settings (the device layer's region-code
+        /// storage write), then goes on with <paramref name="completed"/>.
         /// </summary>
         public void WriteSetting(Action completed)
         {
-            var device = ToM1Device(SelectedDevice);
-            SendToDevice<M1BluetoothConfigResponse>(new M1BluetoothConfigRequest { device = device },
+            var request = M1StorageAccessWriteRequest.CreateRegionCode(NewRegionCode, (ulong)SelectedDevice.AddressAsLong);
+            SendToDevice<M1BluetoothWriteConfigResponse>(request,
                 r => r.status.AsOperationStatus(), r => r.errorMessage,
-                config =>
+                written =>
                 {
-                    if (config == null)
+                    if (written != null)
                     {
-                        return;
+                        completed();
                     }
-
-                    var systemConfiguration = SystemConfiguration.ParseSystemConfiguration(config.serializedConfigProto);
-                    systemConfiguration.longRangeRadio = SystemConfiguration.OperationalState.ENABLED;
-                    var request = new M1BluetoothWriteConfigRequest
-                    {
-                        device = device,
-                        serializedConfigProto = systemConfiguration.GetBytes(),
-                        hoursUnderPressure = -1, // ignored by the device, but the request requires it
-                        systemPressureAlarm = config.systemPressureAlarm
-                    };
-                    SendToDevice<M1BluetoothWriteConfigResponse>(request,
-                        r => r.status.AsOperationStatus(), r => r.errorMessage,
-                        written =>
-                        {
-                            if (written != null)
-                            {
-                                completed();
-                            }
-                        });
                 });
         }
     }
