@@ -514,6 +514,9 @@ namespace EntityFramework.Firebird
                 case DbFunctionExpression function when function.Function.FullName == "Edm.IndexOf":
                     // string.Contains: the 1-based position of the first argument in the second, 0 if absent.
                     return "POSITION(" + this.Value(function.Arguments[0]) + " IN " + this.Value(function.Arguments[1]) + ")";
+                case DbFunctionExpression function when function.Function.FullName == "Edm.BitwiseAnd":
+                    // The replay's alarm flags of an event.
+                    return "BIN_AND(" + this.Value(function.Arguments[0]) + ", " + this.Value(function.Arguments[1]) + ")";
                 case DbFunctionExpression function when function.Function.FullName == "Edm.ToLower":
                     // The login's case-insensitive user name.
                     return "LOWER(" + this.Value(function.Arguments[0]) + ")";
