@@ -54,7 +54,7 @@ namespace Elronex.A2.Tests
             var service = new LicensingService();
             foreach (var key in new[] { "AAAAA-BBBBB-CCCCC-DDDDD-EEEEE", "12345-67890-ABCDE-FGHIJ-KLMNO", string.Empty })
             {
-                var license = new License { Name = "Fire Brigade North", MaxVersion = 3 };
+                var license = new Elronex.Library.Licensing.License { Name = "Fire Brigade North", MaxVersion = 3 };
 
                 Assert.IsFalse(service.IsLicenseValid(license, key), key);
                 Assert.IsNull(service.FindDeprecatedLicenseFor(license, key), key);
