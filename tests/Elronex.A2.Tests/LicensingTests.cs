@@ -1,4 +1,8 @@
 using System;
+using Caliburn.Micro;
+using Elronex.AlphaControl.Application.ViewModels;
+using Elronex.AlphaControl.Application.ViewModels.Settings.SystemSettings;
+using Elronex.Library;
 using Elronex.Library.Licensing;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Microsoft.Win32;
@@ -46,6 +50,24 @@ namespace Elronex.A2.Tests
             Assert.AreEqual(LicensingRegistryInfoReturnCode.Success, service.SetRegistryInfo("not licence data"));
 
             Assert.ThrowsException<LicensingException>(() => service.GetRegistryInfo());
+        }
+
+        [TestMethod]
+        public void Shell_StartedWithoutAKey_OpensTheLicenceScreen_AndRefusesTheMainMenu()
+        {
+            // No key and an evaluation runtime that answers not licensed: a licence without type and days.
+            ServiceLocator.Instance.Remove<IAlphaControlLicense>();
+            ServiceLocator.Instance.Add<IAlphaControlLicense>(new Elronex.Library.Licensing.License());
+            ServiceLocator.Instance.Remove<IEventAggregator>();
+            ServiceLocator.Instance.Add<IEventAggregator>(new EventAggregator());
+            IoC.BuildUp = instance => { };
+
+            var shell = new ShellViewModel();
+            Assert.IsInstanceOfType(shell.ActiveItem, typeof(SystemLicenseMinimalViewModel));
+            Assert.IsTrue(shell.IsEvaluationExpired);
+
+            shell.ShowMainMenu();
+            Assert.IsNull(shell.ActiveItem);
         }
 
         [TestMethod]
