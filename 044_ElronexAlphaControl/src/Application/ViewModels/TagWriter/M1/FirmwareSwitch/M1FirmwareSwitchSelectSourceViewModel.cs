@@ -15,16 +15,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.FirmwareSwitc
     /// </summary>
     public class M1FirmwareSwitchSelectSourceViewModel : M1WizardSubViewModelBase<IFirmwareSwitchOwner>, IM1FirmwareSwitchSelectSourceViewModel
     {
-        private readonly ExtendedDeviceInfo.RegionCodeEnum regionCode;
+        private ExtendedDeviceInfo.RegionCodeEnum regionCode { get { return this.M1WizardOwner.CurrentRegionCode; } }
         private BluetoothDeviceModel selectedDevice { get { return this.M1WizardOwner.SelectedDevice; } }
 
 
         public M1FirmwareSwitchSelectSourceViewModel(IM1WizardViewModelParent parent)
             : base(parent)
         {
-            // The region is captured once at construction, so later region changes on the owner
-            // are not seen by CanNext, Next or HandleRegionCode here.
-            this.regionCode = M1WizardOwner.CurrentRegionCode;
         }
 
         public override string Caption
@@ -124,6 +121,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.FirmwareSwitc
         public void Select(BluetoothDeviceModel device)
         {
             M1WizardOwner.Select(device);
+            HandleRegionCode();
         }
 
         /// <summary>
