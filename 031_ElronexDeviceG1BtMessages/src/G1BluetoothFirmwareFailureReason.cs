@@ -17,6 +17,11 @@ namespace Elronex.Device.G1.Bt.Messages
         Programming_Failed = 9,
         Invalid_App_Version = 10,
         Invalid_Bootloader_Version = 11,
+        // Reasons alphaCONTROL (044) reads and sets that no number above means.
+        NoProgrammingRequired = 12,
+        DeviceTimeout = 13,
+        BlBlLockedOutOfDate = 14,
+        DeviceCouldNotBeginProgramming = 15,
         // Names the G1 firmware updater (042) sets.
         G1BluetoothFirmwareFailureReason_None = No_Reason_Given, G1BluetoothFirmwareFailureReason_BadData = Manifest_Not_Preset,
         G1BluetoothFirmwareFailureReason_InternalError = Could_Not_Read_Manifest, G1BluetoothFirmwareFailureReason_Incompatible = Not_Bluetooth_Update,

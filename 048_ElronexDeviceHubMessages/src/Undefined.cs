@@ -197,7 +197,10 @@ namespace Elronex.Device.Hub.Messages {
 					[global::ProtoBuf.ProtoEnumAttribute(Name=@"CONNECTION_ERROR", Value=4)]
 				CONNECTION_ERROR = 4,
 					[global::ProtoBuf.ProtoEnumAttribute(Name=@"SERVICE_ERROR", Value=5)]
-				SERVICE_ERROR = 5
+				SERVICE_ERROR = 5,
+					// Any error the other values do not name (alphaCONTROL reads it).
+					[global::ProtoBuf.ProtoEnumAttribute(Name=@"OTHER_ERROR", Value=6)]
+				OTHER_ERROR = 6
 					
 					}
 					

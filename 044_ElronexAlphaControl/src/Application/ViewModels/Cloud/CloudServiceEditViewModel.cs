@@ -152,22 +152,25 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
         }
 
         public bool CanGetHubFirmwareUpdateStatus => IsHub;
+
+        public bool IsHubUpdateVisible => IsHub && HasFirmwareUpdateStatus;
+
         /// <summary>
         /// A check is allowed when an update is already offered or the updater is idle, but not
         /// during download, install or error.
         /// </summary>
         public bool CanCheckForNewHubFirmwareUpdate => IsHub && HasFirmwareUpdateStatus && 
-                                                        FirmwareUpdateStatus.Status.IsIn(FirmwareUpdateResponse.ResponseStatus.AvailableUpdate, 
-                                                                                            FirmwareUpdateResponse.ResponseStatus.Inactive);
+                                                        FirmwareUpdateStatus.Status.IsIn(FirmwareUpdateResponse.ResponseStatus.AVAILABLE, 
+                                                                                            FirmwareUpdateResponse.ResponseStatus.NOTAVAILABLE);
 
         public bool CanDownloadHubFirmwareUpdate => IsHub && HasFirmwareUpdateStatus &&
-                                             FirmwareUpdateStatus.Status.IsIn(FirmwareUpdateResponse.ResponseStatus.AvailableUpdate);
+                                             FirmwareUpdateStatus.Status.IsIn(FirmwareUpdateResponse.ResponseStatus.AVAILABLE);
 
         public bool CanInstallHubFirmwareUpdate => IsHub && HasFirmwareUpdateStatus &&
-                                                    FirmwareUpdateStatus.Status.IsIn(FirmwareUpdateResponse.ResponseStatus.DownloadedUpdate);
+                                                    FirmwareUpdateStatus.Status.IsIn(FirmwareUpdateResponse.ResponseStatus.DOWNLOADED);
 
         public bool CanAbortHubFirmwareUpdate => IsHub && HasFirmwareUpdateStatus &&
-                                                     FirmwareUpdateStatus.Status.IsIn(FirmwareUpdateResponse.ResponseStatus.ErrorStatus);
+                                                     FirmwareUpdateStatus.Status.IsIn(FirmwareUpdateResponse.ResponseStatus.ERROR);
 
         private FirmwareUpdateResponse FirmwareUpdateStatus
         {
@@ -198,7 +201,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
 
         public bool IsHubFirmwareInstalling
         {
-            get { return HasFirmwareUpdateStatus && FirmwareUpdateStatus.Status.Is(FirmwareUpdateResponse.ResponseStatus.InstallingUpdate); }
+            get { return HasFirmwareUpdateStatus && FirmwareUpdateStatus.Status.Is(FirmwareUpdateResponse.ResponseStatus.INSTALLING); }
         }
 
         public string HubUpdateStatusText
@@ -215,13 +218,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
                     string progress = FirmwareUpdateStatus.result && this.FirmwareUpdateStatus.Progress != null ? string.Format(" [{0}%]", FirmwareUpdateStatus.Progress.PercentDone) : string.Empty;
                     switch (this.FirmwareUpdateStatus.Status)
                     {
-                        case FirmwareUpdateResponse.ResponseStatus.AvailableUpdate:
+                        case FirmwareUpdateResponse.ResponseStatus.AVAILABLE:
                             return string.Format(Properties.Resources.HubFirmwareUpdateAvailable, release);
-                        case FirmwareUpdateResponse.ResponseStatus.DownloadingUpdate:
+                        case FirmwareUpdateResponse.ResponseStatus.DOWNLOADING:
                             return string.Format(Properties.Resources.HubFirmwareUpdateDownloading, release) + progress;
-                        case FirmwareUpdateResponse.ResponseStatus.DownloadedUpdate:
+                        case FirmwareUpdateResponse.ResponseStatus.DOWNLOADED:
                             return string.Format(Properties.Resources.HubFirmwareUpdateDownloaded, release);
-                        case FirmwareUpdateResponse.ResponseStatus.InstallingUpdate:
+                        case FirmwareUpdateResponse.ResponseStatus.INSTALLING:
                             return string.Format(Properties.Resources.HubFirmwareUpdateInstalling, release);
                     }
                 }
@@ -234,8 +237,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
             get
             {
                 return HasFirmwareUpdateStatus && this.FirmwareUpdateStatus.Status.IsIn(
-                    FirmwareUpdateResponse.ResponseStatus.DownloadingUpdate,
-                    FirmwareUpdateResponse.ResponseStatus.InstallingUpdate);
+                    FirmwareUpdateResponse.ResponseStatus.DOWNLOADING,
+                    FirmwareUpdateResponse.ResponseStatus.INSTALLING);
             }
         }
 
@@ -383,7 +386,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
                     {
                         if (!args.WasCancelled)
                         {
-                            SendFirmwareUpdateRequest(FirmwareUpdateRequest.RequestInstruction.Download);
+                            SendFirmwareUpdateRequest(FirmwareUpdateRequest.RequestInstruction.DOWNLOAD);
                         }
                     });
         }
@@ -397,14 +400,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
                     {
                         if (!args.WasCancelled)
                         {
-                            SendFirmwareUpdateRequest(FirmwareUpdateRequest.RequestInstruction.Install);
+                            SendFirmwareUpdateRequest(FirmwareUpdateRequest.RequestInstruction.INSTALL);
                         } 
                     });            
         }
 
         public void AbortHubFirmwareUpdate()
         {
-            SendFirmwareUpdateRequest(FirmwareUpdateRequest.RequestInstruction.Abort);
+            SendFirmwareUpdateRequest(FirmwareUpdateRequest.RequestInstruction.ABORT);
         }
 
         public void Reset()
@@ -476,8 +479,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
             // This is captured before FirmwareUpdateStatus is replaced, so the overlay choice
             // below can compare the old state with the new one.
             bool wasBusy = HasFirmwareUpdateStatus && FirmwareUpdateStatus.Status.IsIn(
-                                                                FirmwareUpdateResponse.ResponseStatus.DownloadingUpdate,
-                                                                FirmwareUpdateResponse.ResponseStatus.InstallingUpdate);
+                                                                FirmwareUpdateResponse.ResponseStatus.DOWNLOADING,
+                                                                FirmwareUpdateResponse.ResponseStatus.INSTALLING);
             // A null or unsuccessful response keeps the previous status. The overlay and the
             // remembered instruction are still cleared below, so the page does not stay blocked.
             if (response != null && response.result)
@@ -494,8 +497,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
             // the other is already off.
             ShellOverlay overlayType = wasBusy && 
                 (!HasFirmwareUpdateStatus || 
-                    !FirmwareUpdateStatus.Status.IsIn(FirmwareUpdateResponse.ResponseStatus.DownloadingUpdate,
-                                                      FirmwareUpdateResponse.ResponseStatus.InstallingUpdate)) ? ShellOverlay.Busy : ShellOverlay.Content;
+                    !FirmwareUpdateStatus.Status.IsIn(FirmwareUpdateResponse.ResponseStatus.DOWNLOADING,
+                                                      FirmwareUpdateResponse.ResponseStatus.INSTALLING)) ? ShellOverlay.Busy : ShellOverlay.Content;
             UnsetBusyOverlay(overlayType);
             _currentFwInstruction = null;
             _initializing = false;
@@ -505,8 +508,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
         {
             if (HasFirmwareUpdateStatus && 
                     FirmwareUpdateStatus.Status.IsIn(
-                        FirmwareUpdateResponse.ResponseStatus.DownloadingUpdate,
-                        FirmwareUpdateResponse.ResponseStatus.InstallingUpdate) && !_closing)
+                        FirmwareUpdateResponse.ResponseStatus.DOWNLOADING,
+                        FirmwareUpdateResponse.ResponseStatus.INSTALLING) && !_closing)
             {
                 SetBusyOverlay(ShellOverlay.Busy);
                 _checkUpdateTimer.Start();
@@ -517,8 +520,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
         {
             // The first response after SetData is suppressed by _initializing. The "up to date"
             // dialog appears only for a later explicit CheckUpdate that comes back Inactive.
-            if (!_initializing && _currentFwInstruction == FirmwareUpdateRequest.RequestInstruction.CheckUpdate &&
-                    FirmwareUpdateStatus.Status.Is(FirmwareUpdateResponse.ResponseStatus.Inactive))
+            if (!_initializing && _currentFwInstruction == FirmwareUpdateRequest.RequestInstruction.CHECK &&
+                    FirmwareUpdateStatus.Status.Is(FirmwareUpdateResponse.ResponseStatus.NOTAVAILABLE))
             {
                 _serviceLocator.Resolve<ICoRoutineFactory>().InfoDialog(Properties.Resources.MessageHubFirmwareUpToDate).Execute();
             }
@@ -528,26 +531,26 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
         {
             if (HasFirmwareUpdateStatus)
             {
-                if (this.FirmwareUpdateStatus.Status == FirmwareUpdateResponse.ResponseStatus.ErrorStatus)
+                if (this.FirmwareUpdateStatus.Status == FirmwareUpdateResponse.ResponseStatus.ERROR)
                 {
                     string message;
                     if (FirmwareUpdateStatus.ErrorSpecified)
                     {
                         switch (FirmwareUpdateStatus.Error)
                         {
-                            case FirmwareUpdateResponse.ResponseError.DownloadError:
+                            case FirmwareUpdateResponse.ResponseError.DOWNLOAD_ERROR:
                                 message = Properties.Resources.MessageHubFirmwareDownloadErrorDescription;
                                 break;
-                            case FirmwareUpdateResponse.ResponseError.ServiceError:
+                            case FirmwareUpdateResponse.ResponseError.SERVICE_ERROR:
                                 message = Properties.Resources.MessageHubFirmwareServiceErrorDescription;
                                 break;
-                            case FirmwareUpdateResponse.ResponseError.UpdateError:
+                            case FirmwareUpdateResponse.ResponseError.UPDATE_ERROR:
                                 message = Properties.Resources.MessageHubFirmwareUpdateErrorDescription;
                                 break;
                             // Under ErrorStatus, these two errors and any unlisted value show no
                             // dialog at all.
-                            case FirmwareUpdateResponse.ResponseError.OtherError:
-                            case FirmwareUpdateResponse.ResponseError.ConnectionError:
+                            case FirmwareUpdateResponse.ResponseError.OTHER_ERROR:
+                            case FirmwareUpdateResponse.ResponseError.CONNECTION_ERROR:
                                 return;
                             default:
                                 return;
@@ -561,7 +564,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
                         new MessengerErrorRoutine(Properties.Resources.MessageHubFirmwareUpdateErrorHeader, message).GetEnumerator());
                 }
                 else if (this.FirmwareUpdateStatus.ErrorSpecified &&
-                    this.FirmwareUpdateStatus.Error == FirmwareUpdateResponse.ResponseError.ConnectionError)
+                    this.FirmwareUpdateStatus.Error == FirmwareUpdateResponse.ResponseError.CONNECTION_ERROR)
                 {
                     string message = Properties.Resources.MessageHubFirmwareConnectionErrorDescription;
                     Coroutine.BeginExecute(new MessengerInfoRoutine(message).GetEnumerator());

@@ -122,7 +122,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
         }
 
         /// <summary>
-        /// Waits up to 30 seconds. For CheckForUpdateOrDownload the reply must also pass the sender
+        /// Waits up to 30 seconds. For CHECK the reply must also pass the sender
         /// check in IsFor; other instructions accept any reply.
         /// </summary>
         private IServiceBusMessageAwaitAction<FirmwareUpdateResponse> AwaitFirmwareUpdateResponseMessage(FirmwareUpdateRequest.RequestInstruction? instruction)
@@ -131,7 +131,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
             var targetNodeName = GetTargetNodeName();
             var message = ServiceBus.Message.To(targetNodeName);
 
-            if (instruction != FirmwareUpdateRequest.RequestInstruction.CheckForUpdateOrDownload)
+            if (instruction != FirmwareUpdateRequest.RequestInstruction.CHECK)
             {
                 return message.Await<FirmwareUpdateResponse>(messageTimeout);
             }
@@ -140,7 +140,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
 
         public void CheckForNewHubFirmwareUpdate()
         {
-            SendFirmwareUpdateRequest(FirmwareUpdateRequest.RequestInstruction.CheckForUpdateOrDownload);
+            SendFirmwareUpdateRequest(FirmwareUpdateRequest.RequestInstruction.CHECK);
         }
 
         /// <summary>

@@ -190,7 +190,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
 
         public bool WaitForReset
         {
-            get { return _resetStatus == G1BluetoothResetStatus.NotRequired; }
+            get { return _resetStatus == G1BluetoothResetStatus.Reset_Waiting; }
         }
 
         public SolidColorBrush StatusColor
@@ -199,11 +199,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
             {
                 switch (_resetStatus)
                 {
-                    case G1BluetoothResetStatus.InProgress:
+                    case G1BluetoothResetStatus.Reset_Pending:
                         return new SolidColorBrush(Color.FromArgb(255, 216, 216, 0));
-                    case G1BluetoothResetStatus.Failure:
+                    case G1BluetoothResetStatus.Reset_Failed:
                         return G1FirmwareUpdaterState.IsInStep1 ? new SolidColorBrush(Color.FromArgb(255, 191, 191, 191)) : new SolidColorBrush(Color.FromArgb(255, 255, 0, 0));
-                    case G1BluetoothResetStatus.Success:
+                    case G1BluetoothResetStatus.Reset_Success:
                         return new SolidColorBrush(Color.FromArgb(255, 0, 153, 0));
                     default:
                         return new SolidColorBrush(Color.FromArgb(255, 127, 127, 127));
@@ -236,17 +236,17 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
         {
             switch (firmwareType)
             {
-                case G1FirmwareTransferRequest.FirmwareType.SecondStageModule:
+                case G1FirmwareTransferRequest.FirmwareType.FirmwareType_SSM:
                     return Resources.G1FirmwareType_SecondStageModule;
-                case G1FirmwareTransferRequest.FirmwareType.ControlModule:
+                case G1FirmwareTransferRequest.FirmwareType.FirmwareType_CM:
                     return Resources.G1FirmwareType_ControlModule;
-                case G1FirmwareTransferRequest.FirmwareType.PowerSupplyModule:
+                case G1FirmwareTransferRequest.FirmwareType.FirmwareType_PM:
                     return Resources.G1FirmwareType_PowerModule;
-                case G1FirmwareTransferRequest.FirmwareType.MainGraphics:
+                case G1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Graphics:
                     return Resources.G1FirmwareType_ControlModuleGraphics;
-                case G1FirmwareTransferRequest.FirmwareType.TIC:
+                case G1FirmwareTransferRequest.FirmwareType.FirmwareType_TIC:
                     return Resources.G1FirmwareType_TIC;
-                case G1FirmwareTransferRequest.FirmwareType.TICData:
+                case G1FirmwareTransferRequest.FirmwareType.FirmwareType_TIC_Data:
                     return Resources.G1FirmwareType_TICData;
                 default:
                     return null;
@@ -264,34 +264,34 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
                 {
                     switch (status.reason)
                     {
-                        case G1BluetoothFirmwareFailureReason.Timeout:
+                        case G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_Timeout:
                             resourceToUse = Resources.G1FirmwareStatus_TimedoutToService;
                             break;
-                        case G1BluetoothFirmwareFailureReason.InvalidFile:
+                        case G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_BadData:
                         case G1BluetoothFirmwareFailureReason.BlBlLockedOutOfDate:
                             resourceToUse = Resources.G1FirmwareStatus_BadFile;
                             break;
-                        case G1BluetoothFirmwareFailureReason.WrongUpdate:
+                        case G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_Incompatible:
                             resourceToUse = Resources.G1FirmwareStatus_WrongUpdate;
                             break;
                         case G1BluetoothFirmwareFailureReason.NoProgrammingRequired:
-                        case G1BluetoothFirmwareFailureReason.Cancelled:
+                        case G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_Cancelled:
                             resourceToUse = Resources.G1FirmwareStatus_Cancelling;
                             break;
-                        case G1BluetoothFirmwareFailureReason.DeviceConnectionFailed:
+                        case G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_TimeoutConnect:
                         case G1BluetoothFirmwareFailureReason.DeviceTimeout:
                             resourceToUse = Resources.G1FirmwareStatus_DeviceFailedToRespond;
                             break;
-                        case G1BluetoothFirmwareFailureReason.CouldNotConnect:
+                        case G1BluetoothFirmwareFailureReason.Could_Not_Connect_To_Service:
                             resourceToUse = Resources.G1FirmwareStatus_CouldNotConnect;
                             break;
-                        case G1BluetoothFirmwareFailureReason.ProgrammingFailed:
+                        case G1BluetoothFirmwareFailureReason.Programming_Failed:
                             resourceToUse = Resources.G1FirmwareStatus_ProgrammingFailed;
                             break;
-                        case G1BluetoothFirmwareFailureReason.BlBlLockedNewBl:
+                        case G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_GroupReject:
                             resourceToUse = Resources.G1FirmwareStatus_IncompatibleBootloader;
                             break;
-                        case G1BluetoothFirmwareFailureReason.AlreadyUpToDate:
+                        case G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_VersionReject:
                             resourceToUse = Resources.G1FirmwareStatus_AlreadyUpToDate;
                             break;
                     }
@@ -402,21 +402,21 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
             {
                 if (programmingCompleteEventArgs.Error is TimeoutException)
                     StatusText = Resources.G1FirmwareStatus_TimedoutToService;
-                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.CouldNotConnect)
+                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.Could_Not_Connect_To_Service)
                     StatusText = Resources.G1FirmwareStatus_CouldNotConnect;
                 else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.DeviceTimeout)
                     StatusText = Resources.G1FirmwareStatus_DeviceFailedToRespond;
-                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.InvalidFile)
+                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_BadData)
                     StatusText = Resources.G1FirmwareStatus_BadFile;
-                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.DeviceConnectionFailed)
+                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_TimeoutConnect)
                     StatusText = Resources.G1FirmwareStatus_DeviceFailedToRespond;
-                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.Cancelled)
+                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_Cancelled)
                     StatusText = Resources.G1FirmwareStatus_Cancelling;
                 else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.BlBlLockedOutOfDate)
                     StatusText = Resources.G1FirmwareStatus_BadFile;
-                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.WrongUpdate)
+                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_Incompatible)
                     StatusText = Resources.G1FirmwareStatus_WrongUpdate;
-                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.ProgrammingFailed)
+                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.Programming_Failed)
                     StatusText = Resources.G1FirmwareStatus_ProgrammingFailed;
                 else
                     StatusText = Resources.G1FirmwareStatus_DeviceFailedToRespond;

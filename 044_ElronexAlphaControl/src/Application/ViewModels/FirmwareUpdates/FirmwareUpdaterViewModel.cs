@@ -372,9 +372,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates
             // with a null service.
             var configTargets = targetDevices.OfType<IBluetoothDeviceModel>();
             
-            // Bluetooth targets accept only Config-type packages; any other package type returns
+            // Bluetooth targets accept only Bluetooth-type packages; any other package type returns
             // an error instead of flashing.
-            var blcheck = configTargets.Any() && package.Type == FirmwareType.Config;
+            var blcheck = configTargets.Any() && package.Type == FirmwareType.Bluetooth;
             if (configTargets.Any() && !blcheck)
             {
                 return new MessengerErrorRoutine(Resources.G1FirmwareApplyErrorHeader,

@@ -42,7 +42,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Hub {
         private IList<WifiInfo> _availableWifis = new List<WifiInfo>();
         private Timer _timerWifiScan;
         private PressureThresholdCompliance _pressureThresholdCompliance;
-        private PressureThresholdNfpaAlarm _pressureThresholdNfpaAlarm = PressureThresholdNfpaAlarm.Alarm;
+        private PressureThresholdNfpaAlarm _pressureThresholdNfpaAlarm = PressureThresholdNfpaAlarm.High;
         private readonly bool isUK;
 
         #endregion
@@ -64,7 +64,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Hub {
             // The timer starts at construction, but each tick calls GetTargetNodeName, which needs
             // SetData to have been called first.
             _timerWifiScan.Start();
-            _pressureThresholdCompliance = license.Equals(Regioncodes.ANSI) ? PressureThresholdCompliance.NFPA : PressureThresholdCompliance.None;
+            _pressureThresholdCompliance = license.Equals(Regioncodes.ANSI) ? PressureThresholdCompliance.Nfpa : PressureThresholdCompliance.En;
 
         }
 
@@ -96,8 +96,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Hub {
                 
                 // Switching to NFPA resets the alarm level to SpecialWarning when NFPA 2024 is
                 // supported, and to Alarm otherwise.
-                if (PressureThresholdCompliance == PressureThresholdCompliance.NFPA)
-                    PressureThresholdNfpaAlarm = SupportsNFPA2024 ? PressureThresholdNfpaAlarm.SpecialWarning : PressureThresholdNfpaAlarm.Alarm;
+                if (PressureThresholdCompliance == PressureThresholdCompliance.Nfpa)
+                    PressureThresholdNfpaAlarm = SupportsNFPA2024 ? PressureThresholdNfpaAlarm.Nfpa2024 : PressureThresholdNfpaAlarm.High;
                 NotifyOfPropertyChange(() => PressureThresholdCompliance);
             }
         }
@@ -108,7 +108,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Hub {
                 if (PressureThresholdNfpaAlarm == value) return;
                 // Choosing Warning needs confirmation. The field changes only if the dialog is
                 // accepted, but notification always fires so a cancelled choice snaps the UI back.
-                if (value == PressureThresholdNfpaAlarm.Warning) {
+                if (value == PressureThresholdNfpaAlarm.Low) {
                     _serviceLocator.Resolve<ICoRoutineFactory>().ConfirmationDialog(null, Resources.PressureThresholdComplianceLowPressureWarning)
                                    .Execute(args => {
                                                 if (!args.WasCancelled) _pressureThresholdNfpaAlarm = value;
@@ -226,9 +226,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.Hub {
                     config = HubConfiguration.ConfigToProto(), 
                     date = HubConfiguration.DateToProto(),
                     pressureThreshold = new HubConfigurationPressureThreshold() {
-                        compliance = (_pressureThresholdCompliance.Equals(PressureThresholdCompliance.None)) ? HubConfigurationPressureThreshold.Compliance.EN : HubConfigurationPressureThreshold.Compliance.NFPA,
+                        compliance = (_pressureThresholdCompliance.Equals(PressureThresholdCompliance.En)) ? HubConfigurationPressureThreshold.Compliance.EN : HubConfigurationPressureThreshold.Compliance.NFPA,
                         npfaThreshold = GetNfpaThreshold(),
-                        enUkThreshold = (isUK) ? HubConfigurationPressureThreshold.EnUkThreshold.Uk : HubConfigurationPressureThreshold.EnUkThreshold.EnBs
+                        enUkThreshold = (isUK) ? HubConfigurationPressureThreshold.EnUkThreshold.HighUk : HubConfigurationPressureThreshold.EnUkThreshold.LowNonUk
                     }});
 
         }
@@ -238,9 +238,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.Hub {
         /// </summary>
         private HubConfigurationPressureThreshold.NfpaThreshold GetNfpaThreshold() {
             switch (_pressureThresholdNfpaAlarm) {
-                case PressureThresholdNfpaAlarm.Warning: return HubConfigurationPressureThreshold.NfpaThreshold.Warning;
-                case PressureThresholdNfpaAlarm.SpecialWarning: return HubConfigurationPressureThreshold.NfpaThreshold.SpecialWarning;
-                default: return HubConfigurationPressureThreshold.NfpaThreshold.Alarm;
+                case PressureThresholdNfpaAlarm.Low: return HubConfigurationPressureThreshold.NfpaThreshold.Low;
+                case PressureThresholdNfpaAlarm.Nfpa2024: return HubConfigurationPressureThreshold.NfpaThreshold.Nfpa2024;
+                default: return HubConfigurationPressureThreshold.NfpaThreshold.High;
             }
 
 
@@ -287,17 +287,17 @@ namespace Elronex.AlphaControl.Application.ViewModels.Hub {
                 // Fields are set directly here, which skips the setter side effects: the NFPA
                 // default reset and the Warning confirmation.
                 _pressureThresholdCompliance = response.pressureThreshold.compliance.Equals(HubConfigurationPressureThreshold.Compliance.EN)
-                        ? PressureThresholdCompliance.None : PressureThresholdCompliance.NFPA;
+                        ? PressureThresholdCompliance.En : PressureThresholdCompliance.Nfpa;
 
                 switch (response.pressureThreshold.npfaThreshold) {
-                    case HubConfigurationPressureThreshold.NfpaThreshold.Warning:
-                        _pressureThresholdNfpaAlarm = PressureThresholdNfpaAlarm.Warning;
+                    case HubConfigurationPressureThreshold.NfpaThreshold.Low:
+                        _pressureThresholdNfpaAlarm = PressureThresholdNfpaAlarm.Low;
                         break;
-                    case HubConfigurationPressureThreshold.NfpaThreshold.SpecialWarning:
-                        _pressureThresholdNfpaAlarm = PressureThresholdNfpaAlarm.SpecialWarning;
+                    case HubConfigurationPressureThreshold.NfpaThreshold.Nfpa2024:
+                        _pressureThresholdNfpaAlarm = PressureThresholdNfpaAlarm.Nfpa2024;
                         break;
-                    case HubConfigurationPressureThreshold.NfpaThreshold.Alarm:
-                        _pressureThresholdNfpaAlarm = PressureThresholdNfpaAlarm.Alarm;
+                    case HubConfigurationPressureThreshold.NfpaThreshold.High:
+                        _pressureThresholdNfpaAlarm = PressureThresholdNfpaAlarm.High;
                         break;
                 }
                 NotifyOfPropertyChange("PressureThresholdCompliance");

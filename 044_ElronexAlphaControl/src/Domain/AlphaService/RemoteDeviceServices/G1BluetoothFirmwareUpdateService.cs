@@ -97,7 +97,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
             // With no devices, or no node on the last one, the failure is reported right away.
             if (string.IsNullOrEmpty(networkNode))
             {
-                ProgrammingFail(G1BluetoothFirmwareFailureReason.DeviceTimedOut);
+                ProgrammingFail(G1BluetoothFirmwareFailureReason.DeviceTimeout);
                 return;
             }
 

@@ -78,9 +78,9 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                 (G1CanFirmwareProgramResponse response, Exception exception) => {
                      // An error, a missing response or any non-succeeded status fails the run as
                      // rejected.
-                     if ((exception != null) || (response == null) || (response.status != OperationStatus.Succeeded))
+                     if ((exception != null) || (response == null) || (response.status.AsOperationStatus() != OperationStatus.Passed))
                      {
-                         ProgrammingFail(G1BluetoothFirmwareFailureReason.Rejected);
+                         ProgrammingFail(G1BluetoothFirmwareFailureReason.DeviceCouldNotBeginProgramming);
                          return false;
                      }
 
@@ -117,16 +117,16 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
             Caliburn.Micro.Execute.OnUIThread(
                 () =>
                 {
-                    OnProgrammingProgressMade(progress);
+                    OnProgrammingProgressMade(new[] { new G1BluetoothFirmwareProgress { status = progress.status } });
                 }
             );
 
 
-            if (progress.status == OperationStatus.Succeeded)
+            if (progress.status.AsOperationStatus() == OperationStatus.Passed)
             {
                 ProgrammingPassed();
             }
-            else if (progress.status == OperationStatus.TimedOut)
+            else if (progress.status.AsOperationStatus() == OperationStatus.TimedOut)
             {
                 // A timed-out status starts a wait instead of failing at once; a later progress
                 // message cancels it.

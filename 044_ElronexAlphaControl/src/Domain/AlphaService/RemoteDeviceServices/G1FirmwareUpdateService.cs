@@ -94,34 +94,34 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                 G1FirmwareTransferRequest.FirmwareType type;
                 // Only these part kinds are sent; any other part is skipped and neither counted
                 // nor numbered.
-                if (part.Part == UpdatablePart.HostProcessor)
+                if (part.Part == UpdatablePart.ControlModule)
                 {
-                    type = G1FirmwareTransferRequest.FirmwareType.HostProcessor;
+                    type = G1FirmwareTransferRequest.FirmwareType.FirmwareType_CM;
                     NumberOfFirmwaresBeingProgrammed++;
                 }
-                else if (part.Part == UpdatablePart.FpgaMvb)
+                else if (part.Part == UpdatablePart.PowerModule)
                 {
-                    type = G1FirmwareTransferRequest.FirmwareType.MVB;
+                    type = G1FirmwareTransferRequest.FirmwareType.FirmwareType_PM;
                     NumberOfFirmwaresBeingProgrammed++;
                 }
-                else if (part.Part == UpdatablePart.FpgaPps)
+                else if (part.Part == UpdatablePart.SecondStageModule)
                 {
-                    type = G1FirmwareTransferRequest.FirmwareType.PPS;
+                    type = G1FirmwareTransferRequest.FirmwareType.FirmwareType_SSM;
                     NumberOfFirmwaresBeingProgrammed++;
                 }
-                else if (part.Part == UpdatablePart.FpgaCpp)
+                else if (part.Part == UpdatablePart.ControlModule_Graphics)
                 {
-                    type = G1FirmwareTransferRequest.FirmwareType.CPP;
+                    type = G1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Graphics;
                     NumberOfFirmwaresBeingProgrammed++;
                 }
-                else if (part.Part == UpdatablePart.FpgaFlightData)
+                else if (part.Part == UpdatablePart.TicModule)
                 {
-                    type = G1FirmwareTransferRequest.FirmwareType.FlightData;
+                    type = G1FirmwareTransferRequest.FirmwareType.FirmwareType_TIC;
                     NumberOfFirmwaresBeingProgrammed++;
                 }
-                else if (part.Part == UpdatablePart.FpgaHost)
+                else if (part.Part == UpdatablePart.TicModule_Data)
                 {
-                    type = G1FirmwareTransferRequest.FirmwareType.FpgaHost;
+                    type = G1FirmwareTransferRequest.FirmwareType.FirmwareType_TIC_Data;
                     NumberOfFirmwaresBeingProgrammed++;
                 }
                 else
@@ -192,7 +192,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
             if (IsProgramming)
             {
                 SendNodeDisconnect();
-                ProgrammingFail(G1BluetoothFirmwareFailureReason.CanceledByUser);
+                ProgrammingFail(G1BluetoothFirmwareFailureReason.Firmware_Cancelled);
                 _sendNextFileChunkResetEvent.Set();   
             }
         }
@@ -583,7 +583,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
             var naming = new PeerNaming();
             if (naming.Contains(RemoteDeviceNode, message.Id))
             {
-                ProgrammingFail(G1BluetoothFirmwareFailureReason.DeviceTimedOut);
+                ProgrammingFail(G1BluetoothFirmwareFailureReason.DeviceTimeout);
             }
         }
 
@@ -597,7 +597,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
             var naming = new PeerNaming();
             if (naming.Contains(RemoteDeviceNode, message.node_id))
             {
-                ProgrammingFail(G1BluetoothFirmwareFailureReason.DeviceTimedOut);
+                ProgrammingFail(G1BluetoothFirmwareFailureReason.DeviceTimeout);
             }
         }
     }
