@@ -37,7 +37,7 @@ namespace Elronex.AlphaControl.Domain.Mapper
                     Name = fromDb.Name,
                     AddressAsLong = fromDb.AddressAsLong,
                     ServiceType = ELRONEX.BluetoothPairingTag.PairingTag.ServiceTypes.AudioGateway,
-                    PairingType = ELRONEX.BluetoothPairingTag.PairingTag.PairingTypes.AUDIO_
+                    PairingType = ELRONEX.BluetoothPairingTag.PairingTag.PairingTypes.SSPJustWorks
                 };
                 return model;
             }

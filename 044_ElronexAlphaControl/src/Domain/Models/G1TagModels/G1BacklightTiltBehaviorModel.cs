@@ -87,7 +87,7 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
 
             return new SystemConfiguration.BacklightTiltBehavior
             {
-                behavior = BehaviorType ?? SystemConfiguration.BacklightTiltBehaviorType.BACKLIGHT_ON_TILT_BUTTON_DISABLED,
+                behavior = BehaviorType ?? SystemConfiguration.BacklightTiltBehaviorType.BACKLIGHT_TILT_NEVER,
                 duration = seconds
             };
         }

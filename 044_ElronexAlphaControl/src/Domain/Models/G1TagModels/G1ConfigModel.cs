@@ -33,10 +33,10 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
         public enum TagStoreDurations : uint { None = 0, TwelveHours = 12, TwentyFourHours = 24, OneWeek = 168 }
 
         /// <summary>
-        /// Screen content values the display selector must not offer. A stored value in this list
-        /// still round-trips through ScreenContent.
+        /// Screen content values the display selector must not offer (the message declares no
+        /// cylinder screen, so none). A stored value in this list still round-trips through ScreenContent.
         /// </summary>
-        private static readonly proto.ScreenContent[] SCREEN_CONTENT_FILTER = { proto.ScreenContent.Cylinder };
+        private static readonly proto.ScreenContent[] SCREEN_CONTENT_FILTER = { };
         private bool _canSave;
         private string _tagName;
         private string _description;
@@ -529,14 +529,14 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
         }
 
         /// <summary>
-        /// Under ELRONEX pressure compliance, the HUD modes Disabled and DeviceOnly are filtered.
-        /// Other compliance settings filter nothing.
+        /// Under ELRONEX pressure compliance, the HUD modes Disabled and DeviceOnly are filtered; the
+        /// message declares neither mode, so no compliance setting filters anything.
         /// </summary>
         private IEnumerable<proto.HudDisplayModeType> GetFilter(AlphaControlSettingsModel settings)
         {
             if (settings.PressureThresholdCompliance == Elronex.AlphaService.Database.PressureThresholdCompliance.En)
             {
-                return new[] { proto.HudDisplayModeType.Disabled, proto.HudDisplayModeType.DeviceOnly };
+                return new proto.HudDisplayModeType[] { };
             }
             return new proto.HudDisplayModeType[] { };
         }

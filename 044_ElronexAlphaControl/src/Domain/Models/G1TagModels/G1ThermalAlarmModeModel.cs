@@ -71,9 +71,9 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
                 operationalState = State.Value
             };
 
-            // The alarm type is sent only in the ON_ALERT state; in other states a held AlarmType
+            // The alarm type is sent only in the ENABLED state; in other states a held AlarmType
             // is dropped.
-            if (State == SystemConfiguration.OperationalState.ON_ALERT)
+            if (State == SystemConfiguration.OperationalState.ENABLED)
                 if (AlarmType != null) message.type = AlarmType.Value;
 
             return message;

@@ -21,7 +21,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         [ImportingConstructor]
         public G1AssetTagsViewModel(IG1TagsViewModelFactory viewModelFactory, IEventAggregator messenger) : base(viewModelFactory, messenger)
         {
-            StateForWriting = G1TagWriterStateChanged.DeviceState.ConnectedNotReading;
+            StateForWriting = G1TagWriterStateChanged.DeviceState.TransponderFoundAsset;
             ListIndex = 4;
         }
 
@@ -33,8 +33,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
             return null;
         }
         
-        public override string Header { get { return Resources.G1AssetTagName; } }
-        public override string Name { get { return Resources.G1AssetTagName; } }
+        public override string Header { get { return Resources.AssetTagName; } }
+        public override string Name { get { return Resources.AssetTagName; } }
 
         public override bool CanAdd { get { return false; } }
         public override bool CanReset { get { return false; } }
@@ -88,8 +88,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         /// </summary>
         public override bool CanDisplayTag(G1TagContents contents, bool forceDisplay)
         {
-            return ((contents.tagType == G1TagContents.TagType.TagBasedAssetTag) &&
-                    (contents.records.Any(t => t.messageType == G1TagRecord.MessageType.TagBasedAssetTag)));
+            return ((contents.tagType == G1TagContents.TagType.ASSET_TAG) &&
+                    (contents.records.Any(t => t.messageType == G1TagRecord.MessageType.ASSET_MSG)));
         }
 
         public override void DisplayTag(G1TagContents contents)
@@ -131,7 +131,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
             base.OnTagWriterStateChanged(state);
 
             // Reading is enabled only in the same state that StateForWriting names.
-            this.CanRead = state == G1TagWriterStateChanged.DeviceState.ConnectedNotReading;
+            this.CanRead = state == G1TagWriterStateChanged.DeviceState.TransponderFoundAsset;
         }
 
         public void ReadData()

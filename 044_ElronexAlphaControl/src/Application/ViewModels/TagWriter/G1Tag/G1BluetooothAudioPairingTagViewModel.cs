@@ -27,7 +27,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         {
             // Position of this tag type in the selection list.
             ListIndex = 8;
-            StateForWriting = G1TagWriterStateChanged.DeviceState.Writing;
+            StateForWriting = G1TagWriterStateChanged.DeviceState.TransponderFoundG1;
         }
 
         protected override IBluetooothAudioPairingTagViewModel CreateInitialView()
@@ -53,7 +53,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         /// </summary>
         public override bool CanDisplayTag(G1TagContents contents, bool forceDisplay)
         {
-            return (contents.tagType == G1TagContents.TagType.DEVICE && contents.records.Exists(t => t.messageType == G1TagRecord.MessageType.BtAudioPairingDevice) && !contents.records.Exists(t => t.messageType == G1TagRecord.MessageType.BtModulePairingData) );
+            return (contents.tagType == G1TagContents.TagType.BLUETOOTH_PAIRING_TAG && contents.records.Exists(t => t.messageType == G1TagRecord.MessageType.BT_PAIRING_MSG) && !contents.records.Exists(t => t.messageType == G1TagRecord.MessageType.PERSONNEL_MSG) );
         }
 
         public override void DisplayTag(G1TagContents contents)

@@ -22,7 +22,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         public G1BluetoothNameTagsViewModel(IG1TagsViewModelFactory viewModelFactory, IEventAggregator messenger)
             : base(viewModelFactory, messenger)
         {
-            StateForWriting = G1TagWriterStateChanged.DeviceState.Idle;
+            StateForWriting = G1TagWriterStateChanged.DeviceState.TransponderFoundG1;
             ListIndex = 3;
         }
 
@@ -63,9 +63,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         /// </summary>
         public override bool CanDisplayTag(G1TagContents contents, bool forceDisplay)
         {
-            if (contents.tagType == G1TagContents.TagType.BluetoothName)
+            if (contents.tagType == G1TagContents.TagType.CONFIGURATION_TAG)
             {
-                if (contents.records.Any(t => t.messageType == G1TagRecord.MessageType.ConfigSettings))
+                if (contents.records.Any(t => t.messageType == G1TagRecord.MessageType.CONFIGURATION_MSG))
                 {
                     // This parses the tag once just to check for the name. DisplayTag parses it
                     // again.

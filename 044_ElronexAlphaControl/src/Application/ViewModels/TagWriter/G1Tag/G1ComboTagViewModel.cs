@@ -24,7 +24,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         {
             // ListIndex sets where this page sits among the tag pages.
             ListIndex = 9;
-            StateForWriting = G1TagWriterStateChanged.DeviceState.Idle;
+            StateForWriting = G1TagWriterStateChanged.DeviceState.TransponderFoundG1;
         }
 
         protected override IComboTagViewModel CreateInitialView()
@@ -46,12 +46,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         /// </summary>
         public override bool CanDisplayTag(G1TagContents contents, bool forceDisplay)
         {
-            if (contents.tagType == G1TagContents.TagType.Combo)
+            if (contents.tagType == G1TagContents.TagType.BLUETOOTH_PAIRING_TAG)
             {
-                if (contents.records.Exists(t => t.messageType == G1TagRecord.MessageType.BtdeviceSettings))
+                if (contents.records.Exists(t => t.messageType == G1TagRecord.MessageType.BT_PAIRING_MSG))
                 {
                     return contents.records.Exists(t =>
-                        t.messageType == G1TagRecord.MessageType.PersonnelSettings);
+                        t.messageType == G1TagRecord.MessageType.PERSONNEL_MSG);
                 }
             }
             return false;

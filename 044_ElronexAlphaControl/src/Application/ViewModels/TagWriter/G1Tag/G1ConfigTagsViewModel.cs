@@ -24,7 +24,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         [ImportingConstructor]
         public G1ConfigTagsViewModel(IG1TagsViewModelFactory viewModelFactory, IEventAggregator messenger) : base(viewModelFactory, messenger)
         {
-            StateForWriting = G1TagWriterStateChanged.DeviceState.SetState;
+            StateForWriting = G1TagWriterStateChanged.DeviceState.TransponderFoundG1;
             // Position of this tab among the tag kinds; the personnel, resource assignment, config
             // and special views each use a different index.
             ListIndex = 2;

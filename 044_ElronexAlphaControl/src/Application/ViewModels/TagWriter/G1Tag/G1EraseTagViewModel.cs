@@ -55,7 +55,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
 
         public void EraseTag()
         {
-            RequestToWrite(new G1TagContents{tagType = G1TagContents.TagType.Invalid});
+            RequestToWrite(new G1TagContents{tagType = G1TagContents.TagType.RESERVED_TAG});
 
         }
 

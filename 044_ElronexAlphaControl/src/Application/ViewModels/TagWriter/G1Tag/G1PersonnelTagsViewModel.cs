@@ -21,7 +21,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         [ImportingConstructor]
         public G1PersonnelTagsViewModel(IG1TagsViewModelFactory viewModelFactory, IEventAggregator messenger) : base(viewModelFactory, messenger)
         {
-            StateForWriting = G1TagWriterStateChanged.DeviceState.SetState;
+            StateForWriting = G1TagWriterStateChanged.DeviceState.TransponderFoundG1;
             ListIndex = 0;
         }
 

@@ -22,7 +22,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         [ImportingConstructor]
         public G1ResourceAssignmentTagsViewModel(IG1TagsViewModelFactory viewModelFactory, IEventAggregator messenger) : base(viewModelFactory, messenger)
         {
-            StateForWriting = G1TagWriterStateChanged.DeviceState.SetState;
+            StateForWriting = G1TagWriterStateChanged.DeviceState.TransponderFoundG1;
             ListIndex = 1;
         }
 
@@ -112,7 +112,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         {
             if (contents.tagType == G1TagContents.TagType.ResourceAssignment)
             {
-                return (contents.records.Any(t => t.messageType == G1TagRecord.MessageType.ResourceAssignment));
+                return (contents.records.Any(t => t.messageType == G1TagRecord.MessageType.RESOURCE_ASSIGNMENT_MSG));
             }
 
             return false;

@@ -31,7 +31,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         public G1SpecialTagsViewModel(IG1TagsViewModelFactory viewModelFactory, IEventAggregator messenger) : base(viewModelFactory, messenger)
         {
             ListIndex = 5;
-            StateForWriting = G1TagWriterStateChanged.DeviceState.SetState;
+            StateForWriting = G1TagWriterStateChanged.DeviceState.TransponderFoundG1;
         }
 
         protected override IG1SpecialTagsViewModel CreateInitialView()
@@ -126,8 +126,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
             {
                 return GetDisplayTextForTrainingMode(config);
             }
-            // An overhaul ack field set to anything other than ACK falls through to unknown.
-            if (config.HasOverhaulAlarmAck && config.overhaulAlarmAck == SystemConfiguration.OperationalState.ACK)
+            // An overhaul ack field set to anything other than ENABLED falls through to unknown.
+            if (config.HasOverhaulAlarmAck && config.overhaulAlarmAck == SystemConfiguration.OperationalState.ENABLED)
             {
                 return Resources.G1SpecialOverhaulAckName;
             }

@@ -269,9 +269,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
 
                 NotifyOfPropertyChange(() => State);
 
-                // Reading is allowed only in the Connected state; any other state, including
+                // Reading is allowed only while a G1 tag is on the writer; any other state, including
                 // Disconnected, disables it.
-                CanRead = (_state == G1TagWriterStateChanged.DeviceState.Connected);
+                CanRead = (_state == G1TagWriterStateChanged.DeviceState.TransponderFoundG1);
                 NotifyOfPropertyChange(() => CanRead);
             }
         }
@@ -512,7 +512,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
                     ShowErrorMessage(Resources.MessageTimeout);
                     return;
                 }
-                // Reads succeed on Results.Success, while WriteData checks Results.NoError.
+                // Reads succeed on Results.Success, while WriteData checks Results.WRITE_SUCCESSFUL.
                 if (result.results == G1TagDataResponse.Results.Success)
                 {
                     successAction(result);
@@ -520,7 +520,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
                 }
                 // A tag type the device cannot read gets its own header and description instead of
                 // the raw result name.
-                if (result.results == G1TagDataResponse.Results.UnsupportedByTag)
+                if (result.results == G1TagDataResponse.Results.DATA_COMMUNICATION_ERROR)
                 {
                     Coroutine.BeginExecute(
                         new MessengerErrorRoutine(Resources.MessageUnknownResponseHeader,
@@ -551,7 +551,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
                         ShowErrorMessage(Resources.MessageTimeout);
                         return;
                     }
-                    if (result.results == G1TagDataResponse.Results.NoError)
+                    if (result.results == G1TagDataResponse.Results.WRITE_SUCCESSFUL)
                     {
                         Coroutine.BeginExecute(
                             new MessengerInfoRoutine(Resources.G1TagWrittenSuccessfullyMessage).GetEnumerator());
@@ -680,7 +680,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
                     return;
                 }
             }
-            if (response.tagContents.tagType == G1TagContents.TagType.Empty)
+            if (response.tagContents.tagType == G1TagContents.TagType.INVALID_TAG)
             {
                 Coroutine.BeginExecute(
                     new MessengerInfoRoutine(Resources.G1EmptyTagMessage).GetEnumerator());

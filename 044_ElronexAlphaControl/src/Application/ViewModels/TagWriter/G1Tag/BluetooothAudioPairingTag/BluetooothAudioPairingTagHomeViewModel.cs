@@ -141,7 +141,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.Bluetoooth
 
     public void DeviceStateChanged(State state)
     {
-      CanWrite = (state == State.ReadyForWriting);
+      CanWrite = (state == State.TransponderFoundG1);
     }
 
     public void FoundData(PairingTag pairing)

@@ -74,7 +74,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.CopyTag
     /// </summary>
     public void DeviceStateChanged(Device.G1.TagWriter.Messages.G1TagWriterStateChanged.DeviceState state)
     {
-      CanCopy = (state == Device.G1.TagWriter.Messages.G1TagWriterStateChanged.DeviceState.ReadyForWriting);
+      CanCopy = (state == Device.G1.TagWriter.Messages.G1TagWriterStateChanged.DeviceState.TransponderFoundG1);
     }
 
     #endregion event handlers

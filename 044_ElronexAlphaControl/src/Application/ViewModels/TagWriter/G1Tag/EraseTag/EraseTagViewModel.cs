@@ -69,7 +69,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.EraseTag
     /// </summary>
     public void DeviceStateChanged(Device.G1.TagWriter.Messages.G1TagWriterStateChanged.DeviceState state)
     {
-      CanErase = (state == Device.G1.TagWriter.Messages.G1TagWriterStateChanged.DeviceState.ReadyForWriting);
+      CanErase = (state == Device.G1.TagWriter.Messages.G1TagWriterStateChanged.DeviceState.TransponderFoundG1);
     }
 
     #endregion event handlers

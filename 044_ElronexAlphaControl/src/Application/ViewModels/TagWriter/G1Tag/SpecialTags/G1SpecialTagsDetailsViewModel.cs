@@ -69,9 +69,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.SpecialTag
         }
 
         /// <summary>
-        /// Writing is allowed only in the Writing state. The setter does not raise CanWriteChanged.
+        /// Writing is allowed only while a G1 tag is on the writer. The setter does not raise CanWriteChanged.
         /// </summary>
-        public void OnStateChanged(G1TagWriterStateChanged.DeviceState state) { CanWrite = state == G1TagWriterStateChanged.DeviceState.Writing; }
+        public void OnStateChanged(G1TagWriterStateChanged.DeviceState state) { CanWrite = state == G1TagWriterStateChanged.DeviceState.TransponderFoundG1; }
 
         /// <summary>
         /// Refreshes the resource strings.
