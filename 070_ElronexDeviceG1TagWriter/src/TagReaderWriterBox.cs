@@ -122,7 +122,7 @@ namespace Elronex.Device.G1.TagWriter
         }
 
         /// <summary>
-        /// Only combination and master tags raise an event here; other tag types leave the last
+        /// Only combination and master (G1 formatted) tags raise an event here; other tag types leave the last
         /// reported state as it was.
         /// </summary>
         protected override void OnRfidTagFound(G1Tag tag)
@@ -135,7 +135,7 @@ namespace Elronex.Device.G1.TagWriter
                 return;
             }
 
-            if (tag.TagType == G1TagType.Master)
+            if (tag.TagType == G1TagType.G1Tag)
             {
                 OnDeviceStateChanged(G1TagWriterStateChanged.DeviceState.MasterTagFound);
             }
@@ -173,7 +173,7 @@ namespace Elronex.Device.G1.TagWriter
 
             // A connected writer with no tag, or with an unrecognised tag type, falls through to
             // NoTagFound.
-            if (TagAvailable.TagType == G1TagType.Master)
+            if (TagAvailable.TagType == G1TagType.G1Tag)
             {
                 return G1TagWriterStateChanged.DeviceState.MasterTagFound;
             }

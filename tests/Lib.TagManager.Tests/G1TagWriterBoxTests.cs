@@ -47,6 +47,8 @@ namespace Lib.TagManager.Tests
                 Assert.AreEqual(G1TagWriterStateChanged.DeviceState.NoTagFound, box.GetDeviceState());
                 box.PerformBoxAndTagDiscovery();
                 Assert.AreEqual(G1TagType.G1Tag, box.TagAvailable.TagType);
+                // The screen reads and writes only while the writer reports a G1 tag on it.
+                Assert.AreEqual(G1TagWriterStateChanged.DeviceState.TransponderFoundG1, box.GetDeviceState());
 
                 var write = box.WriteTag(new ELRONEX.PersonnelTag.Personnel { identifier = "A1", lastName = "Doe" });
                 Assert.IsTrue(Run(write).Succeeded);
