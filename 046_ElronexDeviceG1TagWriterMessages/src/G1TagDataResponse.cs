@@ -60,7 +60,9 @@ namespace Elronex.Device.G1.TagWriter.Messages
 			TagFailure = TAG_COMMUNICATION_ERROR,
 			DataFormatFailure = DATA_COMMUNICATION_ERROR,
 			TimedOut = TIMEOUT_ERROR,
-			Failure = UNKNOWN_ERROR
+			Failure = UNKNOWN_ERROR,
+			// The asset-tag screen's "not authorized" reply; no member meant it, the writer add-in does not send it.
+			Fail_NotAuthorized = 8
 
 		}
 
