@@ -423,9 +423,9 @@ namespace Elronex.AlphaControl.Business_Infrastructure
                 else
                 {
                     // With no SetMode in the group, every open priority is closed at this time.
-                    foreach (var kvp in graphsOpened.Where(x => x.Value))
+                    foreach (var kvp in graphsOpened.Where(x => x.Value).ToList())
                     {
-                        OpenCloseAlarm(alarmPrioTypeMappings1[kvp.Key].Item2, alarmPrioTypeMappings1[kvp.Key].Item1, currentEventState[kvp.Key], false);
+                        graphsOpened[kvp.Key] = OpenCloseAlarm(alarmPrioTypeMappings1[kvp.Key].Item2, alarmPrioTypeMappings1[kvp.Key].Item1, currentEventState[kvp.Key], false);
                     }
                 }
             }

@@ -166,7 +166,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Bluetooth
 
         protected void UpdateCanWrite()
         {
-            ConfigViewModel.OnTagWriterStateChanged(CanRead ? G1TagWriterStateChanged.DeviceState.Connected
+            // A connected module stands for a G1 tag on the writer, the state the config and name pages write in.
+            ConfigViewModel.OnTagWriterStateChanged(CanRead ? G1TagWriterStateChanged.DeviceState.TransponderFoundG1
                                                             : G1TagWriterStateChanged.DeviceState.Disconnected);
         }
 
