@@ -51,7 +51,14 @@ namespace Elronex.AlphaService.Addin.G1.TagWriter
 
         public string ConnectedEndPoint { get; private set; }
 
-        public TagWriter()
+        public TagWriter() : this(new TagReaderWriterBox(new G1TagManagerFactory(new G1TagParser())))
+        {
+        }
+
+        /// <summary>
+        /// Serves the given writer box (the tests hand in one over a reader stand-in).
+        /// </summary>
+        internal TagWriter(IG1TagReaderWriter device)
         {
             Id = Guid.NewGuid();
             _logger = NLogManager.GetLogger(GetType(), "TagWriter_G1");
@@ -60,7 +67,7 @@ namespace Elronex.AlphaService.Addin.G1.TagWriter
 
             // The box raises state changes from now on, and the handler sends to
             // ConnectedEndPoint, which stays null until ConnectToEndpoint runs.
-            _device = new TagReaderWriterBox(new G1TagManagerFactory(new G1TagParser()));
+            _device = device;
             _device.DeviceStateChanged += DeviceOnDeviceStateChanged;
             // Box and tag discovery runs straight away and then every 1000 ms, but the callback
             // does nothing until a client is connected.
@@ -317,6 +324,8 @@ namespace Elronex.AlphaService.Addin.G1.TagWriter
                     return G1TagContents.TagType.LogFile;
                 case MessageType.PairingTag:
                     return G1TagContents.TagType.BluetoothPairing;
+                case MessageType.AssetTagInfo:
+                    return G1TagContents.TagType.ASSET_TAG;
                 default:
                     return G1TagContents.TagType.Unknown;
             }
@@ -358,6 +367,8 @@ namespace Elronex.AlphaService.Addin.G1.TagWriter
                     return G1TagRecord.MessageType.PairingTag;
                 case MessageType.MultiRecordLogFile:
                     return G1TagRecord.MessageType.MultiRecordLogFile;
+                case MessageType.AssetTagInfo:
+                    return G1TagRecord.MessageType.ASSET_MSG;
                 default:
                     return G1TagRecord.MessageType.Unknown;
             }
