@@ -6,6 +6,7 @@ namespace Elronex.AlphaService.Mobile
 
     using Elronex.AlphaService.Contracts;
     using Elronex.AlphaService.Messages;
+    using Elronex.AlphaService.Messages.Cloud;
     using Elronex.AlphaService.Mobile.Mqtt;
     using Elronex.AlphaService.Mobile.RestApi;
     using Elronex.Library;
@@ -158,6 +159,27 @@ namespace Elronex.AlphaService.Mobile
         {
             this._serviceBus.Subscribe<AvailableCloudConnectionRequest>(
                 this.ProcessAvailableCloudConnectionRequest);
+
+            // alphaCONTROL asks this endpoint to register the node; the REST endpoint's call handler answers.
+            this._serviceBus.Subscribe<RegisterNodeInCloudRequest>(this.ForwardToRestApi<RegisterNodeInCloudResponse>);
+        }
+
+        /// <summary>
+        /// Passes a cloud call on to the REST endpoint and its answer back to the asking endpoint.
+        /// </summary>
+        private void ForwardToRestApi<TResponse>(IMessageArgs messageArgs, object request) where TResponse : class
+        {
+            this._serviceBus.Message
+                .To(this._restApiEndPoint.Name)
+                .Await<TResponse>(TimeSpan.FromSeconds(60))
+                .ExecuteAsync((responseArgs, response) =>
+                {
+                    if (response != null)
+                    {
+                        this._serviceBus.Message.To(messageArgs.Sender).Send(response);
+                    }
+                })
+                .Send(request);
         }
 
         /// <summary>

@@ -267,7 +267,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
                         case G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_Timeout:
                             resourceToUse = Resources.G1FirmwareStatus_TimedoutToService;
                             break;
-                        case G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_BadData:
+                        case G1BluetoothFirmwareFailureReason.Could_Not_Read_Manifest:
                         case G1BluetoothFirmwareFailureReason.BlBlLockedOutOfDate:
                             resourceToUse = Resources.G1FirmwareStatus_BadFile;
                             break;
@@ -406,7 +406,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
                     StatusText = Resources.G1FirmwareStatus_CouldNotConnect;
                 else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.DeviceTimeout)
                     StatusText = Resources.G1FirmwareStatus_DeviceFailedToRespond;
-                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_BadData)
+                else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.Could_Not_Read_Manifest)
                     StatusText = Resources.G1FirmwareStatus_BadFile;
                 else if (programmingCompleteEventArgs.Reason == G1BluetoothFirmwareFailureReason.G1BluetoothFirmwareFailureReason_TimeoutConnect)
                     StatusText = Resources.G1FirmwareStatus_DeviceFailedToRespond;
