@@ -326,11 +326,8 @@ namespace Elronex.AlphaService.Database
             do
             {
                 // Each pass builds a new bounded queue, so a jump throws away everything that was
-                // read ahead for the old now.
-                if (_states != null)
-                {
-                    _states.Dispose();
-                }
+                // read ahead for the old now. The old queue is left to the collector: the timeline
+                // thread may still be reading it.
                 _states = new BlockingCollection<State>(_maxReadAhead);
 
                 using (var db = GetRepository<IncidentProtoBuf>())

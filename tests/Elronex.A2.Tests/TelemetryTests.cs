@@ -98,7 +98,9 @@ namespace Elronex.A2.Tests
 
             using (var replay = new TelemetryServiceReplay(Settings(), new TelemetryDatabaseShim(incident), new TelemetryNodeInfo()))
             {
+                // Play is pressed after the screen has opened and the replay has read the incident ahead.
                 var controls = new TelemetryReplayViewModel(new ReplayModel { ID = incident.GetCurrentIncident().ID }, replay.ResetTelemetry, replay.SetNow, () => { }, () => { });
+                Thread.Sleep(1000);
                 controls.ButtonPlay();
 
                 var watch = Stopwatch.StartNew();
