@@ -160,8 +160,9 @@ namespace Elronex.AlphaService.Mobile
             this._serviceBus.Subscribe<AvailableCloudConnectionRequest>(
                 this.ProcessAvailableCloudConnectionRequest);
 
-            // alphaCONTROL asks this endpoint to register the node; the REST endpoint's call handler answers.
+            // alphaCONTROL asks this endpoint to register or unregister the node; the REST endpoint's call handlers answer.
             this._serviceBus.Subscribe<RegisterNodeInCloudRequest>(this.ForwardToRestApi<RegisterNodeInCloudResponse>);
+            this._serviceBus.Subscribe<UnregisterNodeFromCloudRequest>(this.ForwardToRestApi<UnregisterNodeFromCloudResponse>);
         }
 
         /// <summary>
