@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Threading;
+using Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices;
+using Elronex.AlphaControl.Domain.Models;
+using Elronex.AlphaService.Contracts;
+using Elronex.AlphaService.G1.Bt;
+using Elronex.Device.G1.Bt.Messages;
+using Elronex.ServiceBus;
+using Lib.FirmwareDownloads;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
+
+namespace Elronex.A2.Tests
+{
+    /// <summary>
+    /// G1 module firmware update: alphaCONTROL's updater streams the package to the G1 add-in (042) on an internal
+    /// queue; the add-in checks the file before it reaches a unit (the Bluetooth stand-in, no unit in reach).
+    /// </summary>
+    [TestClass]
+    public class G1FirmwareUpdateTests
+    {
+        [TestMethod]
+        public void BluetoothUpdate_WithAFileThatIsNoFirmwareImage_IsRefusedAsAnUnreadableImage()
+        {
+            var queue = "test.G1.firmware." + Guid.NewGuid();
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "not an S-record\n");
+            var part = new Mock<IFirmwarePart>();
+            part.SetupGet(p => p.Part).Returns(UpdatablePart.ControlModule);
+            part.SetupGet(p => p.FullPath).Returns(file);
+            var package = new Mock<IFirmwarePackage>();
+            package.SetupGet(p => p.Parts).Returns(new[] { part.Object });
+            var device = new BluetoothDeviceModel
+            {
+                Name = "G1", Address = "001122334455", AddressAsLong = 0x001122334455,
+                NetworkNode = ServiceBusEndPointNameHelper.Concat(ServiceBusEndPointNames.G1Bluetooth, "BluetoothDevice_G1")
+            };
+            var busFactory = new QueueBusFactory(queue);
+            ProgrammingCompleteEventArgs completed = null;
+            var done = new ManualResetEventSlim();
+            using (var g1 = new G1BluetoothModule(busFactory))
+            using (var updater = new G1FirmwareServiceFactory(busFactory).CreateBluetoothFirmwareUpdater(new[] { device }, package.Object))
+            {
+                // The firmware screen's Bluetooth helper has connected to the module before an update starts.
+                g1.ConnectToEndpoint("alphaControl.device.bluetoothModule.test");
+                updater.ProgrammingCompleted += (sender, args) => { completed = args; done.Set(); };
+
+                updater.ProgramDevices();
+
+                Assert.IsTrue(done.Wait(TimeSpan.FromSeconds(30)), "the update never completed");
+            }
+            File.Delete(file);
+            Assert.IsFalse(completed.Passed);
+            Assert.AreEqual(G1BluetoothFirmwareFailureReason.Could_Not_Read_Manifest, completed.Reason);
+        }
+
+        /// <summary>Creates buses on one internal queue, as alphaCONTROL's G1 service bus factory does.</summary>
+        internal class QueueBusFactory : IServiceBusFactory
+        {
+            private readonly string _queue;
+
+            public QueueBusFactory(string queue)
+            {
+                _queue = queue;
+            }
+
+            public IServiceBus Create(string nameOfEndpoint)
+            {
+                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue);
+            }
+
+            public IServiceBus Create(string nameOfEndpoint, string nameOfMessageQueue)
+            {
+                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue);
+            }
+
+            public IServiceBus Create(string nameOfEndpoint, string nameOfMessageQueue, IMessageQueueFactory messageQueueFactory)
+            {
+                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue, messageQueueFactory);
+            }
+
+            public IServiceBus Create(Library.ITcpClient tcpClient)
+            {
+                throw new NotSupportedException();
+            }
+        }
+    }
+}
