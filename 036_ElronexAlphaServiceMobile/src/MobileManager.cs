@@ -170,6 +170,12 @@ namespace Elronex.AlphaService.Mobile
         /// </summary>
         private void ForwardToRestApi<TResponse>(IMessageArgs messageArgs, object request) where TResponse : class
         {
+            // A broadcast reaches the REST endpoint itself.
+            if (messageArgs.IsFor == Receiver.All)
+            {
+                return;
+            }
+
             this._serviceBus.Message
                 .To(this._restApiEndPoint.Name)
                 .Await<TResponse>(TimeSpan.FromSeconds(60))
