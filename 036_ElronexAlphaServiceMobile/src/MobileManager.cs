@@ -160,8 +160,9 @@ namespace Elronex.AlphaService.Mobile
             this._serviceBus.Subscribe<AvailableCloudConnectionRequest>(
                 this.ProcessAvailableCloudConnectionRequest);
 
-            // alphaCONTROL asks this endpoint to register the node; the REST endpoint's call handler answers.
+            // alphaCONTROL asks this endpoint to register or unregister the node; the REST endpoint's call handlers answer.
             this._serviceBus.Subscribe<RegisterNodeInCloudRequest>(this.ForwardToRestApi<RegisterNodeInCloudResponse>);
+            this._serviceBus.Subscribe<UnregisterNodeFromCloudRequest>(this.ForwardToRestApi<UnregisterNodeFromCloudResponse>);
         }
 
         /// <summary>
@@ -169,6 +170,12 @@ namespace Elronex.AlphaService.Mobile
         /// </summary>
         private void ForwardToRestApi<TResponse>(IMessageArgs messageArgs, object request) where TResponse : class
         {
+            // A broadcast reaches the REST endpoint itself.
+            if (messageArgs.IsFor == Receiver.All)
+            {
+                return;
+            }
+
             this._serviceBus.Message
                 .To(this._restApiEndPoint.Name)
                 .Await<TResponse>(TimeSpan.FromSeconds(60))
