@@ -519,7 +519,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
         private void HandleHubFirmwareUpToDate()
         {
             // The first response after SetData is suppressed by _initializing. The "up to date"
-            // dialog appears only for a later explicit CheckUpdate that comes back Inactive.
+            // dialog appears only for a later explicit CHECK that comes back NOTAVAILABLE.
             if (!_initializing && _currentFwInstruction == FirmwareUpdateRequest.RequestInstruction.CHECK &&
                     FirmwareUpdateStatus.Status.Is(FirmwareUpdateResponse.ResponseStatus.NOTAVAILABLE))
             {

@@ -94,8 +94,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Hub {
                 if (PressureThresholdCompliance == value) return;
                 _pressureThresholdCompliance = value;
                 
-                // Switching to NFPA resets the alarm level to SpecialWarning when NFPA 2024 is
-                // supported, and to Alarm otherwise.
+                // Switching to NFPA resets the alarm level to Nfpa2024 when NFPA 2024 is
+                // supported, and to High otherwise.
                 if (PressureThresholdCompliance == PressureThresholdCompliance.Nfpa)
                     PressureThresholdNfpaAlarm = SupportsNFPA2024 ? PressureThresholdNfpaAlarm.Nfpa2024 : PressureThresholdNfpaAlarm.High;
                 NotifyOfPropertyChange(() => PressureThresholdCompliance);
@@ -106,7 +106,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Hub {
             get => _pressureThresholdNfpaAlarm;
             set {
                 if (PressureThresholdNfpaAlarm == value) return;
-                // Choosing Warning needs confirmation. The field changes only if the dialog is
+                // Choosing Low needs confirmation. The field changes only if the dialog is
                 // accepted, but notification always fires so a cancelled choice snaps the UI back.
                 if (value == PressureThresholdNfpaAlarm.Low) {
                     _serviceLocator.Resolve<ICoRoutineFactory>().ConfirmationDialog(null, Resources.PressureThresholdComplianceLowPressureWarning)
@@ -234,7 +234,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Hub {
         }
 
         /// <summary>
-        /// Any alarm level not handled here is sent as Alarm.
+        /// Any alarm level not handled here is sent as High.
         /// </summary>
         private HubConfigurationPressureThreshold.NfpaThreshold GetNfpaThreshold() {
             switch (_pressureThresholdNfpaAlarm) {
