@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Linq;
+using ELRONEX;
+using ELRONEX.Datalog;
+using ELRONEX.Sensor;
+using Elronex.AlphaControl.Business_Infrastructure;
+using Elronex.AlphaControl.Domain.Exporter;
+using Elronex.AlphaControl.Domain.Mapper;
+using Elronex.AlphaService.Database;
+using Elronex.ErrorDetection;
+using Elronex.Library;
+using Elronex.Library.Measures;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
+using VarintEncodingBase;
+
+namespace Elronex.A2.Tests
+{
+    /// <summary>
+    /// The G1 log screen's reading and export: a downloaded G1 log (017's record layouts, built as the
+    /// MIVANOR.Datalog tests do) read by G1Log into the alarm lines the screen draws, and its events
+    /// exported to CSV through 068's event exporters.
+    /// </summary>
+    [TestClass]
+    public class G1LogTests
+    {
+        private const uint T0 = 1600000000;
+        private readonly IServiceLocator _locator = ServiceLocator.Instance;
+
+        [TestCleanup]
+        public void RestoreLocator()
+        {
+            ServiceLocator.SetCustomServiceLocator(_locator);
+        }
+
+        private static byte[] Frame(ushort typeId, Message message)
+        {
+            var data = message.GetBytes();
+            var record = new byte[data.Length + 8];
+            record[0] = 0xA5;
+            BitConverter.GetBytes((ushort) (data.Length + 5)).CopyTo(record, 1);
+            record[5] = 0x5A;
+            BitConverter.GetBytes(typeId).CopyTo(record, 6);
+            data.CopyTo(record, 8);
+            BitConverter.GetBytes(new Crc16Ccitt().ComputeChecksum(record, 5, data.Length + 3)).CopyTo(record, 3);
+            return record;
+        }
+
+        private static byte[] Event(uint time, DatalogEvent.Purpose purpose, DatalogEvent.AlarmType alarmType, DatalogEvent.AlarmPriority priority = DatalogEvent.AlarmPriority.ALARM_PRIORITY_NONE)
+        {
+            return Frame(222, new DatalogEvent { sessionID = 5, utcTime = new UtcTimeUnix { time = time }, purpose = purpose, alarmType = alarmType, alarmPriority = priority, sensorSerial = 0 });
+        }
+
+        private static byte[] Periodic(uint time, int pressure)
+        {
+            var periodic = new DatalogPeriodic { sessionID = 5, utcTime = new UtcTimeUnix { time = time } };
+            periodic.AddSensorValuesItem(pressure);
+            return Frame(221, periodic);
+        }
+
+        private static DateTime Local(uint time)
+        {
+            return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(time).ToLocalTime();
+        }
+
+        [TestMethod]
+        public void DownloadedLog_GivesTheScreensAlarmLines_AndExportsItsEvents()
+        {
+            var settings = new Mock<IGlobalSettingMapper>();
+            settings.Setup(s => s.PressureScale).Returns(PressureScale.Psi);
+            settings.Setup(s => s.PressureThresholdCompliance).Returns(PressureThresholdCompliance.Nfpa);
+            var locator = new Mock<IServiceLocator>();
+            locator.Setup(l => l.Resolve<IGlobalSettingMapper>()).Returns(settings.Object);
+            ServiceLocator.SetCustomServiceLocator(locator.Object);
+
+            var config = new DatalogConfig { sessionID = 5, serialNumber = 4711 };
+            config.AddSensorInfoItem(new SensorInfo { sensor = SensorInfo.SensorType.SENSOR_PRESSURE, fullScale = 4500, redPercent = 20, yellowPercent = 50, serialNumber = 0 });
+            var log = new MemoryStream();
+            foreach (var part in new[]
+                     {
+                         new byte[] { 0xFC, 0xCF, 0xFC, 0xCF },
+                         Frame(86, config),
+                         Periodic(T0, 4500),
+                         Event(T0 + 20, DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON, DatalogEvent.AlarmType.ALARMTYPE_DEFICIENCY, DatalogEvent.AlarmPriority.ALARM_PRIORITY_ALARM),
+                         Event(T0 + 30, DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_ON, DatalogEvent.AlarmType.ALARMTYPE_EVACUATION),
+                         Event(T0 + 35, DatalogEvent.Purpose.PURPOSE_BATTERY_LOW, DatalogEvent.AlarmType.ALARMTYPE_NONE),
+                         Event(T0 + 40, DatalogEvent.Purpose.PURPOSE_ALARM_RESET, DatalogEvent.AlarmType.ALARMTYPE_DEFICIENCY, DatalogEvent.AlarmPriority.ALARM_PRIORITY_ALARM),
+                         Periodic(T0 + 60, 900),
+                         new byte[16]
+                     })
+                log.Write(part, 0, part.Length);
+
+            var g1Log = new G1Log(locator.Object);
+            Assert.IsTrue(g1Log.ReadLog(log.ToArray(), null));
+
+            var session = g1Log.Data.Single();
+            Assert.AreEqual("5", session.SessionNumber);
+            Assert.AreEqual(900, session.PressureAlarmThreshold);
+            // Low-air alarm from its set to its reset; evacuation and low battery stay on to the session end.
+            CollectionAssert.AreEqual(new[] { Local(T0 + 20), Local(T0 + 40) }, session.LowAirAlarm.Where(v => v.Value.HasValue).Select(v => v.TimeStamp).ToArray());
+            CollectionAssert.AreEqual(new[] { Local(T0 + 30), Local(T0 + 60) }, session.Evacuation.Where(v => v.Value.HasValue).Select(v => v.TimeStamp).ToArray());
+            CollectionAssert.AreEqual(new[] { Local(T0 + 35), Local(T0 + 60) }, session.LowBattery.Where(v => v.Value.HasValue).Select(v => v.TimeStamp).ToArray());
+
+            var path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(path, new CsvExporterNew(g1Log.RawRecordDatabase, ";").ExportSession());
+                var lines = File.ReadAllLines(path);
+                Assert.AreEqual("Session Id;Timestamp;Event Type;Event Detail 1;Event Detail 2;Event Detail 3;Event Detail 4", lines[0]);
+                CollectionAssert.AreEqual(new[] { "PURPOSE_SENSOR_ALARM_ON", "PURPOSE_EXTERNAL_ALARM_ON", "PURPOSE_BATTERY_LOW", "PURPOSE_ALARM_RESET" },
+                    lines.Skip(1).Select(l => l.Split(';')[2]).ToArray());
+                Assert.IsTrue(lines.Skip(1).All(l => l.StartsWith("5;")));
+                Assert.AreEqual("ALARMTYPE_EVACUATION", lines[2].Split(';')[3]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
