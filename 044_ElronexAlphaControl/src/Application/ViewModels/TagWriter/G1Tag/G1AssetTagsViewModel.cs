@@ -94,6 +94,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
 
         public override void DisplayTag(G1TagContents contents)
         {
+            DisplayTag(contents, 0);
         }
 
         /// <summary>
