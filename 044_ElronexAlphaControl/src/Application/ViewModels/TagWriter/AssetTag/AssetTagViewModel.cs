@@ -376,7 +376,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
                     {
                         ActiveItem.DisplayTag(response.tagContents);
                     }
-                    else if (response.tagContents.tagType == G1TagContents.TagType.None)
+                    else if (response.tagContents.tagType == G1TagContents.TagType.INVALID_TAG)
                     {
                         _serviceLocator.Resolve<ICoRoutineFactory>().InfoDialog(Resources.G1EmptyTagMessage);
                     }
