@@ -18,6 +18,17 @@ namespace Elronex.AlphaControl.Presentation.Views
         {
             InitializeComponent();
             Password.PasswordChanged += (sender, args) => ((LogInViewModel)DataContext).Password = Password.Password;
+            // The view model clears Password after a refused login; the box is cleared with it.
+            DataContextChanged += (sender, args) =>
+            {
+                if (args.NewValue is LogInViewModel viewModel)
+                {
+                    viewModel.PropertyChanged += (s, e) =>
+                    {
+                        if (e.PropertyName == "Password" && viewModel.Password == null) Password.Clear();
+                    };
+                }
+            };
         }
     }
 }
