@@ -13,12 +13,12 @@ namespace Elronex.Library.Licensing
         public string Link { get; set; }
 
         /// <summary>
-        /// Only a licence whose key passed IsLicenseKeyValid is valid; setting its fields does not
-        /// make it so.
+        /// A licence whose key passed IsLicenseKeyValid, or an evaluation (no licence type) with days
+        /// left, as the trial runtime counts them; setting the other fields does not make it valid.
         /// </summary>
         public bool IsValid
         {
-            get { return _isKeyValidated && LicenseType.HasValue; }
+            get { return (_isKeyValidated && LicenseType.HasValue) || (!LicenseType.HasValue && DaysLeft > 0); }
         }
 
         /// <summary>
