@@ -1,6 +1,5 @@
 // Stand-in for Caliburn.Micro 1.x (WPF; not served): conductors, screens that own and activate other screens
 // (one active item; or a collection of items of which one is active).
-using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
@@ -40,30 +39,6 @@ namespace Caliburn.Micro
             }
 
             return newItem;
-        }
-
-        /// <summary>Asks every item that guards its closing; the callback gets true only if all agree.</summary>
-        protected static void CanCloseAll(IEnumerable<T> items, Action<bool> callback)
-        {
-            var guards = items.OfType<IGuardClose>().ToList();
-            var index = 0;
-            Action<bool> next = null;
-            next = canClose =>
-            {
-                if (!canClose)
-                {
-                    callback(false);
-                }
-                else if (index < guards.Count)
-                {
-                    guards[index++].CanClose(next);
-                }
-                else
-                {
-                    callback(true);
-                }
-            };
-            next(true);
         }
     }
 
@@ -109,13 +84,7 @@ namespace Caliburn.Micro
                 return;
             }
 
-            CanCloseAll(new[] { ActiveItem }, canClose =>
-            {
-                if (canClose)
-                {
-                    ChangeActiveItem(item, true);
-                }
-            });
+            ChangeActiveItem(item, true);
         }
 
         public override void DeactivateItem(T item, bool close)
@@ -125,18 +94,7 @@ namespace Caliburn.Micro
                 return;
             }
 
-            CanCloseAll(new[] { ActiveItem }, canClose =>
-            {
-                if (canClose)
-                {
-                    ChangeActiveItem(default(T), close);
-                }
-            });
-        }
-
-        public override void CanClose(Action<bool> callback)
-        {
-            CanCloseAll(new[] { ActiveItem }, callback);
+            ChangeActiveItem(default(T), close);
         }
 
         protected override void OnActivate()
@@ -224,25 +182,17 @@ namespace Caliburn.Micro
                         return;
                     }
 
-                    CanCloseAll(new[] { item }, canClose =>
+                    if (item.Equals(ActiveItem))
                     {
-                        if (!canClose)
-                        {
-                            return;
-                        }
+                        var index = _items.IndexOf(item);
+                        ChangeActiveItem(DetermineNextItemToActivate(_items, index), true);
+                    }
+                    else
+                    {
+                        ScreenExtensions.TryDeactivate(item, true);
+                    }
 
-                        if (item.Equals(ActiveItem))
-                        {
-                            var index = _items.IndexOf(item);
-                            ChangeActiveItem(DetermineNextItemToActivate(_items, index), true);
-                        }
-                        else
-                        {
-                            ScreenExtensions.TryDeactivate(item, true);
-                        }
-
-                        _items.Remove(item);
-                    });
+                    _items.Remove(item);
                 }
 
                 /// <summary>The neighbour of the item at lastIndex: the one before it, else the one after it, else none.</summary>
@@ -274,11 +224,6 @@ namespace Caliburn.Micro
                     }
 
                     return base.EnsureItem(newItem);
-                }
-
-                public override void CanClose(Action<bool> callback)
-                {
-                    CanCloseAll(_items.ToList(), callback);
                 }
 
                 protected override void OnActivate()

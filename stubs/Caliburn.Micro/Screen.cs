@@ -2,7 +2,6 @@
 // and the views attached to them.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 
 namespace Caliburn.Micro
@@ -24,17 +23,6 @@ namespace Caliburn.Micro
         void Deactivate(bool close);
     }
 
-    public interface IGuardClose
-    {
-        /// <summary>Asks whether the screen may close; the answer goes to the callback.</summary>
-        void CanClose(Action<bool> callback);
-    }
-
-    public interface IClose
-    {
-        void TryClose();
-    }
-
     public interface IChild
     {
         object Parent { get; set; }
@@ -47,7 +35,7 @@ namespace Caliburn.Micro
         object GetView(object context = null);
     }
 
-    public interface IScreen : IHaveDisplayName, IActivate, IDeactivate, IGuardClose, IClose, INotifyPropertyChangedEx
+    public interface IScreen : IHaveDisplayName, IActivate, IDeactivate, INotifyPropertyChangedEx
     {
     }
 
@@ -91,11 +79,6 @@ namespace Caliburn.Micro
             object view;
             _views.TryGetValue(context ?? DefaultContext, out view);
             return view;
-        }
-
-        protected IEnumerable<object> Views
-        {
-            get { return _views.Values; }
         }
 
         protected virtual void OnViewAttached(object view, object context)
@@ -216,41 +199,6 @@ namespace Caliburn.Micro
 
         protected virtual void OnDeactivate(bool close)
         {
-        }
-
-        public virtual void CanClose(Action<bool> callback)
-        {
-            callback(true);
-        }
-
-        /// <summary>
-        /// Closes the screen: a conductor parent deactivates and closes it; a screen shown as a window closes the
-        /// window.
-        /// </summary>
-        public void TryClose()
-        {
-            TryClose(null);
-        }
-
-        public virtual void TryClose(bool? dialogResult)
-        {
-            var conductor = Parent as IConductor;
-            if (conductor != null)
-            {
-                conductor.DeactivateItem(this, true);
-                return;
-            }
-
-            var window = Views.OfType<DependencyObject>().Select(v => v as Window ?? Window.GetWindow(v)).FirstOrDefault(w => w != null);
-            if (window != null)
-            {
-                if (dialogResult.HasValue && System.Windows.Interop.ComponentDispatcher.IsThreadModal)
-                {
-                    window.DialogResult = dialogResult;
-                }
-
-                window.Close();
-            }
         }
     }
 

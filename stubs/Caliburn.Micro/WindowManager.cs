@@ -1,7 +1,6 @@
 // Stand-in for Caliburn.Micro 1.x (WPF; not served): the window manager, showing a view model in a window made
 // from its view.
 using System;
-using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 
@@ -28,8 +27,7 @@ namespace Caliburn.Micro
 
         /// <summary>
         /// The model's view as a window (a view that is no window is put into one), bound to the model. The model
-        /// is activated with the window and deactivated (closed) with it; a model that guards its closing is asked
-        /// first.
+        /// is activated with the window and deactivated (closed) with it.
         /// </summary>
         protected virtual Window CreateWindow(object rootModel, bool isDialog, object context)
         {
@@ -68,39 +66,6 @@ namespace Caliburn.Micro
             }
 
             ScreenExtensions.TryActivate(rootModel);
-
-            var guard = rootModel as IGuardClose;
-            if (guard != null)
-            {
-                var closeAllowed = false;
-                CancelEventHandler onClosing = null;
-                onClosing = (sender, e) =>
-                {
-                    if (closeAllowed)
-                    {
-                        return;
-                    }
-
-                    var asking = true;
-                    var answer = false;
-                    guard.CanClose(canClose =>
-                    {
-                        if (asking)
-                        {
-                            answer = canClose;
-                        }
-                        else if (canClose)
-                        {
-                            closeAllowed = true;
-                            window.Close();
-                        }
-                    });
-                    asking = false;
-
-                    e.Cancel = !answer;
-                };
-                window.Closing += onClosing;
-            }
 
             window.Closed += (sender, e) => ScreenExtensions.TryDeactivate(rootModel, true);
             return window;
