@@ -26,24 +26,11 @@ namespace Caliburn.Micro
 
         /// <summary>Delivers the message to the subscribers on the UI thread; returns when all handled it.</summary>
         void Publish(object message);
-
-        /// <summary>Delivers the message through the given marshal (e.g. an action that runs it on another thread).</summary>
-        void Publish(object message, Action<System.Action> marshal);
     }
 
     public class EventAggregator : IEventAggregator
     {
         private readonly List<Subscription> _subscriptions = new List<Subscription>();
-
-        /// <summary>How Publish(message) runs the delivery; by default on the UI thread, waiting for it.</summary>
-        public static Action<System.Action> DefaultPublicationThreadMarshaller = action => Execute.OnUIThread(action);
-
-        public Action<System.Action> PublicationThreadMarshaller { get; set; }
-
-        public EventAggregator()
-        {
-            PublicationThreadMarshaller = DefaultPublicationThreadMarshaller;
-        }
 
         public virtual void Subscribe(object subscriber)
         {
@@ -78,11 +65,6 @@ namespace Caliburn.Micro
 
         public virtual void Publish(object message)
         {
-            Publish(message, PublicationThreadMarshaller);
-        }
-
-        public virtual void Publish(object message, Action<System.Action> marshal)
-        {
             if (message == null)
             {
                 throw new ArgumentNullException(nameof(message));
@@ -94,7 +76,7 @@ namespace Caliburn.Micro
                 toNotify = _subscriptions.ToArray();
             }
 
-            marshal(() =>
+            Execute.OnUIThread(() =>
             {
                 var messageType = message.GetType();
                 var dead = toNotify.Where(subscription => !subscription.Handle(messageType, message)).ToList();
