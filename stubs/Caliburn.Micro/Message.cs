@@ -1,9 +1,7 @@
 // Stand-in for Caliburn.Micro 1.x (WPF; not served): the attached property Message.Attach, which calls a view
-// model method when an element raises an event: "[Event Click] = [Action Start('Reports')]" (several messages
-// separated by ';'; without "[Event ...]" the element's default event, e.g. Click).
+// model method when an element raises an event: "[Event Click] = [Action Start('Reports')]".
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Expression = System.Linq.Expressions.Expression;
 using System.Reflection;
@@ -30,7 +28,7 @@ namespace Caliburn.Micro
         }
 
         private static readonly Regex MessagePattern = new Regex(
-            @"^\s*(?:\[\s*Event\s+(?<event>\w+)\s*\]\s*=\s*)?\[?\s*(?:Action\s+)?(?<method>\w+)\s*(?:\((?<args>[^)]*)\))?\s*\]?\s*$");
+            @"^\s*\[\s*Event\s+(?<event>\w+)\s*\]\s*=\s*\[\s*Action\s+(?<method>\w+)\s*(?:\((?<args>[^)]*)\))?\s*\]\s*$");
 
         private static void OnAttachChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -41,28 +39,18 @@ namespace Caliburn.Micro
                 return;
             }
 
-            foreach (var part in text.Split(';').Where(p => !string.IsNullOrWhiteSpace(p)))
+            var match = MessagePattern.Match(text);
+            if (!match.Success)
             {
-                var match = MessagePattern.Match(part);
-                if (!match.Success)
-                {
-                    throw new FormatException(string.Format("Cannot read the message '{0}'.", part));
-                }
-
-                var eventName = match.Groups["event"].Success ? match.Groups["event"].Value : DefaultEventOf(element);
-                var arguments = match.Groups["args"].Success
-                    ? match.Groups["args"].Value.Split(',').Select(a => a.Trim()).Where(a => a.Length > 0).ToArray()
-                    : new string[0];
-
-                var action = new ActionMessage(element, match.Groups["method"].Value, arguments);
-                action.AttachTo(eventName);
+                throw new FormatException(string.Format("Cannot read the message '{0}'.", text));
             }
-        }
 
-        private static string DefaultEventOf(FrameworkElement element)
-        {
-            var convention = ConventionManager.GetElementConvention(element.GetType());
-            return convention != null ? convention.EventName : "Loaded";
+            var arguments = match.Groups["args"].Success
+                ? match.Groups["args"].Value.Split(',').Select(a => a.Trim()).Where(a => a.Length > 0).ToArray()
+                : new string[0];
+
+            var action = new ActionMessage(element, match.Groups["method"].Value, arguments);
+            action.AttachTo(match.Groups["event"].Value);
         }
     }
 
@@ -172,25 +160,17 @@ namespace Caliburn.Micro
             var values = new object[_arguments.Length];
             for (var i = 0; i < values.Length; i++)
             {
-                values[i] = Coerce(ArgumentValue(_arguments[i], eventArgs, target), parameters[i].ParameterType);
+                values[i] = Coerce(ArgumentValue(_arguments[i]), parameters[i].ParameterType);
             }
 
             ActionInvoker.Run(_element, target, method, values, eventArgs as EventArgs);
         }
 
-        private object ArgumentValue(string argument, object eventArgs, object target)
+        private object ArgumentValue(string argument)
         {
-            switch (argument.ToLowerInvariant())
+            if (argument.ToLowerInvariant() == "$datacontext")
             {
-                case "$eventargs":
-                    return eventArgs;
-                case "$datacontext":
-                    return _element.DataContext;
-                case "$source":
-                case "$this":
-                    return _element;
-                case "null":
-                    return null;
+                return _element.DataContext;
             }
 
             if (argument.Length >= 2 && (argument[0] == '\'' || argument[0] == '"') && argument[argument.Length - 1] == argument[0])
@@ -208,14 +188,7 @@ namespace Caliburn.Micro
                 return value;
             }
 
-            var underlying = Nullable.GetUnderlyingType(type) ?? type;
-            var text = value as string;
-            if (underlying.IsEnum && text != null)
-            {
-                return Enum.Parse(underlying, text, true);
-            }
-
-            return Convert.ChangeType(value, underlying, CultureInfo.InvariantCulture);
+            return Enum.Parse(type, (string)value, true);
         }
 
         private class GuardBinding : Binding
