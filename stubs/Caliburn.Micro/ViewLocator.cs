@@ -129,9 +129,6 @@ namespace Caliburn.Micro
         public static readonly DependencyProperty ModelProperty =
             DependencyProperty.RegisterAttached("Model", typeof(object), typeof(View), new PropertyMetadata(null, OnModelChanged));
 
-        public static readonly DependencyProperty ContextProperty =
-            DependencyProperty.RegisterAttached("Context", typeof(object), typeof(View), new PropertyMetadata(null));
-
         public static object GetModel(DependencyObject d)
         {
             return d.GetValue(ModelProperty);
@@ -140,16 +137,6 @@ namespace Caliburn.Micro
         public static void SetModel(DependencyObject d, object value)
         {
             d.SetValue(ModelProperty, value);
-        }
-
-        public static object GetContext(DependencyObject d)
-        {
-            return d.GetValue(ContextProperty);
-        }
-
-        public static void SetContext(DependencyObject d, object value)
-        {
-            d.SetValue(ContextProperty, value);
         }
 
         /// <summary>Puts the view of the new model, bound to it, into the ContentControl (or ContentPresenter).</summary>
@@ -163,9 +150,8 @@ namespace Caliburn.Micro
             UIElement view = null;
             if (e.NewValue != null)
             {
-                var context = GetContext(d);
-                view = ViewLocator.LocateForModel(e.NewValue, d, context);
-                ViewModelBinder.Bind(e.NewValue, view, context);
+                view = ViewLocator.LocateForModel(e.NewValue, d, null);
+                ViewModelBinder.Bind(e.NewValue, view, null);
             }
 
             var contentControl = d as ContentControl;
