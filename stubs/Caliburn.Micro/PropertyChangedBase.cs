@@ -10,8 +10,6 @@ namespace Caliburn.Micro
 {
     public interface INotifyPropertyChangedEx : INotifyPropertyChanged
     {
-        bool IsNotifying { get; set; }
-
         void NotifyOfPropertyChange(string propertyName);
 
         void Refresh();
@@ -22,14 +20,7 @@ namespace Caliburn.Micro
     /// </summary>
     public class PropertyChangedBase : INotifyPropertyChangedEx
     {
-        public PropertyChangedBase()
-        {
-            IsNotifying = true;
-        }
-
         public event PropertyChangedEventHandler PropertyChanged;
-
-        public bool IsNotifying { get; set; }
 
         /// <summary>Tells listeners that every property changed.</summary>
         public virtual void Refresh()
@@ -39,10 +30,7 @@ namespace Caliburn.Micro
 
         public virtual void NotifyOfPropertyChange(string propertyName)
         {
-            if (IsNotifying)
-            {
-                Execute.OnUIThread(() => OnPropertyChanged(new PropertyChangedEventArgs(propertyName)));
-            }
+            Execute.OnUIThread(() => OnPropertyChanged(new PropertyChangedEventArgs(propertyName)));
         }
 
         public virtual void NotifyOfPropertyChange<TProperty>(Expression<Func<TProperty>> property)
@@ -84,21 +72,19 @@ namespace Caliburn.Micro
     /// </summary>
     public class BindableCollection<T> : ObservableCollection<T>, IObservableCollection<T>
     {
+        private bool _isNotifying = true;
+
         public BindableCollection()
         {
-            IsNotifying = true;
         }
 
         public BindableCollection(IEnumerable<T> collection) : base(collection)
         {
-            IsNotifying = true;
         }
-
-        public bool IsNotifying { get; set; }
 
         public void NotifyOfPropertyChange(string propertyName)
         {
-            if (IsNotifying)
+            if (_isNotifying)
             {
                 Execute.OnUIThread(() => OnPropertyChanged(new PropertyChangedEventArgs(propertyName)));
             }
@@ -137,7 +123,7 @@ namespace Caliburn.Micro
 
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
-            if (IsNotifying)
+            if (_isNotifying)
             {
                 base.OnCollectionChanged(e);
             }
@@ -145,7 +131,7 @@ namespace Caliburn.Micro
 
         protected override void OnPropertyChanged(PropertyChangedEventArgs e)
         {
-            if (IsNotifying)
+            if (_isNotifying)
             {
                 base.OnPropertyChanged(e);
             }
@@ -155,15 +141,14 @@ namespace Caliburn.Micro
         {
             Execute.OnUIThread(() =>
             {
-                var previousNotifying = IsNotifying;
-                IsNotifying = false;
+                _isNotifying = false;
                 var index = Count;
                 foreach (var item in items)
                 {
                     base.InsertItem(index++, item);
                 }
 
-                IsNotifying = previousNotifying;
+                _isNotifying = true;
                 Refresh();
             });
         }
@@ -172,8 +157,7 @@ namespace Caliburn.Micro
         {
             Execute.OnUIThread(() =>
             {
-                var previousNotifying = IsNotifying;
-                IsNotifying = false;
+                _isNotifying = false;
                 foreach (var item in new List<T>(items))
                 {
                     var index = IndexOf(item);
@@ -183,7 +167,7 @@ namespace Caliburn.Micro
                     }
                 }
 
-                IsNotifying = previousNotifying;
+                _isNotifying = true;
                 Refresh();
             });
         }
