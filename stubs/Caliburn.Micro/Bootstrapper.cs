@@ -11,12 +11,9 @@ namespace Caliburn.Micro
 {
     public class Bootstrapper
     {
-        private readonly bool _useApplication;
-
         /// <summary>Created as an application resource; starts right away.</summary>
-        public Bootstrapper(bool useApplication = true)
+        public Bootstrapper()
         {
-            _useApplication = useApplication;
             Start();
         }
 
@@ -33,11 +30,8 @@ namespace Caliburn.Micro
             Execute.InitializeWithDispatcher();
             AssemblySource.Instance.AddRange(SelectAssemblies());
 
-            if (_useApplication)
-            {
-                Application = System.Windows.Application.Current;
-                PrepareApplication();
-            }
+            Application = System.Windows.Application.Current;
+            PrepareApplication();
 
             Configure();
             IoC.GetInstance = GetInstance;
@@ -98,10 +92,6 @@ namespace Caliburn.Micro
     /// <summary>A bootstrapper that shows a TRootModel when the application starts.</summary>
     public class Bootstrapper<TRootModel> : Bootstrapper
     {
-        public Bootstrapper(bool useApplication = true) : base(useApplication)
-        {
-        }
-
         protected override void OnStartup(object sender, StartupEventArgs e)
         {
             DisplayRootViewFor(typeof(TRootModel));
