@@ -69,14 +69,6 @@ namespace DevExpress.Xpf.Charts
         public AxisY2D AxisY { get; set; }
 
         public Pane DefaultPane { get; set; }
-
-        public static AxisY2D GetSeriesAxisY(DependencyObject series) => (AxisY2D)series.GetValue(SeriesAxisYProperty);
-
-        public static void SetSeriesAxisY(DependencyObject series, AxisY2D value) => series.SetValue(SeriesAxisYProperty, value);
-
-        public static Pane GetSeriesPane(DependencyObject series) => (Pane)series.GetValue(SeriesPaneProperty);
-
-        public static void SetSeriesPane(DependencyObject series, Pane value) => series.SetValue(SeriesPaneProperty, value);
     }
 
     public class Pane : FrameworkElement
