@@ -41,8 +41,6 @@ namespace Elronex.Bus.Can
 {
     public enum Priority : byte
     {
-        Priority_High = 0,
-        Priority_Medium = 3,
         Priority_Low = 6,
     }
 
