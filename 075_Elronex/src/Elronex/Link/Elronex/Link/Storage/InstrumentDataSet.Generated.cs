@@ -47,12 +47,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
             }
         }
 
-        public OffRecordMMBDataTable OffRecordMMB {
-            get {
-                return this.tableOffRecordMMB;
-            }
-        }
-
         public DatalogInfoDataTable DatalogInfo {
             get {
                 return this.tableDatalogInfo;
@@ -545,10 +539,8 @@ namespace Elronex.Link.Elronex.Link.Storage {
         }
 
         [global::System.Serializable()]
-        public partial class SensorSocketDataTable : global::System.Data.TypedTableBase<SensorSocketRow> {
+        public partial class SensorSocketDataTable : global::System.Data.TypedTableBase<global::System.Data.DataRow> {
             private global::System.Data.DataColumn columnInstrumentIndex;
-            private global::System.Data.DataColumn columnSite;
-            private global::System.Data.DataColumn columnSocketType;
 
             public SensorSocketDataTable() {
                 this.TableName = "SensorSocket";
@@ -583,18 +575,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public global::System.Data.DataColumn SiteColumn {
-                get {
-                    return this.columnSite;
-                }
-            }
-
-            public global::System.Data.DataColumn SocketTypeColumn {
-                get {
-                    return this.columnSocketType;
-                }
-            }
-
             public override global::System.Data.DataTable Clone() {
                 SensorSocketDataTable cln = ((SensorSocketDataTable)(base.Clone()));
                 cln.InitVars();
@@ -607,77 +587,11 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             internal void InitVars() {
                 this.columnInstrumentIndex = base.Columns["InstrumentIndex"];
-                this.columnSite = base.Columns["Site"];
-                this.columnSocketType = base.Columns["SocketType"];
             }
 
             private void InitClass() {
                 this.columnInstrumentIndex = new global::System.Data.DataColumn("InstrumentIndex", typeof(int), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnInstrumentIndex);
-                this.columnSite = new global::System.Data.DataColumn("Site", typeof(int), null, global::System.Data.MappingType.Element);
-                base.Columns.Add(this.columnSite);
-                this.columnSocketType = new global::System.Data.DataColumn("SocketType", typeof(string), null, global::System.Data.MappingType.Element);
-                base.Columns.Add(this.columnSocketType);
-            }
-
-            protected override global::System.Data.DataRow NewRowFromBuilder(global::System.Data.DataRowBuilder builder) {
-                return new SensorSocketRow(builder);
-            }
-
-            protected override global::System.Type GetRowType() {
-                return typeof(SensorSocketRow);
-            }
-
-        }
-
-        public partial class SensorSocketRow : global::System.Data.DataRow {
-            private SensorSocketDataTable tableSensorSocket;
-
-            internal SensorSocketRow(global::System.Data.DataRowBuilder rb) : 
-                    base(rb) {
-                this.tableSensorSocket = ((SensorSocketDataTable)(this.Table));
-            }
-
-            public int InstrumentIndex {
-                get {
-                    try {
-                        return ((int)(this[this.tableSensorSocket.InstrumentIndexColumn]));
-                    }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("The value for column \'InstrumentIndex\' in table \'SensorSocket\' is DBNull.", e);
-                    }
-                }
-                set {
-                    this[this.tableSensorSocket.InstrumentIndexColumn] = value;
-                }
-            }
-
-            public int Site {
-                get {
-                    try {
-                        return ((int)(this[this.tableSensorSocket.SiteColumn]));
-                    }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("The value for column \'Site\' in table \'SensorSocket\' is DBNull.", e);
-                    }
-                }
-                set {
-                    this[this.tableSensorSocket.SiteColumn] = value;
-                }
-            }
-
-            public string SocketType {
-                get {
-                    try {
-                        return ((string)(this[this.tableSensorSocket.SocketTypeColumn]));
-                    }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("The value for column \'SocketType\' in table \'SensorSocket\' is DBNull.", e);
-                    }
-                }
-                set {
-                    this[this.tableSensorSocket.SocketTypeColumn] = value;
-                }
             }
 
         }
@@ -2915,9 +2829,8 @@ namespace Elronex.Link.Elronex.Link.Storage {
         }
 
         [global::System.Serializable()]
-        public partial class OffRecordMMBDataTable : global::System.Data.TypedTableBase<OffRecordMMBRow> {
+        public partial class OffRecordMMBDataTable : global::System.Data.TypedTableBase<global::System.Data.DataRow> {
             private global::System.Data.DataColumn columnLogIndex;
-            private global::System.Data.DataColumn columnData;
 
             public OffRecordMMBDataTable() {
                 this.TableName = "OffRecordMMB";
@@ -2952,12 +2865,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public global::System.Data.DataColumn DataColumn {
-                get {
-                    return this.columnData;
-                }
-            }
-
             public override global::System.Data.DataTable Clone() {
                 OffRecordMMBDataTable cln = ((OffRecordMMBDataTable)(base.Clone()));
                 cln.InitVars();
@@ -2970,60 +2877,11 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             internal void InitVars() {
                 this.columnLogIndex = base.Columns["LogIndex"];
-                this.columnData = base.Columns["Data"];
             }
 
             private void InitClass() {
                 this.columnLogIndex = new global::System.Data.DataColumn("LogIndex", typeof(int), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnLogIndex);
-                this.columnData = new global::System.Data.DataColumn("Data", typeof(string), null, global::System.Data.MappingType.Element);
-                base.Columns.Add(this.columnData);
-            }
-
-            protected override global::System.Data.DataRow NewRowFromBuilder(global::System.Data.DataRowBuilder builder) {
-                return new OffRecordMMBRow(builder);
-            }
-
-            protected override global::System.Type GetRowType() {
-                return typeof(OffRecordMMBRow);
-            }
-
-        }
-
-        public partial class OffRecordMMBRow : global::System.Data.DataRow {
-            private OffRecordMMBDataTable tableOffRecordMMB;
-
-            internal OffRecordMMBRow(global::System.Data.DataRowBuilder rb) : 
-                    base(rb) {
-                this.tableOffRecordMMB = ((OffRecordMMBDataTable)(this.Table));
-            }
-
-            public int LogIndex {
-                get {
-                    try {
-                        return ((int)(this[this.tableOffRecordMMB.LogIndexColumn]));
-                    }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("The value for column \'LogIndex\' in table \'OffRecordMMB\' is DBNull.", e);
-                    }
-                }
-                set {
-                    this[this.tableOffRecordMMB.LogIndexColumn] = value;
-                }
-            }
-
-            public string Data {
-                get {
-                    try {
-                        return ((string)(this[this.tableOffRecordMMB.DataColumn]));
-                    }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("The value for column \'Data\' in table \'OffRecordMMB\' is DBNull.", e);
-                    }
-                }
-                set {
-                    this[this.tableOffRecordMMB.DataColumn] = value;
-                }
             }
 
         }
