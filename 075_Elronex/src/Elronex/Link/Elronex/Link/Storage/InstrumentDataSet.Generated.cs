@@ -53,12 +53,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
             }
         }
 
-        public override DataSet Clone() {
-            InstrumentDataSet cln = ((InstrumentDataSet)(base.Clone()));
-            cln.InitVars();
-            return cln;
-        }
-
         protected override bool ShouldSerializeTables() {
             return false;
         }
@@ -358,12 +352,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                InstrumentDataTable cln = ((InstrumentDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new InstrumentDataTable();
             }
@@ -575,12 +563,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public override global::System.Data.DataTable Clone() {
-                SensorSocketDataTable cln = ((SensorSocketDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new SensorSocketDataTable();
             }
@@ -691,12 +673,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddSensorRow(SensorRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                SensorDataTable cln = ((SensorDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -948,12 +924,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                InfoDataTable cln = ((InfoDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new InfoDataTable();
             }
@@ -1104,12 +1074,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                GasRecordDataTable cln = ((GasRecordDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new GasRecordDataTable();
             }
@@ -1231,12 +1195,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddAtmosphericRecordRow(AtmosphericRecordRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                AtmosphericRecordDataTable cln = ((AtmosphericRecordDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -1384,12 +1342,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddModelRow(ModelRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                ModelDataTable cln = ((ModelDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -1549,12 +1501,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                TagRecordDataTable cln = ((TagRecordDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new TagRecordDataTable();
             }
@@ -1700,12 +1646,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddAlarmRecordRow(AlarmRecordRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                AlarmRecordDataTable cln = ((AlarmRecordDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -1870,12 +1810,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddGenericRecordRow(GenericRecordRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                GenericRecordDataTable cln = ((GenericRecordDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -2054,12 +1988,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddOffRecordMMARow(OffRecordMMARow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                OffRecordMMADataTable cln = ((OffRecordMMADataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -2267,12 +2195,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                OffRecordMMCDataTable cln = ((OffRecordMMCDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new OffRecordMMCDataTable();
             }
@@ -2466,12 +2388,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddOffRecordNonMMRow(OffRecordNonMMRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                OffRecordNonMMDataTable cln = ((OffRecordNonMMDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -2686,12 +2602,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                OnRecordDataTable cln = ((OnRecordDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new OnRecordDataTable();
             }
@@ -2865,12 +2775,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public override global::System.Data.DataTable Clone() {
-                OffRecordMMBDataTable cln = ((OffRecordMMBDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new OffRecordMMBDataTable();
             }
@@ -2953,12 +2857,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddLogRow(LogRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                LogDataTable cln = ((LogDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -3207,12 +3105,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddGeneralOptionsRow(GeneralOptionsRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                GeneralOptionsDataTable cln = ((GeneralOptionsDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -3518,12 +3410,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                AlarmOptionsDataTable cln = ((AlarmOptionsDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new AlarmOptionsDataTable();
             }
@@ -3638,12 +3524,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddDatalogInfoRow(DatalogInfoRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                DatalogInfoDataTable cln = ((DatalogInfoDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
