@@ -2,7 +2,7 @@ namespace Elronex.Library.Licensing
 {
     /// <summary>
     /// Result of writing licence data to the registry. The values double as exit codes of the
-    /// elevated "register"/"tagselect" runs, so they must stay stable.
+    /// elevated Register/TagWriterSelection runs, so they must stay stable.
     /// </summary>
     public enum LicensingRegistryInfoReturnCode : int
     {
