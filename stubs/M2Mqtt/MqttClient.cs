@@ -33,7 +33,6 @@ namespace uPLibrary.Networking.M2Mqtt
         private readonly string _host;
         private readonly int _port;
         private readonly bool _secure;
-        private readonly X509Certificate _caCert;
         private readonly X509Certificate _clientCert;
         private readonly MqttSslProtocols _sslProtocol;
 
@@ -54,7 +53,6 @@ namespace uPLibrary.Networking.M2Mqtt
             _host = brokerHostName;
             _port = brokerPort;
             _secure = secure;
-            _caCert = caCert;
             _clientCert = clientCert;
             _sslProtocol = sslProtocol;
         }
@@ -69,7 +67,7 @@ namespace uPLibrary.Networking.M2Mqtt
                 _stream = _tcpClient.GetStream();
                 if (_secure)
                 {
-                    var sslStream = new SslStream(_stream, false, ValidateServerCertificate);
+                    var sslStream = new SslStream(_stream, false);
                     var clientCerts = _clientCert != null ? new X509CertificateCollection { _clientCert } : new X509CertificateCollection();
                     sslStream.AuthenticateAsClient(_host, clientCerts, ToSslProtocols(_sslProtocol), false);
                     _stream = sslStream;
@@ -163,20 +161,6 @@ namespace uPLibrary.Networking.M2Mqtt
             else
                 Send(header, body.ToArray());
             return id;
-        }
-
-        private bool ValidateServerCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors)
-        {
-            if (_caCert == null)
-                return errors == SslPolicyErrors.None;
-
-            // with a CA certificate given, the server certificate must chain up to it
-            var verify = new X509Chain();
-            verify.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
-            verify.ChainPolicy.VerificationFlags = X509VerificationFlags.AllowUnknownCertificateAuthority;
-            verify.ChainPolicy.ExtraStore.Add(new X509Certificate2(_caCert));
-            return verify.Build(new X509Certificate2(certificate))
-                   && verify.ChainElements[verify.ChainElements.Count - 1].Certificate.Thumbprint == new X509Certificate2(_caCert).Thumbprint;
         }
 
         private static SslProtocols ToSslProtocols(MqttSslProtocols protocol)
