@@ -97,18 +97,13 @@ namespace Microsoft.Office.Interop.Excel
             _workbook = workbook;
         }
 
-        public object Add()
+        public void Add()
         {
             var book = _workbook.Book;
-            string name;
-            do
-            {
-                name = "Sheet" + ++_created;
-            } while (book.GetSheet(name) != null);
+            var name = "Sheet" + ++_created;
             book.CreateSheet(name);
             book.SetSheetOrder(name, 0);
             book.SetActiveSheet(0);
-            return this[1];
         }
 
         public object this[object Index]
