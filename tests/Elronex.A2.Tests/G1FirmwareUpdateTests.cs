@@ -5,6 +5,7 @@ using Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices;
 using Elronex.AlphaControl.Domain.Models;
 using Elronex.AlphaService.Contracts;
 using Elronex.AlphaService.G1.Bt;
+using Elronex.AlphaService.G1.Bt.Tests;
 using Elronex.Device.G1.Bt.Messages;
 using Elronex.ServiceBus;
 using Lib.FirmwareDownloads;
@@ -53,37 +54,6 @@ namespace Elronex.A2.Tests
             File.Delete(file);
             Assert.IsFalse(completed.Passed);
             Assert.AreEqual(G1BluetoothFirmwareFailureReason.Could_Not_Read_Manifest, completed.Reason);
-        }
-
-        /// <summary>Creates buses on one internal queue, as alphaCONTROL's G1 service bus factory does.</summary>
-        internal class QueueBusFactory : IServiceBusFactory
-        {
-            private readonly string _queue;
-
-            public QueueBusFactory(string queue)
-            {
-                _queue = queue;
-            }
-
-            public IServiceBus Create(string nameOfEndpoint)
-            {
-                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue);
-            }
-
-            public IServiceBus Create(string nameOfEndpoint, string nameOfMessageQueue)
-            {
-                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue);
-            }
-
-            public IServiceBus Create(string nameOfEndpoint, string nameOfMessageQueue, IMessageQueueFactory messageQueueFactory)
-            {
-                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue, messageQueueFactory);
-            }
-
-            public IServiceBus Create(Library.ITcpClient tcpClient)
-            {
-                throw new NotSupportedException();
-            }
         }
     }
 }

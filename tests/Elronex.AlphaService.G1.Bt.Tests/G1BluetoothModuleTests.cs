@@ -42,36 +42,5 @@ namespace Elronex.AlphaService.G1.Bt.Tests
                 Assert.Fail("No G1BluetoothConfigResponse arrived");
             }
         }
-
-        /// <summary>Creates buses on one internal queue, as alphaCONTROL's G1 service bus factory does.</summary>
-        private class QueueBusFactory : IServiceBusFactory
-        {
-            private readonly string _queue;
-
-            public QueueBusFactory(string queue)
-            {
-                _queue = queue;
-            }
-
-            public IServiceBus Create(string nameOfEndpoint)
-            {
-                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue);
-            }
-
-            public IServiceBus Create(string nameOfEndpoint, string nameOfMessageQueue)
-            {
-                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue);
-            }
-
-            public IServiceBus Create(string nameOfEndpoint, string nameOfMessageQueue, IMessageQueueFactory messageQueueFactory)
-            {
-                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue, messageQueueFactory);
-            }
-
-            public IServiceBus Create(Library.ITcpClient tcpClient)
-            {
-                throw new NotSupportedException();
-            }
-        }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading;
 using Elronex.AlphaService.Contracts;
+using Elronex.AlphaService.G1.Bt.Tests;
 using Elronex.AlphaService.Messages;
 using Elronex.Device.M1.Bt;
 using Elronex.Device.M1.Bt.Messages;
@@ -181,37 +182,6 @@ namespace Elronex.AlphaService.M1.Bt.Tests
             }
             Assert.Fail("No " + typeof(T).Name + " arrived");
             return default(T);
-        }
-
-        /// <summary>Creates buses on one internal queue, as alphaCONTROL's M1 service bus factory does.</summary>
-        private class QueueBusFactory : IServiceBusFactory
-        {
-            private readonly string _queue;
-
-            public QueueBusFactory(string queue)
-            {
-                _queue = queue;
-            }
-
-            public IServiceBus Create(string nameOfEndpoint)
-            {
-                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue);
-            }
-
-            public IServiceBus Create(string nameOfEndpoint, string nameOfMessageQueue)
-            {
-                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue);
-            }
-
-            public IServiceBus Create(string nameOfEndpoint, string nameOfMessageQueue, IMessageQueueFactory messageQueueFactory)
-            {
-                return new ServiceBus.ServiceBus(nameOfEndpoint, _queue, messageQueueFactory);
-            }
-
-            public IServiceBus Create(Library.ITcpClient tcpClient)
-            {
-                throw new NotSupportedException();
-            }
         }
     }
 }
