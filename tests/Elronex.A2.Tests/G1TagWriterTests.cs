@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
-using System.Linq;
 using Elronex.A2.Core.AlphaPersonalNetwork;
 using Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices;
 using Elronex.AlphaControl.Domain.Models;
@@ -11,12 +9,9 @@ using Elronex.AlphaService.Messages;
 using Elronex.Device.G1.TagWriter;
 using Elronex.Device.G1.TagWriter.Messages;
 using Lib.TagManager;
+using Lib.TagManager.Tests;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
-using Tag.Domain.Factories;
-using Tag.MultiIsoInterface;
-using Tag.MultiIsoInterface.Elatec;
-using Tag.MultiIsoInterface.Tag;
 
 namespace Elronex.A2.Tests
 {
@@ -27,28 +22,9 @@ namespace Elronex.A2.Tests
     [TestClass]
     public class G1TagWriterTests
     {
-        private static readonly byte[] Uid = { 0xE0, 0x04, 0x01, 0x00, 0x12, 0x34, 0x56, 0x78 };
-
         [TestMethod]
         public void PersonnelTagIsWrittenThroughTheAddinAndReadBack()
         {
-            var memory = new List<byte>(new byte[28 * 4]);
-            var reader = new Mock<IRfidInterfaceBox>();
-            reader.Setup(r => r.IsConnected).Returns(true);
-            reader.Setup(r => r.SelectTransponder()).Returns(() => new Transponder(Uid));
-            reader.Setup(r => r.ReadDsfId(It.IsAny<byte[]>())).Returns(0);
-            reader.Setup(r => r.Read(It.IsAny<ITransponderInfo>())).Returns(() => new List<byte>(memory));
-            reader.Setup(r => r.Write(It.IsAny<ITransponderInfo>(), It.IsAny<List<byte>>(), It.IsAny<bool>()))
-                .Returns((ITransponderInfo info, List<byte> data, bool option) =>
-                {
-                    memory = data.Concat(new byte[info.BlockCount * info.BlockSize - data.Count]).ToList();
-                    return true;
-                });
-            var discovery = new Mock<ITwnModuleDiscovery>();
-            discovery.Setup(d => d.FindPorts()).Returns(new IModuleDiscovery[] { new ModuleDiscovery(ElatecTwnTagWriterDeviceType.TWN3, "COM9") });
-            var devices = new Mock<IElatecTwnTagWriterDeviceFactory>();
-            devices.Setup(d => d.GetTwnTagWriterDevice(It.IsAny<IModuleDiscovery>())).Returns(reader.Object);
-
             var buses = new Elronex.AlphaControl.TechnicalServices.ServiceBusFactory();
             Elronex.Library.ServiceLocator.Instance.Remove<IServiceBusFactory>();
             Elronex.Library.ServiceLocator.Instance.Add<IServiceBusFactory>(buses);
@@ -56,7 +32,7 @@ namespace Elronex.A2.Tests
             network.Setup(n => n.Create(It.IsAny<string>())).Returns((string name) => buses.Create(name));
             var received = new BlockingCollection<object>();
 
-            using (var tagWriter = new TagWriter(new TagReaderWriterBox(new G1TagManagerFactory(new G1TagParser(), discovery.Object, devices.Object))))
+            using (var tagWriter = new TagWriter(new TagReaderWriterBox(new IcodeSliReader().Factory())))
             using (var manager = buses.Create("tests.g1TagWriterManager"))
             using (var service = new G1TagWriterDeviceService(network.Object))
             {

@@ -1,15 +1,9 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Elronex.Device.G1.TagWriter;
 using Elronex.Device.G1.TagWriter.Messages;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using Moq;
-using Tag.Domain.Factories;
 using Tag.Domain.TagMessages;
-using Tag.MultiIsoInterface;
-using Tag.MultiIsoInterface.Elatec;
-using Tag.MultiIsoInterface.Tag;
 
 namespace Lib.TagManager.Tests
 {
@@ -20,29 +14,11 @@ namespace Lib.TagManager.Tests
     [TestClass]
     public class G1TagWriterBoxTests
     {
-        private static readonly byte[] Uid = { 0xE0, 0x04, 0x01, 0x00, 0x12, 0x34, 0x56, 0x78 };
-
         [TestMethod]
         public void PersonnelTag_IsWrittenAndReadBack()
         {
-            var memory = new List<byte>(new byte[28 * 4]);
-            var reader = new Mock<IRfidInterfaceBox>();
-            reader.Setup(r => r.IsConnected).Returns(true);
-            reader.Setup(r => r.SelectTransponder()).Returns(() => new Transponder(Uid));
-            reader.Setup(r => r.ReadDsfId(It.IsAny<byte[]>())).Returns(0);
-            reader.Setup(r => r.Read(It.IsAny<ITransponderInfo>())).Returns(() => new List<byte>(memory));
-            reader.Setup(r => r.Write(It.IsAny<ITransponderInfo>(), It.IsAny<List<byte>>(), It.IsAny<bool>()))
-                .Returns((ITransponderInfo info, List<byte> data, bool option) =>
-                {
-                    memory = data.Concat(new byte[info.BlockCount * info.BlockSize - data.Count]).ToList();
-                    return true;
-                });
-            var discovery = new Mock<ITwnModuleDiscovery>();
-            discovery.Setup(d => d.FindPorts()).Returns(new IModuleDiscovery[] { new ModuleDiscovery(ElatecTwnTagWriterDeviceType.TWN3, "COM9") });
-            var devices = new Mock<IElatecTwnTagWriterDeviceFactory>();
-            devices.Setup(d => d.GetTwnTagWriterDevice(It.IsAny<IModuleDiscovery>())).Returns(reader.Object);
-
-            using (var box = new TagReaderWriterBox(new G1TagManagerFactory(new G1TagParser(), discovery.Object, devices.Object)))
+            var tag = new IcodeSliReader();
+            using (var box = new TagReaderWriterBox(tag.Factory()))
             {
                 Assert.AreEqual(G1TagWriterStateChanged.DeviceState.NoTagFound, box.GetDeviceState());
                 box.PerformBoxAndTagDiscovery();
@@ -54,7 +30,7 @@ namespace Lib.TagManager.Tests
                 Assert.IsTrue(Run(write).Succeeded);
                 // Type, length of CRC and payload, CRC-CCITT (seed 0xFF), payload (the required
                 // fields 4 to 7 go out empty), then zeros.
-                CollectionAssert.AreEqual(new byte[] { 0x07, 0x13, 0xCE, 0x05, 0x0A, 0x02, 0x41, 0x31, 0x12, 0x03, 0x44, 0x6F, 0x65, 0x22, 0x00, 0x2A, 0x00, 0x32, 0x00, 0x38, 0x00, 0x00 }, memory.Take(22).ToArray());
+                CollectionAssert.AreEqual(new byte[] { 0x07, 0x13, 0xCE, 0x05, 0x0A, 0x02, 0x41, 0x31, 0x12, 0x03, 0x44, 0x6F, 0x65, 0x22, 0x00, 0x2A, 0x00, 0x32, 0x00, 0x38, 0x00, 0x00 }, tag.Memory.Take(22).ToArray());
 
                 var read = box.ReadTag();
                 Assert.IsTrue(Run(read).Succeeded);
