@@ -8,12 +8,11 @@ using Elronex.AlphaControl.Business_Infrastructure;
 using Elronex.AlphaControl.Domain.Exporter;
 using Elronex.AlphaControl.Domain.Mapper;
 using Elronex.AlphaService.Database;
-using Elronex.ErrorDetection;
 using Elronex.Library;
 using Elronex.Library.Measures;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
-using VarintEncodingBase;
+using static MIVANOR.Datalog.Tests.G1Record;
 
 namespace Elronex.A2.Tests
 {
@@ -32,19 +31,6 @@ namespace Elronex.A2.Tests
         public void RestoreLocator()
         {
             ServiceLocator.SetCustomServiceLocator(_locator);
-        }
-
-        private static byte[] Frame(ushort typeId, Message message)
-        {
-            var data = message.GetBytes();
-            var record = new byte[data.Length + 8];
-            record[0] = 0xA5;
-            BitConverter.GetBytes((ushort) (data.Length + 5)).CopyTo(record, 1);
-            record[5] = 0x5A;
-            BitConverter.GetBytes(typeId).CopyTo(record, 6);
-            data.CopyTo(record, 8);
-            BitConverter.GetBytes(new Crc16Ccitt().ComputeChecksum(record, 5, data.Length + 3)).CopyTo(record, 3);
-            return record;
         }
 
         private static byte[] Event(uint time, DatalogEvent.Purpose purpose, DatalogEvent.AlarmType alarmType, DatalogEvent.AlarmPriority priority = DatalogEvent.AlarmPriority.ALARM_PRIORITY_NONE)

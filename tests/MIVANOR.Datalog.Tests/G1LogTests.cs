@@ -4,9 +4,8 @@ using System.Linq;
 using ELRONEX;
 using ELRONEX.Datalog;
 using ELRONEX.Sensor;
-using Elronex.ErrorDetection;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using VarintEncodingBase;
+using static MIVANOR.Datalog.Tests.G1Record;
 
 namespace MIVANOR.Datalog.Tests
 {
@@ -19,20 +18,6 @@ namespace MIVANOR.Datalog.Tests
     {
         internal const uint T0 = 1600000000;
         private static readonly byte[] Sync = { 0xFC, 0xCF, 0xFC, 0xCF };
-
-        internal static byte[] Frame(ushort typeId, Message message, bool badCrc = false)
-        {
-            var data = message.GetBytes();
-            var record = new byte[data.Length + 8];
-            record[0] = 0xA5;
-            BitConverter.GetBytes((ushort) (data.Length + 5)).CopyTo(record, 1);
-            record[5] = 0x5A;
-            BitConverter.GetBytes(typeId).CopyTo(record, 6);
-            data.CopyTo(record, 8);
-            var crc = new Crc16Ccitt().ComputeChecksum(record, 5, data.Length + 3);
-            BitConverter.GetBytes((ushort) (badCrc ? crc ^ 1 : crc)).CopyTo(record, 3);
-            return record;
-        }
 
         private static DatalogPeriodic Periodic(uint session, uint time, params int[] values)
         {
