@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using Elronex.A2.Core.AlphaPersonalNetwork;
 using Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices;
 using Elronex.AlphaControl.Domain.Models;
 using Elronex.AlphaService.Contracts;
-using Elronex.Device.Contracts;
+using Elronex.Device.SLS.TagWriter.Tests;
 using Elronex.Device.TagWriter.Messages;
+using Elronex.Device.TagWriter.Tests;
 using Elronex.Library;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
@@ -55,7 +55,11 @@ namespace Elronex.A2.Tests
             var service = new AlphaTagWriterDeviceService(network);
             try
             {
-                var writer = new FakeAlphaScoutWriter();
+                // The alphaScout on the writer answers the data-page command with the settings page (temperature,
+                // cylinder type, pressure levels, lasting time, flags, pressure point):
+                // 10 02 | 14 | len | instrument 03, command 12, 16 data bytes, CRC | 00 00 | 10 03
+                var page = new byte[] { 0, 0, 0, 0, 0x40, 0xBB, 0, 0, 0, 70, 55, 40, 0xAA, 0, 0x05, 0x00 };
+                var writer = new FakeWriter(new Dictionary<byte, byte[]> { { 0x02, new byte[] { 0x10, 0x02, 0x14, 0x14, 0x03, 0x12 }.Concat(page).Concat(new byte[] { 0, 0, 0x00, 0x00, 0x10, 0x03 }).ToArray() } });
                 discovery.Send(new Elronex.AlphaService.Addin.TagWriter.DebugTagWriterDiscoveryStateChanged { DeviceState = Elronex.Device.TagWriter.DiscoveryState.New, SerialId = "TW1", Description = "alphaScout(R) Tag Writer / Reader", Device = writer });
                 Connect(service, new AlphaTagWriterDeviceModel { SerialId = "TW1", NetworkNode = ServiceBusEndPointNames.TagWriter });
 
@@ -93,7 +97,7 @@ namespace Elronex.A2.Tests
             var service = new SlsTagWriterDeviceService(network);
             try
             {
-                discovery.Send(new Elronex.AlphaService.Addin.SLS.TagWriterDiscoveryStateChanged { DeviceState = Elronex.Device.SLS.TagWriter.DiscoveryState.Added, PortName = "COM9", VersionString = "TWN4", Device = new FakeSlsReader() });
+                discovery.Send(new Elronex.AlphaService.Addin.SLS.TagWriterDiscoveryStateChanged { DeviceState = Elronex.Device.SLS.TagWriter.DiscoveryState.Added, PortName = "COM9", VersionString = "TWN4", Device = new FakeReader() });
 
                 string serial = null;
                 using (var listed = new ManualResetEvent(false))
@@ -120,87 +124,6 @@ namespace Elronex.A2.Tests
                 service.Dispose();
                 discovery.Dispose();
                 addin.Dispose();
-            }
-        }
-
-        /// <summary>
-        /// Test double of an alphaScout tag writer with an alphaScout on it: answers the data-page command with the
-        /// settings page (temperature, cylinder type, pressure levels, lasting time, flags, pressure point).
-        /// </summary>
-        private class FakeAlphaScoutWriter : IDevice
-        {
-            private readonly Queue<byte[]> _replies = new Queue<byte[]>();
-            public readonly List<byte[]> Sent = new List<byte[]>();
-
-            public bool IsOpen => true;
-            public bool IsDataAvailable { get { lock (_replies) return _replies.Count > 0; } }
-            public void Open() { }
-            public void Close() { }
-            public void Dispose() { }
-
-            public void Send(byte[] bytes)
-            {
-                lock (_replies)
-                {
-                    Sent.Add(bytes);
-                    if (bytes[5] != 0x02) return;
-                    // 10 02 | 14 | len | instrument 03, command 12, 16 data bytes, CRC | 00 00 | 10 03
-                    var page = new byte[] { 0, 0, 0, 0, 0x40, 0xBB, 0, 0, 0, 70, 55, 40, 0xAA, 0, 0x05, 0x00 };
-                    _replies.Enqueue(new byte[] { 0x10, 0x02, 0x14, 0x14, 0x03, 0x12 }.Concat(page).Concat(new byte[] { 0, 0, 0x00, 0x00, 0x10, 0x03 }).ToArray());
-                }
-            }
-
-            public byte[] Receive()
-            {
-                lock (_replies) return _replies.Count > 0 ? _replies.Dequeue() : null;
-            }
-        }
-
-        /// <summary>
-        /// Test double of a TWN4 reader with an SLS instrument on it: finds an ISO15693 tag, keeps the NTAG SRAM
-        /// pages the host writes and puts the instrument's answer where the host reads it; acknowledges the rest.
-        /// </summary>
-        private class FakeSlsReader : IDevice
-        {
-            private readonly Queue<byte[]> _replies = new Queue<byte[]>();
-
-            public bool IsOpen => true;
-            public bool IsDataAvailable { get { lock (_replies) return _replies.Count > 0; } }
-            public void Open() { }
-            public void Close() { }
-            public void Dispose() { }
-
-            public void Send(byte[] bytes)
-            {
-                lock (_replies)
-                {
-                    if (bytes[0] == 0x05 && bytes[1] == 0x00)
-                    {
-                        _replies.Enqueue(new byte[] { 0x00, 0x01, 0x82, 0x40, 0x08, 1, 2, 3, 4, 5, 6, 7, 8 });
-                    }
-                    else if (bytes[0] == 0x20 && bytes[1] == 0x00)
-                    {
-                        // status page of the SRAM mailbox: byte 6 bit 3 = the instrument's answer is ready
-                        _replies.Enqueue(new byte[] { 0x00, 0x01, 0, 0, 0, 0, 0, 0, 0x08, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
-                    }
-                    else if (bytes[0] == 0x20 && bytes[1] == 0x02)
-                    {
-                        var answer = new List<byte> { 0x00, 0x00, 0x81, 25, 0x01 };
-                        answer.AddRange(Encoding.ASCII.GetBytes("SLS DEV1ED01"));
-                        answer.AddRange(new byte[] { 1, 0, 7, 0, 2, 3, 9, 0, 0xDE, 0xAD, 0xBE, 0xEF });
-                        answer.AddRange(new byte[64 - answer.Count]);
-                        _replies.Enqueue(new byte[] { 0x00, 0x01, 64 }.Concat(answer).ToArray());
-                    }
-                    else
-                    {
-                        _replies.Enqueue(new byte[] { 0x00, 0x01 });
-                    }
-                }
-            }
-
-            public byte[] Receive()
-            {
-                lock (_replies) return _replies.Count > 0 ? _replies.Dequeue() : null;
             }
         }
     }

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using Elronex.Device.Contracts;
 using Elronex.Device.SLS.TagWriter.Messages;
@@ -72,52 +70,6 @@ namespace Elronex.Device.SLS.TagWriter.Tests
 
                 Assert.IsTrue(received.WaitOne(TimeSpan.FromSeconds(5)));
                 return info;
-            }
-        }
-
-        /// <summary>
-        /// Test double of a TWN4 reader with an SLS instrument on it: keeps the NTAG SRAM pages the
-        /// host writes and puts the instrument's answer where the host reads it.
-        /// </summary>
-        private class FakeReader : IDevice
-        {
-            private readonly Queue<byte[]> _replies = new Queue<byte[]>();
-            public readonly List<byte[]> Sent = new List<byte[]>();
-            public byte WriteStatus = 0x01;
-
-            public bool IsOpen => true;
-            public bool IsDataAvailable => _replies.Count > 0;
-            public void Open() { }
-            public void Close() { }
-            public void Dispose() { }
-
-            public void Send(byte[] bytes)
-            {
-                Sent.Add(bytes);
-                switch (bytes[1])
-                {
-                    case 0x01: // NTAG write
-                        _replies.Enqueue(new byte[] { 0x00, WriteStatus });
-                        break;
-                    case 0x07: // sector select
-                        _replies.Enqueue(new byte[] { 0x00, 0x01 });
-                        break;
-                    case 0x00: // read of the SRAM status page: byte 6 bit 3 = ready
-                        _replies.Enqueue(new byte[] { 0x00, 0x01, 0, 0, 0, 0, 0, 0, 0x08, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
-                        break;
-                    case 0x02: // fast read of the 64 byte mailbox
-                        var answer = new List<byte> { 0x00, 0x00, 0x81, 25, 0x01 };
-                        answer.AddRange(Encoding.ASCII.GetBytes("SLS DEV1ED01"));
-                        answer.AddRange(new byte[] { 1, 0, 7, 0, 2, 3, 9, 0, 0xDE, 0xAD, 0xBE, 0xEF });
-                        answer.AddRange(new byte[64 - answer.Count]);
-                        _replies.Enqueue(new byte[] { 0x00, 0x01, 64 }.Concat(answer).ToArray());
-                        break;
-                }
-            }
-
-            public byte[] Receive()
-            {
-                return _replies.Count > 0 ? _replies.Dequeue() : null;
             }
         }
     }

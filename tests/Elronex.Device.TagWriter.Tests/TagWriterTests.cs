@@ -87,37 +87,5 @@ namespace Elronex.Device.TagWriter.Tests
             Assert.Fail("no answer to the read log request");
             return null;
         }
-
-        /// <summary>
-        /// Test double of the tag writer: answers each alphaScout command with a fixed frame.
-        /// </summary>
-        private class FakeWriter : IDevice
-        {
-            private readonly Dictionary<byte, byte[]> _answers;
-            private readonly Queue<byte[]> _replies = new Queue<byte[]>();
-            public readonly List<byte[]> Sent = new List<byte[]>();
-
-            public FakeWriter(Dictionary<byte, byte[]> answers)
-            {
-                _answers = answers;
-            }
-
-            public bool IsOpen => true;
-            public bool IsDataAvailable => _replies.Count > 0;
-            public void Open() { }
-            public void Close() { }
-            public void Dispose() { }
-
-            public void Send(byte[] bytes)
-            {
-                Sent.Add(bytes);
-                if (_answers.TryGetValue(bytes[5], out var answer)) _replies.Enqueue(answer);
-            }
-
-            public byte[] Receive()
-            {
-                return _replies.Count > 0 ? _replies.Dequeue() : null;
-            }
-        }
     }
 }
