@@ -47,22 +47,10 @@ namespace Elronex.Link.Elronex.Link.Storage {
             }
         }
 
-        public OffRecordMMBDataTable OffRecordMMB {
-            get {
-                return this.tableOffRecordMMB;
-            }
-        }
-
         public DatalogInfoDataTable DatalogInfo {
             get {
                 return this.tableDatalogInfo;
             }
-        }
-
-        public override DataSet Clone() {
-            InstrumentDataSet cln = ((InstrumentDataSet)(base.Clone()));
-            cln.InitVars();
-            return cln;
         }
 
         protected override bool ShouldSerializeTables() {
@@ -364,12 +352,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                InstrumentDataTable cln = ((InstrumentDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new InstrumentDataTable();
             }
@@ -545,10 +527,8 @@ namespace Elronex.Link.Elronex.Link.Storage {
         }
 
         [global::System.Serializable()]
-        public partial class SensorSocketDataTable : global::System.Data.TypedTableBase<SensorSocketRow> {
+        public partial class SensorSocketDataTable : global::System.Data.TypedTableBase<global::System.Data.DataRow> {
             private global::System.Data.DataColumn columnInstrumentIndex;
-            private global::System.Data.DataColumn columnSite;
-            private global::System.Data.DataColumn columnSocketType;
 
             public SensorSocketDataTable() {
                 this.TableName = "SensorSocket";
@@ -583,101 +563,17 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public global::System.Data.DataColumn SiteColumn {
-                get {
-                    return this.columnSite;
-                }
-            }
-
-            public global::System.Data.DataColumn SocketTypeColumn {
-                get {
-                    return this.columnSocketType;
-                }
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                SensorSocketDataTable cln = ((SensorSocketDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new SensorSocketDataTable();
             }
 
             internal void InitVars() {
                 this.columnInstrumentIndex = base.Columns["InstrumentIndex"];
-                this.columnSite = base.Columns["Site"];
-                this.columnSocketType = base.Columns["SocketType"];
             }
 
             private void InitClass() {
                 this.columnInstrumentIndex = new global::System.Data.DataColumn("InstrumentIndex", typeof(int), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnInstrumentIndex);
-                this.columnSite = new global::System.Data.DataColumn("Site", typeof(int), null, global::System.Data.MappingType.Element);
-                base.Columns.Add(this.columnSite);
-                this.columnSocketType = new global::System.Data.DataColumn("SocketType", typeof(string), null, global::System.Data.MappingType.Element);
-                base.Columns.Add(this.columnSocketType);
-            }
-
-            protected override global::System.Data.DataRow NewRowFromBuilder(global::System.Data.DataRowBuilder builder) {
-                return new SensorSocketRow(builder);
-            }
-
-            protected override global::System.Type GetRowType() {
-                return typeof(SensorSocketRow);
-            }
-
-        }
-
-        public partial class SensorSocketRow : global::System.Data.DataRow {
-            private SensorSocketDataTable tableSensorSocket;
-
-            internal SensorSocketRow(global::System.Data.DataRowBuilder rb) : 
-                    base(rb) {
-                this.tableSensorSocket = ((SensorSocketDataTable)(this.Table));
-            }
-
-            public int InstrumentIndex {
-                get {
-                    try {
-                        return ((int)(this[this.tableSensorSocket.InstrumentIndexColumn]));
-                    }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("The value for column \'InstrumentIndex\' in table \'SensorSocket\' is DBNull.", e);
-                    }
-                }
-                set {
-                    this[this.tableSensorSocket.InstrumentIndexColumn] = value;
-                }
-            }
-
-            public int Site {
-                get {
-                    try {
-                        return ((int)(this[this.tableSensorSocket.SiteColumn]));
-                    }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("The value for column \'Site\' in table \'SensorSocket\' is DBNull.", e);
-                    }
-                }
-                set {
-                    this[this.tableSensorSocket.SiteColumn] = value;
-                }
-            }
-
-            public string SocketType {
-                get {
-                    try {
-                        return ((string)(this[this.tableSensorSocket.SocketTypeColumn]));
-                    }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("The value for column \'SocketType\' in table \'SensorSocket\' is DBNull.", e);
-                    }
-                }
-                set {
-                    this[this.tableSensorSocket.SocketTypeColumn] = value;
-                }
             }
 
         }
@@ -777,12 +673,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddSensorRow(SensorRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                SensorDataTable cln = ((SensorDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -1034,12 +924,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                InfoDataTable cln = ((InfoDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new InfoDataTable();
             }
@@ -1190,12 +1074,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                GasRecordDataTable cln = ((GasRecordDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new GasRecordDataTable();
             }
@@ -1317,12 +1195,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddAtmosphericRecordRow(AtmosphericRecordRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                AtmosphericRecordDataTable cln = ((AtmosphericRecordDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -1470,12 +1342,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddModelRow(ModelRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                ModelDataTable cln = ((ModelDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -1635,12 +1501,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                TagRecordDataTable cln = ((TagRecordDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new TagRecordDataTable();
             }
@@ -1786,12 +1646,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddAlarmRecordRow(AlarmRecordRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                AlarmRecordDataTable cln = ((AlarmRecordDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -1956,12 +1810,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddGenericRecordRow(GenericRecordRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                GenericRecordDataTable cln = ((GenericRecordDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -2140,12 +1988,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddOffRecordMMARow(OffRecordMMARow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                OffRecordMMADataTable cln = ((OffRecordMMADataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -2353,12 +2195,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                OffRecordMMCDataTable cln = ((OffRecordMMCDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new OffRecordMMCDataTable();
             }
@@ -2552,12 +2388,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddOffRecordNonMMRow(OffRecordNonMMRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                OffRecordNonMMDataTable cln = ((OffRecordNonMMDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -2772,12 +2602,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                OnRecordDataTable cln = ((OnRecordDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new OnRecordDataTable();
             }
@@ -2915,9 +2739,8 @@ namespace Elronex.Link.Elronex.Link.Storage {
         }
 
         [global::System.Serializable()]
-        public partial class OffRecordMMBDataTable : global::System.Data.TypedTableBase<OffRecordMMBRow> {
+        public partial class OffRecordMMBDataTable : global::System.Data.TypedTableBase<global::System.Data.DataRow> {
             private global::System.Data.DataColumn columnLogIndex;
-            private global::System.Data.DataColumn columnData;
 
             public OffRecordMMBDataTable() {
                 this.TableName = "OffRecordMMB";
@@ -2952,78 +2775,17 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 }
             }
 
-            public global::System.Data.DataColumn DataColumn {
-                get {
-                    return this.columnData;
-                }
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                OffRecordMMBDataTable cln = ((OffRecordMMBDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new OffRecordMMBDataTable();
             }
 
             internal void InitVars() {
                 this.columnLogIndex = base.Columns["LogIndex"];
-                this.columnData = base.Columns["Data"];
             }
 
             private void InitClass() {
                 this.columnLogIndex = new global::System.Data.DataColumn("LogIndex", typeof(int), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnLogIndex);
-                this.columnData = new global::System.Data.DataColumn("Data", typeof(string), null, global::System.Data.MappingType.Element);
-                base.Columns.Add(this.columnData);
-            }
-
-            protected override global::System.Data.DataRow NewRowFromBuilder(global::System.Data.DataRowBuilder builder) {
-                return new OffRecordMMBRow(builder);
-            }
-
-            protected override global::System.Type GetRowType() {
-                return typeof(OffRecordMMBRow);
-            }
-
-        }
-
-        public partial class OffRecordMMBRow : global::System.Data.DataRow {
-            private OffRecordMMBDataTable tableOffRecordMMB;
-
-            internal OffRecordMMBRow(global::System.Data.DataRowBuilder rb) : 
-                    base(rb) {
-                this.tableOffRecordMMB = ((OffRecordMMBDataTable)(this.Table));
-            }
-
-            public int LogIndex {
-                get {
-                    try {
-                        return ((int)(this[this.tableOffRecordMMB.LogIndexColumn]));
-                    }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("The value for column \'LogIndex\' in table \'OffRecordMMB\' is DBNull.", e);
-                    }
-                }
-                set {
-                    this[this.tableOffRecordMMB.LogIndexColumn] = value;
-                }
-            }
-
-            public string Data {
-                get {
-                    try {
-                        return ((string)(this[this.tableOffRecordMMB.DataColumn]));
-                    }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("The value for column \'Data\' in table \'OffRecordMMB\' is DBNull.", e);
-                    }
-                }
-                set {
-                    this[this.tableOffRecordMMB.DataColumn] = value;
-                }
             }
 
         }
@@ -3095,12 +2857,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddLogRow(LogRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                LogDataTable cln = ((LogDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -3349,12 +3105,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddGeneralOptionsRow(GeneralOptionsRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                GeneralOptionsDataTable cln = ((GeneralOptionsDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
@@ -3660,12 +3410,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
                 this.Rows.Add(row);
             }
 
-            public override global::System.Data.DataTable Clone() {
-                AlarmOptionsDataTable cln = ((AlarmOptionsDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
-            }
-
             protected override global::System.Data.DataTable CreateInstance() {
                 return new AlarmOptionsDataTable();
             }
@@ -3780,12 +3524,6 @@ namespace Elronex.Link.Elronex.Link.Storage {
 
             public void AddDatalogInfoRow(DatalogInfoRow row) {
                 this.Rows.Add(row);
-            }
-
-            public override global::System.Data.DataTable Clone() {
-                DatalogInfoDataTable cln = ((DatalogInfoDataTable)(base.Clone()));
-                cln.InitVars();
-                return cln;
             }
 
             protected override global::System.Data.DataTable CreateInstance() {
