@@ -122,16 +122,6 @@ namespace Caliburn.Micro
             }
         }
 
-        public bool IsInitialized
-        {
-            get { return _isInitialized; }
-            private set
-            {
-                _isInitialized = value;
-                NotifyOfPropertyChange(nameof(IsInitialized));
-            }
-        }
-
         public virtual object Parent
         {
             get { return _parent; }
@@ -149,12 +139,7 @@ namespace Caliburn.Micro
                 return;
             }
 
-            if (!IsInitialized)
-            {
-                IsInitialized = true;
-                OnInitialize();
-            }
-
+            _isInitialized = true;
             IsActive = true;
             OnActivate();
 
@@ -168,29 +153,15 @@ namespace Caliburn.Micro
         /// <summary>Raised after each activation.</summary>
         public event EventHandler Activated;
 
-        /// <summary>Raised after each deactivation; WasClosed tells whether the screen was closed.</summary>
-        public event EventHandler<DeactivationEventArgs> Deactivated;
-
         void IDeactivate.Deactivate(bool close)
         {
-            if (!IsActive && !(IsInitialized && close))
+            if (!IsActive && !(_isInitialized && close))
             {
                 return;
             }
 
             IsActive = false;
             OnDeactivate(close);
-
-            var deactivated = Deactivated;
-            if (deactivated != null)
-            {
-                deactivated(this, new DeactivationEventArgs { WasClosed = close });
-            }
-        }
-
-        /// <summary>Called once, before the first activation.</summary>
-        protected virtual void OnInitialize()
-        {
         }
 
         protected virtual void OnActivate()
@@ -200,11 +171,6 @@ namespace Caliburn.Micro
         protected virtual void OnDeactivate(bool close)
         {
         }
-    }
-
-    public class DeactivationEventArgs : EventArgs
-    {
-        public bool WasClosed { get; set; }
     }
 
     public static class ScreenExtensions
