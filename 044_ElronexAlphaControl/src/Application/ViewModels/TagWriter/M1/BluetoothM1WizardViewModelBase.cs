@@ -30,7 +30,6 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
     {
         protected readonly Logger Logger;
         protected readonly IBluetoothHelper BluetoothHelper;
-        protected readonly object LockObj = new object();
         private IEventAggregator _messenger;
         private bool _isOverlayVisible;
         private bool _disposed;
