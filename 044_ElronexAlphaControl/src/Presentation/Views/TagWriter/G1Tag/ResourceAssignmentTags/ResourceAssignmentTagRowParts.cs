@@ -1,42 +1,18 @@
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Input;
-using System.Windows.Interactivity;
-using Caliburn.Micro;
+using Elronex.AlphaControl.Presentation.Views.TagWriter.G1Tag.PersonnelTags;
 
 namespace Elronex.AlphaControl.Presentation.Views.TagWriter.G1Tag.ResourceAssignmentTags
 {
     /// <summary>
-    /// Cell of a tag row: shows the row's model (the tag) through its view, as Caliburn shows a model.
+    /// Cell of a tag row, as on the personnel tag list.
     /// </summary>
-    public class ResourceAssignmentRowContentLoader : ContentControl
+    public class ResourceAssignmentRowContentLoader : PersonnelRowContentLoader
     {
-        public ResourceAssignmentRowContentLoader()
-        {
-            DataContextChanged += (sender, e) => View.SetModel(this, e.NewValue);
-        }
     }
 
     /// <summary>
-    /// Loaded action of the tag list: runs the view model's EnableControl command with the list's view.
+    /// Loaded action of the tag list, as on the personnel tag list.
     /// </summary>
-    public class ResourceAssignmentTagEvents : TriggerAction<FrameworkElement>
+    public class ResourceAssignmentTagEvents : PersonnelTagEvents
     {
-        public static readonly DependencyProperty EnableControlCommandProperty = DependencyProperty.Register(
-            "EnableControlCommand", typeof(ICommand), typeof(ResourceAssignmentTagEvents));
-
-        public ICommand EnableControlCommand
-        {
-            get { return (ICommand)GetValue(EnableControlCommandProperty); }
-            set { SetValue(EnableControlCommandProperty, value); }
-        }
-
-        protected override void Invoke(object parameter)
-        {
-            if (EnableControlCommand != null && EnableControlCommand.CanExecute(AssociatedObject))
-            {
-                EnableControlCommand.Execute(AssociatedObject);
-            }
-        }
     }
 }
