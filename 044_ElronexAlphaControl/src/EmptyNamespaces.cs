@@ -22,7 +22,6 @@ namespace Elronex.AlphaControl.Application.ViewModels.Activities { }
 namespace Elronex.AlphaControl.Application.ViewModels.AlphaPersonalDevice { }
 namespace Elronex.AlphaControl.Application.ViewModels.Base { }
 namespace Elronex.AlphaControl.Application.ViewModels.Basic { }
-namespace Elronex.AlphaControl.Application.ViewModels.Cloud.Controls { }
 namespace Elronex.AlphaControl.Application.ViewModels.FirmwareDownload { }
 namespace Elronex.AlphaControl.Application.ViewModels.Items { }
 namespace Elronex.AlphaControl.Application.ViewModels.M1 { }
@@ -68,7 +67,6 @@ namespace Elronex.AlphaControl.Services.MessageSubscribers { }
 namespace Elronex.AlphaControl.TechnicalServices.Pager { }
 namespace Elronex.AlphaControl.ViewModels.Settings { }
 namespace Elronex.AlphaControl.ViewModels.Settings.GeneralSettings.UserSettings { }
-namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices { }
 namespace Elronex.AlphaService.G1.Bt.Messages { }
 namespace Elronex.AlphaService.Services { }
 namespace Elronex.AlphaService.Telemetry.AlphaControl { }
