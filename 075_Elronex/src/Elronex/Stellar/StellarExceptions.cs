@@ -39,10 +39,6 @@ namespace Elronex.Stellar
         public CommandNotSupportedException()
         {
         }
-
-        public CommandNotSupportedException(string message) : base(message)
-        {
-        }
     }
 
     /// <summary>
