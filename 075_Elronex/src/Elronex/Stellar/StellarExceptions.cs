@@ -48,7 +48,6 @@ namespace Elronex.Stellar
     public enum DeviceId : byte
     {
         AltairFourX = 0x44,
-        AltairFive = 0x46,
         AltairFiveIR = 0x47,
         AltairFivePID = 0x48
     }
