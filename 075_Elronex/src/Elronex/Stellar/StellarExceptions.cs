@@ -39,10 +39,6 @@ namespace Elronex.Stellar
         public CommandNotSupportedException()
         {
         }
-
-        public CommandNotSupportedException(string message) : base(message)
-        {
-        }
     }
 
     /// <summary>
@@ -52,7 +48,6 @@ namespace Elronex.Stellar
     public enum DeviceId : byte
     {
         AltairFourX = 0x44,
-        AltairFive = 0x46,
         AltairFiveIR = 0x47,
         AltairFivePID = 0x48
     }
