@@ -7,6 +7,7 @@ using Elronex.AlphaControl.Domain.Scba;
 using Elronex.AlphaControl.Infrastructure.AlphaService;
 using Elronex.AlphaService.Contracts;
 using Elronex.AlphaService.M1.Bt;
+using Elronex.AlphaService.M1.Bt.Tests;
 using Elronex.AlphaService.Messages;
 using Elronex.Device.M1.Bt;
 using Elronex.Device.M1.Bt.Messages;
@@ -15,7 +16,6 @@ using M1.Domain;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 using OperationStatus = Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices.OperationStatus;
-using UnitInfo = IO.Bluetooth.IBluetoothDeviceInfo;
 
 namespace Elronex.A2.Tests
 {
@@ -31,21 +31,8 @@ namespace Elronex.A2.Tests
         [TestMethod]
         public void DownloadLog_ReturnsTheUnitsLogThroughTheM1Module()
         {
-            var log = Enumerable.Range(0, 450).Select(i => (byte)i).ToArray();
-            var api = new Mock<IM1Api>();
-            api.Setup(a => a.TryConnect()).Returns(true);
-            api.Setup(a => a.GetLogInfo()).Returns(Tuple.Create(new ResponseCode(), (LinkMessage)null, (QueryResult)null, new EventLogInfo { size = 450 }));
-            api.Setup(a => a.GetLogData(It.IsAny<EventLogData>())).Returns<EventLogData>(r => Tuple.Create(true, new ResponseCode(), (QueryResult)null,
-                new EventLogData { offset = r.offset, count = r.count, data = log.Skip((int)r.offset).Take((int)r.count).ToArray() }));
-            var apiFactory = new Mock<IM1ApiFactory>();
-            apiFactory.Setup(f => f.Create(0x001122334455, "SPP_Service", "1234", It.IsAny<log4net.ILog>())).Returns(api.Object);
             var unit = new Mock<IBluetoothModule>();
-            unit.Setup(m => m.SetTimeAsync(It.IsAny<UnitInfo>(), It.IsAny<Action<bool, Exception>>()))
-                .Callback<UnitInfo, Action<bool, Exception>>((info, done) => done(true, null));
-            unit.Setup(m => m.DownloadLogTask(It.IsAny<UnitInfo>(), It.IsAny<Guid>(), It.IsAny<Action<ITask, IDataLogInfo>>(),
-                    It.IsAny<Action<ITask, IDataLogData>>(), It.IsAny<Action<ITask, Exception>>(), It.IsAny<Action<ITask>>()))
-                .Returns<UnitInfo, Guid, Action<ITask, IDataLogInfo>, Action<ITask, IDataLogData>, Action<ITask, Exception>, Action<ITask>>(
-                    (info, id, logInfo, data, error, completed) => new LogDownloaderTask(apiFactory.Object, info, id, logInfo, data, error, completed));
+            M1LogUnit.Setup(unit);
             var units = new Mock<IBluetoothModuleFactory>();
             units.Setup(f => f.GetModule()).Returns(unit.Object);
 
@@ -69,7 +56,7 @@ namespace Elronex.A2.Tests
 
                 Assert.IsTrue(downloaded.Task.Wait(Wait));
                 Assert.AreEqual(OperationStatus.Passed, downloaded.Task.Result.Item1);
-                CollectionAssert.AreEqual(log, downloaded.Task.Result.Item2);
+                CollectionAssert.AreEqual(M1LogUnit.Log, downloaded.Task.Result.Item2);
             }
         }
     }

@@ -88,21 +88,7 @@ namespace Elronex.AlphaService.M1.Bt.Tests
         [TestMethod]
         public void LogRequest_SetsTheClockThenSendsTheLogIn200ByteBlocks()
         {
-            // The real download task of the M1 device layer, over an M1 API double holding a 450-byte log.
-            var log = Enumerable.Range(0, 450).Select(i => (byte)i).ToArray();
-            var api = new Mock<IM1Api>();
-            api.Setup(a => a.TryConnect()).Returns(true);
-            api.Setup(a => a.GetLogInfo()).Returns(Tuple.Create(new ResponseCode(), (LinkMessage)null, (QueryResult)null, new EventLogInfo { size = 450 }));
-            api.Setup(a => a.GetLogData(It.IsAny<EventLogData>())).Returns<EventLogData>(r => Tuple.Create(true, new ResponseCode(), (QueryResult)null,
-                new EventLogData { offset = r.offset, count = r.count, data = log.Skip((int)r.offset).Take((int)r.count).ToArray() }));
-            var apiFactory = new Mock<IM1ApiFactory>();
-            apiFactory.Setup(f => f.Create(0x001122334455, "SPP_Service", "1234", It.IsAny<log4net.ILog>())).Returns(api.Object);
-            _module.Setup(m => m.SetTimeAsync(It.IsAny<IBluetoothDeviceInfo>(), It.IsAny<Action<bool, Exception>>()))
-                .Callback<IBluetoothDeviceInfo, Action<bool, Exception>>((info, done) => done(true, null));
-            _module.Setup(m => m.DownloadLogTask(It.IsAny<IBluetoothDeviceInfo>(), It.IsAny<Guid>(), It.IsAny<Action<ITask, IDataLogInfo>>(),
-                    It.IsAny<Action<ITask, IDataLogData>>(), It.IsAny<Action<ITask, Exception>>(), It.IsAny<Action<ITask>>()))
-                .Returns<IBluetoothDeviceInfo, Guid, Action<ITask, IDataLogInfo>, Action<ITask, IDataLogData>, Action<ITask, Exception>, Action<ITask>>(
-                    (info, id, logInfo, data, error, completed) => new LogDownloaderTask(apiFactory.Object, info, id, logInfo, data, error, completed));
+            M1LogUnit.Setup(_module);
             var requestId = Guid.NewGuid();
 
             Send(new M1BluetoothLogRequest { device = Unit, requestId = requestId.ToByteArray() });
@@ -110,7 +96,7 @@ namespace Elronex.AlphaService.M1.Bt.Tests
             Assert.AreEqual(450u, Next<M1BluetoothLogInfoResponse>().size);
             var blocks = Enumerable.Range(0, 3).Select(i => Next<M1BluetoothLogDataResponse>()).ToList();
             CollectionAssert.AreEqual(new uint[] { 0, 1, 2 }, blocks.Select(b => b.dataBlock).ToArray());
-            CollectionAssert.AreEqual(log, blocks.SelectMany(b => b.data).ToArray());
+            CollectionAssert.AreEqual(M1LogUnit.Log, blocks.SelectMany(b => b.data).ToArray());
             var completed = Next<M1BluetoothLogCompleted>();
             Assert.AreEqual(OperationStatus.Passed, completed.status);
             Assert.AreEqual(requestId, new Guid(completed.requestId));
