@@ -14,16 +14,10 @@ using System.Windows.Markup;
 
 namespace Caliburn.Micro
 {
-    /// <summary>How one element type binds by convention: the property bound, and the event it raises.</summary>
+    /// <summary>How one element type binds by convention: the property bound.</summary>
     public class ElementConvention
     {
-        public Type ElementType { get; set; }
-
         public Func<DependencyObject, DependencyProperty> GetBindableProperty { get; set; }
-
-        public string ParameterProperty { get; set; }
-
-        public string EventName { get; set; }
 
         /// <summary>Binds the element to the view model property at path; false when the element keeps its own binding.</summary>
         public Func<Type, string, PropertyInfo, FrameworkElement, ElementConvention, bool> ApplyBinding { get; set; }
@@ -61,10 +55,7 @@ namespace Caliburn.Micro
         {
             var convention = new ElementConvention
             {
-                ElementType = typeof(T),
                 GetBindableProperty = element => bindableProperty,
-                ParameterProperty = parameterProperty,
-                EventName = eventName,
                 ApplyBinding = (viewModelType, path, property, element, c) =>
                     SetBindingWithoutBindingOverwrite(viewModelType, path, property, element, c, c.GetBindableProperty(element))
             };
