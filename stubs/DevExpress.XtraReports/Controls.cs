@@ -273,10 +273,6 @@ namespace DevExpress.XtraReports.UI
                 case PageInfo.DateTime:
                     yield return string.IsNullOrEmpty(Format) ? DateTime.Now.ToString() : string.Format(Format, DateTime.Now);
                     break;
-                case PageInfo.None:
-                    if (!string.IsNullOrEmpty(Text))
-                        yield return Text;
-                    break;
                 default:
                     yield return string.Format(string.IsNullOrEmpty(Format) ? "{0}" : Format, 1, 1);
                     break;
