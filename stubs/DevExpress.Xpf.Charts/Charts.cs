@@ -16,8 +16,6 @@ namespace DevExpress.Xpf.Charts
     public enum ScaleType
     {
         Auto,
-        Qualitative,
-        Numerical,
         DateTime
     }
 

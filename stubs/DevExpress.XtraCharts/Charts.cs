@@ -8,18 +8,12 @@ namespace DevExpress.XtraCharts
     public enum ViewType
     {
         Bar,
-        Pie,
-        Line,
-        Area
+        Pie
     }
 
     public enum PointView
     {
-        Argument,
-        Values,
-        ArgumentAndValues,
-        SeriesName,
-        Undefined
+        ArgumentAndValues
     }
 
     public class PointOptions

@@ -76,11 +76,7 @@ namespace InTheHand.Net.Bluetooth
 
     public enum BluetoothAuthenticationMethod
     {
-        Legacy,
-        OutOfBand,
-        NumericComparison,
-        PasskeyNotification,
-        Passkey
+        Legacy
     }
 
     public class BluetoothWin32AuthenticationEventArgs : EventArgs

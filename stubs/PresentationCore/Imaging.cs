@@ -15,10 +15,7 @@ namespace System.Windows.Media.Imaging
 {
     public enum BitmapCacheOption
     {
-        Default = 0,
-        OnDemand = 0,
-        OnLoad = 1,
-        None = 2
+        OnLoad = 1
     }
 
     public abstract class BitmapSource : ImageSource
