@@ -1,17 +1,14 @@
 using System;
 using System.Collections.Concurrent;
-using Elronex.A2.Core.AlphaPersonalNetwork;
 using Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices;
 using Elronex.AlphaControl.Domain.Models;
 using Elronex.AlphaService.Addin.G1.TagWriter;
-using Elronex.AlphaService.Contracts;
 using Elronex.AlphaService.Messages;
 using Elronex.Device.G1.TagWriter;
 using Elronex.Device.G1.TagWriter.Messages;
 using Lib.TagManager;
 using Lib.TagManager.Tests;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using Moq;
 
 namespace Elronex.A2.Tests
 {
@@ -25,16 +22,12 @@ namespace Elronex.A2.Tests
         [TestMethod]
         public void PersonnelTagIsWrittenThroughTheAddinAndReadBack()
         {
-            var buses = new Elronex.AlphaControl.TechnicalServices.ServiceBusFactory();
-            Elronex.Library.ServiceLocator.Instance.Remove<IServiceBusFactory>();
-            Elronex.Library.ServiceLocator.Instance.Add<IServiceBusFactory>(buses);
-            var network = new Mock<IAlphaPersonalNetworkService>();
-            network.Setup(n => n.Create(It.IsAny<string>())).Returns((string name) => buses.Create(name));
+            var network = TagWriterServiceTests.Network();
             var received = new BlockingCollection<object>();
 
             using (var tagWriter = new TagWriter(new TagReaderWriterBox(new IcodeSliReader().Factory())))
-            using (var manager = buses.Create("tests.g1TagWriterManager"))
-            using (var service = new G1TagWriterDeviceService(network.Object))
+            using (var manager = network.Create("tests.g1TagWriterManager"))
+            using (var service = new G1TagWriterDeviceService(network))
             {
                 // As the add-in's manager does: the writer itself answers the connect request.
                 manager.Subscribe<ConnectToG1TagWriterRequest>((args, request) => tagWriter.ConnectToEndpoint(args.Sender));

@@ -23,7 +23,7 @@ namespace Elronex.A2.Tests
     [TestClass]
     public class TagWriterServiceTests
     {
-        private static IAlphaPersonalNetworkService Network()
+        internal static IAlphaPersonalNetworkService Network()
         {
             var factory = new Elronex.AlphaControl.TechnicalServices.ServiceBusFactory();
             ServiceLocator.Instance.Remove<IServiceBusFactory>();
