@@ -205,7 +205,8 @@ namespace Nevron.UI.WinForm.Docking
 
         private void OnActiveDocumentChanged()
         {
-            if (ActiveDocumentChanged != null) ActiveDocumentChanged(this, new DocumentEventArgs(ActiveDocument));
+            var document = ActiveDocument;
+            if (ActiveDocumentChanged != null && document != null) ActiveDocumentChanged(this, new DocumentEventArgs(document));
         }
     }
 
