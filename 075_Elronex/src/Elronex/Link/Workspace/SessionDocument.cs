@@ -126,7 +126,7 @@ namespace Elronex.Link.Workspace
 				// Both periodic tabs are replaced together, so the table and the charts always
 				// come from the same session data.
 				RemoveTabFromSession(typeof(PeriodicTabularReportTab));
-				RemoveTabFromSession(typeof(PeriodicChartReportTab));
+				while (RemoveTabFromSession(typeof(PeriodicChartReportTab))) { }
 				AddPeriodicTabularReportTab(parentForm, session);
 				AddPeriodicChartTab(parentForm, session);
 			}
