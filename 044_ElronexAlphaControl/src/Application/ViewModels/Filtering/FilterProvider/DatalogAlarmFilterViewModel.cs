@@ -16,6 +16,19 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering.FilterProvider
     {
         public IList<DatalogAlarms> Alarms { get; } = new List<DatalogAlarms>();
 
+        /// <summary>
+        /// Whether the alarm is chosen: the view's check boxes bind one alarm each.
+        /// </summary>
+        public bool this[DatalogAlarms alarm]
+        {
+            get => Alarms.Contains(alarm);
+            set
+            {
+                Alarms.Remove(alarm);
+                if (value) Alarms.Add(alarm);
+            }
+        }
+
         public bool CanBeApplied => Alarms.Any();
 
         public ExpressionTarget Target => ExpressionTarget.Database;
