@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Caliburn.Micro;
+using Elronex.AlphaControl.Application.ViewModels.Filtering;
+using Elronex.AlphaControl.Application.ViewModels.Filtering.FilterProvider;
+using Elronex.AlphaControl.Application.ViewModels.Reporting;
+using Elronex.AlphaControl.Domain;
+using Elronex.AlphaControl.Domain.Mapper;
+using Elronex.AlphaControl.Reports;
+using Elronex.AlphaService.Database;
+using Elronex.AlphaService.Database.Tests;
+using Elronex.Library;
+using Elronex.Library.Licensing;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Elronex.A2.Tests
+{
+    /// <summary>
+    /// alphaCONTROL's reports screen on incidents stored on the Firebird server: the incident list filtered by a search
+    /// phrase, the report dialog its export button opens, and the report the dialog fills for the listed incidents.
+    /// The save dialog cannot be answered here (its stand-in ends as cancelled), so the test exports the report the
+    /// dialog hands its subscribers before it asks for the file.
+    /// </summary>
+    [TestClass]
+    public class ReportsScreenTests
+    {
+        [TestMethod]
+        public void ExportSelectedRecords_OfTheIncidentsTheSearchFinds_FillsTheChosenReportWithThemOnly()
+        {
+            var path = FirebirdServer.NewDatabasePath("reportscreen");
+            Assert.IsTrue(FirebirdServer.CreateDatabase(path));
+            try
+            {
+                FirebirdServer.UseDatabase(path);
+                StartShell();
+                StoreIncident("INC-4711");
+                StoreIncident("INC-0815");
+
+                var screen = new IncidentFilteredViewModel(new FilteredIncidentSettings());
+                screen.FilterControlCollection.OfType<TextSearchFilterViewModel>().Single().SearchPhrase = "4711";
+                screen.ExecuteFilter();
+                Assert.IsTrue(SpinWait.SpinUntil(() => screen.CountSelectedRecords > 0, TimeSpan.FromSeconds(30)));
+                Assert.AreEqual(1, screen.CountTotalRecords);
+
+                screen.ExportSelectedRecords();
+                var dialog = (SelectReportDialogViewModel)screen.EditViewModel;
+                Assert.IsTrue(SpinWait.SpinUntil(() => dialog.ReportCollection.Count > 0, TimeSpan.FromSeconds(30)));
+                dialog.SelectedReport = dialog.ReportCollection.Single(r => r.EncapsulatedReportType == typeof(IncidentLogReport));
+                ElronexBaseReport report = null;
+                dialog.BeforeReportAction += (sender, filled) => report = filled;
+                dialog.Print();
+                Assert.IsTrue(SpinWait.SpinUntil(() => report != null, TimeSpan.FromSeconds(30)));
+
+                using (var stream = new MemoryStream())
+                {
+                    ReportHelper.ExportReport(report, ReportHelper.ExportReportFileFormat.Pdf, stream);
+                    var text = Encoding.UTF8.GetString(stream.ToArray());
+                    StringAssert.Contains(text, "INC-4711");
+                    StringAssert.Contains(text, "Example Company");
+                    Assert.IsFalse(text.Contains("INC-0815"));
+                }
+            }
+            finally
+            {
+                FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
+                FirebirdServer.Installer(path).DeleteDatabase();
+            }
+        }
+
+        private static void StartShell()
+        {
+            var messenger = new EventAggregator();
+            var principal = new AppPrincipal();
+            Replace<IEventAggregator>(messenger);
+            Replace<IAppPrincipal>(principal);
+            Replace<IDatabaseRepositoryFactory>(new DatabaseRepositoryFactory());
+            Replace<IGlobalSettingMapper>(new GlobalSettingMapper());
+            Replace<IAlphaControlLicense>(new Elronex.Library.Licensing.License());
+            IoC.GetInstance = (type, key) => type == typeof(IEventAggregator) ? (object)messenger : principal;
+        }
+
+        private static void Replace<T>(T service)
+        {
+            ServiceLocator.Instance.Remove<T>();
+            ServiceLocator.Instance.Add(service);
+        }
+
+        private static void StoreIncident(string number)
+        {
+            var started = new DateTime(2021, 3, 4, 10, 0, 0);
+            var incident = new Incident { TimeStamp = started, StartedAt = started, EndedAt = started.AddMinutes(95), CreatedBy = "test" };
+            incident.IncidentData = new IncidentData { ID = incident.ID, TimeStamp = started, IncidentNumber = number, Location = "Harbour", ZipCode = "20457", Address = "Quay 1", AddressName = "Warehouse" };
+            using (var repository = new DatabaseRepository<Incident>(true, true, true))
+            {
+                repository.Insert(incident);
+                repository.SaveChanges();
+            }
+        }
+    }
+}
