@@ -1,161 +1,164 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
+using Elronex.AlphaControl.Application.ViewModels.Reporting;
+using Elronex.AlphaControl.Domain.AlphaService;
+using Elronex.AlphaControl.Domain.Mapper;
 using Elronex.AlphaControl.Reports.Domain;
 using Elronex.AlphaControl.Reports.Domain.Enums;
 using Elronex.AlphaControl.Reports.Models;
 using Elronex.AlphaControl.Reports.Models.Common;
 using Elronex.AlphaService.Database;
 using Elronex.AlphaService.Database.Tests;
+using Elronex.Library;
+using Elronex.Library.Measures;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace Elronex.AlphaControl.Reports.Tests
 {
     /// <summary>
-    /// The reports alphaCONTROL offers for incidents, each built from an incident stored on the Firebird server,
-    /// exported and read back.
+    /// The reports alphaCONTROL's report dialog offers for incidents, each filled by its ReportDataFactory from incidents
+    /// stored on the Firebird server (pressures kept in psi, shown in the unit the settings choose, here bar) and exported to the
+    /// formats its save dialog offers, PDF and RTF.
     /// </summary>
     [TestClass]
     public class ReportExportTests
     {
+        private static readonly DateTime Started = new DateTime(2021, 3, 4, 10, 0, 0);
         private static string path;
-        private static Guid incidentId;
+        private static Guid harbour;
+        private static Guid airport;
+        private static AlphaScout miller;
 
         [ClassInitialize]
-        public static void StoreIncident(TestContext context)
+        public static void StoreIncidents(TestContext context)
         {
             path = FirebirdServer.NewDatabasePath("reports");
             Assert.IsTrue(FirebirdServer.CreateDatabase(path));
             FirebirdServer.UseDatabase(path);
+            ServiceLocator.Instance.Remove<IDatabaseRepositoryFactory>();
+            ServiceLocator.Instance.Add<IDatabaseRepositoryFactory>(new DatabaseRepositoryFactory());
+            ServiceLocator.Instance.Remove<IGlobalSettingMapper>();
+            ServiceLocator.Instance.Add<IGlobalSettingMapper>(new GlobalSettingMapper { PressureScale = PressureScale.Bar });
+            ServiceLocator.Instance.Remove<ITelemetryAltairGasData>();
+            ServiceLocator.Instance.Add<ITelemetryAltairGasData>(new TelemetryAltairGasData(ServiceLocator.Instance));
 
-            var started = new DateTime(2021, 3, 4, 10, 0, 0);
-            var incident = new Incident { TimeStamp = started, StartedAt = started, EndedAt = started.AddMinutes(95), CreatedBy = "test" };
-            incident.IncidentData = new IncidentData { ID = incident.ID, TimeStamp = started, IncidentNumber = "INC-4711", CommandCenterNumber = "CC-12", AlarmKeywords = "Fire;Gas;", Comments = "Warehouse", Location = "Harbour", ZipCode = "20457", Address = "Quay 1", AddressName = "Warehouse" };
-            var alphaBase = new AlphaBase { IncidentID = incident.ID, Name = "Base 1", SerialNumber = "B1" };
-            var scout = new AlphaScout { IncidentID = incident.ID, AlphaBaseID = alphaBase.ID, SerialNumber = 255, FireFighterName = "Miller", LoginAt = started.AddMinutes(5), LoginPressure = 300, LogoutAt = started.AddMinutes(40) };
-            using (var repository = new DatabaseRepository<Event>(true, true, true))
+            // Miller wears the scout with serial number 255 at both incidents; at the harbour he is in team ENGINE1, his
+            // cylinder is refilled once, and an Altair gas detector on his scout raises a CO alarm.
+            harbour = StoreIncident("INC-4711", Started, "Harbour", "Fire;Gas;");
+            airport = StoreIncident("INC-0815", new DateTime(2021, 5, 6, 8, 0, 0), "Airport", "Fire;");
+            miller = new AlphaScout
             {
-                if (repository.FirstOrDefault(e => e.ID == EventTypes.BatteryLow) == null)
-                {
-                    repository.Insert(new Event { ID = EventTypes.BatteryLow, Name = "BatteryLow" });
-                    repository.SaveChanges();
-                }
-            }
-            using (var repository = new DatabaseRepository<Incident>(true, true, true))
+                IncidentID = harbour, SerialNumber = 255, IsVirtual = false, FireFighterName = "Miller", LoginAt = Started.AddMinutes(5), LoginPressure = 4351,
+                OneThirdAt = Started.AddMinutes(15), OneThirdPressure = 2901, TwoThirdAt = Started.AddMinutes(25), TwoThirdPressure = 1450, LogoutAt = Started.AddMinutes(40),
+            };
+            StoreScout(miller);
+            StoreScout(new AlphaScout { IncidentID = airport, SerialNumber = 255, IsVirtual = false, FireFighterName = "Miller", LoginAt = new DateTime(2021, 5, 6, 8, 5, 0) });
+            var team = new Team { IncidentID = harbour, TimeStamp = Started };
+            var altair = new Altair { IncidentID = harbour, AlphaScoutID = miller.ID, SerialNumber = 4242 };
+            Store(team);
+            Store(new TeamLog { TeamID = team.ID, TimeStamp = Started, Name = "ENGINE1", Mission = "", TeamOrder = "", Location = "", Description = "" });
+            Store(new TeamLink { TeamID = team.ID, AlphaScoutID = miller.ID, TimeStamp = Started });
+            Store(altair);
+            Store(new AltairLog { AltairID = altair.ID, TimeStamp = Started.AddMinutes(12), Type = EventTypes.LowAlarm, GasNumber = 14, Value = 35 });
+            foreach (var reading in new[] { new[] { 5, 0, 0m }, new[] { 6, 0, 4351m }, new[] { 15, (decimal)EventTypes.Manual, 3191m }, new[] { 20, 0, 4061m }, new[] { 30, (decimal)EventTypes.RemainingTime, 2336m } })
             {
-                repository.Insert(incident);
-                repository.SaveChanges();
+                Store(new AlphaScoutLog { AlphaScoutID = miller.ID, TimeStamp = Started.AddMinutes((int)reading[0]), Type = (EventTypes)(long)reading[1], Pressure = reading[2] });
             }
-            using (var repository = new DatabaseRepository<AlphaBase>(true, true, true))
-            {
-                repository.Insert(alphaBase);
-                repository.SaveChanges();
-            }
-            using (var repository = new DatabaseRepository<AlphaScout>(true, true, true))
-            {
-                repository.Insert(scout);
-                repository.SaveChanges();
-            }
-            using (var repository = new DatabaseRepository<AlphaScoutLog>(true, true, true))
-            {
-                repository.Insert(new AlphaScoutLog { AlphaScoutID = scout.ID, TimeStamp = started.AddMinutes(20), Type = EventTypes.BatteryLow, Pressure = 213 });
-                repository.SaveChanges();
-            }
-            incidentId = incident.ID;
         }
 
         [ClassCleanup]
         public static void DropDatabase()
         {
+            FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
             FirebirdServer.Installer(path).DeleteDatabase();
         }
 
         [TestMethod]
-        public void IncidentLogReport_FromStoredIncident_ExportsIncidentScoutAndEvent()
+        public void IncidentLogReport_ShowsEachScoutsEventsInBar_WithItsTeamSerialAndUsedPressure()
         {
-            var text = Export(new IncidentLogReport(), IncidentLog(), ReportHelper.ExportReportFileFormat.Pdf);
-
-            StringAssert.Contains(text, "INC-4711");
-            StringAssert.Contains(text, "CC-12");
-            StringAssert.Contains(text, "01:35");
-            StringAssert.Contains(text, "Miller");
-            StringAssert.Contains(text, "DEC:255 / HEX:0000FF");
-            StringAssert.Contains(text, "Battery low");
-            StringAssert.Contains(text, "213");
-        }
-
-        [TestMethod]
-        public void PressureUsagePerAlphaScoutReport_FromStoredIncident_ExportsPressureReadings()
-        {
-            var text = Export(new PressureUsagePerAlphaScoutReport(), IncidentLog(), ReportHelper.ExportReportFileFormat.Csv);
-
-            StringAssert.Contains(text, "\"INC-4711\"");
-            StringAssert.Contains(text, "\"Miller\"");
-            StringAssert.Contains(text, "\"213\"");
-            StringAssert.Contains(text, "\"bar\"");
-        }
-
-        [TestMethod]
-        public void IncidentsPerUserReport_FromStoredIncident_ExportsOneLinePerFirefighterAndIncident()
-        {
-            var model = new IncidentsPerUserReportModel();
-            using (var repository = new DatabaseRepository<AlphaScout>(true, true, true))
+            foreach (var text in Export<IncidentLogReport>(harbour))
             {
-                var scout = repository.Select(s => s.IncidentID == incidentId).Single();
-                model.Incident = IncidentOf(scout.Incident);
-                model.AlphaScout = ScoutOf(scout);
+                StringAssert.Contains(text, "INC-4711");
+                StringAssert.Contains(text, "01:35");
+                StringAssert.Contains(text, "Harbour Fire Brigade");
+                StringAssert.Contains(text, "Miller");
+                StringAssert.Contains(text, "ENGINE1");
+                StringAssert.Contains(text, "DEC:255 / HEX:0000FF");
+                StringAssert.Contains(text, "Manual");
+                StringAssert.Contains(text, "220");
+                StringAssert.Contains(text, "Remaining time");
+                StringAssert.Contains(text, "161");
+                // Drops of 1160 and 1725 psi either side of the refill.
+                StringAssert.Contains(text, "199");
+                Assert.IsFalse(text.Contains("None"), "pressure readings are no events");
             }
-
-            var text = Export(new IncidentsPerUserReport(), new object[] { model }, ReportHelper.ExportReportFileFormat.Html);
-
-            var line = text.Split('\n').Single(l => l.Contains("Miller"));
-            StringAssert.Contains(line, "INC-4711");
-            StringAssert.Contains(line, "Fire;Gas;");
-            StringAssert.Contains(line, "DEC:255 / HEX:0000FF");
         }
 
         [TestMethod]
-        public void IncidentStatisticsReport_FromStoredIncident_ExportsIncidentKeywordsAndMonth()
+        public void PressureUsagePerAlphaScoutReport_ListsEveryReadingFromTheFirstWithAPressure()
         {
-            var report = new IncidentStatisticsReport();
-            var statistic = new IncidentStatisticReportModel();
-            using (var repository = new DatabaseRepository<Incident>(true, true, true))
+            foreach (var text in Export<PressureUsagePerAlphaScoutReport>(harbour))
             {
-                var incident = repository.Select(i => i.ID == incidentId).Single();
-                statistic.Add(new IncidentStatisticItem { StartedAt = incident.StartedAt, EndedAt = incident.EndedAt, Location = incident.IncidentData.Location, AlarmKeywords = incident.IncidentData.AlarmKeywords });
+                StringAssert.Contains(text, "bar");
+                StringAssert.Contains(text, Started.AddMinutes(6).ToString());
+                StringAssert.Contains(text, "280");
+                Assert.IsFalse(text.Contains(Started.AddMinutes(5).ToString()), "the reading before the first pressure");
             }
-            report.PieChart.Series.Add(statistic.GetKeywordPieChartSeries());
-            report.BarChart.Series.Add(statistic.GetMonthlyStatisticSeries());
-
-            var text = Export(report, new object[] { statistic }, ReportHelper.ExportReportFileFormat.Rtf);
-
-            StringAssert.Contains(text, "Harbour");
-            StringAssert.Contains(text, "01:35");
-            StringAssert.Contains(text, "Fire: 1");
-            StringAssert.Contains(text, "Gas: 1");
-            StringAssert.Contains(text, System.Globalization.CultureInfo.CurrentUICulture.DateTimeFormat.GetMonthName(3) + ": 1");
         }
 
         [TestMethod]
-        public void AlphaScoutIncidentHistoryReport_FromStoredIncident_ExportsEachPairAndLeavesOutNoneEvents()
+        public void IncidentsPerUserReport_ShowsEachScoutOfEachIncident_WithItsOneThirdAndTwoThirdPoints()
         {
-            var model = new AlphaScoutIncidentHistoryModel { AlphaScoutSerialNumber = "DEC:255 / HEX:0000FF" };
-            foreach (IncidentLogReportModel log in IncidentLog())
+            foreach (var text in Export<IncidentsPerUserReport>(harbour, airport))
             {
-                var pair = new ScoutIncidentPair { Incident = log.Incident, AlphaScoutModel = log.AlphaScoutItems.Single() };
-                pair.AlphaScoutEventLog.AddRange(pair.AlphaScoutModel.EventLog);
-                pair.AlphaScoutEventLog.Add(new AlphaScoutLogModel { EventType = EventTypes.None, EventText = "None" });
-                model.ScoutIncidentPairs.Add(pair);
+                StringAssert.Contains(text, miller.OneThirdAt + " - 200");
+                StringAssert.Contains(text, miller.TwoThirdAt + " - 100");
+                StringAssert.Contains(text, "Fire;Gas;");
+                StringAssert.Contains(text, "INC-0815");
             }
+        }
 
-            var text = Export(new AlphaScoutIncidentHistoryReport(), new object[] { model }, ReportHelper.ExportReportFileFormat.Xlsx);
+        [TestMethod]
+        public void AlphaScoutIncidentHistoryReport_ListsTheIncidentsOfASerialNumberUnderOneHeading()
+        {
+            foreach (var text in Export<AlphaScoutIncidentHistoryReport>(harbour, airport))
+            {
+                Assert.AreEqual(1, Regex.Matches(text, "DEC:255 / HEX:0000FF").Count, text);
+                StringAssert.Contains(text, "INC-4711");
+                StringAssert.Contains(text, "INC-0815");
+                StringAssert.Contains(text, "ENGINE1");
+            }
+        }
 
-            StringAssert.Contains(text, "DEC:255 / HEX:0000FF");
-            StringAssert.Contains(text, "INC-4711");
-            StringAssert.Contains(text, "Battery low");
-            Assert.IsFalse(text.Contains("None"), text);
+        [TestMethod]
+        public void Altair5HistoryReport_ShowsTheGasAlarmWithTheScoutAndTeamTheDetectorWasOn()
+        {
+            foreach (var text in Export<Altair5HistoryReport>(harbour))
+            {
+                StringAssert.Contains(text, "INC-4711");
+                StringAssert.Contains(text, "4242");
+                StringAssert.Contains(text, "DEC:255 / HEX:0000FF");
+                StringAssert.Contains(text, "ENGINE1");
+                StringAssert.Contains(text, "CO: Low alarm 35");
+            }
+        }
+
+        [TestMethod]
+        public void IncidentStatisticsReport_CountsTheIncidentsPerKeywordAndMonth()
+        {
+            var months = System.Globalization.CultureInfo.CurrentUICulture.DateTimeFormat;
+            foreach (var text in Export<IncidentStatisticsReport>(harbour, airport))
+            {
+                StringAssert.Contains(text, "Harbour");
+                StringAssert.Contains(text, "Airport");
+                StringAssert.Contains(text, "Fire: 2");
+                StringAssert.Contains(text, "Gas: 1");
+                StringAssert.Contains(text, months.GetMonthName(3) + ": 1");
+                StringAssert.Contains(text, months.GetMonthName(5) + ": 1");
+            }
         }
 
         [TestMethod]
@@ -178,75 +181,50 @@ namespace Elronex.AlphaControl.Reports.Tests
             }
         }
 
-        [TestMethod]
-        public void GetReports_IncidentReports_ListsTheFourReportsAlphaControlExpects()
-        {
-            var types = ReportHelper.GetReports(ReportType.IncidentReport).Select(r => r.EncapsulatedReportType).ToList();
-
-            CollectionAssert.IsSubsetOf(
-                new[] { typeof(IncidentLogReport), typeof(IncidentStatisticsReport), typeof(IncidentsPerUserReport), typeof(PressureUsagePerAlphaScoutReport) },
-                types);
-        }
-
-        private static string Export(ElronexBaseReport report, IEnumerable<object> data, ReportHelper.ExportReportFileFormat format)
-        {
-            using (report)
-            using (var stream = new MemoryStream())
-            {
-                report.SetDataSource(data);
-                ReportHelper.ExportReport(report, format, stream);
-                return Encoding.UTF8.GetString(stream.ToArray());
-            }
-        }
-
         /// <summary>
-        /// The incident log model as alphaCONTROL fills it: the incident, its scouts, each with its event log.
+        /// The report as the dialog lists it, filled and named as its Print does, in the formats its save dialog offers.
         /// </summary>
-        private static IEnumerable<object> IncidentLog()
+        private static string[] Export<TReport>(params Guid[] incidents)
         {
-            var model = new IncidentLogReportModel { DisplayPressureScale = "bar" };
-            using (var incidents = new DatabaseRepository<Incident>(true, true, true))
-            using (var scouts = new DatabaseRepository<AlphaScout>(true, true, true))
-            using (var logs = new DatabaseRepository<AlphaScoutLog>(true, true, true))
+            var listed = ReportHelper.GetReports(ReportType.IncidentReport).Single(r => r.EncapsulatedReportType == typeof(TReport));
+            using (var report = (ElronexBaseReport)Activator.CreateInstance(listed.EncapsulatedReportType))
             {
-                model.Incident = IncidentOf(incidents.Select(i => i.ID == incidentId).Single());
-                foreach (var scout in scouts.Select(s => s.IncidentID == incidentId))
+                report.SetDataSource(new ReportDataFactory(ServiceLocator.Instance, report).GetData(incidents));
+                report.SetOrganisation("Harbour Fire Brigade");
+                return new[] { ReportHelper.ExportReportFileFormat.Pdf, ReportHelper.ExportReportFileFormat.Rtf }.Select(format =>
                 {
-                    var scoutModel = ScoutOf(scout);
-                    foreach (var log in logs.Select(l => l.AlphaScoutID == scout.ID).OrderBy(l => l.TimeStamp))
+                    using (var stream = new MemoryStream())
                     {
-                        scoutModel.EventLog.Add(new AlphaScoutLogModel { EventOccuredAtDateTime = log.TimeStamp, PressureAtEventOccurrence = log.Pressure, EventType = log.Type, EventText = log.Type.ToString("g") });
+                        ReportHelper.ExportReport(report, format, stream);
+                        return Encoding.UTF8.GetString(stream.ToArray());
                     }
-                    model.AlphaScoutItems.Add(scoutModel);
-                }
+                }).ToArray();
             }
-            return new object[] { model };
         }
 
-        private static IncidentModel IncidentOf(Incident incident)
+        private static Guid StoreIncident(string number, DateTime started, string location, string keywords)
         {
-            return new IncidentModel
-            {
-                ID = incident.ID,
-                StartedAt = incident.StartedAt,
-                EndedAt = incident.EndedAt,
-                Description = incident.IncidentData.Comments,
-                AlarmKeywords = incident.IncidentData.AlarmKeywords,
-                DispatchCenterNumber = incident.IncidentData.CommandCenterNumber,
-                IncidentMissionNumber = incident.IncidentData.IncidentNumber,
-            };
+            var incident = new Incident { TimeStamp = started, StartedAt = started, EndedAt = started.AddMinutes(95), CreatedBy = "test" };
+            incident.IncidentData = new IncidentData { ID = incident.ID, TimeStamp = started, IncidentNumber = number, AlarmKeywords = keywords, Location = location, ZipCode = "", Address = "", AddressName = "" };
+            Store(incident);
+            return incident.ID;
         }
 
-        private static AlphaScoutModel ScoutOf(AlphaScout scout)
+        private static void StoreScout(AlphaScout scout)
         {
-            return new AlphaScoutModel
+            var alphaBase = new AlphaBase { IncidentID = scout.IncidentID, Name = "Base 1", SerialNumber = "B1" };
+            Store(alphaBase);
+            scout.AlphaBaseID = alphaBase.ID;
+            Store(scout);
+        }
+
+        private static void Store<T>(T entity) where T : class
+        {
+            using (var repository = new DatabaseRepository<T>(true, true, true))
             {
-                ID = scout.ID,
-                FireFighterName = scout.FireFighterName,
-                SerialNumber = string.Format("DEC:{0} / HEX:{0:X6}", scout.SerialNumber),
-                LoginDateTime = scout.LoginAt,
-                LogoutDateTime = scout.LogoutAt,
-            };
+                repository.Insert(entity);
+                repository.SaveChanges();
+            }
         }
     }
 }
