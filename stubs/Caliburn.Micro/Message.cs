@@ -160,17 +160,22 @@ namespace Caliburn.Micro
             var values = new object[_arguments.Length];
             for (var i = 0; i < values.Length; i++)
             {
-                values[i] = Coerce(ArgumentValue(_arguments[i]), parameters[i].ParameterType);
+                values[i] = Coerce(ArgumentValue(_arguments[i], eventArgs), parameters[i].ParameterType);
             }
 
             ActionInvoker.Run(_element, target, method, values, eventArgs as EventArgs);
         }
 
-        private object ArgumentValue(string argument)
+        private object ArgumentValue(string argument, object eventArgs)
         {
             if (argument.ToLowerInvariant() == "$datacontext")
             {
                 return _element.DataContext;
+            }
+
+            if (argument.ToLowerInvariant() == "$eventargs")
+            {
+                return eventArgs;
             }
 
             if (argument.Length >= 2 && (argument[0] == '\'' || argument[0] == '"') && argument[argument.Length - 1] == argument[0])
@@ -188,7 +193,7 @@ namespace Caliburn.Micro
                 return value;
             }
 
-            return Enum.Parse(type, (string)value, true);
+            return type.IsEnum ? Enum.Parse(type, (string)value, true) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         private class GuardBinding : Binding
