@@ -1,24 +1,28 @@
-using System;
-
 namespace Elronex.Library.Licensing
 {
     /// <summary>
-    /// Validates licence keys, reads and writes the licence and the tag writer selection of this
-    /// machine (registry), and answers which licence-gated parts may start.
+    /// Validates license keys and reads or writes license data in the machine registry.
     /// </summary>
     public interface ILicensingService
     {
-        bool IsLicenseValid(IAlphaControlLicense license, string key);
+        #region Methods
 
-        Version FindDeprecatedLicenseFor(IAlphaControlLicense license, string key);
+        bool IsLicenseValid(
+            IAlphaControlLicense license,
+            string key
+        );
+
+        System.Version FindDeprecatedLicenseFor(
+            IAlphaControlLicense license,
+            string key);
 
         /// <summary>
-        /// Null when no licence data is stored.
+        /// Null when no license data is stored.
         /// </summary>
         RegistryInfo GetRegistryInfo();
 
         /// <summary>
-        /// Registers via an elevated run of the entry program and returns its exit code.
+        /// Registers via an elevated process and returns its exit code as a return code.
         /// </summary>
         LicensingRegistryInfoReturnCode RegisterLicense(RegistryInfo registryInfo);
 
@@ -26,12 +30,9 @@ namespace Elronex.Library.Licensing
 
         LicensingRegistryInfoReturnCode SetRegistryInfo(string registryInfo);
 
-        LicensingRegistryInfoReturnCode SetTagWriterSelection(string selection);
-
         DeviceTypes SelectedTagWriter(IAlphaControlLicense license);
 
-        bool CanStartG1(IAlphaControlLicense license);
+        #endregion
 
-        bool CanStartSls(IAlphaControlLicense license);
-    }
-}
+    } // end ILicensingService interface
+} // end Licensing namespace

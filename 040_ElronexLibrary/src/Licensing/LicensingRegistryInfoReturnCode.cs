@@ -1,23 +1,36 @@
+using System;
+
 namespace Elronex.Library.Licensing
 {
     /// <summary>
-    /// Result of writing licence data to the registry. The values double as exit codes of the
-    /// elevated Register/TagWriterSelection runs, so they must stay stable.
+    /// Values double as process exit codes for elevated registration, so they must stay stable.
     /// </summary>
     public enum LicensingRegistryInfoReturnCode : int
     {
-        Success = 0,
-        NoError = Success,
-        Error_UnhandledException = 1,
-        Error_SwitchError = 2,
-        ObjectNotFound = 3,
-        SecurityError = 4,
-        FileIsGone = 5,
-        UnauthorizedAccess = 6,
-        FileNotFound = 7,
-        ValueReadOnly = 8,
-        LicenseInUse = 100,
+        Succeeded = 0,
+        Exception = 1,
+        InvalidParameters = 2,
+        ArgumentNullException = 3,
+        SecurityException = 4,
+        ObjectDisposedException = 5,
+        UnauthorizedAccessException = 6,
+        IOException = 7,
+        NullReferenceException = 8,
+        SerialAlreadyInUseByOtherComputer = 100,
+
+        // The names alphaCONTROL's start switches and licence screen use for the same codes.
+        Success = Succeeded,
+        NoError = Succeeded,
+        Error_UnhandledException = Exception,
+        Error_SwitchError = InvalidParameters,
+        ObjectNotFound = ArgumentNullException,
+        SecurityError = SecurityException,
+        FileIsGone = ObjectDisposedException,
+        UnauthorizedAccess = UnauthorizedAccessException,
+        FileNotFound = IOException,
+        ValueReadOnly = NullReferenceException,
+        LicenseInUse = SerialAlreadyInUseByOtherComputer,
         InvalidMachineForLicense = 101,
         LicenseStillValid = 102
-    }
+    };
 }

@@ -1,15 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Security;
 using Microsoft.Win32;
 
 namespace Elronex.Library.Licensing
 {
     /// <summary>
-    /// The licence and the tag writer selection live under one registry key of the machine; reads
-    /// and writes share the path and value names below.
+    /// Exported through MEF as ILicensingService; the registry path and value name below are shared
+    /// by reads and writes.
     /// </summary>
+    [Export(typeof(ILicensingService))]
     public class LicensingService : ILicensingService
     {
         #region Fields
@@ -19,6 +23,7 @@ namespace Elronex.Library.Licensing
         private string _registryTagWriterSelection = "TagWriterSelection";
 
         #endregion
+
 
         #region ILicensingService Members - Public Methods
 
@@ -42,7 +47,7 @@ namespace Elronex.Library.Licensing
                         if (license.IsLicenseKeyValid(key)) {
                             return true;
                         }
-                    }
+                    }                    
                 }
             }
 
@@ -72,35 +77,48 @@ namespace Elronex.Library.Licensing
                     key)
                 )
                 {
+                    // For example, MaxVersion 5 with a key valid only for 3 returns 3.0.0.0.
                     return new Version(f, 0, 0, 0);
                 }
             }
 
             // Null when no lower version matches, including when MaxVersion is 0.
             return null;
-        }
+        } // end FindDeprecatedLicenseFor method
 
         public RegistryInfo GetRegistryInfo()
         {
             try
             {
-                var data = ReadRegistryValue(_registryKey);
+                string data;
+                using (RegistryKey localKey = Registry.LocalMachine.OpenSubKey(_registryPath))
+                {
+                    // A missing key or missing value both yield null rather than an exception.
+                    data = (localKey == null) ? null : (string)localKey.GetValue(_registryKey);
+                }
+
                 if (data == null)
                 {
                     return null;
                 }
-
-                var registryInfo = new RegistryInfo();
-                registryInfo.GetLicensingFromRegistryData(data);
-                return registryInfo;
+                else
+                {
+                    var registryInfo = new RegistryInfo();
+                    registryInfo.GetLicensingFromRegistryData(data);
+                    return registryInfo;
+                }
             }
             catch (Exception x)
             {
                 // Any read or parse failure is rewrapped so callers only need to catch
                 // LicensingException.
-                throw new LicensingException(x.Message, x);
+                throw new LicensingException(
+                    x.Message,
+                    x
+                );
             }
-        }
+
+        } // end GetRegistryInfo method
 
         /// <summary>
         /// Writing to HKLM needs elevation, so this relaunches the entry executable with the runas
@@ -108,17 +126,81 @@ namespace Elronex.Library.Licensing
         /// </summary>
         public LicensingRegistryInfoReturnCode RegisterLicense(RegistryInfo registryInfo)
         {
-            return RunElevated(Computer.ProcessStartInfoArgs.Register, registryInfo.GenerateRegistryData());
+            Process p = Process.Start(
+                new ProcessStartInfo
+                {
+                    UseShellExecute = true,
+                    WorkingDirectory = Environment.CurrentDirectory,
+                    FileName = Assembly.GetEntryAssembly().Location,
+                    Arguments = "register " + registryInfo.GenerateRegistryData(),
+                    Verb = "runas"
+                }
+            );
+
+            // Await for the process to complete
+            p.WaitForExit();
+
+            var result = p.ExitCode;
+
+            // Exit codes not defined in the enum map to Exception.
+            if (!Enum.IsDefined(typeof(LicensingRegistryInfoReturnCode), result))
+            {
+                return LicensingRegistryInfoReturnCode.Exception;
+            }
+            else
+            {
+                return (LicensingRegistryInfoReturnCode)result;
+            }
         }
 
         public LicensingRegistryInfoReturnCode SetRegistryInfo(RegistryInfo registryInfo)
         {
             return SetRegistryInfo(registryInfo.GenerateRegistryData());
-        }
+        } // end SetRegistryInfo method
 
+        /// <summary>
+        /// Writes the value as a string; each expected failure becomes a return code matching the
+        /// elevated process's exit codes.
+        /// </summary>
         public LicensingRegistryInfoReturnCode SetRegistryInfo(string registryInfo)
         {
-            return WriteRegistryValue(_registryKey, registryInfo);
+            try
+            {
+                using (RegistryKey localKey = Registry.LocalMachine.CreateSubKey(_registryPath))
+                {
+                    localKey.SetValue(
+                        _registryKey,
+                        registryInfo,
+                        RegistryValueKind.String
+                    );
+                }
+
+                return LicensingRegistryInfoReturnCode.Succeeded;
+            }
+            catch (ArgumentNullException)
+            {
+                return LicensingRegistryInfoReturnCode.ArgumentNullException;
+            }
+            catch (SecurityException)
+            {
+                return LicensingRegistryInfoReturnCode.SecurityException;
+            }
+            catch (ObjectDisposedException)
+            {
+                return LicensingRegistryInfoReturnCode.ObjectDisposedException;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return LicensingRegistryInfoReturnCode.UnauthorizedAccessException;
+            }
+            catch (System.IO.IOException)
+            {
+                return LicensingRegistryInfoReturnCode.IOException;
+            }
+            catch (NullReferenceException)
+            {
+                return LicensingRegistryInfoReturnCode.NullReferenceException;
+            }
         }
 
         /// <summary>
@@ -129,10 +211,15 @@ namespace Elronex.Library.Licensing
         {
             if (!Enum.TryParse(selection, out DeviceTypes _))
             {
-                return LicensingRegistryInfoReturnCode.Error_SwitchError;
+                return LicensingRegistryInfoReturnCode.InvalidParameters;
             }
 
-            return WriteRegistryValue(_registryTagWriterSelection, selection);
+            using (RegistryKey localKey = Registry.LocalMachine.CreateSubKey(_registryPath))
+            {
+                localKey.SetValue(_registryTagWriterSelection, selection, RegistryValueKind.String);
+            }
+
+            return LicensingRegistryInfoReturnCode.Succeeded;
         }
 
         /// <summary>
@@ -147,9 +234,12 @@ namespace Elronex.Library.Licensing
             DeviceTypes selection;
             try
             {
-                if (!Enum.TryParse(ReadRegistryValue(_registryTagWriterSelection), out selection))
+                using (RegistryKey localKey = Registry.LocalMachine.OpenSubKey(_registryPath))
                 {
-                    selection = DeviceTypes.Unknown;
+                    if (localKey == null || !Enum.TryParse((string)localKey.GetValue(_registryTagWriterSelection), out selection))
+                    {
+                        selection = DeviceTypes.Unknown;
+                    }
                 }
             }
             catch (Exception)
@@ -193,68 +283,13 @@ namespace Elronex.Library.Licensing
 
         #endregion
 
-        #region Methods
 
+        #region Methods
         private static bool IsLicensed(IAlphaControlLicense license, DeviceTypes deviceType)
         {
             return license != null
                 && license.IsValid
                 && license.SupportedDevices.GetValueOrDefault(DeviceTypes.None).HasFlag(deviceType);
-        }
-
-        private string ReadRegistryValue(string name)
-        {
-            using (RegistryKey localKey = Registry.LocalMachine.OpenSubKey(_registryPath))
-            {
-                // A missing key or missing value both yield null rather than an exception.
-                return (localKey == null) ? null : (string)localKey.GetValue(name);
-            }
-        }
-
-        /// <summary>
-        /// Each expected failure becomes a return code matching the elevated process's exit codes.
-        /// </summary>
-        private LicensingRegistryInfoReturnCode WriteRegistryValue(string name, string value)
-        {
-            try
-            {
-                using (RegistryKey localKey = Registry.LocalMachine.CreateSubKey(_registryPath))
-                {
-                    localKey.SetValue(name, value, RegistryValueKind.String);
-                }
-
-                return LicensingRegistryInfoReturnCode.Success;
-            }
-            catch (ArgumentNullException)
-            {
-                return LicensingRegistryInfoReturnCode.ObjectNotFound;
-            }
-            catch (SecurityException)
-            {
-                return LicensingRegistryInfoReturnCode.SecurityError;
-            }
-            catch (ObjectDisposedException)
-            {
-                return LicensingRegistryInfoReturnCode.FileIsGone;
-            }
-            catch (UnauthorizedAccessException)
-            {
-                return LicensingRegistryInfoReturnCode.UnauthorizedAccess;
-            }
-            catch (System.IO.IOException)
-            {
-                return LicensingRegistryInfoReturnCode.ValueReadOnly;
-            }
-        }
-
-        private static LicensingRegistryInfoReturnCode RunElevated(Computer.ProcessStartInfoArgs action, string argument)
-        {
-            var result = Computer.RunAppWithArgs(action, new[] { argument }).ExitCode;
-
-            // Exit codes not defined in the enum map to an unhandled exception.
-            return Enum.IsDefined(typeof(LicensingRegistryInfoReturnCode), result)
-                ? (LicensingRegistryInfoReturnCode)result
-                : LicensingRegistryInfoReturnCode.Error_UnhandledException;
         }
 
         /// <summary>
@@ -267,15 +302,19 @@ namespace Elronex.Library.Licensing
 
             if (deviceType != null)
             {
+                // add starting supported device type
                 supportedDeviceTypes.Add(deviceType.Value);
             }
 
-            var elements = Enum.GetValues(typeof(DeviceTypes)).Cast<DeviceTypes>().Where(d => !deviceTypesToIgnore.Contains(d)).Distinct().ToList();
+            // pass identifier along each enum value (once: several names share a value)
+            var elements = Enum.GetValues(typeof(DeviceTypes)).Cast<DeviceTypes>().Where<DeviceTypes>(d => !deviceTypesToIgnore.Contains(d)).Distinct().ToList<DeviceTypes>();
             foreach (var devType in elements)
             {
+                // With no start type, each type begins its own combination; otherwise it is OR-ed
+                // onto the current one.
                 var supportedDevice = deviceType == null ? (DeviceTypes?)devType : deviceType | devType;
                 // Ignoring the type just added stops it being combined again further down.
-                var devicesToIgnore = deviceTypesToIgnore.Concat(new[] { devType });
+                var devicesToIgnore = deviceTypesToIgnore.Concat(new DeviceTypes[] { devType });
                 supportedDeviceTypes.AddRange(GetSupportedDeviceTypeCombinations(devicesToIgnore, supportedDevice));
             }
 
@@ -284,5 +323,5 @@ namespace Elronex.Library.Licensing
         }
 
         #endregion
-    }
-}
+    } // end LicensingService class
+} // end Licensing namespace
