@@ -45,7 +45,9 @@ namespace Elronex.Library.Licensing
             SupportedDevices = license.SupportedDevices;
             DaysLeft = license.DaysLeft;
             Link = license.Link;
-            _isKeyValidated = license.IsValid;
+            // Only a licence valid through its key (it has a type) counts as key-validated; an
+            // evaluation valid through its days does not.
+            _isKeyValidated = license.IsValid && license.LicenseType.HasValue;
         }
     }
 }
