@@ -19,12 +19,8 @@ namespace GX2FleetFTPUpdateMVVMUtility.ViewModel
         {
             get
             {
-                return "END USER LICENSE AGREEMENT\n\n"
-                       + "This program is licensed, not sold, for updating the firmware of GALAXY GX2 test stands. "
-                       + "You may use it only with GX2 test stands you own or operate, and you may not copy, modify "
-                       + "or distribute it except as permitted by ELRONEX.\n\n"
-                       + "THE PROGRAM IS PROVIDED \"AS IS\", WITHOUT WARRANTY OF ANY KIND.\n\n"
-                       + "Select Accept to agree to these terms. Select Decline to close the program.";
+                // The agreement's text is not part of this code base.
+                return "EULA_TEXT_PLACEHOLDER";
             }
         }
     }
