@@ -28,7 +28,12 @@ namespace Elronex.Stellar.Primitives
         /// <summary>
         /// Normal inactive state.
         /// </summary>
-        InActive = 2
+        InActive = 2,
+
+        /// <summary>
+        /// Unlike Inactive and Active, this one has no Description.
+        /// </summary>
+        Unavailable = 2,
     }
 
     /// <summary>
