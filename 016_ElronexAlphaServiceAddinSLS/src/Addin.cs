@@ -313,7 +313,7 @@ namespace Elronex.AlphaService.Addin.SLS
 
         private void ProcessPrivateMessageTWN4Message(IMessageArgs args, ITWN4Message message)
         {
-            // Only messages addressed to add-ins from the connected client reach the device;
+            // Only messages addressed to this node (Receiver.Me) from the connected client reach the device;
             // others, or any after disposal, are dropped.
             if (_device == null || (args.IsFor != Receiver.Me) || args.Sender != ConnectedEndPoint)
             {

@@ -285,7 +285,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Hub {
             if (response.pressureThreshold != null) {
 
                 // Fields are set directly here, which skips the setter side effects: the NFPA
-                // default reset and the Warning confirmation.
+                // default reset and the Low confirmation.
                 _pressureThresholdCompliance = response.pressureThreshold.compliance.Equals(HubConfigurationPressureThreshold.Compliance.EN)
                         ? PressureThresholdCompliance.En : PressureThresholdCompliance.Nfpa;
 

@@ -270,7 +270,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
             {
 	            Execute.OnUIThread(() =>
 	            {
-		            // Only a broken pipe disables reading; other device errors are ignored here.
+		            // Only the general tag-writer error disables reading; other device errors are ignored here.
 		            if (e.ErrorCode == Elronex.Device.TagWriter.Messages.TagWriterDeviceResponse.ErrorCode.TAGWRITER_ERROR)
 		            {
                             CanRead = false;
