@@ -208,11 +208,6 @@ namespace Elronex.AlphaControl.Application
                         new TelemetryDatabaseShim(incidentService),
                         CreateTelemetryNodeInfo());
                 });
-        
-            // Telemetry A2
-            var telemetryA2 = new TelemetryAltairGasData(ServiceLocator.Instance);
-            ServiceLocator.Instance
-                .Add<ITelemetryAltairGasData>(telemetryA2);
         }
 
         private void SetupApplicationRights()
@@ -308,6 +303,11 @@ namespace Elronex.AlphaControl.Application
                     return;
                 }
             }
+
+            // Telemetry A2
+            var telemetryA2 = new TelemetryAltairGasData(ServiceLocator.Instance);
+            ServiceLocator.Instance
+                .Add<ITelemetryAltairGasData>(telemetryA2);
 
             // Setup the principal for the current application
             SetupPrincipal(IoC.Get<ISettings>());
