@@ -231,9 +231,7 @@ namespace Elronex.Library {
     public enum ProcessStartInfoArgs {
       InstallRestart,
       Register,
-      TagWriterSelection,
-      StartApplication,
-      AdminInstallAndAdminUnInstallService
+      TagWriterSelection
     };
   }
 }

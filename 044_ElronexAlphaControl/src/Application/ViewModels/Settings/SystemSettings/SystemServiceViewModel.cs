@@ -140,9 +140,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.SystemSettings
                             {
                                try
                                {
-                                  // The restart is done by an external process run with admin
-                                  // install/uninstall arguments, not by the static Restart method.
-                                  Computer.RunAppWithArgs(Computer.ProcessStartInfoArgs.AdminInstallAndAdminUnInstallService, null);
+                                  // The restart is done by this program started elevated with the
+                                  // restart switch, which AppMain runs through the static Restart method.
+                                  Computer.RunAppWithArgs(Computer.ProcessStartInfoArgs.InstallRestart, null);
                                }
                                catch (Exception e)
                                {

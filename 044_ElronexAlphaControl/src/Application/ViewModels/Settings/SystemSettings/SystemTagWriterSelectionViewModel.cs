@@ -89,8 +89,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.SystemSettings
                 // the whole A2 - BUT the response is a little 'slower' than expected...
                 try
                 {
-                    // The restarted app receives the device type name, e.g. "G1TagWriter".
-                    Computer.RunAppWithArgs(Computer.ProcessStartInfoArgs.StartApplication, this.originalTagWriterDeviceType.ToString());
+                    // The elevated instance stores the device type name, e.g. "G1TagWriter", and restarts the service.
+                    Computer.RunAppWithArgs(Computer.ProcessStartInfoArgs.TagWriterSelection, this.originalTagWriterDeviceType.ToString());
                 }
                 catch (Exception ex)
                 {
