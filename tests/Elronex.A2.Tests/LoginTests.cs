@@ -116,14 +116,14 @@ namespace Elronex.A2.Tests
             Assert.IsFalse(LogIn("account", "better").LoginWasInvalid);
         }
 
-        private LogInViewModel LogIn(string userId, string password)
+        internal static LogInViewModel LogIn(string userId, string password)
         {
             var login = new LogInViewModel(ServiceLocator.Instance) { UserId = userId, Password = password };
             Coroutine.BeginExecute(login.Login().GetEnumerator());
             return login;
         }
 
-        private static void StoreUser(string name, string password, params UserStateOptions[] states)
+        internal static void StoreUser(string name, string password, params UserStateOptions[] states)
         {
             using (var repository = new DatabaseRepository<User>(true, true, true))
             {

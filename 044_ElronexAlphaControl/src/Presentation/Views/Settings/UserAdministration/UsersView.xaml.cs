@@ -13,6 +13,16 @@ namespace Elronex.AlphaControl.Presentation.Views.Settings.UserAdministration
         public UsersView()
         {
             InitializeComponent();
+            // The password boxes cannot be bound: a typed password marks the user as edited, and every change checks
+            // the save again. Emptying (as a newly shown user does) marks nothing; the save reads the boxes themselves.
+            pswdbxPassword.PasswordChanged += (sender, args) =>
+            {
+                if (pswdbxPassword.Password.Length > 0)
+                    ((UsersViewModel)DataContext).Password = pswdbxPassword.Password;
+                else
+                    ((UsersViewModel)DataContext).ConfirmedPassword = null;
+            };
+            pswdbxConfirmPassword.PasswordChanged += (sender, args) => ((UsersViewModel)DataContext).ConfirmedPassword = pswdbxConfirmPassword.Password;
         }
 
         #endregion Constructors 

@@ -1,0 +1,84 @@
+using System.Linq;
+using Caliburn.Micro;
+using Elronex.AlphaControl.Application.ViewModels.Settings;
+using Elronex.AlphaControl.Application.ViewModels.Settings.AlphaControl;
+using Elronex.AlphaControl.Application.ViewModels.Settings.UserAdministration;
+using Elronex.AlphaControl.Domain;
+using Elronex.AlphaService.Database;
+using Elronex.AlphaService.Database.Tests;
+using Elronex.Library;
+using Elronex.Library.Settings;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Elronex.A2.Tests
+{
+    /// <summary>
+    /// alphaCONTROL's settings screen against the Firebird database: an administrator opens the team list page from the
+    /// settings menu, adds a team name, is kept from adding it twice, and deletes it again.
+    /// </summary>
+    [TestClass]
+    public class SettingsTests
+    {
+        private string path;
+
+        [TestInitialize]
+        public void CreateDatabase()
+        {
+            path = FirebirdServer.NewDatabasePath("settings");
+            Assert.IsTrue(FirebirdServer.CreateDatabase(path));
+            FirebirdServer.UseDatabase(path);
+            ServiceLocator.Instance.Remove<IEventAggregator>();
+            ServiceLocator.Instance.Add<IEventAggregator>(new EventAggregator());
+            ServiceLocator.Instance.Remove<IDatabaseRepositoryFactory>();
+            ServiceLocator.Instance.Add<IDatabaseRepositoryFactory>(new DatabaseRepositoryFactory());
+        }
+
+        [TestCleanup]
+        public void DropDatabase()
+        {
+            FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
+            FirebirdServer.Installer(path).DeleteDatabase();
+        }
+
+        [TestMethod]
+        public void TeamListPage_OfTheSettingsMenu_StoresANewTeamName_RefusesItTwice_AndDeletesIt()
+        {
+            var principal = new AppPrincipal();
+            ServiceLocator.Instance.Remove<IAppPrincipal>();
+            ServiceLocator.Instance.Add<IAppPrincipal>(principal);
+            IoC.GetInstance = (type, key) => type == typeof(MyAccountViewModel)
+                ? new MyAccountViewModel(principal)
+                : (object)ServiceLocator.Instance.Resolve<ISettings>();
+            IoC.BuildUp = instance => { };
+            LoginTests.StoreUser("chief", "secret", UserStateOptions.IsAdministrator);
+            Assert.IsFalse(LoginTests.LogIn("chief", "secret").LoginWasInvalid);
+
+            var menu = new SettingsMenuViewModel(principal, ServiceLocator.Instance.Resolve<IEventAggregator>(), new SettingsSubViewItems());
+            menu.ShowView(SettingMenuPage.AlphaControlTeamSettings).ToList();
+            var teams = (AlphaControlListSettingsBaseViewModel)menu.ViewModelSettings;
+            teams.AddNewRecord().ToList();
+            teams.ActiveRecord.Name = "Ladder 7";
+            Assert.IsTrue(teams.CanSave);
+            teams.SaveRecord().ToList();
+
+            Assert.AreEqual("TeamNames", StoredEntries().Single(entry => entry.Value == "Ladder 7").Name);
+            teams.AddNewRecord().ToList();
+            teams.ActiveRecord.Name = "ladder 7";
+            Assert.IsFalse(teams.CanSave);
+
+            var reopened = (AlphaControlListSettingsBaseViewModel)new SettingsSubViewItems().Items
+                .Single(item => item.Page == SettingMenuPage.AlphaControlTeamSettings).GetView();
+            reopened.SelectedRecord = reopened.DataCollection.Single(entry => entry.Value == "Ladder 7");
+            reopened.DeleteRecord().ToList();
+            Assert.IsFalse(StoredEntries().Any(entry => entry.Value == "Ladder 7"));
+        }
+
+        private static ComboBoxContent[] StoredEntries()
+        {
+            using (var repository = new DatabaseRepository<ComboBoxContent>(true, true, true))
+            {
+                return repository.Query().ToArray();
+            }
+        }
+    }
+}
