@@ -49,31 +49,45 @@ namespace Elronex.AlphaService.Mobile.Tests
             return condition();
         }
 
-        [TestMethod]
-        public void CloudMessage_IsPublishedAsJson_AndMessageFromTheCloudArrivesOnTheBus()
+        /// <summary>A bus on the queue of the node's MQTT bus, which is registered under the given client id.</summary>
+        private static ServiceBus.ServiceBus StartNode(string clientId, RecordingClientFactory clientFactory, out IDisposable node)
         {
             Serializer.Instance.AppendProtoBufsFromAssembly(typeof(CommandEcbEcoName).Assembly);
             var certificate = new Mock<IIotCertificate>();
             certificate.Setup(m => m.LoadFromFile()).Returns(ClientCertificate);
             var shim = new Mock<IDatabaseShim>();
-            shim.Setup(m => m.GetCloudRegistrationInfo("mqtt-test-node")).Returns(new RegistrationInfo { IotConnectionString = "localhost" });
+            shim.Setup(m => m.GetCloudRegistrationInfo(clientId)).Returns(new RegistrationInfo { IotConnectionString = "localhost" });
             var locator = new Mock<IServiceLocator>();
             locator.Setup(m => m.Resolve<IMqttSerializer>()).Returns(new MqttSerializer());
             locator.Setup(m => m.Resolve<IDatabaseShim>()).Returns(shim.Object);
             locator.Setup(m => m.Resolve<IIotCertificate>()).Returns(certificate.Object);
 
+            var queue = "mqtt.test." + Guid.NewGuid();
+            var bus = new ServiceBus.ServiceBus(queue + ".in", queue);
+            node = new MqttServiceBusFactory(locator.Object, new MobileSettings { ClientId = clientId, IotPort = 8883 })
+                .Create(clientFactory, queue + ".out", queue);
+            return bus;
+        }
+
+        private static MqttClient Cloud(string clientId, BlockingCollection<string> fromNode)
+        {
             var cloud = new MqttClient("localhost", 8883, true, null, ClientCertificate(), MqttSslProtocols.TLSv1_2);
-            var fromNode = new BlockingCollection<string>();
             cloud.MqttMsgPublishReceived += (s, e) => fromNode.Add(e.Topic + " " + Encoding.ASCII.GetString(e.Message));
-            Assert.AreEqual(0, cloud.Connect("mqtt-test-cloud"));
+            Assert.AreEqual(0, cloud.Connect(clientId));
             cloud.Subscribe(new[] { TopicPrefix + "#" }, new byte[] { 1 });
+            return cloud;
+        }
+
+        [TestMethod]
+        public void CloudMessage_IsPublishedAsJson_AndMessageFromTheCloudArrivesOnTheBus()
+        {
+            var fromNode = new BlockingCollection<string>();
+            var cloud = Cloud("mqtt-test-cloud", fromNode);
 
             var clientFactory = new RecordingClientFactory();
-            var queue = "mqtt.test." + Guid.NewGuid();
             var received = new BlockingCollection<CommandEcbEcoName>();
-            using (var bus = new ServiceBus.ServiceBus("mqtt.test.in", queue))
-            using (new MqttServiceBusFactory(locator.Object, new MobileSettings { ClientId = "mqtt-test-node", IotPort = 8883 })
-                       .Create(clientFactory, "mqtt.test.out", queue))
+            using (var bus = StartNode("mqtt-test-node", clientFactory, out var node))
+            using (node)
             {
                 bus.Subscribe<CommandEcbEcoName>((args, message) => received.Add(message));
                 Assert.IsTrue(WaitFor(() => clientFactory.Client != null && clientFactory.Client.IsConnected), "node did not connect");
@@ -96,6 +110,35 @@ namespace Elronex.AlphaService.Mobile.Tests
                 Assert.IsTrue(received.TryTake(out var message, 10000), "nothing arrived from the cloud");
                 Assert.AreEqual("from the cloud", message.eco_name);
                 Assert.IsTrue(payload.Length > 0);
+            }
+            cloud.Disconnect();
+        }
+
+        [TestMethod]
+        public void DroppedConnection_ComesBackByItself_AndStatesArePublishedAgain()
+        {
+            var fromNode = new BlockingCollection<string>();
+            var cloud = Cloud("mqtt-reconnect-cloud", fromNode);
+
+            var clientFactory = new RecordingClientFactory();
+            using (var bus = StartNode("mqtt-reconnect-node", clientFactory, out var node))
+            using (node)
+            {
+                Assert.IsTrue(WaitFor(() => clientFactory.Client != null && clientFactory.Client.IsConnected), "node did not connect");
+
+                // The broker drops the node's connection when another client logs on under its client id; the node's
+                // own connection made again drops that client in turn.
+                var intruder = new MqttClient("localhost", 8883, true, null, ClientCertificate(), MqttSslProtocols.TLSv1_2);
+                Assert.AreEqual(0, intruder.Connect("mqtt-reconnect-node"));
+                Assert.IsTrue(WaitFor(() => !intruder.IsConnected), "node did not connect again");
+                Assert.IsTrue(WaitFor(() => clientFactory.Client.IsConnected));
+                Thread.Sleep(500);
+
+                bus.Send(new CommandEcbEcoName { eco_name = "after the drop", node_name = "Station 1" });
+
+                Assert.IsTrue(fromNode.TryTake(out var published, 10000), "nothing published after the drop");
+                StringAssert.StartsWith(published, TopicPrefix + "eco_name {");
+                intruder.Disconnect();
             }
             cloud.Disconnect();
         }

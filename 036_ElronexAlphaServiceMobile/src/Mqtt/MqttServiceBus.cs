@@ -36,6 +36,7 @@ namespace Elronex.AlphaService.Mobile.Mqtt
         private readonly IMqttSerializer _serializer;
         private DateTime _cleanupLastTime;
         private bool _connectionNotAvailable;
+        private DateTime _connectFailedTime;
         
         private readonly IServiceLocator _serviceLocator;
         private readonly IMqttConnectionData _connectionData;
@@ -51,6 +52,7 @@ namespace Elronex.AlphaService.Mobile.Mqtt
         /// </summary>
         private readonly int _cleanupIntervalInMSec = 10000;
         private readonly int _cleanupTimeoutInMSec = 300000;
+        private readonly int _reconnectIntervalInMSec = 10000;
 
         /// <summary>
         /// IDs of published messages, kept so broker echoes of our own messages can be dropped;
@@ -118,8 +120,6 @@ namespace Elronex.AlphaService.Mobile.Mqtt
         private void MqttConnectionClosed(object sender, EventArgs e)
         {
             Logger.Warn("Connection lost");
-            // This blocks reconnects in OnIdle until a MessageMqttTryReconnect clears it.
-            _connectionNotAvailable = true;
 
             Send(new MessageMqttConnectionClosed());
         }
@@ -255,9 +255,10 @@ namespace Elronex.AlphaService.Mobile.Mqtt
 
             if (_mqtt == null) { return; }
 
-            // Connects only when reconnects are allowed and the client is down; the subscription
-            // below runs only after a new connection.
-            if (!_connectionNotAvailable && !_mqtt.IsConnected)
+            // Connects when the client is down and no disconnect was asked for, after a failed attempt
+            // only once the reconnect interval has passed; the subscription below runs only after a
+            // new connection.
+            if (!_connectionNotAvailable && !_mqtt.IsConnected && _connectFailedTime.IsOlderThan(_reconnectIntervalInMSec))
             {
                 Logger.Info("Connecting with client id: {0}", _connectionData.ClientId);
                 
@@ -283,9 +284,7 @@ namespace Elronex.AlphaService.Mobile.Mqtt
                 if (!_mqtt.IsConnected)
                 {
                     Logger.Info("Connection not opened -> closing");
-                    // Setting this stops OnIdle from retrying on every tick until a reconnect
-                    // message clears it.
-                    _connectionNotAvailable = true;
+                    _connectFailedTime = DateTime.Now;
 
                     Send(new MessageMqttConnectionClosed());
                     return;
@@ -343,19 +342,8 @@ namespace Elronex.AlphaService.Mobile.Mqtt
 
         private void ProcessMessage(IMessageArgs args, object message)
         {
-            if (_connectionNotAvailable || _mqtt == null) { return; }
-
-            if (!_mqtt.IsConnected)
-            {
-                Logger.Info("Connection not available -> closing");
-                _connectionNotAvailable = true;
-                // A dropped connection is closed and reported once; later messages are discarded
-                // while the flag is set.
-                _mqtt.Disconnect();
-
-                Send(new MessageMqttConnectionClosed());
-                return;
-            }
+            // While the link is down (OnIdle reconnects it) outgoing messages are discarded.
+            if (_connectionNotAvailable || _mqtt == null || !_mqtt.IsConnected) { return; }
 
             if (!_serializer.CanSerialize(message)) { return; }
             
