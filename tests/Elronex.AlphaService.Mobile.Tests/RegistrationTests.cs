@@ -23,20 +23,21 @@ namespace Elronex.AlphaService.Mobile.Tests
         private string _folder;
         private Mock<IDatabaseShim> _shim;
         private Mock<IServiceLocator> _locator;
+        private Mock<ISettings> _settings;
 
         [TestInitialize]
         public void Setup()
         {
             _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(_folder);
-            var settings = new Mock<ISettings>();
-            settings.SetupGet(m => m.FileName).Returns(Path.Combine(_folder, "alphaService.xml"));
-            settings.Setup(m => m.Read(It.IsAny<MobileSettings>())).Returns(new MobileSettings());
+            _settings = new Mock<ISettings>();
+            _settings.SetupGet(m => m.FileName).Returns(Path.Combine(_folder, "alphaService.xml"));
+            _settings.Setup(m => m.Read(It.IsAny<MobileSettings>())).Returns(new MobileSettings());
             var commonSettings = new Mock<ICommonSettings>();
             commonSettings.SetupGet(m => m.UniqueSystemId).Returns("node-1");
             _shim = new Mock<IDatabaseShim>();
             _locator = new Mock<IServiceLocator>();
-            _locator.Setup(m => m.Resolve<ISettings>()).Returns(settings.Object);
+            _locator.Setup(m => m.Resolve<ISettings>()).Returns(_settings.Object);
             _locator.Setup(m => m.Resolve<ICommonSettings>()).Returns(commonSettings.Object);
             _locator.Setup(m => m.Resolve<IDatabaseShim>()).Returns(_shim.Object);
             _locator.Setup(m => m.Resolve<IIotCertificate>()).Returns(new IotCertificate(_locator.Object));
@@ -68,6 +69,20 @@ namespace Elronex.AlphaService.Mobile.Tests
             _shim.Verify(m => m.StoreCloudRegistration("node-1", It.IsAny<string>(), "test-customer", "Station 1", "Test Company",
                 "a2-node-node-1", "localhost", Endpoint), Times.Once());
             Assert.IsInstanceOfType(handler.GetAdditionalMessages().Single(), typeof(MobileMessageRegistrationComplete));
+        }
+
+        [TestMethod]
+        public void Register_WithAClientIdSet_StoresTheRegistrationUnderTheIdTheConnectionLooksUp()
+        {
+            var mobileSettings = new MobileSettings { ClientId = "client-7", RestApiConnectionString = Endpoint };
+            _settings.Setup(m => m.Read(It.IsAny<MobileSettings>())).Returns(mobileSettings);
+
+            var response = Register(new RegisterNodeInCloudHandler(_locator.Object), "A2-TEST-CODE");
+
+            Assert.AreEqual(RegisterNodeInCloudResponse.State.SUCCESS, response.state);
+            var clientId = new RestApiConnectionData(mobileSettings, _locator.Object).ClientId;
+            _shim.Verify(m => m.StoreCloudRegistration(clientId, It.IsAny<string>(), It.IsAny<string>(), It.IsAny<string>(), It.IsAny<string>(),
+                It.IsAny<string>(), It.IsAny<string>(), It.IsAny<string>()), Times.Once());
         }
 
         [TestMethod]

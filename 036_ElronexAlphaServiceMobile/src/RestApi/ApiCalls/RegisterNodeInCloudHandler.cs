@@ -10,6 +10,7 @@ namespace Elronex.AlphaService.Mobile.RestApi.ApiCalls
     using Elronex.AlphaService.Messages.Cloud;
     using Elronex.AlphaService.Mobile.Messages;
     using Elronex.Library;
+    using Elronex.Library.Settings;
 
     using RestSharp;
 
@@ -58,9 +59,8 @@ namespace Elronex.AlphaService.Mobile.RestApi.ApiCalls
         public RegisterNodeInCloudHandler(IServiceLocator serviceLocator)
             : base(serviceLocator)
         {
-            // Always the system's unique id, ignoring a configured ClientId, so the record can be
-            // stored under a different key than the one the connection data looks up.
-            this._clientId = this._serviceLocator.Resolve<ICommonSettings>().UniqueSystemId;
+            // The configured ClientId, else the system's unique id: the key the connection data looks up.
+            this._clientId = this._serviceLocator.Resolve<ISettings>().Read(new MobileSettings()).ClientId ?? this._serviceLocator.Resolve<ICommonSettings>().UniqueSystemId;
         }
 
         /// <summary>

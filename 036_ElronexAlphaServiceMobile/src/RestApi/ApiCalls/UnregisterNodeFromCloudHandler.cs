@@ -7,6 +7,7 @@ namespace Elronex.AlphaService.Mobile.RestApi.ApiCalls
     using Elronex.AlphaService.Messages.Cloud;
     using Elronex.AlphaService.Mobile.Messages;
     using Elronex.Library;
+    using Elronex.Library.Settings;
 
     /// <summary>
     /// api call handler for <see cref="UnregisterNodeFromCloudRequest"/>: the node forgets its cloud registration
@@ -15,7 +16,7 @@ namespace Elronex.AlphaService.Mobile.RestApi.ApiCalls
     public class UnregisterNodeFromCloudHandler : RestApiCallHandler<UnregisterNodeFromCloudRequest, UnregisterNodeFromCloudResponse>
     {
         /// <summary>
-        /// the system's unique id, the key the registration was stored under
+        /// the configured client id, else the system's unique id: the key the registration was stored under
         /// </summary>
         private readonly String _clientId;
 
@@ -28,7 +29,7 @@ namespace Elronex.AlphaService.Mobile.RestApi.ApiCalls
         public UnregisterNodeFromCloudHandler(IServiceLocator serviceLocator)
             : base(serviceLocator)
         {
-            this._clientId = this._serviceLocator.Resolve<ICommonSettings>().UniqueSystemId;
+            this._clientId = this._serviceLocator.Resolve<ISettings>().Read(new MobileSettings()).ClientId ?? this._serviceLocator.Resolve<ICommonSettings>().UniqueSystemId;
         }
 
         /// <summary>
