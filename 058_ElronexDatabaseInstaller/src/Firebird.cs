@@ -1221,9 +1221,8 @@ namespace Elronex.Database.Installer
                 }
                 else
                 {
-                    // ConvertDefault already begins with "default ", so the statement reads "SET
-                    // DEFAULT default ...".
-                    sql = "ALTER TABLE " + ConvertName( table.Name ) + " ALTER COLUMN " + ConvertName( column.Name ) + " SET DEFAULT " + ConvertDefault( column ) + ";";
+                    // ConvertDefault already begins with "default ".
+                    sql = "ALTER TABLE " + ConvertName( table.Name ) + " ALTER COLUMN " + ConvertName( column.Name ) + " SET " + ConvertDefault( column ) + ";";
                 }
 
                 ExecuteCommand( sql );

@@ -53,6 +53,28 @@ namespace Elronex.AlphaService.Database.Tests
         }
 
         [TestMethod]
+        public void Update_GivesAColumnTheDefaultItLacks()
+        {
+            var path = FirebirdServer.NewDatabasePath("default");
+            Assert.IsTrue(FirebirdServer.CreateDatabase(path));
+            const string passwordDefault = "SELECT COALESCE(CAST(RDB$DEFAULT_SOURCE AS VARCHAR(50)), 'none') FROM RDB$RELATION_FIELDS " +
+                                           "WHERE RDB$RELATION_NAME = 'User' AND RDB$FIELD_NAME = 'Password'";
+            try
+            {
+                Scalar(path, "ALTER TABLE \"User\" ALTER COLUMN \"Password\" DROP DEFAULT");
+                Assert.AreEqual("none", Scalar(path, passwordDefault));
+
+                Assert.AreEqual(0, RunTool("update firebird", path, FirebirdServer.Password, "language en"));
+
+                Assert.AreEqual("default ''", Scalar(path, passwordDefault));
+            }
+            finally
+            {
+                FirebirdServer.Installer(path).DeleteDatabase();
+            }
+        }
+
+        [TestMethod]
         public void Delete_DropsTheDatabase_OnlyWithTheRightPassword()
         {
             var path = FirebirdServer.NewDatabasePath("delete");
