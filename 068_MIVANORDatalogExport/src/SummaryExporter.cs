@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using ELRONEX.Datalog;
 
 namespace MIVANOR.Datalog.Export
 {
@@ -21,9 +22,12 @@ namespace MIVANOR.Datalog.Export
             writer.WriteLine("Number of sessions: {0}", _database.Sessions().Count());
             writer.WriteLine("Number of periodic records: {0}", _database.Sessions().Sum(t => t.AllPeriodics.Count()));
             writer.WriteLine("Number of event records: {0}", _database.Sessions().Sum(t => t.AllEvents.Count()));
-            // This line uses the same expression as the total event count, so both lines always
-            // print the same number.
-            writer.WriteLine("Number of NFPA defined event records: {0}", _database.Sessions().Sum(t => t.AllEvents.Count()));
+            // The NFPA events as SummaryExporter2 counts them.
+            writer.WriteLine("Number of NFPA defined event records: {0}", _database.Sessions().Sum(t => t.AllEvents.Count(e =>
+                e.purpose == DatalogEvent.Purpose.PURPOSE_POWER_UP || e.purpose == DatalogEvent.Purpose.PURPOSE_POWER_DOWN ||
+                e.purpose == DatalogEvent.Purpose.PURPOSE_ALARM_RESET || e.purpose == DatalogEvent.Purpose.PURPOSE_BATTERY_LOW ||
+                e.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON && (e.alarmType == DatalogEvent.AlarmType.ALARMTYPE_MANUAL_ACTIVATION ||
+                    e.sensorSerial == 1 && e.alarmType == DatalogEvent.AlarmType.ALARMTYPE_DEFICIENCY))));
         }
 
     }

@@ -47,6 +47,7 @@ namespace MIVANOR.Datalog.Tests
             var writer = new StringWriter();
             new SummaryExporter(Database).ExportTo(writer);
             StringAssert.Contains(writer.ToString(), "Number of event records: 5");
+            StringAssert.Contains(writer.ToString(), "Number of NFPA defined event records: 3");
 
             writer = new StringWriter();
             new SummaryExporter2(G1RecordProcessor.Debug_ParseLog(G1LogTests.MakeLog())).ExportTo(writer);
