@@ -109,9 +109,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
             {
                 if (!LogSessions.Any())
                     return null;
-                // The "hh" format takes only the hours part, so days are dropped. For example, 25
-                // h 30 min shows as "01:30".
-                return WorkingTime.ToString("hh\\:mm");
+                // Hours are whole total hours, not the hour part, so days stay in: 25 h 30 min
+                // shows as "25:30".
+                return $"{(int)WorkingTime.TotalHours:D2}:{WorkingTime.Minutes:D2}";
             }
         }
 
