@@ -201,7 +201,7 @@ namespace Caliburn.Micro
 
     internal static class ActionInvoker
     {
-        /// <summary>Calls the method; a returned IResult or IEnumerable&lt;IResult&gt; runs as a coroutine.</summary>
+        /// <summary>Calls the method; a returned IResult, IEnumerable&lt;IResult&gt; or IEnumerator&lt;IResult&gt; runs as a coroutine.</summary>
         public static void Run(FrameworkElement source, object target, MethodInfo method, object[] arguments, EventArgs eventArgs)
         {
             object returned;
@@ -227,6 +227,13 @@ namespace Caliburn.Micro
             if (results != null)
             {
                 Coroutine.BeginExecute(results.GetEnumerator(), context);
+                return;
+            }
+
+            var routine = returned as IEnumerator<IResult>;
+            if (routine != null)
+            {
+                Coroutine.BeginExecute(routine, context);
                 return;
             }
 
