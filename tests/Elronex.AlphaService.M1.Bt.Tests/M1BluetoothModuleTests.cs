@@ -112,7 +112,7 @@ namespace Elronex.AlphaService.M1.Bt.Tests
                 Library.ServiceLocator.Instance.Add<Library.Threading.IBackgroundFactory>(new Library.Threading.BackgroundFactory());
             _module.Setup(m => m.ResetDeviceAsync(It.IsAny<IBluetoothDeviceInfo>(), It.IsAny<Action<bool>>()))
                 .Callback<IBluetoothDeviceInfo, Action<bool>>((info, done) => done(true));
-            var image = System.Text.Encoding.ASCII.GetBytes(Srec());
+            var image = System.Text.Encoding.ASCII.GetBytes(M1FirmwareImage.Srec());
             var requestId = Guid.NewGuid().ToByteArray();
             var device = new M1BluetoothFirmwareUpdateDevice { device = Unit };
             device.AddFileNumbersItem(1);
@@ -135,17 +135,6 @@ namespace Elronex.AlphaService.M1.Bt.Tests
             Assert.AreEqual(M1BluetoothResetStatus.kFailed, progress.resetStatus);
             Assert.AreEqual(M1BluetoothFirmwareFailureReason.kModuleRestartFailed, progress.statuses.Single().reason);
             _module.Verify(m => m.ResetDeviceAsync(It.Is<IBluetoothDeviceInfo>(i => i.AddressAsLong == 0x001122334455), It.IsAny<Action<bool>>()), Times.Once());
-        }
-
-        private static string Srec()
-        {
-            var g = new RecordBase.ManifestGenerator();
-            var manifest = g.BuildManifest(g.BuildSoftwareVersion(1, 2, 3),
-                g.BuildCommunicationSettings(64, ISP.ManifestRecord.BaudRates._9600, ISP.ManifestRecord.DataBits._8, ISP.ManifestRecord.StopBits._1, ISP.ManifestRecord.Parity.NONE),
-                g.BuildTargetInformation(1, 0, 0, 7, 1), null, null, g.BuildBlueToothSettings("1234", 9),
-                ISP.ManifestRecord.CommunicationMode.BT_CLIENT, ISP.ManifestRecord.FileFormat.SREC,
-                ISP.ManifestRecord.NetworkFraming.DIRECT_FRAMING, ISP.ManifestRecord.FillPattern.PATTERN_FF);
-            return SRecordEncrypter.S0ManifestRecord.Build(manifest) + "S107100001020304DE" + Environment.NewLine + "S9030000FC" + Environment.NewLine;
         }
 
         private void Send(object message)
