@@ -3,9 +3,9 @@ using System.IO;
 using System.Threading;
 using Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices;
 using Elronex.AlphaControl.Domain.Models;
+using Elronex.AlphaControl.Domain.Scba;
 using Elronex.AlphaService.Contracts;
 using Elronex.AlphaService.G1.Bt;
-using Elronex.AlphaService.G1.Bt.Tests;
 using Elronex.Device.G1.Bt.Messages;
 using Elronex.ServiceBus;
 using Lib.FirmwareDownloads;
@@ -15,8 +15,8 @@ using Moq;
 namespace Elronex.A2.Tests
 {
     /// <summary>
-    /// G1 module firmware update: alphaCONTROL's updater streams the package to the G1 add-in (042) on an internal
-    /// queue; the add-in checks the file before it reaches a unit (the Bluetooth stand-in, no unit in reach).
+    /// G1 module firmware update: alphaCONTROL's updater streams the package to the G1 add-in (042) on its internal
+    /// G1 queue; the add-in checks the file before it reaches a unit (the Bluetooth stand-in, no unit in reach).
     /// </summary>
     [TestClass]
     public class G1FirmwareUpdateTests
@@ -24,7 +24,6 @@ namespace Elronex.A2.Tests
         [TestMethod]
         public void BluetoothUpdate_WithAFileThatIsNoFirmwareImage_IsRefusedAsAnUnreadableImage()
         {
-            var queue = "test.G1.firmware." + Guid.NewGuid();
             var file = Path.GetTempFileName();
             File.WriteAllText(file, "not an S-record\n");
             var part = new Mock<IFirmwarePart>();
@@ -37,7 +36,7 @@ namespace Elronex.A2.Tests
                 Name = "G1", Address = "001122334455", AddressAsLong = 0x001122334455,
                 NetworkNode = ServiceBusEndPointNameHelper.Concat(ServiceBusEndPointNames.G1Bluetooth, "BluetoothDevice_G1")
             };
-            var busFactory = new QueueBusFactory(queue);
+            var busFactory = new G1ServiceBusFactory();
             ProgrammingCompleteEventArgs completed = null;
             var done = new ManualResetEventSlim();
             using (var g1 = new G1BluetoothModule(busFactory))

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using Elronex.AlphaControl.TechnicalServices;
 using Elronex.AlphaService.Contracts;
 using Elronex.Device.G1.Bt.Messages;
 using Elronex.ServiceBus;
@@ -8,7 +9,8 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Elronex.AlphaService.G1.Bt.Tests
 {
     /// <summary>
-    /// The G1 module on an internal queue with its own device layer over the Bluetooth stand-in: no unit is in reach.
+    /// The G1 module on the queue of the project's default bus factory, with its own device layer over the Bluetooth
+    /// stand-in: no unit is in reach.
     /// </summary>
     [TestClass]
     public class G1BluetoothModuleTests
@@ -16,10 +18,9 @@ namespace Elronex.AlphaService.G1.Bt.Tests
         [TestMethod]
         public void ConfigRequest_ForAUnitOutOfReach_AnswersCouldNotConnect()
         {
-            var queue = "test.G1." + Guid.NewGuid();
             var received = new BlockingCollection<object>();
-            using (var client = new ServiceBus.ServiceBus("client", queue))
-            using (var g1 = new G1BluetoothModule(new QueueBusFactory(queue)))
+            using (var client = new ServiceBus.ServiceBus("client"))
+            using (var g1 = new G1BluetoothModule(new ServiceBusFactory()))
             {
                 client.Subscribe<object>((args, message) => received.Add(message));
                 g1.ConnectToEndpoint("client");

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading;
+using Elronex.AlphaControl.TechnicalServices;
 using Elronex.AlphaService.Contracts;
-using Elronex.AlphaService.G1.Bt.Tests;
 using Elronex.AlphaService.Messages;
 using Elronex.Device.M1.Bt;
 using Elronex.Device.M1.Bt.Messages;
@@ -19,8 +19,8 @@ using UtcTimeUnix = ELRONEX.UtcTimeUnix;
 namespace Elronex.AlphaService.M1.Bt.Tests
 {
     /// <summary>
-    /// The M1 module as alphaCONTROL runs it: its device endpoint on an internal queue, a client endpoint on the same
-    /// queue sending requests, and a double in place of the Bluetooth module.
+    /// The M1 module with the project's default bus factory: its device endpoint on the default queue, a client endpoint
+    /// on the same queue sending requests, and a double in place of the Bluetooth module.
     /// </summary>
     [TestClass]
     public class M1BluetoothModuleTests
@@ -28,7 +28,6 @@ namespace Elronex.AlphaService.M1.Bt.Tests
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
         private readonly Mock<IBluetoothModule> _module = new Mock<IBluetoothModule>();
         private readonly BlockingCollection<object> _received = new BlockingCollection<object>();
-        private string _queue;
         private ServiceBus.ServiceBus _client;
         private M1BluetoothModule _m1;
 
@@ -37,12 +36,11 @@ namespace Elronex.AlphaService.M1.Bt.Tests
         [TestInitialize]
         public void Connect()
         {
-            _queue = "test.M1." + Guid.NewGuid();
-            _client = new ServiceBus.ServiceBus("client", _queue);
+            _client = new ServiceBus.ServiceBus("client");
             _client.Subscribe<object>((args, message) => _received.Add(message));
             var factory = new Mock<IBluetoothModuleFactory>();
             factory.Setup(f => f.GetModule()).Returns(_module.Object);
-            _m1 = new M1BluetoothModule(new QueueBusFactory(_queue), factory.Object);
+            _m1 = new M1BluetoothModule(new ServiceBusFactory(), factory.Object);
             _m1.ConnectToEndpoint("client");
             Assert.AreEqual(ConnectToDeviceState.Connected, Next<ConnectToM1BluetoothModuleResponse>().state);
         }
