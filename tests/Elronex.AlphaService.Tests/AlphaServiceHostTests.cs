@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Elronex.AlphaService.Contracts;
 using Elronex.AlphaService.Contracts.Attributes;
@@ -8,11 +9,15 @@ using Elronex.AlphaService.Messages;
 using Elronex.Library;
 using Elronex.ServiceBus;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using NLog;
+using NLog.Config;
+using NLog.Targets;
 
 namespace Elronex.AlphaService.Tests
 {
     /// <summary>
-    /// The host finds these add-ins in its own folder (this assembly is Elronex*.dll).
+    /// The host finds these add-ins in its own folder (this assembly is Elronex*.dll), beside the licence-gated SLS (016)
+    /// and G1 (045) tag writer add-ins the service ships.
     /// </summary>
     [AddinExport]
     public class LastAddin : RecordingAddin { }
@@ -29,21 +34,6 @@ namespace Elronex.AlphaService.Tests
         }
     }
 
-    /// <summary>
-    /// A licence-gated tag writer add-in, gated the way the G1 add-in is.
-    /// </summary>
-    [AddinExport]
-    public class GatedAddin : LicenseReader, ICheckingAddin
-    {
-        public TagWriterActivate CheckAttribute => TagWriterActivate.G1;
-        public bool IsStarted { get; private set; }
-        public bool CheckForStart() { SetupLicensing(); return CanStartG1(); }
-        public void Initialize() { }
-        public void Start() { IsStarted = true; RecordingAddin.Events.Add("Gated.Start"); }
-        public void Stop() { IsStarted = false; }
-        public void Dispose() { }
-    }
-
     public abstract class RecordingAddin : IAddin
     {
         public static readonly List<string> Events = new List<string>();
@@ -56,6 +46,15 @@ namespace Elronex.AlphaService.Tests
     [TestClass]
     public class AlphaServiceHostTests
     {
+        /// <summary>
+        /// Each host starts as in a new service process: the add-ins register their parts once per process.
+        /// </summary>
+        [TestInitialize]
+        public void NewProcess()
+        {
+            ((ServiceLocator)ServiceLocator.Instance).Clear();
+        }
+
         [TestMethod]
         public void StartAndDispose_RunsAddinsInOrder_LicenceGatedAddinStaysStopped()
         {
@@ -73,12 +72,17 @@ namespace Elronex.AlphaService.Tests
         }
 
         [TestMethod]
-        public void SwitchTagWriterAddin_WithoutLicence_AnswersInactive()
+        public void TagWriterAddins_WithoutAValidLicence_StayStoppedAndASwitchAnswersInactive()
         {
+            var log = new MemoryTarget { Layout = "${message}" };
+            SimpleConfigurator.ConfigureForTargetLogging(log, LogLevel.Info);
             var host = new AlphaService();
             try
             {
                 host.Start();
+                foreach (var addin in new[] { typeof(Addin.SLS.Addin), typeof(Addin.G1.TagWriter.Addin) })
+                    CollectionAssert.Contains(log.Logs.ToList(), addin.FullName + " not started: not licensed");
+
                 MessageSwitchTagWriterAddinResponse response = null;
                 using (var done = new ManualResetEventSlim())
                 using (var client = new ServiceBus.ServiceBus("client"))
@@ -90,7 +94,6 @@ namespace Elronex.AlphaService.Tests
                 }
 
                 Assert.AreEqual(TagWriterActivate.Inactive, response.Result);
-                CollectionAssert.DoesNotContain(RecordingAddin.Events, "Gated.Start");
             }
             finally
             {
