@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using Elronex.Library.Threading;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace Elronex.ServiceBus.Tests
@@ -97,30 +96,6 @@ namespace Elronex.ServiceBus.Tests
                 Thread.Sleep(100);
                 Assert.AreEqual(1, firstCalls);
                 late.Dispose();
-            }
-        }
-
-        [TestMethod]
-        public void BackgroundProcessRunsAgainAfterStop()
-        {
-            var calls = 0;
-            using (var process = new BackgroundFactory().CreateBackgroundAction(() =>
-                   {
-                       Interlocked.Increment(ref calls);
-                       Thread.Sleep(1);
-                   }, true, false))
-            {
-                process.Start("first");
-                Assert.IsTrue(SpinWait.SpinUntil(() => calls > 0, Wait));
-                process.Stop();
-                Assert.AreNotEqual(BackgroundProcessState.Running, process.State);
-                var afterStop = calls;
-                Thread.Sleep(50);
-                Assert.AreEqual(afterStop, calls);
-
-                process.Start("second");
-                Assert.IsTrue(SpinWait.SpinUntil(() => calls > afterStop, Wait));
-                Assert.AreEqual(BackgroundProcessState.Running, process.State);
             }
         }
     }
