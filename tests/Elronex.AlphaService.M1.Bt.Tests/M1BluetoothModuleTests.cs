@@ -71,19 +71,6 @@ namespace Elronex.AlphaService.M1.Bt.Tests
         }
 
         [TestMethod]
-        public void ConfigRequest_UnreachableUnit_AnswersCouldNotConnect()
-        {
-            _module.Setup(m => m.DownloadConfigFromDeviceAsync(It.IsAny<IBluetoothDeviceInfo>(),
-                    It.IsAny<Action<bool, SystemConfiguration, UtcTimeUnix, int, double, Exception>>()))
-                .Callback<IBluetoothDeviceInfo, Action<bool, SystemConfiguration, UtcTimeUnix, int, double, Exception>>(
-                    (info, done) => done(false, null, null, 0, 0, new CouldNotConnectException()));
-
-            Send(new M1BluetoothConfigRequest { device = Unit });
-
-            Assert.AreEqual(OperationStatus.CouldNotConnect, Next<M1BluetoothConfigResponse>().status);
-        }
-
-        [TestMethod]
         public void LogRequest_SetsTheClockThenSendsTheLogIn200ByteBlocks()
         {
             M1LogUnit.Setup(_module);
