@@ -54,8 +54,10 @@ namespace Elronex.AlphaControl.Application.Coroutines
 
                     _logger.Trace("Applying Update");
 
-                    if (_appUpdater.ApplyPreparedUpdateBlocking(prepareUpdate).UpdateSuccessful)
+                    var installed = _appUpdater.ApplyPreparedUpdateBlocking(prepareUpdate);
+                    if (installed.UpdateSuccessful)
                     {
+                        _appUpdater.LaunchInstalledUpdate(installed);
                         _logger.Trace("Update Launched");
                         Installed = true;
                     }
