@@ -18,7 +18,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
         void UpdateCloudService(Elronex.AlphaControl.Infrastructure.AlphaService.Cloud.CloudService cloudService);
     }
 
-    public interface ICloudServiceEditViewModel
+    /// <summary>
+    /// The edit page is one of the pages its conductor hands the service to.
+    /// </summary>
+    public interface ICloudServiceEditViewModel : ICloudServicePageViewModel
     {
     }
 }
