@@ -2,7 +2,8 @@
 """Local stand-in for the cloud's node registration endpoint (036 RegisterNodeInCloudHandler), on 127.0.0.1.
 
 POST /api/service with the form fields code, name and nodeId. A known registration code (REGISTRATION_CODES,
-comma separated, default A2-TEST-CODE) answers 200 with the client certificate (PFX made by mosquitto.sh) as body
+comma separated, default A2-TEST-CODE and A2CODE, a code of the length alphaCONTROL's
+cloud screen accepts) answers 200 with the client certificate (PFX made by mosquitto.sh) as body
 and the elronex-* headers that name the node, customer and the local broker/endpoint; any other code answers 404.
 Usage: cloud-endpoint.py [port] [pfx file]
 """
@@ -14,7 +15,7 @@ from urllib.parse import parse_qs
 
 PORT = int(sys.argv[1]) if len(sys.argv) > 1 else 4201
 PFX = sys.argv[2] if len(sys.argv) > 2 else "/tmp/elronex-mqtt/client.pfx"
-CODES = os.environ.get("REGISTRATION_CODES", "A2-TEST-CODE").split(",")
+CODES = os.environ.get("REGISTRATION_CODES", "A2-TEST-CODE,A2CODE").split(",")
 
 
 class Handler(BaseHTTPRequestHandler):
