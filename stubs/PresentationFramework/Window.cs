@@ -1,6 +1,7 @@
 // Stand-in for the types of WPF's PresentationFramework that alphaCONTROL's settings and the Caliburn.Micro stand-in
-// hold in fields (Mono has no WPF): the window state the settings file keeps, and the element a view model is shown
-// in. No element is ever made here; a view model attached to another view just finds none.
+// hold in fields (Mono has no WPF): the window state the settings file keeps, the element a view model is shown
+// in, and the result the dialog routines keep. No element is ever made here; a view model attached to another view
+// just finds none.
 [assembly: System.Reflection.AssemblyVersion("4.0.0.0")]
 
 namespace System.Windows
@@ -10,6 +11,11 @@ namespace System.Windows
         Normal = 0,
         Minimized = 1,
         Maximized = 2
+    }
+
+    public enum MessageBoxResult
+    {
+        OK = 1
     }
 
     public class FrameworkElement : DependencyObject

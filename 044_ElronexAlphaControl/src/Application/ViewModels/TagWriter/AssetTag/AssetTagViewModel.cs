@@ -135,11 +135,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
                     Invoke.Async(new Action(deviceService.Dispose));
                     StartLookingForADevice();
                     // Errors are prompted only when the user picked the device; an automatic
-                    // attempt fails silently. ShowErrorMessage also shows nothing while
-                    // TagWriterDevice is null.
+                    // attempt fails silently. The result is shown directly: ShowErrorMessage
+                    // would show nothing, since no writer is attached.
                     if (promptOnFail)
                     {
-                        ShowErrorMessage(result.ToString());
+                        _serviceLocator.Resolve<ICoRoutineFactory>().ErrorDialog(result.ToString()).Execute();
                     }
                 }
                 // Cleared only once the callback runs; if the callback never arrives, every later
@@ -228,8 +228,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
         }
 
         /// <summary>
-        /// Reading is enabled only in the Read state. Each change is forwarded to the active
-        /// sub-view.
+        /// Reading is enabled only while a tag is on the writer, which reports an asset tag as it
+        /// does a G1 tag. Each change is forwarded to the active sub-view.
         /// </summary>
         private DeviceState State
         {
@@ -238,7 +238,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
             {
                 _state = value;
                 if (ActiveItem != null) ActiveItem.OnTagWriterStateChanged(_state);
-                CanRead = _state == DeviceState.DevicePresent;
+                CanRead = _state == DeviceState.TransponderFoundG1;
 
                 this.NotifyOfPropertyChange(() => CanRead);
             }
@@ -378,7 +378,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
                     }
                     else if (response.tagContents.tagType == G1TagContents.TagType.INVALID_TAG)
                     {
-                        _serviceLocator.Resolve<ICoRoutineFactory>().InfoDialog(Resources.G1EmptyTagMessage);
+                        _serviceLocator.Resolve<ICoRoutineFactory>().InfoDialog(Resources.G1EmptyTagMessage).Execute();
                     }
                     else
                     {
@@ -435,7 +435,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
         {
             if (TagWriterDevice != null)
             {
-                _serviceLocator.Resolve<ICoRoutineFactory>().ErrorDialog(message);
+                _serviceLocator.Resolve<ICoRoutineFactory>().ErrorDialog(message).Execute();
             }
         }
 
@@ -443,7 +443,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
         {
             if (TagWriterDevice != null)
             {
-                _serviceLocator.Resolve<ICoRoutineFactory>().ErrorDialog(header, message);
+                _serviceLocator.Resolve<ICoRoutineFactory>().ErrorDialog(header, message).Execute();
             }
         }
 
@@ -469,7 +469,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
 
             if (connection != null)
             {
-                _serviceLocator.Resolve<ICoRoutineFactory>().ErrorDialog(Resources.G1TagWriterDisconnected, string.Empty);
+                _serviceLocator.Resolve<ICoRoutineFactory>().ErrorDialog(Resources.G1TagWriterDisconnected, string.Empty).Execute();
             }
             ConnectedDevice = null;
             StartLookingForADevice();

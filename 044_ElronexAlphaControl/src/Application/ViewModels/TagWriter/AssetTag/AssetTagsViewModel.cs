@@ -100,7 +100,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
             void ShowErrorMessage()
             {
                 _serviceLocator.Resolve<ICoRoutineFactory>()
-                    .ErrorDialog(Properties.Resources.G1ErrorDeserializingTag);
+                    .ErrorDialog(Properties.Resources.G1ErrorDeserializingTag).Execute();
             }
 
             lock (_lockDisplayTag)
@@ -130,11 +130,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AssetTag
         }
 
         /// <summary>
-        /// Reading is enabled only in the Read state, mirroring the parent's CanRead.
+        /// Reading is enabled only while a tag is on the writer, mirroring the parent's CanRead.
         /// </summary>
         public void OnTagWriterStateChanged(G1TagWriterStateChanged.DeviceState state)
         {
-            CanRead = state == G1TagWriterStateChanged.DeviceState.DevicePresent;
+            CanRead = state == G1TagWriterStateChanged.DeviceState.TransponderFoundG1;
         }
 
         public void Handle(CultureChangeMessage message)
