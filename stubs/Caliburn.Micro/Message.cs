@@ -1,5 +1,6 @@
 // Stand-in for Caliburn.Micro 1.x (WPF; not served): the attached property Message.Attach, which calls a view
-// model method when an element raises an event: "[Event Click] = [Action Start('Reports')]".
+// model method when an element raises an event: "[Event Click] = [Action Start('Reports')]"; an argument is a
+// quoted text, $dataContext or a property of the element ($this.Text).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -171,6 +172,11 @@ namespace Caliburn.Micro
             if (argument.ToLowerInvariant() == "$datacontext")
             {
                 return _element.DataContext;
+            }
+
+            if (argument.StartsWith("$this.", StringComparison.OrdinalIgnoreCase))
+            {
+                return _element.GetType().GetProperty(argument.Substring(6)).GetValue(_element, null);
             }
 
             if (argument.Length >= 2 && (argument[0] == '\'' || argument[0] == '"') && argument[argument.Length - 1] == argument[0])

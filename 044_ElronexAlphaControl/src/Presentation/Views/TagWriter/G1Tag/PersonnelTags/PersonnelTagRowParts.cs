@@ -7,13 +7,24 @@ using Caliburn.Micro;
 namespace Elronex.AlphaControl.Presentation.Views.TagWriter.G1Tag.PersonnelTags
 {
     /// <summary>
-    /// Cell of a tag row: shows the row's model (the tag) through its view, as Caliburn shows a model.
+    /// Actions cell of a tag row: show, edit and delete the row's record, each calling the list's view model with it.
     /// </summary>
     public class PersonnelRowContentLoader : ContentControl
     {
         public PersonnelRowContentLoader()
         {
-            DataContextChanged += (sender, e) => View.SetModel(this, e.NewValue);
+            var actions = new StackPanel { Orientation = Orientation.Horizontal };
+            actions.Children.Add(RowAction("ShowDetails", Properties.Resources.ToolTipView));
+            actions.Children.Add(RowAction("EditDetails", Properties.Resources.ToolTipEdit));
+            actions.Children.Add(RowAction("DeletePersonnel", Properties.Resources.ToolTipDelete));
+            Content = actions;
+        }
+
+        private static Button RowAction(string method, string text)
+        {
+            var button = new Button { Content = text };
+            Message.SetAttach(button, "[Event Click] = [Action " + method + "($dataContext)]");
+            return button;
         }
     }
 
