@@ -1,6 +1,6 @@
 // Stand-in for Caliburn.Micro 1.x (WPF; not served): the attached property Message.Attach, which calls a view
 // model method when an element raises an event: "[Event Click] = [Action Start('Reports')]"; an argument is a
-// quoted text, $dataContext or a property of the element ($this.Text).
+// quoted text or number, $dataContext, $eventArgs or a property of the element ($this.Text).
 using System;
 using System.Collections.Generic;
 using System.Linq;
