@@ -1,11 +1,15 @@
 using System;
 using System.Collections.Concurrent;
+using Caliburn.Micro;
+using Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag;
+using Elronex.AlphaControl.Domain.AlphaService;
 using Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices;
 using Elronex.AlphaControl.Domain.Models;
 using Elronex.AlphaService.Addin.G1.TagWriter;
 using Elronex.AlphaService.Messages;
 using Elronex.Device.G1.TagWriter;
 using Elronex.Device.G1.TagWriter.Messages;
+using Elronex.Library;
 using Lib.TagManager;
 using Lib.TagManager.Tests;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -48,6 +52,33 @@ namespace Elronex.A2.Tests
                 var read = Next<G1TagDataResponse>(received);
                 Assert.AreEqual(G1TagDataResponse.Results.READ_SUCCESSFUL, read.results);
                 Assert.AreEqual("Doe", G1ProtosTransforms.TagContentsToPersonnel(read.tagContents).lastName);
+            }
+        }
+
+        [TestMethod]
+        public void AssetPageOfTheG1TagScreenCanReadWhenTheAddinReportsATagOnTheWriter()
+        {
+            var network = TagWriterServiceTests.Network();
+            var messenger = new EventAggregator();
+            var received = new BlockingCollection<object>();
+            // As the bootstrapper's container does: a new writer service for each connection.
+            IoC.GetInstance = (type, key) => new G1TagWriterDeviceService(network);
+
+            using (var tagWriter = new TagWriter(new TagReaderWriterBox(new IcodeSliReader().Factory())))
+            using (var manager = network.Create("tests.g1TagWriterManager"))
+            {
+                // As the add-in's manager does: the writer is listed, and connected to whoever asks for it.
+                manager.Subscribe<AvailableG1TagWriterRequest>((args, request) => manager.Reply(new AvailableG1TagWriterResponse { devices = { new AvailableG1TagWriterResponse.G1TagWriterDevice { guid = tagWriter.Id.ToByteArray() } } }));
+                manager.Subscribe<ConnectToG1TagWriterRequest>((args, request) => tagWriter.ConnectToEndpoint(args.Sender));
+                var assets = new G1AssetTagsViewModel(new G1TagsViewModelFactory(messenger), messenger);
+                assets.PropertyChanged += (sender, args) => { if (args.PropertyName == "CanRead" && assets.CanRead) received.Add(true); };
+                var locators = new BlockableDeviceLocatorFactoryG1Tag(network);
+                using (var screen = new G1TagViewModel(messenger, ServiceLocator.Instance, locators, locators, new IG1TagSubViewModel[] { assets }))
+                {
+                    screen.ActivateItem(assets);
+                    ((IActivate)screen).Activate();
+                    Assert.IsTrue(Next<bool>(received));
+                }
             }
         }
 

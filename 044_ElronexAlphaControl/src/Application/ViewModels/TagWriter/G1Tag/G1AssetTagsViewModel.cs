@@ -21,7 +21,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         [ImportingConstructor]
         public G1AssetTagsViewModel(IG1TagsViewModelFactory viewModelFactory, IEventAggregator messenger) : base(viewModelFactory, messenger)
         {
-            StateForWriting = G1TagWriterStateChanged.DeviceState.TransponderFoundAsset;
+            StateForWriting = G1TagWriterStateChanged.DeviceState.TransponderFoundG1;
             ListIndex = 4;
         }
 
@@ -132,7 +132,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
             base.OnTagWriterStateChanged(state);
 
             // Reading is enabled only in the same state that StateForWriting names.
-            this.CanRead = state == G1TagWriterStateChanged.DeviceState.TransponderFoundAsset;
+            this.CanRead = state == G1TagWriterStateChanged.DeviceState.TransponderFoundG1;
         }
 
         public void ReadData()
