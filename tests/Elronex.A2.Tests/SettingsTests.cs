@@ -4,6 +4,7 @@ using Elronex.AlphaControl.Application.ViewModels.Settings;
 using Elronex.AlphaControl.Application.ViewModels.Settings.AlphaControl;
 using Elronex.AlphaControl.Application.ViewModels.Settings.UserAdministration;
 using Elronex.AlphaControl.Domain;
+using Elronex.AlphaControl.Domain.Repositories;
 using Elronex.AlphaService.Database;
 using Elronex.AlphaService.Database.Tests;
 using Elronex.Library;
@@ -14,7 +15,8 @@ namespace Elronex.A2.Tests
 {
     /// <summary>
     /// alphaCONTROL's settings screen against the Firebird database: an administrator opens the team list page from the
-    /// settings menu, adds a team name, is kept from adding it twice, and deletes it again.
+    /// settings menu, adds a team name, is kept from adding it twice, and deletes it again; a sector added on the sectors
+    /// page is offered on the incident screen and not shown on the orders page.
     /// </summary>
     [TestClass]
     public class SettingsTests
@@ -43,19 +45,8 @@ namespace Elronex.A2.Tests
         [TestMethod]
         public void TeamListPage_OfTheSettingsMenu_StoresANewTeamName_RefusesItTwice_AndDeletesIt()
         {
-            var principal = new AppPrincipal();
-            ServiceLocator.Instance.Remove<IAppPrincipal>();
-            ServiceLocator.Instance.Add<IAppPrincipal>(principal);
-            IoC.GetInstance = (type, key) => type == typeof(MyAccountViewModel)
-                ? new MyAccountViewModel(principal)
-                : (object)ServiceLocator.Instance.Resolve<ISettings>();
-            IoC.BuildUp = instance => { };
-            LoginTests.StoreUser("chief", "secret", UserStateOptions.IsAdministrator);
-            Assert.IsFalse(LoginTests.LogIn("chief", "secret").LoginWasInvalid);
-
-            var menu = new SettingsMenuViewModel(principal, ServiceLocator.Instance.Resolve<IEventAggregator>(), new SettingsSubViewItems());
-            menu.ShowView(SettingMenuPage.AlphaControlTeamSettings).ToList();
-            var teams = (AlphaControlListSettingsBaseViewModel)menu.ViewModelSettings;
+            var menu = MenuOfAnAdministrator();
+            var teams = ListPage(menu, SettingMenuPage.AlphaControlTeamSettings);
             teams.AddNewRecord().ToList();
             teams.ActiveRecord.Name = "Ladder 7";
             Assert.IsTrue(teams.CanSave);
@@ -71,6 +62,41 @@ namespace Elronex.A2.Tests
             reopened.SelectedRecord = reopened.DataCollection.Single(entry => entry.Value == "Ladder 7");
             reopened.DeleteRecord().ToList();
             Assert.IsFalse(StoredEntries().Any(entry => entry.Value == "Ladder 7"));
+        }
+
+        [TestMethod]
+        public void SectorListPage_StoresASector_ThatTheIncidentScreenOffers_AndTheOrderListPageDoesNotShow()
+        {
+            var menu = MenuOfAnAdministrator();
+            var sectors = ListPage(menu, SettingMenuPage.AlphaControlSectorSettings);
+            sectors.AddNewRecord().ToList();
+            sectors.ActiveRecord.Name = "North wing";
+            sectors.SaveRecord().ToList();
+
+            using (var repository = new ComboBoxContentRepository())
+                CollectionAssert.Contains(repository.IncidentSections.GetAll().ToList(), "North wing");
+            var orders = ListPage(menu, SettingMenuPage.AlphaControlOrderSettings);
+            Assert.IsFalse(orders.DataCollection.Any(entry => entry.Value == "North wing"));
+        }
+
+        private static SettingsMenuViewModel MenuOfAnAdministrator()
+        {
+            var principal = new AppPrincipal();
+            ServiceLocator.Instance.Remove<IAppPrincipal>();
+            ServiceLocator.Instance.Add<IAppPrincipal>(principal);
+            IoC.GetInstance = (type, key) => type == typeof(MyAccountViewModel)
+                ? new MyAccountViewModel(principal)
+                : (object)ServiceLocator.Instance.Resolve<ISettings>();
+            IoC.BuildUp = instance => { };
+            LoginTests.StoreUser("chief", "secret", UserStateOptions.IsAdministrator);
+            Assert.IsFalse(LoginTests.LogIn("chief", "secret").LoginWasInvalid);
+            return new SettingsMenuViewModel(principal, ServiceLocator.Instance.Resolve<IEventAggregator>(), new SettingsSubViewItems());
+        }
+
+        private static AlphaControlListSettingsBaseViewModel ListPage(SettingsMenuViewModel menu, SettingMenuPage page)
+        {
+            menu.ShowView(page).ToList();
+            return (AlphaControlListSettingsBaseViewModel)menu.ViewModelSettings;
         }
 
         private static ComboBoxContent[] StoredEntries()

@@ -18,6 +18,12 @@ namespace Elronex.AlphaControl.Domain.Mapper
         case ListSettingType.Teams:
           name = "TeamNames";
           break;
+        case ListSettingType.Orders:
+          name = "Orders";
+          break;
+        case ListSettingType.Sectors:
+          name = "Sectors";
+          break;
         case ListSettingType.People:
           name = "FirefighterNames";
           break;
