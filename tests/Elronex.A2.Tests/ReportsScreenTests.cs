@@ -10,10 +10,12 @@ using Elronex.AlphaControl.Application.ViewModels.Reporting;
 using Elronex.AlphaControl.Domain;
 using Elronex.AlphaControl.Domain.Mapper;
 using Elronex.AlphaControl.Reports;
+using Elronex.AlphaControl.Reports.Domain;
 using Elronex.AlphaService.Database;
 using Elronex.AlphaService.Database.Tests;
 using Elronex.Library;
 using Elronex.Library.Licensing;
+using Elronex.Library.Settings;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace Elronex.A2.Tests
@@ -46,22 +48,10 @@ namespace Elronex.A2.Tests
                 Assert.AreEqual(1, screen.CountTotalRecords);
 
                 screen.ExportSelectedRecords();
-                var dialog = (SelectReportDialogViewModel)screen.EditViewModel;
-                Assert.IsTrue(SpinWait.SpinUntil(() => dialog.ReportCollection.Count > 0, TimeSpan.FromSeconds(30)));
-                dialog.SelectedReport = dialog.ReportCollection.Single(r => r.EncapsulatedReportType == typeof(IncidentLogReport));
-                ElronexBaseReport report = null;
-                dialog.BeforeReportAction += (sender, filled) => report = filled;
-                dialog.Print();
-                Assert.IsTrue(SpinWait.SpinUntil(() => report != null, TimeSpan.FromSeconds(30)));
-
-                using (var stream = new MemoryStream())
-                {
-                    ReportHelper.ExportReport(report, ReportHelper.ExportReportFileFormat.Pdf, stream);
-                    var text = Encoding.UTF8.GetString(stream.ToArray());
-                    StringAssert.Contains(text, "INC-4711");
-                    StringAssert.Contains(text, "Example Company");
-                    Assert.IsFalse(text.Contains("INC-0815"));
-                }
+                var text = ExportChosenReport((SelectReportDialogViewModel)screen.EditViewModel, r => r.EncapsulatedReportType == typeof(IncidentLogReport));
+                StringAssert.Contains(text, "INC-4711");
+                StringAssert.Contains(text, "Example Company");
+                Assert.IsFalse(text.Contains("INC-0815"));
             }
             finally
             {
@@ -70,7 +60,28 @@ namespace Elronex.A2.Tests
             }
         }
 
-        private static void StartShell()
+        /// <summary>
+        /// Chooses the report once the dialog lists its reports, has the dialog fill it as its print/export button does
+        /// and exports the filled report as text.
+        /// </summary>
+        internal static string ExportChosenReport(SelectReportDialogViewModel dialog, Func<BindableReport, bool> choice)
+        {
+            Assert.IsTrue(SpinWait.SpinUntil(() => dialog.ReportCollection.Count > 0, TimeSpan.FromSeconds(30)), "the dialog lists no report");
+            dialog.SelectedReport = dialog.ReportCollection.Single(choice);
+            ElronexBaseReport report = null;
+            dialog.BeforeReportAction += (sender, filled) => report = filled;
+            dialog.Print();
+            Assert.IsTrue(SpinWait.SpinUntil(() => report != null, TimeSpan.FromSeconds(30)));
+
+            using (var stream = new MemoryStream())
+            {
+                ReportHelper.ExportReport(report, ReportHelper.ExportReportFileFormat.Pdf, stream);
+                return Encoding.UTF8.GetString(stream.ToArray());
+            }
+        }
+
+        /// <summary>The shell's services on the database in use; the alphaScout settings page also reads its settings and units.</summary>
+        internal static void StartShell()
         {
             var messenger = new EventAggregator();
             var principal = new AppPrincipal();
@@ -79,7 +90,9 @@ namespace Elronex.A2.Tests
             Replace<IDatabaseRepositoryFactory>(new DatabaseRepositoryFactory());
             Replace<IGlobalSettingMapper>(new GlobalSettingMapper());
             Replace<IAlphaControlLicense>(new Elronex.Library.Licensing.License());
-            IoC.GetInstance = (type, key) => type == typeof(IEventAggregator) ? (object)messenger : principal;
+            IoC.GetInstance = (type, key) => type == typeof(IEventAggregator) ? messenger
+                : type == typeof(ISettings) ? ServiceLocator.Instance.Resolve<ISettings>()
+                : type == typeof(IGlobalSettingMapper) ? ServiceLocator.Instance.Resolve<IGlobalSettingMapper>() : (object)principal;
         }
 
         private static void Replace<T>(T service)
