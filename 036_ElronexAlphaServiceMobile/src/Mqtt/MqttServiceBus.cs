@@ -110,7 +110,13 @@ namespace Elronex.AlphaService.Mobile.Mqtt
         public void Invalidate()
         {
             _connectionData.Invalidate();
-            CreateMqtt();
+
+            // OnIdle connects under the same lock, so it never connects the client thrown away here
+            // nor reads it once cleared.
+            lock (_lockObject)
+            {
+                CreateMqtt();
+            }
         }
 
         #endregion
@@ -253,6 +259,14 @@ namespace Elronex.AlphaService.Mobile.Mqtt
         {
             CleanUp();
 
+            lock (_lockObject)
+            {
+                ConnectMqtt();
+            }
+        }
+
+        private void ConnectMqtt()
+        {
             if (_mqtt == null) { return; }
 
             // Connects when the client is down and no disconnect was asked for, after a failed attempt
