@@ -83,6 +83,9 @@ namespace Elronex.A2.Tests
                     Coroutine.BeginExecute(screen.SelectOtherDevice().GetEnumerator());
                     Assert.IsInstanceOfType(Next(), typeof(SelectBlockableDeviceViewModel));
                     Assert.AreEqual(TagWriterConnectResult.ConnectToDeviceFailed.ToString(), ((ErrorDialogViewModel)Next()).Message);
+                    // Searching resumes after the failure and picks the listed writer up again; only then is the
+                    // screen closed, as Dispose stops the locator without the lock a reconnect takes.
+                    Wait(() => screen.ConnectedDevice != null);
                 }
                 finally
                 {
