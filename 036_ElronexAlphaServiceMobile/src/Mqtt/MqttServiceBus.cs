@@ -93,7 +93,10 @@ namespace Elronex.AlphaService.Mobile.Mqtt
 
         protected override void Dispose(bool disposing)
         {
-            DisposeMqtt();
+            lock (_lockObject)
+            {
+                DisposeMqtt();
+            }
 
             base.Dispose(disposing);
         }
@@ -111,8 +114,8 @@ namespace Elronex.AlphaService.Mobile.Mqtt
         {
             _connectionData.Invalidate();
 
-            // OnIdle connects under the same lock, so it never connects the client thrown away here
-            // nor reads it once cleared.
+            // OnIdle connects under the same lock (as Dispose disposes), so it never connects the client
+            // thrown away here nor reads it once cleared.
             lock (_lockObject)
             {
                 CreateMqtt();
