@@ -16,7 +16,8 @@ namespace BluetoothProfileDevice
         /// Shared by every read, so its contents must be copied out before the next read is issued.
         /// </summary>
         private readonly byte[] readBuffer=new byte[64];
-        private readonly BluetoothClient client;
+        private BluetoothClient client;
+        private string pinCode;
         private readonly BluetoothAddress address;
 
         public RfcommBluetoothDevice(byte[] btAddress)
@@ -124,6 +125,11 @@ namespace BluetoothProfileDevice
             if (this.client.Connected)
             {
                 this.client.Close();
+                this.client = BluetoothRadio.PrimaryRadio.StackFactory.CreateBluetoothClient();
+                if (this.pinCode != null)
+                {
+                    this.client.SetPin(this.pinCode);
+                }
             }
         }
 
@@ -136,6 +142,7 @@ namespace BluetoothProfileDevice
 
         public void SetPinCode(string pinCode)
         {
+            this.pinCode = pinCode;
             this.client.SetPin(pinCode);
         }
 
