@@ -64,6 +64,9 @@ namespace SRecordEncrypter
         {
             CurrentLength = 0;
             reader.BaseStream.Seek(0, SeekOrigin.Begin);
+            reader.DiscardBufferedData();
+            // The reader took a byte-order mark off only at its first read; skip it again here.
+            if (reader.Peek() == 0xFEFF) reader.Read();
         }
     }
 }
