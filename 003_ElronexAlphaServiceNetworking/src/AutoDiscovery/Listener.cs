@@ -150,6 +150,7 @@ namespace Elronex.AlphaService.Networking.AutoDiscovery
                 _listener.Stop();
                 _listener.TcpClientAccepted -= ListenerOnTcpClientAccepted;
                 _listener.SafeDispose();
+                _listener = null;
             }
         }
     }
