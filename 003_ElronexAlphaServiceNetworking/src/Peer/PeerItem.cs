@@ -254,12 +254,21 @@ namespace Elronex.AlphaService.Networking.Peer
 		}
 
 		/// <summary>
-		/// Entry point for every relayed message. The known-id check runs first so a message
-		/// reaching this node over several paths is handled once, and an own echo is dropped before
-		/// any routing happens.
+		/// Entry point for every relayed message. Messages arriving before the remote's id was
+		/// accepted are dropped: the accepting side accepts it before it sends its own authenticate,
+		/// and a high-priority message can overtake the remote's accept in the queue. The known-id
+		/// check then runs so a message reaching this node over several paths is handled once, and
+		/// an own echo is dropped before any routing happens.
 		/// </summary>
 		private void HandleRawMessage(IMessageArgs args, RawMessage message)
 		{
+			if (State != PeerItemState.Connected && (State != PeerItemState.Authenticating || _isClient))
+			{
+				Logger.Warn("{0}: Message '{1}' dropped (id={2}): link not connected ({3})", Id, message.MessageType, message.Id, State);
+
+				return;
+			}
+
 			// processing only relevant if message was not processed yet
 			if (_node.TryAddKnownMessageId(message.Id) == false)
 			{
