@@ -12,6 +12,7 @@ namespace Elronex.AlphaService.Networking.Udp
     private readonly int _port;
     private readonly int _ttl;
     private readonly byte[] receiveBuffer = new byte[65535];
+    private EndPoint _receiveEndPoint = new IPEndPoint(IPAddress.Any, 0);
 
     public UdpClientSocket(int networkInterfaceIndex, int port, short ttl)
     {
@@ -31,20 +32,22 @@ namespace Elronex.AlphaService.Networking.Udp
 
     public void JoinMulticastGroup(IPAddress multicastAddr, IPAddress localAddress)
     {
-      _socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(multicastAddr, localAddress));
       _socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, _ttl);
       _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
       _socket.Bind(new IPEndPoint(localAddress, _port));
+      _socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(multicastAddr, localAddress));
     }
 
     public IAsyncResult BeginReceive(AsyncCallback requestCallback)
     {
-      return _socket.BeginReceive(receiveBuffer, 0, receiveBuffer.Length, SocketFlags.None, requestCallback, this);
+      _receiveEndPoint = new IPEndPoint(IPAddress.Any, 0);
+      return _socket.BeginReceiveFrom(receiveBuffer, 0, receiveBuffer.Length, SocketFlags.None, ref _receiveEndPoint, requestCallback, this);
     }
 
     public byte[] EndReceive(IAsyncResult asyncResult, ref IPEndPoint remoteEP)
     {
-      int bytes = _socket.EndReceive(asyncResult);
+      int bytes = _socket.EndReceiveFrom(asyncResult, ref _receiveEndPoint);
+      remoteEP = (IPEndPoint)_receiveEndPoint;
       return receiveBuffer.BlockCopy(0, bytes);
     }
 
