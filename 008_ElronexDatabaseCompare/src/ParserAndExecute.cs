@@ -202,7 +202,6 @@ namespace Elronex.DatabaseCompare
                                 this.work = Exec.Update;
                             }
 
-                            ++i;
                             break;
                         case "language":
                             this.language = args[i + 1];
