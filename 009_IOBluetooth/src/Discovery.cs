@@ -63,7 +63,7 @@ namespace IO.Bluetooth
                 {
                     // Blocks until the radio inquiry finishes, which is why it runs on a pool
                     // thread.
-                    var devices = _client.DiscoverDevicesInRange();
+                    var devices = _client.DiscoverDevices(maxDevices, authenticatedOnly, includeRemembered, includeUnknown, discoverableOnly);
                     if (_isCancelled)
                     {
                         Cleanup();
@@ -137,14 +137,20 @@ namespace IO.Bluetooth
 
                     if (foundDevice != null)
                     {
-                        _allFoundDevices.Add(foundDevice);
+                        lock (_allFoundDevices)
+                        {
+                            _allFoundDevices.Add(foundDevice);
+                        }
                         _deviceFound(foundDevice);
                     }
                 }
                 else
                 {
                     var newDevice = new BluetoothDeviceInfo(device);
-                    _allFoundDevices.Add(newDevice);
+                    lock (_allFoundDevices)
+                    {
+                        _allFoundDevices.Add(newDevice);
+                    }
                     _deviceFound(newDevice);
                 }
             }

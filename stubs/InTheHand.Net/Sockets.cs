@@ -67,6 +67,11 @@ namespace InTheHand.Net.Sockets
             return new BluetoothDeviceInfo[0];
         }
 
+        public BluetoothDeviceInfo[] DiscoverDevices(int maxDevices, bool authenticated, bool remembered, bool unknown, bool discoverableOnly)
+        {
+            return DiscoverDevices(maxDevices, authenticated, remembered, unknown);
+        }
+
         public BluetoothDeviceInfo[] DiscoverDevicesInRange()
         {
             return DiscoverDevices(255, false, false, true);
