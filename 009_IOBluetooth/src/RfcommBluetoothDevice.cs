@@ -168,6 +168,7 @@ namespace IO.Bluetooth
             if (_client.Connected)
             {
                 _client.Close();
+                _client = BluetoothRadio.PrimaryRadio.StackFactory.CreateBluetoothClient();
             }
         }
 
