@@ -128,12 +128,15 @@ namespace Bootloader
             //Wait for WaitHandle to be signalled (data received)
             if (waitHandle.WaitOne(timeout))
             {
-                retVal = returnedObject;
-                returnedObject = new object();
-            }
+                lock (waitHandle)
+                {
+                    retVal = returnedObject;
+                    returnedObject = new object();
 
-            //Reset WaitHandle to non-signalled state
-            waitHandle.Reset();
+                    //Reset WaitHandle to non-signalled state
+                    waitHandle.Reset();
+                }
+            }
 
             return retVal;
         }
@@ -155,19 +158,24 @@ namespace Bootloader
         /// <param name="state">Object containing data to translate</param>
         private void Translate(object state)
         {
+            object result;
             try
             {
                 // A translation failure is turned into a TimeoutObject, so a garbled reply is
                 // counted as a retry.
-                returnedObject = translator.Translate(state as byte[]);
+                result = translator.Translate(state as byte[]);
             }
             catch
             {
-                returnedObject = new TimeoutObject();
+                result = new TimeoutObject();
             }
             // Always set, so Read returns either a reply or a timeout marker without waiting out
             // the full time.
-            waitHandle.Set();
+            lock (waitHandle)
+            {
+                returnedObject = result;
+                waitHandle.Set();
+            }
         }
         #endregion
 
