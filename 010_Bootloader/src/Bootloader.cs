@@ -10,8 +10,8 @@ namespace Bootloader
     public class Bootloader
     {
         /// <summary>
-        /// A communication failure is logged and swallowed, so the caller gets no sign that the
-        /// bootload failed; other exceptions still pass through.
+        /// A communication failure is logged and then passed on to the caller; other exceptions
+        /// pass through as well.
         /// </summary>
         public void Bootload(IDeviceReaderWriter communicationStream, CommunicationTemplate template, ILogger logger)
         {
@@ -22,6 +22,7 @@ namespace Bootloader
             catch (CommunicationFailureException)
             {
                 logger.WriteLine(LoggingLevel.Regular, "Exception occurred... expectation not met received");
+                throw;
             }
         }
     }
