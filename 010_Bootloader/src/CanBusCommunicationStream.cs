@@ -150,6 +150,12 @@ namespace Bootloader
                     useWakeTimeout = false;
                 }
 
+                // Clear any reply left from an earlier command before sending this one.
+                lock (syncLock)
+                {
+                    waitHandle.Reset();
+                }
+
                 IEnumerable<Tuple<byte[], byte>> commandStream = this.Segment(command.CommandData);
                 // The remaining count starts at segments minus one and counts down to 0, so the
                 // last frame carries 0. For example, 20 bytes gives 3 frames with counts 2, 1, 0.
@@ -236,18 +242,22 @@ namespace Bootloader
             }
 
             //Wait for WaitHandle to be signalled (data received)
-            if(waitHandle.WaitOne(readTimeout))
+            bool signalled = waitHandle.WaitOne(readTimeout);
+            lock (syncLock)
             {
-                retVal = returnedObject;
-                returnedObject = new object();
-            }
-            else
-            {
-                retVal = new TimeoutObject();
-            }
+                if(signalled)
+                {
+                    retVal = returnedObject;
+                    returnedObject = new object();
+                }
+                else
+                {
+                    retVal = new TimeoutObject();
+                }
 
-            //Reset WaitHandle to non-signalled state
-            waitHandle.Reset();
+                //Reset WaitHandle to non-signalled state
+                waitHandle.Reset();
+            }
 
             return retVal;
         }
