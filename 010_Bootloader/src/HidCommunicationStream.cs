@@ -129,10 +129,18 @@ namespace Bootloader
         /// <param name="state">Object containing data to translate</param>
         private void Translate(object state)
         {
-            // No catch here: if translation throws, the handle is never set and Read waits out the
-            // full timeout.
-            returnedObject = translator.Translate(state as byte[]);
-            waitHandle.Set();
+            // If translation throws, the error is logged, the handle is never set and Read waits out
+            // the full timeout.
+            try
+            {
+                returnedObject = translator.Translate(state as byte[]);
+                waitHandle.Set();
+            }
+            catch(Exception exc)
+            {
+                logger.WriteLine(LoggingLevel.Debug, "");
+                logger.WriteLine(LoggingLevel.Trace, exc.Message);
+            }
         }
         #endregion
 
