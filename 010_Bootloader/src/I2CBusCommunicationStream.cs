@@ -138,8 +138,16 @@ namespace Bootloader
 
         private void Translate(object state)
         {
-            this.returnedObject = this.translator.Translate(state as byte[]);
-            this.waitHandle.Set();
+            try
+            {
+                this.returnedObject = this.translator.Translate(state as byte[]);
+                this.waitHandle.Set();
+            }
+            catch (Exception ex)
+            {
+                this.logger.WriteLine(LoggingLevel.Low, string.Empty);
+                this.logger.WriteLine(LoggingLevel.Verbose, ex.Message);
+            }
         }
 
         private bool disposed = false;
