@@ -181,8 +181,15 @@ namespace Bootloader
         {
             // A translation error leaves the handle unset, so Read ends in a timeout instead of a
             // reply.
-            returnedObject = translator.Translate(state as byte[]);
-            waitHandle.Set();
+            try
+            {
+                returnedObject = translator.Translate(state as byte[]);
+                waitHandle.Set();
+            }
+            catch(Exception exc)
+            {
+                logger.WriteLine(LoggingLevel.Regular, exc.Message);
+            }
         }
         #endregion
 
