@@ -79,6 +79,7 @@ namespace Bootloader
                 byte[] message = this.framer.Frame(command.CommandData, command.CommandId, command.Acknowledgement);
                 this.logger.WriteLine(LoggingLevel.Low, ".");
                 this.logger.WriteLine(LoggingLevel.Verbose, "Writing {0}", message.ToHex());
+                this.waitHandle.Reset();
                 // Any write failure is wrapped so callers see one exception type for serial
                 // problems.
                 this.serialPort.Write(message, 0, message.Length);            
