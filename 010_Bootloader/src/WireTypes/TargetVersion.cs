@@ -43,11 +43,14 @@ namespace Bootloader.WireTypes
     public bool IsCompatibleWith(TargetVersion version)
     {
       if (!SignatureEquals(version)) return false;
-      // Each field is compared on its own rather than as a combined version, so receiver 1.5
-      // against device 2.0 fails on the minor field.
+      // Major, minor and build are compared in order as a combined version, so receiver 1.5
+      // against device 2.0 passes.
       if (MajorVersion > version.MajorVersion) return false;
-      if (MinorVersion > version.MinorVersion) return false;
-      if (Build > version.Build) return false;
+      if (MajorVersion == version.MajorVersion)
+      {
+        if (MinorVersion > version.MinorVersion) return false;
+        if (MinorVersion == version.MinorVersion && Build > version.Build) return false;
+      }
       // Target id and hardware version must match exactly.
       if (TargetId != version.TargetId || HardwareVersion != version.HardwareVersion) return false;
 
