@@ -44,10 +44,11 @@ namespace Elronex.AlphaService.Addin.Networking
             set
             {
                 // The value is persisted under the MachineNames category, keyed by MachineName, and
-                // cached. A blank or whitespace value is stored as null. If the getter has never
-                // run, its first call replaces this cached value with Environment.MachineName.
+                // cached. A blank or whitespace value is stored as null. The getter returns this
+                // cached value from then on.
                 lock (_lockObject)
                 {
+                    _humanReadableMachineNameRequested = true;
                     using (var repositoryGlobalSetting = new DatabaseRepository<GlobalSetting>())
                     {
                         repositoryGlobalSetting.UpdateValue(
