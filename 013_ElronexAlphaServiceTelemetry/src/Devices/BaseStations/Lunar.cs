@@ -393,7 +393,7 @@ namespace Elronex.AlphaService.Telemetry.Devices.BaseStations
 
         private void LocationFromProtoBufWithNewTopic(Messages.Location location)
         {
-            if (location == null || location.valid)
+            if (location == null || !location.valid)
                 return;
 
             ApplyLocation(location);
