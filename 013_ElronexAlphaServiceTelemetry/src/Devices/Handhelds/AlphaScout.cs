@@ -554,9 +554,9 @@ namespace Elronex.AlphaService.Telemetry.Devices.Handhelds
                 SoftwareVersion = new Version(protoBuf.software_version_major, protoBuf.software_version_minor);
                 Temperature = protoBuf.temperature_raw.ToNullableInt();
                 MessageId = protoBuf.message_id;
-                // Vcn is assigned to the field directly, so unlike the other fields it raises no
+                // Vcn is set through its property, so like the other fields it raises a
                 // change notification.
-                _vcn = protoBuf.vcn;
+                Vcn = protoBuf.vcn;
                 // The peripherals are rebuilt after PairedAlphaMitterId is set, but a new
                 // transmitter is created from the message value and does not read the property.
                 FromProtoBufAlphaMitter(protoBuf);
