@@ -68,7 +68,7 @@ namespace Elronex.AlphaService.Telemetry.Devices.Peripherals
         private void NotifyPropertyPressureChanging(string propertyName, IPressure senderPressure)
         {
             var pressure = !propertyName.Equals("Psi", StringComparison.OrdinalIgnoreCase)
-                ? (IPressure)new PressureBarBased { Psi = senderPressure.Bar }
+                ? (IPressure)new PressureBarBased { Psi = senderPressure.Psi }
                 : (IPressure)new PressurePsiBased { Psi = senderPressure.Psi };
 
             OnPropertyChanging(new PropertyChangingExEventArgs<IPressure>(propertyName, new PressureEventValue { Bar = senderPressure.Bar, Psi = senderPressure.Psi }, pressure));
