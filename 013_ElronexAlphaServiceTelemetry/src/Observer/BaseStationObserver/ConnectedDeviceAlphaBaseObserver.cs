@@ -111,9 +111,9 @@ namespace Elronex.AlphaService.Telemetry.Observer.BaseStationObserver
 
 		private void OnIsPowerLostChanged(IAlphaBase device)
 		{
-			// Power-lost alerts apply only on battery supply; other supplies ignore changes to
-			// IsPowerLost.
-			if (device.PowerSupply != AlphaBasePowerSupply.Battery)
+			// Power-lost alerts apply only off battery supply; on battery, changes to
+			// IsPowerLost are ignored.
+			if (device.PowerSupply == AlphaBasePowerSupply.Battery)
 			{
 				return;
 			}
@@ -325,9 +325,9 @@ namespace Elronex.AlphaService.Telemetry.Observer.BaseStationObserver
 						return;
 
 					default:
-						// The log always prints the direct vcn, even when a relayed handheld was
-						// matched by vcn_source, and it throws if the message has no vcn.
-						Logger.Warn(FormatLogText(baseStation, "message payload for unknown icm received: vcn={0} [payload: {1}]", ((IAlphaBaseMessageWithVcn)message).vcn, message.GetType().Name));
+						// The log prints the vcn the handheld was matched by: vcn_source for a
+						// relayed message, otherwise the direct vcn.
+						Logger.Warn(FormatLogText(baseStation, "message payload for unknown icm received: vcn={0} [payload: {1}]", message.is_relayed ? message.vcn_source : ((IAlphaBaseMessageWithVcn)message).vcn, message.GetType().Name));
 
 						//create a new Icm
 						if (message.is_relayed)
