@@ -169,9 +169,9 @@ namespace Elronex.AlphaService.Telemetry.Observer.BaseStationObserver
 
             using (Telemetry.WriteLock.Acquire())
             {
-                // On any returning node the NetworkConnectionLost notification is cleared on every
-                // observed station, not only those hosted by that node.
-                ObservedObjects.ForEach(station =>
+                // On a returning node the NetworkConnectionLost notification is cleared only on the
+                // observed stations hosted by that node.
+                ObservedObjects.Where(station => currentNode.BaseStations.Contains(station)).ForEach(station =>
                 {
                     RemoveNotification(station, BaseStationNotificationType.NetworkConnectionLost);
 
