@@ -167,6 +167,8 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
             lock (_localLock)
             {
                 lockOnPropertyChanged = true;
+                try
+                {
 
                 // Depletion scales with each extra breather present. For example, with a secondman
                 // and an escape set, a delta of 30 psi/min gives 90 psi/min.
@@ -185,10 +187,13 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
                 // gives 2955 psi.
                 cylinder.CurrentPressure.Psi = Math.Max(0, cylinder.CurrentPressure.Psi - pressureDepleted * timeDelta.TotalMinutes);
 
-                // A DeltaPressure of zero makes this division yield infinity or NaN. For example,
+                // Remaining time is only computed for a non-zero depletion rate. For example,
                 // 2955 / 90 is about 32.8 minutes.
-                TimeSpan remainingTime = TimeSpan.FromMinutes(cylinder.CurrentPressure.Psi / pressureDepleted);
-                icm.RemainingTime = remainingTime.TotalMilliseconds >= 0 ? remainingTime : TimeSpan.Zero;
+                if (pressureDepleted != 0)
+                {
+                    TimeSpan remainingTime = TimeSpan.FromMinutes(cylinder.CurrentPressure.Psi / pressureDepleted);
+                    icm.RemainingTime = remainingTime.TotalMilliseconds >= 0 ? remainingTime : TimeSpan.Zero;
+                }
 
                 icm.PressureCalculatedAt = calculationTime;
 
@@ -199,9 +204,12 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
                     cylinder.CurrentPressure.Bar,
                     icm.RemainingTime);
 
-                // This reset is not in a finally block, so an exception above leaves the flag set,
-                // and later pressure changes are then ignored.
-                lockOnPropertyChanged = false;
+                }
+                finally
+                {
+                    // The flag is always reset, even when the calculation above throws.
+                    lockOnPropertyChanged = false;
+                }
             }
         }
 
