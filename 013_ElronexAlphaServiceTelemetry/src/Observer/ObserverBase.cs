@@ -69,8 +69,8 @@ namespace Elronex.AlphaService.Telemetry.Observer
         ~ObserverBase()
         {
             Logger.Trace("Observer {0} finalized", this);
-            // The finalizer still runs Detach and disposes the service bus, because the
-            // Dispose(bool) overrides here ignore the disposing argument.
+            // The finalizer passes false, so Dispose(bool) skips detaching and disposing the
+            // managed objects, which may already be finalized.
             Dispose(false);
         }
 
@@ -203,6 +203,9 @@ namespace Elronex.AlphaService.Telemetry.Observer
         {
             try
             {
+                if (!disposing)
+                    return;
+
                 lock (_syncObj)
                 {
                     // Detach runs on a copy while the lock is held; the lock can be taken again on
