@@ -88,8 +88,8 @@ namespace Elronex.AlphaService.Telemetry.Observer
 
         public bool IsObservingAny
         { 
-            // Returns true when nothing is observed, which is the opposite of what the name says.
-            get { return !_objectsToObserve.Any(); }  
+            // Returns true when at least one item is observed.
+            get { return _objectsToObserve.Any(); }  
         }
 
         #endregion
@@ -226,9 +226,9 @@ namespace Elronex.AlphaService.Telemetry.Observer
                 GetObservableCollections(objectToObserve).ForEach(collection =>
                 {
                     // Items already in the collection are passed in as a synthetic Add, with the
-                    // collection itself as the new-items list. They are attached with a null
-                    // owner, before later changes are subscribed.
-                    OnCollectionChanged(null, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, (IList)collection));
+                    // collection itself as the new-items list. They are attached with the
+                    // collection as owner, before later changes are subscribed.
+                    OnCollectionChanged(collection, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, (IList)collection));
                     collection.CollectionChanged += OnCollectionChanged;
                 });
 
@@ -270,9 +270,9 @@ namespace Elronex.AlphaService.Telemetry.Observer
 
             GetObservableCollections(objectToUnregisterFrom).ForEach(collection =>
             {
-                // The synthetic Remove uses a null owner, matching the null owner recorded when
-                // the children were first attached.
-                OnCollectionChanged(null, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, (IList)collection));
+                // The synthetic Remove uses the collection as owner, matching the owner recorded
+                // when the children were first attached.
+                OnCollectionChanged(collection, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, (IList)collection));
                 collection.CollectionChanged -= OnCollectionChanged;
             });
         }
