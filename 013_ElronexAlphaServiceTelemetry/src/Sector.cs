@@ -102,9 +102,9 @@ namespace Elronex.AlphaService.Telemetry
         }
 
         /// <summary>
-        /// Note the result is true when either list has any entry.
+        /// Note the result is true only when both lists have no entries.
         /// </summary>
-        public bool IsEmpty => Teams.Any() || Devices.Any();
+        public bool IsEmpty => !Teams.Any() && !Devices.Any();
 
         public ThreadSafeObservableCollection<Guid> Teams { get; private set; }
 
