@@ -236,8 +236,10 @@ namespace Elronex.AlphaService.Telemetry
                 return null;
             }
 
-            // This path takes no read lock, unlike the other team lookups.
-            var teams = GetThreadSafeAccess(telemetry.Teams).ToList();
+            // The read lock is held only while the teams are copied.
+            List<ITeam> teams;
+            using (telemetry.ReadLock.Acquire())
+                teams = GetThreadSafeAccess(telemetry.Teams).ToList();
             // Id takes precedence over name, and the name match ignores case. When id is null, the
             // id test only matches teams whose Id compares equal to null.
             var team = teams.FirstOrDefault(item => item.Id == id) ?? teams.FirstOrDefault(item => string.Equals(item.Name, name, StringComparison.OrdinalIgnoreCase));
@@ -393,25 +395,27 @@ namespace Elronex.AlphaService.Telemetry
         /// <returns></returns>
         public static DateTime RemoteTimeToLocalTime(this ITelemetry telemetry, IIcm icm, DateTime remoteTime)
         {
-            // This path takes no read lock, unlike the other queries in this class.
-            var localTime = telemetry.Settings.Now;
-            var node = GetThreadSafeAccess(telemetry.Nodes)
-                .FirstOrDefault(n => GetThreadSafeAccess(n.BaseStations)
-                    .SelectMany(x => GetThreadSafeAccess(x.Icms))
-                    .Contains(icm));
-
-            // Without a known node or both state stamps no offset can be formed, so the current
-            // local time is returned unchanged.
-            if (node is null || !node.LastStateReceivedAt.HasValue || !node.LastStateSentAt.HasValue)
+            using (telemetry.ReadLock.Acquire())
             {
-                return localTime;
-            }
+                var localTime = telemetry.Settings.Now;
+                var node = GetThreadSafeAccess(telemetry.Nodes)
+                    .FirstOrDefault(n => GetThreadSafeAccess(n.BaseStations)
+                        .SelectMany(x => GetThreadSafeAccess(x.Icms))
+                        .Contains(icm));
 
-            // Offset between this node's last state stamps and the remote time, applied to the
-            // local receive stamp. Example: sent at 10:00:00 remote, received at 10:00:05 local,
-            // remoteTime 09:59:50 gives a diff of 10 s and a result of 09:59:55 local.
-            var localRemoteTimeDiff = node.LastStateSentAt.Value - remoteTime;
-            return node.LastStateReceivedAt.Value - localRemoteTimeDiff;
+                // Without a known node or both state stamps no offset can be formed, so the current
+                // local time is returned unchanged.
+                if (node is null || !node.LastStateReceivedAt.HasValue || !node.LastStateSentAt.HasValue)
+                {
+                    return localTime;
+                }
+
+                // Offset between this node's last state stamps and the remote time, applied to the
+                // local receive stamp. Example: sent at 10:00:00 remote, received at 10:00:05 local,
+                // remoteTime 09:59:50 gives a diff of 10 s and a result of 09:59:55 local.
+                var localRemoteTimeDiff = node.LastStateSentAt.Value - remoteTime;
+                return node.LastStateReceivedAt.Value - localRemoteTimeDiff;
+            }
         }
         /// <summary>
         /// Umrechnung in Remote Systemzeit
@@ -421,21 +425,24 @@ namespace Elronex.AlphaService.Telemetry
         /// <returns></returns>
         public static DateTime LocalTimeToRemoteTime(this ITelemetry telemetry, IIcm icm)
         {
-            var localTime = telemetry.Settings.Now;
-            var node = GetThreadSafeAccess(telemetry.Nodes)
-                .FirstOrDefault(n => GetThreadSafeAccess(n.BaseStations)
-                    .SelectMany(x => GetThreadSafeAccess(x.Icms))
-                    .Contains(icm));
-
-            if (node is null || !node.LastStateReceivedAt.HasValue || !node.LastStateSentAt.HasValue)
+            using (telemetry.ReadLock.Acquire())
             {
-                return localTime;
-            }
+                var localTime = telemetry.Settings.Now;
+                var node = GetThreadSafeAccess(telemetry.Nodes)
+                    .FirstOrDefault(n => GetThreadSafeAccess(n.BaseStations)
+                        .SelectMany(x => GetThreadSafeAccess(x.Icms))
+                        .Contains(icm));
 
-            // Time elapsed locally since the node's last state arrived, added to its send stamp.
-            // Example: received at 10:00:05, now 10:00:20, sent at 10:00:00 gives 10:00:15 remote.
-            var localRemoteTimeDiff = localTime - node.LastStateReceivedAt.Value;
-            return node.LastStateSentAt.Value + localRemoteTimeDiff;
+                if (node is null || !node.LastStateReceivedAt.HasValue || !node.LastStateSentAt.HasValue)
+                {
+                    return localTime;
+                }
+
+                // Time elapsed locally since the node's last state arrived, added to its send stamp.
+                // Example: received at 10:00:05, now 10:00:20, sent at 10:00:00 gives 10:00:15 remote.
+                var localRemoteTimeDiff = localTime - node.LastStateReceivedAt.Value;
+                return node.LastStateSentAt.Value + localRemoteTimeDiff;
+            }
         }
         /// <summary>
         /// Gibt alle Icms eines Sectors zurück
@@ -507,7 +514,8 @@ namespace Elronex.AlphaService.Telemetry
         {
             using (telemetry.ReadLock.Acquire())
                 return GetThreadSafeAccess(telemetry.Sectors).Where(sector => GetThreadSafeAccess(sector.Devices).Contains(icm.Id))
-                    .Union(GetThreadSafeAccess(telemetry.Sectors).Where(sector => telemetry.GetTeamsOfSector(sector).SelectMany(telemetry.GetIcmsOfTeam).Contains(icm)));
+                    .Union(GetThreadSafeAccess(telemetry.Sectors).Where(sector => telemetry.GetTeamsOfSector(sector).SelectMany(telemetry.GetIcmsOfTeam).Contains(icm)))
+                    .ToList();
         }
 
         /// <summary>
