@@ -263,18 +263,21 @@ namespace Elronex.AlphaService.Telemetry
             if (!_disposed)
                 Logger.Trace("Node {0}: Disposing {1}", Id, GetType().Name);
             // Set unconditionally, so the trace is written only once, but the cleanup below runs
-            // again on every call.
+            // again on every disposing call.
             _disposed = true;
 
-            ((DisposableList<IObserver>)Observers).Dispose();
+            if (disposing)
+            {
+                ((DisposableList<IObserver>)Observers).Dispose();
 
-            // Copied with ToList first so the collection is not changed while it is being
-            // enumerated.
-            BaseStations.ToList().ForEach(baseStation => baseStation.Dispose());
-            BaseStations.Clear();
+                // Copied with ToList first so the collection is not changed while it is being
+                // enumerated.
+                BaseStations.ToList().ForEach(baseStation => baseStation.Dispose());
+                BaseStations.Clear();
 
-            ViewState.MonitoredAlphaBases.Clear();
-            ViewState.MonitoredSectors.Clear();
+                ViewState.MonitoredAlphaBases.Clear();
+                ViewState.MonitoredSectors.Clear();
+            }
 
             base.Dispose(disposing);
         }
