@@ -55,7 +55,7 @@ namespace I2CBus
         /// </summary>
         public bool IsOpen
         {
-            // Open means a handle has been obtained; nothing here clears it again.
+            // Open means a handle has been obtained; Close clears it again.
             get { return theInterface != null; }
         }
 
@@ -164,9 +164,11 @@ namespace I2CBus
         /// <param name="iAai2CInterface">Interface of Which To Close</param>
         public void Close(AaI2cInterface iAai2CInterface)
         {
-            // Closes the handle passed in, not the one held by this port, and leaves the internal
-            // interface set, so IsOpen still reports true afterwards.
-            AardvarkApi.aa_close(iAai2CInterface.Handle);
+            // Closes the handle held by this port and clears the internal interface, so IsOpen
+            // reports false afterwards.
+            if (theInterface != null)
+                AardvarkApi.aa_close(theInterface.Handle);
+            theInterface = null;
             if (readThread != null)
                 readThread.Abort();
             reading = false;
