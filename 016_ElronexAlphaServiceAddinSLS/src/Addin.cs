@@ -170,6 +170,8 @@ namespace Elronex.AlphaService.Addin.SLS
                 SendNodeDisconnect();
                 _serviceBus.SafeDispose();
             }
+
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
