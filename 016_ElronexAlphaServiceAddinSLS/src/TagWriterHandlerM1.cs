@@ -45,10 +45,10 @@ namespace Elronex.AlphaService.Addin.SLS
         {
             _logger.Debug("Disposing");
 
-            _tagWriter = null;
             // Dispose can run without Connect ever having been called, when the timer is still
             // null.
             _instrumentDiscoveryTimer.SafeDispose();
+            _tagWriter = null;
         }
 
         public void Connect(string senderEndpoint)
@@ -73,9 +73,10 @@ namespace Elronex.AlphaService.Addin.SLS
             _attachedInstrumentState = state;
             // States below TagDiscovered mean no tag is held, so queued device messages are stale
             // and are dropped.
-            if ((_attachedInstrumentState < AttachedInstrumentState.TagDiscovered) && (_tagWriter.Device != null))
+            var tagWriter = _tagWriter;
+            if ((_attachedInstrumentState < AttachedInstrumentState.TagDiscovered) && (tagWriter != null) && (tagWriter.Device != null))
             {
-                _tagWriter.Device.ResetMessageQueue();
+                tagWriter.Device.ResetMessageQueue();
             }
         }
 
@@ -147,7 +148,8 @@ return false;
 
         private void DoDiscoveryTimerCallback(object state)
         {
-            if (_tagWriter.Device != null)
+            var tagWriter = _tagWriter;
+            if ((tagWriter != null) && (tagWriter.Device != null))
             {
                 // TagDiscovered is kept while polling so a still-present tag matches the early
                 // return and is not reported again.
@@ -155,7 +157,7 @@ return false;
                                                     ? AttachedInstrumentState.TagDiscovered
                                                     : AttachedInstrumentState.TagRequesting);
 
-                _tagWriter.SendToDevice(new TWN4SearchTagRequest());
+                tagWriter.SendToDevice(new TWN4SearchTagRequest());
             }
         }
     }
