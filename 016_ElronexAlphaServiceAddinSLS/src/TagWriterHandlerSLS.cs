@@ -42,6 +42,7 @@ namespace Elronex.AlphaService.Addin.SLS
         private TWN4SearchTagResponse _searchTagResponse = null;
         private bool _isCommunicatingWithEndPoint = false;
         private Action _timeoutCallback;
+        private readonly object _discoveryLock = new object();
 
         public event SendMessageFromDeviceEventHandler SendMessageFromDevice;
 
@@ -60,8 +61,11 @@ namespace Elronex.AlphaService.Addin.SLS
         {
             _logger.Debug("Disposing");
 
-            _tagWriter = null;
-            _instrumentDiscoveryTimer.SafeDispose();
+            lock (_discoveryLock)
+            {
+                _tagWriter = null;
+                _instrumentDiscoveryTimer.SafeDispose();
+            }
         }
 
         public void Connect(string senderEndpoint)
@@ -191,53 +195,56 @@ namespace Elronex.AlphaService.Addin.SLS
 
         private void DoDiscoveryTimerCallback(object state)
         {
-            // Polling pauses while a client request waits for an answer, so poll traffic does not
-            // mix with it.
-            if (_isCommunicatingWithEndPoint)
+            lock (_discoveryLock)
             {
-                return;
-            }
-
-            if (_tagWriter.Device != null)
-            {
-                switch (_attachedInstrumentState)
+                // Polling pauses while a client request waits for an answer, so poll traffic does not
+                // mix with it.
+                if (_isCommunicatingWithEndPoint || (_tagWriter == null))
                 {
-                    case AttachedInstrumentState.None:
-                    case AttachedInstrumentState.TagRequesting:
-                        ChangeAttachedInstrumentStateTo(AttachedInstrumentState.TagRequesting);
+                    return;
+                }
 
-                        // The tag can be just placed on the tag writer.
-                        // Try to discover TAG on tager writer
-                        _tagWriter.SendToDevice(new TWN4SearchTagRequest());
-                        break;
-                    case AttachedInstrumentState.TagDiscovered:
-                        ChangeAttachedInstrumentStateTo(AttachedInstrumentState.InstrumentRequesting);
-
-                        // Tag discovered on the tag writer, Try to discover instrument (request informations about instrument)
-                        // is connected to the Tag
-                        _requestedInstrumentInfoAt = DateTime.Now;
-                        _tagWriter.SendToDevice(new SLSInfoRequest());
-                        break;
-                    case AttachedInstrumentState.InstrumentRequesting:
-                        // After instrument request, we need to get an answer back in a reasonable time range.
-                        if (_requestedInstrumentInfoAt.IsOlderThan(DISCOVER_INSTRUMENT_TIMEOUT_IN_MSEC))
-                        {
+                if (_tagWriter.Device != null)
+                {
+                    switch (_attachedInstrumentState)
+                    {
+                        case AttachedInstrumentState.None:
+                        case AttachedInstrumentState.TagRequesting:
                             ChangeAttachedInstrumentStateTo(AttachedInstrumentState.TagRequesting);
-                        }
 
-                        break;
-                    case AttachedInstrumentState.SingleLineScoutDiscovered:
-                        // The tag AND instrument are still on the tag writer
-                        // Tag
+                            // The tag can be just placed on the tag writer.
+                            // Try to discover TAG on tager writer
+                            _tagWriter.SendToDevice(new TWN4SearchTagRequest());
+                            break;
+                        case AttachedInstrumentState.TagDiscovered:
+                            ChangeAttachedInstrumentStateTo(AttachedInstrumentState.InstrumentRequesting);
 
-                        _tagWriter.SendToDevice(new TWN4SearchTagRequest());
+                            // Tag discovered on the tag writer, Try to discover instrument (request informations about instrument)
+                            // is connected to the Tag
+                            _requestedInstrumentInfoAt = DateTime.Now;
+                            _tagWriter.SendToDevice(new SLSInfoRequest());
+                            break;
+                        case AttachedInstrumentState.InstrumentRequesting:
+                            // After instrument request, we need to get an answer back in a reasonable time range.
+                            if (_requestedInstrumentInfoAt.IsOlderThan(DISCOVER_INSTRUMENT_TIMEOUT_IN_MSEC))
+                            {
+                                ChangeAttachedInstrumentStateTo(AttachedInstrumentState.TagRequesting);
+                            }
 
-                        // Instrument
-                        if (_requestedInstrumentRtc.IsOlderThan(ALIVE_INSTRUMENT_TIMEOUT_IN_MSEC))
-                        {
-                            SendInstrumentRealTimeClockRead();
-                        }
-                        break;
+                            break;
+                        case AttachedInstrumentState.SingleLineScoutDiscovered:
+                            // The tag AND instrument are still on the tag writer
+                            // Tag
+
+                            _tagWriter.SendToDevice(new TWN4SearchTagRequest());
+
+                            // Instrument
+                            if (_requestedInstrumentRtc.IsOlderThan(ALIVE_INSTRUMENT_TIMEOUT_IN_MSEC))
+                            {
+                                SendInstrumentRealTimeClockRead();
+                            }
+                            break;
+                    }
                 }
             }
         }
