@@ -72,17 +72,16 @@ namespace MIVANOR.Datalog
             }
 
             // When no periodic has a time, MaxValue loses every "earlier" comparison, so the start
-            // comes from the events. This takes the first periodic as it stands, while the event
-            // side skips timeless records.
+            // comes from the events. Like the event side, this skips timeless records.
             var firstPeriodic = !session.PeriodicRecords.Any(item => item.utcTime != null)
                 ? new DatalogPeriodic {utcTime = new UtcTimeUnix {time = UInt32.MaxValue}}
-                : session.PeriodicRecords.First();
+                : session.PeriodicRecords.First(item => item.utcTime != null);
 
-            // Zero loses every "later" comparison, so an empty periodic list lets the events set
-            // the end time.
-            var lastPeriodic = !session.PeriodicRecords.Any()
+            // Zero loses every "later" comparison, so a periodic list with no timed record lets the
+            // events set the end time.
+            var lastPeriodic = !session.PeriodicRecords.Any(item => item.utcTime != null)
                 ? new DatalogPeriodic { utcTime = new UtcTimeUnix { time =0  } }
-                : session.PeriodicRecords.Last();
+                : session.PeriodicRecords.Last(item => item.utcTime != null);
 
             var firstEvent = !session.EventRecords.Any(item => item.utcTime != null)
                 ? new DatalogEvent {utcTime = new UtcTimeUnix {time = UInt32.MaxValue}}

@@ -85,7 +85,8 @@ namespace MIVANOR.Datalog
                 // periodics.
                 var series = new TimeSeries(config);
 
-                foreach (var periodic in _periodics)
+                // A periodic without a time has no place on the time axis and is left out.
+                foreach (var periodic in _periodics.Where(item => item.utcTime != null))
                 {
                     series.AddPoint(_converter.ToDateTime(periodic.utcTime), periodic.sensorValues.ElementAt(j));
                 }
