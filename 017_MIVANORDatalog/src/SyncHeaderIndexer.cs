@@ -17,7 +17,7 @@ namespace MIVANOR.Datalog
 
         /// <summary>
         /// Yields the index just past each marker, where record data starts. A failed match
-        /// restarts at the next byte without re-checking the failing one.
+        /// restarts at the next byte; a failing 0xFC after the first marker byte is re-checked as a new start.
         /// </summary>
         public IEnumerable<int> Indexes(byte[] logFile)
         {
@@ -55,6 +55,7 @@ namespace MIVANOR.Datalog
             else
             {
                 _parseState = InitialState;
+                InitialState(b);
             }
 
             return false;
@@ -75,12 +76,13 @@ namespace MIVANOR.Datalog
         }
 
         /// <summary>
-        /// Always returns to the initial state, so overlapping markers are not matched.
+        /// Returns to the initial state after a match, so overlapping markers are not matched; a
+        /// failing 0xFC is re-checked as a new start.
         /// </summary>
         private bool SyncHeader4(byte b)
         {
             _parseState = InitialState;
-            return (b == 0xCF);
+            return (b == 0xCF) || InitialState(b);
         }
 
     }
