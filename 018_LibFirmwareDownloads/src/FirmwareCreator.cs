@@ -45,7 +45,7 @@ namespace Lib.FirmwareDownloads
                 ManifestMetadata metadata = new ManifestMetadata
                                                 {
                                                     Authors = "ELRONEX",
-                                                    Version = version.ToString(4),
+                                                    Version = version.ToString(),
                                                     Id = FirmwareValues.PACKAGE_NAME,
                                                     Description = defaultDescription
                                                 };
