@@ -46,7 +46,7 @@ namespace Elronex.Domain
         /// </summary>
         public bool LengthExact()
         {
-            return Length == MessageData.Length + 2; //  Valid: Length field, matches data length + 2 for message header
+            return MessageData != null && Length == MessageData.Length + 2; //  Valid: Length field, matches data length + 2 for message header
         }
 
         public UInt16 Length { get; set; }
