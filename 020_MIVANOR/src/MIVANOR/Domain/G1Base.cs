@@ -27,6 +27,7 @@ namespace MIVANOR.Domain
         private G1LinkData _returnedObject;
         private byte[] _returnedMessage;
         private bool _disposed;
+        private int _queryTimeout;
 
         public G1Base(IBluetoothDevice bluetoothDevice, IStreamParser parser, ILog logger, int retries = 3,
             int timeout = 2000)
@@ -86,13 +87,15 @@ namespace MIVANOR.Domain
                 {
                         var dataString = "Sent ";
                         int i;
-                        // Each attempt resends the whole packet and waits up to Timeout for a
+                        // Each attempt resends the whole packet and waits up to timeout for a
                         // reply; the parser is reset between attempts to drop partial input.
                         for (i = 0; i < retries; i++)
                         {
                             var timeStamp = DateTime.UtcNow.ToString("yyyy-dd-MM HH:mm:ss.fff",
                                 CultureInfo.InvariantCulture);
                             Logger.DebugFormat($"{timeStamp} {dataString}    {packet.ToHex()}");
+                            _queryTimeout = timeout;
+                            _waitHandle.Reset();
                             _bluetoothDevice.Write(packet);
                             returnedObject = Read();
                             if (returnedObject != null)
@@ -172,7 +175,7 @@ namespace MIVANOR.Domain
     private G1LinkData Read()
     {           
         G1LinkData returnedObject = null;
-        if (_waitHandle.WaitOne(Timeout))
+        if (_waitHandle.WaitOne(_queryTimeout))
         {
             _returnedObject = new G1LinkData(_returnedMessage);
             returnedObject = _returnedObject;
