@@ -126,6 +126,7 @@ namespace MIVANOR.Domain
                     return;
                 }
                 currentState = ReceiveMessageState;
+                if (expectedLength == 0) ReceiveMessageState();
             }
 
             // Unreachable in normal flow because the state changes exactly when received reaches
