@@ -85,7 +85,7 @@ namespace Elronex.ServiceBus
         {
             get
             {
-                lock (syncObj)
+                lock (_messageQueue)
                 {
                     return _messageQueue.Count();
                 }
@@ -96,7 +96,7 @@ namespace Elronex.ServiceBus
         {
             get
             {
-                lock (syncObj)
+                lock (_messageQueue)
                 {
                     return new List<IMessageQueueItem>(_messageQueue);
                 }
@@ -256,6 +256,11 @@ namespace Elronex.ServiceBus
             if (RegisteredSubscriberCount == 0)
             {
                 ReleasePublisherThread();
+                lock (syncObj)
+                {
+                    if (_registeredSubscriber.Count > 0)
+                        CreatePublisherThread();
+                }
             }
         }
 
