@@ -381,7 +381,8 @@ namespace Elronex.ServiceBus
     {
       lock (_messageHandlers)
       {
-        foreach (MessageHandlerItem item in _messageHandlers.Where(item => item.SenderEndpoint == senderEndpoint)
+        foreach (MessageHandlerItem item in _messageHandlers.Where(item => item.SenderEndpoint == senderEndpoint
+                                                                           && item.MessageType == typeof(TMessage))
           .ToList())
         {
           Logger.Trace("Endpoint {0} unsubscribes message {1} from sender {2}", Endpoint, item.MessageType,
@@ -420,7 +421,7 @@ namespace Elronex.ServiceBus
       {
         foreach (MessageHandlerItemRouting item in _messageHandlers
           .OfType<MessageHandlerItemRouting>()
-          .Where(item => item.Receiver == receiverServiceBus)
+          .Where(item => item.Receiver == receiverServiceBus && item.MessageType == typeof(TMessage))
           .ToList())
         {
           Logger.Trace("Endpoint {0} unsubscribes message {1} for routing (-> {2})", Endpoint, item.MessageType,
@@ -617,6 +618,7 @@ namespace Elronex.ServiceBus
       _disposed = true;
       Logger.Debug("Disposing endpoint: {0}", Endpoint);
 
+      lock (MessageQueues)
       if (_messageQueue != null)
       {
         _messageQueue.Unregister(this);
