@@ -312,7 +312,7 @@ namespace Elronex.ServiceBus
 
             if (_connectionNotAvailable || !Connected)
             {
-                Logger.Warn(() => { return string.Format("Device {0} not connected -> dropping data: {1}", _tcpClient.Client.RemoteEndPoint, bytes.ToHex()); });
+                Logger.Warn(() => { return string.Format("Device {0} not connected -> dropping data: {1}", _tcpClient.Client != null ? _tcpClient.Client.RemoteEndPoint : null, bytes.ToHex()); });
                 return;
             }
 
