@@ -381,8 +381,8 @@ namespace Elronex.Device.AlphaBase.Messages
             /// </summary>
             public void GetAck(IcmStatusAck ack)
             {
-                // Throws ArgumentNullException from ToList when ack_content is null.
-                ack.slave_ack = ack_content.ToList().ToArray();
+                // slave_ack is set to null when ack_content is null.
+                ack.slave_ack = ack_content?.ToList().ToArray();
             }
 
             private global::ProtoBuf.IExtension extensionObject;
@@ -477,11 +477,11 @@ namespace Elronex.Device.AlphaBase.Messages
             }
 
             /// <summary>
-            /// ToList throws if ack_content is null, so it must be set before the ack is built.
+            /// slave_ack is set to null when ack_content is null.
             /// </summary>
             public void GetAck(IcmStatusAck ack)
             {
-                ack.slave_ack = ack_content.ToList().ToArray();
+                ack.slave_ack = ack_content?.ToList().ToArray();
             }
 
             private global::ProtoBuf.IExtension extensionObject;
@@ -513,11 +513,11 @@ namespace Elronex.Device.AlphaBase.Messages
             }
 
             /// <summary>
-            /// ToList throws if ack_content is null, so it must be set before the ack is built.
+            /// slave_ack is set to null when ack_content is null.
             /// </summary>
             public void GetAck(IcmStatusAck ack)
             {
-                ack.slave_ack = ack_content.ToList().ToArray();
+                ack.slave_ack = ack_content?.ToList().ToArray();
             }
 
             private global::ProtoBuf.IExtension extensionObject;
@@ -578,11 +578,11 @@ namespace Elronex.Device.AlphaBase.Messages
             }
 
             /// <summary>
-            /// ToList throws if ack_content is null, so it must be set before the ack is built.
+            /// slave_ack is set to null when ack_content is null.
             /// </summary>
             public void GetAck(IcmStatusAck ack)
             {
-                ack.slave_ack = ack_content.ToList().ToArray();
+                ack.slave_ack = ack_content?.ToList().ToArray();
             }
 
             private global::ProtoBuf.IExtension extensionObject;
