@@ -142,16 +142,17 @@ namespace Elronex.Device.AlphaBase
       
       if (Communication != null)
       {
-          // Any failure during one poll is swallowed so the next idle call tries again; a message
-          // dequeued before a failed send is lost.
+          // Any failure during one poll is logged and not rethrown so the next idle call tries
+          // again; a message dequeued before a failed send is lost.
           try
           {
               SendAliveMessage();
               SendNextOutgoingMessageToDevice();
               ReceiveIncomingMessagesFromDevice();
           }
-          catch
+          catch (Exception ex)
           {
+              Logger.Error("AlphaBase idle poll failed: " + ex);
           }
       }
     }
