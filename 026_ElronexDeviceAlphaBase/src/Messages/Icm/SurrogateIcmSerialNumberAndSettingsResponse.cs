@@ -32,14 +32,14 @@ namespace Elronex.Device.AlphaBase.Messages.Icm
             buffer = BitConverter.GetBytes(messageData.radiomodule_id);
             stream.Write(new [] {buffer[2], buffer[1], buffer[0]}, 0, 3);
 
-            // The version fields are written as plain bytes here, while ReadFromStream decodes
+            // The version fields are written as BCD here, matching ReadFromStream, which decodes
             // them with FromBcd.
-            stream.WriteByte((Byte)messageData.firmware_major);
-            stream.WriteByte((Byte)messageData.firmware_minor);
+            stream.WriteByte(((Byte)messageData.firmware_major).ToBcd());
+            stream.WriteByte(((Byte)messageData.firmware_minor).ToBcd());
             stream.WriteByte((Byte)messageData.preferred_basestation_id);
             stream.WriteByte((Byte)messageData.minutes_breathing);
-            stream.WriteByte((Byte)messageData.software_major);
-            stream.WriteByte((Byte)messageData.software_minor);
+            stream.WriteByte(((Byte)messageData.software_major).ToBcd());
+            stream.WriteByte(((Byte)messageData.software_minor).ToBcd());
             stream.WriteByte((Byte)messageData.cylinder_type);
             stream.WriteByte((Byte)messageData.available_tag_data);
             stream.WriteByte((Byte)messageData.device_type);
