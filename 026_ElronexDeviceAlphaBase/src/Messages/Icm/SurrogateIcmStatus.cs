@@ -388,6 +388,7 @@ namespace Elronex.Device.AlphaBase.Messages.Icm
             if (length != content.Length)
             {
                 Logger.Fatal("Error reading message content. [Expected data length: {0} bytes / Data length read: {1} bytes", content.Length, length);
+                throw new EndOfStreamException("Message content is shorter than expected.");
             }
 
             // The payload type has to be created before Deserialize, because the concrete method
@@ -438,7 +439,7 @@ namespace Elronex.Device.AlphaBase.Messages.Icm
         {
             // The first non-null payload property in reflection order wins, so only one should be
             // set at a time.
-            var pi = PropertyInfos.FirstOrDefault(p => NestedContentTypes.Contains(p.PropertyType) && p.GetValue(messageData) != null);
+            var pi = PropertyInfos.FirstOrDefault(p => (NestedContentTypes.Contains(p.PropertyType) || p.PropertyType == typeof (IcmStatus.PayloadContentUnknown)) && p.GetValue(messageData) != null);
             if (pi != null)
             {
                 return (IAlphaBasePayloadContentMessage) pi.GetValue(messageData);
