@@ -128,7 +128,7 @@ namespace Elronex.Device.TagWriter.Messages {
         {
             // This is the last two digits of the given date's year, for example 24 for 2024, so
             // always 0 to 99.
-            return byte.Parse(dateTime.ToString("yy"));
+            return (byte)(dateTime.Year % 100);
         }
 
         /// <summary>
