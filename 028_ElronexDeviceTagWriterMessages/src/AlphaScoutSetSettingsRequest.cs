@@ -57,9 +57,9 @@ namespace Elronex.Device.TagWriter.Messages
 
         public override bool Equals(object obj)
         {
-            // This goes to object.Equals, so the == and != operators compare references for this
-            // type, not the field-wise Equals above.
-            return base.Equals(obj);
+            // This goes to the field-wise Equals above, so the == and != operators compare values
+            // for this type, not references.
+            return obj != null && obj.GetType() == GetType() && Equals((AlphaScoutSetSettingsRequest)obj);
         }
 
         /// <summary>
