@@ -56,7 +56,7 @@ namespace Elronex.AlphaService.Database
 				// Turns the stored '.' into the given culture's separator before parsing. For
 				// example, under de-DE "1.5" becomes "1,5" and parses as 1.5.
 				cultureInfo = cultureInfo ?? CultureInfo.CurrentUICulture;
-				return (T)(object)double.Parse(Value.Replace (DecimalSeparator, cultureInfo.NumberFormat.NumberDecimalSeparator));
+				return (T)(object)double.Parse(Value.Replace (DecimalSeparator, cultureInfo.NumberFormat.NumberDecimalSeparator), cultureInfo);
 			}
 
 			throw new NotSupportedException (string.Format ("type <{0}> not supported for value {1}", typeof(T).FullName, Value));
@@ -85,9 +85,9 @@ namespace Elronex.AlphaService.Database
 			else if (typeof(T) == typeof(double))
 			{
 				cultureInfo = cultureInfo ?? CultureInfo.CurrentUICulture;
-				// value.ToString() uses the current culture, not cultureInfo. The Replace only
-				// gives '.' when the two cultures use the same separator.
-				Value = value.ToString().Replace (cultureInfo.NumberFormat.NumberDecimalSeparator, DecimalSeparator);
+				// The value is formatted with cultureInfo, so the Replace turns that culture's
+				// separator into '.'.
+				Value = ((double)(object)value).ToString(cultureInfo).Replace (cultureInfo.NumberFormat.NumberDecimalSeparator, DecimalSeparator);
 				return;
 			}
 
