@@ -294,9 +294,10 @@ namespace Elronex.AlphaService.Database
        
         private void DeleteOldEmptyIncidents(IRepositoryIncident db)
         {
-            // Every incident without protobufs is deleted, whatever its age, including one that
-            // was just created and has not received data yet.
-            List<Incident> models = db.Query().Where(item => !item.IncidentProtoBufs.Any()).ToList();
+            // Every incident without protobufs whose TimeStamp is older than AliveIncident minutes
+            // is deleted; one that was just created and has not received data yet is kept.
+            var tooOld = DateTime.Now.AddMinutes(AliveIncident * -1);
+            List<Incident> models = db.Query().Where(item => !item.IncidentProtoBufs.Any() && item.TimeStamp < tooOld).ToList();
             Logger.Debug("Amount of incidents to delete: {0}", models.Count);
 
             foreach (Incident model in models)
