@@ -14,8 +14,7 @@ namespace Elronex.AlphaService.Messages.Cloud
             }
             
             /// <summary>
-            /// The wire values given in ProtoEnum differ from the C# values for the last two
-            /// members, so the enum's numbers must not be used as wire numbers.
+            /// The wire values given in ProtoEnum match the C# values of every member.
             /// </summary>
             [global::ProtoBuf.ProtoContractAttribute(Name = @"State")]
             public enum State
@@ -31,18 +30,17 @@ namespace Elronex.AlphaService.Messages.Cloud
                 FAILED = 3,
                 
                 /// <summary>
-                /// On the wire this member is 5 while the C# value is 4; code that casts the int
-                /// value sees 4.
+                /// On the wire this member is 5, the same as its C# value.
                 /// </summary>
                 [global::ProtoBuf.ProtoEnumAttribute(Name = @"INVALID_CREDENTIALS", Value = 5)]
-                INVALID_CREDENTIALS = 4,
+                INVALID_CREDENTIALS = 5,
                 
                 /// <summary>
-                /// On the wire this member is 7 while the C# value is 5; wire values 4 and 6 map to
+                /// On the wire this member is 7, the same as its C# value; wire values 4 and 6 map to
                 /// no member.
                 /// </summary>
                 [global::ProtoBuf.ProtoEnumAttribute(Name = @"ALREADY_REGISTERED", Value = 7)]
-                ALREADY_REGISTERED = 5,
+                ALREADY_REGISTERED = 7,
             }
             
             /// <summary>
