@@ -21,7 +21,7 @@ namespace Elronex.AlphaService.Messages
     {
         #region Members
 
-        private static Serializer _instance;
+        private static volatile Serializer _instance;
 
         /// <summary>
         /// Every frame written and read by default uses a Base128 varint length prefix.
@@ -229,12 +229,19 @@ namespace Elronex.AlphaService.Messages
         {
             get
             {
-                // The instance is created lazily without locking, so two threads arriving first
-                // could each build and register one.
+                // The instance is created lazily under a lock and published only after its
+                // types are registered.
                 if (_instance == null)
                 {
-                    _instance = new Serializer();
-                    _instance.AppendProtoBufsFromAssembly(typeof(Serializer).Assembly);
+                    lock (_syncObj)
+                    {
+                        if (_instance == null)
+                        {
+                            var instance = new Serializer();
+                            instance.AppendProtoBufsFromAssembly(typeof(Serializer).Assembly);
+                            _instance = instance;
+                        }
+                    }
                 }
 
                 return _instance;
