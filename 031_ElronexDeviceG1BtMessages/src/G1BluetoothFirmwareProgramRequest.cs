@@ -24,10 +24,10 @@ namespace Elronex.Device.G1.Bt.Messages {
         private int? m_resetTimeout = null;
 
         /// <summary>
-        /// TransferList returns the live list, so adding to it bypasses AddFileTransfersItem and
-        /// does not set updated; the cached size can then be out of date.
+        /// TransferList returns the live list, so adding to it bypasses AddFileTransfersItem;
+        /// reading it sets updated so the cached size is recomputed.
         /// </summary>
-        public List<G1FirmwareTransferRequest> TransferList { get { return m_fileTransfers; } }
+        public List<G1FirmwareTransferRequest> TransferList { get { lock (G1BluetoothFirmwareProgramRequestSyncLock) { updated = true; } return m_fileTransfers; } }
 
         public bool HasRequestId {
             get { return m_requestId != null; }
