@@ -185,16 +185,22 @@ namespace ApplicationLayer
         }
 
         /// <summary>
-        /// WaitHandle is set before the session and stream are closed. A waiter can therefore wake
-        /// while cleanup is still running and see Completed as false.
+        /// WaitHandle is set after the session and stream are closed and Completed is true, so a
+        /// waiter that wakes sees the finished state.
         /// </summary>
         public void CloseBootload(ISession session)
         {
-            WaitHandle.Set();
-            session.Close();
-            session.Dispose();
-            _firmwareStream.Close();
-            Completed = true;
+            try
+            {
+                session.Close();
+                session.Dispose();
+                _firmwareStream.Close();
+                Completed = true;
+            }
+            finally
+            {
+                WaitHandle.Set();
+            }
         }
 
         protected virtual void Dispose(bool disposing)
