@@ -648,12 +648,8 @@ namespace Tag.MultiIsoInterface
                 var transponderAccess = new ISO15693.TransponderAccess(data, ISO15693.TransponderCommand.GetSystemInfo, flag, TransponderRequestMode.OptionFlag.Reset);
                 Flags = transponderAccess.RequestModeValue;
 
-                // In unaddressed mode Data is never set and stays null, so the base CommandString
-                // would throw on Data.Length.
-                if (addressed)
-                {
-                    Data = data.ToArray();
-                }
+                // In unaddressed mode no ID is added, so Data is empty but never null.
+                Data = data.ToArray();
             }
 
             public bool HasDsfId { get; private set; }
