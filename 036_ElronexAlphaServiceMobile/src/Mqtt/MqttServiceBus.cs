@@ -144,18 +144,27 @@ namespace Elronex.AlphaService.Mobile.Mqtt
 
             Logger.Trace(() => $"Device {Endpoint} received json: {json}");
 
-            var root = JToken.Parse(json);
+            byte[] dataBytes;
+            try
+            {
+                var root = JToken.Parse(json);
 
-            // An "id" that is missing or not a GUID throws here, on the client's receive thread.
-            var id = new Guid(root.SelectToken("id").Value<string>());
+                // An "id" that is missing or not a GUID throws here and the message is dropped.
+                var id = new Guid(root.SelectToken("id").Value<string>());
 
-            // Drops the echo of a message this instance published.
-            if (_sendMessageIds.ContainsKey(id)) { return; }
+                // Drops the echo of a message this instance published.
+                if (_sendMessageIds.ContainsKey(id)) { return; }
 
-            var payload = root.SelectToken("payload").Value<string>();
+                var payload = root.SelectToken("payload").Value<string>();
 
-            // The payload is base64 of the serializer's bytes, the inverse of Send.
-            var dataBytes = Convert.FromBase64String(payload);
+                // The payload is base64 of the serializer's bytes, the inverse of Send.
+                dataBytes = Convert.FromBase64String(payload);
+            }
+            catch (Exception ex)
+            {
+                Logger.Warn($"Device {Endpoint} received an unreadable message: {ex.Message}");
+                return;
+            }
 
             Logger.Trace(() => $"Device {Endpoint} received payload data: {dataBytes.ToHex()}");
 
