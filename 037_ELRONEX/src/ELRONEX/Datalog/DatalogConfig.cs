@@ -227,9 +227,9 @@ public class DatalogConfig : VarintEncodingBase.Message {
     protected override int SerializedSize() {
         int unknownSerializedSize = UnknownFieldsSerializedSize;
         int serializedSize = memoizedSerializedSize;
-        // The memo does not see changes made inside nested utcTime or SensorInfo objects; only
-        // this object's updated flag clears it.
-        if ((serializedSize != -1) && !updated) {
+        // The memo does not see changes made inside nested utcTime or SensorInfo objects, so it is
+        // used only when neither is present.
+        if ((serializedSize != -1) && !updated && !this.HasUtcTime && !this.HasSensorInfo) {
             return serializedSize + unknownSerializedSize;
         }
 
