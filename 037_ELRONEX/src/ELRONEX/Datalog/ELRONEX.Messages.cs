@@ -140,9 +140,9 @@ lock (DatalogInfoSyncLock) {
     protected override int SerializedSize() {
       int tmp = UnknownFieldsSerializedSize;
       int size = memoizedSerializedSize;
-      // The cached size is reused only while no setter, add, remove or clear has run since it was
-      // computed; unknown-field bytes are added fresh each call.
-      if (size != -1 && !updated) return size + tmp;
+      // The cached size is reused only while the list is empty and no add, remove or clear has run
+      // since it was computed, as items may change on their own; unknown-field bytes are added fresh each call.
+      if (size != -1 && !updated && m_info.Count == 0) return size + tmp;
       lock (DatalogInfoSyncLock) {
         size = 0;
         foreach (global::ELRONEX.Datalog.DatalogInfo.Info element in m_info) {
