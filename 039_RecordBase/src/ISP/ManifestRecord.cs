@@ -380,9 +380,9 @@ namespace ISP
 		protected override int SerializedSize() {
 			int size = UnknownFieldsSerializedSize;
 			int memoized = memoizedSerializedSize;
-			// A cached value is used only when one exists and no setter has run since it was
-			// stored.
-			if (memoized != -1 && !updated) return memoized + size;
+			// A cached value is used only when one exists, no setter has run since it was
+			// stored, and no nested message is held, since those can change without a setter.
+			if (memoized != -1 && !updated && !HasSoftware && !HasTarget && !HasCommunications && !HasTcpServerSettings && !HasBluetoothServerSettings && !HasHidSettings && !HasCanSettings && !HasI2CSettings) return memoized + size;
 			lock (ManifestRecordSyncLock) {
 				memoized = 0;
 				if (HasSoftware) {
