@@ -61,7 +61,7 @@ namespace Elronex.Library.Delphi
             switch (valueType)
             {
                 case TValueType.vaWString:
-                    length = base.ReadInt32();
+                    length = base.ReadInt32() * 2;
                     encoding = Encoding.Unicode;
                     break;
                 case TValueType.vaUTF8String:
@@ -70,11 +70,11 @@ namespace Elronex.Library.Delphi
                     break;
                 case TValueType.vaString:
                     length = base.ReadByte();
-                    encoding = Encoding.ASCII;
+                    encoding = Encoding.Default;
                     break;
                 case TValueType.vaLString:
                     length = base.ReadInt32();
-                    encoding = Encoding.ASCII;
+                    encoding = Encoding.Default;
                     break;
                 default:
                     throw new System.InvalidCastException(string.Format("String type expected but found: {0}", valueType));
