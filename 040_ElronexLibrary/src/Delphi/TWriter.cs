@@ -70,17 +70,18 @@ namespace Elronex.Library.Delphi
 
         public override void Write(string value)
         {
-            if (value.Length <= 255)
+            byte[] bytes = Encoding.UTF8.GetBytes(value);
+            if (bytes.Length <= 255)
             {
                 Write(TValueType.vaString);
-                base.Write((byte)value.Length);
+                base.Write((byte)bytes.Length);
             }
             else
             {
                 Write(TValueType.vaLString);
-                base.Write(value.Length);
+                base.Write(bytes.Length);
             }
-            base.Write(Encoding.UTF8.GetBytes(value));
+            base.Write(bytes);
         }
 
         private void Write(TValueType value)
