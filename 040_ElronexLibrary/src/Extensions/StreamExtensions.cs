@@ -36,7 +36,11 @@ namespace Elronex.Library.Extensions
             sourceStream.Seek(offset, SeekOrigin.Begin);
             try
             {
-                sourceStream.Read(data, 0, (int)allowedCount);
+                int totalRead = 0;
+                int read;
+                while (totalRead < allowedCount &&
+                       (read = sourceStream.Read(data, totalRead, (int)allowedCount - totalRead)) > 0)
+                    totalRead += read;
             }
             finally
             {
