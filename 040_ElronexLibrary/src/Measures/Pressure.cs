@@ -119,6 +119,8 @@ namespace Elronex.Library.Measures
                     return PressureExtension.Scale(PressureScale.MPa);
                 case PressureScale.Psi:
                     return PressureExtension.Scale(PressureScale.Psi);
+                case PressureScale.Pascal:
+                    return PressureExtension.Scale(PressureScale.Pascal);
                 default:
                     // The exception message is the enum type name, not the rejected value.
                     throw new ArgumentException(scale.GetType().ToString());
