@@ -608,7 +608,7 @@ namespace Elronex.Library.Measures
                     return 0;
                 }
 
-                if (kelvin > ADTemperatures[arrayLength - 1])
+                if (kelvin >= ADTemperatures[arrayLength - 1])
                 {
                     return (arrayLength - 1);
                 }
