@@ -153,7 +153,7 @@ namespace Elronex.Library.Settings
                     }
                 }
 
-                if (settingsChanged)
+                if (settingsChanged && !_loadFailed)
                 {
                     SaveToFile(xmlDoc, GetSaveFileName());
                 }
@@ -225,10 +225,24 @@ namespace Elronex.Library.Settings
                 {
                     var parent = NodeByPath(xmlDoc.Root, _xmlNodePath, GetRegionName(settings));
                     // The region element may not exist yet. It is then created under the root path
-                    // node, which is expected to exist, as it does in the empty skeleton.
+                    // node, which is itself created as nested elements when it is missing.
                     if (parent == null)
                     {                    
                         parent = NodeByPath(xmlDoc.Root, _xmlNodePath);
+                        if (parent == null)
+                        {
+                            parent = xmlDoc.Root;
+                            foreach (var part in _xmlNodePath.Split('.'))
+                            {
+                                var child = parent.Element(part);
+                                if (child == null)
+                                {
+                                    child = new XElement(part);
+                                    parent.Add(child);
+                                }
+                                parent = child;
+                            }
+                        }
                         var nodeGenerated = GenerateElement(nodeName, settings, propertyInfo);
                         var nodeRegion = new XElement(GetRegionName(settings), nodeGenerated);
                         parent.Add(nodeRegion);
@@ -359,7 +373,7 @@ namespace Elronex.Library.Settings
             }
             else if (propertyInfo.PropertyType == typeof(IPAddress))
             {
-                if (val.Equals(ToIpAddress(value)))
+                if (val == null || val.Equals(ToIpAddress(value)))
                 {
                     return true;
                 }
@@ -368,7 +382,7 @@ namespace Elronex.Library.Settings
                      (propertyInfo.PropertyType != typeof(IList<int>)) &&
                      (propertyInfo.PropertyType != typeof(IList<IPAddress>))) // if it is one of the lists, than there is no default value to handle
             {
-                if (val.ToString() == value)
+                if (Convert.ToString(val) == value)
                 {
                     return true;
                 }
@@ -427,7 +441,7 @@ namespace Elronex.Library.Settings
                     var names = Enum.GetNames(propertyInfo.PropertyType);
                     foreach (var name in names)
                     {
-                        if (name.Equals(value.Value, StringComparison.OrdinalIgnoreCase))
+                        if (value != null && name.Equals(value.Value, StringComparison.OrdinalIgnoreCase))
                         {
                             newValue = Enum.Parse(propertyInfo.PropertyType, name, true);
                             break;
@@ -627,6 +641,7 @@ namespace Elronex.Library.Settings
             {
                 lock (Lock)
                 {
+                    _loadFailed = false;
                     if (RefreshIntervalInSec > 0 && _lastReloadTime.AddSeconds(RefreshIntervalInSec) > DateTime.Now && _buffer != null)
                     {
                         Logger.Debug("Loading settings from buffered stream: {0}", fileName);
@@ -675,6 +690,7 @@ namespace Elronex.Library.Settings
             }
             catch(Exception ex)
             {
+                _loadFailed = true;
                 Logger.Fatal(ex, "Failed loading settings file {0}: {1}", fileName, ex.Message);
             }
 
@@ -737,6 +753,7 @@ namespace Elronex.Library.Settings
         private readonly string _fileName;
         private Stream _buffer;
         private DateTime _lastReloadTime = DateTime.MinValue;
+        private bool _loadFailed;
 
         private readonly string _xmlNodePath = DefaultXmlNodePath;
 
