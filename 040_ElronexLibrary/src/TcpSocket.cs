@@ -24,11 +24,11 @@ namespace Elronex.Library {
     }
 
     /// <summary>
-    /// The finalizer closes the socket, so an unreferenced TcpSocket can close a socket the owning
-    /// TcpClient still uses.
+    /// The finalizer leaves the socket open, so an unreferenced TcpSocket cannot close a socket the
+    /// owning TcpClient still uses.
     /// </summary>
     ~TcpSocket() {
-      Dispose();
+      _socket = null;
     }
 
     public bool Connected {
