@@ -158,7 +158,6 @@ namespace Elronex.Library
 
 			enumerable.ForEach(this.Add);
 
-			this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, enumerable));
 			this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
 			this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
 		}
@@ -182,7 +181,6 @@ namespace Elronex.Library
 
 			itemarray.ForEach(item => this.Remove(item));
 
-			this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, itemarray));
 			this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
 			this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
 		}
