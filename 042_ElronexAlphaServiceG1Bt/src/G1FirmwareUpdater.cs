@@ -707,6 +707,7 @@ namespace Elronex.AlphaService.G1.Bt
             private bool _cancelled;
             private bool _isStartingStep1;
             private bool _isStartingStep2;
+            private bool _startFailed;
             private Elronex.Logging.ILogger _logger;
             readonly int _resetTimeout;
 
@@ -760,12 +761,16 @@ namespace Elronex.AlphaService.G1.Bt
 
             /// <summary>
             /// A Bootloader that has been cancelled never starts the query app or the boot app.
-            /// Errors while starting are only logged.
+            /// Errors while starting are logged and end the current step as failed.
             /// </summary>
             private void StartUpdate(bool startBoot)
             {
                 if (_cancelled)
                 {
+                    if (!startBoot)
+                    {
+                        QueryCompleted(false);
+                    }
                     return;
                 }
                 try
@@ -790,6 +795,14 @@ namespace Elronex.AlphaService.G1.Bt
                 catch (Exception exc)
                 {
                     _logger.WriteLine(LoggingLevel.Error, "Failed to start boot app", exc);
+                    if (startBoot)
+                    {
+                        _startFailed = true;
+                    }
+                    else
+                    {
+                        QueryCompleted(false);
+                    }
                 }
             }
 
@@ -860,11 +873,20 @@ namespace Elronex.AlphaService.G1.Bt
             }
 
             /// <summary>
-            /// The overall status stays InProgress until the boot app completes. Results not listed
+            /// The overall status stays InProgress until the boot app completes, fails to start or
+            /// is cancelled before it starts. Results not listed
             /// in the switch also stay InProgress, which keeps the polling loop in step 2 running.
             /// </summary>
             private OperationStatus GetOverallStatus()
             {
+                if (_startFailed)
+                {
+                    return OperationStatus.OperationStatus_Failed;
+                }
+                if (_cancelled && !UpdateStarted)
+                {
+                    return OperationStatus.OperationStatus_Cancelled;
+                }
                 if (_bootApp?.Completed == true)
                 {
                     OperationStatus status = OperationStatus.OperationStatus_Inprogress;
@@ -881,6 +903,13 @@ namespace Elronex.AlphaService.G1.Bt
                             break;
                         case BootApp.BootResults.Error_Cancelled:
                             status = OperationStatus.OperationStatus_Cancelled;
+                            break;
+                        case BootApp.BootResults.Error_TimedOut:
+                            status = OperationStatus.OperationStatus_Failed;
+                            break;
+                        case BootApp.BootResults.Error_VerReject:
+                        case BootApp.BootResults.Error_MapRejection:
+                            status = OperationStatus.OperationStatus_Rejected;
                             break;
                     }
                     return status;
