@@ -154,8 +154,11 @@ namespace Elronex.AlphaControl.Application
                 }
                 if (previousItem == null)
                 {
-                    // we are on the first item, so call accept
-                    Accept(null);
+                    // we are on the first item, so quit the wizard
+                    if (EditShell != null)
+                    {
+                        EditShell.Cancel();
+                    }
                 }
                 else
                 {
