@@ -491,9 +491,9 @@ namespace Elronex.AlphaControl.Application.ViewModels
             if (this._bluetoothModuleDevice != null)
             {
                 var module = this._bluetoothModuleDevice;
-                // The field is cleared directly, not through the setter, so the Disconnected
-                // handler stays attached and the device list is left as it was.
-                this._bluetoothModuleDevice = null;
+                // Going through the setter unhooks the Disconnected handler and resets the
+                // selection and device list.
+                this.BluetoothModule = null;
                 module.Dispose();
             }
 
