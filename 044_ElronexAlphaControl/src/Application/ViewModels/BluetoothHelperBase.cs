@@ -287,7 +287,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
             if (_bluetoothModuleDevice != null)
             {
                 var device = _bluetoothModuleDevice;
-                _bluetoothModuleDevice = null;
+                BluetoothModule = null;
                 device.Dispose();
             }
 
