@@ -97,11 +97,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
                 Version firmwareVersion;
                 if (Version.TryParse(FirmwareVersionRelease, out firmwareVersion))
                 {
-                    // Only a strictly higher minor counts within the same major, so for the
-                    // constant "1.21" a firmware of 1.21 gives false, while 1.22 and 2.0 give
-                    // true. A release string that does not parse also gives false.
+                    // Within the same major the minor must be at least the minimum, so for the
+                    // constant "1.21" a firmware of 1.21, 1.22 or 2.0 gives true, while 1.20
+                    // gives false. A release string that does not parse also gives false.
                     return firmwareVersion.Major > MinSupportsNFPA2024ReleaseVersion.Major || 
-                        (firmwareVersion.Major == MinSupportsNFPA2024ReleaseVersion.Major && firmwareVersion.Minor > MinSupportsNFPA2024ReleaseVersion.Minor);
+                        (firmwareVersion.Major == MinSupportsNFPA2024ReleaseVersion.Major && firmwareVersion.Minor >= MinSupportsNFPA2024ReleaseVersion.Minor);
                 }
                 return false;
             }
@@ -490,6 +490,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.Cloud
                 HandleHubFirmwareUpdateErrorResponse();
                 HandleFirmwareUpdateDownloadingAndInstallingStates();
                 HubFirmwareVersionFromResponse(response);
+            }
+            else
+            {
+                // While an update was running, polling continues with the previous status.
+                HandleFirmwareUpdateDownloadingAndInstallingStates();
             }
             // If the hub was downloading or installing and no longer is, the Busy overlay raised
             // by the polling is hidden. Otherwise the Content overlay raised by
