@@ -173,19 +173,22 @@ namespace Elronex.AlphaControl.Application.ViewModels
 			{
 				DeleteRecord(ActiveRecord);
 				ActiveRecord = null;
+				DiscardChanges();
 				InitDataCollection(false);
 			}
 		}
 
 		public virtual void FirstRecord()
 		{
-			// Throws InvalidOperationException when the collection is empty.
-			ActiveRecord = ConvertToViewObject(DataCollection.First());
+			// Does nothing when the collection is empty.
+			if (DataCollection.Count > 0)
+				SelectedRecord = DataCollection.First();
 		}
 
 		public virtual void LastRecord()
 		{
-			ActiveRecord = ConvertToViewObject(DataCollection.Last());
+			if (DataCollection.Count > 0)
+				SelectedRecord = DataCollection.Last();
 		}
 
 		public void NextRecord()
@@ -194,7 +197,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
 			int selectedRecordIndex = GetIndexOfSelectedRecord() + 1;
 
 			if (selectedRecordIndex > -1 && selectedRecordIndex < DataCollection.Count)
-				ActiveRecord = ConvertToViewObject(DataCollection[selectedRecordIndex]);
+				SelectedRecord = DataCollection[selectedRecordIndex];
 		}
 
 		public virtual void OnActiveRecordChanged(TViewObject newActiveRecord)
@@ -223,7 +226,7 @@ namespace Elronex.AlphaControl.Application.ViewModels
 
 			// With no selection the index is -2 and nothing happens.
 			if (selectedRecordIndex >= 0)
-				ActiveRecord = ConvertToViewObject(DataCollection[selectedRecordIndex]);
+				SelectedRecord = DataCollection[selectedRecordIndex];
 		}
 
 		public IEnumerable<IResult> SaveRecord()
