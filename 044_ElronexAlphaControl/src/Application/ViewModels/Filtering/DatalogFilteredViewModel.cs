@@ -233,9 +233,18 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
                 Invoke.Async(() =>
                 {
                     ICollection<DatalogViewModel> logs = null;
-                    logs = fileExt == ".a2log" ?
+                    try
+                    {
+                        logs = fileExt == ".a2log" ?
                             ReadA2LogFile(exec.FileName).Cast<DatalogViewModel>().ToList() :
                             ReadFromLogFile(exec.FileName);
+                    }
+                    catch (Exception ex)
+                    {
+                        Coroutine.BeginExecute(
+                            new MessengerErrorRoutine(Resources.FileImportDatalog, ex.Message)
+                            .GetEnumerator());
+                    }
                     if (logs != null)
                     {
                         var total = 0;
