@@ -145,7 +145,6 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
             EditViewModel = null;
             ActiveRecord = default(TViewObject);
             SelectedRecord = default(TDatabaseObject);
-            _messenger.Unsubscribe(this);
         }
 
         /// <summary>
@@ -418,9 +417,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
                 InitDataCollection(false);
                 FilteredDataCollection.Clear();
 
-                var proxy = new FilterProxy(ConvertToViewObject(DataCollection.First()), true);
-                proxy.PropertyChanged += ProxyOnPropertyChanged;
-                FilteredDataCollection.Add(proxy);
+                var first = DataCollection.FirstOrDefault();
+                if (first != null)
+                {
+                    var proxy = new FilterProxy(ConvertToViewObject(first), true);
+                    proxy.PropertyChanged += ProxyOnPropertyChanged;
+                    FilteredDataCollection.Add(proxy);
+                }
 
                 CountTotalRecords = FilteredDataCollection.Count;
                 CountSelectedRecords = CountTotalRecords;
