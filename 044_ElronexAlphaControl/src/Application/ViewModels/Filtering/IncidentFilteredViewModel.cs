@@ -454,6 +454,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
 
         private bool ImportSingleIncident(string filename)
         {
+            try
+            {
             using (var stream = File.Open(filename, FileMode.Open))
             {
                 var binFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter
@@ -503,6 +505,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
                         }
                     }
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                Logger.Error("Import incident failed: {0}", ex.Message);
+                Coroutine.BeginExecute(new MessengerErrorRoutine(string.Format(Resources.FilterIncidentImportError, ex.Message)).GetEnumerator());
+                return false;
             }
 
             Coroutine.BeginExecute(new MessengerErrorRoutine(Resources.FilterIncidentInvalidFile).GetEnumerator());
