@@ -101,6 +101,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Reporting {
                 System.Action createReport = () => {
                     Thread.CurrentThread.CurrentUICulture = uiCulture;
 
+                    try {
                     var report = Activator.CreateInstance(SelectedReport.EncapsulatedReportType) as ElronexBaseReport;
 
                     var reportData = PrepareReportData(report, parentSource);
@@ -121,6 +122,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.Reporting {
                             ReportHelper.ShowPrintPreview(System.Windows.Application.Current.MainWindow, report);
                         }
                     });
+                    }
+                    catch (Exception ex) {
+                        Logger.Log(LogLevel.Error, ex.Message, ex);
+                        Coroutine.BeginExecute(new MessengerErrorRoutine(ex.Message).GetEnumerator());
+                    }
 
                     // This hide is published right after posting to the UI thread, so the overlay
                     // can disappear before the preview or save dialog opens.
