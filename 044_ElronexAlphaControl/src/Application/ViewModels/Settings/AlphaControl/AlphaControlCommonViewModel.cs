@@ -260,7 +260,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.AlphaControl
                 settings.PressureThresholdNfpaAlarm = Settings.PressureThresholdNfpaAlarm;
 
                 // The G1 settings are written only when the selection differs from the value
-                // loaded, so an untouched default is not rewritten.
+                // loaded or last saved, so an untouched default is not rewritten.
                 if (_selectedCylinderIndex != _selectedCylinderIndexOriginal)
                 {
                     var g1Settings = new G1Settings();
@@ -271,6 +271,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.AlphaControl
                     g1Settings.DefaultDataLogCylinderSizeAsGuid = _selectedCylinderIndex > 0 ? (System.Guid?)_cylinderSizes[_selectedCylinderIndex].Id : null;
 
                     ServiceLocator.Instance.Resolve<ISettings>().Write(g1Settings);
+                    _selectedCylinderIndexOriginal = _selectedCylinderIndex;
                 }
 
                 success = true;
