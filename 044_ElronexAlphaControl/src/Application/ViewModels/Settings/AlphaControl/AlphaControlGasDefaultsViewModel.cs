@@ -234,8 +234,8 @@ public class AlphaControlGasDefaultsViewModel : DataViewModelBase<AltairGasSetti
 
                             altairGasSettings.ForEach(item =>
                             {
-                                // Imported rows keep the IDs from the file. IsActive is not set
-                                // here.
+                                // Imported rows keep the IDs from the file and are marked
+                                // active.
                                 var model = new AltairGasSetting
                                 {
                                     ID = item.Guid,
@@ -247,7 +247,8 @@ public class AlphaControlGasDefaultsViewModel : DataViewModelBase<AltairGasSetti
                                     RangeMax = item.range_max,
                                     RangeMin = item.range_min,
                                     SensorName = item.sensor_name,
-                                    ShortName = item.short_name
+                                    ShortName = item.short_name,
+                                    IsActive = true
                                 };
                                 db.Insert(model);
                             });
