@@ -265,13 +265,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
                                                         RealTimeClock = _date.HasValue ? _date.Value : DateTime.MinValue
             };
             // Firmware holds "release.build", as produced by GetBaseStationFirmware.
-            var split = Firmware.Split('.');
+            var split = (Firmware ?? "0.0").Split('.');
             response.firmware_release = Int32.Parse(split[0]);
             response.firmware_build = Int32.Parse(split[1]);
             response.preferred_basestation_id = _baseStation ?? 0;
             response.radiomodule_serial_id = RadioModuleSerialNumber ?? 0;
             // RadioModuleFirmware uses the same "release.build" form.
-            split = RadioModuleFirmware.Split('.');
+            split = (RadioModuleFirmware ?? "0.0").Split('.');
             response.radiomodule_firmware_release = Int32.Parse(split[0]);
             response.radiomodule_firmware_build = Int32.Parse(split[1]);
             
