@@ -243,6 +243,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
                 HideOverlay();
             }
 
+            StopDeviceLocator();
+
             if (TagWriterDevice != null)
             {
                 TagWriterDevice.Dispose();
