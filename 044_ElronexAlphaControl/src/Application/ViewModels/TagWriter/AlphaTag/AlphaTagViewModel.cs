@@ -74,7 +74,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaTag
         }
 
         /// <summary>
-        /// The finalizer runs the same cleanup as Dispose without tracking that it already ran.
+        /// The finalizer runs the same cleanup as Dispose unless Dispose already ran.
         /// </summary>
         ~AlphaTagViewModel()
         {
@@ -188,10 +188,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaTag
         {
             Logger.Trace("Disposing ViewModel \"{0}\"", GetType().FullName);
             Dispose(true, ref _disposed);
+            GC.SuppressFinalize(this);
         }
 
         public virtual void Dispose(bool disposing, ref bool disposed)
         {
+            if (disposed) return;
+            disposed = true;
+            StopDeviceLocator();
             // Disposing through the property setter disposes the service a second time.
             if (TagWriterDevice != null)
             {
