@@ -210,7 +210,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag
         {
             // Advancing from the last step would index past the end of Items.
             var index = Items.IndexOf(ActiveItem);
-            if (index < Items.Count)
+            if (index < Items.Count - 1)
             {
                 ActiveItem = Items[index + 1];
             }
