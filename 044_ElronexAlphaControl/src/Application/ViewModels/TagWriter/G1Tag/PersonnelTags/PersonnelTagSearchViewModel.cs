@@ -219,7 +219,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.PersonnelT
                     {
                         // The result is an array copied into _allPersonnel, so later searches
                         // filter the in-memory list and never touch the database.
-                        if (args.Result is IEnumerable<G1Personnel> result)
+                        if (args.Error == null && args.Result is IEnumerable<G1Personnel> result)
                         {
                             var temp = SelectedRecord;
                             _allPersonnel.AddRange(result);
