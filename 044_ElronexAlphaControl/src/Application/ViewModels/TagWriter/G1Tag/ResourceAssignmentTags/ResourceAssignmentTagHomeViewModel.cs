@@ -50,7 +50,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ResourceAs
             {
               // A null result, such as when the load did not produce an array, leaves the list and
               // the empty-state flag unchanged.
-              var results = args.Result as IEnumerable<G1ResourceAssignment>;
+              var results = args.Error == null ? args.Result as IEnumerable<G1ResourceAssignment> : null;
               if (results != null)
               {
                 // The selection is remembered by ID and looked up again in the new collection, so
