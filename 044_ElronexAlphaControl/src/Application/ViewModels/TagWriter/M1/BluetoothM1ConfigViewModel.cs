@@ -218,7 +218,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
         {
             base.OnActivate();
 
-            // The manager is created on first activation only; later activations reuse the field.
+            // The manager is created on activation whenever the field is empty; deactivation clears it.
             if (_configManager == null)
             {
                 _configManager =
@@ -238,6 +238,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
 
             _bluetoothHelper.DisposeIncludingDeviceLocator(false);
             _configManager.SafeDispose();
+            _configManager = null;
         }
 
         /// <summary>
