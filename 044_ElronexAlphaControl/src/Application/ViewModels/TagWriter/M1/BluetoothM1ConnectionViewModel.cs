@@ -242,7 +242,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
             {
                 // An empty property name tells the bindings to refresh every property, so
                 // localized texts are read again.
-                NotifyOfPropertyChange(() => string.Empty);
+                NotifyOfPropertyChange(string.Empty);
             }
 
         }
