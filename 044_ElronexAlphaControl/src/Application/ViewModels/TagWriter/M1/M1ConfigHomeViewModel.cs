@@ -99,7 +99,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
                 {
                     lock (_syncLock)
                     {
-                        if (args.Result is IEnumerable<M1SystemConfig> configs)
+                        if (args.Error == null && args.Result is IEnumerable<M1SystemConfig> configs)
                         {
                             // The selection is kept across the reload by matching on ID, because
                             // the reloaded entities are new instances.
