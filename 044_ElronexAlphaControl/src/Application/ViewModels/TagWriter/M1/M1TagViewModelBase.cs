@@ -184,6 +184,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
             {
                 DeactivateItem(ActiveItem, true);
 
+                ActiveItem?.OnTagWriterStateChanged(_transponderInfo);
+
                 NotifyOfPropertyChange(() => CanGoBack);
                 NotifyOfPropertyChange(() => CanAdd);
                 NotifyOfPropertyChange(() => CanReset);
