@@ -111,7 +111,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.PersonnelTags
                             // The selection is restored by ID because reloaded entities are new
                             // instances and reference equality would not find the old one.
                             var temp = SelectedRecord;
-                            _allPersonnel.AddRange(result);
+                            lock (_lock)
+                            {
+                                _allPersonnel.AddRange(result);
+                            }
                             FilteredResults = new BindableCollection<M1PersonnelTag>(_allPersonnel);
                             NotifyOfPropertyChange(() => FilteredResults);
                             SelectedRecord = temp != null ? FilteredResults.FirstOrDefault(p => p.ID == temp.ID) : null;
@@ -240,7 +243,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.PersonnelTags
                             SelectedRecord = null;
                         }
 
-                        _allPersonnel.Remove(personnel);
+                        lock (_lock)
+                        {
+                            _allPersonnel.Remove(personnel);
+                        }
                         if (FilteredResults.Contains(personnel))
                         {
                             FilteredResults.Remove(personnel);
@@ -267,18 +273,27 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.PersonnelTags
         {
             // Matching is a case-insensitive substring test with the filter trimmed; for example,
             // "ann" matches "Joanna". A null name in a record would throw here.
-            return _allPersonnel.Where(person => person.FirefighterName.ToLower().Contains(firefighterNameText.Trim().ToLower())
-                && person.TeamName.ToLower().Contains(teamNameText.Trim().ToLower())).ToList();
+            lock (_lock)
+            {
+                return _allPersonnel.Where(person => person.FirefighterName.ToLower().Contains(firefighterNameText.Trim().ToLower())
+                    && person.TeamName.ToLower().Contains(teamNameText.Trim().ToLower())).ToList();
+            }
         }
 
         private IEnumerable<M1PersonnelTag> FindMatchesFromFirefighterName(string firefighterNameText)
         {
-            return _allPersonnel.Where(person => person.FirefighterName.ToLower().Contains(firefighterNameText.Trim().ToLower())).ToList();
+            lock (_lock)
+            {
+                return _allPersonnel.Where(person => person.FirefighterName.ToLower().Contains(firefighterNameText.Trim().ToLower())).ToList();
+            }
         }
 
         private IEnumerable<M1PersonnelTag> FindMatchesFromTeamName(string teamNameText)
         {
-            return _allPersonnel.Where(person => person.TeamName.ToLower().Contains(teamNameText.Trim().ToLower())).ToList();
+            lock (_lock)
+            {
+                return _allPersonnel.Where(person => person.TeamName.ToLower().Contains(teamNameText.Trim().ToLower())).ToList();
+            }
         }
 
         public override M1TagConfigurationWriteRequest TagForWriting
