@@ -403,6 +403,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Sls
         {
             Logger.Trace("Disposing ViewModel \"{0}\"", GetType().FullName);
             Dispose(true, ref _disposed);
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
@@ -431,6 +432,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Sls
                 HideOverlay();
             }
 
+            StopDeviceLocator();
+
             // Assigning null goes through the setter, which unhooks events, disposes the device
             // and rebuilds the sub view models.
             if (TagWriterDevice != null)
@@ -456,6 +459,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Sls
             // This is reached from both Dispose and the finalizer. On the finalizer path,
             // disposing is false but the managed members are still cleared.
             _principal = null;
+            disposed = true;
         }
 
         /// <summary>
@@ -892,7 +896,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Sls
 
                         // The reply's exact type must equal the expected response type. A subtype
                         // would not match and would fall through to the unknown-response dialog.
-                        if (_messageDictionary.TryGetValue(_lastMessageSent, out messageHandler)
+                        if (_lastMessageSent != null
+                            && _messageDictionary.TryGetValue(_lastMessageSent, out messageHandler)
                             && messageHandler.ResponseMessageType == result.GetType())
                         {
                             _lastMessageSent = null;
@@ -1016,9 +1021,15 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Sls
                                 new ShellSetActiveItem(new SlsViewModelFactory().GetViewModel(_deviceLocatorFactory)));
                             }, new IncidentReportFactory(), null);
                             // The device moves to the log screen. The field is cleared directly,
-                            // not through the setter, so the device is neither disposed nor
-                            // unhooked here and this screen keeps its event handlers on it.
+                            // not through the setter, so the device is not disposed here; only
+                            // this screen's event handlers are removed from it.
                             vm.TagWriterDevice = TagWriterDevice;
+                            if (_tagWriterDevice != null)
+                            {
+                                _tagWriterDevice.Disconnected -= OnDisconnected;
+                                _tagWriterDevice.DeviceError -= OnDeviceError;
+                                _tagWriterDevice.InstrumentSearchResponse -= OnInstrumentSearchResponse;
+                            }
                             _tagWriterDevice = null;
 
                             _messenger.Publish(new ShellSetActiveItem(vm));
