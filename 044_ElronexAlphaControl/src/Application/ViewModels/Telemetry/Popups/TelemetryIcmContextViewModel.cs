@@ -565,6 +565,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 return;
             }
 
+            // The status buttons are enabled by the CanSet properties, which do not check for
+            // replay, so a replay is refused here.
+            if (_telemetryService is ITelemetryReplay)
+            {
+                Close();
+                return;
+            }
+
             var virtualIcm = CurrentIcm as IVirtualIcm;
             if (virtualIcm != null)
             {
