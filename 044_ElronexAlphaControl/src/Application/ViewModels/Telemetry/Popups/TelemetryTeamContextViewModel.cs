@@ -443,10 +443,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 IEnumerable<IIcm> icmsOfTeam = team == null ? _telemetryService.IcmsWithoutTeam : AffectedIcms(team);
 
                 // This filter must select the same ICMs that CanStopManualPressureCalculation
-                // counts; for scouts it checks StartBreathingRecognizedAt, but for virtual ICMs
-                // CanStop checks StartedAt, so a virtual ICM counted by CanStop is stopped here
-                // only if StartBreathingRecognizedAt is also set.
-                icmsOfTeam.Where(icm => (icm is IVirtualIcm || (icm is IAlphaScout && ((IAlphaScout)icm).IsCompanionWithManuallyAttachedCylinder)) && icm.StartBreathingRecognizedAt.HasValue).ForEach(icm => icm.StopBreathing());
+                // counts; for scouts it checks StartBreathingRecognizedAt, and for virtual ICMs
+                // it checks StartedAt, as CanStop does.
+                icmsOfTeam.Where(icm => (icm is IVirtualIcm && ((IVirtualIcm)icm).StartedAt.HasValue) || (icm is IAlphaScout && ((IAlphaScout)icm).IsCompanionWithManuallyAttachedCylinder && icm.StartBreathingRecognizedAt.HasValue)).ForEach(icm => icm.StopBreathing());
             }
             Close();
         }
