@@ -10,12 +10,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         public Guid Id { get; set; }
 
         /// <summary>
-        /// Name must be assigned before it is read, because the getter trims the stored value.
+        /// Name may be read before it is assigned; the getter trims the stored value when there is one.
         /// Bindings see the trimmed text, while change detection compares the raw value.
         /// </summary>
         public string Name
         {
-            get { return _name.Trim(); }
+            get { return _name == null ? null : _name.Trim(); }
             set
             {
                 // Notification fires only on a real change, so assigning an equal value raises no
