@@ -246,7 +246,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                 }
                 // The item is removed before Invalidate, so the confirmed alarm disappears even
                 // while it is still in the shared collection.
-                _notificationItems.Remove(_notificationItems.First(item => item.Notification.Id == alarm.Notification.Id));
+                NotificationItem confirmedItem = _notificationItems.FirstOrDefault(item => item.Notification.Id == alarm.Notification.Id);
+                if (confirmedItem != null) _notificationItems.Remove(confirmedItem);
                 Invalidate();
             }
         }
