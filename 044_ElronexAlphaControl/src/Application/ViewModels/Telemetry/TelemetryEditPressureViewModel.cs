@@ -73,12 +73,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         }
 
         /// <summary>
-        /// The caller must make sure CurrentPressure has a value, because it is dereferenced here.
+        /// An empty CurrentPressure is returned as null.
         /// The result is rounded again in the target scale.
         /// </summary>
         public void GetData(out int? currentPressure, PressureScale pressureScale)
         {
-            currentPressure = (int)Math.Round(Pressure.From(pressureUnits, CurrentPressure.Value).To(pressureScale));
+            currentPressure = CurrentPressure.HasValue
+                ? (int?)(int)Math.Round(Pressure.From(pressureUnits, CurrentPressure.Value).To(pressureScale))
+                : null;
         }
 
         #region IDataErrorInfo
