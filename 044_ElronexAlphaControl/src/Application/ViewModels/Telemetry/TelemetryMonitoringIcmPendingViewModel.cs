@@ -273,7 +273,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             {
                 var getItem = _items.FirstOrDefault(item => item.Id == icm.Id);
                 if (getItem != null)
+                {
                     _items.Remove(getItem);
+                    // A disposed tile can no longer be read, so a context popup showing it closes.
+                    if (_contextViewModel.Icm == getItem) _contextViewModel.Close();
+                    getItem.Dispose();
+                }
                 return;
             }
 
