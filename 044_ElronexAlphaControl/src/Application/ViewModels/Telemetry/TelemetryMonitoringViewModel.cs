@@ -585,7 +585,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         args.OldItems.Cast<ITeam>().ForEach(team =>
                                             {
                                               var item = this._items.FirstOrDefault(it => it.Id == team.Id);
-                                              if (item != null) this._items.Remove(item);
+                                              if (item != null)
+                                              {
+                                                this._items.Remove(item);
+                                                // A disposed tile can no longer be read, so a context popup showing it closes.
+                                                if (this._contextViewModel.Team == item) this._contextViewModel.Close();
+                                                item.Dispose();
+                                              }
                                             });
       }
       this.ValidateUnassignedItems();
@@ -719,7 +725,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
       else
       {
         if (!this._telemetryService.IcmsWithoutTeam.Any())
+        {
           this._items.Remove(unassignedItem);
+          ((ITelemetryMonitoringItemViewModel)unassignedItem).Dispose();
+        }
       }
     }
 
