@@ -208,6 +208,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             {
                 foreach (var icm in saveIcms)
                 {
+                    if (string.IsNullOrWhiteSpace(icm.FirefighterName)) continue;
                     // Names are trimmed and compared case-insensitively, so stored suggestions
                     // stay free of case and whitespace duplicates.
                     if (!FirefighterNames.Any(ffn => icm.FirefighterName.Trim().Equals(ffn, StringComparison.OrdinalIgnoreCase)))
@@ -662,11 +663,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                 Coroutine.BeginExecute(SetFocusRoutine.ByProperty(() => FirefighterName).GetEnumerator(), new ActionExecutionContext { View = (DependencyObject)this.GetView() }, null);
             }
             
-            // A new entry gets a fresh unique name and the first cylinder type each time it is
-            // activated. The name is regenerated because the ICM list may have changed since
-            // construction.
+            // A new entry gets a fresh unique name, the first cylinder type and no added devices
+            // each time it is activated. The name is regenerated because the ICM list may have
+            // changed since construction.
             if (_currentIcm == null)
             {
+                _additionalDevices.Clear();
                 FirefighterName = GetNewUniquePersonName();
                 if (CylinderTypes.Any())
                     SelectedCylinderType = CylinderTypes[0];
@@ -689,7 +691,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             if (_currentIcm != null)
             {
                 // Leaving the screen drops the edited ICM, so the next activation starts as a new
-                // entry. The device selection is not cleared in this case.
+                // entry, which also clears the device selection.
                 SetData(null, null, null);
             }
         }
