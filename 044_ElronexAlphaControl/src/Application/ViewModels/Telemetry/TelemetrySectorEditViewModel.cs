@@ -152,14 +152,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 
         public void NavigateKeyNext()
         {
-            // When Accept is possible, Enter accepts; Next is then checked as well, so both can
-            // fire on one key press.
+            // When Accept is possible, Enter accepts; otherwise Next is checked, so only one
+            // fires on one key press.
             if (CanNavigateAccept)
             {
                 NavigateAccept();
             }
-
-            if (CanNavigateNext)
+            else if (CanNavigateNext)
             {
                 NavigateNext();
             }
@@ -200,7 +199,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             // When editing, the sector itself is left out, so keeping its own name is not reported
             // as a duplicate. The comparison ignores case.
             if (!(IsEditingExistingData ? _telemetryService.Sectors.Except(new[] {_currentSector}).ToList() : _telemetryService.Sectors.ToList()).Any(
-                sector => sector.Name.Equals(sectorName, StringComparison.OrdinalIgnoreCase)))
+                sector => string.Equals(sector.Name, sectorName, StringComparison.OrdinalIgnoreCase)))
             {
                 return null;
             }
