@@ -232,8 +232,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 
         protected override void TelemetryServiceOnBaseStationIcmsChanged(IBaseStation sender, NotifyCollectionChangedEventArgs args)
         {
-            // Raised before the list changes, so the value bound to the view can lag by one change
-            // until the next event.
+            // Raised again after the list changes, so the value bound to the view stays current.
             NotifyOfPropertyChange(() => CanShowStartupInfo);
 
             // Add and Remove read NewItems and OldItems without a null check, so callers must
@@ -261,6 +260,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                     }
                 });
 
+                NotifyOfPropertyChange(() => CanShowStartupInfo);
+
                 // Returning here keeps an Add from falling into the Remove branch and its
                 // empty-bin check.
                 return;
@@ -276,6 +277,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                         _items.Remove(existingItem);
                     }
                 });
+                NotifyOfPropertyChange(() => CanShowStartupInfo);
 
                 if (!_telemetryService.IcmsWithoutTeam.Any())
                 {
