@@ -146,8 +146,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             {
                 var icm = viewModel.GetData();
                 NewIcms.Add(icm);
-                // CurrentTeam must be set here, or this line throws.
-                Items.FirstOfTypeOrNull<ITelemetryTeamEditMembersViewModel>().AddAdditionalIcm(icm, CurrentTeam.Name);
+                // A new team is not created yet, so its new persons are listed without a team name.
+                Items.FirstOfTypeOrNull<ITelemetryTeamEditMembersViewModel>().AddAdditionalIcm(icm, CurrentTeam?.Name);
             }
             Back(null);
         }
@@ -157,11 +157,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             var personViewModel = item as ITelemetryPersonEditViewModel;
             if (personViewModel != null)
             {
-                // The person editor requires a current team; the team's name is added to its
-                // choices if it is not already there, so the selection stays valid.
-                var teamName = CurrentTeam.Name;
-                if (!personViewModel.TeamNames.Contains(teamName)) personViewModel.TeamNames.Add(teamName);
-                personViewModel.TeamName = CurrentTeam.Name;
+                // A current team's name is added to the person editor's choices if it is not
+                // already there, so the selection stays valid; a new team is not created yet.
+                var teamName = CurrentTeam?.Name;
+                if (teamName != null && !personViewModel.TeamNames.Contains(teamName)) personViewModel.TeamNames.Add(teamName);
+                personViewModel.TeamName = teamName;
                 personViewModel.NotifyOfPropertyChange(() => personViewModel.TeamName);
             }
             else
