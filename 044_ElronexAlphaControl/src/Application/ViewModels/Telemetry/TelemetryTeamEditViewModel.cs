@@ -289,13 +289,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         }
 
         /// <summary>
-        /// Accept runs first when it is allowed; Next is then checked and can also run in the same
-        /// call.
+        /// Accept runs first when it is allowed; otherwise Next is checked and run when allowed.
         /// </summary>
         public void NavigateKeyNext()
         {
             if (CanNavigateAccept) NavigateAccept();
-            if (CanNavigateNext) NavigateNext();
+            else if (CanNavigateNext) NavigateNext();
         }
 
         /// <summary>
