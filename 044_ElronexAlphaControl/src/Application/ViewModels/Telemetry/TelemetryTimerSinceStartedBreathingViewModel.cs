@@ -70,7 +70,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 
             if (!StartedBreathingAt.HasValue)
             {
-                Time = null;
+                if (Time != null)
+                {
+                    Time = null;
+                    NotifyOfPropertyChange(() => Time);
+                    NotifyOfPropertyChange(() => CanShowValues);
+                }
+                return;
             }
 
             try
@@ -87,8 +93,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                 }
 
                 // Notifies only when the seconds component changes, which limits redraws to about
-                // one per second. When StartedBreathingAt is null, Time is already null here and
-                // the method returns early.
+                // one per second.
                 if (Time == null || newTime.Value.Seconds == Time.Value.Seconds)
                 {
                     return;
