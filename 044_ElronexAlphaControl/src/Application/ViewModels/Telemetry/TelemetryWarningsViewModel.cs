@@ -387,9 +387,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
             var sectorOfTeamToSend =
                 _telemetryService.Sectors.FirstOrDefault(sector => sector.Teams.Contains(teamToSend.Id));
 
-            // The team moves only when it is currently in a sector. If the notification's team is
-            // in no sector, sectorOfNotification is null at this point.
-            if (sectorOfNotification != sectorOfTeamToSend && sectorOfTeamToSend != null)
+            // The team moves into the sector of the notification's team only when both teams are
+            // in a sector and the sectors differ.
+            if (sectorOfNotification != sectorOfTeamToSend && sectorOfTeamToSend != null && sectorOfNotification != null)
             {
                 sectorOfTeamToSend.RemoveTeam(teamToSend);
                 sectorOfNotification.AddTeam(teamToSend);
