@@ -17,10 +17,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
     public class TelemetryMonitoringItemAltairSubViewModel: ViewModelBase, ITelemetryMonitoringItemSubViewModelBase<ITelemetryMonitoringIcmDataProvider>
     {
         /// <summary>
-        /// Rebuilt from scratch on every update, so rows have no identity across updates; a plain
-        /// list, so the view relies on the SensorValues change notification to see new rows.
+        /// Rebuilt from scratch on every update, so rows have no identity across updates; an
+        /// observable collection, so the view sees rows as they are cleared and added.
         /// </summary>
-        private readonly IList<AltairSensorValues> _sensorValues = new List<AltairSensorValues>();
+        private readonly IList<AltairSensorValues> _sensorValues = new BindableCollection<AltairSensorValues>();
         private readonly IObservableCollection<AltairDeviceAlarm> _deviceAlarms=new BindableCollection<AltairDeviceAlarm>();
         private readonly IObservableCollection<AltairDeviceState> _deviceStates=new BindableCollection<AltairDeviceState>();
 
