@@ -102,11 +102,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
         /// </summary>
         ~TelemetryMonitoringItemConductorViewModelBase()
         {
-            // The finalizer passes the current flag, so a tile already disposed only releases its
-            // init values again.
+            // The finalizer passes disposing as false, so it releases no managed objects.
             Logger.Trace("Finishing ViewModel \"{0}\"", GetType().FullName);
 
-            // Dispose in case handlers were not removed.
             Dispose(false, _disposed);
         }
 
@@ -173,7 +171,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
         {
             // The disposed flag guards detaching and provider disposal, which would fail on a
             // second run once DataProvider is null.
-            if (!disposed)
+            if (disposing && !disposed)
             {
                 // Handlers are removed first so no service event reaches an item or a provider
                 // that is being torn down.
@@ -191,8 +189,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
                 DataProvider = default(T);
             }
 
-            // Init values are released on every call, even when already disposed.
-            TypeExtensions.SafeDispose(ref _initValues);
+            // Init values are released on every explicit call, even when already disposed.
+            if (disposing)
+                TypeExtensions.SafeDispose(ref _initValues);
 
             // Set last so a second call, including the finalizer, skips the steps above.
             _disposed = true;
@@ -382,13 +381,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
             // dropped before testing membership.
             if (e.PropertyName == nameof(IAlphaScout.LogonState))
             {
-                // Reading Items after this rebuilds the list, so the sender is checked against the
-                // fresh filter result.
+                // Reading Items after this rebuilds the list, so the sender is checked against both
+                // the previous and the fresh filter result.
+                var wasMember = DataProvider.Items.Contains(sender);
                 DataProvider.Invalidate();
-                if (DataProvider.Items.Contains(sender))
+                if (wasMember || DataProvider.Items.Contains(sender))
                 {
-                    // A sender that has just left the list is not found, so its removal does not
-                    // refresh this tile.
+                    // A sender that has just left the list was found before, so its removal
+                    // refreshes this tile.
                     Invalidate();
                 }
             }
