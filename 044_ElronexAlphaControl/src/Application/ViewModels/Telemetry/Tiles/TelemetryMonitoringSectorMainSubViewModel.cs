@@ -253,11 +253,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles
 
         private void TelemetryServiceOnNodeChanged(ITelemetryNode sender, System.ComponentModel.PropertyChangedEventArgs args)
 	    {
-            // Only node State changes are handled here, and this just raises the change
-            // notification without rescanning the nodes.
+            // Only node State changes are handled here; they rescan the nodes, which also raises
+            // the change notification.
             if (args.PropertyName == NameOf<ITelemetryNode>.Property(p => p.State))
             {
-                NotifyOfPropertyChange(() => WatchedBy);
+                SetSupervisorInfo();
             }
 	    }
 
