@@ -100,8 +100,9 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             catch (Exception ex)
             {
                 Logger.Error("Exception while decoding M1 memory log: {0}", ex.Message);
+                return false;
             }
-            // True is returned even when decoding threw; only a failed PrepareLog returns false.
+            // True is returned only when PrepareLog and decoding both succeeded.
             return true;
         }
 
@@ -536,16 +537,18 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             // The memory is written circularly; invalid entries mark the unwritten gap. Entries
             // after the last invalid one are the oldest, entries before the first invalid one the
             // newest, so the tail is placed before the head. If the log holds no invalid entry,
-            // First throws and the catch in ProcessLog logs it, leaving no sessions.
+            // First throws and ProcessLog logs it and returns false.
             var firstErrorEntry = logData.IndexOf(logData.First(x => x is M1LogInvalidEntry)) - 1;
             var lastErrorEntry = logData.IndexOf(logData.Last(x => x is M1LogInvalidEntry)) + 1;
             logDataNewSorted.AddRange(logData.GetRange(lastErrorEntry, logData.Count - lastErrorEntry));
             logDataNewSorted.AddRange(logData.GetRange(0, firstErrorEntry + 1));
 
             // Records before the first session start belong to a session whose start was
-            // overwritten by the wrap, so they are dropped. With no session start at all, First
-            // throws.
-            var firstSessionIndex = logDataNewSorted.IndexOf(logDataNewSorted.First(x => x is M1LogSessionStartEntry));
+            // overwritten by the wrap, so they are dropped. With no session start at all, the log
+            // holds no sessions.
+            var firstSession = logDataNewSorted.FirstOrDefault(x => x is M1LogSessionStartEntry);
+            if (firstSession == null) return new List<M1Session>();
+            var firstSessionIndex = logDataNewSorted.IndexOf(firstSession);
             logDataNewSorted = logDataNewSorted.GetRange(firstSessionIndex, logDataNewSorted.Count - firstSessionIndex);
 
             var sessionList = new List<M1Session>();
