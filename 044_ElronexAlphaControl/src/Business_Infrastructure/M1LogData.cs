@@ -375,7 +375,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
         protected M1LogFailureEntry(byte[] chunk, ushort sessionEntryNumber, DateTime timeStamp, M1LogEntryType type)
             : base(chunk, sessionEntryNumber, timeStamp, type)
         {
-            _states = System.Convert.ToSByte(chunk[7]);
+            _states = unchecked((sbyte)chunk[7]);
             FailureCode = BitConverter.ToUInt32(chunk, 8);
             FailureParam = BitConverter.ToUInt32(chunk, 12);
         }
