@@ -109,7 +109,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
 
 		private void ProcessErrorEntry(SlsLogEntry log, DatalogViewModel data, DateTime time)
 		{
-			if (log is SlsLogErrorEntry errorEntry)
+			if (log is SlsLogErrorEntry errorEntry && !(log is SlsLogWarningEntry))
 			{
 				SetEvent(data.ErrorAlarm, new TimeValue(DatalogViewModel.AlarmTypes.ErrorAlarm, time)
 				{
