@@ -145,8 +145,8 @@ namespace Elronex.AlphaControl.Controls
             // thickness taken off so the pen fits. For example, 200x100 with a stroke of 10 gives
             // 90x90.
             var size = new Size(Math.Min(containerSize.Width, containerSize.Height), Math.Min(containerSize.Width, containerSize.Height));
-            size.Width -= this.StrokeThickness;
-            size.Height -= this.StrokeThickness;
+            size.Width = Math.Max(0.0, size.Width - this.StrokeThickness);
+            size.Height = Math.Max(0.0, size.Height - this.StrokeThickness);
 
             return size;
         }
