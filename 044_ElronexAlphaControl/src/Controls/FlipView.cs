@@ -103,7 +103,7 @@ namespace Elronex.AlphaControl.Controls
         /// </summary>
         public void Next(bool rotate)
         {
-            if (!ContainsMultipleItems())
+            if (!ContainsMultipleItems() || _transitionContainer != null)
                 return;
             // Prepares and starts a full slide at once, with no drag.
             PrepareSwiping(SwipeDirection.RightToLeft);
@@ -112,7 +112,7 @@ namespace Elronex.AlphaControl.Controls
 
         public void Prior(bool rotate)
         {
-            if (!ContainsMultipleItems())
+            if (!ContainsMultipleItems() || _transitionContainer != null)
                 return;
             PrepareSwiping(SwipeDirection.LeftToRight);
             StartTransition(false);
@@ -154,11 +154,11 @@ namespace Elronex.AlphaControl.Controls
                 e.Handled = true;
                 var position = e.GetPosition(this);
                 var oldPosition = _stylusMovePosition.HasValue ? _stylusMovePosition.Value.X : _startPosition.Value.X;
-                // The flick end is pushed 1000 units further in the flick's direction and stored
+                // A point 1000 units behind the flick end, against the flick's direction, is stored
                 // as the only tracked sample, so DetectSwipeGesture sees a movement of at least
-                // SwipeDeltaDistance and reports that direction.
+                // SwipeDeltaDistance and reports the flick's direction.
                 var virtualPosition =
-                    position.X < oldPosition ? new Point(position.X - 1000, 0) : new Point(position.X + 1000, 0);
+                    position.X < oldPosition ? new Point(position.X + 1000, 0) : new Point(position.X - 1000, 0);
                 _stylusDownPosition = null;
                 _stylusMovePosition = null;
                 _mousePositionTrack.Clear();
@@ -467,10 +467,10 @@ namespace Elronex.AlphaControl.Controls
         private object GetPriorElement()
         {
             var itemsSource = ItemsSource.OfType<object>().ToList();
-            // Wraps around: before the first item comes the last. Items are compared by reference,
+            // Wraps around: before the first item comes the last. Items are compared with Equals,
             // so a SelectedItem absent from the list makes IndexOf return -1 and the lookup below
             // fail.
-            if (itemsSource.First() == SelectedItem)
+            if (object.Equals(itemsSource.First(), SelectedItem))
                 return itemsSource.Last();
             return itemsSource[itemsSource.IndexOf(SelectedItem) - 1];
         }
@@ -479,7 +479,7 @@ namespace Elronex.AlphaControl.Controls
         {
             var itemsSource = ItemsSource.OfType<object>().ToList();
             // Wraps around: after the last item comes the first.
-            if (itemsSource.Last() == SelectedItem)
+            if (object.Equals(itemsSource.Last(), SelectedItem))
                 return itemsSource.First();
             return itemsSource[itemsSource.IndexOf(SelectedItem) + 1];
         }
