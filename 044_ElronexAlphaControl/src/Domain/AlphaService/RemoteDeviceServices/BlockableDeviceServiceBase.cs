@@ -82,9 +82,8 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                     return DeviceState.Disconnected;
                 }
 
-                // _timer is set in the constructor, so this reports Working whenever the timer
-                // exists, not only while a request is pending.
-                return _timer != null ? DeviceState.Working : DeviceState.Idle;
+                // Working only while a timeout wait is running, that is while a request is pending.
+                return _timer != null && _timer.Enabled ? DeviceState.Working : DeviceState.Idle;
             }
         }
 
