@@ -451,18 +451,23 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                                 }
                                 else
                                 {
-                                    // A chunk is not resent. A non-passed status still counts the
-                                    // bytes as sent, and the fourth non-passed reply in a row
+                                    // A non-passed status rewinds the stream so the chunk is
+                                    // resent, and the fourth non-passed reply in a row
                                     // throws into Send, which calls this callback again with the
                                     // error.
-                                    if(response.status.AsOperationStatus() != OperationStatus.Passed 
-                                        && tryNumber++ > 2)
+                                    if(response.status.AsOperationStatus() != OperationStatus.Passed)
                                     {
-                                        throw new Exception("Too many retries for file part");
+                                        if (tryNumber++ > 2)
+                                        {
+                                            throw new Exception("Too many retries for file part");
+                                        }
+                                        fileStream.Seek(-bytesRead, SeekOrigin.Current);
                                     }
-
-                                    tryNumber = 0;
-                                    amountTransferred += bytesRead;
+                                    else
+                                    {
+                                        tryNumber = 0;
+                                        amountTransferred += bytesRead;
+                                    }
                                 }
                                 _sendNextFileChunkResetEvent.Set();
                             });
