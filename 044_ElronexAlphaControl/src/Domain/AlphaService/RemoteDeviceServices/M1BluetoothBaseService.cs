@@ -53,12 +53,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
 
             // Armed before sending; each response that follows rearms it, so the timeout measures
             // the gap between messages.
-            AsyncWaitForTimeout(
-                () =>
-                {
-                    download.DownloadFailed(OperationStatus.TimedOut);
-                    _downloads.Remove(download);
-                });
+            ArmTimeout();
             ServiceBus
                 .Message
                 .To(RemoteDeviceNode)
@@ -94,47 +89,55 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
 
         protected void HandleLogInfoResponse(IMessageArgs args, M1BluetoothLogInfoResponse response)
         {
-            // Cancelled even when the requestId is unknown.
-            CancelWaitForTimeout();
+            // Left running when the requestId is unknown.
             var download = FindDownload(response.requestId);
             if (download != null)
             {
+                CancelWaitForTimeout();
                 download.LogInfoResponse = response;
 
-                AsyncWaitForTimeout(
-                    () =>
-                    {
-                        download.DownloadFailed(OperationStatus.TimedOut);
-                        _downloads.Remove(download);
-                    });
+                ArmTimeout();
             }
         }
 
         protected void HandleLogDataResponse(IMessageArgs args, M1BluetoothLogDataResponse response)
         {
-            CancelWaitForTimeout();
             var download = FindDownload(response.requestId);
             if (download != null)
             {
+                CancelWaitForTimeout();
                 download.AddBlock(response);
-                AsyncWaitForTimeout(
-                    () =>
-                    {
-                        download.DownloadFailed(OperationStatus.TimedOut);
-                        _downloads.Remove(download);
-                    });
+                ArmTimeout();
             }
         }
 
         protected void HandleCompletedResponse(IMessageArgs args, M1BluetoothLogCompleted response)
         {
-            CancelWaitForTimeout();
             var download = FindDownload(response.requestId);
             if (download != null)
             {
+                CancelWaitForTimeout();
                 download.Completed(response);
                 _downloads.Remove(download);
+                if (_downloads.Count > 0)
+                {
+                    ArmTimeout();
+                }
             }
+        }
+
+        private void ArmTimeout()
+        {
+            CancelWaitForTimeout();
+            AsyncWaitForTimeout(
+                () =>
+                {
+                    foreach (var pending in _downloads.ToList())
+                    {
+                        pending.DownloadFailed(OperationStatus.TimedOut);
+                    }
+                    _downloads.Clear();
+                });
         }
 
         private LogDownload FindDownload(byte[] guidBytes)
