@@ -531,7 +531,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                     long sentSoFar = 0;
                     foreach (var t in _transfers)
                     {
-                        using (var stream = new System.IO.FileStream(t.Item5, FileMode.Open))
+                        using (var stream = new System.IO.FileStream(t.Item5, FileMode.Open, FileAccess.Read))
                         {
                             int amountTransferred = 0;
                             int tryNumber = 0;
@@ -573,7 +573,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                                             {
                                                 if (response.status.AsOperationStatus() != OperationStatus.Passed)
                                                 {
-                                                    // A failed status is tolerated up to three times in
+                                                    // A failed status is retried up to three times in
                                                     // a row. On the fourth, the throw reaches Send's
                                                     // catch, which calls this callback again with the
                                                     // error.
@@ -581,13 +581,15 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
                                                     {
                                                         throw new Exception("Too many retries for file part");
                                                     }
-                                                }
 
-                                                // The chunk is still counted as sent after a
-                                                // tolerated failure, because nothing rereads or
-                                                // resends it.
-                                                tryNumber = 0;
-                                                amountTransferred += count;
+                                                    // The chunk is reread and resent on the next pass.
+                                                    stream.Position -= count;
+                                                }
+                                                else
+                                                {
+                                                    tryNumber = 0;
+                                                    amountTransferred += count;
+                                                }
                                             }
 
                                             _sendNextFileChunkResetEvent.Set();
