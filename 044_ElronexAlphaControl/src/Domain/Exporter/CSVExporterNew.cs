@@ -114,6 +114,16 @@ namespace Elronex.AlphaControl.Domain.Exporter
 
 			// Get the used sensors
 			var distinctTypes = DistinctTypes(_databases[0]);
+			foreach (var database in _databases.Skip(1))
+			{
+				foreach (var type in DistinctTypes(database).Keys)
+				{
+					if (!distinctTypes.ContainsKey(type))
+					{
+						distinctTypes.Add(type, distinctTypes.Count + 1);
+					}
+				}
+			}
 
 			// Add the headers
 			var header = TypeListToHeader(distinctTypes);
