@@ -276,6 +276,10 @@ namespace Elronex.AlphaControl.Domain.Mapper
     /// </summary>
     public void Invalidate()
     {
+      _displayUserName = null;
+      _displayTimerType = null;
+      _pressureThresholdCompliance = null;
+      _pressureThresholdNfpaAlarm = null;
       _temperatureScale = null;
       _pressureScale = null;
       _pressureDropPerMinute = null;
