@@ -96,8 +96,14 @@ namespace Elronex.AlphaControl.Domain.Models
             public static string GetDescriptionValue(T value)
             {
                 // GetField returns null for a value that is not a defined member, such as site 4
-                // or component 0, and the next call then throws.
-                object[] attributes = value.GetType().GetField(value.ToString()).GetCustomAttributes(typeof(DescriptionAttribute), false) as DescriptionAttribute[];
+                // or component 0, which gives empty text.
+                var field = value.GetType().GetField(value.ToString());
+                if (field == null)
+                {
+                    return string.Empty;
+                }
+
+                object[] attributes = field.GetCustomAttributes(typeof(DescriptionAttribute), false) as DescriptionAttribute[];
 
                 if (attributes == null)
                 {
