@@ -113,9 +113,9 @@ namespace Elronex.AlphaControl.Domain.Models
         {
             get
             {
-                // Any() counts readings without a value, so when all values are null, Max runs on
-                // an empty sequence and throws.
-                if (!Temperature.Any())
+                // Only readings with a value count, so when all values are null, 0 is returned
+                // instead of running Max on an empty sequence.
+                if (!Temperature.Any(x => x.Value.HasValue))
                 {
                     return 0;
                 }
