@@ -284,6 +284,7 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
                 {
                     _screenContent = value;
                     NotifyOfPropertyChange(() => ScreenContent);
+                    NotifyOfPropertyChange(() => ScreenContentForDisplay);
                 }
             }
         }
@@ -627,7 +628,7 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
             // The same HUD filter is passed in both cases, so loaded modes follow the compliance
             // rules for this instance.
             HudDisplayMode = config.HasHudDisplayMode ? new G1HudDisplayModeModel(config.hudDisplayMode, _hudFilters) : new G1HudDisplayModeModel(_hudFilters);
-            if (config.HasIkodaState) IkodaState = config.ikodaState;
+            if (config.HasIkodaState) IkodaState = config.ikodaState; else IkodaState = null;
             // Formatted as two hex digits, so 255 becomes "FF". ToProto parses it back as hex.
             IkodaPreferredBaseStation = config.HasIkodaPreferredBaseStation ? config.ikodaPreferredBaseStation.ToString("X2") : null;
 
