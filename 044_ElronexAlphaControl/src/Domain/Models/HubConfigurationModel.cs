@@ -648,7 +648,7 @@ namespace Elronex.AlphaControl.Domain.Models
         /// </summary>
         private string ValidateIpAddressInput(string value, bool isIgnored)
         {
-            return isIgnored || IPAddress.TryParse(value, out IPAddress address) && address.AddressFamily == AddressFamily.InterNetwork
+            return isIgnored || IPAddress.TryParse(value, out IPAddress address) && address.AddressFamily == AddressFamily.InterNetwork && value.Split('.').Length == 4
                 ? string.Empty
                 : Properties.Resources.HubConfigMessageInvalidIpAddress;
         }
