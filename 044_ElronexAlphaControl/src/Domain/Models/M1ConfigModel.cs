@@ -563,7 +563,7 @@ namespace Elronex.AlphaControl.Domain.Models
                     // value is re-bounded below against the updated pre-alarm.
                     if (correctedValue < _motionPreAlarmTimeFirst + MINIMUM_GAP_MOTION_PRE_ALARM_MOTION_ALARM)
                     {
-                        MotionPreAlarmTimeFirst = correctedValue - MINIMUM_GAP_MOTION_PRE_ALARM_MOTION_ALARM;
+                        MotionPreAlarmTimeFirst = correctedValue > MINIMUM_GAP_MOTION_PRE_ALARM_MOTION_ALARM ? correctedValue - MINIMUM_GAP_MOTION_PRE_ALARM_MOTION_ALARM : LOWER_LIMIT_MOTION_PRE_ALARM;
                     }
                     // This final lower bound guarantees the alarm is at least 5 s after the
                     // pre-alarm, whatever the pre-alarm adjustment produced.
