@@ -139,11 +139,14 @@ namespace Elronex.AlphaControl.Domain.Models
         }
 
         /// <summary>
-        /// Clears the buffer without taking the lock that GetSettingsFromDb uses.
+        /// Clears the buffer under the same lock that GetSettingsFromDb uses.
         /// </summary>
         public static void ResetAlarmSettingsBuffer()
         {
-            _alarmSettingsBuffer.Clear();
+            lock (_alarmSettingsBuffer)
+            {
+                _alarmSettingsBuffer.Clear();
+            }
         }
 
         /// <summary>
