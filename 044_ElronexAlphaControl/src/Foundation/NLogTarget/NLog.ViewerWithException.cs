@@ -186,7 +186,7 @@ namespace Elronex.AlphaControl.Foundation.NLogTarget
                 {
                     MethodBase method = stackFrame.GetMethod();
 
-                    if (method.DeclaringType.FullName.Contains("NLog."))
+                    if (method.DeclaringType != null && method.DeclaringType.FullName.Contains("NLog."))
                     {
                         continue;
                     }
@@ -199,7 +199,10 @@ namespace Elronex.AlphaControl.Foundation.NLogTarget
                         builder.Append(methodInfo.ReturnType.Name + " ");
                     }
 
-                    builder.Append(method.DeclaringType.FullName + ".");
+                    if (method.DeclaringType != null)
+                    {
+                        builder.Append(method.DeclaringType.FullName + ".");
+                    }
                     builder.Append(method.Name);
                     if (method.IsGenericMethod)
                     {
