@@ -58,6 +58,9 @@ namespace SRecordEncrypter
         {
             CurrentLength = 0;
             this.reader.BaseStream.Seek(0, System.IO.SeekOrigin.Begin);
+            this.reader.DiscardBufferedData();
+            // The reader took a byte-order mark off only at its first read; skip it again here.
+            if (this.reader.Peek() == 0xFEFF) this.reader.Read();
         }
     }
 }
