@@ -143,7 +143,10 @@ namespace BluetoothProfileDevice
         public void Disconnect()
         {
             if (client.Connected)
+            {
                 client.Close();
+                client = BluetoothRadio.PrimaryRadio.StackFactory.CreateBluetoothClient();
+            }
         }
 
         public bool IsConnected
