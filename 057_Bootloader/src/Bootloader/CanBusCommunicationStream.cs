@@ -97,6 +97,8 @@ namespace Bootloader
                     useWakeTimeout = false;
                 }
 
+                // A late reply to an earlier command must not answer this one.
+                waitHandle.Reset();
                 var commandSets =  Segment(command.CommandData);
                 int size = commandSets.Count();
                 // The count field falls with each frame so the last frame carries 0. For 20 bytes
