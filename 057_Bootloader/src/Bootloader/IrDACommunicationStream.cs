@@ -80,6 +80,8 @@ namespace Bootloader
 
                 _logger.WriteLine(LoggingLevel.Multiline, ".");
                 _logger.WriteLine(LoggingLevel.Verbose, "Writing {0}", frameToWrite.ToHex());
+                // A late reply to an earlier command must not answer this one.
+                _waitHandle.Reset();
                 _serialPort.Write(frameToWrite, 0, frameToWrite.Length);
             }
             catch(Exception e)
