@@ -140,6 +140,8 @@ namespace Bootloader
                                   "{0} Writing {1}",
                                   timeStamp,
                                    outputBuffer.ToHex());
+                // A late reply to an earlier command must not answer this one.
+                waitHandle.Reset();
                 bluetoothDevice.Send(outputBuffer);
             }
             catch (Exception e)
