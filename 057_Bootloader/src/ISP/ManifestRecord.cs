@@ -2057,16 +2057,16 @@ namespace ISP {
     }
     /// <summary>
     /// -1 means not yet computed. It is invalidated only by this record's setters, not by changes
-    /// made inside child messages.
+    /// made inside child messages, so it is used only while no child message is held.
     /// </summary>
     private int memoizedSerializedSize = -1;
     protected override int SerializedSize()
     {
       int unknownFieldsSize = UnknownFieldsSerializedSize;
       int currentSize = memoizedSerializedSize;
-      // Returns the cached known-field size without locking when nothing on this record changed.
-      // Child sizes captured in the memo are reused as-is.
-      if ((currentSize != -1) && (updated == false)) {
+      // Returns the cached known-field size without locking when nothing on this record changed
+      // and it holds no child message, whose size can change without a setter here.
+      if ((currentSize != -1) && (updated == false) && !HasSoftware && !HasTarget && !HasCommunications && !HasTcpServerSettings && !HasBluetoothServerSettings && !HasHidSettings && !HasCanSettings && !HasI2CSettings) {
         return currentSize + unknownFieldsSize; 
       }
       lock (ManifestRecordSyncLock)
