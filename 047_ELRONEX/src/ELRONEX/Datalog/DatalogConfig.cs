@@ -151,9 +151,9 @@ namespace ELRONEX.Datalog
 		{
 			int unknownFieldsSerializedSize = UnknownFieldsSerializedSize;
 			int size = memoizedSerializedSize;
-			// The cached size covers nested sensor and time messages as they were at compute time;
-			// edits inside them leave it stale.
-			if (size != -1 && !updated) return size + unknownFieldsSerializedSize;
+			// The cached size would miss edits inside nested sensor and time messages, so it is
+			// used only when neither is present.
+			if (size != -1 && !updated && !HasUtcTime && !HasSensorInfo) return size + unknownFieldsSerializedSize;
 
 			lock (DatalogConfigSyncLock)
 			{
