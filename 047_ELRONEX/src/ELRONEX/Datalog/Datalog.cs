@@ -129,9 +129,10 @@ namespace ELRONEX.Datalog {
     protected override int SerializedSize() {
       var unknownFieldsSize = base.UnknownFieldsSerializedSize;
       int cached = memoizedSerializedSize;
-      // The cache is used only while nothing has changed since the last count. Unknown fields are
-      // added on each call, outside the cache, because they are not tracked by `updated`.
-      if (cached != -1 && !updated) {
+      // The cache is used only while nothing has changed since the last count and the list is
+      // empty, as its items can change on their own. Unknown fields are added on each call,
+      // outside the cache, because they are not tracked by `updated`.
+      if (cached != -1 && !updated && m_info.Count == 0) {
         return cached + unknownFieldsSize;
       }
       lock(DatalogInfoSyncLock) {
