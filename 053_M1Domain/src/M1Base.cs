@@ -22,6 +22,7 @@ namespace M1.Domain
         private readonly ManualResetEvent _waitHandle;
         private M1LinkData _returnedObject;
         private bool _disposed;
+        private int _queryTimeout;
         
         protected log4net.ILog Logger { get; }
         private byte[] _returnedMessage;
@@ -83,6 +84,8 @@ namespace M1.Domain
                     {
                         var time = DateTime.UtcNow.ToString("yyyy-dd-MM HH:mm:ss.fff", CultureInfo.InvariantCulture);
                         Logger.DebugFormat("{0} {1}    {2}", time, message, packet.ToHex());
+                        _queryTimeout = timeout;
+                        _waitHandle.Reset();
                         _bluetoothDevice.Write(packet);
                         result = Read();
                         if (result != null)
@@ -154,13 +157,13 @@ namespace M1.Domain
         }
 
         /// <summary>
-        /// Waits up to Timeout ms for Notify. The event is reset afterwards, so a late signal from
-        /// an earlier frame can leak into the next wait only if it arrives after the reset.
+        /// Waits up to the query's timeout in ms for Notify. The event is reset afterwards and again
+        /// before each write, so a late signal from an earlier frame cannot end the next wait.
         /// </summary>
         private M1LinkData Read()
         {
             M1LinkData returnValue = null;
-            if (_waitHandle.WaitOne(Timeout))
+            if (_waitHandle.WaitOne(_queryTimeout))
             {
                 _returnedObject = new M1LinkData(_returnedMessage);
                 returnValue = _returnedObject;
