@@ -16,7 +16,7 @@ namespace M1.Domain
 
 
             // Shorter input leaves Length at zero and MessageData null, so Valid and LengthExact
-            // would throw on it.
+            // report it as not valid.
             if (this.FullMessage.Length >= 4)
             {
                 this.Length = BinaryConverter.ToUInt16(this.FullMessage, 0, ByteOrder.BigEndian);
@@ -51,7 +51,7 @@ namespace M1.Domain
         public bool LengthExact()
         {
             // Add 2 for the message type field in the length
-            return Length == this.MessageData.Length + MessageHeaderSize;
+            return this.MessageData != null && Length == this.MessageData.Length + MessageHeaderSize;
         }
 
         public byte[] FullMessage { get; }
