@@ -129,6 +129,7 @@ namespace M1.Domain
                 else
                 {
                     currentState = ReceiveMessageState;
+                    if (expectedLength == 0) ReceiveMessageState();
                 }
             }
             // This cannot happen in normal flow, because the state changes at exactly 6 bytes.
