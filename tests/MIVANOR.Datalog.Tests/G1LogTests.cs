@@ -93,6 +93,45 @@ namespace MIVANOR.Datalog.Tests
             Assert.AreEqual(1, later.AllEvents.Count());
         }
 
+        private static byte[] Log(params byte[][] parts)
+        {
+            return parts.SelectMany(part => part).ToArray();
+        }
+
+        private static DatalogConfig PressureConfig(uint session)
+        {
+            var config = new DatalogConfig { sessionID = session };
+            config.AddSensorInfoItem(new SensorInfo { sensor = SensorInfo.SensorType.SENSOR_PRESSURE, name = "Cylinder", decimalPoint = 1, serialNumber = 0 });
+            return config;
+        }
+
+        [TestMethod]
+        public void SessionWithUntimedPeriodicsFirstAndLast_TakesItsTimesFromTheTimedOnes()
+        {
+            var untimed = new DatalogPeriodic { sessionID = 9 };
+            untimed.AddSensorValuesItem(3000);
+            var log = Log(Sync, Frame(86, PressureConfig(9)), Frame(221, untimed), Frame(221, Periodic(9, T0 + 5, 2990)),
+                Frame(221, Periodic(9, T0 + 65, 2980)), Frame(221, untimed), new byte[16]);
+
+            var session = G1RecordProcessor.ParseLog(log).GetSession(9);
+
+            Assert.AreEqual(Local(T0 + 5), session.StartTime);
+            Assert.AreEqual(Local(T0 + 65), session.EndTime);
+            CollectionAssert.AreEqual(new[] { 299.0, 298.0 }, session.PressurePeriodics.PlotPoints().Select(p => p.Value).ToArray());
+        }
+
+        [TestMethod]
+        public void SyncMarkerRightAfterAnFCByteOrAPartialMarker_StartsABlock()
+        {
+            var log = Log(new byte[] { 0xFF, 0xFC }, Sync, Frame(86, PressureConfig(11)), Frame(221, Periodic(11, T0, 3000)),
+                new byte[] { 0xFC, 0xCF, 0xFC }, Sync, Frame(221, Periodic(12, T0 + 100, 2900)), new byte[16]);
+
+            var database = G1RecordProcessor.ParseLog(log);
+
+            CollectionAssert.AreEqual(new uint[] { 11, 12 }, database.Sessions().Select(s => s.SessionId).ToArray());
+            CollectionAssert.AreEqual(new[] { 290.0 }, database.GetSession(12).PressurePeriodics.PlotPoints().Select(p => p.Value).ToArray());
+        }
+
         [TestMethod]
         public void ToBlockWritesASessionTheParserReadsBack()
         {
