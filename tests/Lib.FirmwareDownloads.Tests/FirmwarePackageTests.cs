@@ -45,5 +45,27 @@ namespace Lib.FirmwareDownloads.Tests
                 Directory.Delete(work, true);
             }
         }
+
+        [TestMethod]
+        public void FirmwareWithAThreePartVersion_IsPackaged()
+        {
+            var work = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(work);
+            try
+            {
+                var pm = Path.Combine(work, "pm.srec");
+                File.WriteAllText(pm, "S107100001020304DE\n");
+
+                Assert.IsTrue(FirmwareCreator.PackageFirmware(FirmwareType.Unknown, new Version(2, 0, 1), pm, "", "", "", "", "",
+                    "test firmware", work));
+
+                var manager = FirmwareManagerFactory.GetManager("G1Firmwares", "http://127.0.0.1:9/none", Path.Combine(work, "store"));
+                Assert.AreEqual(new Version(2, 0, 1), manager.AddPackage(Path.Combine(work, "G1Firmwares.2.0.1.g1fw")).Version);
+            }
+            finally
+            {
+                Directory.Delete(work, true);
+            }
+        }
     }
 }
