@@ -66,6 +66,57 @@ namespace Elronex.AlphaService.Tests
             File.Delete(settingsFile);
         }
 
+        /// <summary>
+        /// The listener's port is held by another program when the service starts; once it is
+        /// free, a later Reconnect listens on it.
+        /// </summary>
+        [TestMethod]
+        public void ListenerPortTakenAtStart_IsListenedOnOnceFree()
+        {
+            var otherProgram = new TcpListener(IPAddress.Loopback, 0);
+            otherProgram.Start();
+            var port = ((IPEndPoint)otherProgram.LocalEndpoint).Port;
+
+            var settingsFile = Path.GetTempFileName();
+            File.WriteAllText(settingsFile,
+                "<config><alphaService><Networking><Port>" + port + "</Port><Address>Loopback</Address></Networking></alphaService></config>");
+            Register<ISettings>(new Settings(settingsFile, "alphaService"));
+            Register<IBackgroundFactory>(new BackgroundFactory());
+            Register<IAutoDiscoveryFactory>(new AutoDiscoveryFactory());
+            ServiceLocator.Instance.Remove<INetworkListener>();
+            ServiceLocator.Instance.Add<INetworkListener, NetworkListener>();
+
+            using (var node = new PeerNode("NodeC", new PeerNodeServiceBus("NodeC", "peerTestC")))
+            using (var listener = new Listener())
+            {
+                listener.Initialize(ServiceLocator.Instance, new PeerManagerServiceFactory(), node, new NetworkAddress());
+                listener.Reconnect();
+
+                otherProgram.Stop();
+                Assert.IsTrue(WaitUntil(() =>
+                {
+                    listener.Reconnect();
+                    return IsListening(port);
+                }), "port not listened on");
+            }
+
+            File.Delete(settingsFile);
+        }
+
+        private static bool IsListening(int port)
+        {
+            try
+            {
+                using (var client = new TcpClient())
+                    client.Connect(IPAddress.Loopback, port);
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
         private static bool IsConnected(IPeerNode node, string remoteId)
         {
             return node.Items.TryGetValue(remoteId, out var item) && item.State == PeerItemState.Connected;
