@@ -115,6 +115,38 @@ namespace Elronex.AlphaService.Mobile.Tests
         }
 
         [TestMethod]
+        public void CloudMessageThatIsNoJson_IsDropped_AndTheNextMessageStillArrives()
+        {
+            var cloud = Cloud("mqtt-nojson-cloud", new BlockingCollection<string>());
+
+            var clientFactory = new RecordingClientFactory();
+            var received = new BlockingCollection<CommandEcbEcoName>();
+            using (var bus = StartNode("mqtt-nojson-node", clientFactory, out var node))
+            using (node)
+            {
+                bus.Subscribe<CommandEcbEcoName>((args, message) => received.Add(message));
+                Assert.IsTrue(WaitFor(() => clientFactory.Client != null && clientFactory.Client.IsConnected), "node did not connect");
+                var dropped = 0;
+                clientFactory.Client.ConnectionClosed += (s, e) => dropped++;
+                Thread.Sleep(500);
+
+                cloud.Publish(TopicPrefix + "eco_name", Encoding.ASCII.GetBytes("hello"), 1, false);
+                var fromCloud = new JObject
+                {
+                    ["id"] = Guid.NewGuid().ToString(),
+                    ["utc_timestamp"] = DateTime.UtcNow,
+                    ["payload"] = Convert.ToBase64String(new MqttSerializer().SerializeMessage(new CommandEcbEcoName { eco_name = "after the text" }))
+                };
+                cloud.Publish(TopicPrefix + "eco_name", Encoding.ASCII.GetBytes(fromCloud.ToString()), 1, false);
+
+                Assert.IsTrue(received.TryTake(out var message, 5000), "nothing arrived after the text");
+                Assert.AreEqual("after the text", message.eco_name);
+                Assert.AreEqual(0, dropped, "the text dropped the connection");
+            }
+            cloud.Disconnect();
+        }
+
+        [TestMethod]
         public void DroppedConnection_ComesBackByItself_AndStatesArePublishedAgain()
         {
             var fromNode = new BlockingCollection<string>();
