@@ -115,9 +115,9 @@ namespace Elronex.AlphaService.Telemetry.Observer
         }
 
         /// <summary>
-        /// The name says the opposite of the value: this returns true when nothing is observed.
+        /// True when at least one object is observed.
         /// </summary>
-        public bool IsObservingAny { get { lock (_syncObj) { return !_objectsToObserve.Any(); } } }
+        public bool IsObservingAny { get { lock (_syncObj) { return _objectsToObserve.Any(); } } }
 
         /// <summary>
         /// Attaches observer to  <see cref="ISyncModel"/>
