@@ -169,6 +169,9 @@ namespace Elronex.AlphaService.Telemetry.Observer
         // other objects. Only unmanaged resources can be disposed.
         protected virtual void Dispose(bool disposing)
         {
+            if (!disposing)
+                return;
+
             lock (_syncObj)
             {
                 // Works on a snapshot, because Detach removes entries from the dictionary while
