@@ -232,11 +232,11 @@ namespace Elronex.A2.Core.Telemetry
 
                 objectToObserve.PropertyChanged += OnPropertyChanged;
 
-                // The existing contents are replayed as an Add event with a null sender, which
-                // attaches each contained item with a null owner just as Attach would.
+                // The existing contents are replayed as an Add event with the collection as
+                // sender, which attaches each contained item with the collection as owner.
                 GetObservableCollections(objectToObserve).ForEach(collection =>
                 {
-                    OnCollectionChanged(null, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add,
+                    OnCollectionChanged(collection, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add,
                         (IList)collection));
 
                     collection.CollectionChanged += OnCollectionChanged;
@@ -291,8 +291,8 @@ namespace Elronex.A2.Core.Telemetry
             GetObservableCollections(objectToUnregisterFrom).ForEach(collection =>
             {
                 // A Remove event with the whole collection as OldItems detaches every item from
-                // the null owner, matching the Add made in AttachBy.
-                OnCollectionChanged(null,
+                // the collection as owner, matching the Add made in AttachBy.
+                OnCollectionChanged(collection,
                     new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, (IList)collection));
                 collection.CollectionChanged -= OnCollectionChanged;
                 _observedCollections.Remove(collection);
@@ -312,7 +312,8 @@ namespace Elronex.A2.Core.Telemetry
         {
             INotifyPropertyChanged owner;
             // A change is forwarded only for collections registered here whose owner is still
-            // observed; the replayed events with a null sender are never forwarded.
+            // observed; the replayed events are never forwarded, as the Add runs before the
+            // collection is registered and the Remove after its owner is no longer observed.
             if (sender is INotifyCollectionChanged && CollectionChanged != null &&
                 _observedCollections.TryGetValue(sender as INotifyCollectionChanged, out owner) && IsObserving(owner))
             {
