@@ -897,11 +897,11 @@ namespace Elronex.AlphaService.Telemetry.Devices.Handhelds
 
             var cylinder = Peripherals.FirstOfTypeOrNull<ICylinder>();
 
-            if (cylinder != null)
+            if (cylinder != null && cylinder.DeltaPressure.Psi != 0)
             {
                 // Remaining minutes equal full pressure divided by pressure used per minute. For
                 // example, 4500 / 150 gives 30 minutes. Math.Max stops a negative rate from
-                // producing negative time.
+                // producing negative time; a zero rate leaves it unchanged.
                 RemainingTime = TimeSpan.FromMinutes(Math.Max(0, cylinder.MaxPressure.Psi / cylinder.DeltaPressure.Psi));
             }
         }
