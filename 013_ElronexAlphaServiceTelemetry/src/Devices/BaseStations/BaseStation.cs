@@ -54,9 +54,13 @@ namespace Elronex.AlphaService.Telemetry.Devices.BaseStations
             }
             _disposed = true;
             // Iterates over a copy, so Dispose on an ICM cannot change the list while it is being
-            // walked; the list is cleared only after every ICM has been disposed.
-            Icms.ToList().ForEach(icm => { icm.Dispose(); });
-            Icms.Clear();
+            // walked; the list is cleared only after every ICM has been disposed. The finalizer
+            // passes false and leaves the ICMs alone, as they may already be finalized.
+            if (disposing)
+            {
+                Icms.ToList().ForEach(icm => { icm.Dispose(); });
+                Icms.Clear();
+            }
             base.Dispose(disposing);
         }
         public override string ToString()
