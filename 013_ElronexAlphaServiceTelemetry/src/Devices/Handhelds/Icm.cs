@@ -1256,7 +1256,7 @@ namespace Elronex.AlphaService.Telemetry.Devices.Handhelds
         protected override void Dispose(bool disposing)
         {
             // The Disposing and Disposed events fire only on the first call. Peripheral cleanup
-            // and the base dispose still run on every call.
+            // still runs on every disposing call, the base dispose on every call.
             bool wasDisposed = _disposed;
             if (!wasDisposed)
             {
@@ -1265,9 +1265,13 @@ namespace Elronex.AlphaService.Telemetry.Devices.Handhelds
             
             _disposed = true;
             // A copy is taken before disposing each peripheral, so the collection is not changed
-            // while it is being iterated.
-            Peripherals.ToList().ForEach(peripheral => peripheral.Dispose());
-            Peripherals.Clear();
+            // while it is being iterated. The finalizer passes false and leaves the peripherals
+            // alone, as they may already be finalized.
+            if (disposing)
+            {
+                Peripherals.ToList().ForEach(peripheral => peripheral.Dispose());
+                Peripherals.Clear();
+            }
 
             base.Dispose(disposing);
 
