@@ -117,6 +117,32 @@ namespace Elronex.AlphaService.Telemetry.Tests
         }
 
         [TestMethod]
+        public void RadioModuleNotPoweredOnMains_RaisesSupplyLostAlarm()
+        {
+            _device.Send(new AlphaBaseBatteryPower { power = 255 });
+            _device.Send(new AlphaBaseRadiomoduleNotPowered());
+
+            Assert.AreEqual(Severity.Alarm, _baseStation.Notifications.OfType<BaseStationNotification>()
+                .SingleOrDefault(n => n.NotificationType == BaseStationNotificationType.PowerLost)?.Severity);
+        }
+
+        [TestMethod]
+        public void ZeroDeltaPressureWhileLinkLost_LaterPressureStillGivesRemainingTime()
+        {
+            SendStatus(IcmStatusFlag.None);
+            var cylinder = Scout.Peripherals.OfType<ICylinder>().Single();
+            _device.Send(new AlphaBaseIcmLostSignal { vcn = Vcn });
+            Scout.StartBreathingRecognizedAt = DateTime.Now;
+
+            cylinder.DeltaPressure.Psi = 0;
+            cylinder.CurrentPressure.Psi = 3000;
+
+            cylinder.DeltaPressure.Psi = 100;
+            cylinder.CurrentPressure.Psi = 2000;
+            Assert.AreEqual(TimeSpan.FromMinutes(20), Scout.RemainingTime);
+        }
+
+        [TestMethod]
         public void DisturbedAlphaMitter_PressureIsNotTaken()
         {
             SendStatus(IcmStatusFlag.AlphaMitterConnectionDisturbed, pressureInPsi: 300);

@@ -53,5 +53,32 @@ namespace Elronex.AlphaService.Telemetry.IntegrationTests.ReceiveExternalState
         Assert.AreEqual(id, wrapper.TelemetryHandler.Nodes[1].Id);
       }
     }
+
+    [TestMethod]
+    public void Node_LunarFromVersion3_3_TakesItsValidLocation()
+    {
+      var state = new TelemetryState();
+      var node = new TelemetryStateNode { guid = Guid.NewGuid().ToByteArray() };
+      node.bases.Add(new TelemetryStateBaseStation
+      {
+        lunar = new TelemetryStateBaseStationLunar
+        {
+          base_station = new TelemetryStateBaseStationBase { guid = Guid.NewGuid().ToByteArray() },
+          software_version_major = 3,
+          software_version_minor = 3,
+          location = new Telemetry.Messages.Location { latitude = 481234567, longitude = 115678901, valid = true }
+        }
+      });
+      state.nodes.Add(node);
+
+      using (var wrapper = new TelemetryWrapper())
+      {
+        wrapper.ExternalServiceBus.Send(state);
+
+        var lunar = (ILunar)wrapper.TelemetryHandler.Nodes[1].BaseStations[0];
+        Assert.IsNotNull(lunar.Location, "a valid location is shown");
+        Assert.AreEqual(48.1234567, lunar.Location.Latitude, 1e-7);
+      }
+    }
   }
 }
