@@ -97,8 +97,8 @@ namespace Elronex.Device.TagWriter.Messages
 
         private static byte GetTwoDigitYearFromDate(DateTime dateTime)
         {
-            // Format "yy" always gives 00 to 99, so it fits a byte.
-            return byte.Parse(dateTime.ToString("yy"));
+            // The last two digits of the year always give 0 to 99, so it fits a byte.
+            return (byte)(dateTime.Year % 100);
         }
 
         private static int GetCurrentCentury()
