@@ -72,9 +72,9 @@ namespace Elronex.Device.TagWriter.Messages {
     }
 
     /// <summary>
-    /// Formats with "yy", so the result is 0 to 99 and fits in a byte.
+    /// Takes the year modulo 100, so the result is 0 to 99 and fits in a byte.
     /// </summary>
-    private static byte GetTwoDigitYearFromDate(DateTime dateTime) { return byte.Parse(dateTime.ToString("yy")); }
+    private static byte GetTwoDigitYearFromDate(DateTime dateTime) { return (byte)(dateTime.Year % 100); }
 
     /// <summary>
     /// Subtracting the two-digit year gives the century base. For example, 2024 - 24 = 2000.
