@@ -79,11 +79,11 @@ namespace Elronex.Device.TagWriter.Messages
         }
 
         /// <summary>
-        /// Takes the year modulo 100 through the "yy" format, for example 2025 gives 25.
+        /// Takes the year modulo 100, for example 2025 gives 25.
         /// </summary>
         private static byte GetTwoDigitYearFromDate(DateTime dateTime)
         {
-            return byte.Parse(dateTime.ToString("yy"));
+            return (byte)(dateTime.Year % 100);
         }
 
         /// <summary>
