@@ -132,7 +132,7 @@ namespace Elronex.Device.TagWriter.Messages
         #endregion
         private static byte GetTwoDigitYearFromDate(DateTime dateTime)
         {
-            return byte.Parse(dateTime.ToString("yy"));
+            return (byte)(dateTime.Year % 100);
         }
 
         private static int GetCurrentCentury()
