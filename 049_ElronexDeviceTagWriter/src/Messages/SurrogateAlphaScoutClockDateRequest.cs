@@ -41,7 +41,7 @@ namespace Elronex.Device.TagWriter.Messages
 
         private static byte GetTwoDigitYearFromDate(DateTime dateTime)
         {
-            return byte.Parse(dateTime.ToString("yy"));
+            return (byte)(dateTime.Year % 100);
         }
 
         /// <summary>
