@@ -229,8 +229,8 @@ namespace Elronex.Device.G1.Bt.Messages
             int UnknownFieldsSize = UnknownFieldsSerializedSize;
             int size = memoizedSerializedSize;
             // Fast path without the lock; a memoized size is reused only while nothing has changed
-            // since it was computed.
-            if ((size != -1) && !updated)
+            // since it was computed and no progress entry, whose own size can change, is held.
+            if ((size != -1) && !updated && m_progress.Count == 0)
             {
                 return size + UnknownFieldsSize;
             }
