@@ -34,6 +34,7 @@ namespace Elronex.AlphaService.M1.Bt
         /// </summary>
         private bool _isStartingStep1;
         private bool _isStartingStep2;
+        private bool _startFailed;
         private ILogger _logger;
         private readonly int _resetTimeout;
 
@@ -170,12 +171,16 @@ namespace Elronex.AlphaService.M1.Bt
         }
         /// <summary>
         /// false runs the query app and true runs the boot app. UpdateStarted is set before
-        /// StartBootProc, so it stays true even if starting throws. Start errors are logged and not
-        /// rethrown.
+        /// StartBootProc, so it stays true even if starting throws. Start errors are logged and end
+        /// the current step as failed.
         /// </summary>
         private void StartUpdate(bool startBoot)
         {
-			if (_cancelled) { return; }
+			if (_cancelled)
+			{
+				if (!startBoot) QueryCompleted(false);
+				return;
+			}
 
             try
             {
@@ -190,6 +195,7 @@ namespace Elronex.AlphaService.M1.Bt
             catch (Exception ex)
             {
                 _logger.WriteLine(LoggingLevel.kWarning, "Failed to start boot app", ex);
+                if (startBoot) _startFailed = true; else QueryCompleted(false);
             }
         }
         #endregion
@@ -242,11 +248,15 @@ namespace Elronex.AlphaService.M1.Bt
         }
 
         /// <summary>
-        /// Stays kExecutingStatus until the boot app completes. Any result not listed below also
-        /// maps to kExecutingStatus.
+        /// Stays kExecutingStatus until the boot app completes, fails to start or is cancelled
+        /// before it starts. Any result not listed below also maps to kExecutingStatus.
         /// </summary>
         private OperationStatus GetOverallStatus()
         {
+            if (_startFailed || (_cancelled && !UpdateStarted))
+            {
+                return OperationStatus.kFailed;
+            }
             if (_bootApp.Completed)
             {
                 var status = OperationStatus.kExecutingStatus;
