@@ -62,6 +62,27 @@ namespace Elronex.AlphaService.Database.Tests
         }
 
         [TestMethod]
+        public void CloseAllOpenIncidents_KeepsAnEmptyIncidentAnotherNodeHasJustCreated()
+        {
+            var fresh = new Incident { TimeStamp = DateTime.Now, StartedAt = DateTime.Now };
+            using (var repository = new DatabaseRepository<Incident>())
+            {
+                repository.Insert(fresh);
+                repository.SaveChanges();
+            }
+
+            new TelemetryIncident(Guid.NewGuid(), false, new RepositoryIncidentFactory()).CloseAllOpenIncidents();
+
+            using (var repository = new DatabaseRepository<Incident>())
+            {
+                var kept = repository.FirstOrDefault(i => i.ID == fresh.ID);
+                Assert.IsNotNull(kept);
+                repository.Delete(kept);
+                repository.SaveChanges();
+            }
+        }
+
+        [TestMethod]
         public void SaveState_StoresTheStateUnderTheCurrentIncident()
         {
             var telemetryIncident = new TelemetryIncident(Guid.NewGuid(), false, new RepositoryIncidentFactory());
