@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Elronex.Device.Contracts;
 using Elronex.Device.TagWriter.Messages;
@@ -51,6 +52,21 @@ namespace Elronex.Device.TagWriter.Tests
             Assert.AreEqual(2024, settings.real_time_clock_year);
             Assert.AreEqual(0x010203, settings.serial_id);
             Assert.AreEqual(AlphaScoutSettingsResponse.UnitType.HIGH, settings.unit_type);
+        }
+
+        [TestMethod]
+        public void AlphaScoutReplyYearIsReadAsAGregorianYearUnderAThaiCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            try
+            {
+                Assert.AreEqual(2024, ((AlphaScoutSettingsResponse)Read(SettingsReply)).real_time_clock_year);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [TestMethod]
