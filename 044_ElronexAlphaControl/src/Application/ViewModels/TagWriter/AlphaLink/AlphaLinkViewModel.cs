@@ -768,8 +768,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
                                 TagWriterDevice = TagWriterDevice
                             };
                             // The field is cleared directly, not through the property. This avoids
-                            // disposing the connection the log view now owns and leaves the event
-                            // handlers attached.
+                            // disposing the connection the log view now owns; only this screen's
+                            // event handlers are removed from it.
+                            if (_tagWriterDevice != null)
+                            {
+                                _tagWriterDevice.Disconnected -= OnDisconnected;
+                                _tagWriterDevice.DeviceError -= OnDeviceError;
+                            }
                             _tagWriterDevice = null;
                             _messenger.Publish(new ShellSetActiveItem(alphaLinkLog));
                         }
