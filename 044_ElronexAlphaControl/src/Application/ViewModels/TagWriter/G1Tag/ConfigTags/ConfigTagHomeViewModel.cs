@@ -120,7 +120,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ConfigTags
                     // the search workers, so it takes the same lock as they do.
                     lock (_syncLock)
                     {
-                        if (args.Result is IEnumerable<G1SystemConfig> items)
+                        if (args.Error == null && args.Result is IEnumerable<G1SystemConfig> items)
                         {
                             var temp = SelectedRecord;
                             _allConfigs.AddRange(items);
