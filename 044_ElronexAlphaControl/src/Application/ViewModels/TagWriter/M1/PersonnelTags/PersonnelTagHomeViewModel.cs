@@ -106,7 +106,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1.PersonnelTags
                 {
                     lock (_syncLock)
                     {
-                        if (args.Result is IEnumerable<M1PersonnelTag> result)
+                        if (args.Error == null && args.Result is IEnumerable<M1PersonnelTag> result)
                         {
                             // The selection is restored by ID because reloaded entities are new
                             // instances and reference equality would not find the old one.
