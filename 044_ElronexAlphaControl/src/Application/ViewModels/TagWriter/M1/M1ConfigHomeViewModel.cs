@@ -104,7 +104,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
                             // The selection is kept across the reload by matching on ID, because
                             // the reloaded entities are new instances.
                             var temp = SelectedRecord;
-                            _allConfigs.AddRange(configs);
+                            lock (_lockObj)
+                            {
+                                _allConfigs.AddRange(configs);
+                            }
                             FilteredResults = new BindableCollection<M1SystemConfig>(_allConfigs);
                             NotifyOfPropertyChange(() => FilteredResults);
                             SelectedRecord = temp != null ? FilteredResults?.FirstOrDefault(p => p.ID == temp.ID) : null;
@@ -226,7 +229,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
                                                 // The same instance that was passed in is removed
                                                 // from the list; this relies on the list holding
                                                 // that reference.
-                                                _allConfigs.Remove(config);
+                                                lock (_lockObj)
+                                                {
+                                                    _allConfigs.Remove(config);
+                                                }
 
                                                 if (FilteredResults.Contains(config))
                                                 {
@@ -274,7 +280,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
         {
             // Match is case-insensitive and ignores surrounding whitespace; for example " ab"
             // matches a tag name "xABy".
-            return _allConfigs.Where(config => config.TagName.ToLower().Contains(idText.Trim().ToLower())).ToList();
+            lock (_lockObj)
+            {
+                return _allConfigs.Where(config => config.TagName.ToLower().Contains(idText.Trim().ToLower())).ToList();
+            }
         }
 
         #region Properties/IConfigViewModel Members
