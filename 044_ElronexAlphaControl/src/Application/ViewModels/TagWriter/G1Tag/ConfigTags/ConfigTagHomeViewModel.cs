@@ -123,7 +123,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ConfigTags
                         if (args.Error == null && args.Result is IEnumerable<G1SystemConfig> items)
                         {
                             var temp = SelectedRecord;
-                            _allConfigs.AddRange(items);
+                            lock (this)
+                            {
+                                _allConfigs.AddRange(items);
+                            }
                             // A new collection is assigned instead of filling the old one, so the
                             // view has to be told that the property itself changed.
                             FilteredResults = new BindableCollection<G1SystemConfig>(_allConfigs);
@@ -252,7 +255,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ConfigTags
                             SelectedRecord = null;
                         }
 
-                        _allConfigs.Remove(config);
+                        lock (this)
+                        {
+                            _allConfigs.Remove(config);
+                        }
                         // The deleted record may already be hidden by the current filter, so it is
                         // removed from FilteredResults only when present.
                         if (FilteredResults.Contains(config))
@@ -282,7 +288,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ConfigTags
         {
             // The match is a case-insensitive substring test with the filter trimmed. An empty
             // filter matches every config. A config with a null TagName would throw.
-            return _allConfigs.Where(config => config.TagName.ToLower().Contains(idText.Trim().ToLower())).ToList();
+            lock (this)
+            {
+                return _allConfigs.Where(config => config.TagName.ToLower().Contains(idText.Trim().ToLower())).ToList();
+            }
         }
 
         #endregion
