@@ -56,7 +56,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ResourceAs
                 // The selection is remembered by ID and looked up again in the new collection, so
                 // it survives the reload or is cleared when the record is gone.
                 var temp = SelectedRecord;
-                _allResourceAssignment.AddRange(results);
+                lock (this)
+                {
+                  _allResourceAssignment.AddRange(results);
+                }
                 // A new collection is assigned instead of refilling the old one, which is why the
                 // property change is raised by hand just after.
                 FilteredResults = new BindableCollection<G1ResourceAssignment>(_allResourceAssignment);
@@ -198,7 +201,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ResourceAs
             // longer be offered for writing.
             if (SelectedRecord != null && SelectedRecord.ID == assignment.ID)
               SelectedRecord = null;
-            _allResourceAssignment.Remove(assignment);
+            lock (this)
+            {
+              _allResourceAssignment.Remove(assignment);
+            }
             if (FilteredResults.Contains(assignment))
               FilteredResults.Remove(assignment);
           }
@@ -216,9 +222,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.ResourceAs
     private IEnumerable<G1ResourceAssignment> FindMatchesFromId(string idText)
     {
       // Matching ignores case and surrounding spaces in the filter, so " AB " finds "xab1".
-      return _allResourceAssignment
-        .Where(assignment => assignment.Identifier.ToLower().Contains(idText.Trim().ToLower()))
-        .ToList();
+      lock (this)
+      {
+        return _allResourceAssignment
+          .Where(assignment => assignment.Identifier.ToLower().Contains(idText.Trim().ToLower()))
+          .ToList();
+      }
     }
 
     public IG1ResourceAssignmentTagsViewModelParent ResourceAssignmentMainViewModel { get; private set; }
