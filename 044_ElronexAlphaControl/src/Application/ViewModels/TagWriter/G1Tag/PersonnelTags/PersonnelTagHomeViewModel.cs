@@ -65,7 +65,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.PersonnelT
 
                         // Removed locally instead of reloading; Remove and Contains use the
                         // equality of the record type.
-                        _allPersonnel.Remove(personnel);
+                        lock (_allPersonnel)
+                        {
+                            _allPersonnel.Remove(personnel);
+                        }
 
                         if (FilteredResults.Contains(personnel))
                         {

@@ -202,7 +202,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.PersonnelT
         {
             lock (_dbLock)
             {
-                _allPersonnel.Clear();
+                lock (_allPersonnel)
+                {
+                    _allPersonnel.Clear();
+                }
                 FilteredResults = new BindableCollection<G1Personnel>();
 
                 var worker = new BackgroundWorker();
@@ -222,7 +225,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.PersonnelT
                         if (args.Error == null && args.Result is IEnumerable<G1Personnel> result)
                         {
                             var temp = SelectedRecord;
-                            _allPersonnel.AddRange(result);
+                            lock (_allPersonnel)
+                            {
+                                _allPersonnel.AddRange(result);
+                            }
                             FilteredResults = new BindableCollection<G1Personnel>(_allPersonnel);
                             NotifyOfPropertyChange(() => FilteredResults);
                             SelectedRecord = temp != null ? FilteredResults.FirstOrDefault(p => p.ID == temp.ID) : null;
@@ -243,21 +249,30 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.G1Tag.PersonnelT
         /// </summary>
         private IEnumerable<G1Personnel> FindMatches(string idText, string lastNameText)
         {
-            return _allPersonnel.Where(person =>
+            lock (_allPersonnel)
             {
-                return person.Identifier.ToLower().Contains(idText.Trim().ToLower()) &&
-                    person.LastName.ToLower().Contains(lastNameText.Trim().ToLower());
-            }).ToList();
+                return _allPersonnel.Where(person =>
+                {
+                    return person.Identifier.ToLower().Contains(idText.Trim().ToLower()) &&
+                        person.LastName.ToLower().Contains(lastNameText.Trim().ToLower());
+                }).ToList();
+            }
         }
 
         private IEnumerable<G1Personnel> FindMatchesFromId(string idText)
         {
-            return _allPersonnel.Where(person => person.Identifier.ToLower().Contains(idText.Trim().ToLower())).ToList();
+            lock (_allPersonnel)
+            {
+                return _allPersonnel.Where(person => person.Identifier.ToLower().Contains(idText.Trim().ToLower())).ToList();
+            }
         }
 
         private IEnumerable<G1Personnel> FindMatchesFromLastName(string lastNameText)
         {
-            return _allPersonnel.Where(person => person.LastName.ToLower().Contains(lastNameText.Trim().ToLower())).ToList();
+            lock (_allPersonnel)
+            {
+                return _allPersonnel.Where(person => person.LastName.ToLower().Contains(lastNameText.Trim().ToLower())).ToList();
+            }
         }
     }
 }
