@@ -65,6 +65,25 @@ namespace Elronex.A2.Tests
         }
 
         [TestMethod]
+        public void TeamListPage_AfterDeletingAnEditedTeamName_ShowsTheTeamNameSelectedNext()
+        {
+            var teams = ListPage(MenuOfAnAdministrator(), SettingMenuPage.AlphaControlTeamSettings);
+            foreach (var name in new[] { "Ladder 7", "Engine 3" })
+            {
+                teams.AddNewRecord().ToList();
+                teams.ActiveRecord.Name = name;
+                teams.SaveRecord().ToList();
+            }
+
+            teams.SelectedRecord = teams.DataCollection.Single(entry => entry.Value == "Ladder 7");
+            teams.ActiveRecord.Name = "Ladder 8";
+            teams.DeleteRecord().ToList();
+            teams.SelectedRecord = teams.DataCollection.Single(entry => entry.Value == "Engine 3");
+
+            Assert.AreEqual("Engine 3", teams.ActiveRecord.Name);
+        }
+
+        [TestMethod]
         public void SectorListPage_StoresASector_ThatTheIncidentScreenOffers_AndTheOrderListPageDoesNotShow()
         {
             var menu = MenuOfAnAdministrator();
