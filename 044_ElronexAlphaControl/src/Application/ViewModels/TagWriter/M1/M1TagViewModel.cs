@@ -301,14 +301,18 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
         {
             Logger.Trace("Disposing ViewModel \"{0}\"", this.GetType().FullName);
             Dispose(true, ref _disposed);
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
-        /// Both flags are ignored; the same cleanup runs for explicit disposal and finalization,
-        /// and _disposed is never set, so repeated calls repeat the work.
+        /// The disposing flag is ignored; the same cleanup runs for explicit disposal and
+        /// finalization, once.
         /// </summary>
         public virtual void Dispose(bool disposing, ref bool disposed)
         {
+            if (disposed) return;
+            disposed = true;
+            StopDeviceLocator();
             if (TagWriterDevice != null)
             {
                 TagWriterDevice.Dispose();
