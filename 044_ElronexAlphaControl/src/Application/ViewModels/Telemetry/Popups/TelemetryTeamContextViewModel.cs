@@ -585,7 +585,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
 
             ITeam team = AffectedTeam();
 
-            if (team != null)
+            // The status buttons do not check for replay, so a replay is refused here.
+            if (team != null && !(_telemetryService is ITelemetryReplay))
             {
                 IEnumerable<IIcm> icms = AffectedIcms(team);
                 icms.OfType<IVirtualIcm>().ForEach(icm => icm.IncidentState = parsedIncidentState);
