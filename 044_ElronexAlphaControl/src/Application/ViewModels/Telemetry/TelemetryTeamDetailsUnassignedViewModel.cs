@@ -204,6 +204,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                     if (existingItem != null)
                     {
                         _items.Remove(existingItem);
+                        // A disposed tile can no longer be read, so a context popup showing it closes.
+                        if (_contextViewModel.Icm == existingItem) _contextViewModel.Close();
+                        existingItem.Dispose();
                     }
                 });
             }
