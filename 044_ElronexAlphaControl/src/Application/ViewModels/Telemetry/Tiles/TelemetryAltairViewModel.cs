@@ -27,7 +27,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Tiles {
         ITelemetryService _telemetryService;
 
         IList<AltairSensorValues>
-            _sensorValues = new List<AltairSensorValues>();
+            _sensorValues = new BindableCollection<AltairSensorValues>();
 
         IObservableCollection<AltairDeviceState>
             _deviceStates = new BindableCollection<AltairDeviceState>();
