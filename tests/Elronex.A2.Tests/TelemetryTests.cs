@@ -5,6 +5,7 @@ using System.Threading;
 using Elronex.A2.Core.AlphaPersonalNetwork;
 using Elronex.AlphaControl.Application.ViewModels.Telemetry;
 using Elronex.AlphaControl.Domain.AlphaService;
+using Elronex.AlphaControl.Domain.Mapper;
 using Elronex.AlphaControl.Domain.Models;
 using Elronex.AlphaControl.Infrastructure.AlphaService;
 using Elronex.AlphaService.Contracts;
@@ -14,6 +15,7 @@ using Elronex.AlphaService.Telemetry;
 using Elronex.AlphaService.Telemetry.Devices;
 using Elronex.AlphaService.Telemetry.Devices.BaseStations;
 using Elronex.AlphaService.Telemetry.Devices.Handhelds;
+using Elronex.AlphaService.Telemetry.Devices.Peripherals;
 using Elronex.AlphaService.Telemetry.IntegrationTests.Helper;
 using Elronex.AlphaService.Telemetry.Messages;
 using Elronex.AlphaService.Telemetry.Observer;
@@ -114,6 +116,29 @@ namespace Elronex.A2.Tests
                 Assert.AreEqual("MILLER", person.FirefighterName);
                 Assert.AreEqual(IcmNotificationType.PressureAlarm, person.Notifications.OfType<IcmNotification>().Single().NotificationType);
                 controls.ButtonStop();
+            }
+        }
+
+        [TestMethod]
+        public void PressureEditOfAPersonAddedByHand_AcceptedWithTheFieldCleared_KeepsTheCylinderPressure()
+        {
+            Replace<IGlobalSettingMapper>(new GlobalSettingMapper());
+            var factory = new ServiceBusFactoryForUnitTests(Guid.NewGuid().ToString());
+            var incident = new TelemetryIncident(Guid.NewGuid(), true, new RepositoryIncidentFactory());
+            using (var telemetry = new TelemetryService(Settings(), new TelemetryDatabaseShim(incident), factory, new TelemetryNodeInfo()))
+            {
+                var person = new VirtualIcm { FirefighterName = "SMITH" };
+                person.Peripherals.Add(new VirtualCylinder { MaxPressure = { Psi = 4500 }, CurrentPressure = { Psi = 4000 }, DeltaPressure = { Psi = 150 } });
+                telemetry.AddTeamlessIcms(new[] { person });
+                person.StartBreathing(telemetry.SystemTime);
+
+                var edit = new TelemetryIcmEditPressureConductor(new TelemetryEditPressureConductorFactory(ServiceLocator.Instance, telemetry), ServiceLocator.Instance, telemetry, person);
+                var page = edit.Items.OfType<TelemetryEditPressureViewModel>().Single();
+                page.CurrentPressure = null;
+                Assert.IsTrue(page.CanNavigateAccept);
+                edit.ApplyData();
+
+                Assert.AreEqual(4000, person.Peripherals.OfType<ICylinder>().Single().CurrentPressure.Psi);
             }
         }
 
