@@ -416,7 +416,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
 
                 foreach (var part in _transfers)
                 {
-                    using (var fileStream = new FileStream(part.Item5, FileMode.Open))
+                    using (var fileStream = new FileStream(part.Item5, FileMode.Open, FileAccess.Read))
                     {
                         var amountTransferred = 0;
 
