@@ -58,12 +58,7 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
 
             // Armed before sending; each response that follows rearms it, so the timeout measures
             // the gap between messages, not the whole download.
-            AsyncWaitForTimeout(
-                () =>
-                {
-                    download.DownloadFailed(OperationStatus.TimedOut);
-                    _downloads.Remove(download);
-                });
+            ArmTimeout();
             ServiceBus.Message.To(RemoteDeviceNode)
                 .Send(new G1BluetoothLogRequest
                 {
@@ -96,48 +91,55 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
 
         protected void HandleToCResponse(IMessageArgs args, G1BluetoothLogToCResponse response)
         {
-            // Cancelled even when the requestId is unknown, which also clears a wait pending for
-            // another download.
-            CancelWaitForTimeout();
+            // Left running when the requestId is unknown.
             var download = FindDownload(response.requestId);
             if (download != null)
             {
+                CancelWaitForTimeout();
                 download.ToCResponse = response;
 
-                AsyncWaitForTimeout(
-                    () =>
-                    {
-                        download.DownloadFailed(OperationStatus.TimedOut);
-                        _downloads.Remove(download);
-                    });
+                ArmTimeout();
             }
         }
 
         protected void HandlePageResponse(IMessageArgs args, G1BluetoothLogPageResponse response)
         {
-            CancelWaitForTimeout();
             var download = FindDownload(response.requestId);
             if (download != null)
             {
+                CancelWaitForTimeout();
                 download.AddPage(response);
-                AsyncWaitForTimeout(
-                    () =>
-                    {
-                        download.DownloadFailed(OperationStatus.TimedOut);
-                        _downloads.Remove(download);
-                    });
+                ArmTimeout();
             }
         }
 
         protected void HandleCompletedResponse(IMessageArgs args, G1BluetoothLogCompleted response)
         {
-            CancelWaitForTimeout();
             var download = FindDownload(response.requestId);
             if (download != null)
             {
+                CancelWaitForTimeout();
                 download.Completed(response);
                 _downloads.Remove(download);
+                if (_downloads.Count > 0)
+                {
+                    ArmTimeout();
+                }
             }
+        }
+
+        private void ArmTimeout()
+        {
+            CancelWaitForTimeout();
+            AsyncWaitForTimeout(
+                () =>
+                {
+                    foreach (var pending in _downloads.ToList())
+                    {
+                        pending.DownloadFailed(OperationStatus.TimedOut);
+                    }
+                    _downloads.Clear();
+                });
         }
 
         private LogDownload FindDownload(byte[] guidBytes)
