@@ -110,9 +110,19 @@ namespace MIVANOR.Datalog.Export
         public string ExportPeriodic()
         {
             var stringBuilder = new StringBuilder();
-            // Column layout comes only from the first database; a sensor type that appears only in
-            // a later database has no column, and an empty list throws here.
+            // Column layout comes from the first database; a sensor type that appears only in a
+            // later database gets a column after them, and an empty list throws here.
             var distinctTypes = DistinctTypes(_databases.First());
+            foreach (var database in _databases.Skip(1))
+            {
+                foreach (var type in DistinctTypes(database).Keys)
+                {
+                    if (!distinctTypes.ContainsKey(type))
+                    {
+                        distinctTypes.Add(type, distinctTypes.Count + 1);
+                    }
+                }
+            }
             var header = TypeListToHeader(distinctTypes);
             stringBuilder.AppendLine(header);
             foreach (var database in _databases)
