@@ -104,5 +104,41 @@ namespace Elronex.A2.Tests
                 File.Delete(path);
             }
         }
+
+        [TestMethod]
+        public void PeriodicExportOfTwoLogs_GivesASensorOnlyTheSecondLogHasItsOwnColumn()
+        {
+            var settings = new Mock<IGlobalSettingMapper>();
+            settings.Setup(s => s.PressureScale).Returns(PressureScale.Psi);
+            settings.Setup(s => s.PressureThresholdCompliance).Returns(PressureThresholdCompliance.Nfpa);
+            var locator = new Mock<IServiceLocator>();
+            locator.Setup(l => l.Resolve<IGlobalSettingMapper>()).Returns(settings.Object);
+            ServiceLocator.SetCustomServiceLocator(locator.Object);
+            var pressure = new SensorInfo { sensor = SensorInfo.SensorType.SENSOR_PRESSURE, fullScale = 4500, redPercent = 20, yellowPercent = 50, serialNumber = 0 };
+
+            var first = new DatalogConfig { sessionID = 5, serialNumber = 4711 };
+            first.AddSensorInfoItem(pressure);
+            var second = new DatalogConfig { sessionID = 6, serialNumber = 4712 };
+            second.AddSensorInfoItem(pressure);
+            second.AddSensorInfoItem(new SensorInfo { sensor = SensorInfo.SensorType.SENSOR_TEMPERATURE, decimalPoint = 1, serialNumber = 0 });
+            var periodic = new DatalogPeriodic { sessionID = 6, utcTime = new UtcTimeUnix { time = T0 } };
+            periodic.AddSensorValuesItem(3000);
+            periodic.AddSensorValuesItem(215);
+            var logs = new[] { new[] { Frame(86, first), Periodic(T0, 4500) }, new[] { Frame(86, second), Frame(221, periodic) } }.Select(records =>
+            {
+                var bytes = new MemoryStream();
+                foreach (var part in new[] { new byte[] { 0xFC, 0xCF, 0xFC, 0xCF } }.Concat(records).Concat(new[] { new byte[16] }))
+                    bytes.Write(part, 0, part.Length);
+                var log = new G1Log(locator.Object);
+                Assert.IsTrue(log.ReadLog(bytes.ToArray(), null));
+                return log.RawRecordDatabase;
+            }).ToList();
+
+            var lines = new CsvExporterNew(logs, ";").ExportPeriodic().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+
+            Assert.AreEqual("SessionId;Timestamp;SENSOR_PRESSURE;SENSOR_TEMPERATURE", lines[0]);
+            Assert.AreEqual("6", lines[2].Split(';')[0]);
+            CollectionAssert.AreEqual(new[] { "3000", "21.5" }, lines[2].Split(';').Skip(2).ToArray());
+        }
     }
 }
