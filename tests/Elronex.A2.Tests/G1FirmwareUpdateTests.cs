@@ -11,6 +11,7 @@ using Elronex.ServiceBus;
 using Lib.FirmwareDownloads;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
+using G1Status = Elronex.Device.G1.Bt.Messages.OperationStatus;
 
 namespace Elronex.A2.Tests
 {
@@ -53,6 +54,48 @@ namespace Elronex.A2.Tests
             File.Delete(file);
             Assert.IsFalse(completed.Passed);
             Assert.AreEqual(G1BluetoothFirmwareFailureReason.Could_Not_Read_Manifest, completed.Reason);
+        }
+
+        [TestMethod]
+        public void BluetoothUpdate_ResendsAPartTheModuleRefused()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "S00600004844521B\n");
+            var part = new Mock<IFirmwarePart>();
+            part.SetupGet(p => p.Part).Returns(UpdatablePart.ControlModule);
+            part.SetupGet(p => p.FullPath).Returns(file);
+            var package = new Mock<IFirmwarePackage>();
+            package.SetupGet(p => p.Parts).Returns(new[] { part.Object });
+            var device = new BluetoothDeviceModel { Name = "G1", Address = "001122334455", AddressAsLong = 0x001122334455, NetworkNode = "test.G1.module" };
+            var busFactory = new G1ServiceBusFactory();
+            var stored = new MemoryStream();
+            var refused = false;
+            var resent = new ManualResetEventSlim();
+            using (var module = busFactory.Create(device.NetworkNode))
+            using (var updater = new G1FirmwareServiceFactory(busFactory).CreateBluetoothFirmwareUpdater(new[] { device }, package.Object))
+            {
+                // The module takes the request, refuses the first part (writing none of it, as 042 does) and stores the next.
+                module.Subscribe<G1BluetoothFirmwareProgramRequest>((args, request) =>
+                        module.Reply(new G1BluetoothFirmwareProgramResponse { requestId = request.requestId, status = G1Status.OperationStatus_Success }))
+                    .Subscribe<G1FirmwareTransferPart>((args, transfer) =>
+                    {
+                        if (!refused)
+                        {
+                            refused = true;
+                            module.Reply(new G1FirmwareTransferPartResponse { requestId = transfer.requestId, status = G1Status.OperationStatus_Failed });
+                            return;
+                        }
+                        stored.Write(transfer.firmwarePart, 0, transfer.partLength);
+                        module.Reply(new G1FirmwareTransferPartResponse { requestId = transfer.requestId, status = G1Status.OperationStatus_Success });
+                        resent.Set();
+                    });
+
+                updater.ProgramDevices();
+
+                Assert.IsTrue(resent.Wait(TimeSpan.FromSeconds(30)), "the refused part was not sent again");
+            }
+            CollectionAssert.AreEqual(File.ReadAllBytes(file), stored.ToArray());
+            File.Delete(file);
         }
     }
 }
