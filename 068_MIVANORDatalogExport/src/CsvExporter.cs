@@ -131,7 +131,8 @@ namespace MIVANOR.Datalog.Export
                 {
                     var sensorInfo = session.Config.sensorInfo.ToArray();
                     string[] periodicValues = new string[sensorInfo.Length];
-                    foreach (var periodic in session.AllPeriodics)
+                    // A periodic without a time has no place on the time axis and is left out.
+                    foreach (var periodic in session.AllPeriodics.Where(item => item.utcTime != null))
                     {
                         // The buffer is reused for every periodic record of a session, so it is
                         // cleared first to keep values from the previous record out.

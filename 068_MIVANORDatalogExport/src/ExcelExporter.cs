@@ -162,7 +162,9 @@ namespace MIVANOR.Datalog.Export
                 firstColumn++;
             }
 
-            var timestampCount = session.AllPeriodics.Count();
+            // A periodic without a time has no place on the time axis and is left out.
+            var periodics = session.AllPeriodics.Where(item => item.utcTime != null).ToList();
+            var timestampCount = periodics.Count;
             var timestamps = new DateTime[timestampCount, 1];
             var columns = session.Config.sensorInfo.Count();
             var values = new List<double[,]>();
@@ -174,7 +176,7 @@ namespace MIVANOR.Datalog.Export
             }
 
             row = 0;
-            foreach (var periodic in session.AllPeriodics)
+            foreach (var periodic in periodics)
             {
                 timestamps[row, 0] = _converter.ToDateTime(periodic.utcTime);
                 var column = 0;

@@ -47,7 +47,8 @@ namespace MIVANOR.Datalog.Export
 
             // Each periodic row is laid out in the same sensor order as the configuration block
             // printed just above it.
-            foreach (var record in session.AllPeriodics)
+            // A periodic without a time has no place on the time axis and is left out.
+            foreach (var record in session.AllPeriodics.Where(item => item.utcTime != null))
             {
                 PrintPeriodic(record, session.Config, outputFile);
             }

@@ -4,6 +4,7 @@ using System.Linq;
 using ELRONEX;
 using ELRONEX.Datalog;
 using ELRONEX.Sensor;
+using MIVANOR.Datalog.Export;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using static MIVANOR.Datalog.Tests.G1Record;
 
@@ -113,11 +114,14 @@ namespace MIVANOR.Datalog.Tests
             var log = Log(Sync, Frame(86, PressureConfig(9)), Frame(221, untimed), Frame(221, Periodic(9, T0 + 5, 2990)),
                 Frame(221, Periodic(9, T0 + 65, 2980)), Frame(221, untimed), new byte[16]);
 
-            var session = G1RecordProcessor.ParseLog(log).GetSession(9);
+            var database = G1RecordProcessor.ParseLog(log);
+            var session = database.GetSession(9);
 
             Assert.AreEqual(Local(T0 + 5), session.StartTime);
             Assert.AreEqual(Local(T0 + 65), session.EndTime);
             CollectionAssert.AreEqual(new[] { 299.0, 298.0 }, session.PressurePeriodics.PlotPoints().Select(p => p.Value).ToArray());
+            // The CSV export leaves the untimed periodics out as well: the header and two rows.
+            Assert.AreEqual(3, new CsvExporter(database, ";").ExportPeriodic().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Length);
         }
 
         [TestMethod]

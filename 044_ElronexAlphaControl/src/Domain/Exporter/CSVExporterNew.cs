@@ -149,8 +149,9 @@ namespace Elronex.AlphaControl.Domain.Exporter
 				// Create a array with nr of sensors as values
 				var values = new string[sensors.Length];
 
-				// Access each recorded event
-				foreach (var periodic in session.AllPeriodics)
+				// Access each recorded event; a periodic without a time has no place on the time
+				// axis and is left out.
+				foreach (var periodic in session.AllPeriodics.Where(item => item.utcTime != null))
 					{
 					// Values are reused across periodics, so each row starts cleared.
 					Array.Clear(values, 0, values.Length);
