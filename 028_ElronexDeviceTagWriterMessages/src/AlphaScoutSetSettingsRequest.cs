@@ -57,9 +57,9 @@ namespace Elronex.Device.TagWriter.Messages
 
         public override bool Equals(object obj)
         {
-            // This goes to object.Equals, so the == and != operators compare references for this
-            // type, not the field-wise Equals above.
-            return base.Equals(obj);
+            // This goes to the field-wise Equals above, so the == and != operators compare values
+            // for this type, not references.
+            return obj != null && obj.GetType() == GetType() && Equals((AlphaScoutSetSettingsRequest)obj);
         }
 
         /// <summary>
@@ -97,8 +97,8 @@ namespace Elronex.Device.TagWriter.Messages
 
         private static byte GetTwoDigitYearFromDate(DateTime dateTime)
         {
-            // Format "yy" always gives 00 to 99, so it fits a byte.
-            return byte.Parse(dateTime.ToString("yy"));
+            // The last two digits of the year always give 0 to 99, so it fits a byte.
+            return (byte)(dateTime.Year % 100);
         }
 
         private static int GetCurrentCentury()

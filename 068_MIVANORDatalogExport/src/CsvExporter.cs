@@ -110,9 +110,19 @@ namespace MIVANOR.Datalog.Export
         public string ExportPeriodic()
         {
             var stringBuilder = new StringBuilder();
-            // Column layout comes only from the first database; a sensor type that appears only in
-            // a later database has no column, and an empty list throws here.
+            // Column layout comes from the first database; a sensor type that appears only in a
+            // later database gets a column after them, and an empty list throws here.
             var distinctTypes = DistinctTypes(_databases.First());
+            foreach (var database in _databases.Skip(1))
+            {
+                foreach (var type in DistinctTypes(database).Keys)
+                {
+                    if (!distinctTypes.ContainsKey(type))
+                    {
+                        distinctTypes.Add(type, distinctTypes.Count + 1);
+                    }
+                }
+            }
             var header = TypeListToHeader(distinctTypes);
             stringBuilder.AppendLine(header);
             foreach (var database in _databases)
@@ -121,7 +131,8 @@ namespace MIVANOR.Datalog.Export
                 {
                     var sensorInfo = session.Config.sensorInfo.ToArray();
                     string[] periodicValues = new string[sensorInfo.Length];
-                    foreach (var periodic in session.AllPeriodics)
+                    // A periodic without a time has no place on the time axis and is left out.
+                    foreach (var periodic in session.AllPeriodics.Where(item => item.utcTime != null))
                     {
                         // The buffer is reused for every periodic record of a session, so it is
                         // cleared first to keep values from the previous record out.

@@ -69,8 +69,8 @@ namespace Elronex.AlphaService.Telemetry.Observer
         ~ObserverBase()
         {
             Logger.Trace("Observer {0} finalized", this);
-            // The finalizer still runs Detach and disposes the service bus, because the
-            // Dispose(bool) overrides here ignore the disposing argument.
+            // The finalizer passes false, so Dispose(bool) skips detaching and disposing the
+            // managed objects, which may already be finalized.
             Dispose(false);
         }
 
@@ -115,9 +115,9 @@ namespace Elronex.AlphaService.Telemetry.Observer
         }
 
         /// <summary>
-        /// The name says the opposite of the value: this returns true when nothing is observed.
+        /// True when at least one object is observed.
         /// </summary>
-        public bool IsObservingAny { get { lock (_syncObj) { return !_objectsToObserve.Any(); } } }
+        public bool IsObservingAny { get { lock (_syncObj) { return _objectsToObserve.Any(); } } }
 
         /// <summary>
         /// Attaches observer to  <see cref="ISyncModel"/>
@@ -203,6 +203,9 @@ namespace Elronex.AlphaService.Telemetry.Observer
         {
             try
             {
+                if (!disposing)
+                    return;
+
                 lock (_syncObj)
                 {
                     // Detach runs on a copy while the lock is held; the lock can be taken again on

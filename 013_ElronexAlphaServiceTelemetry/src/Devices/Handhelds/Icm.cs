@@ -897,11 +897,11 @@ namespace Elronex.AlphaService.Telemetry.Devices.Handhelds
 
             var cylinder = Peripherals.FirstOfTypeOrNull<ICylinder>();
 
-            if (cylinder != null)
+            if (cylinder != null && cylinder.DeltaPressure.Psi != 0)
             {
                 // Remaining minutes equal full pressure divided by pressure used per minute. For
                 // example, 4500 / 150 gives 30 minutes. Math.Max stops a negative rate from
-                // producing negative time.
+                // producing negative time; a zero rate leaves it unchanged.
                 RemainingTime = TimeSpan.FromMinutes(Math.Max(0, cylinder.MaxPressure.Psi / cylinder.DeltaPressure.Psi));
             }
         }
@@ -1256,7 +1256,7 @@ namespace Elronex.AlphaService.Telemetry.Devices.Handhelds
         protected override void Dispose(bool disposing)
         {
             // The Disposing and Disposed events fire only on the first call. Peripheral cleanup
-            // and the base dispose still run on every call.
+            // still runs on every disposing call, the base dispose on every call.
             bool wasDisposed = _disposed;
             if (!wasDisposed)
             {
@@ -1265,9 +1265,13 @@ namespace Elronex.AlphaService.Telemetry.Devices.Handhelds
             
             _disposed = true;
             // A copy is taken before disposing each peripheral, so the collection is not changed
-            // while it is being iterated.
-            Peripherals.ToList().ForEach(peripheral => peripheral.Dispose());
-            Peripherals.Clear();
+            // while it is being iterated. The finalizer passes false and leaves the peripherals
+            // alone, as they may already be finalized.
+            if (disposing)
+            {
+                Peripherals.ToList().ForEach(peripheral => peripheral.Dispose());
+                Peripherals.Clear();
+            }
 
             base.Dispose(disposing);
 
