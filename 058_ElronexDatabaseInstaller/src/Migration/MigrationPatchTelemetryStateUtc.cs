@@ -162,8 +162,8 @@ namespace Elronex.Database.Installer.Migration
 		{
 
 			// Bar is 50 characters wide; with total 200 and current 50 it shows 12 stars. With
-			// total 0, the float division gives a non-finite value.
-			var p = (int)Math.Truncate(current / (total + 0f) * 50);
+			// total 0 (no telemetry rows) the bar stays empty.
+			var p = total == 0 ? 0 : (int)Math.Truncate(current / (total + 0f) * 50);
 			var j = new string('*', p);
 			while (j.Length < 50) j += " ";
 			var str = string.Format("\r[{0}] - {1} of {2}", j, Math.Min(current, total), total);
