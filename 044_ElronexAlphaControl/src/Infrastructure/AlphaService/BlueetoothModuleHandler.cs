@@ -41,7 +41,7 @@ public abstract class BlueetoothModuleHandler : IBlockableDeviceHandler
     protected virtual IEnumerable<IBluetoothDevice> Transform(string networkNodeName, string nodeName,
         IEnumerable<BluetoothDiscoveredDevice> newDevices)
     {
-        return newDevices.Select(device => new ScbaBluetoothModule(networkNodeName, nodeName, device));
+        return newDevices.Select(device => new ScbaBluetoothModule(networkNodeName, nodeName, device)).ToList();
     }
 }
 
@@ -178,7 +178,7 @@ public class G1BluetoothFirmwareHandler : BlueetoothModuleHandler
     protected override IEnumerable<IBluetoothDevice> Transform(string networkNodeName, string nodeName,
         IEnumerable<BluetoothDiscoveredDevice> newDevices)
     {
-        return newDevices.Select(device => new ScbaBluetoothFirmwareDevice(networkNodeName, nodeName, device));
+        return newDevices.Select(device => new ScbaBluetoothFirmwareDevice(networkNodeName, nodeName, device)).ToList();
     }
 
     private void HandleAvailableBluetoothDeviceResponse(IMessageArgs args,
