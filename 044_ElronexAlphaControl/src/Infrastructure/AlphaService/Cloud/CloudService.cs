@@ -88,12 +88,12 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService.Cloud
         }
 
         /// <summary>
-        /// Node and Name are left out because the response has no node; only the content fields are
+        /// Node is left out because the response has no node; only the content fields are
         /// compared.
         /// </summary>
         public bool Equals(AvailableCloudConnectionResponse other)
         {
-            return string.Equals(NodeName, other.node_name) && Equals(IsRegistered, other.is_registered) && string.Equals(CustomerName, other.customer_name) && Version.Equals(GetVersion(other));
+            return string.Equals(Name, other.name) && string.Equals(NodeName, other.node_name) && Equals(IsRegistered, other.is_registered) && string.Equals(CustomerName, other.customer_name) && Version.Equals(GetVersion(other));
         }
 
         /// <summary>
