@@ -102,7 +102,9 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService.Cloud
         public virtual void Stop()
         {
             _backgroundAction.SafeDispose();
+            _backgroundAction = null;
             _serviceBus.SafeDispose();
+            _serviceBus = null;
         }
 
         protected int TimeoutLastSendRequest { get; set; }
