@@ -127,9 +127,10 @@ namespace Elronex.AlphaControl.Infrastructure.M1.FirmwareUpdates
             foreach (string supportedXml in localizedXmls)
             {
                 string cultureName = Directory.GetParent(supportedXml).Name;
-                // Here the culture folder must be a numeric LCID; any other name throws and fails
-                // the whole call.
-                fp.AddLocalization(new CultureInfo(Int32.Parse(cultureName)), Path.GetFullPath(Path.Combine(tempPath, supportedXml)));
+                // The culture folder may be named with a numeric LCID or with a culture name.
+                int lcid;
+                CultureInfo culture = (Int32.TryParse(cultureName, out lcid)) ? new CultureInfo(lcid) : new CultureInfo(cultureName);
+                fp.AddLocalization(culture, Path.GetFullPath(Path.Combine(tempPath, supportedXml)));
             }
             // Localized texts were already read into memory, so the files are no longer needed.
             if (Directory.Exists(tempPath))
