@@ -292,15 +292,15 @@ namespace Elronex.AlphaControl.Presentation.Controls
         private void Button_Reset_Click(object sender, RoutedEventArgs e)
         {
             this.FromDate = new DateTime();
-            // The start becomes open and the end becomes the last second of the current UTC day,
+            // The start becomes open and the end becomes the last second of the current local day,
             // e.g. 23:59:59.
-            this.ToDate = DateTime.UtcNow.Date.AddDays(1).AddSeconds(-1);
+            this.ToDate = DateTime.Now.Date.AddDays(1).AddSeconds(-1);
         }
 
         private void Button_Today_Click(object sender, RoutedEventArgs e)
         {
             // Equal ends give a one-day Range, shown as a single date with a count of 1.
-            this.FromDate = DateTime.UtcNow.Date;
+            this.FromDate = DateTime.Now.Date;
             this.ToDate = this.FromDate;
 
             // The calendars are moved to show today, since setting SelectedDate alone does not
