@@ -109,8 +109,8 @@ namespace Presentation.Controls
         }
 
         /// <summary>
-        /// Rebuilds every slice with a white brush, so colours set earlier through Color1 to Color6
-        /// are not carried over. In this file only the NumberOfSlices change handler calls it.
+        /// Rebuilds every slice and applies the current Color1 to Color6 brushes to the first six
+        /// slices. In this file only the NumberOfSlices change handler calls it.
         /// </summary>
         public void CalculateGeometry()
         {
@@ -150,8 +150,11 @@ namespace Presentation.Controls
 
                 // The centre is (r, r) because the drawing square runs from 0 to 2r. The arc flags
                 // are rotation 0, large-arc 0 and sweep 1 (clockwise), so the shorter arc is
-                // drawn. That matches the slice only while it spans 180 degrees or less.
+                // drawn. Each slice is drawn as two half arcs, so each spans 180 degrees or less.
                 var end = new Point(x1, y1);
+
+                var midAngle = angle1 - (DegreeToRadian(degree) / 2);
+                var mid = new Point((Math.Cos(midAngle) * r) + r, (Math.Sin(midAngle) * r) + r);
 
                 // This segment defines one slice of the pie
                 var segment = string.Format(
@@ -160,7 +163,7 @@ namespace Presentation.Controls
                     // L = Draw a line to the start of the arc
                     // A = Describe an arc
                     // Z = Close the segment by drawing a line back to the center
-                    "M{0},{1} L{2},{3} A{4},{5} {6} {7} {8} {9},{10} z",
+                    "M{0},{1} L{2},{3} A{4},{5} {6} {7} {8} {9},{10} A{4},{5} {6} {7} {8} {11},{12} z",
                     ToFormattedString(r),
                     ToFormattedString(r),
                     ToFormattedString(Math.Round(start.X, 2)),
@@ -170,11 +173,20 @@ namespace Presentation.Controls
                     0,
                     0,
                     1,
+                    ToFormattedString(Math.Round(mid.X, 2)),
+                    ToFormattedString(Math.Round(mid.Y, 2)),
                     ToFormattedString(Math.Round(end.X, 2)),
                     ToFormattedString(Math.Round(end.Y, 2)));
 
                 Pie.Add(new PieSlice(new SolidColorBrush(Colors.White), segment));
             }
+
+            SetBrushForSliceAtIndex(Color1, 0);
+            SetBrushForSliceAtIndex(Color2, 1);
+            SetBrushForSliceAtIndex(Color4, 2);
+            SetBrushForSliceAtIndex(Color6, 3);
+            SetBrushForSliceAtIndex(Color5, 4);
+            SetBrushForSliceAtIndex(Color3, 5);
         }
 
         private string ToFormattedString(double value)
