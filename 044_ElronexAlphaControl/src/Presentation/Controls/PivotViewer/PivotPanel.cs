@@ -196,7 +196,7 @@ namespace Elronex.AlphaControl.Presentation.Controls.PivotViewer
             // With no view groups, every child goes into one frameless group.
             if (newGroups.Any() == false)
             {
-                if (groups.Count != 1)
+                if (groups.Count != 1 || groups[0].Frame != null)
                 {
                     groups.Clear();
                     groups.Add(new GroupInfo());
@@ -235,7 +235,7 @@ namespace Elronex.AlphaControl.Presentation.Controls.PivotViewer
                 // Frame is already set at this point, so the setter's UpdateGroupBinding binds the
                 // frame's DataContext to this group.
                 groupInfo.ViewGroup = group;
-                groups.Add(groupInfo);
+                groups.Insert(newGroups.IndexOf(group), groupInfo);
             }
             
             var pivotControl = FindPivotItemsControl(this);
@@ -355,11 +355,17 @@ namespace Elronex.AlphaControl.Presentation.Controls.PivotViewer
             var pivotControl = FindPivotItemsControl(this);
             var listCollectionView = pivotControl?.ItemsSource as ListCollectionView;
 
-            // Subscribes only once, the first time the source turns out to be a
-            // PivotListCollectionView.
-            if (_pivotListCollectionView == null && listCollectionView != null)
+            // Subscribes whenever the source turns out to be a different PivotListCollectionView,
+            // detaching from the previous one.
+            var pivotListCollectionView = listCollectionView as PivotListCollectionView;
+            if (_pivotListCollectionView != pivotListCollectionView)
             {
-                _pivotListCollectionView = listCollectionView as PivotListCollectionView;
+                if (_pivotListCollectionView != null)
+                {
+                    _pivotListCollectionView.Invalidated -= PivotListCollectionViewOnInvalidated;
+                }
+
+                _pivotListCollectionView = pivotListCollectionView;
 
                 if (_pivotListCollectionView != null)
                 {
