@@ -51,15 +51,14 @@ namespace Elronex.AlphaControl.Presentation.Converters
                 return null;
             }
 
-            // The casts throw unless each value is an int or null, so unset binding placeholders
-            // are not tolerated.
-            var rawValue = (int?)values[0];
+            // Each value that is not an int, such as an unset binding placeholder, gives null.
+            var rawValue = values[0] as int?;
             if (!rawValue.HasValue)
             {
                 return null;
             }
 
-            var sensorId = (int?)values[1];
+            var sensorId = values[1] as int?;
             if (!sensorId.HasValue)
             {
                 return null;
