@@ -52,7 +52,7 @@ namespace Elronex.AlphaControl.Presentation.Converters
             var countProperty = value.GetType( ).GetProperty( "Count" );
 
             if ( countProperty != null )
-                return( ( int )countProperty.GetValue( value, null ) == 0 ) ? NotNull : Null;
+                return( ( int )countProperty.GetValue( value, null ) == 0 ) ? Null : NotNull;
 
             if ( value is string )
                 return ( string.IsNullOrEmpty( ( string )value ) ) ? Null : NotNull;
