@@ -50,10 +50,9 @@ namespace Elronex.AlphaControl.Presentation.Converters
                     return value;
 
                 double convertedValue;
-                // The parse uses the current culture, matching the formatting culture in most
-                // setups.
+                // The parse uses the thread's UI culture, matching the formatting culture.
                 return
-                    !double.TryParse( ( string )value, out convertedValue )
+                    !double.TryParse( ( string )value, NumberStyles.Float | NumberStyles.AllowThousands, Thread.CurrentThread.CurrentUICulture, out convertedValue )
                         ? ( double? )null
                         : convertedValue;
             }
