@@ -26,9 +26,9 @@ namespace Elronex.AlphaControl.Presentation.Converters
                 // form.
                 if ( parameter != null
                     && ( ( string )parameter ).ToUpper( ) == ParameterMinutesAndSeconds.ToUpper( ) )
-                    return GetTimeAsMinutesAndSeconds( milliSecondsLeft, culture );
+                    return GetTimeAsMinutesAndSeconds( milliSecondsLeft / 1000, culture );
 
-                return GetTimeAsPart( milliSecondsLeft );
+                return GetTimeAsPart( milliSecondsLeft / 1000 );
             }
             catch
             {
