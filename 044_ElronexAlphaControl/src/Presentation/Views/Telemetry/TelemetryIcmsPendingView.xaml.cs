@@ -139,6 +139,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
             // the same instance.
             contextMenu.ItemsSource = null;
             contextMenu.ItemsSource = _icmContextViewModel.MoveToTargetTeams;
+            contextMenu.Tag = _icmContextViewModel;
 
             contextMenu.IsOpen = true;
         }
@@ -147,7 +148,10 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
         {
             // Uses the view model captured when the menu opened, then drops it so it is not used
             // again.
-            _icmContextViewModel.MoveSelectedItemToTeam((ITeam)(sender as MenuItem).DataContext);
+            var menuItem = sender as MenuItem;
+            var ownerMenu = ItemsControl.ItemsControlFromItemContainer(menuItem) as ContextMenu;
+            var viewModel = (ownerMenu != null ? ownerMenu.Tag as TelemetryIcmContextViewModel : null) ?? _icmContextViewModel;
+            viewModel.MoveSelectedItemToTeam((ITeam)menuItem.DataContext);
             _icmContextViewModel = null;
         }
 
