@@ -17,7 +17,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
 			// matching view falls back to the base selector.
 			var viewType = ViewLocator.LocateTypeForModelType(item.GetType(), container, null);
 			if (viewType != null)
-				return new DataTemplate(viewType);
+				return new DataTemplate(viewType) { VisualTree = new FrameworkElementFactory(viewType) };
 
 			return base.SelectTemplate(item, container);
 		}
