@@ -21,12 +21,17 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
 
       if ((string)parameter == "ShowIfFourItems")
       {
-        return (sensorValue == 6 ? 0 : 1);
+        return ToThickness(sensorValue == 6 ? 0 : 1, targetType);
       }
       else
       {
-        return (sensorValue == 6 ? 1 : 0);
+        return ToThickness(sensorValue == 6 ? 1 : 0, targetType);
       }
+    }
+
+    private static object ToThickness(double thickness, Type targetType)
+    {
+      return targetType == typeof(Thickness) ? (object)new Thickness(thickness) : thickness;
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
