@@ -19,7 +19,12 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
             InitializeComponent();
             // Subscribes to the ThemeManager singleton, which then refers to this view for as long
             // as the subscription lasts.
-            ThemeManager.Instance.PropertyChanged += Instance_PropertyChanged;
+            Loaded += (s, e) =>
+            {
+                ThemeManager.Instance.PropertyChanged -= Instance_PropertyChanged;
+                ThemeManager.Instance.PropertyChanged += Instance_PropertyChanged;
+            };
+            Unloaded += (s, e) => ThemeManager.Instance.PropertyChanged -= Instance_PropertyChanged;
         }
 
         private void Instance_PropertyChanged(object sender, PropertyChangedEventArgs e)
