@@ -81,8 +81,8 @@ namespace Elronex.AlphaControl.Services
         {
             if (!_dictionary.ContainsKey(type))
             {
-                // The container is queried using the type's short Name as the contract name.
-                var export = _compositionContainer.GetExport<T>(type.Name);
+                // The container is queried using the type's full name as the contract name.
+                var export = _compositionContainer.GetExport<T>(type.FullName);
                 return export.Value;
             }
 
