@@ -174,10 +174,12 @@ namespace Elronex.AlphaControl.Services.Validation
 
         /// <summary>
         /// A PropertyChanged with an empty or null name is not treated as "all properties". Nothing
-        /// is validated for an empty name. A null name makes ContainsKey throw.
+        /// is validated for an empty or null name.
         /// </summary>
         private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (e.PropertyName == null)
+                return;
             Validate(e.PropertyName);
         }
 
