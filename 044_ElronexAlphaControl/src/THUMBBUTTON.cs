@@ -8,6 +8,7 @@ namespace Elronex.AlphaControl
     /// The field order is the marshalled layout and must follow the native THUMBBUTTON. szTip is an
     /// inline buffer of 260 characters, and the other fields are set only through the constructor.
     /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
     public struct THUMBBUTTON
     {
         THUMBBUTTONMASK dwMask;
