@@ -215,7 +215,7 @@ namespace ELRONEX {
       get { return m_timeOfTransition; }
       set {
         // This is a reference comparison, the same as for the Date fields. Changing fields inside
-        // the same UtcTimeUnix object does not invalidate the cached size.
+        // the same UtcTimeUnix object does not set updated; the size is recomputed while it is set.
         if (m_timeOfTransition != value) {
           lock (AdjustmentRuleSyncLock){
             m_timeOfTransition = value;
@@ -321,8 +321,9 @@ namespace ELRONEX {
     protected override int SerializedSize() {
       int unknownFieldsSize = UnknownFieldsSerializedSize;
       int n1 = memoizedSerializedSize;
-      // Returns the cached size without taking the lock. Unknown fields are always added freshly.
-      if (n1 != -1 && !updated)return n1 + unknownFieldsSize;
+      // Returns the cached size without taking the lock when no nested message is set. Unknown
+      // fields are always added freshly.
+      if (n1 != -1 && !updated && !HasFixedStart && !HasFixedEnd && !HasTimeOfTransition)return n1 + unknownFieldsSize;
       lock(AdjustmentRuleSyncLock) {
         n1 = 0;
         if (HasAdjustmentMinutes) {
