@@ -607,14 +607,15 @@ namespace ELRONEX.Scba.M1 {
         /// <summary>
         /// A value of -1 means the size has never been computed. Nested messages are sized through
         /// their own SerializedSize. Replacing a nested message sets updated, but changing a field
-        /// inside the nested message does not.
+        /// inside the nested message does not, so the cache is used only while none is set.
         /// </summary>
         private int memoizedSerializedSize = -1;
 
         protected override int SerializedSize() {
           int unknownFieldsSerializedSize = UnknownFieldsSerializedSize;
           int _memoizedSerializedSize = memoizedSerializedSize;
-          if (_memoizedSerializedSize != -1 && !updated)
+          if (_memoizedSerializedSize != -1 && !updated && !HasCmMain && !HasCmMainUpdaterVersion && !HasCmDisplay
+              && !HasLongRangeRadioVersion)
             return _memoizedSerializedSize + unknownFieldsSerializedSize;
           
           lock (ExtendedDeviceInfoSyncLock)
