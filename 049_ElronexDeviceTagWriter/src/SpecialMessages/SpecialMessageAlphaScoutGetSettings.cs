@@ -40,9 +40,9 @@ namespace Elronex.Device.TagWriter.SpecialMessages
         public TargetDevice Device { get; set; }
 
         /// <summary>
-        /// Assumes data holds at least 16 bytes. Byte 14 is a flag field: bit 0 is auto_sleep, bit
-        /// 1 is standard_display and bit 2 is pairing. For example, 0x05 sets auto_sleep and
-        /// pairing.
+        /// A reply with fewer than 16 data bytes leaves the defaults. Byte 14 is a flag field: bit
+        /// 0 is auto_sleep, bit 1 is standard_display and bit 2 is pairing. For example, 0x05 sets
+        /// auto_sleep and pairing.
         /// </summary>
         public override object GetResponse()
         {
@@ -55,7 +55,8 @@ namespace Elronex.Device.TagWriter.SpecialMessages
 
             foreach (var specialMessage in SpecialMessages)
             {
-                if (specialMessage.ResponseMessage.GetType() == typeof(AlphaScoutDataPagesResponse))
+                if (specialMessage.ResponseMessage.GetType() == typeof(AlphaScoutDataPagesResponse)
+                    && ((AlphaScoutDataPagesResponse)specialMessage.ResponseMessage).data.Length > 15)
                 {
                     result.auto_sleep = (((AlphaScoutDataPagesResponse)specialMessage.ResponseMessage).data[14] & 1) != 0;
                     result.pairing = (((AlphaScoutDataPagesResponse)specialMessage.ResponseMessage).data[14] & 4) != 0;
