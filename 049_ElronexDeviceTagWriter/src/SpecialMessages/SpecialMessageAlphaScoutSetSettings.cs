@@ -52,9 +52,9 @@ namespace Elronex.Device.TagWriter.SpecialMessages
             var response = new AlphaScoutSetSettingsResponse();
             foreach (var specialMessage in SpecialMessages)
             {
-                // The ack is only set if a data-pages reply is present among the items; otherwise
+                // The ack is only set if a reply is present among the items; otherwise
                 // the response keeps its defaults.
-                if (specialMessage.ResponseMessage.GetType() == typeof(AlphaScoutDataPagesResponse))
+                if (specialMessage.ResponseMessage != null)
                 {
                     response.instrument_id = ((AlphaScoutSetSettingsRequest)OriginMessage).instrument_id;
                     response.ack = 0x06;
