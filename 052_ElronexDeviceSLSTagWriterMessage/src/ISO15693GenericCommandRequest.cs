@@ -47,8 +47,8 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             LOCK_AFI = 40,
             [ProtoEnum(Name = @"WRITE_DSFID", Value = 41)]
             WRITE_DSFID = 41,
-            [ProtoEnum(Name = @"LOCK_DSFID", Value = 48)]
-            LOCK_DSFID = 48,
+            [ProtoEnum(Name = @"LOCK_DSFID", Value = 42)]
+            LOCK_DSFID = 42,
             [ProtoEnum(Name = @"GET_SYSTEM_INFORMATION", Value = 43)]
             GET_SYSTEM_INFORMATION = 43,
             [ProtoEnum(Name = @"GET_MULTIPLE_BLOCK_SECURITY_STATUS", Value = 44)]
