@@ -2,6 +2,7 @@ using Elronex.Library.Extensions;
 using ProtoBuf;
 using System;
 using System.ComponentModel;
+using System.Linq;
 
 
 namespace Elronex.Device.SLS.TagWriter.Messages
@@ -16,7 +17,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
         private byte[] _block_data;
 
         /// <summary>
-        /// Equality follows the hash, which depends only on block_data; result is ignored.
+        /// Equality compares result and the byte contents of block_data.
         /// </summary>
         public bool Equals(ISO15693ReadSingleBlockResponse other)
         {
@@ -25,7 +26,9 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             else if (ReferenceEquals(this, other))
                 return true;
             else
-                return object.Equals(other.GetHashCode(), this.GetHashCode());
+                return this.result == other.result
+                    && (ReferenceEquals(this.block_data, other.block_data)
+                        || (this.block_data != null && other.block_data != null && this.block_data.SequenceEqual(other.block_data)));
         }
 
         public override bool Equals(object obj)
