@@ -2,6 +2,7 @@ using Elronex.Library.Extensions;
 using ProtoBuf;
 using System;
 using System.ComponentModel;
+using System.Linq;
 
 
 namespace Elronex.Device.SLS.TagWriter.Messages
@@ -16,8 +17,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
         private byte[] _tag_id;
 
         /// <summary>
-        /// Equality follows the hash, which covers data only, so requests differing just in tag_id
-        /// compare equal.
+        /// Equality compares the contents of data and tag_id.
         /// </summary>
         public bool Equals(ISO15693WriteRequest other)
         {
@@ -26,7 +26,12 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             else if (ReferenceEquals(this, other))
                 return true;
             else
-                return object.Equals(other.GetHashCode(), this.GetHashCode());
+                return BytesEqual(other.data, this.data) && BytesEqual(other.tag_id, this.tag_id);
+        }
+
+        private static bool BytesEqual(byte[] a, byte[] b)
+        {
+            return ReferenceEquals(a, b) || (a != null && b != null && a.SequenceEqual(b));
         }
 
         public override bool Equals(object obj)
