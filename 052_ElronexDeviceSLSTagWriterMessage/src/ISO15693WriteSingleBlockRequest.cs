@@ -15,7 +15,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
         private byte[] _block_data;
 
         /// <summary>
-        /// Equality follows the combined hash of block number and block data.
+        /// Equality compares block number and block data.
         /// </summary>
         public bool Equals(ISO15693WriteSingleBlockRequest other)
         {
@@ -24,7 +24,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             else if (ReferenceEquals(this, other))
                 return true;
             else
-                return object.Equals(other.GetHashCode(), this.GetHashCode());
+                return other.block_number == this.block_number && string.Equals(other.block_data.ToHex(), this.block_data.ToHex());
         }
 
         public override bool Equals(object obj)
