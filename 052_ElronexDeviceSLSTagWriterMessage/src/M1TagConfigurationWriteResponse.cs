@@ -22,9 +22,8 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             {
                 return true;
             }
-            // No GetHashCode override, so only the same instance compares equal, and the result
-            // value is never compared.
-            return Equals(other.GetHashCode(), GetHashCode());
+            // Compares the stored result, including whether it is set.
+            return _result == other._result;
         }
 
         public override bool Equals(object obj)
@@ -42,6 +41,11 @@ namespace Elronex.Device.SLS.TagWriter.Messages
                 return false;
             }
             return Equals((M1TagConfigurationWriteResponse)obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return _result.GetHashCode();
         }
         #endregion
         #region Operators
