@@ -41,9 +41,8 @@ namespace Elronex.Device.SLS.TagWriter.Messages {
 			if ((object)this == other) {
 				return true;
 			}
-			// Equality goes through the Tuple hash, so two different page pairs that happen to
-			// share a hash compare equal.
-			return Equals(other.GetHashCode(), GetHashCode());
+			// Equality compares both page fields directly.
+			return start_page == other.start_page && number_of_pages == other.number_of_pages;
 		}
 
 		public override bool Equals(object obj)
