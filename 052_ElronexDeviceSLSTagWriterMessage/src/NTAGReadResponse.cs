@@ -69,16 +69,16 @@ namespace Elronex.Device.SLS.TagWriter.Messages
         #region Public Methods
         /// <summary>
         /// Looks only at byte 6 of the returned data. False when data is null or has 6 bytes or
-        /// fewer; otherwise true when bit 0x10 is clear.
+        /// fewer; otherwise true when bit 0x10 is set.
         /// </summary>
         public bool IsSRAM_I2C_READY()
         {
-            return (data != null && data.Length > 6 && ((data[6] & 0x10) == 0));
+            return (data != null && data.Length > 6 && ((data[6] & 0x10) != 0));
         }
 
         /// <summary>
-        /// Also reads byte 6, but is true when bit 0x08 is set, the opposite test to
-        /// IsSRAM_I2C_READY.
+        /// Also reads byte 6, and is true when bit 0x08 is set, the same test as
+        /// IsSRAM_I2C_READY on a different bit.
         /// </summary>
         public bool IsSRAM_RF_READY()
         {
