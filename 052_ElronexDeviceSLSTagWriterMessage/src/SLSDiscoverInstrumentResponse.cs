@@ -53,11 +53,13 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             // that.
             var sb = new StringBuilder();
 
-            // search_tag_response is dereferenced with no null check, even though it defaults to
-            // null.
-            sb.Append(search_tag_response.id.ToHex());
-            sb.Append(search_tag_response.id_bit_count);
-            sb.Append(search_tag_response.tag_type);
+            // search_tag_response defaults to null; when absent, nothing is appended.
+            if (search_tag_response != null)
+            {
+                sb.Append(search_tag_response.id.ToHex());
+                sb.Append(search_tag_response.id_bit_count);
+                sb.Append(search_tag_response.tag_type);
+            }
 
             return (sb.ToString().GetHashCode());
         }
