@@ -24,7 +24,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             {
                 return true;
             }
-            return Equals(other.GetHashCode(), GetHashCode());
+            return length_received == other.length_received && length_total == other.length_total;
         }
 
         public override bool Equals(object obj)
