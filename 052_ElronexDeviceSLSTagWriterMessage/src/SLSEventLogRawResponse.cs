@@ -1,5 +1,6 @@
 using Elronex.Library.Extensions;
 using System.ComponentModel;
+using System.Linq;
 using System.Text;
 using ProtoBuf;
 
@@ -25,8 +26,11 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             {
                 return true;
             }
-            // Two replies are equal when the hash over all four fields matches.
-            return Equals(other.GetHashCode(), GetHashCode());
+            // Two replies are equal when all four fields match; a null data array counts as empty.
+            return length == other.length
+                && crc_expected == other.crc_expected
+                && crc_calculated == other.crc_calculated
+                && (data ?? new byte[0]).SequenceEqual(other.data ?? new byte[0]);
         }
 
         public override bool Equals(object obj)
