@@ -1,6 +1,7 @@
 using ProtoBuf;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using Elronex.Library.Extensions;
 using Elronex.Library.Extensions.Enum;
 
@@ -17,7 +18,8 @@ namespace Elronex.Device.SLS.TagWriter.Messages
         {
             if (other == null) { return false; }
             if (ReferenceEquals(this, other)) { return true; }
-            return Equals(other.GetHashCode(), GetHashCode());
+            return result == other.result && tag_type == other.tag_type && id_bit_count == other.id_bit_count
+                && (id == other.id || (id != null && other.id != null && id.SequenceEqual(other.id)));
         }
 
         public override bool Equals(object obj)
@@ -43,7 +45,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
         {
             // The parts are joined with no separator. For example, tag_type 1 with id_bit_count 23
             // and tag_type 12 with id_bit_count 3 both yield "123" before the ID, so such replies
-            // hash and compare equal.
+            // share a hash code.
             var concat = result.ToString() + tag_type.ToString() + id_bit_count.ToString() + id.ToHex();
             return concat.GetHashCode();
         }
