@@ -26,7 +26,8 @@ namespace Elronex.Device.Base
 
 		~TcpDevice()
 		{
-			Dispose();
+			if (_tcpClient != null && _tcpClient.Client != null)
+				Dispose();
 		}
 
 		/// <summary>
