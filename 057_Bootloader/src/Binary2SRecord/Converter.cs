@@ -70,9 +70,9 @@ namespace Binary2SRecord
                             }
                     }
 
-                    // The fields written are: the type digit, the length in decimal, a six-digit
+                    // The fields written are: the type digit, the length as two decimal digits, a six-digit
                     // hex offset, the data, and a fixed 0xff in the checksum place.
-                    string toAppend = string.Format("S{0}{1}{2:X6}{3}{4:x2}", bytesToSend, chunksize, idx, allbytes2.ToHex(), 0xff);
+                    string toAppend = string.Format("S{0}{1:D2}{2:X6}{3}{4:x2}", bytesToSend, chunksize, idx, allbytes2.ToHex(), 0xff);
                     sb.AppendLine(toAppend);
                     linesTotal++;
                     idx += chunksize;
