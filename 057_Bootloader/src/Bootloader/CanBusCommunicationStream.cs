@@ -167,13 +167,21 @@ namespace Bootloader
             }
 
             object resultObject = new TimeoutObject();
-            if (waitHandle.WaitOne(timeOutValue))
+            waitHandle.WaitOne(timeOutValue);
+            bool signalled;
+            byte[] message;
+            lock (syncLock1)
             {
-                returnedObject = Translate(returnedMessage);
+                signalled = waitHandle.WaitOne(0);
+                message = returnedMessage;
+                waitHandle.Reset();
+            }
+            if (signalled)
+            {
+                returnedObject = Translate(message);
                 resultObject = returnedObject;
                 returnedObject = new object();
             }
-            waitHandle.Reset();
             return resultObject;
         }
 
