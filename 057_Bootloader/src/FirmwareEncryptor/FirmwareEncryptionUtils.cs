@@ -147,7 +147,7 @@ namespace FirmwareEncryptor
                 encryptionKey = encryptionKey.Replace(" ", "");
                 if (encryptionKey.Length % 2 != 0)
                 {
-                    return new byte[1];
+                    throw new FormatException("The encryption key must contain an even number of hex digits.");
                 }
                 var result = new byte[encryptionKey.Length / 2];
                 var stringIndex = 0;
@@ -161,9 +161,9 @@ namespace FirmwareEncryptor
                 } while (stringIndex <= (encryptionKey.Length - 2));
                 return result;
             }
-            catch (Exception)
+            catch (Exception exc)
             {
-                return new byte[1];
+                throw new FormatException("The encryption key is not a valid hex string.", exc);
             }
         }
        
