@@ -60,6 +60,7 @@ namespace SRecordEncrypter
 
                 var finalCount = this.AdjustFill(data, dataStart);
                 dataCount -= finalCount;
+                data[0] = (byte)(data[0] - finalCount);
 
                 if (dataCount == 0)
                 {
