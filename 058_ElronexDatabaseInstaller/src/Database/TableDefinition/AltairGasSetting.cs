@@ -276,7 +276,7 @@ namespace Elronex.Database.Installer.Database.TableDefinition
             result.Data.Add("00000000-0000-0000-0000-000000000061;Nitrogen Dioxide;NO2;EC 20mm;0;20;mg/m3;32;1;1.916;True;0");
             result.Data.Add("00000000-0000-0000-0000-000000000062;Ammonia;NH3;EC 20mm;0;100;mg/m3;33;0;0.708;True;0");
             result.Data.Add("00000000-0000-0000-0000-000000000063;Phosphine;PH3;EC 20mm;0;5;mg/m3;34;2;1.414;True;0");
-            result.Data.Add("00000000-0000-0000-0000-000000000064;Hydrogen Cyanide;HCN;EC 20mm;0;100;mg/m3;35;1;0.221;True;0");
+            result.Data.Add("00000000-0000-0000-0000-000000000064;Hydrogen Cyanide;HCN;EC 20mm;0;100;mg/m3;35;1;1.124;True;0");
             result.Data.Add("00000000-0000-0000-0000-000000000065;Chlorine Dioxide;ClO2;EC 20mm;0;1;mg/m3;36;2;2.806;True;0");
             result.Data.Add("00000000-0000-0000-0000-000000000066;Ozone;O3;EC 20mm;0;10;mg/m3;37;1;1.997;True;0");
             result.Data.Add("00000000-0000-0000-0000-000000000067;VOC;VOC;PID;0;2000;ppm;103;1;1;True;1");
