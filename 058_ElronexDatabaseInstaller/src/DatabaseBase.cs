@@ -220,11 +220,11 @@ namespace Elronex.Database.Installer
                 return true;
             }
 
-            // Only the first column of each primary index is taken, so for a composite key just
-            // the leading column goes into the WHERE clause.
+            // Every column of each primary index is taken, so a composite key goes into the WHERE
+            // clause in full.
             var primaryKeyColumnNames = table.Indexes
                 .Where(index => index.IsPrimary && index.IsUnique && index.Columns.Any())
-                .Select(i => i.Columns.First());
+                .SelectMany(i => i.Columns);
 
             var sbUpdate = new StringBuilder();
             var sbWhere = new StringBuilder();
