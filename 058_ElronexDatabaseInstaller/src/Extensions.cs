@@ -31,6 +31,8 @@ namespace Elronex.Database.Installer
             }
 
             // This has to be done to avoid having commas in decimal values like , 1,39 instead of 1.39
+            var previousCulture = Thread.CurrentThread.CurrentCulture;
+            var previousUICulture = Thread.CurrentThread.CurrentUICulture;
             Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
 
             foreach (DataRow row in dataTable.Rows)
@@ -63,6 +65,9 @@ namespace Elronex.Database.Installer
                 // AppendLine uses Environment.NewLine, so every row ends with CRLF on Windows.
                 result.AppendLine();
             }
+
+            Thread.CurrentThread.CurrentCulture = previousCulture;
+            Thread.CurrentThread.CurrentUICulture = previousUICulture;
 
             return result.ToString();
         }
