@@ -193,7 +193,7 @@ namespace Elronex.Database.Installer {
         else {
           sw.WriteLine(",");
         }
-        sw.Write("      \"" + row.TrimEnd(' ', '\t') + "\"");
+        sw.Write("      \"" + row.TrimEnd(' ', '\t').Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
       }
       sw.WriteLine();
       sw.WriteLine("    };");
@@ -211,7 +211,7 @@ namespace Elronex.Database.Installer {
               sw.Write("      ");
               sw.Write(name);
               sw.Write(".Data.Add(\"");
-              sw.Write(line);
+              sw.Write(line.Replace("\\", "\\\\").Replace("\"", "\\\""));
               sw.WriteLine("\");");
             }
           }
