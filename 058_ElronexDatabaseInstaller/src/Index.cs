@@ -102,15 +102,25 @@ namespace Elronex.Database.Installer
             unchecked
             {
                 var hashCode = Name != null ? Name.GetHashCode() : 0;
-                // The arrays are hashed by reference, not by content, so two indexes that Equals
-                // reports as equal can still hash differently when they hold separate array
-                // instances.
-                hashCode = (hashCode * 397) ^ (Columns != null ? Columns.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (Directions != null ? Directions.GetHashCode() : 0);
+                // The arrays are hashed by content, so two indexes that Equals reports as equal
+                // hash the same even when they hold separate array instances.
+                hashCode = (hashCode * 397) ^ (Columns != null ? GetArrayHashCode(Columns) : 0);
+                hashCode = (hashCode * 397) ^ (Directions != null ? GetArrayHashCode(Directions) : 0);
                 hashCode = (hashCode * 397) ^ IsUnique.GetHashCode();
                 hashCode = (hashCode * 397) ^ IsPrimary.GetHashCode();
                 hashCode = (hashCode * 397) ^ IsClustered.GetHashCode();
                 return hashCode;
+            }
+        }
+
+        private static int GetArrayHashCode<T>(T[] items)
+        {
+            unchecked
+            {
+                var hash = 0;
+                foreach (var item in items)
+                    hash = (hash * 397) ^ EqualityComparer<T>.Default.GetHashCode(item);
+                return hash;
             }
         }
 
