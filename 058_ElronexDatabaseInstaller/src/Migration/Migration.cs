@@ -100,8 +100,8 @@ namespace Elronex.Database.Installer.Migration
 
 		private void UpdateToTargetVersion(int version)
 		{
-			// hasMigrationVersion is not set after an INSERT, so a second patch in the same run
-			// would insert again with the same fixed ID.
+			// hasMigrationVersion is set after an INSERT, so a second patch in the same run
+			// updates the row instead of inserting the same fixed ID again.
 			string sql = this.hasMigrationVersion
 				? "UPDATE " + this.database.ConvertName("GlobalSetting") + " SET " + this.database.ConvertName(
 					"Value") + "=@P0 WHERE " + this.database.ConvertName("Key") + "=@P1"
@@ -121,6 +121,7 @@ namespace Elronex.Database.Installer.Migration
 			}
 
 			this.database.ExecuteCommand(sql, parameters);
+			this.hasMigrationVersion = true;
 		}
 	}
 }
