@@ -73,8 +73,8 @@ namespace Elronex.Database.Installer
             // MARS lets one connection hold several active result sets, so a reader callback can
             // run other commands on the same connection.
             sb.MultipleActiveResultSets = true;
-            sb.UserID = _user;
-            sb.Password = _password;
+            sb.UserID = _user ?? string.Empty;
+            sb.Password = _password ?? string.Empty;
 
             return sb.ToString();
         }
@@ -727,7 +727,7 @@ namespace Elronex.Database.Installer
 
             if (server.ConnectionContext.IsOpen == true)
             {
-                Microsoft.SqlServer.Management.Smo.Database database = server.Databases[_database];
+                Microsoft.SqlServer.Management.Smo.Database database = server.Databases[new SqlConnectionStringBuilder(connectionString).InitialCatalog];
                 return database;
             }
 
@@ -851,7 +851,7 @@ namespace Elronex.Database.Installer
             {
                 // Indexes on the changed column are dropped first, because SQL Server will not
                 // alter a column that an index uses. They are built again afterwards.
-                var droppedIndexes = table.Indexes.Where(index => index.Columns.Contains(column.Name)).ToList();
+                var droppedIndexes = Generate.GetTableInfo(database, table.Name).Indexes.Where(index => index.Columns.Contains(column.Name)).ToList();
                 foreach(Index index in droppedIndexes)
                 {
                     DeleteIndex(table, index);
@@ -879,9 +879,10 @@ namespace Elronex.Database.Installer
                         col.DefaultConstraint.Drop();
 
                     col.AddDefaultConstraint(column.DefaultName);
-                    // Unlike ConvertDefault, this always adds quotes, whatever the type; a numeric
+                    // Apart from the getdate keyword, which becomes a function call as in
+                    // ConvertDefault, this always adds quotes, whatever the type; a numeric
                     // default becomes a quoted string, which SQL Server converts.
-                    col.DefaultConstraint.Text = "'" + column.Default + "'";
+                    col.DefaultConstraint.Text = column.Default.ToLower() == "getdate" ? "getdate()" : "'" + column.Default + "'";
                 }
                 else
                 {
@@ -894,11 +895,9 @@ namespace Elronex.Database.Installer
                 // Re-add the dropped indexes.
                 foreach (Index index in droppedIndexes)
                 {
-                    // The re-created indexes are built as plain CREATE INDEX statements, so an
-                    // index that was a primary key comes back as an ordinary index, and the result
-                    // is not checked.
-                    var indexCreateSql = CreateIndex(table.Name, index);
-                    ExecuteCommand(indexCreateSql);
+                    // The indexes are re-created through AddIndex, so a primary key comes back as
+                    // a key constraint and a failure throws.
+                    AddIndex(table, index);
                 }
             }
         }
