@@ -39,7 +39,8 @@ namespace Elronex.Database.Installer
             sw.WriteLine("namespace Elronex.DatabaseCompare.Tables");
             sw.WriteLine("{");
 
-            sw.WriteLine("  using Microsoft.SqlServer.Management.Smo;");
+            sw.WriteLine("  using System;");
+            sw.WriteLine("  using SQLite;");
             foreach (Microsoft.SqlServer.Management.Smo.Table t in db.Tables)
             {
               if ((t.IsSystemObject == false) && (t.Name.ToLower().StartsWith("xxx") == false) && (t.Name.ToLower().StartsWith("test") == false))
@@ -81,6 +82,7 @@ namespace Elronex.Database.Installer
                   switch (field.DataType.SqlDataType)
                   {
                     case SqlDataType.VarBinaryMax:
+                    case SqlDataType.Image:
                       annotations.Add("MaxLength(2147483647)");
                       format = "byte[]";
                       break;
@@ -103,6 +105,7 @@ namespace Elronex.Database.Installer
                       format = "string";
                       break;
                     case SqlDataType.NVarCharMax:
+                    case SqlDataType.Xml:
                     case SqlDataType.VarCharMax:
                     case SqlDataType.Text:
                     case SqlDataType.NText:
@@ -115,6 +118,7 @@ namespace Elronex.Database.Installer
                       break;
                     case SqlDataType.Decimal:
                     case SqlDataType.Money:
+                    case SqlDataType.SmallMoney:
                     case SqlDataType.Numeric:
                       format = "decimal";
                       break;
@@ -154,9 +158,14 @@ namespace Elronex.Database.Installer
                       format = "short";
                       break;
                     case SqlDataType.TinyInt:
-                      format = "char";
+                      format = "byte";
+                      break;
+                    case SqlDataType.DateTimeOffset:
+                      format = "DateTimeOffset";
                       break;
                   }
+                  if (field.InPrimaryKey && !annotations.Contains("PrimaryKey"))
+                    annotations.Add("PrimaryKey");
                   if (annotations.Any())
                   {
                     var s = "    [";
