@@ -66,7 +66,7 @@ namespace Elronex.AlphaControl.Reports
 
         /// <summary>
         /// Message rows bind to AltairDataSets.MessageDataSets on the same binding source, so they
-        /// repeat under each detector block and sort ascending by LoginAt. Binding paths are plain
+        /// repeat under each detector block and sort ascending by Timestamp. Binding paths are plain
         /// strings, so renamed model properties must be changed here too.
         /// </summary>
         private void InitializeComponent()
@@ -356,7 +356,7 @@ namespace Elronex.AlphaControl.Reports
             this.MessageDetails.HeightF = 25.00001F;
             this.MessageDetails.Name = "MessageDetails";
             this.MessageDetails.SortFields.AddRange(new DevExpress.XtraReports.UI.GroupField[] {
-            new DevExpress.XtraReports.UI.GroupField("LoginAt", DevExpress.XtraReports.UI.XRColumnSortOrder.Ascending)});
+            new DevExpress.XtraReports.UI.GroupField("Timestamp", DevExpress.XtraReports.UI.XRColumnSortOrder.Ascending)});
             // 
             // xrLabel6
             // 
