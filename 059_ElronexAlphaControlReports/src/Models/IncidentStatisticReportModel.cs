@@ -103,8 +103,8 @@ namespace Elronex.AlphaControl.Reports.Models
             keywordsSeries.Label.PointOptions.PointView = PointView.ArgumentAndValues;
 
             // Keeps the five highest counts. If Other is not among them, the last kept entry is
-            // dropped and Other is added at 0. Every keyword outside the kept set then adds one to
-            // Other, not its own count.
+            // dropped and Other is added at 0. Every keyword outside the kept set then adds its own
+            // count to Other.
             if (_incidentKeywords.Count >= 5)
             {
                 var top4Keywords = IncidentKeywords.OrderByDescending(kvp => kvp.Value).Take(5).ToDictionary(kvp => kvp.Key, kvp => kvp.Value);
@@ -121,7 +121,7 @@ namespace Elronex.AlphaControl.Reports.Models
                     string key = kvp.Key;
                     if (!top4Keywords.ContainsKey(key))
                     {
-                        top4Keywords[keywordOther]++;
+                        top4Keywords[keywordOther] += kvp.Value;
                     }
                 }
 
