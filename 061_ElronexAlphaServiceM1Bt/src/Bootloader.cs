@@ -265,6 +265,9 @@ namespace Elronex.AlphaService.M1.Bt
                     case ApplicationLayer.BootApp.BootResults.kPass:
                         status = OperationStatus.kCompleted;
                         break;
+                    case ApplicationLayer.BootApp.BootResults.kFail:
+                    case ApplicationLayer.BootApp.BootResults.kProcFail:
+                    case ApplicationLayer.BootApp.BootResults.kComFail:
                     case ApplicationLayer.BootApp.BootResults.kScbaCmdFail:
                         status = OperationStatus.kFailed;
                         break;
