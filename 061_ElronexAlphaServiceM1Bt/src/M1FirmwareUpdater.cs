@@ -228,6 +228,14 @@ namespace Elronex.AlphaService.M1.Bt
       private void PrepareUpdateAndStart()
       {
          InitializeBootloaders();
+
+         // A failed manifest check has already reported the error, so the update does not start.
+         lock (_bootloaders)
+         {
+            if (_bootloaders.Count < _devices.Count())
+               return;
+         }
+
          StartMonitorThread();
       }
 
