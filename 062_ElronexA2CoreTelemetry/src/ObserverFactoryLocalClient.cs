@@ -75,6 +75,7 @@ namespace Elronex.A2.Core.Telemetry
             TypeExtensions.SafeDispose(ref _networkingLocalBaseStationObserver);
             TypeExtensions.SafeDispose(ref _networkingLocalIcmObserver);
             TypeExtensions.SafeDispose(ref _connectedDeviceIcmObserverCommon);
+            TypeExtensions.SafeDispose(ref _icmRemainingTimeCorrectionObserver);
             TypeExtensions.SafeDispose(ref _notificationIcmObserver);
             TypeExtensions.SafeDispose(ref _notificationAltairObserver);
             TypeExtensions.SafeDispose(ref _connectedDeviceIcmCylinderObserver);
