@@ -392,9 +392,6 @@ namespace Elronex.A2.Core.Telemetry
                     _telemetryService.LocalNode.ViewState.MonitoredSectors.Remove(monitored);
                 });
 
-            // This clears every monitored sector, not only the one removed above.
-            _telemetryService.LocalNode.ViewState.MonitoredSectors.Clear();
-
             if (!(_telemetryService is TelemetryServiceReplay))
             {
                 FilterType = ViewStateType.Custom;
