@@ -150,14 +150,13 @@ namespace Tag.Domain.TagMessages
 
 		public IEnumerator<ITagMessage> GetEnumerator()
 		{
-			// Yields one entry even when the message is null, so enumeration can disagree with
-			// Count of 0.
-			return new[] {mMessage}.AsEnumerable().GetEnumerator();
+			// Yields no entry when the message is null, matching Count of 0.
+			return (mMessage == null ? new ITagMessage[0] : new ITagMessage[] {mMessage}).AsEnumerable().GetEnumerator();
 		}
 
 		IEnumerator IEnumerable.GetEnumerator()
 		{
-			return new[] { mMessage }.AsEnumerable().GetEnumerator();
+			return GetEnumerator();
 		}
 
 		#endregion
