@@ -259,16 +259,21 @@ namespace Lib.TagManager
             // Set before taking the lock, so polling backs off while this call waits for it.
             _isBusy = true;
             Tuple<bool, Exception> result;
-            lock (mSyncLock)
+            try
             {
-                result = PerformModuleAction(
-                    () =>
-                    {
-                        memoryAvailable = mReaderWriterInterface.GetAvailableMemory();
-                    });
+                lock (mSyncLock)
+                {
+                    result = PerformModuleAction(
+                        () =>
+                        {
+                            memoryAvailable = mReaderWriterInterface.GetAvailableMemory();
+                        });
+                }
             }
-
-            _isBusy = false;
+            finally
+            {
+                _isBusy = false;
+            }
             return result.Item1 ? memoryAvailable : -1;
         }
 
@@ -335,6 +340,10 @@ namespace Lib.TagManager
                 // raised.
                 worker.RunWorkerCompleted += (sender, args) =>
                 {
+                    if (args.Error != null)
+                    {
+                        OnFailed(mReaderBox.CreateException(args.Error));
+                    }
                     mReaderBox._isBusy = false;
                 };
                 worker.RunWorkerAsync();
@@ -480,6 +489,10 @@ namespace Lib.TagManager
                 };
                 worker.RunWorkerCompleted += (sender, args) =>
                 {
+                    if (args.Error != null)
+                    {
+                        OnFailed(mReaderBox.CreateException(args.Error));
+                    }
                     mReaderBox._isBusy = false;
                 };
                 worker.RunWorkerAsync();
@@ -593,6 +606,10 @@ namespace Lib.TagManager
                 };
                 worker.RunWorkerCompleted += (sender, args) =>
                 {
+                    if (args.Error != null)
+                    {
+                        OnFailed(mReaderBox.CreateException(args.Error));
+                    }
                     mReaderBox._isBusy = false;
                 };
                 worker.RunWorkerAsync();
@@ -679,6 +696,10 @@ namespace Lib.TagManager
 
                 worker.RunWorkerCompleted += (sender, args) =>
                 {
+                    if (args.Error != null)
+                    {
+                        OnFailed(mReaderBox.CreateException(args.Error));
+                    }
                     mReaderBox._isBusy = false;
                 };
 
