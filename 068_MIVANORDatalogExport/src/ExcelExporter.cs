@@ -110,10 +110,15 @@ namespace MIVANOR.Datalog.Export
                 row++;
             }
 
+            if (count == 0)
+            {
+                return;
+            }
+
             var firstColumn = 1;
             Excel.Range leftBound = worksheet.Cells[2, firstColumn];
             // Data starts in row 2 under the header, so n events end at row n+1. With no events
-            // the range runs from row 2 up to row 1.
+            // nothing is written below the header.
             Excel.Range rightBound = worksheet.Cells[count + 1, firstColumn];
             Excel.Range timestampRange = worksheet.Range[leftBound, rightBound];
             // The format is applied before the values so the dates show as dates and not as serial
@@ -195,7 +200,10 @@ namespace MIVANOR.Datalog.Export
             var leftBound = (Excel.Range)worksheet.Cells[2, firstColumn];
             var rightBound = (Excel.Range)worksheet.Cells[timestampCount + 1, firstColumn];
             var timestampRange = (Excel.Range)worksheet.Range[leftBound, rightBound];
-            timestampRange.NumberFormat = "MM/DD/YYYY HH:MM:SS";
+            if (timestampCount > 0)
+            {
+                timestampRange.NumberFormat = "MM/DD/YYYY HH:MM:SS";
+            }
 
             var x = 9;
             foreach (var sensor in session.Config.sensorInfo)
@@ -204,6 +212,11 @@ namespace MIVANOR.Datalog.Export
                 // in the same columns, starting at column I.
                 worksheet.Cells[1, x] = $"{sensor.units} {sensor.sensor}";
                 x++;
+            }
+
+            if (timestampCount == 0)
+            {
+                return;
             }
 
             timestampRange.Value = timestamps;
