@@ -231,6 +231,8 @@ namespace Elronex.Device.SLS.TagWriter
                 return;
             }
 
+            try
+            {
             discoveredDevice.VersionString = device.GetVersionString(30);
 
             Logger.Fatal("---   {0} DiscoveredTagWriter VersionString={1}", GetType().FullName, discoveredDevice.VersionString);
@@ -281,6 +283,16 @@ namespace Elronex.Device.SLS.TagWriter
             // Both GPIO lines are set up before the unit counts as valid.
             device.GPIOConfigure(1);
             device.GPIOConfigure(2);
+            }
+            catch
+            {
+                try
+                {
+                    device.Dispose();
+                }
+                catch { }
+                throw;
+            }
 
             validDevices.Add(discoveredDevice);
         }
