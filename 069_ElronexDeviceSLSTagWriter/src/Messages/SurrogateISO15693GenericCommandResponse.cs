@@ -11,11 +11,10 @@ namespace Elronex.Device.SLS.TagWriter.Messages
 
         public override void ReadFromStream(ISO15693GenericCommandResponse messageData, Stream stream)
         {
-            // The first two bytes are skipped and the result is always set to true. Data follows
+            // The first byte is skipped and the result is taken from the second byte. Data follows
             // only if bytes remain, as a length byte then that many bytes.
             stream.ReadByte();
-            stream.ReadByte();
-            messageData.result = true;
+            messageData.result = stream.ReadByte() != 0;
             if (stream.Position < stream.Length)
             {
                 var data = new byte[stream.ReadByte()];
