@@ -38,7 +38,7 @@ namespace Elronex.Device.SLS.TagWriter
             Version = Receive();
             // The first reply byte is a status that must be zero; the second gives the length of
             // the version text that follows.
-            if (Version == null || Version.Length == 0 || Version[0] != 0) return false;
+            if (Version == null || Version.Length < 2 || Version[0] != 0) return false;
 
             // E.g. reply 00 05 then five characters keeps just those five bytes.
             Version = Version.Skip(2).Take(Version[1]).ToArray();
