@@ -55,7 +55,7 @@ namespace Elronex.Device.G1.TagWriter
                 {
                     if (Completed != null)
                     {
-                        Completed(this, new CompletedEventArgs(AvailableSpace > -1));
+                        Completed(this, new CompletedEventArgs(args.Error == null && AvailableSpace > -1));
                     }
                 };
                 // Each call starts a new worker; calling Execute again while one runs starts a
