@@ -109,11 +109,15 @@ namespace Elronex.AlphaService.Addin.AlphaBase
         }
 
         /// <summary>
-        /// The bus and telemetry steps run on every call, even after the first; only the log line
-        /// and the base station disposal are limited to the first call.
+        /// All steps run only on the first call; later calls return at once.
         /// </summary>
         void Dispose(bool disposing)
         {
+            if (_disposed)
+            {
+                return;
+            }
+
             if (!_disposed)
             {
                 Logger.Debug("Disposing");
