@@ -201,7 +201,20 @@ namespace Elronex.AlphaService.Addin.AlphaBase
                 ServiceLocator.Instance.Resolve<ISettings>().Read(serialPortSettings);
                 var lrrReset = new LrrReset(serialPortSettings);
                 this.Device = new SerialPortDeviceWithLrrReset(serialPort, lrrReset);
-                this.Device.Open();
+                try
+                {
+                    this.Device.Open();
+                }
+                catch
+                {
+                    Dispose();
+                    var disposableDevice = this.Device as IDisposable;
+                    if (disposableDevice != null)
+                    {
+                        disposableDevice.Dispose();
+                    }
+                    throw;
+                }
 
                 SendDiscovered(this.Device);
             }
