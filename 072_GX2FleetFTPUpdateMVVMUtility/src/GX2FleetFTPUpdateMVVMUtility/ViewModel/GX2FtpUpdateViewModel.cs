@@ -463,11 +463,15 @@ namespace GX2FleetFTPUpdateMVVMUtility.ViewModel
         private void FtpSessionOnFtpOperationComplete(object sender, EventArgs eventArgs)
         {
             ThreadsCompMutex.WaitOne();
+            try
+            {
 
             threadsComplete++;
 
             if (threadsComplete == this.Gx2UpdateSession.GX2Count)
             {
+                // The counter is reset for the next run while the mutex is still held.
+                threadsComplete = 0;
                 // The unpacked Nandflash folder is removed only when settings were not reset; a
                 // folder that is already gone is ignored.
                 if (!resetSettingsToggle)
@@ -506,9 +510,9 @@ namespace GX2FleetFTPUpdateMVVMUtility.ViewModel
 
                 if (this.IsUploadEnabled)
                 {
-                    // This runs on a session thread, not through InvokeOnUIThread like the status
-                    // updates.
-                    this.GX2FtpUploadStatus.Add("Firmware Update operation completed with failures!");
+                    // This runs on a session thread, so UI work goes through InvokeOnUIThread like
+                    // the status updates.
+                    this.InvokeOnUIThread(() => this.GX2FtpUploadStatus.Add("Firmware Update operation completed with failures!"));
                     var reportError = new StringBuilder();
                     reportError.AppendLine("The firmware upload has failed on the following IP Addresses:");
                     foreach (var gx2 in this.Gx2UpdateSession.GX2ListToBeUpdated)
@@ -519,18 +523,20 @@ namespace GX2FleetFTPUpdateMVVMUtility.ViewModel
                     reportError.AppendLine("\nPlease cycle power on ALL Galaxy GX2 test stands.\n");
                     reportError.AppendLine("Select the \""+UploadButtonText+"\" button to retry the IP Addresses that previously failed.");
 
-                    TaskDialog.ShowMessage(Application.Current.MainWindow, reportError.ToString(), this.WindowTitle, TaskDialogCommonButtons.Ok, VistaTaskDialogIcon.Error);
+                    this.InvokeOnUIThread(() => TaskDialog.ShowMessage(Application.Current.MainWindow, reportError.ToString(), this.WindowTitle, TaskDialogCommonButtons.Ok, VistaTaskDialogIcon.Error));
                 }
                 else
                 {
-                    this.GX2FtpUploadStatus.Add("Firmware Update operation completed successfully!");
-                    TaskDialog.ShowMessage(Application.Current.MainWindow, "Power cycle each GALAXY GX2 test stand to implement new firmware.\n\nVerify firmware update by selecting the ELRONEX button on the Home screen.", this.WindowTitle, TaskDialogCommonButtons.Ok, VistaTaskDialogIcon.Information);
+                    this.InvokeOnUIThread(() => this.GX2FtpUploadStatus.Add("Firmware Update operation completed successfully!"));
+                    this.InvokeOnUIThread(() => TaskDialog.ShowMessage(Application.Current.MainWindow, "Power cycle each GALAXY GX2 test stand to implement new firmware.\n\nVerify firmware update by selecting the ELRONEX button on the Home screen.", this.WindowTitle, TaskDialogCommonButtons.Ok, VistaTaskDialogIcon.Information));
                 }
 
-                // The counter is reset for the next run while the mutex is still held.
-                threadsComplete = 0;
             }
-            ThreadsCompMutex.ReleaseMutex();
+            }
+            finally
+            {
+                ThreadsCompMutex.ReleaseMutex();
+            }
 
         }
 
