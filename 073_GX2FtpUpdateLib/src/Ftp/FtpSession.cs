@@ -147,6 +147,7 @@ namespace GX2FtpUpdateLib.Ftp {
       int retries = 0;
       while(retries < MaxRetries) {
         try {
+          ftpSession.LastException = null;
           ReconnectToServer();
           ftpSession.Timeout = WriteTimeout;
           PrepareDeviceForUpdate();
