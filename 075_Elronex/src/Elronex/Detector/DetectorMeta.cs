@@ -46,6 +46,7 @@ namespace Elronex.Detector
             var retval = LoadDetector(model);
             if (retval != null)
             {
+                retval = (GasDetector)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(retval, null);
                 retval.FirmwareRevision = revision;
                 return retval;
             }
