@@ -55,6 +55,8 @@ namespace Elronex.Detector
                     return ModelNames.AltairFiveIr;
                 case SupportedDevice.Altair5XIr:
                     return ModelNames.AltairFiveXIr;
+                case SupportedDevice.Altair5Pid:
+                    return ModelNames.AltairFivePid;
                 case SupportedDevice.Altair2X:
                     return ModelNames.AltairTwoX;
                 case SupportedDevice.Default:
