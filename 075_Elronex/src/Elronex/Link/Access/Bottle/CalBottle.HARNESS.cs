@@ -81,7 +81,7 @@ namespace Elronex.Link.Access.Bottle
         }
         public override int GetHashCode()
         {
-            return partNumber.GetHashCode();
+            return ToCfgFormat().GetHashCode();
         }
         /// <summary>
         /// The label is padded to 15 characters so gas lists line up in fixed-width text. A longer
