@@ -111,7 +111,7 @@ namespace Elronex.Link.Access.Bottle
             }
 
             List<string> customInitializers = new List<string>();
-            using (StreamReader customStreamReader = new StreamReader(new FileStream(CustomName, FileMode.Open)))
+            using (StreamReader customStreamReader = new StreamReader(new FileStream(CustomName, FileMode.Open, FileAccess.Read)))
             {
                 string customInitializer;
                 do
@@ -244,7 +244,7 @@ namespace Elronex.Link.Access.Bottle
             }
 
             List<CalBottle> calBottles = new List<CalBottle>();
-            using (StreamReader customStreamReader = new StreamReader(new FileStream(CustomName, FileMode.Open)))
+            using (StreamReader customStreamReader = new StreamReader(new FileStream(CustomName, FileMode.Open, FileAccess.Read)))
             {
                 string customBottle;
                 do
