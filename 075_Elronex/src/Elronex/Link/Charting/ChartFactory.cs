@@ -251,6 +251,7 @@ namespace Elronex.Link.Charting
 		{
 			Int32 tempItemCount = 0;
 			Int32 itemCount = 0;
+			List<DataChartItem> shownItems = new List<DataChartItem>();
 		
 			// First must determine the overall number of charts to build
 			
@@ -267,12 +268,13 @@ namespace Elronex.Link.Charting
 			    if( item.Show )
 				{
 					item.Chart = new NCartesianChart();
+					shownItems.Add( item );
 					ConfigureDataChart( item );
 					PositionChart((NCartesianChart)item.Chart, itemCount++, tempItemCount );
 				}
 			}
 			
-			PeriodicMultiPlotControl chartControl = GetMultiChart( chartSeries, records, sensors );
+			PeriodicMultiPlotControl chartControl = GetMultiChart( shownItems, records, sensors );
 			ConfigureZoomTool( chartControl );
 
 			chartControl.Charts.Clear();
@@ -284,7 +286,7 @@ namespace Elronex.Link.Charting
 			
 			NGuideline guideline = new NGuideline( PanelSide.Left );
 			
-			foreach(DataChartItem temp in chartSeries)
+			foreach(DataChartItem temp in shownItems)
 			{
 				DataChartItem item = temp;
 				legend.Data.Items.Add( GetLegendItem( item ));
@@ -295,8 +297,8 @@ namespace Elronex.Link.Charting
 			chartControl.Document.RootPanel.Guidelines.Add( guideline );
 			// Each chart gets one range selection and one cursor, and the cursors are linked
 			// across charts.
-			ConfigureRangeSelections( chartSeries );
-			ConfigureAxisCursors( chartSeries );
+			ConfigureRangeSelections( shownItems );
+			ConfigureAxisCursors( shownItems );
 
 			chartControl.Refresh();
 			return chartControl;
