@@ -60,6 +60,9 @@ namespace Elronex.Link.Charting
 		public void ShowIndividualSeries( DataChartItem chartItem )
 		{
 			chartControl.Clear();
+			chartItem.DataSeries.XValues.Clear();
+			chartItem.DataSeries.Values.Clear();
+			chartItem.Chart.Axis(StandardAxis.PrimaryY).ConstLines.Clear();
 			// The sensor for the item's site must exist, because Alarms is read from it without a
 			// check.
 			GasSensor tempSensor =  sensorCollection.GetSensor(chartItem.Site);
