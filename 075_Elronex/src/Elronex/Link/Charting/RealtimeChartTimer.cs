@@ -139,6 +139,9 @@ namespace Elronex.Link.Charting
 					// wrap.
 					var value = api.CallEx(StellarInteraction.CallType.GetCurrentReading, new SensorSite((byte)item.Site), GasValue.Deserialize, port);
 					var valAsFloat = value.Item2.Value;
+					// The chart belongs to the UI thread, so its series are updated there.
+					this.chartControl.Invoke(new Action(() =>
+					{
 				    item.DataSeries.Values.Add( valAsFloat );
 
 					// configure the x axis to create a running time series
@@ -157,10 +160,11 @@ namespace Elronex.Link.Charting
 							ruleConfigurator.Labels.RemoveAt(0);
 						}
 					}
+					}));
 				}
 			}
 			
-			this.chartControl.Refresh();
+			this.chartControl.Invoke(new Action(() => this.chartControl.Refresh()));
 		}
 
         // Boilerplate IDisposable impl...
