@@ -38,7 +38,7 @@ namespace Elronex.Link.Controls
 			// created under it.
 			this.Font = ((Form)owner).Font;
 			this.InitializeComponent();
-			maskedTextBox1.Mask = "f2";
+			maskedTextBox1.Mask = "";
 			maskedTextBox1.Enabled = false;	// disable gas cal by default
 		}
 
@@ -92,7 +92,7 @@ namespace Elronex.Link.Controls
 			//update gas concentration with value from the control (in case this has changed)
 			float concentration;
 			// Text that does not parse gives a concentration of 0.
-			float.TryParse(this.maskedTextBox1.Text, out concentration);
+			float.TryParse(this.maskedTextBox1.Text, NumberStyles.Number, ResourceStrings.GetCurrentResourceCulture(), out concentration);
 			var gas = new CalGas(gasObj.Gas, concentration, this.units);
 			return gas;
 		}
