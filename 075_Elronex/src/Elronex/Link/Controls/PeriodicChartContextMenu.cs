@@ -14,7 +14,7 @@ namespace Elronex.Link.Controls
         /// </summary>
         public PeriodicChartContextMenu(IEnumerable<DataChartItem> series, EventHandler<EventArgs> menuClickHandler)
         {
-            popupMenu.Items.Clear();
+            Items.Clear();
             foreach (DataChartItem chartItem in series)
             {
                 ToolStripMenuItem m = new ToolStripMenuItem
@@ -27,8 +27,8 @@ namespace Elronex.Link.Controls
                 // sender and can read its Tag.
                 m.Click += RouteClick;
                 clickHandler = menuClickHandler;
-                popupMenu.Items.Add(m);
-                popupMenu.Font=FontSetting.GetFontSetting();
+                Items.Add(m);
+                Font=FontSetting.GetFontSetting();
             }
 
         }
@@ -39,7 +39,6 @@ namespace Elronex.Link.Controls
             clickHandler(sender,e);
         }
 
-        private readonly ContextMenuStrip popupMenu = new ContextMenuStrip();
         private readonly EventHandler<EventArgs> clickHandler;
     }
 }
