@@ -475,13 +475,13 @@ namespace Elronex.Link.Controls
 
         private void CheckExposure()
         {
-            // Needs both an exposure alarm and an exposure warning stat, because Find returns null
-            // for a missing type.
+            // Applies only when there is both an exposure alarm and an exposure warning stat,
+            // because Find returns null for a missing type.
             var limit = GetStatWithAlarmType(AlarmType.ExposureAlarm);
             var warn = GetStatWithAlarmType(AlarmType.ExposureWarn);
             // The check only applies when both are enabled. The warning must be strictly below the
             // limit: 25 and 50 pass, 50 and 50 fail.
-            if (warn.Enabled && limit.Enabled)
+            if (warn != null && limit != null && warn.Enabled && limit.Enabled)
                 if(warn.Scale >= limit.Scale)
                 {
                     string message = ResourceStrings.GetString("EXPOSURE_WARNING_MUST_BE_LOWER");
@@ -496,7 +496,7 @@ namespace Elronex.Link.Controls
             var warn = GetStatWithAlarmType(AlarmType.DeficiencyWarn);
             // This rule is reversed from exposure. The warning must be strictly above the alarm: a
             // warning of 20 with an alarm of 18 passes, 18 and 18 fail.
-            if (warn.Enabled && limit.Enabled)
+            if (warn != null && limit != null && warn.Enabled && limit.Enabled)
                 if (warn.Scale <= limit.Scale)
                 {
                     string message = ResourceStrings.GetString("DEFICIENCY_ALARM_MUST_BE_LOWER");
