@@ -22,7 +22,7 @@ namespace Elronex.Link.Elronex.Link.Storage
         private const int D = 'D';
         private const int E = 'E';
         private const int F = 'F';
-        private const int G = 'F';
+        private const int G = 'G';
         private const int H = 'H';
         private const int I = 'I';
         private const int J = 'J';
@@ -215,8 +215,8 @@ namespace Elronex.Link.Elronex.Link.Storage
             datanum = MemoryProgRFDefault(datanum, H, Y, D, R, A, Z, I, N, 778, 323, 0);
             datanum = MemoryProgRFDefault(datanum, H, E, X, A, N, E, SPACE, SPACE, 0, 288, 0);
             datanum = MemoryProgRFDefault(datanum, H, E, P, T, A, N, E, SPACE, 0, 201, 0);
-            datanum = MemoryProgRFDefault(datanum, 70, B, U, T, R, L, C, N, 0, 378, 0);
-            datanum = MemoryProgRFDefault(datanum, 70, A, S, O, L, I, N, E, 227, 121, 0);
+            datanum = MemoryProgRFDefault(datanum, G, B, U, T, R, L, C, N, 0, 378, 0);
+            datanum = MemoryProgRFDefault(datanum, G, A, S, O, L, I, N, E, 227, 121, 0);
 
             // Fav 4
             MemoryEEPROMWrite(2, datanum - 1);
