@@ -20,11 +20,11 @@ namespace Elronex.Link.Elronex.Stellar.Data
 		}
 
 		/// <summary>
-		/// Reads the word at offset 0 in host byte order, without the swap Deserialize applies.
+		/// Reads the word at offset 0 in big-endian order, as ToByte writes it.
 		/// </summary>
 		public LastBumpTimestampParameter(byte[] data)
 		{
-			var valueLocation1 = BitConverter.ToUInt16(data, 0);
+			var valueLocation1 = (ushort) ((data[0] << 8) | data[1]);
 			var day1 = (ushort) (valueLocation1 >> 11);
 			var month1 = (ushort) ((valueLocation1 >> 7) & 0x0F);
 			var year1 = (ushort) ((valueLocation1 & 0x7F) + 1995);
