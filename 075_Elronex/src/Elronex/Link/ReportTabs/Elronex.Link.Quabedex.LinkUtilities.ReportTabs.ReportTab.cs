@@ -51,6 +51,8 @@ namespace Elronex.Link.ReportTabs
                     }
                     this.Controls.Clear();
                 }
+
+                base.Dispose(disposing);
             }
 
             this.disposed1 = true;
