@@ -218,6 +218,7 @@ namespace Elronex.Link.Reports
 
             viewer.LocalReport.SetParameters(
                 GenerateGenrlReportParams(GetCorrectedFont(myFont)));
+            viewer.LocalReport.DataSources.Clear();
             viewer.LocalReport.DataSources.Add(rps_RpHeader);
             viewer.LocalReport.DataSources.Add(rps_RpSensorData);
             viewer.LocalReport.DataSources.Add(rps_RpAlarmData);
@@ -258,6 +259,7 @@ namespace Elronex.Link.Reports
                 GenerateCalibrationReportParams(
                 GetCorrectedFont(myFont)));
 
+            viewer.LocalReport.DataSources.Clear();
             viewer.LocalReport.DataSources.Add(rps_RpCal);
             viewer.LocalReport.DataSources.Add(rps_RpHeader);
 
@@ -296,6 +298,7 @@ namespace Elronex.Link.Reports
             viewer.LocalReport.SetParameters(
                 GenerateMatrixParams(
                 GetCorrectedFont(myFont)));
+            viewer.LocalReport.DataSources.Clear();
             viewer.LocalReport.DataSources.Add(rps_RpSessionData);
             CustomReportMessages messages = new CustomReportMessages();
             viewer.Messages = messages;
@@ -349,6 +352,7 @@ namespace Elronex.Link.Reports
             // when this method ran.
             viewer.LocalReport.SubreportProcessing += new SubreportProcessingEventHandler(SessionReport_SubreportProcessing);
 
+            viewer.LocalReport.DataSources.Clear();
             viewer.LocalReport.DataSources.Add(rps_RpSessionData);
 
             CustomReportMessages messages = new CustomReportMessages();
@@ -425,6 +429,7 @@ namespace Elronex.Link.Reports
             var parameters = GenerateAltairSessionReportParams(GetCorrectedFont(myFont));
             viewer.LocalReport.SetParameters(parameters);
 
+            viewer.LocalReport.DataSources.Clear();
             viewer.LocalReport.DataSources.Add(rps_AltairReportHeader);
             viewer.LocalReport.DataSources.Add(rps_ReportEvents);
 
