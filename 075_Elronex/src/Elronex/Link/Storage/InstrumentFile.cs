@@ -315,7 +315,7 @@ namespace Elronex.Link.Storage
                 if (disposing)
                 {
                     // Dispose managed resources.
-                    RsaKey.Clear();
+                    // The RSA key is static and shared by all instances, so it is not released here.
                 }
             }
             this.disposed = true;
