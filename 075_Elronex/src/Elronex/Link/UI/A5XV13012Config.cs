@@ -155,7 +155,7 @@ namespace Elronex.Link.UI
             lock( syncObj1 )
             {
                 var obj = stateInfo as A5XV13012Config;
-                if( obj == null ) return;
+                if( obj == null || obj.formClosing ) return;
                 GasDetector model = null;
                 try
                 {
@@ -170,12 +170,12 @@ namespace Elronex.Link.UI
                         var api = StellarDeviceBase.GetApi( com );
                         var package = api.CallEx<Model>( CallType.GetModelSoftwareVersion,
                             new ParameterlessCall(), Model.Deserialize, com );
-                        SupportedDevice device = SupportedDeviceUtility.ToSupportedDevice( package.Item2.Name );
-                        model = DetectorMeta.LoadDetector( device, package.Item2.Revision );
                         if( !package.Item1 )
                         {
                             throw new ConnectionFailedException(); //this is a terrible use of exceptions to manage control flow.
                         }
+                        SupportedDevice device = SupportedDeviceUtility.ToSupportedDevice( package.Item2.Name );
+                        model = DetectorMeta.LoadDetector( device, package.Item2.Revision );
                     }
                 }
                 catch( ConnectionFailedException )
@@ -425,8 +425,12 @@ namespace Elronex.Link.UI
 
         private void ElronexDetectorConfigFormClosing( object sender, FormClosingEventArgs e )
         {
-            pinger.Change( -1, -1 ); // we have to DIM or the closing occurs but the timer stays alive
-            pinger.Dispose();
+            lock( syncObj1 )
+            {
+                formClosing = true;
+                pinger.Change( -1, -1 ); // we have to DIM or the closing occurs but the timer stays alive
+                pinger.Dispose();
+            }
         }
 
         private void CloseClick( object sender, EventArgs e )
@@ -739,7 +743,7 @@ namespace Elronex.Link.UI
         {
             UIHelper.SetCheckBox( false, false, cbUseBumpDue );
             UIHelper.SetNumericUpDown( true, 30, nudBumpDays );
-            if( !DeviceRuleHelper.HasCalibrationDueFeature( detector ) ) return;
+            if( !DeviceRuleHelper.HasBumpDueFeature( detector ) ) return;
             var package = api.CallEx<CalDueParameters>( CallType.GetBumpDueDays, new ParameterlessCall(), CalDueParameters.Deserialize, communicator );
             if( !package.Item1 ) throw new UpdateFailedException( "resCalDue" );
             var options = package.Item2;
@@ -1354,5 +1358,6 @@ namespace Elronex.Link.UI
         /// value written by another pool thread.
         /// </summary>
         private volatile bool querying;
+        private bool formClosing;
     }
 }
