@@ -116,7 +116,7 @@ namespace Elronex.Link.UI
         {
             foreach (var upDown in upDowns)
             {
-                SetNumericUpDown(enabled, checkd, upDown);
+                SetNumericUpDown(enabled, checkd ? (byte)1 : (byte)0, upDown);
             }
         }
 
