@@ -309,6 +309,12 @@ namespace Elronex.Link.UI
                             var startIndex = this.total - CustomGasCount;
                             for (var i = startIndex; i < this.total; i++)
                             {
+                                if (this.downloaderWorker.CancellationPending)
+                                {
+                                    e.Cancel = true;
+                                    return;
+                                }
+
                                 var getRf = api.CallEx<ResponseFactor>(CallType.GetPidRf, new ResponseFactorIndexParameter((byte)i), ResponseFactor.Deserialize, communicator);
                                 targets.Add(new FavoriteSourceData(getRf.Item2, this.rfBulbIndex));
                                 this.UpdateRecordTally(string.Format(ResourceStrings.GetString("resXOutOfYRecords"), i, this.total));
@@ -327,6 +333,12 @@ namespace Elronex.Link.UI
                             sourceData = new FavoriteSourceData[this.total];
                             for (var i = 0; i < this.total; i++)
                             {
+                                if (this.downloaderWorker.CancellationPending)
+                                {
+                                    e.Cancel = true;
+                                    return;
+                                }
+
                                 var getRf = api.CallEx<ResponseFactor>(CallType.GetPidRf, new ResponseFactorIndexParameter((byte)i), ResponseFactor.Deserialize, communicator);
                                 sourceData[i] = new FavoriteSourceData(getRf.Item2, this.rfBulbIndex);
                                 this.UpdateRecordTally(string.Format(ResourceStrings.GetString("resXOutOfYRecords"), i, this.total));
@@ -351,6 +363,7 @@ namespace Elronex.Link.UI
         {
             // The cast picks the IEnumerable overload, which binds the source list, not the byte[]
             // overload. A null result from the worker counts as failure.
+            if (e.Cancelled || this.IsDisposed) return;
             if (this.SetFavorites((IEnumerable)e.Result)) return;
 
             // failed
