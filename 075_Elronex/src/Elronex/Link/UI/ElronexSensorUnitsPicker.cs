@@ -343,6 +343,7 @@ namespace Elronex.Link.UI
 
                     // The model and revision pick the GasDetector whose rules each action checks.
                     var detector = VerifyInstrumentOrDie(communicator, api);
+                    if (detector == null) return;
                     foreach (var action in sequence)
                     {
                         InvokeInstrument(action, detector, communicator, api);
@@ -382,6 +383,7 @@ namespace Elronex.Link.UI
             }
             catch (FeatureUnavailableException)
             {
+                gasDetector = null;
                 DialogHelper.ShowOptionUnavailableDialog(this).Show(this);
                 Close();
             }
