@@ -405,9 +405,9 @@ namespace Elronex.Link.UI
                         // Update rows that have changed
                         for (int i = 0; i < EditGasListSize; ++i)
                         {
-                            // Rows are written one at a time over the same connection. Only an
-                            // exception makes the whole update report failure.
-                            RowUpdate(i, api, com);
+                            // Rows are written one at a time over the same connection. A refused
+                            // row or an exception makes the whole update report failure.
+                            if (!RowUpdate(i, api, com)) isGood = false;
                         }
                     }
                 }
