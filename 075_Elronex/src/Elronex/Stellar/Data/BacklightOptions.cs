@@ -61,7 +61,11 @@ namespace Elronex.Stellar.Data
         {
             bool active = this.Activity.GetBool();
             byte rawOption = 0;
-            if (this.Timeout.Minutes == 1)
+            if (this.Activity == OptionState.Inactive)
+            {
+                rawOption = 0;
+            }
+            else if (this.Timeout.Minutes == 1)
             {
                 rawOption = 0x15;
             }
