@@ -307,7 +307,7 @@ namespace Elronex.Stellar.Data
 
         public static bool IsCyrillicByte(byte labelByte)
         {
-            return (labelByte >= (byte) 0xe0) && (labelByte <= (byte) 0xfd);
+            return (labelByte >= (byte) 0xe0) && (labelByte <= (byte) 0xfe);
         }
 
         public static bool IsUpperCyrillic(char labelChar)
