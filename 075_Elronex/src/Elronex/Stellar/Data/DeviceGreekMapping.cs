@@ -239,6 +239,8 @@ namespace Elronex.Stellar.Data
             // Accented letters have already been folded to capitals, so they must skip the 32
             // shift.
             if (IsSpecialGreek(ref labelChar)) return;
+            // Final sigma has no capital of its own; it maps to 'Σ'.
+            if (labelChar == 'ς') { labelChar = 'Σ'; return; }
             // Plain lower-case Greek sits 32 code points above its capital, e.g. 'β' (946) becomes
             // 'Β' (914).
             labelChar = (char)(labelChar - 32);
