@@ -32,7 +32,7 @@ namespace Elronex.Stellar.Data
         {
             // Each character becomes one ASCII byte, so the result is 10 bytes. Characters outside
             // ASCII are replaced with '?'.
-            return Encoding.ASCII.GetBytes(Label.ToCharArray(), 0, 10);
+            return Encoding.ASCII.GetBytes(AdjustString(Label, 10).ToCharArray(), 0, 10);
         }
 
         /// <summary>
