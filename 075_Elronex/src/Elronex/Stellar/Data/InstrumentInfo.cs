@@ -72,16 +72,16 @@ namespace Elronex.Stellar.Data
 			List<byte> dataList = new List<byte>();
 			
 			// Force the name to the correct length.
-			if (Name.Length > 6)
+			if (Name.Length > 8)
 			{
-				Name = Name.Remove(6);
+				Name = Name.Remove(8);
 			}
-			else if (Name.Length < 6)
+			else if (Name.Length < 8)
 			{
-				Name = Name.PadRight(6);
+				Name = Name.PadRight(8);
 			}
 
-			// Instrument name, padded with spaces where needed (6 bytes)
+			// Instrument name, padded with spaces where needed (8 bytes)
 			dataList.AddRange(Encoding.ASCII.GetBytes(Name));
 			
 			// Site map (1 byte)
@@ -89,11 +89,15 @@ namespace Elronex.Stellar.Data
 
 			// Factory serial number (3 bytes)
 			byte[] temp = BitConverter.GetBytes(FactorySerial);
-			// BitConverter uses the machine byte order, so on little-endian hardware these are the
-			// low three bytes of the int and the top byte is dropped.
-			dataList.Add(temp[0]);
+			// BitConverter uses the machine byte order, so the bytes are put most significant first;
+			// these are then the low three bytes of the int and the top byte is dropped.
+			if (BitConverter.IsLittleEndian)
+			{
+				Array.Reverse(temp);
+			}
 			dataList.Add(temp[1]);
 			dataList.Add(temp[2]);
+			dataList.Add(temp[3]);
 
 			// Return
 			byte[] data =  dataList.ToArray();  
