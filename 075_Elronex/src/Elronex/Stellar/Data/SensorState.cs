@@ -38,7 +38,7 @@ namespace Elronex.Stellar.Data
 
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      return unchecked((this.Site * 397) ^ this.Enabled.GetHashCode());
     }
 
     public override bool Equals(object obj)
