@@ -95,6 +95,8 @@ namespace Elronex.Stellar.Data
             if (Site4) result.Add(4);
             if (Site5) result.Add(5);
             if (Site6) result.Add(6);
+            if (Site7) result.Add(7);
+            if (Site8) result.Add(8);
             return result.ToArray();
         }
 
