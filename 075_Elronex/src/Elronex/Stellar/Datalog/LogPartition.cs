@@ -159,7 +159,7 @@ namespace Elronex.Stellar.Datalog
 
         public ResponseFactorRecord GetResponseFactorRecord()
         {
-            return ContainsResponseFactorRecord() ? new ResponseFactorRecord(section[2].Bytes) : default(ResponseFactorRecord);
+            return ContainsResponseFactorRecord() ? RfRecord : default(ResponseFactorRecord);
         }
 
         public bool IsValidlyStamped
