@@ -104,8 +104,8 @@ namespace Elronex.Utilities
         public double Value
         {
             get { return Convert(PUnit.Pa, Units); }
-            // The setter stores the number as pascals, with no conversion from Units.
-            set { this.pressure = value; }
+            // The setter takes the number in Units and stores it as pascals.
+            set { this.pressure = value; this.pressure = Convert(Units, PUnit.Pa); }
         }
 
         private PUnit unit;
