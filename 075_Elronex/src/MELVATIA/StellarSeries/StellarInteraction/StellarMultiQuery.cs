@@ -88,14 +88,18 @@ namespace MELVATIA.StellarSeries.StellarInteraction
                 }
                 response = datalogStartEndResponse;
             }
-            this.resultSet.Enqueue(response);
+            lock (this.resultSet)
+            {
+                this.resultSet.Enqueue(response);
+            }
             // Wakes Query so it can wait for the next expected reply.
             this.resetEvent.Set();
         }
         
         /// <summary>
         /// Writes the query up to three times and waits at most timeout for each expected reply. It
-        /// then returns everything queued, including replies from earlier tries.
+        /// then returns everything queued, including replies from earlier tries. When no try ends
+        /// with a final status, it throws TimeoutException.
         /// </summary>
         public Block Query(Byte[] query, int expectedResponses, TimeSpan timeout)
         {
@@ -129,7 +133,7 @@ namespace MELVATIA.StellarSeries.StellarInteraction
                     {
                         break;
                     }
-                    if (tries >= 3)
+                    if (tries >= 2)
                     {
                         throw new TimeoutException("Could not download session log");
                     }
@@ -140,11 +144,14 @@ namespace MELVATIA.StellarSeries.StellarInteraction
                 }
                 // The count is taken once, so replies that arrive during draining stay queued for
                 // the next call.
-                var responseCount = this.resultSet.Count;
-                for (int i = 0; i < responseCount; i++)
+                lock (this.resultSet)
                 {
-                    var response = this.resultSet.Dequeue();
-                    block.Add(response);
+                    var responseCount = this.resultSet.Count;
+                    for (int i = 0; i < responseCount; i++)
+                    {
+                        var response = this.resultSet.Dequeue();
+                        block.Add(response);
+                    }
                 }
                 return block;
             }
