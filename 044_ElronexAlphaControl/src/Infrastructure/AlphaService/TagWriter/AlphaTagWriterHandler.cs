@@ -34,7 +34,7 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService.TagWriter
 
         private IEnumerable<ITagWriterDevice> Transform(string networkNodeName, string nodeName, IEnumerable<AvailableTagWriterResponse.TagWriterDevice> newDevices)
         {
-            return newDevices.Select(device => new AlphaTagWriterDevice(networkNodeName, nodeName, device));
+            return newDevices.Select(device => new AlphaTagWriterDevice(networkNodeName, nodeName, device)).ToList();
         }
 
         private void HandleAvailableAlphaTagWriterResponse(IMessageArgs args, AvailableTagWriterResponse message)
