@@ -82,7 +82,7 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService.TagWriter
         /// </summary>
         private IEnumerable<ITagWriterDevice> Transform(string networkNodeName, string nodeName, IEnumerable<AvailableG1TagWriterResponse.G1TagWriterDevice> newDevices)
         {
-            return newDevices.Select(device => new G1TagWriterDevice(networkNodeName, nodeName, device));
+            return newDevices.Select(device => new G1TagWriterDevice(networkNodeName, nodeName, device)).ToList();
         }
     }
 }
