@@ -83,7 +83,7 @@ namespace Elronex.AlphaControl.Infrastructure.AlphaService.TagWriter
         /// </summary>
         private IEnumerable<ITagWriterDevice> Transform(string networkNodeName, string nodeName, IEnumerable<AvailableSLSTagWriterResponse.SLSTagWriterDevice> newDevices)
         {
-            return newDevices.Select(device => new SlsTagWriterDevice(networkNodeName, nodeName, device));
+            return newDevices.Select(device => new SlsTagWriterDevice(networkNodeName, nodeName, device)).ToList();
         }
     }
 }
