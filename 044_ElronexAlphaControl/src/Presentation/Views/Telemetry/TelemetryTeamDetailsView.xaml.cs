@@ -120,8 +120,8 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
             // back to false.
             PopupContext.StaysOpen = true;
 
-            // Remembered until a target is chosen or the menu closes; the item handlers ignore
-            // clicks once it is null.
+            // Remembered until a target is chosen; the menu closes before the item's click is
+            // raised, so closing keeps it. The item handlers ignore clicks once it is null.
             _icmContextViewModel = (sender as FrameworkElement).DataContext as TelemetryIcmContextViewModel;
 
             var menuItem = (sender as FrameworkElement).ContextMenu;
@@ -172,7 +172,6 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
         private void ContextMenu_OnClosed(object sender, System.Windows.RoutedEventArgs e)
         {
             PopupContext.StaysOpen = false;
-            _icmContextViewModel = null;
         }
     }
 }
