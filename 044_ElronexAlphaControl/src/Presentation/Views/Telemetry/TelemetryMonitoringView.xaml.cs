@@ -100,8 +100,8 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
         
         private void EventSetterSector_OnHandler(object sender, RoutedEventArgs e)
         {
-            // The context is cleared when the menu closes, so a late click after that does
-            // nothing.
+            // The menu closes before the item's click is raised, so closing keeps the context;
+            // it is null only before the menu was opened.
             if (_teamContextViewModel == null)
                 return;
             
@@ -159,7 +159,6 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
         private void ContextMenu_OnClosed(object sender, RoutedEventArgs e)
         {
             PopupContext.StaysOpen = false;
-            _teamContextViewModel = null;
         }
         
         private bool ShowTeamDetails(object sender, MouseButtonEventArgs e)
