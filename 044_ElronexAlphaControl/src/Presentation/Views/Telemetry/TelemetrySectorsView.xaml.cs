@@ -149,10 +149,9 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry
 
         private void ContextMenu_OnClosed(object sender, RoutedEventArgs e)
         {
-            // Lets the popup close normally again and forgets the sector, so a late item click
-            // attaches nothing.
+            // Lets the popup close normally again. The sector is kept: the menu closes before
+            // the item's click is raised, and the click handler clears it.
             PopupContext.StaysOpen = false;
-            _sectorContextViewModel = null;
 
         }
 
