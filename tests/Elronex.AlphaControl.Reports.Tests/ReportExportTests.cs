@@ -162,6 +162,21 @@ namespace Elronex.AlphaControl.Reports.Tests
         }
 
         [TestMethod]
+        public void IncidentStatisticReportModel_KeywordPie_CountsEveryKeywordOutsideTheTopFourUnderOther()
+        {
+            var model = new IncidentStatisticReportModel();
+            foreach (var keywords in new[] { "Fire;Gas;Flood;Rescue;Smoke;Storm;", "Fire;Gas;Flood;Rescue;Smoke;Storm;", "Fire;Gas;Flood;", "Fire;" })
+            {
+                model.Add(new IncidentStatisticItem { StartedAt = Started, AlarmKeywords = keywords });
+            }
+
+            // Fire 4, Gas 3, Flood 3 and Rescue 2 are shown; Smoke 2 and Storm 2 make Other 4.
+            var points = model.GetKeywordPieChartSeries().Points;
+            Assert.AreEqual(5, points.Count);
+            Assert.AreEqual(16, points.Sum(point => point.Values[0]));
+        }
+
+        [TestMethod]
         public void IncidentReportFactory_DeviceLogModels_ExportTheirValuesToPdfFiles()
         {
             var models = new IIncidentReportModel[]
