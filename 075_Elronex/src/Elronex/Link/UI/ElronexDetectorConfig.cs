@@ -54,6 +54,7 @@ namespace Elronex.Link.UI
         // check whether or not we're actively interacting with the detector to avoid
         // conflicting detector communications
         private volatile bool querying;
+        private bool formClosing;
 
         /// <summary>
         /// InitializeComponent must run before anything that touches the controls. SetUiText fills
@@ -175,7 +176,7 @@ namespace Elronex.Link.UI
             lock (syncObj1)
             {
                 var configDisplay = stateInfo as ElronexDetectorConfig;
-                if (configDisplay == null)
+                if (configDisplay == null || configDisplay.formClosing)
                     return;
 
                 GasDetector model = null;
@@ -195,14 +196,13 @@ namespace Elronex.Link.UI
                         // try to ask the detector for it's model
                         var callReturn = api.CallEx(CallType.GetModelSoftwareVersion,
                             new ParameterlessCall(), Model.Deserialize, irAdapter);
-                        var supportedDevice = SupportedDeviceUtility.ToSupportedDevice(callReturn.Item2.Name);
-                        model = DetectorMeta.LoadDetector(supportedDevice, callReturn.Item2.Revision);
-
                         if (!callReturn.Item1)
                         {
                             // if we have a problem communicating with the detector we throw an error
                             throw new ConnectionFailedException();
                         }
+                        var supportedDevice = SupportedDeviceUtility.ToSupportedDevice(callReturn.Item2.Name);
+                        model = DetectorMeta.LoadDetector(supportedDevice, callReturn.Item2.Revision);
                     }
                 }
                 catch (ConnectionFailedException)
@@ -493,8 +493,12 @@ namespace Elronex.Link.UI
         /// </summary>
         private void ElronexDetectorConfigFormClosing(object sender, FormClosingEventArgs e)
         {
-            pinger.Change(Timeout.Infinite, Timeout.Infinite);
-            pinger.Dispose();
+            lock (syncObj1)
+            {
+                formClosing = true;
+                pinger.Change(Timeout.Infinite, Timeout.Infinite);
+                pinger.Dispose();
+            }
         }
 
         private void CloseClick(object sender, EventArgs e)
