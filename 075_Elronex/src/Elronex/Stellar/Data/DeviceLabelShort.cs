@@ -18,9 +18,9 @@ namespace Elronex.Stellar.Data
 
         public byte[] ToByte()
         {
-            // Relies on Label holding at least eight characters, which the constructor ensures.
+            // Label is cut or padded to eight characters first, as the setter does not.
             // Non-ASCII characters are written as '?'.
-            return System.Text.Encoding.ASCII.GetBytes(Label.ToCharArray(), 0, 8);
+            return System.Text.Encoding.ASCII.GetBytes(AdjustString(Label, 8).ToCharArray(), 0, 8);
         }
 
         public static DeviceLabelShort Deserialize(byte[] data, int startIndex)
