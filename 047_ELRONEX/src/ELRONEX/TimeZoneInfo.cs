@@ -53,7 +53,7 @@ namespace ELRONEX {
       get { return m_effectiveStart; }
       set {
         // This compares references. Editing fields inside the same Date object does not set
-        // updated here, so a cached size can go stale.
+        // updated here; the size is recomputed while a nested message is set.
         if (m_effectiveStart != value) {
           lock (TimeZoneInfoSyncLock){
             m_effectiveStart = value;
@@ -237,7 +237,7 @@ namespace ELRONEX {
       int n1 = memoizedSerializedSize;
       // This fast path runs without the lock, so another thread's change can race with it.
       // Unknown-field size is never cached and is added on every call.
-      if (n1 != -1 && !updated)return n1 + unknownFieldsSize;
+      if (n1 != -1 && !updated && !HasEffectiveStart && !HasEffectiveEnd && !HasStartTransition && !HasEndTransition)return n1 + unknownFieldsSize;
       lock(TimeZoneInfoSyncLock) {
         n1 = 0;
         if (HasStandardUtcOffset) {
