@@ -2,6 +2,7 @@ using Elronex.Library.Extensions;
 using ProtoBuf;
 using System;
 using System.ComponentModel;
+using System.Linq;
 
 
 namespace Elronex.Device.SLS.TagWriter.Messages
@@ -16,7 +17,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
         private byte[] _data;
 
         /// <summary>
-        /// Equality follows the hash, which covers data only; result is ignored.
+        /// Equality compares result and the byte contents of data.
         /// </summary>
         public bool Equals(ISO15693ReadResponse other)
         {
@@ -25,7 +26,9 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             else if (ReferenceEquals(this, other))
                 return true;
             else
-                return object.Equals(other.GetHashCode(), this.GetHashCode());
+                return this.result == other.result
+                    && (ReferenceEquals(this.data, other.data)
+                        || (this.data != null && other.data != null && this.data.SequenceEqual(other.data)));
         }
 
         public override bool Equals(object obj)
