@@ -44,8 +44,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
 		}
 
 		/// <summary>
-		/// Two reports are equal when their hash texts match. The text joins the two numbers with
-		/// no separator, so total 1 with current 23 and total 12 with current 3 both give "123".
+		/// Two reports are equal when both numbers match.
 		/// </summary>
 		public bool Equals(SLSSettingsGetProgress other)
 		{
@@ -55,7 +54,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
 			if ((object)this == other) {
 				return true;
 			}
-			return Equals(other.GetHashCode(), GetHashCode());
+			return total == other.total && current == other.current;
 		}
 
 		public override bool Equals(object obj)
