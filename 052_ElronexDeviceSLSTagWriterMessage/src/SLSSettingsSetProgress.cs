@@ -41,8 +41,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
 		}
 
 		/// <summary>
-		/// Equality compares the hash texts, and because the two numbers are joined without a
-		/// separator, different pairs can compare equal.
+		/// Two reports are equal when both numbers match.
 		/// </summary>
 		public bool Equals(SLSSettingsSetProgress other)
 		{
@@ -52,7 +51,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
 			if ((object)this == other) {
 				return true;
 			}
-			return Equals(other.GetHashCode(), GetHashCode());
+			return total == other.total && current == other.current;
 		}
 
 		public override bool Equals(object obj)
