@@ -14,6 +14,7 @@ namespace Elronex.Device.SLS.TagWriter.Tests
         private readonly Queue<byte[]> _replies = new Queue<byte[]>();
         public readonly List<byte[]> Sent = new List<byte[]>();
         public byte WriteStatus = 0x01;
+        public byte CommandStatus = 0x01;
 
         public bool IsOpen => true;
         public bool IsDataAvailable { get { lock (_replies) return _replies.Count > 0; } }
@@ -45,6 +46,10 @@ namespace Elronex.Device.SLS.TagWriter.Tests
                     answer.AddRange(new byte[] { 1, 0, 7, 0, 2, 3, 9, 0, 0xDE, 0xAD, 0xBE, 0xEF });
                     answer.AddRange(new byte[64 - answer.Count]);
                     _replies.Enqueue(new byte[] { 0x00, 0x01, 64 }.Concat(answer).ToArray());
+                }
+                else if (bytes[0] == 0x0D && bytes[1] == 0x00) // ISO15693 command passed to the tag
+                {
+                    _replies.Enqueue(new byte[] { 0x00, CommandStatus });
                 }
                 else
                 {

@@ -53,6 +53,23 @@ namespace Elronex.Device.SLS.TagWriter.Tests
             Assert.AreEqual(1, refusing.Sent.Count);
         }
 
+        [TestMethod]
+        public void Iso15693ReadFailsWhenTheTagRefusesABlockRead()
+        {
+            using (var bus = new TagWriterDeviceServiceBus("COM9", new FakeReader { CommandStatus = 0x00 }, new TagWriterFactory()))
+            using (var received = new ManualResetEvent(false))
+            {
+                ISO15693ReadResponse read = null;
+                bus.Subscribe<ITWN4Message>();
+                bus.Subscribe<ISO15693ReadResponse>((args, message) => { read = message; received.Set(); });
+
+                bus.Send(new ISO15693ReadRequest());
+
+                Assert.IsTrue(received.WaitOne(TimeSpan.FromSeconds(5)));
+                Assert.IsFalse(read.result);
+            }
+        }
+
         private static SLSInfoResponse RequestInfo(FakeReader reader)
         {
             using (var bus = new TagWriterDeviceServiceBus("COM9", reader, new TagWriterFactory()))
