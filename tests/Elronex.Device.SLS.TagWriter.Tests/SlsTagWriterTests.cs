@@ -5,6 +5,8 @@ using Elronex.Device.Contracts;
 using Elronex.Device.SLS.TagWriter.Messages;
 using Elronex.ServiceBus;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
+using Tag.MultiIsoInterface.Elatec;
 
 namespace Elronex.Device.SLS.TagWriter.Tests
 {
@@ -68,6 +70,21 @@ namespace Elronex.Device.SLS.TagWriter.Tests
                 Assert.IsTrue(received.WaitOne(TimeSpan.FromSeconds(5)));
                 Assert.IsFalse(read.result);
             }
+        }
+
+        [TestMethod]
+        public void DiscoveryReleasesTheSerialPortOfAReaderThatDoesNotAnswer()
+        {
+            var reader = new Mock<ITagWriterDevice>();
+            reader.Setup(r => r.GetVersionString(It.IsAny<byte>())).Throws(new TimeoutException());
+            var ports = new Mock<ITwnModuleDiscovery>();
+            ports.Setup(p => p.FindPorts()).Returns(new IModuleDiscovery[] { new ModuleDiscovery(ElatecTwnTagWriterDeviceType.TWN4, "COM9") });
+            var devices = new Mock<ITagWriterDeviceFactory>();
+            devices.Setup(d => d.GetDevice("COM9")).Returns(reader.Object);
+
+            new Discovery { TwnModuleDiscovery = ports.Object, TagWriterDeviceFactory = devices.Object }.Refresh();
+
+            reader.Verify(r => r.Dispose());
         }
 
         private static SLSInfoResponse RequestInfo(FakeReader reader)
