@@ -239,10 +239,13 @@ namespace Elronex.A2.Core.Telemetry
                     OnCollectionChanged(collection, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add,
                         (IList)collection));
 
-                    collection.CollectionChanged += OnCollectionChanged;
-                    // Add throws if the same collection instance is already registered, for
-                    // example when two observed objects share one collection.
-                    _observedCollections.Add(collection, objectToObserve);
+                    // A collection instance shared by two observed objects is subscribed and
+                    // registered only once.
+                    if (!_observedCollections.ContainsKey(collection))
+                    {
+                        collection.CollectionChanged += OnCollectionChanged;
+                        _observedCollections.Add(collection, objectToObserve);
+                    }
                 });
 
                 // Recursion goes through property values only; an object graph with cycles stops
