@@ -65,11 +65,12 @@ namespace BluetoothProfileDevice
 
         public void Connect()
         {
-            if (client == null)
+            if (disposed)
             {
                 // Initialize for reopening
                 address = new BluetoothAddress(btAddress);
                 client = BluetoothRadio.PrimaryRadio.StackFactory.CreateBluetoothClient();
+                disposed = false;
             }
 
             if (!client.Connected)
@@ -182,7 +183,7 @@ namespace BluetoothProfileDevice
                     client.Dispose();
                 }
             }
-            // After Dispose the client is not set to null, so Connect will not make a new one.
+            // After Dispose, Connect makes a new client.
             disposed = true;
         }
 
