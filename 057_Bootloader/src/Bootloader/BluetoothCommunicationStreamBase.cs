@@ -155,8 +155,7 @@ namespace Bootloader
         protected abstract byte[] FrameCommand(Command command);
 
         /// <summary>
-        /// If no Notify arrives within the timeout, this returns a TimeoutObject. A message that
-        /// arrives after Reset is lost until the next Set.
+        /// If no Notify arrives within the timeout, this returns a TimeoutObject.
         /// </summary>
         public object Read()
         {
@@ -167,15 +166,23 @@ namespace Bootloader
             }
 
             object resultObject = new TimeoutObject();
-            if (waitHandle.WaitOne(timeOutValue))
+            waitHandle.WaitOne(timeOutValue);
+            bool signalled;
+            byte[] message;
+            // Notify runs under syncLock (from DataReceived), so the signal and the message are
+            // taken together and a reply that came just after the wait is not reset away.
+            lock (syncLock)
             {
-                // returnedMessage is read without the lock; only the latest Notify before the wait
-                // ended is kept.
-                returnedObject = Translate(returnedMessage);
+                signalled = waitHandle.WaitOne(0);
+                message = returnedMessage;
+                waitHandle.Reset();
+            }
+            if (signalled)
+            {
+                returnedObject = Translate(message);
                 resultObject = returnedObject;
                 returnedObject = new object();
             }
-            waitHandle.Reset();
             return resultObject;
         }
 
