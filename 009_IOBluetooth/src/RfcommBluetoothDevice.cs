@@ -85,14 +85,15 @@ namespace IO.Bluetooth
         }
 
         /// <summary>
-        /// Recreates the client if it is null; a connected client makes this a no-op.
+        /// Recreates the client after Dispose; a connected client makes this a no-op.
         /// </summary>
         public void Connect()
         {
-            if (_client == null)
+            if (_disposed)
             {
                 _address = new BluetoothAddress(_btAddress);
                 _client = BluetoothRadio.PrimaryRadio.StackFactory.CreateBluetoothClient();
+                _disposed = false;
             }
             if (_client.Connected == false)
             {
