@@ -122,6 +122,30 @@ namespace Elronex.AlphaService.M1.Bt.Tests
             _module.Verify(m => m.ResetDeviceAsync(It.Is<IBluetoothDeviceInfo>(i => i.AddressAsLong == 0x001122334455), It.IsAny<Action<bool>>()), Times.Once());
         }
 
+        [TestMethod]
+        public void FirmwareProgram_FileWithoutManifest_ReportsTheErrorAndNoSuccess()
+        {
+            if (!Library.ServiceLocator.Instance.Contains<Library.Threading.IBackgroundFactory>())
+                Library.ServiceLocator.Instance.Add<Library.Threading.IBackgroundFactory>(new Library.Threading.BackgroundFactory());
+            var image = System.Text.Encoding.ASCII.GetBytes("S107100001020304DE" + Environment.NewLine + "S9030000FC" + Environment.NewLine);
+            var requestId = Guid.NewGuid().ToByteArray();
+            var device = new M1BluetoothFirmwareUpdateDevice { device = Unit };
+            device.AddFileNumbersItem(1);
+            var request = new M1BluetoothFirmwareProgramRequest { requestId = requestId, resetTimeout = 1000 };
+            request.AddDevicesItem(device);
+            request.AddFileTransfersItem(new M1FirmwareTransferRequest { fileNumber = 1, firmwareSize = image.Length, numberOfParts = 1,
+                type = M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Main_Application });
+
+            Send(request);
+            Assert.AreEqual(OperationStatus.Passed, Next<M1BluetoothFirmwareProgramResponse>().status);
+            Send(new M1FirmwareTransferPart { requestId = requestId, fileNumber = 1, firmwarePart = image, partLength = image.Length });
+            Assert.AreEqual(OperationStatus.Passed, Next<M1FirmwareTransferPartResponse>().status);
+
+            Assert.AreEqual(OperationStatus.Error, Next<M1BluetoothFirmwareProgressResponse>().status);
+            Thread.Sleep(2000);
+            Assert.IsFalse(_received.OfType<M1BluetoothFirmwareProgressResponse>().Any(), "Progress reported after the error");
+        }
+
         private void Send(object message)
         {
             _client.Send(new MessageQueueItem { Message = message, ReceiverEndpoint = _m1ServiceEndpoint() });
