@@ -5,6 +5,8 @@ using Elronex.Device.Contracts;
 using Elronex.Device.SLS.TagWriter.Messages;
 using Elronex.ServiceBus;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
+using Tag.MultiIsoInterface.Elatec;
 
 namespace Elronex.Device.SLS.TagWriter.Tests
 {
@@ -51,6 +53,38 @@ namespace Elronex.Device.SLS.TagWriter.Tests
             Assert.IsFalse(failed.result);
             Assert.AreEqual("", failed.product_id);
             Assert.AreEqual(1, refusing.Sent.Count);
+        }
+
+        [TestMethod]
+        public void Iso15693ReadFailsWhenTheTagRefusesABlockRead()
+        {
+            using (var bus = new TagWriterDeviceServiceBus("COM9", new FakeReader { CommandStatus = 0x00 }, new TagWriterFactory()))
+            using (var received = new ManualResetEvent(false))
+            {
+                ISO15693ReadResponse read = null;
+                bus.Subscribe<ITWN4Message>();
+                bus.Subscribe<ISO15693ReadResponse>((args, message) => { read = message; received.Set(); });
+
+                bus.Send(new ISO15693ReadRequest());
+
+                Assert.IsTrue(received.WaitOne(TimeSpan.FromSeconds(5)));
+                Assert.IsFalse(read.result);
+            }
+        }
+
+        [TestMethod]
+        public void DiscoveryReleasesTheSerialPortOfAReaderThatDoesNotAnswer()
+        {
+            var reader = new Mock<ITagWriterDevice>();
+            reader.Setup(r => r.GetVersionString(It.IsAny<byte>())).Throws(new TimeoutException());
+            var ports = new Mock<ITwnModuleDiscovery>();
+            ports.Setup(p => p.FindPorts()).Returns(new IModuleDiscovery[] { new ModuleDiscovery(ElatecTwnTagWriterDeviceType.TWN4, "COM9") });
+            var devices = new Mock<ITagWriterDeviceFactory>();
+            devices.Setup(d => d.GetDevice("COM9")).Returns(reader.Object);
+
+            new Discovery { TwnModuleDiscovery = ports.Object, TagWriterDeviceFactory = devices.Object }.Refresh();
+
+            reader.Verify(r => r.Dispose());
         }
 
         private static SLSInfoResponse RequestInfo(FakeReader reader)
