@@ -45,6 +45,18 @@ namespace Elronex.A2.Tests
             return Frame(221, periodic);
         }
 
+        /// <summary>The screen's global settings (psi, NFPA thresholds), also set as the program's locator.</summary>
+        private static IServiceLocator PsiNfpaSettings()
+        {
+            var settings = new Mock<IGlobalSettingMapper>();
+            settings.Setup(s => s.PressureScale).Returns(PressureScale.Psi);
+            settings.Setup(s => s.PressureThresholdCompliance).Returns(PressureThresholdCompliance.Nfpa);
+            var locator = new Mock<IServiceLocator>();
+            locator.Setup(l => l.Resolve<IGlobalSettingMapper>()).Returns(settings.Object);
+            ServiceLocator.SetCustomServiceLocator(locator.Object);
+            return locator.Object;
+        }
+
         private static DateTime Local(uint time)
         {
             return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(time).ToLocalTime();
@@ -53,12 +65,7 @@ namespace Elronex.A2.Tests
         [TestMethod]
         public void DownloadedLog_GivesTheScreensAlarmLines_AndExportsItsEvents()
         {
-            var settings = new Mock<IGlobalSettingMapper>();
-            settings.Setup(s => s.PressureScale).Returns(PressureScale.Psi);
-            settings.Setup(s => s.PressureThresholdCompliance).Returns(PressureThresholdCompliance.Nfpa);
-            var locator = new Mock<IServiceLocator>();
-            locator.Setup(l => l.Resolve<IGlobalSettingMapper>()).Returns(settings.Object);
-            ServiceLocator.SetCustomServiceLocator(locator.Object);
+            var locator = PsiNfpaSettings();
 
             var config = new DatalogConfig { sessionID = 5, serialNumber = 4711 };
             config.AddSensorInfoItem(new SensorInfo { sensor = SensorInfo.SensorType.SENSOR_PRESSURE, fullScale = 4500, redPercent = 20, yellowPercent = 50, serialNumber = 0 });
@@ -77,7 +84,7 @@ namespace Elronex.A2.Tests
                      })
                 log.Write(part, 0, part.Length);
 
-            var g1Log = new G1Log(locator.Object);
+            var g1Log = new G1Log(locator);
             Assert.IsTrue(g1Log.ReadLog(log.ToArray(), null));
 
             var session = g1Log.Data.Single();
@@ -108,12 +115,7 @@ namespace Elronex.A2.Tests
         [TestMethod]
         public void PeriodicExportOfTwoLogs_GivesASensorOnlyTheSecondLogHasItsOwnColumn()
         {
-            var settings = new Mock<IGlobalSettingMapper>();
-            settings.Setup(s => s.PressureScale).Returns(PressureScale.Psi);
-            settings.Setup(s => s.PressureThresholdCompliance).Returns(PressureThresholdCompliance.Nfpa);
-            var locator = new Mock<IServiceLocator>();
-            locator.Setup(l => l.Resolve<IGlobalSettingMapper>()).Returns(settings.Object);
-            ServiceLocator.SetCustomServiceLocator(locator.Object);
+            var locator = PsiNfpaSettings();
             var pressure = new SensorInfo { sensor = SensorInfo.SensorType.SENSOR_PRESSURE, fullScale = 4500, redPercent = 20, yellowPercent = 50, serialNumber = 0 };
 
             var first = new DatalogConfig { sessionID = 5, serialNumber = 4711 };
@@ -129,7 +131,7 @@ namespace Elronex.A2.Tests
                 var bytes = new MemoryStream();
                 foreach (var part in new[] { new byte[] { 0xFC, 0xCF, 0xFC, 0xCF } }.Concat(records).Concat(new[] { new byte[16] }))
                     bytes.Write(part, 0, part.Length);
-                var log = new G1Log(locator.Object);
+                var log = new G1Log(locator);
                 Assert.IsTrue(log.ReadLog(bytes.ToArray(), null));
                 return log.RawRecordDatabase;
             }).ToList();

@@ -93,23 +93,9 @@ namespace Elronex.AlphaService.M1.Bt.Tests
         {
             // The whole firmware job: announce, transfer, manifest check, reset through the module, then the boot stack
             // over the Bluetooth stand-in, which reaches no unit on this machine.
-            if (!Library.ServiceLocator.Instance.Contains<Library.Threading.IBackgroundFactory>())
-                Library.ServiceLocator.Instance.Add<Library.Threading.IBackgroundFactory>(new Library.Threading.BackgroundFactory());
             _module.Setup(m => m.ResetDeviceAsync(It.IsAny<IBluetoothDeviceInfo>(), It.IsAny<Action<bool>>()))
                 .Callback<IBluetoothDeviceInfo, Action<bool>>((info, done) => done(true));
-            var image = System.Text.Encoding.ASCII.GetBytes(M1FirmwareImage.Srec());
-            var requestId = Guid.NewGuid().ToByteArray();
-            var device = new M1BluetoothFirmwareUpdateDevice { device = Unit };
-            device.AddFileNumbersItem(1);
-            var request = new M1BluetoothFirmwareProgramRequest { requestId = requestId, resetTimeout = 1000 };
-            request.AddDevicesItem(device);
-            request.AddFileTransfersItem(new M1FirmwareTransferRequest { fileNumber = 1, firmwareSize = image.Length, numberOfParts = 1,
-                type = M1FirmwareTransferRequest.FirmwareType.FirmwareType_CM_Main_Application });
-
-            Send(request);
-            Assert.AreEqual(OperationStatus.Passed, Next<M1BluetoothFirmwareProgramResponse>().status);
-            Send(new M1FirmwareTransferPart { requestId = requestId, fileNumber = 1, firmwarePart = image, partLength = image.Length });
-            Assert.AreEqual(OperationStatus.Passed, Next<M1FirmwareTransferPartResponse>().status);
+            ProgramOnePart(System.Text.Encoding.ASCII.GetBytes(M1FirmwareImage.Srec()));
 
             M1BluetoothFirmwareProgress progress;
             do
@@ -125,9 +111,18 @@ namespace Elronex.AlphaService.M1.Bt.Tests
         [TestMethod]
         public void FirmwareProgram_FileWithoutManifest_ReportsTheErrorAndNoSuccess()
         {
+            ProgramOnePart(System.Text.Encoding.ASCII.GetBytes("S107100001020304DE" + Environment.NewLine + "S9030000FC" + Environment.NewLine));
+
+            Assert.AreEqual(OperationStatus.Error, Next<M1BluetoothFirmwareProgressResponse>().status);
+            Thread.Sleep(2000);
+            Assert.IsFalse(_received.OfType<M1BluetoothFirmwareProgressResponse>().Any(), "Progress reported after the error");
+        }
+
+        /// <summary>Asks the module to program the unit with one file of one part, and sends it.</summary>
+        private void ProgramOnePart(byte[] image)
+        {
             if (!Library.ServiceLocator.Instance.Contains<Library.Threading.IBackgroundFactory>())
                 Library.ServiceLocator.Instance.Add<Library.Threading.IBackgroundFactory>(new Library.Threading.BackgroundFactory());
-            var image = System.Text.Encoding.ASCII.GetBytes("S107100001020304DE" + Environment.NewLine + "S9030000FC" + Environment.NewLine);
             var requestId = Guid.NewGuid().ToByteArray();
             var device = new M1BluetoothFirmwareUpdateDevice { device = Unit };
             device.AddFileNumbersItem(1);
@@ -140,10 +135,6 @@ namespace Elronex.AlphaService.M1.Bt.Tests
             Assert.AreEqual(OperationStatus.Passed, Next<M1BluetoothFirmwareProgramResponse>().status);
             Send(new M1FirmwareTransferPart { requestId = requestId, fileNumber = 1, firmwarePart = image, partLength = image.Length });
             Assert.AreEqual(OperationStatus.Passed, Next<M1FirmwareTransferPartResponse>().status);
-
-            Assert.AreEqual(OperationStatus.Error, Next<M1BluetoothFirmwareProgressResponse>().status);
-            Thread.Sleep(2000);
-            Assert.IsFalse(_received.OfType<M1BluetoothFirmwareProgressResponse>().Any(), "Progress reported after the error");
         }
 
         private void Send(object message)
