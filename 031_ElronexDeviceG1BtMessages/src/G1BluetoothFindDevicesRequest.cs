@@ -35,8 +35,7 @@ namespace Elronex.Device.G1.Bt.Messages {
 				// Only an actual change marks the message dirty and invalidates the cached size.
 				if (m_serviceName != value)
 				{
-					object syncLock = G1BluetoothFindDevicesRequestSyncLock;
-					lock (syncLock)
+					lock (G1BluetoothFindDevicesRequestSyncLock)
 					{
 						m_serviceName = value;
 						updated = true;
@@ -47,8 +46,7 @@ namespace Elronex.Device.G1.Bt.Messages {
 
 		public override void WriteTo(Stream output)
 		{
-			object syncLock = G1BluetoothFindDevicesRequestSyncLock;
-			lock (syncLock)
+			lock (G1BluetoothFindDevicesRequestSyncLock)
 			{
 				int serialized = SerializedSize();
 				CodedOutputStream codedOutput = CodedOutputStream.newInstance(output, serialized);
@@ -59,15 +57,13 @@ namespace Elronex.Device.G1.Bt.Messages {
 
 		public override void WriteDelimitedTo(Stream output, int address)
 		{
-			object syncLock = G1BluetoothFindDevicesRequestSyncLock;
-			lock (syncLock)
+			lock (G1BluetoothFindDevicesRequestSyncLock)
 			{
 				// The length prefix covers the address varint and the body, not the prefix itself.
-				int num = SerializedSize() + CodedOutputStream.computeUInt32SizeNoTag(address);
-				int num2 = num;
-				num2 += CodedOutputStream.computeInt32SizeNoTag(num);
-				CodedOutputStream codedOutputStream = CodedOutputStream.newInstance(output, num2);
-				codedOutputStream.writeInt32NoTag(num);
+				int size = SerializedSize() + CodedOutputStream.computeUInt32SizeNoTag(address);
+				int bufferSize = size + CodedOutputStream.computeInt32SizeNoTag(size);
+				CodedOutputStream codedOutputStream = CodedOutputStream.newInstance(output, bufferSize);
+				codedOutputStream.writeInt32NoTag(size);
 				codedOutputStream.writeUInt32NoTag(address);
 				Write(codedOutputStream);
 				codedOutputStream.flush();
@@ -76,8 +72,7 @@ namespace Elronex.Device.G1.Bt.Messages {
 
 		public override byte[] GetBytes()
 		{
-			object syncLock = G1BluetoothFindDevicesRequestSyncLock;
-			lock (syncLock)
+			lock (G1BluetoothFindDevicesRequestSyncLock)
 			{
 				byte[] result;
 				using (MemoryStream memoryStream = new MemoryStream())
@@ -93,8 +88,7 @@ namespace Elronex.Device.G1.Bt.Messages {
 
 		public override byte[] GetBytesDelimited(int address)
 		{
-			object syncLock = G1BluetoothFindDevicesRequestSyncLock;
-			lock (syncLock)
+			lock (G1BluetoothFindDevicesRequestSyncLock)
 			{
 				byte[] result;
 				using (MemoryStream memoryStream = new MemoryStream())
@@ -110,8 +104,7 @@ namespace Elronex.Device.G1.Bt.Messages {
 
 		protected override void Write(CodedOutputStream output)
 		{
-			object syncLock = G1BluetoothFindDevicesRequestSyncLock;
-			lock (syncLock)
+			lock (G1BluetoothFindDevicesRequestSyncLock)
 			{
 				// With no service name and no unknown fields the body is zero bytes long.
 				if (HasServiceName)
@@ -124,26 +117,25 @@ namespace Elronex.Device.G1.Bt.Messages {
 
 		protected override int SerializedSize()
 		{
-			int num = UnknownFieldsSerializedSize;
-			int num2 = memoizedSerializedSize;
+			int unknownFieldsSize = UnknownFieldsSerializedSize;
+			int size = memoizedSerializedSize;
 			// Cached size is valid only while no setter has run since the last computation.
-			if (num2 != -1 && !updated)
+			if (size != -1 && !updated)
 			{
-				return num2 + num;
+				return size + unknownFieldsSize;
 			}
-			object syncLock = G1BluetoothFindDevicesRequestSyncLock;
-			lock (syncLock)
+			lock (G1BluetoothFindDevicesRequestSyncLock)
 			{
-				num2 = 0;
+				size = 0;
 				if (HasServiceName)
 				{
-					num2 += CodedOutputStream.computeStringSize(1, serviceName);
+					size += CodedOutputStream.computeStringSize(1, serviceName);
 				}
 
-				memoizedSerializedSize = num2;
+				memoizedSerializedSize = size;
 				updated = false;
 			}
-			return num2 + num;
+			return size + unknownFieldsSize;
 		}
 
 		public static G1BluetoothFindDevicesRequest ParseG1BluetoothFindDevicesRequest(byte[] bytes)
@@ -164,17 +156,17 @@ namespace Elronex.Device.G1.Bt.Messages {
 		private static G1BluetoothFindDevicesRequest ParseG1BluetoothFindDevicesRequest(CodedInputStream input)
 		{
 			G1BluetoothFindDevicesRequest gBluetoothFindDevicesRequest = new G1BluetoothFindDevicesRequest();
-			for (int num = input.readTag(); num != 0; num = input.readTag())
+			for (int tag = input.readTag(); tag != 0; tag = input.readTag())
 			{
 				// Tag 10 is field 1 as a length-delimited string (1 << 3 | 2); any other tag is
 				// kept as an unknown field.
-				if (num == 10)
+				if (tag == 10)
 				{
 					gBluetoothFindDevicesRequest.serviceName = input.readString();
 				}
 				else
 				{
-					gBluetoothFindDevicesRequest.ParseUnknownField(num, input);
+					gBluetoothFindDevicesRequest.ParseUnknownField(tag, input);
 				}
 			}
 			return gBluetoothFindDevicesRequest;

@@ -32,8 +32,7 @@ namespace Elronex.Device.G1.Bt.Messages {
 				// message dirty.
 				if (m_device != value)
 				{
-					object syncLock = G1BluetoothFoundDevicesResponseSyncLock;
-					lock (syncLock)
+					lock (G1BluetoothFoundDevicesResponseSyncLock)
 					{
 						m_device = value;
 						updated = true;
@@ -44,8 +43,7 @@ namespace Elronex.Device.G1.Bt.Messages {
 
 		public override void WriteTo(Stream output)
 		{
-			object syncLock = G1BluetoothFoundDevicesResponseSyncLock;
-			lock (syncLock)
+			lock (G1BluetoothFoundDevicesResponseSyncLock)
 			{
 				int serialized = SerializedSize();
 				CodedOutputStream codedOutput = CodedOutputStream.newInstance(output, serialized);
@@ -56,14 +54,12 @@ namespace Elronex.Device.G1.Bt.Messages {
 
 		public override void WriteDelimitedTo(Stream output, int address)
 		{
-			object syncLock = G1BluetoothFoundDevicesResponseSyncLock;
-			lock (syncLock)
+			lock (G1BluetoothFoundDevicesResponseSyncLock)
 			{
-				int num = SerializedSize() + CodedOutputStream.computeUInt32SizeNoTag(address);
-				int num2 = num;
-				num2 += CodedOutputStream.computeInt32SizeNoTag(num);
-				CodedOutputStream codedOutputStream = CodedOutputStream.newInstance(output, num2);
-				codedOutputStream.writeInt32NoTag(num);
+				int size = SerializedSize() + CodedOutputStream.computeUInt32SizeNoTag(address);
+				int bufferSize = size + CodedOutputStream.computeInt32SizeNoTag(size);
+				CodedOutputStream codedOutputStream = CodedOutputStream.newInstance(output, bufferSize);
+				codedOutputStream.writeInt32NoTag(size);
 				codedOutputStream.writeUInt32NoTag(address);
 				Write(codedOutputStream);
 				codedOutputStream.flush();
@@ -72,8 +68,7 @@ namespace Elronex.Device.G1.Bt.Messages {
 
 		public override byte[] GetBytes()
 		{
-			object syncLock = G1BluetoothFoundDevicesResponseSyncLock;
-			lock (syncLock)
+			lock (G1BluetoothFoundDevicesResponseSyncLock)
 			{
 				byte[] result;
 				using (MemoryStream memoryStream = new MemoryStream())
@@ -89,8 +84,7 @@ namespace Elronex.Device.G1.Bt.Messages {
 
 		public override byte[] GetBytesDelimited(int address)
 		{
-			object syncLock = G1BluetoothFoundDevicesResponseSyncLock;
-			lock (syncLock)
+			lock (G1BluetoothFoundDevicesResponseSyncLock)
 			{
 				byte[] result;
 				using (MemoryStream memoryStream = new MemoryStream())
@@ -106,8 +100,7 @@ namespace Elronex.Device.G1.Bt.Messages {
 
 		protected override void Write(CodedOutputStream output)
 		{
-			object syncLock = G1BluetoothFoundDevicesResponseSyncLock;
-			lock (syncLock)
+			lock (G1BluetoothFoundDevicesResponseSyncLock)
 			{
 				// The device is written whether or not it was set.
 				output.writeMessage(1, device);
@@ -117,24 +110,23 @@ namespace Elronex.Device.G1.Bt.Messages {
 
 		protected override int SerializedSize()
 		{
-			int num = UnknownFieldsSerializedSize;
-			int num2 = memoizedSerializedSize;
+			int unknownFieldsSize = UnknownFieldsSerializedSize;
+			int size = memoizedSerializedSize;
 			// The cached size includes the device's encoded size at computation time; changes made
 			// inside that device afterwards do not clear it.
-			if (num2 != -1 && !updated)
+			if (size != -1 && !updated)
 			{
-				return num2 + num;
+				return size + unknownFieldsSize;
 			}
-			object syncLock = G1BluetoothFoundDevicesResponseSyncLock;
-			lock (syncLock)
+			lock (G1BluetoothFoundDevicesResponseSyncLock)
 			{
-				num2 = 0;
-				num2 += CodedOutputStream.computeMessageSize(1, device);
+				size = 0;
+				size += CodedOutputStream.computeMessageSize(1, device);
 
-				memoizedSerializedSize = num2;
+				memoizedSerializedSize = size;
 				updated = false;
 			}
-			return num2 + num;
+			return size + unknownFieldsSize;
 		}
 
 		public static G1BluetoothFoundDevicesResponse ParseG1BluetoothFoundDevicesResponse(byte[] bytes)
@@ -155,17 +147,17 @@ namespace Elronex.Device.G1.Bt.Messages {
 		private static G1BluetoothFoundDevicesResponse ParseG1BluetoothFoundDevicesResponse(CodedInputStream input)
 		{
 			G1BluetoothFoundDevicesResponse gBluetoothFoundDevicesResponse = new G1BluetoothFoundDevicesResponse();
-			for (int num = input.readTag(); num != 0; num = input.readTag())
+			for (int tag = input.readTag(); tag != 0; tag = input.readTag())
 			{
 				// Tag 10 is field 1 as a length-delimited nested message; a repeated tag replaces
 				// the earlier device.
-				if (num == 10)
+				if (tag == 10)
 				{
 					gBluetoothFoundDevicesResponse.device = input.readMessage(new G1BluetoothDevice.G1BluetoothDeviceBuilder());
 				}
 				else
 				{
-					gBluetoothFoundDevicesResponse.ParseUnknownField(num, input);
+					gBluetoothFoundDevicesResponse.ParseUnknownField(tag, input);
 				}
 			}
 			return gBluetoothFoundDevicesResponse;

@@ -41,8 +41,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 			{
 				if (m_name != value)
 				{
-					object syncLock = M1BluetoothDeviceSyncLock;
-					lock (syncLock)
+					lock (M1BluetoothDeviceSyncLock)
 					{
 						m_name = value;
 						updated = true;
@@ -73,8 +72,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 			{
 				if (m_address != value)
 				{
-					object syncLock = M1BluetoothDeviceSyncLock;
-					lock (syncLock)
+					lock (M1BluetoothDeviceSyncLock)
 					{
 						m_address = value;
 						updated = true;
@@ -105,8 +103,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 				// marks it present.
 				if (!(num.GetValueOrDefault() == num2 & num.HasValue))
 				{
-					object syncLock = M1BluetoothDeviceSyncLock;
-					lock (syncLock)
+					lock (M1BluetoothDeviceSyncLock)
 					{
 						m_addressAsLong = value;
 						updated = true;
@@ -117,8 +114,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public override void WriteTo(Stream output)
 		{
-			object syncLock = M1BluetoothDeviceSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothDeviceSyncLock)
 			{
 				int serialized = SerializedSize();
 				CodedOutputStream codedOutput = CodedOutputStream.newInstance(output, serialized);
@@ -129,14 +125,12 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public override void WriteDelimitedTo(Stream output, int address)
 		{
-			object syncLock = M1BluetoothDeviceSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothDeviceSyncLock)
 			{
-				int num = SerializedSize() + CodedOutputStream.computeUInt32SizeNoTag(address);
-				int num2 = num;
-				num2 += CodedOutputStream.computeInt32SizeNoTag(num);
-				CodedOutputStream codedOutputStream = CodedOutputStream.newInstance(output, num2);
-				codedOutputStream.writeInt32NoTag(num);
+				int size = SerializedSize() + CodedOutputStream.computeUInt32SizeNoTag(address);
+				int bufferSize = size + CodedOutputStream.computeInt32SizeNoTag(size);
+				CodedOutputStream codedOutputStream = CodedOutputStream.newInstance(output, bufferSize);
+				codedOutputStream.writeInt32NoTag(size);
 				codedOutputStream.writeUInt32NoTag(address);
 				Write(codedOutputStream);
 				codedOutputStream.flush();
@@ -145,8 +139,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public override byte[] GetBytes()
 		{
-			object syncLock = M1BluetoothDeviceSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothDeviceSyncLock)
 			{
 				byte[] result;
 				using (MemoryStream memoryStream = new MemoryStream())
@@ -162,8 +155,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public override byte[] GetBytesDelimited(int address)
 		{
-			object syncLock = M1BluetoothDeviceSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothDeviceSyncLock)
 			{
 				byte[] result;
 				using (MemoryStream memoryStream = new MemoryStream())
@@ -179,8 +171,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		protected override void Write(CodedOutputStream output)
 		{
-			object syncLock = M1BluetoothDeviceSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothDeviceSyncLock)
 			{
 				// All three fields are always written, unlike the other messages; unset strings go
 				// out as empty strings and an unset number as 0.
@@ -195,25 +186,24 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		protected override int SerializedSize()
 		{
-			int num = UnknownFieldsSerializedSize;
-			int num2 = memoizedSerializedSize;
+			int unknownFieldsSize = UnknownFieldsSerializedSize;
+			int size = memoizedSerializedSize;
 			// Recomputed only after a setter ran; unknown-field bytes are added outside the cache.
-			if (num2 != -1 && !updated)
+			if (size != -1 && !updated)
 			{
-				return num2 + num;
+				return size + unknownFieldsSize;
 			}
-			object syncLock = M1BluetoothDeviceSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothDeviceSyncLock)
 			{
-				num2 = 0;
-				num2 += CodedOutputStream.computeStringSize(1, name);
-				num2 += CodedOutputStream.computeStringSize(2, address);
-				num2 += CodedOutputStream.computeUInt64Size(3, (long)addressAsLong);
+				size = 0;
+				size += CodedOutputStream.computeStringSize(1, name);
+				size += CodedOutputStream.computeStringSize(2, address);
+				size += CodedOutputStream.computeUInt64Size(3, (long)addressAsLong);
 
-				memoizedSerializedSize = num2;
+				memoizedSerializedSize = size;
 				updated = false;
 			}
-			return num2 + num;
+			return size + unknownFieldsSize;
 		}
 
 		public static M1BluetoothDevice ParseM1BluetoothDevice(byte[] bytes)
@@ -234,12 +224,12 @@ namespace Elronex.Device.M1.Bt.Messages {
 		private static M1BluetoothDevice ParseM1BluetoothDevice(CodedInputStream input)
 		{
 			M1BluetoothDevice mBluetoothDevice = new M1BluetoothDevice();
-			for (int num = input.readTag(); num != 0; num = input.readTag())
+			for (int tag = input.readTag(); tag != 0; tag = input.readTag())
 			{
-				switch (num)
+				switch (tag)
 				{
 				default:
-					mBluetoothDevice.ParseUnknownField(num, input);
+					mBluetoothDevice.ParseUnknownField(tag, input);
 					break;
 				// Tags 10 and 18 are fields 1 and 2 as strings (n << 3 | 2); tag 24 is field 3 as
 				// a varint (3 << 3 | 0).

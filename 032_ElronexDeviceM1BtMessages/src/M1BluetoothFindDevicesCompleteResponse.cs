@@ -38,8 +38,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 				OperationStatus operationStatus2 = value;
 				if (!(operationStatus.GetValueOrDefault() == operationStatus2 & operationStatus.HasValue))
 				{
-					object syncLock = M1BluetoothFindDevicesCompleteResponseSyncLock;
-					lock (syncLock)
+					lock (M1BluetoothFindDevicesCompleteResponseSyncLock)
 					{
 						m_status = value;
 						updated = true;
@@ -70,8 +69,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public void AddDevicesItem(M1BluetoothDevice item)
 		{
-			object syncLock = M1BluetoothFindDevicesCompleteResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothFindDevicesCompleteResponseSyncLock)
 			{
 				m_devices.Add(item);
 				updated = true;
@@ -86,8 +84,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 			{
 				return;
 			}
-			object syncLock = M1BluetoothFindDevicesCompleteResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothFindDevicesCompleteResponseSyncLock)
 			{
 				m_devices.Remove(item);
 				updated = true;
@@ -107,8 +104,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public void ClearDevices()
 		{
-			object syncLock = M1BluetoothFindDevicesCompleteResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothFindDevicesCompleteResponseSyncLock)
 			{
 				m_devices.Clear();
 				updated = true;
@@ -117,8 +113,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public override void WriteTo(Stream output)
 		{
-			object syncLock = M1BluetoothFindDevicesCompleteResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothFindDevicesCompleteResponseSyncLock)
 			{
 				int serialized = SerializedSize();
 				CodedOutputStream codedOutput = CodedOutputStream.newInstance(output, serialized);
@@ -129,14 +124,12 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public override void WriteDelimitedTo(Stream output, int address)
 		{
-			object syncLock = M1BluetoothFindDevicesCompleteResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothFindDevicesCompleteResponseSyncLock)
 			{
-				int num = SerializedSize() + CodedOutputStream.computeUInt32SizeNoTag(address);
-				int num2 = num;
-				num2 += CodedOutputStream.computeInt32SizeNoTag(num);
-				CodedOutputStream codedOutputStream = CodedOutputStream.newInstance(output, num2);
-				codedOutputStream.writeInt32NoTag(num);
+				int size = SerializedSize() + CodedOutputStream.computeUInt32SizeNoTag(address);
+				int bufferSize = size + CodedOutputStream.computeInt32SizeNoTag(size);
+				CodedOutputStream codedOutputStream = CodedOutputStream.newInstance(output, bufferSize);
+				codedOutputStream.writeInt32NoTag(size);
 				codedOutputStream.writeUInt32NoTag(address);
 				Write(codedOutputStream);
 				codedOutputStream.flush();
@@ -145,8 +138,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public override byte[] GetBytes()
 		{
-			object syncLock = M1BluetoothFindDevicesCompleteResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothFindDevicesCompleteResponseSyncLock)
 			{
 				byte[] result;
 				using (MemoryStream memoryStream = new MemoryStream())
@@ -162,8 +154,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public override byte[] GetBytesDelimited(int address)
 		{
-			object syncLock = M1BluetoothFindDevicesCompleteResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothFindDevicesCompleteResponseSyncLock)
 			{
 				byte[] result;
 				using (MemoryStream memoryStream = new MemoryStream())
@@ -179,8 +170,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		protected override void Write(CodedOutputStream output)
 		{
-			object syncLock = M1BluetoothFindDevicesCompleteResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothFindDevicesCompleteResponseSyncLock)
 			{
 				// Status is always written, using the enum default when unset.
 				output.writeEnum(1, (int)status);
@@ -196,27 +186,26 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		protected override int SerializedSize()
 		{
-			int num = UnknownFieldsSerializedSize;
-			int num2 = memoizedSerializedSize;
+			int unknownFieldsSize = UnknownFieldsSerializedSize;
+			int size = memoizedSerializedSize;
 			// Reuses the cached size only while the status and device list are unchanged; edits
 			// inside a listed device are not tracked.
-			if (num2 != -1 && !updated)
+			if (size != -1 && !updated)
 			{
-				return num2 + num;
+				return size + unknownFieldsSize;
 			}
-			object syncLock = M1BluetoothFindDevicesCompleteResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothFindDevicesCompleteResponseSyncLock)
 			{
-				num2 = 0;
-				num2 += CodedOutputStream.computeEnumSize(1, (int)status);
+				size = 0;
+				size += CodedOutputStream.computeEnumSize(1, (int)status);
 				foreach (M1BluetoothDevice mBluetoothDevice in m_devices)
 				{
-					num2 += CodedOutputStream.computeMessageSize(2, mBluetoothDevice);
+					size += CodedOutputStream.computeMessageSize(2, mBluetoothDevice);
 				}
-				memoizedSerializedSize = num2;
+				memoizedSerializedSize = size;
 				updated = false;
 			}
-			return num2 + num;
+			return size + unknownFieldsSize;
 		}
 
 		public static M1BluetoothFindDevicesCompleteResponse ParseM1BluetoothFindDevicesCompleteResponse(byte[] bytes)
@@ -237,12 +226,12 @@ namespace Elronex.Device.M1.Bt.Messages {
 		private static M1BluetoothFindDevicesCompleteResponse ParseM1BluetoothFindDevicesCompleteResponse(CodedInputStream input)
 		{
 			M1BluetoothFindDevicesCompleteResponse mBluetoothFindDevicesCompleteResponse = new M1BluetoothFindDevicesCompleteResponse();
-			for (int num = input.readTag(); num != 0; num = input.readTag())
+			for (int tag = input.readTag(); tag != 0; tag = input.readTag())
 			{
-				switch (num)
+				switch (tag)
 				{
 				default:
-					mBluetoothFindDevicesCompleteResponse.ParseUnknownField(num, input);
+					mBluetoothFindDevicesCompleteResponse.ParseUnknownField(tag, input);
 					break;
 				case 8:
 					mBluetoothFindDevicesCompleteResponse.status = (OperationStatus)input.readEnum();

@@ -38,8 +38,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 				// default status to an unset field still marks it present and dirty.
 				if (!(operationStatus.GetValueOrDefault() == operationStatus2 & operationStatus.HasValue))
 				{
-					object syncLock = M1BluetoothResetServiceTimeResponseSyncLock;
-					lock (syncLock)
+					lock (M1BluetoothResetServiceTimeResponseSyncLock)
 					{
 						m_status = value;
 						updated = true;
@@ -72,8 +71,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 			{
 				if (m_errorMessage != value)
 				{
-					object syncLock = M1BluetoothResetServiceTimeResponseSyncLock;
-					lock (syncLock)
+					lock (M1BluetoothResetServiceTimeResponseSyncLock)
 					{
 						m_errorMessage = value;
 						updated = true;
@@ -84,8 +82,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public override void WriteTo(Stream output)
 		{
-			object syncLock = M1BluetoothResetServiceTimeResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothResetServiceTimeResponseSyncLock)
 			{
 				int serialized = SerializedSize();
 				CodedOutputStream codedOutput = CodedOutputStream.newInstance(output, serialized);
@@ -96,17 +93,15 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public override void WriteDelimitedTo(Stream output, int address)
 		{
-			object syncLock = M1BluetoothResetServiceTimeResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothResetServiceTimeResponseSyncLock)
 			{
 				// The length prefix counts the address varint plus the body, but not itself.
-				int num = SerializedSize() + CodedOutputStream.computeUInt32SizeNoTag(address);
-				int num2 = num;
-				// Room for the length varint, e.g. a body of 3 bytes with address 5 gives num 4
-				// and num2 5.
-				num2 += CodedOutputStream.computeInt32SizeNoTag(num);
-				CodedOutputStream codedOutputStream = CodedOutputStream.newInstance(output, num2);
-				codedOutputStream.writeInt32NoTag(num);
+				int size = SerializedSize() + CodedOutputStream.computeUInt32SizeNoTag(address);
+				// Room for the length varint, e.g. a body of 3 bytes with address 5 gives size 4
+				// and bufferSize 5.
+				int bufferSize = size + CodedOutputStream.computeInt32SizeNoTag(size);
+				CodedOutputStream codedOutputStream = CodedOutputStream.newInstance(output, bufferSize);
+				codedOutputStream.writeInt32NoTag(size);
 				codedOutputStream.writeUInt32NoTag(address);
 				Write(codedOutputStream);
 				codedOutputStream.flush();
@@ -115,8 +110,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public override byte[] GetBytes()
 		{
-			object syncLock = M1BluetoothResetServiceTimeResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothResetServiceTimeResponseSyncLock)
 			{
 				byte[] result;
 				using (MemoryStream memoryStream = new MemoryStream())
@@ -132,8 +126,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		public override byte[] GetBytesDelimited(int address)
 		{
-			object syncLock = M1BluetoothResetServiceTimeResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothResetServiceTimeResponseSyncLock)
 			{
 				byte[] result;
 				using (MemoryStream memoryStream = new MemoryStream())
@@ -149,8 +142,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		protected override void Write(CodedOutputStream output)
 		{
-			object syncLock = M1BluetoothResetServiceTimeResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothResetServiceTimeResponseSyncLock)
 			{
 				// Status is always written, even when never set, in which case the enum's default
 				// value goes on the wire.
@@ -165,28 +157,27 @@ namespace Elronex.Device.M1.Bt.Messages {
 
 		protected override int SerializedSize()
 		{
-			int num = UnknownFieldsSerializedSize;
-			int num2 = memoizedSerializedSize;
+			int unknownFieldsSize = UnknownFieldsSerializedSize;
+			int size = memoizedSerializedSize;
 			// The cached size is reused only while no setter has run since it was computed;
 			// unknown-field bytes are added on top each time.
-			if (num2 != -1 && !updated)
+			if (size != -1 && !updated)
 			{
-				return num2 + num;
+				return size + unknownFieldsSize;
 			}
-			object syncLock = M1BluetoothResetServiceTimeResponseSyncLock;
-			lock (syncLock)
+			lock (M1BluetoothResetServiceTimeResponseSyncLock)
 			{
-				num2 = 0;
-				num2 += CodedOutputStream.computeEnumSize(1, (int)status);
+				size = 0;
+				size += CodedOutputStream.computeEnumSize(1, (int)status);
 				if (HasErrorMessage)
 				{
-					num2 += CodedOutputStream.computeStringSize(2, errorMessage);
+					size += CodedOutputStream.computeStringSize(2, errorMessage);
 				}
 
-				memoizedSerializedSize = num2;
+				memoizedSerializedSize = size;
 				updated = false;
 			}
-			return num2 + num;
+			return size + unknownFieldsSize;
 		}
 
 		public static M1BluetoothResetServiceTimeResponse ParseM1BluetoothResetServiceTimeResponse(byte[] bytes)
@@ -208,12 +199,12 @@ namespace Elronex.Device.M1.Bt.Messages {
 		{
 			M1BluetoothResetServiceTimeResponse mBluetoothResetServiceTimeResponse = new M1BluetoothResetServiceTimeResponse();
 			// A tag of 0 marks the end of input.
-			for (int num = input.readTag(); num != 0; num = input.readTag())
+			for (int tag = input.readTag(); tag != 0; tag = input.readTag())
 			{
-				switch (num)
+				switch (tag)
 				{
 				default:
-					mBluetoothResetServiceTimeResponse.ParseUnknownField(num, input);
+					mBluetoothResetServiceTimeResponse.ParseUnknownField(tag, input);
 					break;
 				// Tag 8 is field 1 as a varint (1 << 3 | 0); tag 18 is field 2 length-delimited (2
 				// << 3 | 2).
