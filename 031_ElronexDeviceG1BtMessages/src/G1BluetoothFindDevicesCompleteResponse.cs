@@ -23,11 +23,9 @@ namespace Elronex.Device.G1.Bt.Messages
             get { return m_status ?? OperationStatus.None; }
             set
             {
-                OperationStatus? tempVal = m_status;
-                OperationStatus val = value;
                 // The value is stored only when it differs or was never set, so assigning the same
                 // value again leaves the cached size valid.
-                if (!(tempVal.GetValueOrDefault() == val & tempVal.HasValue))
+                if (m_status != value)
                 {
                     // The lock is static and shared by every instance of this type, so writers on
                     // different messages also wait for one another.

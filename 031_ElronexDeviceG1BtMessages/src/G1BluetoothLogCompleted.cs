@@ -40,10 +40,8 @@ namespace Elronex.Device.G1.Bt.Messages
             get { return m_status ?? OperationStatus.None; }
             set
             {
-                OperationStatus? tempVal = m_status;
-                OperationStatus val = value;
                 // The status is stored only when it differs or was never set.
-                if (!(tempVal.GetValueOrDefault() == val & tempVal.HasValue))
+                if (m_status != value)
                 {
                     lock (G1BluetoothLogCompletedSyncLock)
                     {

@@ -39,11 +39,9 @@ namespace Elronex.Device.G1.Bt.Messages
             get { return m_pageNumber ?? default(uint); }
             set
             {
-                uint? tempVal = m_pageNumber;
-                uint val = value;
                 // The page number is stored only when it differs or was never set, which keeps the
                 // cached size valid otherwise.
-                if (!(tempVal.GetValueOrDefault() == val & tempVal.HasValue))
+                if (m_pageNumber != value)
                 {
                     lock (G1BluetoothLogPageResponseSyncLock)
                     {

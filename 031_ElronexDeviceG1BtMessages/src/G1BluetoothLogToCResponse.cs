@@ -41,11 +41,9 @@ namespace Elronex.Device.G1.Bt.Messages
             get { return m_numberOfPages ?? default(uint); }
             set
             {
-                uint? tempVal = m_numberOfPages;
-                uint val = value;
                 // The value is stored only when it differs or was never set, so the cached size is
                 // left valid otherwise.
-                if (!(tempVal.GetValueOrDefault() == val & tempVal.HasValue))
+                if (m_numberOfPages != value)
                 {
                     lock (G1BluetoothLogToCResponseSyncLock)
                     {
@@ -65,9 +63,7 @@ namespace Elronex.Device.G1.Bt.Messages
             get { return m_pageSize ?? default(uint); }
             set
             {
-                uint? tempVal = m_pageSize;
-                uint val = value;
-                if (!(tempVal.GetValueOrDefault() == val & tempVal.HasValue))
+                if (m_pageSize != value)
                 {
                     lock (G1BluetoothLogToCResponseSyncLock)
                     {

@@ -97,11 +97,9 @@ namespace Elronex.Device.M1.Bt.Messages {
 			}
 			set
 			{
-				ulong? num = m_addressAsLong;
-				ulong num2 = value;
 				// Stores when the value differs or none was set, so setting 0 on an unset field
 				// marks it present.
-				if (!(num.GetValueOrDefault() == num2 & num.HasValue))
+				if (m_addressAsLong != value)
 				{
 					lock (M1BluetoothDeviceSyncLock)
 					{

@@ -34,9 +34,7 @@ namespace Elronex.Device.M1.Bt.Messages {
 			}
 			set
 			{
-				OperationStatus? operationStatus = m_status;
-				OperationStatus operationStatus2 = value;
-				if (!(operationStatus.GetValueOrDefault() == operationStatus2 & operationStatus.HasValue))
+				if (m_status != value)
 				{
 					lock (M1BluetoothFindDevicesCompleteResponseSyncLock)
 					{

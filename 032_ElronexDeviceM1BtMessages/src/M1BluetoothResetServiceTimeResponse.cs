@@ -32,11 +32,9 @@ namespace Elronex.Device.M1.Bt.Messages {
 			}
 			set
 			{
-				OperationStatus? operationStatus = m_status;
-				OperationStatus operationStatus2 = value;
 				// Writes only when the value differs or no status was set yet, so assigning the
 				// default status to an unset field still marks it present and dirty.
-				if (!(operationStatus.GetValueOrDefault() == operationStatus2 & operationStatus.HasValue))
+				if (m_status != value)
 				{
 					lock (M1BluetoothResetServiceTimeResponseSyncLock)
 					{
