@@ -25,14 +25,14 @@ namespace Elronex.Device.M1.Bt.Messages {
     private readonly List<int> m_fileNumbers = new List<int>();
     #endregion
 
-    public bool HasDevice { get { return (object)m_device != null; } }
+    public bool HasDevice { get { return m_device != null; } }
     public M1BluetoothDevice device {
       get { return m_device; }
       set {
         // The comparison is by reference, so replacing the device with an equal but distinct
         // object still marks the message as changed. Changes made inside the same device object do
         // not mark this message as changed.
-        if ((object)m_device != (object)value) {
+        if (m_device != value) {
           lock (M1BluetoothFirmwareUpdateDeviceSyncLock) {
             m_device = value;
             updated = true;

@@ -62,7 +62,7 @@ namespace Elronex.Device.SLS.TagWriter.Messages
 
 			// The enum is boxed before it is appended, which keeps the state part of the hashed
 			// text.
-			c.Append((object) state);
+			c.Append(state);
 
 			// A null clock contributes nothing. Only its type and time are appended, so any other
 			// clock members do not affect equality.

@@ -779,9 +779,8 @@ namespace ELRONEX.Datalog {
     private uint? m_sessionID;
     public const int SENSORVALUES_FIELD_NUMBER = 3;
     public bool HasUtcTime {
-      // The cast to object forces a reference null check, bypassing any == operator UtcTimeUnix
-      // may define.
-      get { return (object)m_utcTime != null; }
+      // A reference null check: UtcTimeUnix defines no == operator.
+      get { return m_utcTime != null; }
     }
     public UtcTimeUnix utcTime {
       get { return m_utcTime; }
@@ -789,7 +788,7 @@ namespace ELRONEX.Datalog {
         // Reference comparison: the field is marked changed only when a different object is
         // assigned. Changes made inside the same UtcTimeUnix do not refresh this message's cached
         // size.
-        if ((object)m_utcTime != (object)value) {
+        if (m_utcTime != value) {
           lock(DatalogPeriodicSyncLock) {
             m_utcTime = value;
             updated = true;

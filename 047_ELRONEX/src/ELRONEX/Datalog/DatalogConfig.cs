@@ -29,12 +29,12 @@ namespace ELRONEX.Datalog
 		public bool HasSerialNumber { get { return m_serialNumber != null; } }
 		public void ClearSerialNumber() { lock (DatalogConfigSyncLock) { m_serialNumber = null; updated = true; } }
 		public uint serialNumber { get { return m_serialNumber ?? 0; } set { if (m_serialNumber != value) { lock (DatalogConfigSyncLock) { m_serialNumber = value; updated = true; } } } }
-		public bool HasUtcTime { get { return (object)m_utcTime != null; } }
+		public bool HasUtcTime { get { return m_utcTime != null; } }
 		/// <summary>
 		/// Compared by reference only. No ClearUtcTime exists, so assigning null is how the field
 		/// is removed. Changes made inside the nested message do not mark this one updated.
 		/// </summary>
-		public UtcTimeUnix utcTime { get { return m_utcTime; } set { if ((object)m_utcTime != (object)value) { lock (DatalogConfigSyncLock) { m_utcTime = value; updated = true; } } } }
+		public UtcTimeUnix utcTime { get { return m_utcTime; } set { if (m_utcTime != value) { lock (DatalogConfigSyncLock) { m_utcTime = value; updated = true; } } } }
 		public bool HasSessionID { get { return m_sessionID != null; } }
 		public void ClearSessionID() { lock (DatalogConfigSyncLock) { m_sessionID = null; updated = true; } }
 		public uint sessionID { get { return m_sessionID ?? 0; } set { if (m_sessionID != value) { lock (DatalogConfigSyncLock) { m_sessionID = value; updated = true; } } } }

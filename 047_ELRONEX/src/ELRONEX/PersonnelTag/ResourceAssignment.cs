@@ -150,16 +150,15 @@ namespace ELRONEX.PersonnelTag {
       public const int FIREDEPARTMENT_FIELD_NUMBER = 4;
       private Department m_fireDepartment;
       public bool HasFireDepartment {
-        // Presence is a plain reference check; the cast to object avoids any equality operator
-        // Department may define.
-        get { return ((object) m_fireDepartment) != null; }
+        // Presence is a plain reference check: Department defines no equality operator.
+        get { return m_fireDepartment != null; }
       }
       public Department fireDepartment {
         get { return m_fireDepartment; }
         set {
           // Reference comparison only: assigning an equal but distinct Department still marks the
           // size stale.
-          if(((object) m_fireDepartment) != (object) value) {
+          if(m_fireDepartment != value) {
 	  lock (ResourceAssignmentSyncLock) {
             m_fireDepartment = value;
             updated = true;
