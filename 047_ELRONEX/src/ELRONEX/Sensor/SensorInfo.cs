@@ -457,11 +457,11 @@ namespace ELRONEX.Sensor {
             }
             case 56: {
               // Decodes ZigZag back to a signed value, matching writeSInt32 in Write.
-              sensorInfo.yellowPercent = (int)input.readSInt32 ();
+              sensorInfo.yellowPercent = input.readSInt32 ();
               break;
             }
             case 64: {
-              sensorInfo.redPercent = (int)input.readSInt32 ();
+              sensorInfo.redPercent = input.readSInt32 ();
               break;
             }
             default: {

@@ -648,7 +648,7 @@ namespace ELRONEX.Scba.G1 {
               case 32: {
                 // This must be readSInt32 to match the writeSInt32 encoding. A plain varint read
                 // would return zigzag values, turning -1 into 1.
-                result.txPower = (int) input.readSInt32();
+                result.txPower = input.readSInt32();
                 break;
               }
               case 40: {
@@ -908,7 +908,7 @@ namespace ELRONEX.Scba.G1 {
                 break;
               }
               case 16: {
-                result.power = (int) input.readSInt32();
+                result.power = input.readSInt32();
                 break;
               }
               case 24: {
