@@ -368,10 +368,10 @@ namespace ELRONEX.Messaging
     static ComponentInfo ParseComponentInfo(CodedInputStream input) {
       var result = new ComponentInfo();
       while (true) {
-        Int32 num3 = input.readTag();
-        if (num3 == 0)
+        Int32 tag = input.readTag();
+        if (tag == 0)
           break;
-        switch (num3) {
+        switch (tag) {
           // Parsing goes through the setters, so the new object starts with updated set and its
           // size is computed on first use.
           case 8: { //index
@@ -409,7 +409,7 @@ namespace ELRONEX.Messaging
           // Unrecognised tags are kept so Write can emit them again. The break leaves only the
           // switch, so the loop carries on.
           default: {
-            result.ParseUnknownField(num3, input);
+            result.ParseUnknownField(tag, input);
             break;
           }
         }

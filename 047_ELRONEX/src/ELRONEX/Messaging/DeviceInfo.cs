@@ -411,10 +411,10 @@ namespace ELRONEX.Messaging {
     static DeviceInfo ParseDeviceInfo(CodedInputStream input) {
       var result = new DeviceInfo();
       while (true) {
-        Int32 num3 = input.readTag();
-        if (num3 == 0)
+        Int32 tag = input.readTag();
+        if (tag == 0)
           break;
-        switch (num3) {
+        switch (tag) {
           case 10: { //protocolVersion
             result.protocolVersion = input.readMessage<Version>(new Version.VersionBuilder());
             continue;
@@ -456,7 +456,7 @@ namespace ELRONEX.Messaging {
           // Unknown tags are kept for re-emission. The break leaves only the switch, so reading
           // goes on.
           default: {
-            result.ParseUnknownField(num3, input);
+            result.ParseUnknownField(tag, input);
             break;
           }
         }
