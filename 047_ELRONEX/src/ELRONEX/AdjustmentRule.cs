@@ -235,10 +235,10 @@ namespace ELRONEX {
     private int memoizedSerializedSize = -1;
     public override void WriteTo(System.IO.Stream output) {
       lock(AdjustmentRuleSyncLock) {
-        int n1 = SerializedSize();
-        VarintEncodingBase.CodedOutputStream n2 = VarintEncodingBase.CodedOutputStream.newInstance(output, n1);
-        Write(n2);
-        n2.flush();
+        int size = SerializedSize();
+        VarintEncodingBase.CodedOutputStream codedOutput = VarintEncodingBase.CodedOutputStream.newInstance(output, size);
+        Write(codedOutput);
+        codedOutput.flush();
       }
     }
 
@@ -246,25 +246,24 @@ namespace ELRONEX {
       lock(AdjustmentRuleSyncLock) {
         // The framing works the same as in TimeZoneInfo. The length prefix covers the address
         // varint plus the body, but not the prefix itself.
-        int n1 = SerializedSize() + VarintEncodingBase.CodedOutputStream.computeUInt32SizeNoTag(address);
-        int n2 = n1;
-        n2 += VarintEncodingBase.CodedOutputStream.computeInt32SizeNoTag(n1);
-        VarintEncodingBase.CodedOutputStream n3 = VarintEncodingBase.CodedOutputStream.newInstance(output, n2);
-        n3.writeInt32NoTag(n1);
-        n3.writeUInt32NoTag(address);
-        Write(n3);
-        n3.flush();
+        int size = SerializedSize() + VarintEncodingBase.CodedOutputStream.computeUInt32SizeNoTag(address);
+        int bufferSize = size + VarintEncodingBase.CodedOutputStream.computeInt32SizeNoTag(size);
+        VarintEncodingBase.CodedOutputStream codedOutput = VarintEncodingBase.CodedOutputStream.newInstance(output, bufferSize);
+        codedOutput.writeInt32NoTag(size);
+        codedOutput.writeUInt32NoTag(address);
+        Write(codedOutput);
+        codedOutput.flush();
       }
     }
 
     public override byte[] GetBytes() {
       lock(AdjustmentRuleSyncLock) {
         byte[] result;
-        using(System.IO.MemoryStream n1 = new System.IO.MemoryStream()) {
-          WriteTo(n1);
-          n1.Seek(0, System.IO.SeekOrigin.Begin);
-          result = new byte[n1.Length];
-          n1.Read(result, 0, (int)n1.Length);
+        using(System.IO.MemoryStream stream = new System.IO.MemoryStream()) {
+          WriteTo(stream);
+          stream.Seek(0, System.IO.SeekOrigin.Begin);
+          result = new byte[stream.Length];
+          stream.Read(result, 0, (int)stream.Length);
         }
         return result;
       }
@@ -273,11 +272,11 @@ namespace ELRONEX {
     public override byte[] GetBytesDelimited(int address) {
       lock(AdjustmentRuleSyncLock) {
         byte[] result;
-        using(System.IO.MemoryStream n1 = new System.IO.MemoryStream()) {
-          WriteDelimitedTo(n1, address);
-          n1.Seek(0, System.IO.SeekOrigin.Begin);
-          result = new byte[n1.Length];
-          n1.Read(result, 0, (int)n1.Length);
+        using(System.IO.MemoryStream stream = new System.IO.MemoryStream()) {
+          WriteDelimitedTo(stream, address);
+          stream.Seek(0, System.IO.SeekOrigin.Begin);
+          result = new byte[stream.Length];
+          stream.Read(result, 0, (int)stream.Length);
         }
         return result;
       }
@@ -320,43 +319,43 @@ namespace ELRONEX {
     
     protected override int SerializedSize() {
       int unknownFieldsSize = UnknownFieldsSerializedSize;
-      int n1 = memoizedSerializedSize;
+      int size = memoizedSerializedSize;
       // Returns the cached size without taking the lock when no nested message is set. Unknown
       // fields are always added freshly.
-      if (n1 != -1 && !updated && !HasFixedStart && !HasFixedEnd && !HasTimeOfTransition)return n1 + unknownFieldsSize;
+      if (size != -1 && !updated && !HasFixedStart && !HasFixedEnd && !HasTimeOfTransition)return size + unknownFieldsSize;
       lock(AdjustmentRuleSyncLock) {
-        n1 = 0;
+        size = 0;
         if (HasAdjustmentMinutes) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeInt32Size(1, adjustmentMinutes);
+          size += VarintEncodingBase.CodedOutputStream.computeInt32Size(1, adjustmentMinutes);
         }
         if (HasAdjustmentHours) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeInt32Size(2, adjustmentHours);
+          size += VarintEncodingBase.CodedOutputStream.computeInt32Size(2, adjustmentHours);
         }
         if (HasIsFixedDate) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeBoolSize(3, isFixedDate);
+          size += VarintEncodingBase.CodedOutputStream.computeBoolSize(3, isFixedDate);
         }
         if (HasFixedStart) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeMessageSize(4, fixedStart);
+          size += VarintEncodingBase.CodedOutputStream.computeMessageSize(4, fixedStart);
         }
         if (HasFixedEnd) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeMessageSize(5, fixedEnd);
+          size += VarintEncodingBase.CodedOutputStream.computeMessageSize(5, fixedEnd);
         }
         if (HasMonth) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeInt32Size(6, month);
+          size += VarintEncodingBase.CodedOutputStream.computeInt32Size(6, month);
         }
         if (HasDayOfWeek) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeEnumSize(7, (int)dayOfWeek);
+          size += VarintEncodingBase.CodedOutputStream.computeEnumSize(7, (int)dayOfWeek);
         }
         if (HasWeek) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeEnumSize(8, (int)week);
+          size += VarintEncodingBase.CodedOutputStream.computeEnumSize(8, (int)week);
         }
         if (HasTimeOfTransition) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeMessageSize(9, timeOfTransition);
+          size += VarintEncodingBase.CodedOutputStream.computeMessageSize(9, timeOfTransition);
         }
-        memoizedSerializedSize = n1;
+        memoizedSerializedSize = size;
         updated = false;
       }
-      return n1 + unknownFieldsSize;
+      return size + unknownFieldsSize;
     }
     
     public static AdjustmentRule ParseAdjustmentRule(byte[] bytes) {

@@ -156,40 +156,39 @@ namespace ELRONEX {
       lock(TimeZoneInfoSyncLock) {
         // The size is computed before writing so the output stream can be created at the exact
         // length.
-        int n1 = SerializedSize();
-        VarintEncodingBase.CodedOutputStream n2 = VarintEncodingBase.CodedOutputStream.newInstance(output, n1);
-        Write(n2);
-        n2.flush();
+        int size = SerializedSize();
+        VarintEncodingBase.CodedOutputStream codedOutput = VarintEncodingBase.CodedOutputStream.newInstance(output, size);
+        Write(codedOutput);
+        codedOutput.flush();
       }
     }
 
     public override void WriteDelimitedTo(System.IO.Stream output, int address) {
       lock(TimeZoneInfoSyncLock) {
-        // n1 is the body size plus the address varint. This value is the length prefix, so the
-        // prefix counts the address bytes. For example, a 10-byte body with address 5 gives n1 =
+        // size is the body size plus the address varint. This value is the length prefix, so the
+        // prefix counts the address bytes. For example, a 10-byte body with address 5 gives size =
         // 11 and a total of 12 bytes.
-        int n1 = SerializedSize() + VarintEncodingBase.CodedOutputStream.computeUInt32SizeNoTag(address);
-        int n2 = n1;
-        n2 += VarintEncodingBase.CodedOutputStream.computeInt32SizeNoTag(n1);
-        VarintEncodingBase.CodedOutputStream n3 = VarintEncodingBase.CodedOutputStream.newInstance(output, n2);
+        int size = SerializedSize() + VarintEncodingBase.CodedOutputStream.computeUInt32SizeNoTag(address);
+        int bufferSize = size + VarintEncodingBase.CodedOutputStream.computeInt32SizeNoTag(size);
+        VarintEncodingBase.CodedOutputStream codedOutput = VarintEncodingBase.CodedOutputStream.newInstance(output, bufferSize);
         // Wire order is the length varint, then the address varint, then the body. A reader must
         // take them in that order.
-        n3.writeInt32NoTag(n1);
-        n3.writeUInt32NoTag(address);
-        Write(n3);
-        n3.flush();
+        codedOutput.writeInt32NoTag(size);
+        codedOutput.writeUInt32NoTag(address);
+        Write(codedOutput);
+        codedOutput.flush();
       }
     }
 
     public override byte[] GetBytes() {
       lock(TimeZoneInfoSyncLock) {
         byte[] result;
-        using(System.IO.MemoryStream n1 = new System.IO.MemoryStream()) {
+        using(System.IO.MemoryStream stream = new System.IO.MemoryStream()) {
           // WriteTo takes the same lock again. This works only because C# monitors are reentrant.
-          WriteTo(n1);
-          n1.Seek(0, System.IO.SeekOrigin.Begin);
-          result = new byte[n1.Length];
-          n1.Read(result, 0, (int)n1.Length);
+          WriteTo(stream);
+          stream.Seek(0, System.IO.SeekOrigin.Begin);
+          result = new byte[stream.Length];
+          stream.Read(result, 0, (int)stream.Length);
         }
         return result;
       }
@@ -198,11 +197,11 @@ namespace ELRONEX {
     public override byte[] GetBytesDelimited(int address) {
       lock(TimeZoneInfoSyncLock) {
         byte[] result;
-        using(System.IO.MemoryStream n1 = new System.IO.MemoryStream()) {
-          WriteDelimitedTo(n1, address);
-          n1.Seek(0, System.IO.SeekOrigin.Begin);
-          result = new byte[n1.Length];
-          n1.Read(result, 0, (int)n1.Length);
+        using(System.IO.MemoryStream stream = new System.IO.MemoryStream()) {
+          WriteDelimitedTo(stream, address);
+          stream.Seek(0, System.IO.SeekOrigin.Begin);
+          result = new byte[stream.Length];
+          stream.Read(result, 0, (int)stream.Length);
         }
         return result;
       }
@@ -234,34 +233,34 @@ namespace ELRONEX {
     
     protected override int SerializedSize() {
       int unknownFieldsSize = UnknownFieldsSerializedSize;
-      int n1 = memoizedSerializedSize;
+      int size = memoizedSerializedSize;
       // This fast path runs without the lock, so another thread's change can race with it.
       // Unknown-field size is never cached and is added on every call.
-      if (n1 != -1 && !updated && !HasEffectiveStart && !HasEffectiveEnd && !HasStartTransition && !HasEndTransition)return n1 + unknownFieldsSize;
+      if (size != -1 && !updated && !HasEffectiveStart && !HasEffectiveEnd && !HasStartTransition && !HasEndTransition)return size + unknownFieldsSize;
       lock(TimeZoneInfoSyncLock) {
-        n1 = 0;
+        size = 0;
         if (HasStandardUtcOffset) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeInt32Size(1, standardUtcOffset);
+          size += VarintEncodingBase.CodedOutputStream.computeInt32Size(1, standardUtcOffset);
         }
         if (HasEffectiveStart) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeMessageSize(2, effectiveStart);
+          size += VarintEncodingBase.CodedOutputStream.computeMessageSize(2, effectiveStart);
         }
         if (HasEffectiveEnd) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeMessageSize(3, effectiveEnd);
+          size += VarintEncodingBase.CodedOutputStream.computeMessageSize(3, effectiveEnd);
         }
         if (HasStartTransition) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeMessageSize(4, startTransition);
+          size += VarintEncodingBase.CodedOutputStream.computeMessageSize(4, startTransition);
         }
         if (HasEndTransition) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeMessageSize(5, endTransition);
+          size += VarintEncodingBase.CodedOutputStream.computeMessageSize(5, endTransition);
         }
         if (HasIsSouthernHemisphere) {
-          n1 += VarintEncodingBase.CodedOutputStream.computeBoolSize(6, isSouthernHemisphere);
+          size += VarintEncodingBase.CodedOutputStream.computeBoolSize(6, isSouthernHemisphere);
         }
-        memoizedSerializedSize = n1;
+        memoizedSerializedSize = size;
         updated = false;
       }
-      return n1 + unknownFieldsSize;
+      return size + unknownFieldsSize;
     }
     
     public static TimeZoneInfo ParseTimeZoneInfo(byte[] bytes) {
