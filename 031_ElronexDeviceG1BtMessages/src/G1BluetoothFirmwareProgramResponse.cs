@@ -141,11 +141,11 @@ public class G1BluetoothFirmwareProgramResponse : Message
   private int memoizedSerializedSize = -1;
   protected override int SerializedSize()
   {
-    int rv = UnknownFieldsSerializedSize;
+    int unknownFieldsSize = UnknownFieldsSerializedSize;
     int currentSize = memoizedSerializedSize;
     // Fast path outside the lock: a cached size is reused until a setter sets updated again.
     if(currentSize != -1 && !updated) 
-        return currentSize + rv; 
+        return currentSize + unknownFieldsSize; 
     lock(G1BluetoothFirmwareProgramResponseSyncLock)
     { 
         currentSize = 0;
@@ -155,7 +155,7 @@ public class G1BluetoothFirmwareProgramResponse : Message
       memoizedSerializedSize = currentSize;
       updated = false;
     } 
-    return currentSize + rv;
+    return currentSize + unknownFieldsSize;
   }
 
 

@@ -181,12 +181,12 @@ public class G1FirmwareTransferPart : Message
   private int memoizedSerializedSize = -1;
   protected override int SerializedSize()
   {
-    int rv = UnknownFieldsSerializedSize;
+    int unknownFieldsSize = UnknownFieldsSerializedSize;
     int currentSize = memoizedSerializedSize;
     // The cached size is read without the lock; a setter racing this check may leave a stale size
     // until the next call.
     if(currentSize != -1 && !updated) 
-        return currentSize + rv; 
+        return currentSize + unknownFieldsSize; 
     lock(G1FirmwareTransferPartSyncLock)
     { 
         currentSize = 0;
@@ -198,7 +198,7 @@ public class G1FirmwareTransferPart : Message
       memoizedSerializedSize = currentSize;
       updated = false;
     } 
-    return currentSize + rv;
+    return currentSize + unknownFieldsSize;
   }
 
 

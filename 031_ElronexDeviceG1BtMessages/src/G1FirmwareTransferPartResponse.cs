@@ -156,11 +156,11 @@ public class G1FirmwareTransferPartResponse : Message
   private int memoizedSerializedSize = -1;
   protected override int SerializedSize()
   {
-    int rv = UnknownFieldsSerializedSize;
+    int unknownFieldsSize = UnknownFieldsSerializedSize;
     int currentSize = memoizedSerializedSize;
     // The size cache is valid only while updated is false; every setter sets it again.
     if(currentSize != -1 && !updated) 
-        return currentSize + rv; 
+        return currentSize + unknownFieldsSize; 
     lock(G1FirmwareTransferPartResponseSyncLock)
     { 
         currentSize = 0;
@@ -172,7 +172,7 @@ public class G1FirmwareTransferPartResponse : Message
       memoizedSerializedSize = currentSize;
       updated = false;
     } 
-    return currentSize + rv;
+    return currentSize + unknownFieldsSize;
   }
 
 

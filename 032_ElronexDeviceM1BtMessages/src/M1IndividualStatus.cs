@@ -221,11 +221,11 @@ public class M1IndividualStatus : Message
   private int memoizedSerializedSize = -1;
   protected override int SerializedSize()
   {
-    int rv = UnknownFieldsSerializedSize;
+    int unknownFieldsSize = UnknownFieldsSerializedSize;
     int currentSize = memoizedSerializedSize;
     // The cached size is trusted until a setter or Clear sets updated.
     if(currentSize != -1 && !updated) 
-        return currentSize + rv; 
+        return currentSize + unknownFieldsSize; 
     lock(M1IndividualStatusSyncLock)
     { 
         currentSize = 0;
@@ -239,7 +239,7 @@ public class M1IndividualStatus : Message
       memoizedSerializedSize = currentSize;
       updated = false;
     } 
-    return currentSize + rv;
+    return currentSize + unknownFieldsSize;
   }
 
 
