@@ -90,13 +90,13 @@ namespace Elronex.Device.G1.TagWriter.Messages
 			{
 				if ( contents.tagType == G1TagContents.TagType.BLUETOOTH_PAIRING_TAG )
 				{
-					var r1 = contents.records.Find( t => t.messageType == G1TagRecord.MessageType.BT_PAIRING_MSG );
-					var r2 = contents.records.Find( t => t.messageType == G1TagRecord.MessageType.PERSONNEL_MSG );
-					if ( r1 != null && r2 != null )
+					var pairingRecord = contents.records.Find( t => t.messageType == G1TagRecord.MessageType.BT_PAIRING_MSG );
+					var personnelRecord = contents.records.Find( t => t.messageType == G1TagRecord.MessageType.PERSONNEL_MSG );
+					if ( pairingRecord != null && personnelRecord != null )
 					{
-						var p1 = ELRONEX.BluetoothPairingTag.PairingTag.ParsePairingTag( r1.serializedMessage );
-						var p2 = ELRONEX.PersonnelTag.Personnel.ParsePersonnel( r2.serializedMessage );
-						return new Tuple<PairingTag, Personnel>( p1, p2 );
+						var pairingTag = ELRONEX.BluetoothPairingTag.PairingTag.ParsePairingTag( pairingRecord.serializedMessage );
+						var personnel = ELRONEX.PersonnelTag.Personnel.ParsePersonnel( personnelRecord.serializedMessage );
+						return new Tuple<PairingTag, Personnel>( pairingTag, personnel );
 					}
 				}
 			}
