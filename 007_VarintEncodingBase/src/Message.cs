@@ -118,39 +118,39 @@ namespace VarintEncodingBase
         {
             int tagWireType = WireFormat.getTagWireType(tag);
             int fieldNumber = WireFormat.getTagFieldNumber(tag);
-            long val;
-            int val2;
-            byte[] val3;
+            long longValue;
+            int intValue;
+            byte[] bytesValue;
 
             switch (tagWireType)
             {
                 case WireFormat.WIRETYPE_VARINT:
-                    if (UnknownFields.TryFindVarintUnknown(fieldNumber, out val))
+                    if (UnknownFields.TryFindVarintUnknown(fieldNumber, out longValue))
                     {
                         // Varint and fixed64 values come back boxed as long and fixed32 as int, so
                         // callers must unbox to that exact type.
-                        return val;
+                        return longValue;
                     }
                     break;
 
                 case WireFormat.WIRETYPE_FIXED32:
-                    if (UnknownFields.TryFindFixed32Unknown(fieldNumber, out val2))
+                    if (UnknownFields.TryFindFixed32Unknown(fieldNumber, out intValue))
                     {
-                        return val2;
+                        return intValue;
                     }
                     break;
 
                 case WireFormat.WIRETYPE_FIXED64:
-                    if (UnknownFields.TryFindFixed64Unknown(fieldNumber, out val))
+                    if (UnknownFields.TryFindFixed64Unknown(fieldNumber, out longValue))
                     {
-                        return val;
+                        return longValue;
                     }
                     break;
 
                 case WireFormat.WIRETYPE_LENGTH_DELIMITED:
-                    if (UnknownFields.TryFindDelimitedUnknown(fieldNumber, out val3))
+                    if (UnknownFields.TryFindDelimitedUnknown(fieldNumber, out bytesValue))
                     {
-                        return val3;
+                        return bytesValue;
                     }
                     break;
             }
