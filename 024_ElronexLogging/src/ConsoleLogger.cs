@@ -17,11 +17,9 @@ namespace Elronex.Logging
 
         private bool LogThisMessage(LoggingLevel logLevel)
         {
-            int num = (int)logLevel;
             // Compares raw enum values: lower numbers are more severe. An undefined value such as
             // 0 always passes for any defined threshold.
-            bool logThisMessage = num <= (int)this.loggingLevel;
-            return logThisMessage;
+            return logLevel <= this.loggingLevel;
         }
         
         public void WriteLine(LoggingLevel logLevel, string format, params object[] par)
