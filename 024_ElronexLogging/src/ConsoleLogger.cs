@@ -22,13 +22,13 @@ namespace Elronex.Logging
             return logLevel <= this.loggingLevel;
         }
         
-        public void WriteLine(LoggingLevel logLevel, string format, params object[] par)
+        public void WriteLine(LoggingLevel logLevel, string format, params object[] parameters)
         {
             if (LogThisMessage(logLevel))
             {
                 // Uses composite formatting, so braces in format must match the supplied
                 // arguments.
-                System.Console.WriteLine(format, par);
+                System.Console.WriteLine(format, parameters);
             }
         }
 
