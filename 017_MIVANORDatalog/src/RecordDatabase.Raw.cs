@@ -14,7 +14,7 @@ namespace MIVANOR.Datalog
         private readonly List<DatalogEvent> _events = new List<DatalogEvent>();
         private readonly List<RawSession> _sessions = new List<RawSession>();
 
-        internal void AddPerioidic(DatalogPeriodic record)
+        internal void AddPeriodic(DatalogPeriodic record)
         {
             _periodics.Add(record);
         }

@@ -114,7 +114,7 @@ namespace MIVANOR.Datalog
             else if (index.Header.TypeId == PeriodicRecordTypeId)
             {
                 var periodic = ParsePeriodicRecord(index, bytes);
-                database.AddPerioidic(periodic);
+                database.AddPeriodic(periodic);
             }
         }
 
