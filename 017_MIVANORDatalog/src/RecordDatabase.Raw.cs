@@ -42,9 +42,9 @@ namespace MIVANOR.Datalog
                 GetSessionForSessionId(periodic.sessionID).AddPeriodic(periodic);
             }
 
-            foreach (var events in _events)
+            foreach (var datalogEvent in _events)
             {
-                GetSessionForSessionId(events.sessionID).AddEvent(events);
+                GetSessionForSessionId(datalogEvent.sessionID).AddEvent(datalogEvent);
             }
 
             foreach (var session in _sessions)

@@ -33,9 +33,9 @@ namespace MIVANOR.Datalog
                 stream.Write(frame, 0, frame.Length);
             }
 
-            foreach (var events in session.AllEvents)
+            foreach (var datalogEvent in session.AllEvents)
             {
-                var frame = Frame(events.GetBytes(), EventId);
+                var frame = Frame(datalogEvent.GetBytes(), EventId);
                 stream.Write(frame, 0, frame.Length);
             }
 
