@@ -83,8 +83,7 @@ namespace MIVANOR.Datalog.Export
                 }
             }
 
-            var trimmed = stringBuilder.ToString();
-            return trimmed;
+            return stringBuilder.ToString();
         }
 
         internal void AddEvents(StringBuilder stringBuilder, IG1DatalogSession session, string sessionId)
@@ -158,8 +157,7 @@ namespace MIVANOR.Datalog.Export
                 }
             }
 
-            var trimmed = stringBuilder.ToString();
-            return trimmed;
+            return stringBuilder.ToString();
         }
 
         /// <summary>
