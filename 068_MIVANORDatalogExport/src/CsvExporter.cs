@@ -164,13 +164,13 @@ namespace MIVANOR.Datalog.Export
         /// Gives each distinct sensor type a column index starting at 1, in order of first
         /// appearance across all sessions; index 0 is left for the session id and timestamp.
         /// </summary>
-        internal Dictionary<ELRONEX.Sensor.SensorInfo.SensorType, int> DistinctTypes(RecordDatabase<IG1DatalogSession> allSessions)
+        internal Dictionary<ELRONEX.Sensor.SensorInfo.SensorType, int> DistinctTypes(RecordDatabase<IG1DatalogSession> database)
         {
             var dictionary = new Dictionary<ELRONEX.Sensor.SensorInfo.SensorType, int>();
             var i = 1;
-            foreach (var database in allSessions.Sessions())
+            foreach (var session in database.Sessions())
             {
-                foreach (var sensorInfo in database.Config.sensorInfo)
+                foreach (var sensorInfo in session.Config.sensorInfo)
                 {
                     if (!dictionary.ContainsKey(sensorInfo.sensor))
                     {
