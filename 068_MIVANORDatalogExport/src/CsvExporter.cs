@@ -94,7 +94,7 @@ namespace MIVANOR.Datalog.Export
             {
                 // The converter is chosen by the event's purpose, so each event type decides its
                 // own timestamp, type text and four detail fields.
-                var export = _cache.GetExporer(theEvent.purpose);
+                var export = _cache.GetExporter(theEvent.purpose);
                 var csv = string.Join(_separatorChar, sessionId,
                     export.TimeStamp(theEvent, config).ToString(_culture),
                     export.EventType(theEvent, config),

@@ -100,7 +100,7 @@ namespace MIVANOR.Datalog.Export
             var row = 0;
             foreach (var theEvent in events)
             {
-                var export = _cache.GetExporer(theEvent.purpose);
+                var export = _cache.GetExporter(theEvent.purpose);
                 timestamps[row, 0] = export.TimeStamp(theEvent, config);
                 eventTypes[row, 0] = export.EventType(theEvent, config);
                 col1[row, 0] = export.EventDetail1(theEvent, config);

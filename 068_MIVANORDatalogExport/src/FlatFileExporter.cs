@@ -153,7 +153,7 @@ namespace MIVANOR.Datalog.Export
         /// </summary>
         public static void PrintEvent(ELRONEX.Datalog.DatalogEvent record, ELRONEX.Datalog.DatalogConfig config, TextWriter outputFile)
         {
-            var strategy = cache.GetExporer(record.purpose);
+            var strategy = cache.GetExporter(record.purpose);
             var modelString = strategy.EventString(record, config);
             outputFile.WriteLine(modelString);
         }

@@ -70,7 +70,7 @@ namespace MIVANOR.Datalog.Export.Exporters
         /// Direct indexing: a purpose that is not registered here throws KeyNotFoundException
         /// rather than returning null.
         /// </summary>
-        public IEventExporter GetExporer(DatalogEvent.Purpose purpose)
+        public IEventExporter GetExporter(DatalogEvent.Purpose purpose)
         {
             return _printers[purpose];
         }
