@@ -53,8 +53,8 @@ namespace GX2FtpUpdateLib.GX2 {
         string fileContents = null;
         using(var entriesToLoad = new StreamReader(fileName))
           fileContents = entriesToLoad.ReadToEnd();
-        foreach(object ipAddressEntry in fileContents.Split(',').Cast<object>().Where(entry => isIpAddressValid(entry as string))) {
-          Add(new GX2UpdateEntry(IPAddress.Parse((ipAddressEntry as string).Trim())));
+        foreach(string ipAddressEntry in fileContents.Split(',').Where(entry => isIpAddressValid(entry))) {
+          Add(new GX2UpdateEntry(IPAddress.Parse(ipAddressEntry.Trim())));
         }
       } catch(Exception error) {
         error.InnerException?.ToString();
