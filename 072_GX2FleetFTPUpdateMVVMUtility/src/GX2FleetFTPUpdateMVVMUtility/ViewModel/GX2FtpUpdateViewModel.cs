@@ -485,13 +485,13 @@ namespace GX2FleetFTPUpdateMVVMUtility.ViewModel
                 }
 
                 // ToList copies the list so entries can be removed while looping. Entries with
-                // ErrorCode 2 are removed, and the remaining entries are the ones reported as
-                // failed and kept for retry, with their code reset to 0.
+                // ErrorCode Success are removed, and the remaining entries are the ones reported as
+                // failed and kept for retry, with their code reset to Unknown.
                 foreach (var gx2 in this.Gx2UpdateSession.GX2ListToBeUpdated.ToList())
                 {
-                    if (gx2.ErrorCode != 2)
+                    if (gx2.ErrorCode != (ushort)FtpErrorCodes.Success)
                     {
-                        gx2.ErrorCode = (ushort)0;
+                        gx2.ErrorCode = (ushort)FtpErrorCodes.Unknown;
                     }
                     else
                     {
