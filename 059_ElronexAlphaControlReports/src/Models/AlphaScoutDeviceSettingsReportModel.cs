@@ -22,7 +22,7 @@ namespace Elronex.AlphaControl.Reports.Models
             {
                 // Minor is not zero-padded: major 2 with minor 5 gives "2.5", and minor 10 gives
                 // "2.10".
-                return string.Format("{0}.{1}", (object)this.FirmwareMajor, (object)this.FirmwareMinor);
+                return string.Format("{0}.{1}", this.FirmwareMajor, this.FirmwareMinor);
             }
         }
 

@@ -22,7 +22,7 @@ namespace Elronex.AlphaControl.Reports.Models
             {
                 // Minor is not zero-padded: major 3 with minor 7 gives "3.7", and minor 12 gives
                 // "3.12".
-                return string.Format("{0}.{1}", (object)this.FirmwareMajor, (object)this.FirmwareMinor);
+                return string.Format("{0}.{1}", this.FirmwareMajor, this.FirmwareMinor);
             }
         }
 
