@@ -163,11 +163,11 @@ namespace Elronex.Database.Installer.Migration
 
 			// Bar is 50 characters wide; with total 200 and current 50 it shows 12 stars. With
 			// total 0 (no telemetry rows) the bar stays empty.
-			var p = total == 0 ? 0 : (int)Math.Truncate(current / (total + 0f) * 50);
-			var j = new string('*', p);
-			while (j.Length < 50) j += " ";
-			var str = string.Format("\r[{0}] - {1} of {2}", j, Math.Min(current, total), total);
-			database.LogWrite(str);
+			var starCount = total == 0 ? 0 : (int)Math.Truncate(current / (total + 0f) * 50);
+			var bar = new string('*', starCount);
+			while (bar.Length < 50) bar += " ";
+			var progressLine = string.Format("\r[{0}] - {1} of {2}", bar, Math.Min(current, total), total);
+			database.LogWrite(progressLine);
 
 		}
 
