@@ -975,7 +975,7 @@ namespace Elronex.Database.Installer
                     // An existing login keeps its password and does not get a user mapped here.
                     if (lf == null)
                     {
-                        var l = new Login(server, Account.User)
+                        lf = new Login(server, Account.User)
                                     {
                                         Name = Account.User,
                                         DefaultDatabase = _database,
@@ -983,7 +983,6 @@ namespace Elronex.Database.Installer
                                         PasswordExpirationEnabled = false,
                                         PasswordPolicyEnforced = false
                                     };
-                        lf = l;
                         // The login is created with the user name as its first password and then
                         // changed at once to the configured one; the password policy is turned off
                         // so that step is allowed.
