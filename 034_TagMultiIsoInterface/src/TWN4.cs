@@ -365,11 +365,11 @@ namespace Tag.MultiIsoInterface
             {
                 mBlockSize = blockSize;
 
-                var flag = TransponderRequestMode.AddressFlag.Reset;
+                var addressFlag = TransponderRequestMode.AddressFlag.Reset;
 
                 if (addressed)
                 {
-                    flag = TransponderRequestMode.AddressFlag.Set;
+                    addressFlag = TransponderRequestMode.AddressFlag.Set;
                     if (id == null || id.Length == 0)
                         throw new ArgumentNullException("serialNumber", @"Addressed Mode: Transponder Serial Number cannot be NULL.");
                 }
@@ -386,7 +386,7 @@ namespace Tag.MultiIsoInterface
 
                 data.Add((byte)(blockNumber & 0xFF));
 
-                var transponderAccess = new ISO15693.TransponderAccess(data, ISO15693.TransponderCommand.ReadSingleBlock, flag, TransponderRequestMode.OptionFlag.Reset);
+                var transponderAccess = new ISO15693.TransponderAccess(data, ISO15693.TransponderCommand.ReadSingleBlock, addressFlag, TransponderRequestMode.OptionFlag.Reset);
 
                 Flags = transponderAccess.RequestModeValue;
 
@@ -438,11 +438,11 @@ namespace Tag.MultiIsoInterface
             /// </summary>
             public WriteBlockCommand(bool addressed, byte[] id, int blockNumber, byte[] blockData, bool optionSet) : base(0x21)
             {
-                var flag = TransponderRequestMode.AddressFlag.Reset;
+                var addressFlag = TransponderRequestMode.AddressFlag.Reset;
 
                 if (addressed)
                 {
-                    flag = TransponderRequestMode.AddressFlag.Set;
+                    addressFlag = TransponderRequestMode.AddressFlag.Set;
                     if (id == null || id.Length == 0)
                         throw new ArgumentNullException("serialNumber", @"Addressed Mode: Transponder Serial Number cannot be NULL.");
                 }
@@ -465,7 +465,7 @@ namespace Tag.MultiIsoInterface
                     data.Add(blockData[i]);
                 }
 
-                var transponderAccess = new ISO15693.TransponderAccess(data, ISO15693.TransponderCommand.WriteSingleBlock, flag, option);
+                var transponderAccess = new ISO15693.TransponderAccess(data, ISO15693.TransponderCommand.WriteSingleBlock, addressFlag, option);
 
                 Flags = transponderAccess.RequestModeValue;
 
@@ -568,10 +568,10 @@ namespace Tag.MultiIsoInterface
             /// </summary>
             public WriteDfsidCommand(bool addressed, byte[] uid, byte DSFID) : base(0x29)
             {
-                var flag = TransponderRequestMode.AddressFlag.Reset;
+                var addressFlag = TransponderRequestMode.AddressFlag.Reset;
                 if (addressed)
                 {
-                    flag = TransponderRequestMode.AddressFlag.Set;
+                    addressFlag = TransponderRequestMode.AddressFlag.Set;
 
                     if (uid == null || uid.Length == 0)
                         throw new ArgumentNullException("serialNumber", @"Addressed Mode: Transponder Serial Number cannot be NULL.");
@@ -586,7 +586,7 @@ namespace Tag.MultiIsoInterface
                 }
 
                 data.Add(DSFID);
-                var transponderAccess = new ISO15693.TransponderAccess(data, ISO15693.TransponderCommand.WriteDsfId, flag, option);
+                var transponderAccess = new ISO15693.TransponderAccess(data, ISO15693.TransponderCommand.WriteDsfId, addressFlag, option);
                 Flags = transponderAccess.RequestModeValue;
                 Data = data.ToArray();
             }
@@ -628,11 +628,11 @@ namespace Tag.MultiIsoInterface
 
             public GetSystemInformationCommand(bool addressed, byte[] id) : base(0x2B)
             {
-                var flag = TransponderRequestMode.AddressFlag.Reset;
+                var addressFlag = TransponderRequestMode.AddressFlag.Reset;
 
                 if (addressed)
                 {
-                    flag = TransponderRequestMode.AddressFlag.Set;
+                    addressFlag = TransponderRequestMode.AddressFlag.Set;
 
                     if (id == null || id.Length == 0)
                         throw new ArgumentNullException("serialNumber", @"Addressed Mode: Transponder Serial Number cannot be NULL.");
@@ -645,7 +645,7 @@ namespace Tag.MultiIsoInterface
                     data.AddRange(id);
                     data.Reverse();
                 }
-                var transponderAccess = new ISO15693.TransponderAccess(data, ISO15693.TransponderCommand.GetSystemInfo, flag, TransponderRequestMode.OptionFlag.Reset);
+                var transponderAccess = new ISO15693.TransponderAccess(data, ISO15693.TransponderCommand.GetSystemInfo, addressFlag, TransponderRequestMode.OptionFlag.Reset);
                 Flags = transponderAccess.RequestModeValue;
 
                 // In unaddressed mode no ID is added, so Data is empty but never null.
