@@ -278,8 +278,6 @@ namespace Tag.MultiIsoInterface
             /// </summary>
             public void ParseResults(byte[] buffer, int startIndex)
             {
-                var bufferLength = buffer.Length;
-
                 if (buffer[startIndex] == TAG_FOUND_RESULT)
                 {
                     HasTag = true;
@@ -403,8 +401,6 @@ namespace Tag.MultiIsoInterface
             /// </summary>
             public override void ParseResults(byte[] buffer, int startIndex)
             {
-                var bufferLength = buffer.Length;
-
                 ReadData = new byte[mBlockSize];
 
                 if (buffer[startIndex] == OK_RESULT && buffer.Length >= startIndex + 4)
@@ -526,8 +522,6 @@ namespace Tag.MultiIsoInterface
 
             public override void ParseResults(byte[] buffer, int startIndex)
             {
-                var bufferLength = buffer.Length;
-
                 // The reply has to hold at least the reader status, the result byte and a length.
                 if (buffer.Length < 3)
                 {
@@ -657,8 +651,6 @@ namespace Tag.MultiIsoInterface
 
             public override void ParseResults(byte[] buffer, int startIndex)
             {
-                var bufferLength = buffer.Length;
-
                 // The reply must be at least 16 bytes from startIndex; the DSFID is read at offset
                 // 11.
                 if (buffer[startIndex] == OK_RESULT && buffer.Length >= startIndex + 16)
