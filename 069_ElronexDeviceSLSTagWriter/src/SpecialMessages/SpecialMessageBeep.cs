@@ -69,13 +69,13 @@ namespace Elronex.Device.SLS.TagWriter.SpecialMessages
         /// </summary>
         private void InitializeImperialMarch()
         {
-            Action<int, int> note = (note1, duration) =>
+            Action<int, int> note = (frequency, duration) =>
             {
                 SpecialMessages.Add(new SpecialMessageItem()
                 {
                     Request = typeof(TWN4Beep),
                     Response = typeof(TWN4RawData),
-                    RequestMessage = () => new TWN4Beep() { beep = TWN4Beep.Beep.Note, volume = 100, frequency = note1, on_time = duration / 2, off_time = duration / 2 },
+                    RequestMessage = () => new TWN4Beep() { beep = TWN4Beep.Beep.Note, volume = 100, frequency = frequency, on_time = duration / 2, off_time = duration / 2 },
                 });
             };
 

@@ -216,14 +216,14 @@ namespace Elronex.Device.SLS.TagWriter.SpecialMessages
                 return null;
             }
 
-            object obj = null;
+            object decodedObject = null;
             if (response != null && response.result && response.data != null)
             {
                 // The fast read bytes are decoded as a TagWriterMessage, and its object must be an
                 // SLSEventLogRawResponse, otherwise the method returns null.
-                obj = (_deserializer.FromArray(response.data) as TagWriterMessage).Object;
+                decodedObject = (_deserializer.FromArray(response.data) as TagWriterMessage).Object;
             }
-            return _eventLogRawResponse = obj as SLSEventLogRawResponse;
+            return _eventLogRawResponse = decodedObject as SLSEventLogRawResponse;
         }
     }
 }
