@@ -45,34 +45,34 @@ namespace Binary2SRecord
                         chunksize = chunksLeft;
                     }
 
-                    byte[] allbytes2 = new byte[chunksize];
+                    byte[] lineBytes = new byte[chunksize];
                     // ToArray copies the whole list on every line, so the cost grows with the
                     // image size times the number of lines.
-                    Buffer.BlockCopy(allBytes.ToArray(), idx, allbytes2, 0, chunksize);
-                    byte bytesToSend = 1;
+                    Buffer.BlockCopy(allBytes.ToArray(), idx, lineBytes, 0, chunksize);
+                    byte recordType = 1;
 
                     switch (bytesPerLine)
                     {
                         case BytesPerLine.Sixteen:
                             {
-                                bytesToSend = 0x1;
+                                recordType = 0x1;
                                 break;
                             }
                         case BytesPerLine.TwentyFour:
                             {
-                                bytesToSend = 0x2;
+                                recordType = 0x2;
                                 break;
                             }
                         case BytesPerLine.ThirtyTwo:
                             {
-                                bytesToSend = 0x3;
+                                recordType = 0x3;
                                 break;
                             }
                     }
 
                     // The fields written are: the type digit, the length as two decimal digits, a six-digit
                     // hex offset, the data, and a fixed 0xff in the checksum place.
-                    string toAppend = string.Format("S{0}{1:D2}{2:X6}{3}{4:x2}", bytesToSend, chunksize, idx, allbytes2.ToHex(), 0xff);
+                    string toAppend = string.Format("S{0}{1:D2}{2:X6}{3}{4:x2}", recordType, chunksize, idx, lineBytes.ToHex(), 0xff);
                     sb.AppendLine(toAppend);
                     linesTotal++;
                     idx += chunksize;

@@ -38,7 +38,7 @@ namespace RRecordEncrypter
             return new List<byte>(manifestRecord);
         }
 
-        public static ManifestRecord GetManifsetFromR0(List<byte> r0Record)
+        public static ManifestRecord GetManifestFromR0(List<byte> r0Record)
         {
             return ManifestRecord.ParseManifestRecord(RRecordUtilities.GetComment(r0Record).ToArray());
         }

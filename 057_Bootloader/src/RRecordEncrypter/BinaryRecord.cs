@@ -21,7 +21,7 @@ namespace RRecordEncrypter
         {
             var headerBytes = new byte[HeaderCount];
             System.Buffer.BlockCopy(sourceRecord.ToArray(), 0, headerBytes, 0, HeaderCount);
-            TheManifest = BinaryManifestRecord.GetManifsetFromR0(new List<byte>(headerBytes));
+            TheManifest = BinaryManifestRecord.GetManifestFromR0(new List<byte>(headerBytes));
 
             var dataBytes = new byte[sourceRecord.Count - HeaderCount];
             System.Buffer.BlockCopy(sourceRecord.ToArray(), HeaderCount, dataBytes, 0, sourceRecord.Count - HeaderCount);

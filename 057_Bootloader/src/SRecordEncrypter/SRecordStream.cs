@@ -104,7 +104,7 @@ namespace SRecordEncrypter
                 var finalCount = 0;
                 if (removeEmptyRecords)
                 {
-                    finalCount = this.AdjustFill2(data, dataStart);
+                    finalCount = this.AdjustFillOfEmptyRecord(data, dataStart);
                     dataCount -= finalCount;
                     if (dataCount == 0)
                     {
@@ -158,7 +158,7 @@ namespace SRecordEncrypter
             return count;
         }
 
-        private int AdjustFill2(byte[] data, int dataStart)
+        private int AdjustFillOfEmptyRecord(byte[] data, int dataStart)
         {
             if (this.fillChar == ISP.ManifestRecord.FillPattern.NO_PATTERN)
             {
