@@ -28,7 +28,7 @@ namespace RRecordEncrypter
                 w.Write(Encoding.ASCII.GetBytes(ManifestRecordType));
                 w.Write((byte)manifestBytes.Length);
                 w.Write(manifestBytes);
-                w.Write((byte)DefaultChecksum);
+                w.Write(DefaultChecksum);
             }
 
             var manifestRecord = stream.ToArray();

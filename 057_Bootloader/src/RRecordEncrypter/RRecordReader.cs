@@ -16,8 +16,7 @@ namespace RRecordEncrypter
 
         public List<byte> AllLines()
         {
-            var finalArry = (int)(this.reader.BaseStream.Length);
-            return new List<byte>(this.reader.ReadBytes(finalArry));
+            return new List<byte>(this.reader.ReadBytes((int)this.reader.BaseStream.Length));
         }
 
         private void Dispose(bool disposing)

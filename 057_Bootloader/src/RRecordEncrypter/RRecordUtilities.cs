@@ -20,7 +20,7 @@ namespace RRecordEncrypter
 
             var final = new byte[length];
 
-            System.Buffer.BlockCopy(r0Record.ToArray(), 3, final, 0, (int)length);
+            System.Buffer.BlockCopy(r0Record.ToArray(), 3, final, 0, length);
             return new List<byte>(final);
         }
     }

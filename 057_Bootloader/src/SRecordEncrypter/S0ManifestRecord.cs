@@ -34,8 +34,7 @@ namespace SRecordEncrypter
 
             var sb = new StringBuilder();
             sb.Append(ManifestRecordType);
-            var hx = newRecord.ToHex();
-            sb.Append(hx);
+            sb.Append(newRecord.ToHex());
             sb.Append(System.Environment.NewLine);
 
             return sb.ToString();

@@ -124,8 +124,7 @@ namespace Bootloader.Translator
         /// </summary>
         private static ushort GetUShortField(int index, byte[] buffer)
         {
-            var returnVal = (ushort) (buffer[index] << 8 | buffer[index + 1]);
-            return returnVal;
+            return (ushort) (buffer[index] << 8 | buffer[index + 1]);
         }
 
         private static byte GetByteField(int index, byte[] buffer)
