@@ -47,18 +47,18 @@ namespace M1.Domain
 
         public bool TryConnect()
         {
-            bool b = true;
+            bool result = true;
             try
             {
                 _bluetoothDevice.Connect();
             }
             catch (Exception e)
             {
-                b = false;
-                string s = "Exception trying to connect to bluetooth devcie. " + e.Message;
-                Logger.ErrorFormat(s);
+                result = false;
+                string errorMessage = "Exception trying to connect to bluetooth devcie. " + e.Message;
+                Logger.ErrorFormat(errorMessage);
             }
-            return b;
+            return result;
         }
 
         public QueryResult QueryDevice(byte[] packet)
@@ -101,11 +101,11 @@ namespace M1.Domain
                 }
                 catch (Exception e)
                 {
-                    var str = "Device query failed. " + e.Message;
-                    Logger.ErrorFormat(str);
+                    var errorMessage = "Device query failed. " + e.Message;
+                    Logger.ErrorFormat(errorMessage);
                     // Every failure, timeouts included, is rethrown as a plain Exception that
                     // wraps the cause.
-                    throw new Exception(str, e);
+                    throw new Exception(errorMessage, e);
                 }
                 finally
                 {
@@ -131,8 +131,8 @@ namespace M1.Domain
             }
             catch (Exception ex)
             {
-                var s = "Error receiving data. " + ex.Message;
-                Logger.ErrorFormat(s);
+                var errorMessage = "Error receiving data. " + ex.Message;
+                Logger.ErrorFormat(errorMessage);
             }
             finally
             {
