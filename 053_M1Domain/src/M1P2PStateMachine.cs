@@ -111,14 +111,14 @@ namespace M1.Domain
         private void LengthState()
         {
             // The length field is complete only once 6 bytes have been received.
-            if (received < 6)
+            if (received < ReSTFieldStartIndex)
                 return;
-            if (received == 6)
+            if (received == ReSTFieldStartIndex)
             {
                 expectedLength = BinaryConverter.ToUInt16(buffer, 4, ByteOrder.BigEndian);
                 // The length counts bytes after the first 6. Example: 10 means a frame of 16
                 // bytes.
-                if (expectedLength > (MAX_BUFF - 6))
+                if (expectedLength > (MAX_BUFF - ReSTFieldStartIndex))
                 {
                     // failed, expected length larger than we are prepared to handle.
                     buffer.ZeroMemory();
@@ -133,7 +133,7 @@ namespace M1.Domain
                 }
             }
             // This cannot happen in normal flow, because the state changes at exactly 6 bytes.
-            if (received > 6)
+            if (received > ReSTFieldStartIndex)
             {
                 // Failed
                 Interlocked.Exchange(ref received, 0);
@@ -144,13 +144,13 @@ namespace M1.Domain
 
         private void ReceiveMessageState()
         {
-            if (received < expectedLength + 6)
+            if (received < expectedLength + ReSTFieldStartIndex)
                 return;
-            if (received == expectedLength + 6)
+            if (received == expectedLength + ReSTFieldStartIndex)
             {
                 // Success
-                var message = new byte[expectedLength + 6];
-                Buffer.BlockCopy(buffer, 0, message, 0, (int) (expectedLength + 6));
+                var message = new byte[expectedLength + ReSTFieldStartIndex];
+                Buffer.BlockCopy(buffer, 0, message, 0, (int) (expectedLength + ReSTFieldStartIndex));
                 // The buffer is cleared so stale preamble bytes cannot match the next frame.
                 buffer.ZeroMemory();
                 messageObserver.Notify(message);
@@ -158,7 +158,7 @@ namespace M1.Domain
                 Interlocked.Exchange(ref received, 0);
                 expectedLength = 0;
             }
-            if (received > expectedLength + 6)
+            if (received > expectedLength + ReSTFieldStartIndex)
             {
                 // Reaching this means bytes were consumed past a completed frame.
                 throw new Exception("Did not invoke message handler from the state machine when it should have.");
