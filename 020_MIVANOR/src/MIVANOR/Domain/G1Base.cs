@@ -73,8 +73,7 @@ namespace MIVANOR.Domain
         /// </summary>
         public QueryResult QueryDevice(byte[] packet)
         {
-            var tp = QueryDevice(packet, Retries, Timeout);
-            return tp;
+            return QueryDevice(packet, Retries, Timeout);
         }
         public QueryResult QueryDevice(byte[] packet, int retries, int timeout)
         {
