@@ -217,12 +217,12 @@ namespace Elronex.Device.M1.Bt
             // never leave a gap.
             for (uint i = 0; i < logInfo.size; i += Math.Min(logInfo.size - i, 200))
             {
-                var s = logInfo.size - i >= 200 ? 200 : logInfo.size - i;
+                var count = logInfo.size - i >= 200 ? 200 : logInfo.size - i;
                 result.Add(
                     new EventLogData()
                     {
                         offset = i,
-                        count = s
+                        count = count
                     });
             }
 
