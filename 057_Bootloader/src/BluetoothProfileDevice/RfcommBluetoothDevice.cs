@@ -118,27 +118,27 @@ namespace BluetoothProfileDevice
                 return;
             }
 
-            var d1 = new byte[bytesRead];
-            Buffer.BlockCopy(readBuffer, 0, d1, 0, bytesRead);
+            var readBytes = new byte[bytesRead];
+            Buffer.BlockCopy(readBuffer, 0, readBytes, 0, bytesRead);
 
             // A zero-byte read means the remote end closed the link. The client raises a
             // disconnect and does not start another read.
-            if (d1.Length == 0)
+            if (readBytes.Length == 0)
             {
                 logger.WriteLine(LoggingLevel.Debug, "Zero byte callback....");
                 InvokeOnDisconnected(null);
                 return;
             }
             // The next read starts before the handler runs so that no incoming bytes are missed.
-            // From here on readBuffer may be overwritten, which is why d1 was copied out first.
+            // From here on readBuffer may be overwritten, which is why readBytes was copied out first.
             client.GetStream().BeginRead(readBuffer, 0, readBuffer.Length, ReadCallback, read);
 
             // We have to copy the bytes to the buffer before the device attempts to clear it on the
             // next asynchronous read
-            var d2 = new byte[d1.Length];
-            Buffer.BlockCopy(d1, 0, d2, 0, d1.Length);
+            var data = new byte[readBytes.Length];
+            Buffer.BlockCopy(readBytes, 0, data, 0, readBytes.Length);
 
-            InvokeOnDataReceived(new BinaryDataReceivedEventArgs(d2));
+            InvokeOnDataReceived(new BinaryDataReceivedEventArgs(data));
         }
 
         public void Disconnect()
