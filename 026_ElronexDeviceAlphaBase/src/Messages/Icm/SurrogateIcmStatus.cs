@@ -463,8 +463,8 @@ namespace Elronex.Device.AlphaBase.Messages.Icm
             // IEnumerable<Byte>). A payload type without a matching Deserialize method throws.
             MethodInfos.First(m =>
             {
-                var pi = m.GetParameters();
-                return pi.Count() == 2 && pi.First().ParameterType == contentMessage.GetType() && pi.Skip(1).First().ParameterType == typeof (IEnumerable<Byte>);
+                var parameters = m.GetParameters();
+                return parameters.Count() == 2 && parameters.First().ParameterType == contentMessage.GetType() && parameters.Skip(1).First().ParameterType == typeof (IEnumerable<Byte>);
             }).Invoke(this, new Object[] {contentMessage, content});
         }
 
@@ -479,8 +479,8 @@ namespace Elronex.Device.AlphaBase.Messages.Icm
             // does it.
             var serializeInfo = MethodInfos.First(m =>
             {
-                var pi = m.GetParameters();
-                return pi.Count() == 2 && pi.First().ParameterType == contentMessage.GetType() && pi.Skip(1).First().ParameterType == typeof (Stream);
+                var parameters = m.GetParameters();
+                return parameters.Count() == 2 && parameters.First().ParameterType == contentMessage.GetType() && parameters.Skip(1).First().ParameterType == typeof (Stream);
             });
 
             var attribute = contentMessage.GetType().GetAttribute<IcmStatusPayloadContentAttribute>();
