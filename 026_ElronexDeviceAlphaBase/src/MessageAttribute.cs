@@ -105,7 +105,7 @@ namespace Elronex.Device.AlphaBase
     {
       // Also accepts the fixed pair 0x52 in byte 2 and 0x42 in byte 3, whatever Sender and
       // Receiver say.
-      return base.HasExpectedSenderAndReceiver(bytes) || (bytes[2] == (byte)0x52 && bytes[3] == (byte)0x42);
+      return base.HasExpectedSenderAndReceiver(bytes) || (bytes[2] == (byte)AlphaBaseDeviceType.RadioModule && bytes[3] == (byte)AlphaBaseDeviceType.BaseStation);
     }
   }
 }
