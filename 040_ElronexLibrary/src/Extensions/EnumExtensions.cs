@@ -65,16 +65,16 @@ namespace Elronex.Library.Extensions
         {
             try
             {
-                var v = new List<int>();
+                var intValues = new List<int>();
                 foreach (var value in values)
                 {
                     var enumerable = value as IEnumerable;
                     if (enumerable != null)
-                        v.AddRange(enumerable.Cast<int>());
+                        intValues.AddRange(enumerable.Cast<int>());
                     else
-                        v.Add((int)(object)value);
+                        intValues.Add((int)(object)value);
                 }
-                return type.IsIn<int>(v);
+                return type.IsIn<int>(intValues);
             }
             catch
             {

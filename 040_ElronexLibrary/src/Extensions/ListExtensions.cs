@@ -92,27 +92,27 @@ namespace Elronex.Library.Extensions
                 return false;
             }
 
-            var l = new Dictionary<TKey, int>();
+            var keyCounts = new Dictionary<TKey, int>();
 
             foreach (var i in list)
             {
                 var key = getKey(i);
-                if (l.ContainsKey(key))
+                if (keyCounts.ContainsKey(key))
                 {
-                    l[key]++;
+                    keyCounts[key]++;
                 }
                 else
                 {
-                    l.Add(key, 1);
+                    keyCounts.Add(key, 1);
                 }
             }
 
             foreach (var i in other)
             {
                 var key = getKey(i);
-                if (l.ContainsKey(key))
+                if (keyCounts.ContainsKey(key))
                 {
-                    l[key]--;
+                    keyCounts[key]--;
                 }
                 else
                 {
@@ -120,7 +120,7 @@ namespace Elronex.Library.Extensions
                 }
             }
 
-            return l.Values.All(value => value == 0);
+            return keyCounts.Values.All(value => value == 0);
         }
 
         private static void Quicksort<T>(T[] elements, int left, int right, Comparison<T> comparison)
