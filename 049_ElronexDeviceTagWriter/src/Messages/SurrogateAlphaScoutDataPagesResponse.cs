@@ -15,7 +15,7 @@ namespace Elronex.Device.TagWriter.Messages
         {
             // Writes the raw page data with no length prefix; the reader works out the length from
             // the stream size.
-            stream.Write(messageData.data, 0, (int)messageData.data.Length);
+            stream.Write(messageData.data, 0, messageData.data.Length);
         }
 
         public override void ReadFromStream(AlphaScoutDataPagesResponse messageData, Stream stream)
