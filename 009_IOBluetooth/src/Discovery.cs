@@ -102,9 +102,9 @@ namespace IO.Bluetooth
         /// Runs once per discovered device; it must reach the counter below even when cancelled, or
         /// completion never fires.
         /// </summary>
-        private void FindServices(object obj)
+        private void FindServices(object state)
         {
-            var device = obj as InTheHand.Net.Sockets.BluetoothDeviceInfo;
+            var device = state as InTheHand.Net.Sockets.BluetoothDeviceInfo;
             if (device == null)
                 return;
 
