@@ -1,6 +1,6 @@
 namespace Elronex.AlphaControl.Application.ViewModels.Telemetry {
     using Caliburn.Micro;
-    using global::Elronex.AlphaControl.Layer_B___Application.Messages;
+    using global::Elronex.AlphaControl.Application.Messages;
     using global::Elronex.AlphaService.Telemetry;
     using global::Elronex.AlphaService.Telemetry.Devices;
     using global::Elronex.AlphaControl.Properties;

@@ -68,7 +68,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                 // nothing.
                 if (value != null && !value.Equals(_teamName))
                 {
-                    Messenger.Publish(new Layer_B___Application.Messages.TelemetryTeamEditNameChanged { Name = value });
+                    Messenger.Publish(new Messages.TelemetryTeamEditNameChanged { Name = value });
                 }
                 _teamName = value;
             }

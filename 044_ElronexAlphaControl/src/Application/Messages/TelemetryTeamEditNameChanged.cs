@@ -1,6 +1,6 @@
 using Elronex.AlphaService.Database;
 
-namespace Elronex.AlphaControl.Layer_B___Application.Messages
+namespace Elronex.AlphaControl.Application.Messages
 {
     /// <summary>
     /// Message carrying a changed team name. It holds only the new value and nothing that
