@@ -18,7 +18,6 @@ using Elronex.AlphaControl.Application.ViewModels.TagWriter;
 using Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink;
 using Elronex.AlphaControl.Application.ViewModels.TagWriter.M1;
 using Elronex.AlphaControl.Application.ViewModels.TagWriter.Sls;
-using Elronex.AlphaControl.Buisness_Infrastructure;
 using Elronex.AlphaControl.Business_Infrastructure;
 using Elronex.AlphaControl.Domain;
 using Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using ProtoBuf;
 
-namespace Elronex.AlphaControl.Buisness_Infrastructure
+namespace Elronex.AlphaControl.Business_Infrastructure
 {
     /// <summary>
     /// Container class for SavedLog's, containing multiple; should be the type that's de/serialized to/from disk
@@ -15,13 +15,13 @@ namespace Elronex.AlphaControl.Buisness_Infrastructure
         /// <summary>
         /// Read-only with no setter. protobuf-net adds items to this existing list when reading.
         /// </summary>
-        private readonly global::System.Collections.Generic.List<Elronex.AlphaControl.Buisness_Infrastructure.SavedLog> _logs = new global::System.Collections.Generic.List<Elronex.AlphaControl.Buisness_Infrastructure.SavedLog>();
+        private readonly global::System.Collections.Generic.List<Elronex.AlphaControl.Business_Infrastructure.SavedLog> _logs = new global::System.Collections.Generic.List<Elronex.AlphaControl.Business_Infrastructure.SavedLog>();
         /// <summary>
         /// Field 1 is part of the stored file format. Changing the field number makes existing
         /// saved files unreadable.
         /// </summary>
         [global::ProtoBuf.ProtoMember(1, Name=@"logs", DataFormat = global::ProtoBuf.DataFormat.Default)]
-        public global::System.Collections.Generic.List<Elronex.AlphaControl.Buisness_Infrastructure.SavedLog> logs
+        public global::System.Collections.Generic.List<Elronex.AlphaControl.Business_Infrastructure.SavedLog> logs
         {
             get { return _logs; }
         }
@@ -48,14 +48,14 @@ namespace Elronex.AlphaControl.Buisness_Infrastructure
         /// Field numbers 1 to 4 and the enum values must stay fixed, or previously saved logs will
         /// no longer read correctly.
         /// </summary>
-        private Elronex.AlphaControl.Buisness_Infrastructure.SavedLog.LogType _type = Elronex.AlphaControl.Buisness_Infrastructure.SavedLog.LogType.LogType_Unknown;
+        private Elronex.AlphaControl.Business_Infrastructure.SavedLog.LogType _type = Elronex.AlphaControl.Business_Infrastructure.SavedLog.LogType.LogType_Unknown;
         /// <summary>
         /// TwosComplement writes the enum as a plain varint. A value equal to DefaultValue is not
         /// written and reads back as Unknown.
         /// </summary>
         [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"type", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValue(Elronex.AlphaControl.Buisness_Infrastructure.SavedLog.LogType.LogType_Unknown)]
-        public Elronex.AlphaControl.Buisness_Infrastructure.SavedLog.LogType type
+        [global::System.ComponentModel.DefaultValue(Elronex.AlphaControl.Business_Infrastructure.SavedLog.LogType.LogType_Unknown)]
+        public Elronex.AlphaControl.Business_Infrastructure.SavedLog.LogType type
         {
             get { return _type; }
             set { _type = value; }
