@@ -184,40 +184,40 @@ namespace Elronex.AlphaControl.Business_Infrastructure
 
             foreach (var session in log.Sessions())
             {
-                var s = new DatalogViewModel(DatalogType.G1, session.StartTime, session.Config.serialNumber.ToString(CultureInfo.InvariantCulture))
+                var data = new DatalogViewModel(DatalogType.G1, session.StartTime, session.Config.serialNumber.ToString(CultureInfo.InvariantCulture))
                 {
                     SessionNumber = session.SessionId.ToString(CultureInfo.InvariantCulture),
                     BottleSize = bottleSize
                 };
 
-                SetPressurePeriodics(session, s);
-                SetBreathingRate(session, s);
+                SetPressurePeriodics(session, data);
+                SetBreathingRate(session, data);
 
                 //Handle errors on start earlier
-                s.ProcessData();
+                data.ProcessData();
 
                 //Error alarm
-                SetErrorAlarmsAndLcdTempAlarms(session, s);
-                SetPressureAlarmEvents(session, s);
-                SetPressureDropAlarmEvents(session, s);
-                SetEvacuactionAndEvacuationConfirmEvents(session, s);
-                SetTemperatureAlarmEvents(session, s);
-                SetLowBatteryEvents(session, s);
-                SetManualAlarmEvents(session, s);
-                SetMotionAlarmAndMotionPreAlarmEvents(session, s);
+                SetErrorAlarmsAndLcdTempAlarms(session, data);
+                SetPressureAlarmEvents(session, data);
+                SetPressureDropAlarmEvents(session, data);
+                SetEvacuactionAndEvacuationConfirmEvents(session, data);
+                SetTemperatureAlarmEvents(session, data);
+                SetLowBatteryEvents(session, data);
+                SetManualAlarmEvents(session, data);
+                SetMotionAlarmAndMotionPreAlarmEvents(session, data);
                 using (var ms = session.ToBlock())
                 {
                     // GetBuffer returns the whole internal buffer, which can be longer than the
                     // written data, so only ms.Length bytes are passed on.
                     var rawDatalog = ms.GetBuffer();
-                    s.SetBytes(rawDatalog, 0, (int)ms.Length);
+                    data.SetBytes(rawDatalog, 0, (int)ms.Length);
                 }
 
-                Data.Add(s);
+                Data.Add(data);
             }
         }
 
-        private void SetErrorAlarmsAndLcdTempAlarms(IG1DatalogSession session, DatalogViewModel s)
+        private void SetErrorAlarmsAndLcdTempAlarms(IG1DatalogSession session, DatalogViewModel data)
         {
             foreach (var item in session.AllEvents)
             {
@@ -225,29 +225,29 @@ namespace Elronex.AlphaControl.Business_Infrastructure
 
                 if(item.purpose == DatalogEvent.Purpose.PURPOSE_EQUIP_FAULT)
                 {
-                    OpenCloseAlarm(s.ErrorAlarm, DatalogViewModel.AlarmTypes.ErrorAlarm, item);
+                    OpenCloseAlarm(data.ErrorAlarm, DatalogViewModel.AlarmTypes.ErrorAlarm, item);
                 }
 
                 if (item.purpose == DatalogEvent.Purpose.PURPOSE_OPERATIONAL_LIMIT)
                 {
-                    OpenCloseAlarm(s.LcdTempAlarm, DatalogViewModel.AlarmTypes.LcdTempAlarm, item);
+                    OpenCloseAlarm(data.LcdTempAlarm, DatalogViewModel.AlarmTypes.LcdTempAlarm, item);
                 }
             }
         }
 
-        private void SetBreathingRate(IG1DatalogSession session, DatalogViewModel s)
+        private void SetBreathingRate(IG1DatalogSession session, DatalogViewModel data)
         {
-            var sts = new List<TimeValue>();
-            if (s.BottleSize != null)
+            var breathingRates = new List<TimeValue>();
+            if (data.BottleSize != null)
             {
-                var p = session.Config.sensorInfo.FirstOrDefault(sensor => sensor.sensor.Equals(ELRONEX.Sensor.SensorInfo.SensorType.SENSOR_PRESSURE));
-                if (p != null)
+                var pressureSensor = session.Config.sensorInfo.FirstOrDefault(sensor => sensor.sensor.Equals(ELRONEX.Sensor.SensorInfo.SensorType.SENSOR_PRESSURE));
+                if (pressureSensor != null)
                 {
                     double lastPressure = 0;
-                    var y1 = s.StartDate;
+                    var lastTimeStamp = data.StartDate;
 
                     
-                    var pressure2Liter = CalculateLiterRate(p, s);
+                    var pressure2Liter = CalculateLiterRate(pressureSensor, data);
 
                     var cut = false;
 
@@ -261,15 +261,15 @@ namespace Elronex.AlphaControl.Business_Infrastructure
                         {
                             if (item.Value.Equals(0))
                             {
-                                sts.Add(new TimeValue { TimeStamp = y1, Value = 0 });
+                                breathingRates.Add(new TimeValue { TimeStamp = lastTimeStamp, Value = 0 });
                                 lastPressure = item.Value;
-                                y1 = item.TimeStamp;
+                                lastTimeStamp = item.TimeStamp;
                                 continue;
                             }
                         }
                         cut = true;
 
-                        var deltaT = item.TimeStamp - y1;
+                        var deltaT = item.TimeStamp - lastTimeStamp;
                         var deltaP = (lastPressure - item.Value) * pressure2Liter;
 
                         // Samples with the same timestamp as the previous one (deltaT of 0) are
@@ -281,37 +281,37 @@ namespace Elronex.AlphaControl.Business_Infrastructure
                             // psi and a 2100 psi drop over 1 minute give 42 L/min, and Round(42 /
                             // 5) = 8 gives 40. A rising pressure gives a negative rate.
                             var lpm = deltaP.Equals(0) ? 0 : 5 * (int) Math.Round(deltaP / deltaT.TotalMinutes / 5);
-                            sts.Add(new TimeValue(y1) { Value = lpm });
+                            breathingRates.Add(new TimeValue(lastTimeStamp) { Value = lpm });
                         }
 
                         lastPressure = item.Value;
-                        y1 = item.TimeStamp;
+                        lastTimeStamp = item.TimeStamp;
 
                     }
 
-                    if (sts.Any())
+                    if (breathingRates.Any())
                     {
                         // This repeats the last rate at the final sample time, so the plotted line
                         // reaches the end of the data instead of stopping at the last interval's
                         // start.
-                        sts.Add(new TimeValue { TimeStamp = y1, Value = sts.Last().Value });
+                        breathingRates.Add(new TimeValue { TimeStamp = lastTimeStamp, Value = breathingRates.Last().Value });
                     }
                 }
             }
 
-            s.AddBreathingRateRecords(sts);
+            data.AddBreathingRateRecords(breathingRates);
         }
 
-        private double CalculateLiterRate(ELRONEX.Sensor.SensorInfo pressureSensor, DatalogViewModel s)
+        private double CalculateLiterRate(ELRONEX.Sensor.SensorInfo pressureSensor, DatalogViewModel data)
         {
             int maxPsi = (int)pressureSensor.fullScale;
             if (maxPsi == 0)
-                maxPsi = s.MaxPressure;
+                maxPsi = data.MaxPressure;
 
             // This gives liters per psi of cylinder pressure, e.g. 6 L / 300 psi = 0.02. It is 0
             // when neither the sensor nor the view model gives a full scale, and every rate then
             // becomes 0.
-            return maxPsi != 0 ? s.BottleSize.VolumeLiter/maxPsi : 0;
+            return maxPsi != 0 ? data.BottleSize.VolumeLiter/maxPsi : 0;
         }
 
         private static void Handle9999Psi(List<PlotData> plotData)
@@ -328,7 +328,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             return plotPoints;
         }
 
-        private void SetPressurePeriodics(IG1DatalogSession session, DatalogViewModel s)
+        private void SetPressurePeriodics(IG1DatalogSession session, DatalogViewModel data)
         {            
             // MinValue marks "no pressure sensor found", and in that case the thresholds on the
             // view model are left unchanged.
@@ -372,14 +372,14 @@ namespace Elronex.AlphaControl.Business_Infrastructure
 
             if (alarmThreshold != Pressure.MinValue)
             {
-                s.PressureAlarmThreshold = Convert.ToInt32(alarmThreshold.To(_pressureUnits));
-                s.PressureWarningThreshold = Convert.ToInt32(warningThreshold.To(_pressureUnits));
+                data.PressureAlarmThreshold = Convert.ToInt32(alarmThreshold.To(_pressureUnits));
+                data.PressureWarningThreshold = Convert.ToInt32(warningThreshold.To(_pressureUnits));
             }
 
-            s.AddPressureRecords(values);
+            data.AddPressureRecords(values);
         }
 
-        private void SetPressureAlarmEvents(IG1DatalogSession session, DatalogViewModel s)
+        private void SetPressureAlarmEvents(IG1DatalogSession session, DatalogViewModel data)
         {
             var alarmPriosUsed = GetUsedAlarmPriorities();
 
@@ -388,9 +388,9 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             var currentEventState = new Dictionary<DatalogEvent.AlarmPriority, EventData>();
             // This maps each priority in use to its alarm type and target list. Priorities 3 and 2
             // are always present, and 1 and 0 only under EN compliance.
-            var alarmPrioTypeMappings1 = new Dictionary<DatalogEvent.AlarmPriority, Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>>();
+            var alarmPrioTypeMappings = new Dictionary<DatalogEvent.AlarmPriority, Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>>();
 
-            InitializeSetPressureAlarmEvents(alarmPriosUsed, s, alarmPrioTypeMappings1, currentEventState, graphsOpened);
+            InitializeSetPressureAlarmEvents(alarmPriosUsed, data, alarmPrioTypeMappings, currentEventState, graphsOpened);
 
             // Events sharing a timestamp are handled together so that a set and a clear at the
             // same instant act as one state change.
@@ -416,16 +416,16 @@ namespace Elronex.AlphaControl.Business_Infrastructure
                 if (currentEventState.Any(x => x.Value.Event != null && x.Value.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON))
                 {
                     var kvp = currentEventState.First(x => x.Value.Event != null && x.Value.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON);
-                    CloseOtherOpenedEventGraphs(kvp.Value, alarmPriosUsed, graphsOpened, alarmPrioTypeMappings1);
+                    CloseOtherOpenedEventGraphs(kvp.Value, alarmPriosUsed, graphsOpened, alarmPrioTypeMappings);
 
-                    graphsOpened[kvp.Key] = OpenCloseAlarm(alarmPrioTypeMappings1[kvp.Value.Event.alarmPriority].Item2, alarmPrioTypeMappings1[kvp.Value.Event.alarmPriority].Item1, kvp.Value, true);
+                    graphsOpened[kvp.Key] = OpenCloseAlarm(alarmPrioTypeMappings[kvp.Value.Event.alarmPriority].Item2, alarmPrioTypeMappings[kvp.Value.Event.alarmPriority].Item1, kvp.Value, true);
                 }
                 else
                 {
                     // With no SetMode in the group, every open priority is closed at this time.
                     foreach (var kvp in graphsOpened.Where(x => x.Value).ToList())
                     {
-                        graphsOpened[kvp.Key] = OpenCloseAlarm(alarmPrioTypeMappings1[kvp.Key].Item2, alarmPrioTypeMappings1[kvp.Key].Item1, currentEventState[kvp.Key], false);
+                        graphsOpened[kvp.Key] = OpenCloseAlarm(alarmPrioTypeMappings[kvp.Key].Item2, alarmPrioTypeMappings[kvp.Key].Item1, currentEventState[kvp.Key], false);
                     }
                 }
             }
@@ -433,7 +433,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             // Priorities still open after the last event are extended to the session end.
             foreach (var kvp in graphsOpened.Where(x => x.Value))
             {
-                FinishAlarm(alarmPrioTypeMappings1[kvp.Key].Item2, alarmPrioTypeMappings1[kvp.Key].Item1, session);
+                FinishAlarm(alarmPrioTypeMappings[kvp.Key].Item2, alarmPrioTypeMappings[kvp.Key].Item1, session);
             }
         }
 
@@ -457,20 +457,20 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             return alarmPriosUsed;
         }
 
-        private static void InitializeSetPressureAlarmEvents(List<DatalogEvent.AlarmPriority> alarmPriosUsed, DatalogViewModel s, IDictionary<DatalogEvent.AlarmPriority, Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>> alarmPrioMappings, IDictionary<DatalogEvent.AlarmPriority, EventData> currentEventState, IDictionary<DatalogEvent.AlarmPriority, bool> eventGraphsOpened)
+        private static void InitializeSetPressureAlarmEvents(List<DatalogEvent.AlarmPriority> alarmPriosUsed, DatalogViewModel data, IDictionary<DatalogEvent.AlarmPriority, Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>> alarmPrioMappings, IDictionary<DatalogEvent.AlarmPriority, EventData> currentEventState, IDictionary<DatalogEvent.AlarmPriority, bool> eventGraphsOpened)
         {
-            var alarmPrioMappings1 = new Dictionary<DatalogEvent.AlarmPriority, Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>>
+            var allAlarmPrioMappings = new Dictionary<DatalogEvent.AlarmPriority, Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>>
             {
-                { DatalogEvent.AlarmPriority.ALARM_PRIORITY_ALARM, new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.LowAirAlarm, s.LowAirAlarm)},
-                { DatalogEvent.AlarmPriority.ALARM_PRIORITY_WARNING, new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.MediumPressureAlarm, s.MediumPressureAlarm)},
-                { DatalogEvent.AlarmPriority.ALARM_PRIORITY_CAUTION,  new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.RemainingPressureBelow75Percent, s.RemainingPressureBelow75Percent)},
-                { DatalogEvent.AlarmPriority.ALARM_PRIORITY_NONE,  new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.RemainingPressureOver75Percent, s.RemainingPressureOver75Percent)},
+                { DatalogEvent.AlarmPriority.ALARM_PRIORITY_ALARM, new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.LowAirAlarm, data.LowAirAlarm)},
+                { DatalogEvent.AlarmPriority.ALARM_PRIORITY_WARNING, new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.MediumPressureAlarm, data.MediumPressureAlarm)},
+                { DatalogEvent.AlarmPriority.ALARM_PRIORITY_CAUTION,  new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.RemainingPressureBelow75Percent, data.RemainingPressureBelow75Percent)},
+                { DatalogEvent.AlarmPriority.ALARM_PRIORITY_NONE,  new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(DatalogViewModel.AlarmTypes.RemainingPressureOver75Percent, data.RemainingPressureOver75Percent)},
             };
             foreach (var item in alarmPriosUsed)
             {
                 // Only the priorities in use get a mapping, a state entry (an empty EventData) and
                 // a closed flag.
-                alarmPrioMappings.Add(item, new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(alarmPrioMappings1[item].Item1, alarmPrioMappings1[item].Item2));
+                alarmPrioMappings.Add(item, new Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>(allAlarmPrioMappings[item].Item1, allAlarmPrioMappings[item].Item2));
                 currentEventState.Add(item, new EventData());
                 eventGraphsOpened.Add(item, false);
             }
@@ -481,7 +481,7 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             List<DatalogEvent.AlarmPriority> alarmPriosUsed, 
             Dictionary<DatalogEvent.AlarmPriority, bool> eventGraphsOpened, 
             Dictionary<DatalogEvent.AlarmPriority, 
-            Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>> alarmPrioTypeMappings1)
+            Tuple<DatalogViewModel.AlarmTypes, List<TimeValue>>> alarmPrioTypeMappings)
         {
             // The priority of the triggering event is left untouched, and only other open
             // priorities are closed at its timestamp.
@@ -489,12 +489,12 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             {
                 if (eventGraphsOpened[alarmPrio])
                 {
-                    eventGraphsOpened[alarmPrio] = OpenCloseAlarm(alarmPrioTypeMappings1[alarmPrio].Item2, alarmPrioTypeMappings1[alarmPrio].Item1, evt, false);
+                    eventGraphsOpened[alarmPrio] = OpenCloseAlarm(alarmPrioTypeMappings[alarmPrio].Item2, alarmPrioTypeMappings[alarmPrio].Item1, evt, false);
                 }
             }
         }
 
-        private void SetPressureDropAlarmEvents(IG1DatalogSession session, DatalogViewModel s)
+        private void SetPressureDropAlarmEvents(IG1DatalogSession session, DatalogViewModel data)
         {
             var finishAlarm = false;
             foreach (var datalogEvent in session.PressureRapidDropEvents.Events)
@@ -503,20 +503,20 @@ namespace Elronex.AlphaControl.Business_Infrastructure
                 // ignored.
                 if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON)
                 {
-                    finishAlarm = OpenCloseAlarm(s.PressureDropAlarm, DatalogViewModel.AlarmTypes.PressureDropAlarm, datalogEvent, true);
+                    finishAlarm = OpenCloseAlarm(data.PressureDropAlarm, DatalogViewModel.AlarmTypes.PressureDropAlarm, datalogEvent, true);
                 }
                 else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_OFF || datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_ALARM_RESET)
                 {
-                    finishAlarm = OpenCloseAlarm(s.PressureDropAlarm, DatalogViewModel.AlarmTypes.PressureDropAlarm, datalogEvent, false);
+                    finishAlarm = OpenCloseAlarm(data.PressureDropAlarm, DatalogViewModel.AlarmTypes.PressureDropAlarm, datalogEvent, false);
                 }
             }
             if (finishAlarm)
             {
-                FinishAlarm(s.PressureDropAlarm, DatalogViewModel.AlarmTypes.PressureDropAlarm, session);
+                FinishAlarm(data.PressureDropAlarm, DatalogViewModel.AlarmTypes.PressureDropAlarm, session);
             }
         }
 
-        private void SetEvacuactionAndEvacuationConfirmEvents(IG1DatalogSession session, DatalogViewModel s)
+        private void SetEvacuactionAndEvacuationConfirmEvents(IG1DatalogSession session, DatalogViewModel data)
         {
             var finishEvaLog = false;
             var finishEvaConfirmLog = false;
@@ -524,11 +524,11 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             {
                 if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_ON)
                 {
-                    finishEvaLog = OpenCloseAlarm(s.Evacuation, DatalogViewModel.AlarmTypes.EvacuationAlarm, datalogEvent, true);
+                    finishEvaLog = OpenCloseAlarm(data.Evacuation, DatalogViewModel.AlarmTypes.EvacuationAlarm, datalogEvent, true);
                 }
                 else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_ACKNOWLEDGED)
                 {
-                    finishEvaConfirmLog = OpenCloseAlarm(s.EvacConfirm, DatalogViewModel.AlarmTypes.EvacConfirmedAlarm, datalogEvent, true);
+                    finishEvaConfirmLog = OpenCloseAlarm(data.EvacConfirm, DatalogViewModel.AlarmTypes.EvacConfirmedAlarm, datalogEvent, true);
                 }
                 else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_OFF)
                 {
@@ -536,55 +536,55 @@ namespace Elronex.AlphaControl.Business_Infrastructure
                     // end without a start adds nothing.
                     if (finishEvaLog)
                     {
-                        finishEvaLog = OpenCloseAlarm(s.Evacuation, DatalogViewModel.AlarmTypes.EvacuationAlarm, datalogEvent, false);
+                        finishEvaLog = OpenCloseAlarm(data.Evacuation, DatalogViewModel.AlarmTypes.EvacuationAlarm, datalogEvent, false);
                     }
                     if (finishEvaConfirmLog)
                     {
-                        finishEvaConfirmLog = OpenCloseAlarm(s.EvacConfirm, DatalogViewModel.AlarmTypes.EvacConfirmedAlarm, datalogEvent, false);
+                        finishEvaConfirmLog = OpenCloseAlarm(data.EvacConfirm, DatalogViewModel.AlarmTypes.EvacConfirmedAlarm, datalogEvent, false);
                     }
                 }
             }
             if (finishEvaLog)
             {
-                FinishAlarm(s.Evacuation, DatalogViewModel.AlarmTypes.EvacuationAlarm, session);
+                FinishAlarm(data.Evacuation, DatalogViewModel.AlarmTypes.EvacuationAlarm, session);
             }
             if (finishEvaConfirmLog)
             {
-                FinishAlarm(s.EvacConfirm, DatalogViewModel.AlarmTypes.EvacConfirmedAlarm, session);
+                FinishAlarm(data.EvacConfirm, DatalogViewModel.AlarmTypes.EvacConfirmedAlarm, session);
             }
         }
 
-        private void SetLowBatteryEvents(IG1DatalogSession session, DatalogViewModel s)
+        private void SetLowBatteryEvents(IG1DatalogSession session, DatalogViewModel data)
         {
             // A low-battery notification never clears. Each one is drawn from its time to the
             // session end.
             foreach (var datalogEvent in session.BatteryEvents.Events.Where(x => x.Event.purpose == DatalogEvent.Purpose.PURPOSE_BATTERY_LOW))
             {
-                OpenAlarmToFinish(s.LowBattery, DatalogViewModel.AlarmTypes.BatteryAlarm, datalogEvent, session);
+                OpenAlarmToFinish(data.LowBattery, DatalogViewModel.AlarmTypes.BatteryAlarm, datalogEvent, session);
             }
         }
 
-        private void SetTemperatureAlarmEvents(IG1DatalogSession session, DatalogViewModel s)
+        private void SetTemperatureAlarmEvents(IG1DatalogSession session, DatalogViewModel data)
         {
             var finishAlarm = false;
             foreach (var datalogEvent in session.TemperatureEvents.Events)
             {
                 if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON)
                 {
-                    finishAlarm = OpenCloseAlarm(s.TemperatureAlarm, DatalogViewModel.AlarmTypes.TemperatureAlarm, datalogEvent, true);
+                    finishAlarm = OpenCloseAlarm(data.TemperatureAlarm, DatalogViewModel.AlarmTypes.TemperatureAlarm, datalogEvent, true);
                 }
                 else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_OFF || datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_ALARM_RESET)
                 {
-                    finishAlarm = OpenCloseAlarm(s.TemperatureAlarm, DatalogViewModel.AlarmTypes.TemperatureAlarm, datalogEvent, false);
+                    finishAlarm = OpenCloseAlarm(data.TemperatureAlarm, DatalogViewModel.AlarmTypes.TemperatureAlarm, datalogEvent, false);
                 }
             }
             if (finishAlarm)
             {
-                FinishAlarm(s.TemperatureAlarm, DatalogViewModel.AlarmTypes.TemperatureAlarm, session);
+                FinishAlarm(data.TemperatureAlarm, DatalogViewModel.AlarmTypes.TemperatureAlarm, session);
             }
         }
 
-        private void SetMotionAlarmAndMotionPreAlarmEvents(IG1DatalogSession session, DatalogViewModel s)
+        private void SetMotionAlarmAndMotionPreAlarmEvents(IG1DatalogSession session, DatalogViewModel data)
         {
             bool finishMotionAlarm = false;
             bool finishPreMotionAlarm = false;
@@ -597,22 +597,22 @@ namespace Elronex.AlphaControl.Business_Infrastructure
                 {
                     if (finishPreMotionAlarm)
                     {
-                        finishPreMotionAlarm = OpenCloseAlarm(s.MotionPreAlarm, DatalogViewModel.AlarmTypes.MotionPreAlarm, datalogEvent, false);
+                        finishPreMotionAlarm = OpenCloseAlarm(data.MotionPreAlarm, DatalogViewModel.AlarmTypes.MotionPreAlarm, datalogEvent, false);
                     }
 
-                    finishMotionAlarm = OpenCloseAlarm(s.MotionAlarm, DatalogViewModel.AlarmTypes.MotionAlarm, datalogEvent, true);
+                    finishMotionAlarm = OpenCloseAlarm(data.MotionAlarm, DatalogViewModel.AlarmTypes.MotionAlarm, datalogEvent, true);
                 }
                 else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_ALARM_RESET)
                 {
                     if (finishPreMotionAlarm)
                     {
                         // special case where the pre alarm is longer as the motion alarm is reverted
-                        finishPreMotionAlarm = OpenCloseAlarm(s.MotionPreAlarm, DatalogViewModel.AlarmTypes.MotionPreAlarm, datalogEvent, false);
+                        finishPreMotionAlarm = OpenCloseAlarm(data.MotionPreAlarm, DatalogViewModel.AlarmTypes.MotionPreAlarm, datalogEvent, false);
                     }
                     else
                     {
                         // With no pre-alarm open, the clear closes the full motion alarm.
-                        OpenCloseAlarm(s.MotionAlarm, DatalogViewModel.AlarmTypes.MotionAlarm, datalogEvent, false);
+                        OpenCloseAlarm(data.MotionAlarm, DatalogViewModel.AlarmTypes.MotionAlarm, datalogEvent, false);
                     }
 
                     // After a clear the full motion alarm is never finished at session end.
@@ -621,37 +621,37 @@ namespace Elronex.AlphaControl.Business_Infrastructure
                 else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON && datalogEvent.Event.alarmPriority == DatalogEvent.AlarmPriority.ALARM_PRIORITY_WARNING)
                 {
                     // took special care of the overlapping
-                    finishPreMotionAlarm = OpenCloseAlarm(s.MotionPreAlarm, DatalogViewModel.AlarmTypes.MotionPreAlarm, datalogEvent, true);
+                    finishPreMotionAlarm = OpenCloseAlarm(data.MotionPreAlarm, DatalogViewModel.AlarmTypes.MotionPreAlarm, datalogEvent, true);
                 }
             }
 
             if (finishMotionAlarm)
             {
-                FinishAlarm(s.MotionAlarm, DatalogViewModel.AlarmTypes.MotionAlarm, session);
+                FinishAlarm(data.MotionAlarm, DatalogViewModel.AlarmTypes.MotionAlarm, session);
             }
             if (finishPreMotionAlarm)
             {
-                FinishAlarm(s.MotionPreAlarm, DatalogViewModel.AlarmTypes.MotionPreAlarm, session);
+                FinishAlarm(data.MotionPreAlarm, DatalogViewModel.AlarmTypes.MotionPreAlarm, session);
             }
         }
 
-        private void SetManualAlarmEvents(IG1DatalogSession session, DatalogViewModel s)
+        private void SetManualAlarmEvents(IG1DatalogSession session, DatalogViewModel data)
         {
             var finishAlarm = false;
             foreach (var datalogEvent in session.ManualAlarmEvents.Events)
             {
                 if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON)
                 {
-                    finishAlarm = OpenCloseAlarm(s.ManualAlarm, DatalogViewModel.AlarmTypes.ManualAlarm, datalogEvent, true);
+                    finishAlarm = OpenCloseAlarm(data.ManualAlarm, DatalogViewModel.AlarmTypes.ManualAlarm, datalogEvent, true);
                 }
                 else if (datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_OFF || datalogEvent.Event.purpose == DatalogEvent.Purpose.PURPOSE_ALARM_RESET)
                 {
-                    finishAlarm = OpenCloseAlarm(s.ManualAlarm, DatalogViewModel.AlarmTypes.ManualAlarm, datalogEvent, false);
+                    finishAlarm = OpenCloseAlarm(data.ManualAlarm, DatalogViewModel.AlarmTypes.ManualAlarm, datalogEvent, false);
                 }
             }
             if (finishAlarm)
             {
-                FinishAlarm(s.ManualAlarm, DatalogViewModel.AlarmTypes.ManualAlarm, session);
+                FinishAlarm(data.ManualAlarm, DatalogViewModel.AlarmTypes.ManualAlarm, session);
             }
         }
     }
