@@ -20,11 +20,11 @@ namespace Elronex.AlphaControl.Business_Infrastructure
           .OfType<IAbstractAlphaLinkLogEntryParser>()
           .ToList();
 
-      this.unknownEntryParser = (IAbstractAlphaLinkLogEntryParser)parsers.FirstOrDefault(x => x.IsDefaultMessageParser);
-      this.logEndEntryParser = (IAbstractAlphaLinkLogEntryParser)parsers.FirstOrDefault(x => x.CanParseMessage(new List<byte>() { 0xff, 0xff, 0xff, 0xff }));
+      this.unknownEntryParser = parsers.FirstOrDefault(x => x.IsDefaultMessageParser);
+      this.logEndEntryParser = parsers.FirstOrDefault(x => x.CanParseMessage(new List<byte>() { 0xff, 0xff, 0xff, 0xff }));
       // The default and log-end parsers are taken out of the general list so that they never win
       // the first-match search ahead of a specific parser.
-      this.parserDictionary = new List<IAbstractAlphaLinkLogEntryParser>(parsers.Where(x => (object)x != this.unknownEntryParser && ((object)x) != this.logEndEntryParser));
+      this.parserDictionary = new List<IAbstractAlphaLinkLogEntryParser>(parsers.Where(x => x != this.unknownEntryParser && x != this.logEndEntryParser));
     }
 
     public IAbstractAlphaLinkLogEntryParser GetLogEntryParserForMessage(List<byte> message)

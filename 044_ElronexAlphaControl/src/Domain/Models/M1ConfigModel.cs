@@ -838,7 +838,7 @@ namespace Elronex.AlphaControl.Domain.Models
         private void LoadGeneralSettingsFromProto(SystemConfiguration config)
         {
             // With no cylinder size in the message, the default size is used.
-            _selectedCylinderSize = (CylinderSize)(config.HasCylinderSize ? (int)ToCylinderSize(config.cylinderSize) : (int)DEFAULT_CYLINDER_SIZE);
+            _selectedCylinderSize = config.HasCylinderSize ? ToCylinderSize(config.cylinderSize) : DEFAULT_CYLINDER_SIZE;
             _cylinderType = config.HasCylinderType ? config.cylinderType : DEFAULT_CYLINDER_TYPE;
 
             // The message holds a state and a year threshold, which are folded into one interval.

@@ -22,9 +22,9 @@ namespace Elronex.AlphaControl.Foundation.NLogTarget
         {
             // Sets the base layout's Renderer by reflection. If that property is not found,
             // GetProperty returns null and construction throws NullReferenceException.
-            typeof (Log4JXmlEventLayout).GetProperty("Renderer").SetValue((object) this,
-                (object) new ViewerWithExceptionRenderer(), BindingFlags.Default, (Binder) null, (object[]) null,
-                (CultureInfo) null);
+            typeof (Log4JXmlEventLayout).GetProperty("Renderer").SetValue(this,
+                new ViewerWithExceptionRenderer(), BindingFlags.Default, null, null,
+                null);
         }
     }
 
@@ -238,15 +238,15 @@ namespace Elronex.AlphaControl.Foundation.NLogTarget
                 // returns null and both accessors throw.
                 return (IList<NLog.Targets.NLogViewerParameterInfo>) typeof (ViewerWithExceptionRenderer)
                     .GetProperty("Parameters", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .GetValue(this, BindingFlags.NonPublic | BindingFlags.Instance, (Binder) null, (Object[]) null,
-                        (CultureInfo) null);
+                    .GetValue(this, BindingFlags.NonPublic | BindingFlags.Instance, null, null,
+                        null);
             }
             set
             {
                 typeof (ViewerWithExceptionRenderer)
                     .GetProperty("Parameters", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .SetValue(this, value, BindingFlags.NonPublic | BindingFlags.Instance, (Binder) null,
-                        (Object[]) null, (CultureInfo) null);
+                    .SetValue(this, value, BindingFlags.NonPublic | BindingFlags.Instance, null,
+                        null, null);
             }
         }
 

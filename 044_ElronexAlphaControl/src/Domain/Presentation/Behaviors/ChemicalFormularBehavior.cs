@@ -15,7 +15,7 @@ namespace Elronex.AlphaControl.Domain.Presentation.Behaviors
 
 		public static object GetFormular(DependencyObject obj)
 		{
-			return (object)obj.GetValue(FormularProperty);
+			return obj.GetValue(FormularProperty);
 		}
 
 		public static void SetFormular(DependencyObject obj, object value)
