@@ -49,17 +49,15 @@ namespace Elronex.AlphaControl.Domain.Mapper
 
         public static G1TagContents ToTagContents(this G1BluetooothAudioPairingModel model)
         {
-            var contents = G1ProtosTransforms.G1BluetooothAudioPairingToTagContents(model.ToProto());
-            return contents;
+            return G1ProtosTransforms.G1BluetooothAudioPairingToTagContents(model.ToProto());
         }
         /// <summary>
         /// Writes the pairing and the personnel record together as one combined tag.
         /// </summary>
         public static G1TagContents ToTagContents(this G1BluetooothAudioPairingModel model, PersonnelModel personnelModel)
         {
-            var pairingProto = G1PersonnelMapper.ToTagContents(personnelModel);
-            var contents = G1ProtosTransforms.G1ComboToTagContents(model.ToProto(), pairingProto);
-            return contents;
+            var personnelTagContent = G1PersonnelMapper.ToTagContents(personnelModel);
+            return G1ProtosTransforms.G1ComboToTagContents(model.ToProto(), personnelTagContent);
         }
     }
 }
