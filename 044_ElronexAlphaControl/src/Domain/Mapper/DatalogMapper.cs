@@ -12,9 +12,9 @@ namespace Elronex.AlphaControl.Domain.Mapper
             var serial = dbEntity.SerialNumber;
             // A G1 serial stored as decimal text is shown as 8-digit uppercase hex, e.g. "255"
             // becomes "000000FF". Text that does not parse as UInt32 is kept unchanged.
-            if (dbEntity.LogType == DatalogType.G1 && UInt32.TryParse(dbEntity.SerialNumber, out var s1))
+            if (dbEntity.LogType == DatalogType.G1 && UInt32.TryParse(dbEntity.SerialNumber, out var serialValue))
             {
-                serial = s1.ToString("X8");
+                serial = serialValue.ToString("X8");
             }
             return new DatalogModel()
             {

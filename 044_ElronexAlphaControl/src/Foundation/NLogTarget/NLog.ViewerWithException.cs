@@ -125,11 +125,11 @@ namespace Elronex.AlphaControl.Foundation.NLogTarget
                 // text, each as a log4j:data entry.
                 xtw.WriteStartElement("log4j", "properties", dummyNamespace);
 
-                foreach (var proerty in InternalParameters)
+                foreach (var parameter in InternalParameters)
                 {
                     xtw.WriteStartElement("log4j", "data", dummyNamespace);
-                    xtw.WriteAttributeString("name", proerty.Name);
-                    xtw.WriteAttributeString("value", proerty.Layout.Render(logEvent));
+                    xtw.WriteAttributeString("name", parameter.Name);
+                    xtw.WriteAttributeString("value", parameter.Layout.Render(logEvent));
                     xtw.WriteEndElement();
                 }
 

@@ -36,18 +36,18 @@ namespace Elronex.AlphaControl.Services.Validation
             if (String.IsNullOrEmpty(value))
                 return true;
 
-            bool tempBool = false;
+            bool endsWithSuffix = false;
             if (!_caseSensitive)
             {
                 // Both sides are lowered with the current culture, so "LOG.TXT" passes for the
                 // suffix ".txt".
-                tempBool = value.ToLower().EndsWith(_endsWith.ToLower());
+                endsWithSuffix = value.ToLower().EndsWith(_endsWith.ToLower());
             }
             else
             {
-                tempBool = value.EndsWith(_endsWith);
+                endsWithSuffix = value.EndsWith(_endsWith);
             }
-            return String.IsNullOrEmpty(value) | tempBool;
+            return String.IsNullOrEmpty(value) | endsWithSuffix;
         }
     }
 }

@@ -520,12 +520,12 @@ namespace Elronex.AlphaControl.Domain.Models.G1TagModels
         /// </summary>
         public byte[] ProtoBytes {
             get {
-                var ev = ToProto();
-                return ev.GetBytes();
+                var systemConfiguration = ToProto();
+                return systemConfiguration.GetBytes();
             }
             set {
-                var ev = proto.ParseSystemConfiguration(value);
-                LoadFromProto(ev);
+                var systemConfiguration = proto.ParseSystemConfiguration(value);
+                LoadFromProto(systemConfiguration);
             }
         }
 
