@@ -66,7 +66,7 @@ namespace Elronex.AlphaControl.Domain.Models
         private const uint DEFAULT_TIGHTNESS_CHECK_ACTIVATION_TIME = 30;
         private const SystemConfiguration.ScbaCheckProcedureDef DEFAULT_TIGHTNESS_CHECK_PROCEDURE = SystemConfiguration.ScbaCheckProcedureDef.DURATION_15SEC_PRESSURE_DROP_2BAR;
         private const double MINIMUM_PRESSURE_TIGHTNESS_CHECK_ACTIVATION_PRESSURE = 60;
-        private const double MaxiMUM_PRESSURE_TIGHTNESS_CHECK_ACTIVATION_PRESSURE = 320;
+        private const double MAXIMUM_PRESSURE_TIGHTNESS_CHECK_ACTIVATION_PRESSURE = 320;
 
         private bool _canSave;
         private string _tagName;
@@ -674,7 +674,7 @@ namespace Elronex.AlphaControl.Domain.Models
 
         public int TightnessCheckActivationPressureMinimum => (int)Elronex.Library.Measures.Pressure.FromBar(MINIMUM_PRESSURE_TIGHTNESS_CHECK_ACTIVATION_PRESSURE).To(_pressureScale);
 
-        public int TightnessCheckActivationPressureMaximum => (int)Elronex.Library.Measures.Pressure.FromBar(MaxiMUM_PRESSURE_TIGHTNESS_CHECK_ACTIVATION_PRESSURE).To(_pressureScale);
+        public int TightnessCheckActivationPressureMaximum => (int)Elronex.Library.Measures.Pressure.FromBar(MAXIMUM_PRESSURE_TIGHTNESS_CHECK_ACTIVATION_PRESSURE).To(_pressureScale);
 
         /// <summary>
         /// Only the listed timeouts are accepted, uint.MaxValue included. Any other value, such as
