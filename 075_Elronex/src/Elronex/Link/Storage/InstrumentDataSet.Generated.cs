@@ -1,5 +1,5 @@
 // The generated part of the typed DataSet InstrumentDataSet (its .xsd is not in the code): the
-// tables, columns and relations that INstrumentDataset.cs and InstrumentDataSet.Designer.cs use.
+// tables, columns and relations that InstrumentDataSet.cs and InstrumentDataSet.Designer.cs use.
 namespace Elronex.Link.Elronex.Link.Storage {
     using System;
     using System.Data;
