@@ -30,11 +30,11 @@ namespace Elronex.Link.ReportTabs
 
         #region Dispose-pattern fields, properties, and methods
 
-        private bool disposed1;
+        private bool disposed;
 
         protected override void Dispose(bool disposing)
         {
-            if (!this.disposed1)
+            if (!this.disposed)
             {
                 if (disposing)
                 {
@@ -55,7 +55,7 @@ namespace Elronex.Link.ReportTabs
                 base.Dispose(disposing);
             }
 
-            this.disposed1 = true;
+            this.disposed = true;
         }
 
         #region IDisposable Members

@@ -152,10 +152,10 @@ namespace Elronex.Link.UI
             // Shared with UpdateDevice and RefreshFromInstrument so only one IR session is open at
             // a time. Monitor locks are reentrant, so the UI thread can enter here from
             // RefreshClick and again in the refresh that follows.
-            lock( syncObj1 )
+            lock( adapterLock )
             {
-                var obj = stateInfo as A5XV13012Config;
-                if( obj == null || obj.formClosing ) return;
+                var configDisplay = stateInfo as A5XV13012Config;
+                if( configDisplay == null || configDisplay.formClosing ) return;
                 GasDetector model = null;
                 try
                 {
@@ -188,7 +188,7 @@ namespace Elronex.Link.UI
                     querying = false;
                     // Runs on every path that reaches the try. When the query timed out the model
                     // is still null, which leaves the attach prompt up and keeps polling.
-                    obj.InvokeChangeInstrument( model );
+                    configDisplay.InvokeChangeInstrument( model );
                 }
             }
         }
@@ -425,7 +425,7 @@ namespace Elronex.Link.UI
 
         private void ElronexDetectorConfigFormClosing( object sender, FormClosingEventArgs e )
         {
-            lock( syncObj1 )
+            lock( adapterLock )
             {
                 formClosing = true;
                 pinger.Change( -1, -1 ); // we have to DIM or the closing occurs but the timer stays alive
@@ -461,7 +461,7 @@ namespace Elronex.Link.UI
 
         private bool UpdateDevice()
         {
-            lock( syncObj1 )
+            lock( adapterLock )
             {
                 Cursor.Current = Cursors.WaitCursor;
                 bool ret;
@@ -613,7 +613,7 @@ namespace Elronex.Link.UI
 
         private StringBuilder RefreshFromInstrument()
         {
-            lock( syncObj1 )
+            lock( adapterLock )
             {
                 try
                 {
@@ -833,7 +833,7 @@ namespace Elronex.Link.UI
         private System.Windows.Forms.CheckBox cbUseBumpDue;
         private System.Windows.Forms.NumericUpDown nudBumpDays;
 
-        private readonly object syncObj1 = new object();
+        private readonly object adapterLock = new object();
 
         private void InitializeComponent()
         {

@@ -48,7 +48,7 @@ namespace Elronex.Link.UI
         /// Serializes every adapter session on this form. Polling, update and refresh each open
         /// their own IrAdapter inside this lock.
         /// </summary>
-        private readonly object syncObj1 = new object();
+        private readonly object adapterLock = new object();
         private readonly List<Action<ISerialCommunicator, IDeviceApi>> updateActions;
 
         // check whether or not we're actively interacting with the detector to avoid
@@ -169,11 +169,11 @@ namespace Elronex.Link.UI
         private void CheckDetector(object stateInfo)
         {
             // Checked before taking the lock, so an overlapping tick returns at once instead of
-            // queueing. UpdateDevice and RefreshFromInstrument hold syncObj1 without setting this
+            // queueing. UpdateDevice and RefreshFromInstrument hold adapterLock without setting this
             // flag, so a tick that arrives during them waits on the lock.
             if (querying)
                 return;
-            lock (syncObj1)
+            lock (adapterLock)
             {
                 var configDisplay = stateInfo as ElronexDetectorConfig;
                 if (configDisplay == null || configDisplay.formClosing)
@@ -387,7 +387,7 @@ namespace Elronex.Link.UI
 
             // The adapter opened in CheckDetector is already disposed by the time its finally
             // runs, so this read opens a fresh session. When reached from RefreshClick, the UI
-            // thread already holds syncObj1, and the nested lock succeeds because Monitor locks
+            // thread already holds adapterLock, and the nested lock succeeds because Monitor locks
             // are re-entrant.
             RefreshFromInstrument();
         }
@@ -493,7 +493,7 @@ namespace Elronex.Link.UI
         /// </summary>
         private void ElronexDetectorConfigFormClosing(object sender, FormClosingEventArgs e)
         {
-            lock (syncObj1)
+            lock (adapterLock)
             {
                 formClosing = true;
                 pinger.Change(Timeout.Infinite, Timeout.Infinite);
@@ -554,7 +554,7 @@ namespace Elronex.Link.UI
         private bool UpdateDevice()
         {
             var ok = false;
-            lock (syncObj1)
+            lock (adapterLock)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 try
@@ -734,13 +734,13 @@ namespace Elronex.Link.UI
         }
 
         /// <summary>
-        /// Reads the sections in the listed order under syncObj1 and returns one line for each
+        /// Reads the sections in the listed order under adapterLock and returns one line for each
         /// section that could not be read.
         /// </summary>
         private StringBuilder RefreshFromInstrument()
         {
             StringBuilder sb;
-            lock (syncObj1)
+            lock (adapterLock)
             {
                 try
                 {

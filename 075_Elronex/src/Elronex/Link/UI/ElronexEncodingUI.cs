@@ -130,8 +130,8 @@ namespace Elronex.Link.UI
             }
             else
             {
-                var tup4 = api.CallEx<DeviceLabelShort>(StellarInteraction.CallType.SetAsciiName, new DeviceLabelShort(txName.Text), DeviceLabelShort.Deserialize, communicator);
-                if (!tup4.Item1)
+                var response = api.CallEx<DeviceLabelShort>(StellarInteraction.CallType.SetAsciiName, new DeviceLabelShort(txName.Text), DeviceLabelShort.Deserialize, communicator);
+                if (!response.Item1)
                     Trace.Logger.WriteLine("Could not set Name String");
             }
         }

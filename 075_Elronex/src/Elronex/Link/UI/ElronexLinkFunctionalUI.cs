@@ -771,10 +771,10 @@ namespace Elronex.Link.UI
             // Sessions are found by comparing the active document's key with each DisplayName. No
             // match throws KeyNotFoundException, which ExecuteSessionLookupAndOperation expects.
             var key = dockManager.DocumentManager.ActiveDocument.Key;
-            foreach (var elronexSession2 in sessionManager.GetSessions()) {
-                if (elronexSession2.DisplayName.Equals(key))
+            foreach (var session in sessionManager.GetSessions()) {
+                if (session.DisplayName.Equals(key))
                 {
-                    return elronexSession2;
+                    return session;
                 }
             }
             throw new KeyNotFoundException( string.Format( "Could not find session from key ({0}).", key ) );

@@ -37,14 +37,14 @@ namespace Elronex.Stellar.Data
 		public static GeneralOptions2 Deserialize(byte[] data, int startIndex)
 		{
             // Reversed to read four big-endian bytes, so data must hold startIndex + 3.
-            var go2 = new GeneralOptions2
+            var options = new GeneralOptions2
 				{bitOptions = BitConverter.ToUInt32(new[] {data[startIndex + 3], data[startIndex + 2], data[startIndex + 1], data[startIndex]}, 0)
 				};
-			go2.ComplianceMode = BitTools.TestBit(go2.bitOptions, 0) ? OptionState.Active : OptionState.InActive;
-			go2.UnitsHiding = BitTools.TestBit(go2.bitOptions, 1) ? OptionState.Active : OptionState.InActive;
-			go2.PersistentAlarm = BitTools.TestBit(go2.bitOptions, 2) ? OptionState.Active : OptionState.InActive;
+			options.ComplianceMode = BitTools.TestBit(options.bitOptions, 0) ? OptionState.Active : OptionState.InActive;
+			options.UnitsHiding = BitTools.TestBit(options.bitOptions, 1) ? OptionState.Active : OptionState.InActive;
+			options.PersistentAlarm = BitTools.TestBit(options.bitOptions, 2) ? OptionState.Active : OptionState.InActive;
 
-			return go2;
+			return options;
 		}
 	}
 }

@@ -24,14 +24,14 @@ namespace Elronex.Link.Elronex.Stellar.Data
 		/// </summary>
 		public LastBumpTimestampParameter(byte[] data)
 		{
-			var valueLocation1 = (ushort) ((data[0] << 8) | data[1]);
-			var day1 = (ushort) (valueLocation1 >> 11);
-			var month1 = (ushort) ((valueLocation1 >> 7) & 0x0F);
-			var year1 = (ushort) ((valueLocation1 & 0x7F) + 1995);
-			var hour1 = data[2];
-			var min1 = data[3];
+			var valueLocation = (ushort) ((data[0] << 8) | data[1]);
+			var day = (ushort) (valueLocation >> 11);
+			var month = (ushort) ((valueLocation >> 7) & 0x0F);
+			var year = (ushort) ((valueLocation & 0x7F) + 1995);
+			var hour = data[2];
+			var min = data[3];
 
-			LastBumpTimestamp = new DateTime(year1, month1, day1, hour1, min1, 0);
+			LastBumpTimestamp = new DateTime(year, month, day, hour, min, 0);
 		}
 
 		#region Properties
@@ -76,8 +76,8 @@ namespace Elronex.Link.Elronex.Stellar.Data
 			}
 			else
 			{
-				var dataec = new[] {data[startIndex + 1], data[startIndex]};
-				var valueLocation = BitConverter.ToUInt16(dataec, 0);
+				var swappedBytes = new[] {data[startIndex + 1], data[startIndex]};
+				var valueLocation = BitConverter.ToUInt16(swappedBytes, 0);
 				var day = (ushort) (valueLocation >> 11);
 				var month = (ushort) ((valueLocation >> 7) & 0x0F);
 				var year = (ushort) ((valueLocation & 0x7F) + 1995);

@@ -23,7 +23,7 @@ namespace MELVATIA.StellarSeries.StellarInteraction
         private Byte[] queryMessage;
         private Boolean disposed;
 
-        private readonly object syncLock2 = new object();
+        private readonly object queryLock = new object();
 
         public StellarMultiQuery(IParser parser, ISerialCommunicator communicator)
         {
@@ -103,7 +103,7 @@ namespace MELVATIA.StellarSeries.StellarInteraction
         /// </summary>
         public Block Query(Byte[] query, int expectedResponses, TimeSpan timeout)
         {
-            lock (this.syncLock2)
+            lock (this.queryLock)
             {
                 this.doneNormal = false;
                 this.queryMessage = query;

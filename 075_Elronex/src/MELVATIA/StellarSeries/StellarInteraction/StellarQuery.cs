@@ -19,7 +19,7 @@ namespace MELVATIA.StellarSeries.StellarInteraction
         Response responseToQuery;
         Boolean disposed;
         Byte[] queryMessage;
-        private readonly object syncLock2 = new object();
+        private readonly object queryLock = new object();
 
         public StellarQuery(IParser parser, ISerialCommunicator communicator)
         {
@@ -75,7 +75,7 @@ namespace MELVATIA.StellarSeries.StellarInteraction
         /// </summary>
         public Response Query(Byte[] query, TimeSpan timeout)
         {
-            lock (syncLock2)
+            lock (queryLock)
             {
                 queryMessage = query;
 
