@@ -81,11 +81,10 @@ namespace Elronex.Internationalization
         {
             var matchingList = new List<string>();
             matchingList.AddRange(Assembly.GetExecutingAssembly().GetManifestResourceNames());
-            string temp = sourceFile;
             // Matched by substring, preferring a name where the key is followed by a dot so that a
             // bare language key does not pick a regional resource. No match
             // leaves resourceName null, and the stream lookup below then fails.
-            string resourceName = matchingList.Find(str => str.Contains(temp + ".")) ?? matchingList.Find(str => str.Contains(temp));
+            string resourceName = matchingList.Find(str => str.Contains(sourceFile + ".")) ?? matchingList.Find(str => str.Contains(sourceFile));
             Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
             // The whole resource is read into one buffer sized from the stream length.
             var helpBytes = new byte[stream.Length];

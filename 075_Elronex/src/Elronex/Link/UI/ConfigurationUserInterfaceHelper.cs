@@ -84,8 +84,7 @@ namespace Elronex.Link.UI
 
         public void RefreshCheckBoxItem(Predicate<GasDetector> criteria, GasDetector detector, OptionState stateToSet, CheckBox uiElement)
         {
-            var temp = stateToSet.GetBool();
-            RefreshCheckBoxItem(criteria, detector, temp, uiElement);
+            RefreshCheckBoxItem(criteria, detector, stateToSet.GetBool(), uiElement);
         }
 
         /// <summary>

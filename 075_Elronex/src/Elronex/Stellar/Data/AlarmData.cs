@@ -179,8 +179,7 @@ namespace Elronex.Stellar.Data
 			ret.AddRange( Alarm3.ToByte());
 			ret.AddRange( Alarm4.ToByte());
 
-			byte[] t = ret.ToArray();
-			return t;
+			return ret.ToArray();
 		}
 		/// <summary>
 		/// This function returns an System.Collections.IEnumerator to help iterate

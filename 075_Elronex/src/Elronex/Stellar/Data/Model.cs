@@ -21,9 +21,7 @@ namespace Elronex.Stellar.Data
 			byte major = data[startIndex + 6];
 			byte minor = data[startIndex + 7];
 			
-			var obj = new Model(name, major, minor);
-			
-			return obj;
+			return new Model(name, major, minor);
 		}
 
         public Model(string mod, decimal revision, int serial)

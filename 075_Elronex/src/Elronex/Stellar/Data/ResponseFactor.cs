@@ -61,8 +61,7 @@ namespace Elronex.Stellar.Data
 			float bulb1 = BinaryConverter.ToUInt16(data, startIndex + 9, ByteOrder.BigEndian) * ConversionConstant;
 			float bulb2 = BinaryConverter.ToUInt16(data, startIndex + 11, ByteOrder.BigEndian) * ConversionConstant;
 			float bulb3 = BinaryConverter.ToUInt16(data, startIndex + 13, ByteOrder.BigEndian) * ConversionConstant;
-			ResponseFactor obj = new ResponseFactor(responseFactorTag, name, bulb1, bulb2, bulb3);
-			return obj;
+			return new ResponseFactor(responseFactorTag, name, bulb1, bulb2, bulb3);
 		}
 
 		/// <summary>

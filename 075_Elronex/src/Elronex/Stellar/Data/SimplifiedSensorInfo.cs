@@ -83,8 +83,7 @@ namespace Elronex.Stellar.Data
             byte[] fullScale = BitConverter.GetBytes(scaleLimit);
             result.Add(fullScale[1]);
             result.Add(fullScale[0]);
-            var tmp = result.ToArray();
-            return tmp;
+            return result.ToArray();
         }
     }
 }
