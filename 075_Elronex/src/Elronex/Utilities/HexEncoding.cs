@@ -73,7 +73,7 @@ namespace Elronex.Utilities
                 throw new ArgumentNullException();
             }
 
-            StringBuilder hexStringFormat = new StringBuilder((int) (bytes.Length*2));
+            StringBuilder hexStringFormat = new StringBuilder(bytes.Length*2);
             for (int index = 0; index < bytes.Length; index++)
             {
                 hexStringFormat.Append(bytes[index].ToString("X2", NumberFormatInfo.CurrentInfo));

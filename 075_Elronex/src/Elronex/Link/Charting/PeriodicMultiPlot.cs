@@ -92,7 +92,7 @@ namespace Elronex.Link.Charting
 					constLine.FillStyle = new NColorFillStyle(new NArgbColor(125, Color.Red));
 					// The threshold is the alarm scale times the sensor's resolution factor. For
 					// example, 50 × 0.1 draws a line at 5.0.
-					constLine.Value = (double) (item.Scale*sensor.SensorInfo.ResolutionFactor);
+					constLine.Value = item.Scale*sensor.SensorInfo.ResolutionFactor;
 				}
 			}
 

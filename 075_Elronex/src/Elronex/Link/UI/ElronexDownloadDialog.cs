@@ -184,7 +184,7 @@ namespace Elronex.Link.UI
             {
                 // A nonzero percent is bumped by one and capped at 100. For example 0 stays 0, 42
                 // shows 43, and 99 or 100 show 100.
-                int p = ( percent == 0 ) ? percent : (int) ( percent + 1 );
+                int p = ( percent == 0 ) ? percent : percent + 1;
                 if( p > 100 ) p = 100;
                 Interlocked.Exchange( ref this.downloadProgress, p );
                 this.dlg.ProgressBar.Value = this.downloadProgress;

@@ -25,11 +25,11 @@ namespace Elronex.Stellar.Data
         public static int DecodeSerial(byte[] machineFormat)
         {
             // Only the first three bytes are read, most significant first.
-            int intSerialNumber = (int)(machineFormat[0]);
+            int intSerialNumber = machineFormat[0];
             intSerialNumber <<= 8;
-            intSerialNumber += (int)machineFormat[1];
+            intSerialNumber += machineFormat[1];
             intSerialNumber <<= 8;
-            intSerialNumber += (int)(machineFormat[2]);
+            intSerialNumber += machineFormat[2];
             return intSerialNumber;
         }
     }

@@ -104,7 +104,7 @@ namespace Elronex.Link.Access.Bottle
         {
             // Math.Round rounds halves to even. Example: 12.5 with scale 1 gives 12, and 50 with
             // scale 0.1 gives 500. The result must fit in Int16.
-            double calc = Math.Round((double)(Concentration / scale));
+            double calc = Math.Round(Concentration / scale);
             Int16 result = (Int16)calc;
             return result;
         }
