@@ -128,7 +128,7 @@ namespace Elronex.Link.Reports.ReportObjects
         {
             foreach (var sens in table.Sensors)
             {
-                if (sens.Site < 1 || sens.Site > 6)
+                if (sens.Site < 1 || sens.Site > MaximumNumberOfChannels)
                     return false;
             }
             return true;
