@@ -152,9 +152,9 @@ namespace Elronex.Stellar.Datalog
         /// Must run before Add or ProcessRecords, because it creates the Records dictionary.
         /// Calling it again discards all added records.
         /// </summary>
-        public void InitFromSensors(SensorCollection sensrs)
+        public void InitFromSensors(SensorCollection sensors)
         {
-            this.Sensors = sensrs;
+            this.Sensors = sensors;
             this.Records = new Dictionary<int, IRecordable>();
         }
 
