@@ -816,7 +816,7 @@ namespace Elronex.Link.UI
             var response = api.CallEx(CallType.GetGeneralOptions,
                 new ParameterlessCall(), GeneralOptions.Deserialize, communicator);
             if (!response.Item1) throw new UpdateFailedException("resGeneralOptions");
-            var options = (GeneralOptions)response.Item2;
+            var options = response.Item2;
             UIHelper.RefreshCheckBoxItem(DeviceRuleHelper.HasMilitaryTimeFeature, detector, options.MilitaryTime, cbMilTime);
             UIHelper.RefreshCheckBoxItem(DeviceRuleHelper.HasOperatingBeepFeature, detector, options.OperatingBeep, cbOperatingBeep);
             UIHelper.RefreshCheckBoxItem(DeviceRuleHelper.HasFreshAirSetupFeature, detector, options.FreshAirSetup, cbFreshAir);
@@ -863,7 +863,7 @@ namespace Elronex.Link.UI
             var response = api.CallEx(CallType.GetDatalogOptions,
                 new ParameterlessCall(), DatalogOptions.Deserialize, communicator);
             if (!response.Item1) throw new UpdateFailedException("resDatalogOptions");
-            var flags = (DatalogOptions)response.Item2;
+            var flags = response.Item2;
             UIHelper.RefreshCheckBoxItem(DeviceRuleHelper.HasPeriodicAverageFeature, detector, flags.AverageEnable, cbAverage);
             UIHelper.RefreshCheckBoxItem(DeviceRuleHelper.HasPeriodicPeakFeature, detector, flags.PeakEnable, cbPeak);
             // Order matters with the two event handlers. If Average ends up checked,

@@ -141,7 +141,7 @@ namespace MELVATIA.StellarSeries.Devices.Altair
                 MinutesSinceActivation.Deserialize, serialPort);
             // MonthsLeft is derived from the activation date, not from the calibration due
             // parameters read above.
-            deviceResult.MonthsLeft = GetMonthsLeft((MinutesSinceActivation) minsSinceActivation.Item2);
+            deviceResult.MonthsLeft = GetMonthsLeft(minsSinceActivation.Item2);
 
             return deviceResult;
         }
