@@ -1,4 +1,4 @@
-namespace Elronex.AlphaService.Telemetry.IntegrationTests.BoradcastLocalState
+namespace Elronex.AlphaService.Telemetry.IntegrationTests.BroadcastLocalState
 {
   using System;
   using System.Linq;
