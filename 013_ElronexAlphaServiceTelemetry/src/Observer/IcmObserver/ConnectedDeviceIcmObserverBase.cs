@@ -57,8 +57,8 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
         {
             // Keeps the third and fourth parts of the bus endpoint name and wraps them in
             // wildcards, so matching endpoints of any host are heard.
-            string text = ServiceBusEndPointNameHelper.Concat(ServiceBusEndPointNameHelper.Split(ServiceBus.Endpoint).Skip(2).Take(2));
-            return $"*{text}*";
+            string endpointParts = ServiceBusEndPointNameHelper.Concat(ServiceBusEndPointNameHelper.Split(ServiceBus.Endpoint).Skip(2).Take(2));
+            return $"*{endpointParts}*";
         }
 
         protected void EnsureProperty(object targetObject, string propertyName)

@@ -185,10 +185,10 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
             }
             // A null message means an evacuation value with no matching command, and nothing is
             // sent.
-            object obj = CreateEvacMessage(nodeOfIcm, icm);
-            if (obj != null)
+            object message = CreateEvacMessage(nodeOfIcm, icm);
+            if (message != null)
             {
-                ServiceBus.Send(obj, Priority.High);
+                ServiceBus.Send(message, Priority.High);
             }
         }
 
@@ -212,10 +212,10 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
                 Logger.Trace($"PAR check command to ICM ({icm.Id}) behind LUNAR ({baseStation.Id}) not allowed -> skip sending command");
                 return;
             }
-            object obj = CreateParCheckMessage(nodeOfIcm, icm);
-            if (obj != null)
+            object message = CreateParCheckMessage(nodeOfIcm, icm);
+            if (message != null)
             {
-                ServiceBus.Send(obj, Priority.High);
+                ServiceBus.Send(message, Priority.High);
             }
         }
 
