@@ -348,13 +348,13 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
 			// as 16 | 128 = 144, matches no case and raises nothing.
 			switch (sender.AlarmStatus)
 			{
-				case (IcmStatus.AltairDeviceAlarm)16: // Bit 4 device alarm
+				case IcmStatus.AltairDeviceAlarm.BatteryLow: // Bit 4 device alarm
 					AddNotification(sender, Peripherals.AltairNotificationType.BatteryLow);
 					break;
-				case (IcmStatus.AltairDeviceAlarm)128: // Bit 7 Pump Failure
+				case IcmStatus.AltairDeviceAlarm.PumpFailure: // Bit 7 Pump Failure
 					AddNotification(sender, Peripherals.AltairNotificationType.PumpFailure);
 					break;
-				case (IcmStatus.AltairDeviceAlarm)32:
+				case IcmStatus.AltairDeviceAlarm.Motion:
 					AddNotification(sender, Peripherals.AltairNotificationType.LackOfMotionAlarm);
 					break;
 			}
