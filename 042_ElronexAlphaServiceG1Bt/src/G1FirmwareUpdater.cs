@@ -538,18 +538,17 @@ namespace Elronex.AlphaService.G1.Bt
             for (int i = 0; i < _firmwares.Count; i++)
             {
                 var firmware = _firmwares[i];
-                var firmwareType = (FirmwareType)firmware.Item3;
+                var firmwareType = firmware.Item3;
                 if (firmwareType == firmwareTypeToReset)
                 {
-                    int i2 = i;
                     // A CRC report on an image already marked as the wrong target is ignored. Only
                     // ValidTargetId entries move to ValidButBadCrc, which protects them from
                     // removal by a later "Updates Failed" line.
-                    if (_firmwares[i2].Item4 == FirmwareValidationState.WrongTargetId)
+                    if (_firmwares[i].Item4 == FirmwareValidationState.WrongTargetId)
                     {
                         Logger.Info($"=> was marked as invalid TargetId, ignore CRC");
                     }
-                    else if (_firmwares[i2].Item4 == FirmwareValidationState.ValidTargetId)
+                    else if (_firmwares[i].Item4 == FirmwareValidationState.ValidTargetId)
                     {
                         Logger.Info($"=> marked as valid TargetId => mark for CRC mismatch");
                         var newEntry = new Tuple<ManifestRecord, string, FirmwareType, FirmwareValidationState>(
@@ -558,7 +557,7 @@ namespace Elronex.AlphaService.G1.Bt
                             firmware.Item3,
                             FirmwareValidationState.ValidButBadCrc);
                         Logger.Info($"to be enabled firmware with targetID 0x{newEntry.Item1.target.targetID:X4}");
-                        _firmwares[i2] = newEntry;
+                        _firmwares[i] = newEntry;
                     }
                 }
             }
@@ -605,16 +604,15 @@ namespace Elronex.AlphaService.G1.Bt
             for (int i = 0; i < _firmwares.Count; i++)
             {
                 var firmware = _firmwares[i];
-                var firmwareType = (FirmwareType)firmware.Item3;
+                var firmwareType = firmware.Item3;
                 if (firmwareType == firmwareTypeToReset)
                 {
-                    int i2 = i;
                     // A CRC mismatch means the target id matched but the image check failed, so
                     // that entry is kept for flashing. Any other entry of the current type is
                     // marked WrongTargetId and removed before step 2.
-                    if (_firmwares[i2].Item4 == FirmwareValidationState.ValidButBadCrc)
+                    if (_firmwares[i].Item4 == FirmwareValidationState.ValidButBadCrc)
                     {
-                        Logger.Warn($"was marked as CRC: do NOT remove firmware with targetID 0x{_firmwares[i2].Item1.target.targetID:X4}");
+                        Logger.Warn($"was marked as CRC: do NOT remove firmware with targetID 0x{_firmwares[i].Item1.target.targetID:X4}");
                     }
                     else
                     {
@@ -624,7 +622,7 @@ namespace Elronex.AlphaService.G1.Bt
                             firmware.Item3,
                             FirmwareValidationState.WrongTargetId);
                         Logger.Info($"to remove firmware with targetID 0x{newEntry.Item1.target.targetID:X4}");
-                        _firmwares[i2] = newEntry;
+                        _firmwares[i] = newEntry;
                     }
                 }
 
@@ -668,7 +666,7 @@ namespace Elronex.AlphaService.G1.Bt
             for (int i = 0; i < _firmwares.Count; i++)
             {
                 var firmware = _firmwares[i];
-                var firmwareType = (FirmwareType)firmware.Item3;
+                var firmwareType = firmware.Item3;
                 if (firmwareType == firmwareTypeToReset)
                 {
                     // The manifest id is formatted as four uppercase hex digits and compared as a
@@ -686,9 +684,8 @@ namespace Elronex.AlphaService.G1.Bt
                             firmware.Item2,
                             firmware.Item3,
                             FirmwareValidationState.WrongTargetId);
-                        var i2 = i;
                         Logger.Info($"to remove firmware with targetID 0x{newEntry.Item1.target.targetID:X4}");
-                        _firmwares[i2] = newEntry;
+                        _firmwares[i] = newEntry;
                     }
                     else
                     {
