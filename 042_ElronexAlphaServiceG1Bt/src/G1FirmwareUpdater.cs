@@ -532,23 +532,23 @@ namespace Elronex.AlphaService.G1.Bt
             }
         }
 
-        private void HandleCrcMismatchForDevice(List<Tuple<ManifestRecord, string, FirmwareType, FirmwareValidationState>> _firmwares)
+        private void HandleCrcMismatchForDevice(List<Tuple<ManifestRecord, string, FirmwareType, FirmwareValidationState>> firmwares)
         {
             Logger.Info($"HandleCrcMismatchForDevice for type {firmwareTypeToReset}");
-            for (int i = 0; i < _firmwares.Count; i++)
+            for (int i = 0; i < firmwares.Count; i++)
             {
-                var firmware = _firmwares[i];
+                var firmware = firmwares[i];
                 var firmwareType = firmware.Item3;
                 if (firmwareType == firmwareTypeToReset)
                 {
                     // A CRC report on an image already marked as the wrong target is ignored. Only
                     // ValidTargetId entries move to ValidButBadCrc, which protects them from
                     // removal by a later "Updates Failed" line.
-                    if (_firmwares[i].Item4 == FirmwareValidationState.WrongTargetId)
+                    if (firmwares[i].Item4 == FirmwareValidationState.WrongTargetId)
                     {
                         Logger.Info($"=> was marked as invalid TargetId, ignore CRC");
                     }
-                    else if (_firmwares[i].Item4 == FirmwareValidationState.ValidTargetId)
+                    else if (firmwares[i].Item4 == FirmwareValidationState.ValidTargetId)
                     {
                         Logger.Info($"=> marked as valid TargetId => mark for CRC mismatch");
                         var newEntry = new Tuple<ManifestRecord, string, FirmwareType, FirmwareValidationState>(
@@ -557,7 +557,7 @@ namespace Elronex.AlphaService.G1.Bt
                             firmware.Item3,
                             FirmwareValidationState.ValidButBadCrc);
                         Logger.Info($"to be enabled firmware with targetID 0x{newEntry.Item1.target.targetID:X4}");
-                        _firmwares[i] = newEntry;
+                        firmwares[i] = newEntry;
                     }
                 }
             }
@@ -598,21 +598,21 @@ namespace Elronex.AlphaService.G1.Bt
                 }
             }
         }
-        private void HandleUpdateFailedForDevice(List<Tuple<ManifestRecord, string, FirmwareType, FirmwareValidationState>> _firmwares)
+        private void HandleUpdateFailedForDevice(List<Tuple<ManifestRecord, string, FirmwareType, FirmwareValidationState>> firmwares)
         {
             Logger.Info($"HandleUpdateFailedForDevice for type {firmwareTypeToReset}");
-            for (int i = 0; i < _firmwares.Count; i++)
+            for (int i = 0; i < firmwares.Count; i++)
             {
-                var firmware = _firmwares[i];
+                var firmware = firmwares[i];
                 var firmwareType = firmware.Item3;
                 if (firmwareType == firmwareTypeToReset)
                 {
                     // A CRC mismatch means the target id matched but the image check failed, so
                     // that entry is kept for flashing. Any other entry of the current type is
                     // marked WrongTargetId and removed before step 2.
-                    if (_firmwares[i].Item4 == FirmwareValidationState.ValidButBadCrc)
+                    if (firmwares[i].Item4 == FirmwareValidationState.ValidButBadCrc)
                     {
-                        Logger.Warn($"was marked as CRC: do NOT remove firmware with targetID 0x{_firmwares[i].Item1.target.targetID:X4}");
+                        Logger.Warn($"was marked as CRC: do NOT remove firmware with targetID 0x{firmwares[i].Item1.target.targetID:X4}");
                     }
                     else
                     {
@@ -622,7 +622,7 @@ namespace Elronex.AlphaService.G1.Bt
                             firmware.Item3,
                             FirmwareValidationState.WrongTargetId);
                         Logger.Info($"to remove firmware with targetID 0x{newEntry.Item1.target.targetID:X4}");
-                        _firmwares[i] = newEntry;
+                        firmwares[i] = newEntry;
                     }
                 }
 
@@ -660,12 +660,12 @@ namespace Elronex.AlphaService.G1.Bt
                 }
             }
         }
-        private void HandleTargetFoundForDevice(List<Tuple<ManifestRecord, string, FirmwareType, FirmwareValidationState>> _firmwares, object deviceTargetId)
+        private void HandleTargetFoundForDevice(List<Tuple<ManifestRecord, string, FirmwareType, FirmwareValidationState>> firmwares, object deviceTargetId)
         {
             Logger.Info($"HandleTargetFoundForDevice for type {firmwareTypeToReset}");
-            for (int i = 0; i < _firmwares.Count; i++)
+            for (int i = 0; i < firmwares.Count; i++)
             {
-                var firmware = _firmwares[i];
+                var firmware = firmwares[i];
                 var firmwareType = firmware.Item3;
                 if (firmwareType == firmwareTypeToReset)
                 {
@@ -685,7 +685,7 @@ namespace Elronex.AlphaService.G1.Bt
                             firmware.Item3,
                             FirmwareValidationState.WrongTargetId);
                         Logger.Info($"to remove firmware with targetID 0x{newEntry.Item1.target.targetID:X4}");
-                        _firmwares[i] = newEntry;
+                        firmwares[i] = newEntry;
                     }
                     else
                     {
