@@ -25,16 +25,16 @@ namespace Elronex.AlphaService.Mobile.RestApi
             private readonly Type[] _genericArguments;
             private readonly MethodInfo _execute;
             private readonly MethodInfo _getAdditionalMessages;
-            private readonly object _obj;
+            private readonly object _handler;
 
             /// <summary>
             /// constructs a new instance of <see cref="CallHandlerShim"/>
             /// </summary>
-            /// <param name="obj"></param>
-            public CallHandlerShim(object obj)
+            /// <param name="handler"></param>
+            public CallHandlerShim(object handler)
             {
-                this._obj = obj;
-                var type = obj.GetType();
+                this._handler = handler;
+                var type = handler.GetType();
                 // The generic arguments come from the direct base type, so a handler must derive
                 // straight from RestApiCallHandler<T, R>; here index 0 is the request type T.
                 this._genericArguments = type.BaseType.GetGenericArguments();
@@ -68,13 +68,13 @@ namespace Elronex.AlphaService.Mobile.RestApi
             /// <returns></returns>
             public object Execute(RestApiCallArgs args, object message)
             {
-                var _return = this._execute.Invoke(this._obj, new[] { args, message });
+                var result = this._execute.Invoke(this._handler, new[] { args, message });
 
                 // Read right after Execute so it reflects that call; shared state, so calls must
                 // not overlap.
-                this.AdditionalMessages = this._getAdditionalMessages.Invoke(this._obj, null) as IEnumerable<object>;
+                this.AdditionalMessages = this._getAdditionalMessages.Invoke(this._handler, null) as IEnumerable<object>;
 
-                return _return;
+                return result;
             }
         }
 
@@ -158,15 +158,15 @@ namespace Elronex.AlphaService.Mobile.RestApi
                     // IServiceLocator parameter; any other signature fails in Invoke.
                     var constructor = constructors.First();
 
-                    object obj;
+                    object handler;
 
                     var parameters = new[] { this._serviceLocator };
 
-                    obj = constructor.Invoke(parameters);
+                    handler = constructor.Invoke(parameters);
 
                     Logger.Debug("Registering rest api call shim: {0}", type);
 
-                    yield return new CallHandlerShim(obj);
+                    yield return new CallHandlerShim(handler);
                 }
             }
         }
