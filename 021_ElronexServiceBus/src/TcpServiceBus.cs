@@ -342,15 +342,15 @@ namespace Elronex.ServiceBus
                 // At most 4096 bytes per poll; any rest is read on later idle calls.
                 byte[] bytes = new byte[4096];
 
-                var x = _tcpClient.Receive(bytes);
+                var receivedCount = _tcpClient.Receive(bytes);
 
                 // A zero-byte receive is treated as no data, not as a disconnect.
-                if (x == 0)
+                if (receivedCount == 0)
                 {
                     return null;
                 }
 
-                var receivedBytes = bytes.Take(x).ToArray();
+                var receivedBytes = bytes.Take(receivedCount).ToArray();
  
                 Logger.Trace(() => { return string.Format("Device {0} received data: {1}", _tcpClient.Client.RemoteEndPoint, receivedBytes.ToHex()); });
 
