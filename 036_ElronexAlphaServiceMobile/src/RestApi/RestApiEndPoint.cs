@@ -144,17 +144,17 @@ namespace Elronex.AlphaService.Mobile.RestApi
 
         public AvailableCloudConnectionResponse.Connection GetConnectionInfo()
         {
-            var _return = new AvailableCloudConnectionResponse.Connection();
+            var connection = new AvailableCloudConnectionResponse.Connection();
             switch (this.State)
             {
                 case MobileEndPointState.Connected:
-                    _return.state = AvailableCloudConnectionResponse.Connection.State.CONNECTED;
+                    connection.state = AvailableCloudConnectionResponse.Connection.State.CONNECTED;
                     break;
                 default:
-                    _return.state = AvailableCloudConnectionResponse.Connection.State.NOT_CONNECTED;
+                    connection.state = AvailableCloudConnectionResponse.Connection.State.NOT_CONNECTED;
                     break;
             }
-            return _return;
+            return connection;
         }
 
         #endregion
