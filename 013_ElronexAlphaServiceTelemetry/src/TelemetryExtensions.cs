@@ -350,10 +350,10 @@ namespace Elronex.AlphaService.Telemetry
                 }
 
                 // Entfernt Lunar aus aktuellem Sector  
-                var currentDistributors2 = telemetry.GetSectorOfLunar(lunar);
-                if (currentDistributors2 != null)
+                var currentSectorOfLunar = telemetry.GetSectorOfLunar(lunar);
+                if (currentSectorOfLunar != null)
                 {
-                    currentDistributors2.RemoveDevicesAndUpdate(timeStamp, new[] { lunar.Id });
+                    currentSectorOfLunar.RemoveDevicesAndUpdate(timeStamp, new[] { lunar.Id });
                 }
 
                 // Fügt Lunar zum einem neuen Team hinzu
