@@ -208,7 +208,7 @@ namespace Elronex.ServiceBus
         }
         // Subscribing again for the same type and sender replaces the handler instead of adding a
         // second one.
-        existingItem.Action = (args, x) => handler((IMessageArgs) args, (TMessage) x);
+        existingItem.Action = (args, x) => handler(args, (TMessage) x);
       }
       Logger.Trace("Endpoint {0} subscribes message {1} from sender {2}", Endpoint, typeof(TMessage), senderEndpoint);
       return this;
@@ -229,7 +229,7 @@ namespace Elronex.ServiceBus
           existingItem = new MessageHandlerItem { MessageType = typeof(TMessage) };
           _messageHandlers.Add(existingItem);
         }
-        existingItem.Action = (args, x) => handler((IMessageArgs)args, (TMessage)x);
+        existingItem.Action = (args, x) => handler(args, (TMessage)x);
       }
       Logger.Trace("Endpoint {0} subscribes message {1}", Endpoint, typeof(TMessage));
       return this;
