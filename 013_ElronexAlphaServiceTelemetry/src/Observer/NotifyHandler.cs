@@ -173,7 +173,7 @@ namespace Elronex.AlphaService.Telemetry.Observer
             // A null team is allowed and gives an event with no payload; this can mean the device
             // left its team.
             var clone = team != null ? team.Clone(CloneType.Shallow) : null;
-            var protobuf = clone == null ? null : ((TelemetryStateTeam)clone.ToProtoBuf());
+            var protobuf = clone == null ? null : clone.ToProtoBuf();
 
             var message = CreateNotifyEvent(NotifyMessageType.NOTIFY_TEAM_CHANGE, serialNumber, firefighterName, protobuf);
 

@@ -230,9 +230,8 @@ namespace Elronex.AlphaService.Telemetry.Observer.BaseStationObserver
 
 		private IcmState MessageForExistingIcm(IAlphaBase baseStation, IAlphaBasePayloadMessage message, ref IAlphaScout thisIcm)
 		{
-			// A relayed message names its handheld in vcn_source. Otherwise the message must also
-			// be an IAlphaBaseMessageWithVcn, or the cast throws.
-			int vcn = message.is_relayed ? message.vcn_source : ((IAlphaBaseMessageWithVcn)message).vcn;
+			// A relayed message names its handheld in vcn_source, any other in its own vcn.
+			int vcn = message.is_relayed ? message.vcn_source : message.vcn;
 
 			bool myPred(IAlphaScout icm) => icm.Vcn == vcn;
 
@@ -266,10 +265,10 @@ namespace Elronex.AlphaService.Telemetry.Observer.BaseStationObserver
 			{
 				var observedObjectsCount = ObservedObjects.Count();
 
-				// The log line casts to IAlphaBaseMessageWithVcn, so it can throw; the catch keeps
+				// The log line reads message.vcn, so a null message throws; the catch keeps
 				// logging from stopping message handling.
 				if (logIt)
-					Logger.Fatal("HandleMessagePayload:" + ((IAlphaBaseMessageWithVcn)message).vcn + ":" + message?.GetType() + "; ObservedObjects.Count=" + observedObjectsCount);
+					Logger.Fatal("HandleMessagePayload:" + message.vcn + ":" + message?.GetType() + "; ObservedObjects.Count=" + observedObjectsCount);
 
 				if (message is IcmStatus)
 				{
@@ -327,7 +326,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.BaseStationObserver
 					default:
 						// The log prints the vcn the handheld was matched by: vcn_source for a
 						// relayed message, otherwise the direct vcn.
-						Logger.Warn(FormatLogText(baseStation, "message payload for unknown icm received: vcn={0} [payload: {1}]", message.is_relayed ? message.vcn_source : ((IAlphaBaseMessageWithVcn)message).vcn, message.GetType().Name));
+						Logger.Warn(FormatLogText(baseStation, "message payload for unknown icm received: vcn={0} [payload: {1}]", message.is_relayed ? message.vcn_source : message.vcn, message.GetType().Name));
 
 						//create a new Icm
 						if (message.is_relayed)
@@ -343,7 +342,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.BaseStationObserver
 							newIcm =
 							new AlphaScout()
 							{
-								Vcn = ((IAlphaBaseMessageWithVcn)message).vcn
+								Vcn = message.vcn
 							};
 						}
 

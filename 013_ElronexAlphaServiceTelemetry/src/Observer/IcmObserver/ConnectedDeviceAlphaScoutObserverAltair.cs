@@ -92,7 +92,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
                 {
                     var sensor = new AltairSensor
                     {
-                        GasType = (int?)content.sensor_values[i]
+                        GasType = content.sensor_values[i]
                     };
                     this.Logger.Trace(FormatLogText(icm, "adding new altair sensor: {0}", sensor.GasType));
                     altair.Sensors.Add(sensor);

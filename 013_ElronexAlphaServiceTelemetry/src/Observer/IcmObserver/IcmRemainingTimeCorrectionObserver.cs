@@ -37,7 +37,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
             // the field so a repeat call skips it.
             if (ServiceBus != null)
             {
-                ((IDisposable)ServiceBus).Dispose();
+                ServiceBus.Dispose();
                 ServiceBus = null;
              }
 

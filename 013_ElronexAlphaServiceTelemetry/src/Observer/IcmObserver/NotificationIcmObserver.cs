@@ -556,7 +556,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
         private void CheckRemainingTime(IIcm icm)
         {
             /* Upper threshold for removing the notification again */
-            var remainingTimeAlarmThresholdHigh = Math.Min(Math.Max(Settings.RemainingTimeAlarmThreshold * 1.15, Settings.RemainingTimeAlarmThreshold + 1.5), (double)(Settings.RemainingTimeAlarmThreshold + 3));
+            var remainingTimeAlarmThresholdHigh = Math.Min(Math.Max(Settings.RemainingTimeAlarmThreshold * 1.15, Settings.RemainingTimeAlarmThreshold + 1.5), Settings.RemainingTimeAlarmThreshold + 3);
 
             /* If icm is not started yet... */
             if (icm.StartedAt == null)
