@@ -9,7 +9,7 @@ namespace Elronex.AlphaService.Database
 		/// Combined mask of all four device-added flags. It is static but not readonly, so changing
 		/// it affects every caller.
 		/// </summary>
-		public static EventTypes DeviceAddedEvents = (EventTypes)
+		public static EventTypes DeviceAddedEvents =
 			(EventTypes.DeviceAddedTic | 
 			EventTypes.DeviceAddedEscape | 
 			EventTypes.DeviceAddedSecondMan | 
