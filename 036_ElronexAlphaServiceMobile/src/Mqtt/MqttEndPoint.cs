@@ -46,9 +46,7 @@ namespace Elronex.AlphaService.Mobile.Mqtt
 
             _mqttServiceBus = mqttServiceBusFactory.Create(_serviceLocator.Resolve<IMqttClientFactory>(), ServiceBusEndPointNameHelper.Concat(name, ServiceBusEndPointNames.Outgoing), inMessageQueueName);
 
-            // The cast assumes the factory returns a bus that also implements
-            // IMessageQueueSubscriber.
-            Name = ((IMessageQueueSubscriber)_serviceBus).Endpoint;
+            Name = _serviceBus.Endpoint;
 
             SubscribeServiceBus();
         }
