@@ -130,7 +130,7 @@ namespace Elronex.AlphaService.Addin.AlphaBase
                             Enum.TryParse(commands[4], out stopbits);
                         }
 
-                        var _serialPort = new SerialPort(serialPort, baudRate, parity, databits, stopbits);
+                        var port = new SerialPort(serialPort, baudRate, parity, databits, stopbits);
                         var serialGenerator = _serialGenerator++;
                         var serialId = "SerialPortAlphaBase_" + serialGenerator;
 
@@ -138,7 +138,7 @@ namespace Elronex.AlphaService.Addin.AlphaBase
                         lock (_discoveredSerialPort)
                         {
                             _discoveredSerialPort.Add(
-                                new DiscoveredSerialPort(_serialPort,
+                                new DiscoveredSerialPort(port,
                                                          connectionString,
                                                          serialId,
                                                          connectionString.ToLower().Contains("debug"),
