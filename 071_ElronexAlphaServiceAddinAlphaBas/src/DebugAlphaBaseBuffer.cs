@@ -58,10 +58,10 @@ namespace Elronex.AlphaService.Addin.AlphaBase
                 {
                     // Bytes after the frame are kept in a new stream for the next call.
                     buffer = new MemoryStream();
-                    var arr = result.Length - size;
-                    if (arr > 0)
+                    var remaining = result.Length - size;
+                    if (remaining > 0)
                     {
-                        buffer.Write(System.Linq.Enumerable.Skip(result, size).ToArray(), 0, arr);
+                        buffer.Write(System.Linq.Enumerable.Skip(result, size).ToArray(), 0, remaining);
                     }
                 }
                 return value;
