@@ -886,10 +886,10 @@ namespace Elronex.AlphaService.Telemetry
             
             Cylinder.ComplianceMode = GetComplianceMode();
 
-            string w = Settings.PressureThresholdCompliance.Equals(PressureThresholdComplianceMode.NFPA) ? $"Using pressure threshold compliance '{Settings.PressureThresholdCompliance}' with alarm threshold '{Settings.PressureThresholdNfpaAlarm}'" : $"Using pressure threshold compliance '{Settings.PressureThresholdCompliance}'";
-            string x = $"Is compliant to latest NFPA standard: {Cylinder.ComplianceMode}";
+            string thresholdText = Settings.PressureThresholdCompliance.Equals(PressureThresholdComplianceMode.NFPA) ? $"Using pressure threshold compliance '{Settings.PressureThresholdCompliance}' with alarm threshold '{Settings.PressureThresholdNfpaAlarm}'" : $"Using pressure threshold compliance '{Settings.PressureThresholdCompliance}'";
+            string complianceText = $"Is compliant to latest NFPA standard: {Cylinder.ComplianceMode}";
 
-            Logger.Info(w + ". " + x);
+            Logger.Info(thresholdText + ". " + complianceText);
         }
 
         private void HandleTelemetryBroadcastTelemetryState(IMessageArgs args, TelemetryBroadcastTelemetryState message)
