@@ -102,7 +102,7 @@ return false;
 
 
             // Only tag type 0x82 counts as discovered; any other tag is treated as removed.
-            ChangeAttachedInstrumentStateTo((message.result && (message.tag_type.Equals(0x82)))
+            ChangeAttachedInstrumentStateTo((message.result && (message.tag_type.Equals((int)TAG_TYPE.TAG_TYPE_ISO15693)))
                                                 ? AttachedInstrumentState.TagDiscovered
                                                 : AttachedInstrumentState.None);
 
