@@ -69,7 +69,7 @@ namespace Elronex.AlphaService.M1.Bt
             _info = info;
             _resetTimeout = resetTimeout;
             var dgAllowed = false;
-            //*** PI-595: SCBA-Process_ObjectTransferPush new switch to RUN_LRR_UPDATE_MODE and skip over all other firmware images.
+            // Switch to RUN_LRR_UPDATE_MODE and skip over all other firmware images.
             logger.WriteLine(LoggingLevel.kTrace, $"Bootloader m1FirmwareUpdaterMode={m1FirmwareUpdaterMode}");
             // Keyed by the image path or name. Add throws on a duplicate key, so two entries with
             // the same Item2 fail construction.
@@ -114,8 +114,7 @@ namespace Elronex.AlphaService.M1.Bt
                     }
                     break;
             }
-            //*** PI-595: SCBA-Process_ObjectTransferPush
-            //*** PI-663: DO LRR updates always has DG allowed.
+            // DO LRR updates always has DG allowed.
             if (m1FirmwareUpdaterMode == M1FirmwareUpdaterModes.FirmwareUpdateDoLrr)
             {
                 // In this mode the boot app is always built with downgrade allowed, whatever the
@@ -129,7 +128,7 @@ namespace Elronex.AlphaService.M1.Bt
 
         private void BuildApps(Dictionary<string, ISP.ManifestRecord> bootAppFws, Dictionary<string, ISP.ManifestRecord> fws, bool downgradeAllowed, ulong bluetoothAddress, ILogger logger, out ApplicationLayer.MultipleBootApp bootApp, out ApplicationLayer.MultipleBootApp queryApp)
         {
-            //*** PI-595: SCBA-Process_ObjectTransferPush bootAppFws is subset of fws when M1FirmwareUpdaterModes == RUN_LRR
+            // bootAppFws is subset of fws when M1FirmwareUpdaterModes == RUN_LRR
             bootApp = BuildMultipleBootApp(bootAppFws, downgradeAllowed, bluetoothAddress, logger);
             // Only the query app reports completion. QueryCompleted turns that into
             // ResetPerformed.
@@ -336,7 +335,6 @@ namespace Elronex.AlphaService.M1.Bt
         }
         public M1BluetoothFirmwareProgress GetProgress()
         {
-            // PI-573
             var progress = new M1BluetoothFirmwareProgress()
             {
                 resetStatus = ResetPerformed,

@@ -20,7 +20,6 @@ namespace Elronex.AlphaService.M1.Bt
             List<Tuple<ISP.ManifestRecord, string, FirmwareType>> firmwares,
             ILogger logger, int resetTimeout);
 
-        // *** PI-573
         IBootloader CreateWithStep3(
             IBluetoothModuleFactory bluetoothModuleFactory,
             IO.Bluetooth.IBluetoothDeviceInfo info,
