@@ -1366,7 +1366,7 @@ namespace Elronex.AlphaService.Telemetry.Observer.IcmObserver
         }
 
         /// <summary>
-        /// removes lost icm with because they logged in again. (HDC-609)
+        /// removes lost icm with because they logged in again.
         /// </summary>
         /// <param name="message">
         /// The message.
