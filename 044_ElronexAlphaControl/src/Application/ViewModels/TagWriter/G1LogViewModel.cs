@@ -204,9 +204,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter
 
         public override void Print()
         {
-            // Goes through object because the base returns the interface type; the cast fails if
-            // it is not a G1ReportModel.
-            var model = (G1ReportModel)(object)GetReportModel();
+            // The cast fails if the report model is not a G1ReportModel.
+            var model = (G1ReportModel)GetReportModel();
             var report = _reportFactory.GetReport(model);
             DevExpressPrintHelper.ShowPrintPreview(System.Windows.Application.Current.MainWindow, report);
         }
@@ -226,7 +225,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter
                 if (result.HasValue && result.Value)
                 {
                     fileName = dialog.FileName;
-                    var report = new G1Report((G1ReportModel)(object)GetReportModel());
+                    var report = new G1Report((G1ReportModel)GetReportModel());
                     report.ExportToPdf(fileName);
                 }
             }

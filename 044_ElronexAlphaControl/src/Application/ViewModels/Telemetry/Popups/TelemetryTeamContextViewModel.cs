@@ -308,13 +308,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                     TelemetryMonitoringItemAltairSubViewModel vm = unassigned.Items.FirstOfTypeOrNull<TelemetryMonitoringItemAltairSubViewModel>();
                     // Gas values are offered only when an Altair sub view exists and is not
                     // already the active item.
-                    return vm != null && ((object)unassigned.ActiveItem != vm);
+                    return vm != null && (unassigned.ActiveItem != vm);
                 }
                 if (Team is TelemetryMonitoringTeamViewModel)
                 {
                     TelemetryMonitoringTeamViewModel teamViewModel = (TelemetryMonitoringTeamViewModel)Team;
                     TelemetryMonitoringItemAltairSubViewModel vm = teamViewModel.Items.FirstOfTypeOrNull< TelemetryMonitoringItemAltairSubViewModel>();
-                    return vm != null && ((object)teamViewModel.ActiveItem != vm);
+                    return vm != null && (teamViewModel.ActiveItem != vm);
                 }
                 return false;
             }
@@ -696,7 +696,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                 // The sub view types searched here differ from those CanShowGasValues searches
                 // for, so the menu entry and this action look up different items.
                 TelemetryMonitoringUnassignedAltairSubViewModel vm = unassigned.Items.FirstOfTypeOrNull<TelemetryMonitoringUnassignedAltairSubViewModel>();
-                if (vm != null && (object)unassigned.ActiveItem != vm)
+                if (vm != null && unassigned.ActiveItem != vm)
                 {
                     unassigned.ActivateItem(vm);
                 }
@@ -705,7 +705,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
             {
                 TelemetryMonitoringTeamViewModel teamViewModel = (TelemetryMonitoringTeamViewModel)Team;
                 TelemetryMonitoringTeamAltairSubViewModel vm = teamViewModel.Items.FirstOfTypeOrNull<TelemetryMonitoringTeamAltairSubViewModel>();
-                if (vm != null && (object)teamViewModel.ActiveItem != vm)
+                if (vm != null && teamViewModel.ActiveItem != vm)
                 {
                     teamViewModel.ActivateItem(vm);
                 }
