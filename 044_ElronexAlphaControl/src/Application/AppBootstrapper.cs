@@ -571,8 +571,8 @@ namespace Elronex.AlphaControl.Application
                     var user = repo.FirstOrDefault(x => x.UserName.ToLower().Equals(settings.LastLoggedInUserName.ToLower(),StringComparison.CurrentCultureIgnoreCase));
                     if (user != null)
                     {
-                        var user2 = user.ToUserModel();
-                        user2.BuildPrincipal(principal);
+                        var userModel = user.ToUserModel();
+                        userModel.BuildPrincipal(principal);
                         principal.Language = user.Language();
                     }
                 }

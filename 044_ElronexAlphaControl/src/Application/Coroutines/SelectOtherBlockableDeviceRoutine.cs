@@ -30,11 +30,11 @@ namespace Elronex.AlphaControl.Application.Coroutines
             _messenger.Publish(new ShellModalDialogShowMessage(downloader));
         }
 
-        private void SelectionMade(BlockableDeviceModel obj)
+        private void SelectionMade(BlockableDeviceModel device)
         {
             _messenger.Publish(new ShellModalDialogHideMessage());
 
-            SelectedDevice = obj;
+            SelectedDevice = device;
 
             RaiseCompletedEvent(new ResultCompletionEventArgs { WasCancelled = SelectedDevice == null });
         }

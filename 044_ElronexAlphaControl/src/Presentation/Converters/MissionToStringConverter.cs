@@ -18,13 +18,13 @@ namespace Elronex.AlphaControl.Presentation.Converters
         {
             if (string.IsNullOrEmpty((string)value))
                 return null;
-            var value2 = ( string )value;
-            if ( string.IsNullOrWhiteSpace( value2 ) )
+            var text = ( string )value;
+            if ( string.IsNullOrWhiteSpace( text ) )
                 return value;
 
             // Each known mission id is replaced wherever it appears in the text. A string holding
             // several ids therefore gets each one translated, and any unknown text is kept as is.
-            string result = value2.Replace(
+            string result = text.Replace(
                 "{00000000-0000-0000-0000-000000000001}",
                 Resources.TelemetryMissionSearchAndRescue );
             result = result.Replace(

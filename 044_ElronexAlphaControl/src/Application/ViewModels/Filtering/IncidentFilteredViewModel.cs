@@ -357,71 +357,71 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
                 repo.DatabaseContext.Configuration.ProxyCreationEnabled = false;
                 repo.DatabaseContext.Database.CommandTimeout = 120;
 
-                var i1 = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.IncidentData).FirstOrDefault();
+                var incident = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.IncidentData).FirstOrDefault();
 
-                if (i1 != null)
+                if (incident != null)
                 {
                     // Get protbufs
-                    var i2 = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.IncidentProtoBufs).FirstOrDefault();
-                    if (i2 != null)
+                    var withProtoBufs = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.IncidentProtoBufs).FirstOrDefault();
+                    if (withProtoBufs != null)
                     {
-                        i1.IncidentProtoBufs = i2.IncidentProtoBufs;
+                        incident.IncidentProtoBufs = withProtoBufs.IncidentProtoBufs;
                     }
 
                     // Get alpha base logs
-                    var i3 = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.AlphaBases.Select(y => y.AlphaBaseLogs)).FirstOrDefault();
-                    if (i3 != null)
+                    var withAlphaBaseLogs = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.AlphaBases.Select(y => y.AlphaBaseLogs)).FirstOrDefault();
+                    if (withAlphaBaseLogs != null)
                     {
-                        i1.AlphaBases = i3.AlphaBases;
+                        incident.AlphaBases = withAlphaBaseLogs.AlphaBases;
                     }
 
                     // Get alpha scout logs
-                    var i4 = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.AlphaScouts.Select(y => y.AlphaScoutLogs)).FirstOrDefault();
-                    if (i4 != null)
+                    var withAlphaScoutLogs = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.AlphaScouts.Select(y => y.AlphaScoutLogs)).FirstOrDefault();
+                    if (withAlphaScoutLogs != null)
                     {
-                        i1.AlphaScouts = i4.AlphaScouts;
+                        incident.AlphaScouts = withAlphaScoutLogs.AlphaScouts;
                     }
 
                     // Get altair logs
-                    var i5 = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.Altairs.Select(y => y.AltairLogs)).FirstOrDefault();
-                    if (i5 != null)
+                    var withAltairLogs = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.Altairs.Select(y => y.AltairLogs)).FirstOrDefault();
+                    if (withAltairLogs != null)
                     {
-                        i1.Altairs = i5.Altairs;
+                        incident.Altairs = withAltairLogs.Altairs;
                     }
 
                     // Get sector logs
-                    var i6 = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.Sectors.Select(y => y.SectorLogs)).FirstOrDefault();
-                    if (i6 != null)
+                    var withSectorLogs = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.Sectors.Select(y => y.SectorLogs)).FirstOrDefault();
+                    if (withSectorLogs != null)
                     {
-                        i1.Sectors = i6.Sectors;
+                        incident.Sectors = withSectorLogs.Sectors;
                     }
 
                     // Get team logs
-                    var i7 = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.Teams.Select(y => y.TeamLogs)).FirstOrDefault();
-                    if (i7 != null)
+                    var withTeamLogs = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.Teams.Select(y => y.TeamLogs)).FirstOrDefault();
+                    if (withTeamLogs != null)
                     {
-                        i1.Teams = i7.Teams;
+                        incident.Teams = withTeamLogs.Teams;
                     }
 
                     // Get Team/Sector history
-                    var i8 = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.Teams.Select(y => y.TeamSectors)).FirstOrDefault();
-                    if (i8 != null)
+                    var withTeamSectors = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.Teams.Select(y => y.TeamSectors)).FirstOrDefault();
+                    if (withTeamSectors != null)
                     {
-                        i1.Teams = i8.Teams;
+                        incident.Teams = withTeamSectors.Teams;
                     }
 
                     // Get Sector History
-                    var i9 = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.AlphaScouts.Select(y => y.SectorLinks)).FirstOrDefault();
-                    if (i9 != null)
+                    var withSectorLinks = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.AlphaScouts.Select(y => y.SectorLinks)).FirstOrDefault();
+                    if (withSectorLinks != null)
                     {
-                        i1.AlphaScouts = i9.AlphaScouts;
+                        incident.AlphaScouts = withSectorLinks.AlphaScouts;
                     }
 
                     // Get Team History
-                    var i10 = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.AlphaScouts.Select(y => y.TeamLinks)).FirstOrDefault();
-                    if (i10 != null)
+                    var withTeamLinks = repo.Query().Where(x => x.ID.Equals(incidentID)).Include(x => x.AlphaScouts.Select(y => y.TeamLinks)).FirstOrDefault();
+                    if (withTeamLinks != null)
                     {
-                        i1.AlphaScouts = i10.AlphaScouts;
+                        incident.AlphaScouts = withTeamLinks.AlphaScouts;
                     }
 
                     try
@@ -436,7 +436,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
                             stream.WriteByte(0x56);
                             binFormatter.Serialize(stream, 1);
                             binFormatter.Serialize(stream, Computer.UniqueIdOfComputer());
-                            binFormatter.Serialize(stream, i1);
+                            binFormatter.Serialize(stream, incident);
 
                             stream.Close();
                         }

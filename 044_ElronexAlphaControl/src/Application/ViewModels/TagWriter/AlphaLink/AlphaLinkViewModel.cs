@@ -177,11 +177,11 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
         /// Only the first tag writer on the local network node is picked. The connect is automatic,
         /// so a failure is not shown to the user.
         /// </summary>
-        private void OnDeviceFound(IEnumerable<IBlockableDevice> obj)
+        private void OnDeviceFound(IEnumerable<IBlockableDevice> devices)
         {
             if (TagWriterDevice != null) return;
 
-            IAlphaTagWriterDevice device = obj.OfType<IAlphaTagWriterDevice>().FirstOrDefault(IsLocalDevice);
+            IAlphaTagWriterDevice device = devices.OfType<IAlphaTagWriterDevice>().FirstOrDefault(IsLocalDevice);
 
             if (device == null) return;
 
@@ -576,7 +576,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
         /// the device data again. The flag makes that read show the success message and not
         /// overwrite the edited settings with a fresh settings read.
         /// </summary>
-        private void ReceiveSetSettingsResponse(AlphaScoutSetSettingsResponse obj)
+        private void ReceiveSetSettingsResponse(AlphaScoutSetSettingsResponse response)
         {
             if (_useDatabase)
             {
@@ -660,10 +660,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
         /// Getting settings ends the connect-and-read sequence: only from here are writes enabled
         /// and the baseline for change logging set.
         /// </summary>
-        private void ReceiveGetSettingsResponse(AlphaScoutGetSettingsResponse obj)
+        private void ReceiveGetSettingsResponse(AlphaScoutGetSettingsResponse response)
         {
 
-            ViewModelSettings.SetData(obj);
+            ViewModelSettings.SetData(response);
             if (ViewModelDeviceData is AlphaLinkDeviceDataViewModel)
             {
                 AlphaLinkDeviceDataViewModel deviceData = (AlphaLinkDeviceDataViewModel)ViewModelDeviceData;
@@ -675,23 +675,23 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
             }
             // The same reply object that feeds the view becomes the baseline for logging later
             // writes.
-            _oldData = obj;
+            _oldData = response;
             _isDataLinkActive = true;
             NotifyOfPropertyChange(() => CanWrite);
             NotifyOfPropertyChange(() => IsValidData);
         }
 
-        private void ReceiveResetResponse(AlphaScoutResetResponse obj)
+        private void ReceiveResetResponse(AlphaScoutResetResponse response)
         {
             Coroutine.BeginExecute(new MessengerInfoRoutine(Resources.MessageAlphaScoutResetSucceeded).GetEnumerator());
         }
 
-        private void ReceiveClearMemoryResponse(AlphaScoutClearMemoryResponse obj)
+        private void ReceiveClearMemoryResponse(AlphaScoutClearMemoryResponse response)
         {
             Coroutine.BeginExecute(new MessengerInfoRoutine(Resources.MessageAlphaScoutClearMemorySucceeded).GetEnumerator());
         }
 
-        private void ReceiveSelfTestResponse(AlphaScoutSelfTestResponse obj)
+        private void ReceiveSelfTestResponse(AlphaScoutSelfTestResponse response)
         {
             var confirm = new MessengerConfirmationRoutine(Resources.MessageAlphaScoutSelfTestSucceeded);
             confirm.Completed += OnSelfTestRoutineCompleted;
@@ -796,13 +796,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
         /// Stores the serial number for change logging. Normally it then goes on to read the
         /// settings. After a settings write it only confirms success.
         /// </summary>
-        private void ReceiveDeviceDataResponse(AlphaScoutDeviceDataResponse obj)
+        private void ReceiveDeviceDataResponse(AlphaScoutDeviceDataResponse response)
         {
-            _serialNumber = obj.serial_id;
+            _serialNumber = response.serial_id;
 
-            ViewModelDeviceData.SetData(obj);
+            ViewModelDeviceData.SetData(response);
 
-            ViewModelSettings.DeviceData = obj;
+            ViewModelSettings.DeviceData = response;
             if (!_readDeviceDataAfterSetSettings)
             {
                 ViewModelSettings.Read();

@@ -119,12 +119,12 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaTag
             _deviceLocator.DevicesFound += OnDeviceFound;
         }
 
-        private void OnDeviceFound(IEnumerable<IBlockableDevice> obj)
+        private void OnDeviceFound(IEnumerable<IBlockableDevice> devices)
         {
             // Once connected, further search results are ignored; only a device on the local node
             // is picked automatically.
             if (TagWriterDevice != null) return;
-            var device = obj.OfType<IAlphaTagWriterDevice>().FirstOrDefault(IsLocalDevice);
+            var device = devices.OfType<IAlphaTagWriterDevice>().FirstOrDefault(IsLocalDevice);
             if (device == null) return;
             TryConnectingToDevice(new AlphaTagWriterDeviceModel(device), false);
         }

@@ -175,7 +175,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
             _deviceLocator.DevicesFound += OnDeviceFound;
         }
 
-        private void OnDeviceFound(IEnumerable<IBlockableDevice> obj)
+        private void OnDeviceFound(IEnumerable<IBlockableDevice> devices)
         {
             // Only one writer is used at a time; discovery results are ignored while connected.
             if (TagWriterDevice != null)
@@ -183,7 +183,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
                 return;
             }
 
-            var device = obj.OfType<IM1TagWriterDevice>()
+            var device = devices.OfType<IM1TagWriterDevice>()
                 .FirstOrDefault(IsLocalDevice);
             if (device == null)
             {
