@@ -475,8 +475,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
                         Incident incident;
                         try
                         {
-                            var o = binFormatter.Deserialize(stream);
-                            incident = o as Incident;
+                            incident = binFormatter.Deserialize(stream) as Incident;
                             if (incident == null)
                             {
                                 Coroutine.BeginExecute(new MessengerErrorRoutine(string.Format(Resources.FilterIncidentImportError, string.Empty)).GetEnumerator());

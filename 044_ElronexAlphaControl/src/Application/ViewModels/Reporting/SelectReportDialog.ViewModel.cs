@@ -205,8 +205,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Reporting {
 
         private IEnumerable<object> PrepareReportData(ElronexBaseReport report, IEnumerable<Guid> parentSource) {
             var factory = new ReportDataFactory(ServiceLocator.Instance, report);
-            var data = factory.GetData(parentSource);
-            return data;
+            return factory.GetData(parentSource);
         }
 
         #endregion

@@ -51,8 +51,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates.M1
             IM1ServiceBusFactory serviceBusFactory = _serviceLocator.Resolve<IM1ServiceBusFactory>();
             _firmwareServiceFactory = new M1FirmwareServiceFactory(serviceBusFactory);
             _messenger = messenger;
-            var helperFactory = bluetoothHelperFactory;
-            _bluetoothHelper = helperFactory.GetBluetoothHelper(this, Logger, messenger);
+            _bluetoothHelper = bluetoothHelperFactory.GetBluetoothHelper(this, Logger, messenger);
             _newerFirmwareChecker = new NewerFirmwareChecker(_firmwareManager, _serviceLocator, Logger, this);
             _filteringSearcher = new FilteringSearcher(_bluetoothHelper, _serviceLocator, Logger, this);
         }
