@@ -184,8 +184,8 @@ namespace Elronex.AlphaControl.Application.ViewModels
         protected override void OnViewLoaded(object view)
         {
             base.OnViewLoaded(view);
-            var view1 = view as IMainMenuView;
-            view1?.InvalidateMenuItems();
+            var mainMenuView = view as IMainMenuView;
+            mainMenuView?.InvalidateMenuItems();
         }
 
         /// <summary>

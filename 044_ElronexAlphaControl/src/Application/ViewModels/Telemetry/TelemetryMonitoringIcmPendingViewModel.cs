@@ -257,8 +257,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
                 return;
             }
 
-            var vm = masterItem.DataProvider;
-            filterEventArgs.Accepted = vm.Items.Any();
+            var dataProvider = masterItem.DataProvider;
+            filterEventArgs.Accepted = dataProvider.Items.Any();
         }
 
         private void UpdateItem(IIcm icm)

@@ -78,13 +78,13 @@ namespace Elronex.AlphaControl.Presentation.Controls.PivotViewer
             {
                 // Walks control to template root (the Grid) to its first child. It returns null
                 // before the template is applied, or when that child is not a Panel.
-                var fe1 = VisualTreeHelper.GetChildrenCount(this) == 0
+                var templateRoot = VisualTreeHelper.GetChildrenCount(this) == 0
                     ? null
                     : VisualTreeHelper.GetChild(this, 0);
-                return fe1 == null ? null :
-                    (VisualTreeHelper.GetChildrenCount(fe1) == 0
+                return templateRoot == null ? null :
+                    (VisualTreeHelper.GetChildrenCount(templateRoot) == 0
                         ? null
-                        : VisualTreeHelper.GetChild(fe1, 0)) as Panel;
+                        : VisualTreeHelper.GetChild(templateRoot, 0)) as Panel;
             }
         }
 

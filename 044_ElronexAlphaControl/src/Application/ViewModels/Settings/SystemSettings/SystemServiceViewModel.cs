@@ -136,7 +136,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.SystemSettings
          Status = ServiceStatus.Restarting;
          NotifyOfPropertyChange(() => CanRestartService);
 
-         Task t1 = new Task(() =>
+         Task restartTask = new Task(() =>
                             {
                                try
                                {
@@ -150,13 +150,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.Settings.SystemSettings
                                }
                             });
 
-         t1.ContinueWith(t =>
+         restartTask.ContinueWith(t =>
                          {
                             // Refreshes whether or not the external run failed, so the Restarting
                             // state always ends.
                             RefreshServiceStatus();
                          });
-         t1.Start();
+         restartTask.Start();
       }
    }
 }
