@@ -53,7 +53,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates
         /// Static, so a chosen timeout carries over to later instances of this view model until
         /// changed.
         /// </summary>
-        private static int resetTimeout = 4000;
+        private static int resetTimeout = DefaultResetTimeout;
 
         public FirmwareUpdaterViewModel(IServiceLocator serviceLocator, IFirmwareManager firmwareManager, IBluetoothHelperFactory bluetoothHelperFactory, IEventAggregator messenger) : base(serviceLocator)
         {

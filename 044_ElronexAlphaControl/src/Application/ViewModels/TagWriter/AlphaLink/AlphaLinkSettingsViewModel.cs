@@ -774,7 +774,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 			if (_deviceType == TagWriterDevice.FireHawkM7Writer)
 			{
 				settings.CalculatePressure = PressurePoint == AlphaScoutGetSettingsResponse.CalcPressurePoint.CalcToZeroPSI ? 0 : 170;
-				settings.LastingTime = (int)LastingTime == 170;
+				settings.LastingTime = LastingTime == AlphaScoutGetSettingsResponse.LastingTime.Forever;
 				settings.TemperatureAlarm = UseAlarmTemperature ? Temperature.FromCelsius(71).AD : 0;
 				settings.SetTimeFromPC = SetTimeFromPC;
 				settings.CylinderType = CylinderType;
@@ -786,7 +786,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 				settings.HighLevel = (int)_alarmTop.Bar;
 				settings.MediumLevel = (int)_alarmMiddle.Bar;
 				settings.LowLevel = (int)_alarmBottom.Bar;
-				settings.LastingTime = (int)LastingTime == 170;
+				settings.LastingTime = LastingTime == AlphaScoutGetSettingsResponse.LastingTime.Forever;
 				settings.Pairing = IsPairingTagRequired;
 				settings.DefaultDisplay = IsDefaultDisplay;
 				settings.TemperatureAlarm = UseAlarmTemperature ? _alarmTemperature.AD : 0;
