@@ -380,7 +380,7 @@ namespace Elronex.AlphaControl.Application
 
         protected override void OnExit(object sender, EventArgs e)
         {
-            ((IDisposable)AlphaPersonalNetworkService.Instance).Dispose();
+            AlphaPersonalNetworkService.Instance.Dispose();
             ServiceLocator.Instance.Resolve<ILicenator>().Dispose();
 
             // Uses the same switch check as startup, so StopChecking is only called when

@@ -112,9 +112,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Dialogs
                     var i = 0;
                     foreach (var log in logs)
                     {
-                        // The cast assumes every entry in g1Log.Data is a DatalogViewModel; any
-                        // other type throws and fails the whole import.
-                        var newRecord = Filtering.DatalogFilteredViewModel.ConvertLogToDatalogRecord((DatalogViewModel)log);
+                        var newRecord = Filtering.DatalogFilteredViewModel.ConvertLogToDatalogRecord(log);
 
                         // Duplicates are matched on type, serial, start, end and session, so
                         // downloading the same device again imports only records not seen before.

@@ -128,7 +128,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
       // only the reserved id stands in for it in the filter.
       var sector = sectorItem.Id == TelemetryService.UnassignedSectorId
                      ? new AlphaService.Telemetry.Sector { Id = TelemetryService.UnassignedSectorId }
-                     : _telemetryService.Sectors.FirstOrDefault(item => item.Id == sectorItem.Id) as ISector;
+                     : _telemetryService.Sectors.FirstOrDefault(item => item.Id == sectorItem.Id);
       if (sector == null) return;
 
       // The monitoring filter is reset to this one sector before the monitoring view is shown, so

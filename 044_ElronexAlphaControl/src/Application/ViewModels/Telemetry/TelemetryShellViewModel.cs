@@ -1303,7 +1303,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
 
                         // This only asks for confirmation. With no devices and no running incident
                         // there is nothing to close.
-                        yield return new MessengerConfirmationRoutine(Resources.MessageTelemetryTerminateConfirmHeader, (string)null);
+                        yield return new MessengerConfirmationRoutine(Resources.MessageTelemetryTerminateConfirmHeader, null);
 
                         /// END OF STEP 11 / STEP 18
 

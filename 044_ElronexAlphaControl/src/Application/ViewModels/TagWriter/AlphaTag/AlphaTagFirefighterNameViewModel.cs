@@ -135,7 +135,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaTag
         {
             // The repository is resolved and disposed per use; the loaded list is kept in
             // FirefighterNames.
-            using (var comboBoxRepository = ServiceLocator.Instance.Resolve<IComboBoxContentRepository>() as IComboBoxContentRepository)
+            using (var comboBoxRepository = ServiceLocator.Instance.Resolve<IComboBoxContentRepository>())
             {
                 FirefighterNames = comboBoxRepository.FirefighterNames.GetAll();
             }
@@ -147,7 +147,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaTag
             // "Anna" is already listed.
             if (!FirefighterNames.Any(name => name.StartsWith(FirefighterName)))
             {
-                using (var comboBoxRepository = ServiceLocator.Instance.Resolve<IComboBoxContentRepository>() as IComboBoxContentRepository)
+                using (var comboBoxRepository = ServiceLocator.Instance.Resolve<IComboBoxContentRepository>())
                 {
                     if (comboBoxRepository.FirefighterNames.Insert(FirefighterName))
                     {

@@ -446,14 +446,14 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
 	    {
             if (ActiveItem != null)
             {
-                ((INotifyPropertyChanged)(ActiveItem as INotifyPropertyChangedEx)).PropertyChanged -= M1TagViewModel_PropertyChanged;
+                (ActiveItem as INotifyPropertyChangedEx).PropertyChanged -= M1TagViewModel_PropertyChanged;
             }
 
             base.ChangeActiveItem(newItem, closePrevious);
 
             if (newItem != null)
             {
-                ((INotifyPropertyChanged)(newItem as INotifyPropertyChangedEx)).PropertyChanged += M1TagViewModel_PropertyChanged;
+                (newItem as INotifyPropertyChangedEx).PropertyChanged += M1TagViewModel_PropertyChanged;
             }
 
             this.NotifyOfPropertyChange(() => CanNavigateHome);

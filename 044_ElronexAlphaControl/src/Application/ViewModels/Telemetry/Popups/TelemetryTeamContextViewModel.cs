@@ -562,7 +562,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry.Popups
                     {
                         // ToList is taken first because moving an ICM out of the team changes the
                         // sequence that AffectedIcms enumerates.
-                        AffectedIcms(team).ToList().ForEach(icm => _telemetryService.MoveIcmToTeam(icm, (ITeam)null));
+                        AffectedIcms(team).ToList().ForEach(icm => _telemetryService.MoveIcmToTeam(icm, null));
                     }
                 }
             }
