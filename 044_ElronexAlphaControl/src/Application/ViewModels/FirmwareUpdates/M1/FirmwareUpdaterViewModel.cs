@@ -165,10 +165,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates.M1
                 bool failed = false;
                 try
                 {
-                    var p = _firmwareManager.AddPackage(exec.FileName);
-                    if (p != null)
+                    var package = _firmwareManager.AddPackage(exec.FileName);
+                    if (package != null)
                     {
-                        SelectedUpdate = new FirmwarePackageModel { FirmwarePackage = p };
+                        SelectedUpdate = new FirmwarePackageModel { FirmwarePackage = package };
                     }
                 }
                 catch (Exception)
@@ -259,10 +259,10 @@ namespace Elronex.AlphaControl.Application.ViewModels.FirmwareUpdates.M1
             }
             if (!updateOnlyApplication)
             {
-                var c = new MessengerConfirmationRoutine(Resources.MessageM1FirmwareUploadConfirmAllHeader, Resources.MessageM1FirmwareUploadConfirmAllContent);
-                c.Icon = ConfirmationDialogIcon.Warning;
-                yield return c;
-                if (c.Result != MessageBoxResult.Yes) yield break;
+                var confirmation = new MessengerConfirmationRoutine(Resources.MessageM1FirmwareUploadConfirmAllHeader, Resources.MessageM1FirmwareUploadConfirmAllContent);
+                confirmation.Icon = ConfirmationDialogIcon.Warning;
+                yield return confirmation;
+                if (confirmation.Result != MessageBoxResult.Yes) yield break;
             }
             // SelectedUpdate is not checked for null here and is dereferenced directly, so callers
             // rely on CanApplyFirmware gating this action.

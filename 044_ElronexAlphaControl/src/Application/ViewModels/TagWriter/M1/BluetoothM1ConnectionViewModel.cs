@@ -311,9 +311,9 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.M1
         {
             // The callback returns the user from the log to a freshly built connection screen
             // instead of this instance.
-            var ts = new DatalogFilteredViewModel(new FilteredDatalogSettings { IsM1 = true },
+            var datalogViewModel = new DatalogFilteredViewModel(new FilteredDatalogSettings { IsM1 = true },
                 msg => msg.Publish(new ShellSetActiveItem(new BluetoothM1ConnectionViewModelFactory().GetViewModel(_bluetoothHelperFactory))));
-            _messenger.Publish(new ShellSetActiveItem(ts));
+            _messenger.Publish(new ShellSetActiveItem(datalogViewModel));
         }
 
         public IEnumerable<IResult> Read()
