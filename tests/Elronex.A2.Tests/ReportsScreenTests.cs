@@ -1,9 +1,13 @@
 using System;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Threading;
 using Caliburn.Micro;
+using Elronex.AlphaControl.Application.Coroutines;
 using Elronex.AlphaControl.Application.ViewModels.Filtering;
 using Elronex.AlphaControl.Application.ViewModels.Filtering.FilterProvider;
 using Elronex.AlphaControl.Application.ViewModels.Reporting;
@@ -24,7 +28,8 @@ namespace Elronex.A2.Tests
     /// alphaCONTROL's reports screen on incidents stored on the Firebird server: the incident list filtered by a search
     /// phrase, the report dialog its export button opens, and the report the dialog fills for the listed incidents.
     /// The save dialog cannot be answered here (its stand-in ends as cancelled), so the test exports the report the
-    /// dialog hands its subscribers before it asks for the file.
+    /// dialog hands its subscribers before it asks for the file. The screen's incident file export and import run past
+    /// their file dialogs, on a file named by the test.
     /// </summary>
     [TestClass]
     public class ReportsScreenTests
@@ -55,6 +60,48 @@ namespace Elronex.A2.Tests
             }
             finally
             {
+                FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
+                FirebirdServer.Installer(path).DeleteDatabase();
+            }
+        }
+
+        [TestMethod]
+        public void ImportIncident_OfAnExportedIncidentFile_StoresItAgain_ButNotAFileHoldingATypeTheExportNeverWrites()
+        {
+            var path = FirebirdServer.NewDatabasePath("incidentfile");
+            Assert.IsTrue(FirebirdServer.CreateDatabase(path));
+            var file = Path.GetTempFileName();
+            try
+            {
+                FirebirdServer.UseDatabase(path);
+                StartShell();
+                IoC.BuildUp = instance => ((MessengerErrorRoutine)instance).Messenger = ServiceLocator.Instance.Resolve<IEventAggregator>();
+                var incident = StoreIncident("INC-4711");
+                var screen = new IncidentFilteredViewModel(new FilteredIncidentSettings());
+                Func<string, object[], bool> call = (name, args) => (bool)typeof(IncidentFilteredViewModel).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, args);
+
+                Assert.IsTrue(call("ExportSingleIncident", new object[] { incident.ID, file }));
+                using (var repository = new RepositoryIncident(true, true, true))
+                {
+                    repository.Delete(incident.ID);
+                }
+
+                Assert.IsTrue(call("ImportSingleIncident", new object[] { file }));
+
+                using (var stream = File.Create(file))
+                {
+                    var formatter = new BinaryFormatter();
+                    stream.WriteByte(0x56);
+                    formatter.Serialize(stream, 1);
+                    formatter.Serialize(stream, Guid.Empty);
+                    formatter.Serialize(stream, new Incident { Teams = new Collection<Team>() });
+                }
+
+                Assert.IsFalse(call("ImportSingleIncident", new object[] { file }));
+            }
+            finally
+            {
+                File.Delete(file);
                 FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
                 FirebirdServer.Installer(path).DeleteDatabase();
             }
@@ -101,7 +148,7 @@ namespace Elronex.A2.Tests
             ServiceLocator.Instance.Add(service);
         }
 
-        private static void StoreIncident(string number)
+        private static Incident StoreIncident(string number)
         {
             var started = new DateTime(2021, 3, 4, 10, 0, 0);
             var incident = new Incident { TimeStamp = started, StartedAt = started, EndedAt = started.AddMinutes(95), CreatedBy = "test" };
@@ -111,6 +158,8 @@ namespace Elronex.A2.Tests
                 repository.Insert(incident);
                 repository.SaveChanges();
             }
+
+            return incident;
         }
     }
 }

@@ -460,7 +460,8 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
             {
                 var binFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter
                 {
-                    AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple
+                    AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple,
+                    Binder = new IncidentFileBinder()
                 };
 
                 if ((ushort)stream.ReadByte() == 0x56)
@@ -515,6 +516,29 @@ namespace Elronex.AlphaControl.Application.ViewModels.Filtering
 
             Coroutine.BeginExecute(new MessengerErrorRoutine(Resources.FilterIncidentInvalidFile).GetEnumerator());
             return false;
+        }
+
+        /// <summary>
+        /// Resolves only the types an exported incident file holds: the database entities, the lists and
+        /// nullables of them and the plain values they keep; any other type ends the import.
+        /// </summary>
+        private class IncidentFileBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override System.Type BindToType(string assemblyName, string typeName)
+            {
+                var type = System.Type.GetType(string.Format("{0}, {1}", typeName, assemblyName), true);
+                if (!IsIncidentFileType(type))
+                {
+                    throw new System.Runtime.Serialization.SerializationException(string.Format("Type {0} is not part of an incident file.", typeName));
+                }
+                return type;
+            }
+
+            private static bool IsIncidentFileType(System.Type type)
+            {
+                return type.Assembly == typeof(Incident).Assembly || type.IsPrimitive || type == typeof(string) || type == typeof(Guid) || type == typeof(DateTime) || type == typeof(decimal)
+                    || (type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(List<>) || type.GetGenericTypeDefinition() == typeof(Nullable<>)) && type.GetGenericArguments().All(IsIncidentFileType));
+            }
         }
 
         #endregion
