@@ -86,6 +86,14 @@ namespace Elronex.A2.Tests
                 Assert.IsNull(refused.Password);
             }
 
+            StoreUser("othercase", "secret");
+            using (var repository = new DatabaseRepository<User>(true, true, true))
+            {
+                repository.FirstOrDefault(x => x.UserName == "othercase").Password = "secret".EncryptWithAes().ToLowerInvariant();
+                repository.SaveChanges();
+            }
+
+            Assert.IsTrue(LogIn("othercase", "secret").LoginWasInvalid, "a stored password differing only in letter case");
             Assert.AreEqual(Resources.MessageUserIsDeactivated, LogIn("deactivated", "secret").LoginErrorText);
             Assert.AreEqual(0, authenticated);
 

@@ -43,7 +43,7 @@ namespace Elronex.AlphaControl.Application.Coroutines
                     var user = repository.FirstOrDefault(x => x.UserName.ToLower().Equals(_username.ToLower(), StringComparison.CurrentCultureIgnoreCase));
                     var passwordOK = (user != null) && 
                         ((string.IsNullOrEmpty(_password) && user.HasState(UserState.IsAllowedToLoginWithoutPassword))
-                        || ((!string.IsNullOrEmpty(_password)) && (_password.EncryptWithAes().Equals(user.Password, StringComparison.OrdinalIgnoreCase))));
+                        || ((!string.IsNullOrEmpty(_password)) && (_password.EncryptWithAes().Equals(user.Password, StringComparison.Ordinal))));
                     var userIsActive = (user != null) && (!user.HasState(UserState.IsDeactivated));
 
                     Success = (passwordOK & userIsActive);
