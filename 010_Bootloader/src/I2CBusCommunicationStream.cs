@@ -87,7 +87,7 @@ namespace Bootloader
         }
 
         /// <summary>
-        /// The frame is built and logged here, but this method does not pass it to the I2C port.
+        /// The frame is written to the I2C port, which reads the reply in the same transfer.
         /// </summary>
         public new void Write(Command command)
         {
@@ -96,6 +96,7 @@ namespace Bootloader
                 byte[] message = this.framer.Frame(command.CommandData, command.CommandId, command.Acknowledgement);
                 this.logger.WriteLine(LoggingLevel.Low, ".");
                 this.logger.WriteLine(LoggingLevel.Verbose, "Writing {0}", message.ToHex());
+                this.aaI2CPort.WriteRead((ushort)message.Length, message, AaI2CPort.BufferSize);
             }
             catch (Exception ex)
             {
