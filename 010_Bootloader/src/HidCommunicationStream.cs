@@ -92,9 +92,8 @@ namespace Bootloader
         /// <returns>The deserialized data as an object</returns>
         public object Read()
         {
-            // Unlike the other streams, a timeout here returns null, not a TimeoutObject, so the
-            // checks see neither a reply code nor a timeout.
-            object retVal = null;
+            // A timeout returns a TimeoutObject, which the checks count as a retry.
+            object retVal = new TimeoutObject();
 
             //Wait for WaitHandle to be signalled (data received)
             if (waitHandle.WaitOne(timeout))

@@ -109,12 +109,12 @@ namespace Bootloader
         private object returnedObject;
 
         /// <summary>
-        /// Blocks for at most the timeout in milliseconds and returns null if no reply is decoded
-        /// in time.
+        /// Blocks for at most the timeout in milliseconds and returns a TimeoutObject if no reply
+        /// is decoded in time.
         /// </summary>
         public new object Read()
         {
-            object retVal = null;
+            object retVal = new TimeoutObject();
             if (this.waitHandle.WaitOne(this.timeout))
             {
                 retVal = this.returnedObject;

@@ -92,8 +92,8 @@ namespace Bootloader
         }
 
         /// <summary>
-        /// Unlike the I2C stream, a timeout yields a TimeoutObject rather than null, so callers can
-        /// tell a missing reply from a decoded one.
+        /// A timeout yields a TimeoutObject rather than null, so callers can tell a missing reply
+        /// from a decoded one.
         /// </summary>
         public new object Read()
         {
