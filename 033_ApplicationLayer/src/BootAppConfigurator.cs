@@ -286,14 +286,11 @@ namespace ApplicationLayer
             System.IO.Ports.StopBits stopBits;
             switch (manifest.communications.stopBits)
             {
-                // The manifest names are not mapped one to one onto System.IO.Ports.StopBits:
-                // "one" becomes None and "onepointfive" becomes One. Only "two" keeps its own
-                // name.
                 case ManifestRecord.StopBits.one:
-                    stopBits = System.IO.Ports.StopBits.None;
+                    stopBits = System.IO.Ports.StopBits.One;
                     break;
                 case ManifestRecord.StopBits.onepointfive:
-                    stopBits = System.IO.Ports.StopBits.One;
+                    stopBits = System.IO.Ports.StopBits.OnePointFive;
                     break;
                 case ManifestRecord.StopBits.two:
                     stopBits = System.IO.Ports.StopBits.Two;
