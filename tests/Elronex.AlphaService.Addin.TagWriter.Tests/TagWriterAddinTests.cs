@@ -7,6 +7,7 @@ using Elronex.AlphaService.Messages;
 using Elronex.Device.Contracts;
 using Elronex.Device.TagWriter;
 using Elronex.Device.TagWriter.Messages;
+using Elronex.Ftdi;
 using Elronex.Library;
 using Elronex.ServiceBus;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -74,6 +75,25 @@ namespace Elronex.AlphaService.Addin.TagWriter.Tests
             }
         }
 
+        [TestMethod]
+        public void DiscoveryPassesOnAWriterHandleAbove32Bits()
+        {
+            var handle = new IntPtr(0x100000000L);
+            var client = new ServiceBus.ServiceBus("tests.client");
+            var discovery = new Subsystems.TagWriter.Discovery(new FakeFtdi(new FTDI.FT_DEVICE_INFO_NODE { SerialNumber = "TW2", Description = TagWriterDevice.DescriptionAlphaTag, ftHandle = handle }));
+            try
+            {
+                client.Subscribe<TagWriterDiscoveryStateChanged>((args, message) => _received.Add(message));
+                discovery.Refresh();
+                Assert.AreEqual(handle.ToInt64(), (long)Next<TagWriterDiscoveryStateChanged>().Handle);
+            }
+            finally
+            {
+                discovery.Dispose();
+                client.Dispose();
+            }
+        }
+
         /// <summary>
         /// Test double of an alphaTag writer holding one tag: a write frame is stored and echoed, a
         /// read frame is answered with the stored tag.
@@ -112,6 +132,27 @@ namespace Elronex.AlphaService.Addin.TagWriter.Tests
             {
                 lock (_replies) return _replies.Count > 0 ? _replies.Dequeue() : null;
             }
+        }
+
+        /// <summary>
+        /// Test double of the FTDI driver listing the given device nodes.
+        /// </summary>
+        private class FakeFtdi : IFtdi
+        {
+            private readonly FTDI.FT_DEVICE_INFO_NODE[] _nodes;
+            public FakeFtdi(params FTDI.FT_DEVICE_INFO_NODE[] nodes) { _nodes = nodes; }
+
+            public bool IsOpen => false;
+            public IntPtr Handle => IntPtr.Zero;
+            public FTDI.FT_STATUS GetDeviceList(FTDI.FT_DEVICE_INFO_NODE[] devicelist) { _nodes.CopyTo(devicelist, 0); return FTDI.FT_STATUS.FT_OK; }
+            public FTDI.FT_STATUS OpenBySerialNumber(string serialnumber) => FTDI.FT_STATUS.FT_DEVICE_NOT_FOUND;
+            public FTDI.FT_STATUS Close() => FTDI.FT_STATUS.FT_OK;
+            public FTDI.FT_STATUS SetBaudRate(uint baudRate) => FTDI.FT_STATUS.FT_OK;
+            public FTDI.FT_STATUS SetTimeouts(uint readTimeout, uint writeTimeout) => FTDI.FT_STATUS.FT_OK;
+            public FTDI.FT_STATUS GetRxBytesAvailable(ref uint rxQueue) => FTDI.FT_STATUS.FT_OK;
+            public FTDI.FT_STATUS Read(byte[] dataBuffer, uint numBytesToRead, ref uint numBytesRead) => FTDI.FT_STATUS.FT_OK;
+            public FTDI.FT_STATUS Write(byte[] dataBuffer, int numBytesToWrite, ref uint numBytesWritten) => FTDI.FT_STATUS.FT_OK;
+            public void Dispose() { }
         }
     }
 }

@@ -12,6 +12,6 @@ namespace Elronex.AlphaService.Addin.TagWriter
 		public string SerialId { get; set; }
 		public string Description { get; set; }
 		public int Index { get; set; }
-		public int Handle { get; set; }
+		public System.IntPtr Handle { get; set; }
 	}
 }

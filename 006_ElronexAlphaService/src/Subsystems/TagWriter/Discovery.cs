@@ -32,7 +32,7 @@ namespace Elronex.AlphaService.Subsystems.TagWriter
 										 SerialId = device.SerialNumber,
 										 Description = device.Description,
 										 Index = device.Index,
-										 Handle = (int)device.ftHandle
+										 Handle = device.ftHandle
 									 });
 			};
 		}
