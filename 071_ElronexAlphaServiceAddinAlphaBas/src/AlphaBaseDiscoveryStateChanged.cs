@@ -18,11 +18,7 @@ namespace Elronex.AlphaService.Addin.AlphaBase
 
         public int Index { get; set; }
 
-        /// <summary>
-        /// Only the handle as an int is carried, and it is turned into an IntPtr when the device is
-        /// created.
-        /// </summary>
-        public int Handle { get; set; }
+        public IntPtr Handle { get; set; }
     }
 
     /// <summary>

@@ -178,7 +178,7 @@ namespace Elronex.AlphaService.Addin.AlphaBase
             if (debug != null)
             {
                 device = ServiceLocator.Instance.Resolve<IAlphaBaseFactory>().Create(message.SerialId, message.Index
-                                            , message.Description, new IntPtr(message.Handle), debug.Device);
+                                            , message.Description, message.Handle, debug.Device);
             }
             else
             {
@@ -191,7 +191,7 @@ namespace Elronex.AlphaService.Addin.AlphaBase
                 else
                 {
                     device = ServiceLocator.Instance.Resolve<IAlphaBaseFactory>().Create(message.SerialId, message.Index
-                                                , message.Description, new IntPtr(message.Handle));
+                                                , message.Description, message.Handle);
                 }
             }
 

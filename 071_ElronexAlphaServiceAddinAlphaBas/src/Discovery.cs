@@ -23,7 +23,7 @@ namespace Elronex.AlphaService.Addin.AlphaBase
         public Discovery(IFtdi ftdi)
             : base(ftdi)
         {
-            // Each state change is sent as a message; the device handle is cut down to an int.
+            // Each state change is sent as a message.
             DeviceStateChanged += (state, device) =>
             {
                 _serviceBus.Send(new AlphaBaseDiscoveryStateChanged
@@ -32,7 +32,7 @@ namespace Elronex.AlphaService.Addin.AlphaBase
                     SerialId = device.SerialNumber,
                     Description = device.Description,
                     Index = device.Index,
-                    Handle = (int)device.ftHandle
+                    Handle = device.ftHandle
                 });
             };
         }
