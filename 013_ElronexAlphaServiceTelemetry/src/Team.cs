@@ -446,10 +446,10 @@ namespace Elronex.AlphaService.Telemetry
                 Notifications.Remove(removedItem);
             });
 
-            Notifications.ForEach(localItem =>
+            Notifications.Where(localItem => !localItem.IsLocal).ForEach(localItem =>
             {
-                // First throws if a remaining notification has no match in the message. That holds
-                // for remote items after the removal above, but a local item would have no match.
+                // Every remote item left after the removal above has a match in the message; local
+                // items never go on the wire and are skipped.
                 var matchingNotification = protoBuf.notifications.First(remoteItem => localItem.Id == remoteItem.Guid);
                 ((TeamNotification) localItem).FromProtoBuf(matchingNotification);
             });
