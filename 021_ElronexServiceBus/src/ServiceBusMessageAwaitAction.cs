@@ -70,12 +70,12 @@ namespace Elronex.ServiceBus
                 long messageHandlerId = 0;
                 var innerAction = new Action<IMessageArgs, TResponse>((innerArgs, innerResponse) =>
                 {
-                    if (timer != null)
-                        timer.Dispose();
-                    // A reply from an unexpected sender leaves the subscription in place, but the
-                    // timer is already disposed by then, so no timeout follows.
+                    // A reply from an unexpected sender leaves the subscription and the timer in
+                    // place, so the timeout still follows.
                     if (_comparer(_expectedFrom, innerArgs.Sender))
                     {
+                        if (timer != null)
+                            timer.Dispose();
                         currentServiceBus.UnsubscribePriorized<TResponse>(messageHandlerId);
                         action(innerArgs, innerResponse);
                     }

@@ -71,6 +71,25 @@ namespace Elronex.ServiceBus.Tests
         }
 
         [TestMethod]
+        public void AwaitFromTimesOutWhenOnlyAnotherSenderReplies()
+        {
+            var queue = NewQueueName();
+            using (var client = new ServiceBus("client", queue))
+            using (var other = new ServiceBus("other", queue))
+            using (var ended = new ManualResetEvent(false))
+            {
+                other.Subscribe<string>((args, request) => other.Reply(new Uri("http://" + request)));
+                var response = new Uri("http://unset");
+
+                client.Message.AwaitFrom<Uri>(TimeSpan.FromMilliseconds(500), "server", (expected, sentBy) => expected == sentBy)
+                      .ExecuteAsync((args, reply) => { response = reply; ended.Set(); }).Send("a");
+
+                Assert.IsTrue(ended.WaitOne(Wait), "the wait never ended");
+                Assert.IsNull(response);
+            }
+        }
+
+        [TestMethod]
         public void ReEnqueuedAtHeadMessageSkipsItsHandlerAndReachesALaterSubscriber()
         {
             var queue = NewQueueName();
