@@ -386,7 +386,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaLink
 				// middle of 160 bar, top becomes 161 and bottom stays 50.
 				if (AlarmMiddle >= AlarmTop)
 				{
-					AlarmTop = AlarmMiddle + 1;
+					AlarmTop = Math.Min(AlarmMiddle + 1, AlarmPressureMax);
 				}
 
 				if (AlarmBottom >= AlarmMiddle)
