@@ -34,7 +34,7 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.AlphaTag
         [ImportingConstructor]
         public AlphaTagMotionAlarmViewModel(IEventAggregator messenger) : base(messenger)
         {
-            _getDisplayName = displayName => Resources.AlphaTagBeeperPager;
+            _getDisplayName = displayName => Resources.AlphaTagMotionAlarm;
             _getDescription = description => Resources.AlphaTagMotionAlarmDescription;
                 IsWriteableMessage = true;
             CanWrite = true;
