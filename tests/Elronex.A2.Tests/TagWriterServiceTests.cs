@@ -3,13 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Elronex.A2.Core.AlphaPersonalNetwork;
+using Elronex.AlphaControl.Application.ViewModels.TagWriter.Sls;
 using Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices;
 using Elronex.AlphaControl.Domain.Models;
 using Elronex.AlphaService.Contracts;
+using Elronex.Device.SLS.TagWriter.Messages;
 using Elronex.Device.SLS.TagWriter.Tests;
 using Elronex.Device.TagWriter.Messages;
 using Elronex.Device.TagWriter.Tests;
 using Elronex.Library;
+using Elronex.Library.Settings;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 
@@ -19,6 +22,7 @@ namespace Elronex.A2.Tests
     /// alphaCONTROL's tag-writer services (what the AlphaLink and SLS screens send through) against the service's
     /// tag-writer add-ins on the in-process bus, with a test double in place of the writer hardware. The SLS add-in
     /// is started as the host does once its licence check has passed (the check itself is tested with the add-ins).
+    /// The SLS settings page takes the settings such a read returns.
     /// </summary>
     [TestClass]
     public class TagWriterServiceTests
@@ -125,6 +129,24 @@ namespace Elronex.A2.Tests
                 discovery.Dispose();
                 addin.Dispose();
             }
+        }
+
+        [TestMethod]
+        public void SlsSettingsPageShowsTheMotionThresholdsReadWhileMotionDetectionWasOff()
+        {
+            ServiceLocator.Instance.Remove<ISettings>();
+            ServiceLocator.Instance.Add<ISettings>(new Settings(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".xml")));
+            var page = new SlsSettingsViewModel();
+            page.MotionDetectionIsEnabled = false;
+
+            page.SetData(new SLSSettingsGetResponse
+            {
+                motion_detection_pre_alarm_in_msec = new SLSSettingsValueInt { value = 40000 },
+                motion_detection_full_alarm_in_msec = new SLSSettingsValueInt { value = 50000 }
+            });
+            Assert.IsTrue(page.MotionDetectionIsEnabled);
+            Assert.AreEqual(40, page.MotionDetectionPreAlarmThreshold);
+            Assert.AreEqual(50, page.MotionDetectionFullAlarmThreshold);
         }
     }
 }

@@ -498,6 +498,13 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Sls
         
         private void SetMotionDetectionValues(SLSSettingsGetResponse msg)
         {
+            int preAlarmValue = msg.motion_detection_pre_alarm_in_msec != null ? msg.motion_detection_pre_alarm_in_msec.value : _motionDetectionPreAlarmThreshold;
+            int fullAlarmValue = msg.motion_detection_full_alarm_in_msec != null ? msg.motion_detection_full_alarm_in_msec.value : _motionDetectionFullAlarmThreshold;
+
+            // Enabled is decided from the raw values first, so the setters below compare with the
+            // stored thresholds and not with the 0 the getters report while disabled.
+            _motionDetectionIsEnabled = preAlarmValue > 0 && fullAlarmValue > 0;
+
             if (msg.motion_detection_pre_alarm_in_msec != null)
             {
                 // Milliseconds are converted to seconds with integer division, then passed through
@@ -509,14 +516,6 @@ namespace Elronex.AlphaControl.Application.ViewModels.TagWriter.Sls
             {
                 MotionDetectionFullAlarmThreshold = msg.motion_detection_full_alarm_in_msec.value / 1000;
             }
-
-
-            int preAlarmValue = msg.motion_detection_pre_alarm_in_msec != null ? msg.motion_detection_pre_alarm_in_msec.value : _motionDetectionPreAlarmThreshold;
-            int fullAlarmValue = msg.motion_detection_full_alarm_in_msec != null ? msg.motion_detection_full_alarm_in_msec.value : _motionDetectionFullAlarmThreshold;
-
-            // Enabled is decided from the raw values. The setters above ran while the old enabled
-            // state was still in force.
-            _motionDetectionIsEnabled = preAlarmValue > 0 && fullAlarmValue > 0;
         }
         
         private void GetPressureWarningsValues(SLSSettingsSetRequest msg)
