@@ -19,8 +19,9 @@ namespace Elronex.AlphaControl.Presentation.Views.TagWriter.Sls
 
 		public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
-			// Returns the button's own parameter, also when it is being unchecked.
-			return AsIntValue(parameter);
+			// Only a checked button returns its parameter; an unchecked one leaves the source
+			// to the button that is checked now.
+			return (bool)value ? AsIntValue(parameter) : Binding.DoNothing;
 		}
 
 		#endregion
