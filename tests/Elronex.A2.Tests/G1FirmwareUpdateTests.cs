@@ -97,5 +97,41 @@ namespace Elronex.A2.Tests
             CollectionAssert.AreEqual(File.ReadAllBytes(file), stored.ToArray());
             File.Delete(file);
         }
+
+        [TestMethod]
+        public void CanBusUpdate_WaitsThroughAnInProgressReportUntilTheDevicePasses()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "S00600004844521B\n");
+            var part = new Mock<IFirmwarePart>();
+            part.SetupGet(p => p.Part).Returns(UpdatablePart.ControlModule);
+            part.SetupGet(p => p.FullPath).Returns(file);
+            var package = new Mock<IFirmwarePackage>();
+            package.SetupGet(p => p.Parts).Returns(new[] { part.Object });
+            var device = new CanBusDeviceModel { NetworkNode = "test.G1.can" };
+            var busFactory = new G1ServiceBusFactory();
+            ProgrammingCompleteEventArgs completed = null;
+            var done = new ManualResetEventSlim();
+            using (var module = busFactory.Create(device.NetworkNode))
+            using (var updater = new G1CanBusFirmwareUpdateService(busFactory, device, package.Object))
+            {
+                // The device takes the file, reports programming under way once, then done.
+                module.Subscribe<G1CanFirmwareProgramRequest>((args, request) =>
+                        module.Reply(new G1CanFirmwareProgramResponse { requestId = request.requestId, status = G1Status.OperationStatus_Success }))
+                    .Subscribe<G1FirmwareTransferPart>((args, transfer) =>
+                    {
+                        module.Reply(new G1FirmwareTransferPartResponse { requestId = transfer.requestId, status = G1Status.OperationStatus_Success });
+                        module.Reply(new G1CanFirmwareProgressResponse { requestId = transfer.requestId, status = G1Status.OperationStatus_Inprogress, percent = 50 });
+                        module.Reply(new G1CanFirmwareProgressResponse { requestId = transfer.requestId, status = G1Status.OperationStatus_Success, percent = 100 });
+                    });
+                updater.ProgrammingCompleted += (sender, args) => { if (!done.IsSet) { completed = args; done.Set(); } };
+
+                updater.ProgramDevices();
+
+                Assert.IsTrue(done.Wait(TimeSpan.FromSeconds(30)), "the update never completed");
+            }
+            File.Delete(file);
+            Assert.IsTrue(completed.Passed);
+        }
     }
 }

@@ -126,9 +126,9 @@ namespace Elronex.AlphaControl.Domain.AlphaService.RemoteDeviceServices
             {
                 ProgrammingPassed();
             }
-            else if (progress.status.AsOperationStatus() == OperationStatus.TimedOut)
+            else if (progress.status.AsOperationStatus() == OperationStatus.InProgress)
             {
-                // A timed-out status starts a wait instead of failing at once; a later progress
+                // An in-progress status starts a wait instead of failing at once; a later progress
                 // message cancels it.
                 AsyncWaitForTimeout(
                     () =>
