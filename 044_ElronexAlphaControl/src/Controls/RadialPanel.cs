@@ -435,8 +435,14 @@ namespace Elronex.AlphaControl.Controls
             }
             else
             {
-                // Hit testing uses the geometry built in the last render, in the same order as the
-                // visible children.
+                // Hit testing uses the sectors' geometry, in the same order as the visible children;
+                // Arrange builds what no render has built since the last layout (or with ShowBorder off).
+                var centerPoint = new Point(RenderSize.Width / 2.0, RenderSize.Height / 2.0);
+                for (int i = 0; i < _sectors.Count; i++)
+                {
+                    _sectors[i].Arrange(this, centerPoint, i);
+                }
+
                 var sector = _sectors.FirstOrDefault(s => s.IsPointInside(e.GetPosition(this)));
                 if (sector != null)
                 {
@@ -727,7 +733,7 @@ namespace Elronex.AlphaControl.Controls
             internal bool HasItems { get; set; }
 
             /// <summary>
-            /// Cleared geometry is rebuilt lazily by Arrange on the next render.
+            /// Cleared geometry is rebuilt lazily by Arrange on the next render or click.
             /// </summary>
             internal void Invalidate()
             {
