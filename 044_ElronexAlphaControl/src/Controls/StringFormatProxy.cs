@@ -44,11 +44,6 @@ namespace Elronex.AlphaControl.Controls {
         }
 
         /// <summary>
-        /// Set to false by the first UpdateValue call, whichever property triggered it.
-        /// </summary>
-        private bool _isInitialValueUpdate = true;
-
-        /// <summary>
         /// Triggers the update of our resulting string
         /// </summary>
         private static void DataChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
@@ -90,13 +85,6 @@ namespace Elronex.AlphaControl.Controls {
         }
         public void UpdateValue()
         {
-            // The first change notification is skipped and never produces a Result, so the first
-            // value set is not formatted until another property changes.
-            if (this._isInitialValueUpdate)
-            {
-                this._isInitialValueUpdate = false;
-                return;
-            }
             if (this.ValidateFormatValues())
             {
                 // ValueList wins over Value whenever it is set, even if the format has a single
