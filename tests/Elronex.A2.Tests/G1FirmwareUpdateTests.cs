@@ -27,11 +27,7 @@ namespace Elronex.A2.Tests
         {
             var file = Path.GetTempFileName();
             File.WriteAllText(file, "not an S-record\n");
-            var part = new Mock<IFirmwarePart>();
-            part.SetupGet(p => p.Part).Returns(UpdatablePart.ControlModule);
-            part.SetupGet(p => p.FullPath).Returns(file);
-            var package = new Mock<IFirmwarePackage>();
-            package.SetupGet(p => p.Parts).Returns(new[] { part.Object });
+            var package = ControlModulePackage(file);
             var device = new BluetoothDeviceModel
             {
                 Name = "G1", Address = "001122334455", AddressAsLong = 0x001122334455,
@@ -41,7 +37,7 @@ namespace Elronex.A2.Tests
             ProgrammingCompleteEventArgs completed = null;
             var done = new ManualResetEventSlim();
             using (var g1 = new G1BluetoothModule(busFactory))
-            using (var updater = new G1FirmwareServiceFactory(busFactory).CreateBluetoothFirmwareUpdater(new[] { device }, package.Object))
+            using (var updater = new G1FirmwareServiceFactory(busFactory).CreateBluetoothFirmwareUpdater(new[] { device }, package))
             {
                 // The firmware screen's Bluetooth helper has connected to the module before an update starts.
                 g1.ConnectToEndpoint("alphaControl.device.bluetoothModule.test");
@@ -61,18 +57,14 @@ namespace Elronex.A2.Tests
         {
             var file = Path.GetTempFileName();
             File.WriteAllText(file, "S00600004844521B\n");
-            var part = new Mock<IFirmwarePart>();
-            part.SetupGet(p => p.Part).Returns(UpdatablePart.ControlModule);
-            part.SetupGet(p => p.FullPath).Returns(file);
-            var package = new Mock<IFirmwarePackage>();
-            package.SetupGet(p => p.Parts).Returns(new[] { part.Object });
+            var package = ControlModulePackage(file);
             var device = new BluetoothDeviceModel { Name = "G1", Address = "001122334455", AddressAsLong = 0x001122334455, NetworkNode = "test.G1.module" };
             var busFactory = new G1ServiceBusFactory();
             var stored = new MemoryStream();
             var refused = false;
             var resent = new ManualResetEventSlim();
             using (var module = busFactory.Create(device.NetworkNode))
-            using (var updater = new G1FirmwareServiceFactory(busFactory).CreateBluetoothFirmwareUpdater(new[] { device }, package.Object))
+            using (var updater = new G1FirmwareServiceFactory(busFactory).CreateBluetoothFirmwareUpdater(new[] { device }, package))
             {
                 // The module takes the request, refuses the first part (writing none of it, as 042 does) and stores the next.
                 module.Subscribe<G1BluetoothFirmwareProgramRequest>((args, request) =>
@@ -103,17 +95,13 @@ namespace Elronex.A2.Tests
         {
             var file = Path.GetTempFileName();
             File.WriteAllText(file, "S00600004844521B\n");
-            var part = new Mock<IFirmwarePart>();
-            part.SetupGet(p => p.Part).Returns(UpdatablePart.ControlModule);
-            part.SetupGet(p => p.FullPath).Returns(file);
-            var package = new Mock<IFirmwarePackage>();
-            package.SetupGet(p => p.Parts).Returns(new[] { part.Object });
+            var package = ControlModulePackage(file);
             var device = new CanBusDeviceModel { NetworkNode = "test.G1.can" };
             var busFactory = new G1ServiceBusFactory();
             ProgrammingCompleteEventArgs completed = null;
             var done = new ManualResetEventSlim();
             using (var module = busFactory.Create(device.NetworkNode))
-            using (var updater = new G1CanBusFirmwareUpdateService(busFactory, device, package.Object))
+            using (var updater = new G1CanBusFirmwareUpdateService(busFactory, device, package))
             {
                 // The device takes the file, reports programming under way once, then done.
                 module.Subscribe<G1CanFirmwareProgramRequest>((args, request) =>
@@ -132,6 +120,19 @@ namespace Elronex.A2.Tests
             }
             File.Delete(file);
             Assert.IsTrue(completed.Passed);
+        }
+
+        /// <summary>
+        /// A firmware package whose one part, for the control module, is the given file.
+        /// </summary>
+        private static IFirmwarePackage ControlModulePackage(string file)
+        {
+            var part = new Mock<IFirmwarePart>();
+            part.SetupGet(p => p.Part).Returns(UpdatablePart.ControlModule);
+            part.SetupGet(p => p.FullPath).Returns(file);
+            var package = new Mock<IFirmwarePackage>();
+            package.SetupGet(p => p.Parts).Returns(new[] { part.Object });
+            return package.Object;
         }
     }
 }
