@@ -748,7 +748,8 @@ namespace Elronex.AlphaService.Addin.G1.TagWriter
             }
 
             _timeoutCallback = timeoutCallback;
-            _timer = new Timer(DoTimerTimeout);
+            // One-shot: fires once after 10000 ms and never repeats.
+            _timer = new Timer(DoTimerTimeout, null, 10000, Timeout.Infinite);
         }
 
         /// <summary>

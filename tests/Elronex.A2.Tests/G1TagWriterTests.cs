@@ -13,6 +13,7 @@ using Elronex.Library;
 using Lib.TagManager;
 using Lib.TagManager.Tests;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
 
 namespace Elronex.A2.Tests
 {
@@ -52,6 +53,31 @@ namespace Elronex.A2.Tests
                 var read = Next<G1TagDataResponse>(received);
                 Assert.AreEqual(G1TagDataResponse.Results.READ_SUCCESSFUL, read.results);
                 Assert.AreEqual("Doe", G1ProtosTransforms.TagContentsToPersonnel(read.tagContents).lastName);
+            }
+        }
+
+        [TestMethod]
+        public void ReadThatTheWriterBoxNeverCompletesIsAnsweredAsTimedOut()
+        {
+            var network = TagWriterServiceTests.Network();
+            var received = new BlockingCollection<object>();
+            var box = new Mock<IG1TagReaderWriter>();
+            box.Setup(b => b.ReadTag()).Returns(new Mock<IReadTagTask>().Object);
+
+            using (var tagWriter = new TagWriter(box.Object))
+            using (var manager = network.Create("tests.g1TagWriterManager"))
+            using (var service = new G1TagWriterDeviceService(network))
+            {
+                manager.Subscribe<ConnectToG1TagWriterRequest>((args, request) => tagWriter.ConnectToEndpoint(args.Sender));
+                service.Connect(new G1TagWriterDeviceModel { Id = tagWriter.Id, NetworkNode = manager.Endpoint },
+                    (result, exception) => received.Add(result));
+                Assert.AreEqual(TagWriterConnectResult.Success, Next<TagWriterConnectResult>(received));
+
+                // The add-in gives up on the box after 10 s, before the client's own 20 s wait ends.
+                service.Send<G1TagDataResponse>(new G1TagDataRequest(), (response, exception) => received.Add(response));
+                object reply;
+                Assert.IsTrue(received.TryTake(out reply, TimeSpan.FromSeconds(15)), "no reply");
+                Assert.AreEqual(G1TagDataResponse.Results.TimedOut, ((G1TagDataResponse) reply).results);
             }
         }
 
