@@ -24,9 +24,13 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             if ((object)this == other) {
                 return true;
             }
-            // This class does not override GetHashCode, so separate instances hash differently and
-            // compare unequal.
             return Equals(other.GetHashCode(), GetHashCode());
+        }
+
+        public override int GetHashCode()
+        {
+            // No fields, so every instance hashes alike and equals another of its kind.
+            return 0;
         }
 
         public override bool Equals(object obj)

@@ -37,10 +37,12 @@ namespace Elronex.Device.SLS.TagWriter.Messages
 
         public static bool operator !=(ISO15693ReadRequest left, ISO15693ReadRequest right) => !object.Equals(left, right);
 
-        /// <summary>
-        /// With no GetHashCode override, the hash compared in Equals is the one inherited from
-        /// object.
-        /// </summary>
+        public override int GetHashCode()
+        {
+            // No fields, so every instance hashes alike and equals another of its kind.
+            return 0;
+        }
+
         public ISO15693ReadRequest() { }
         IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing) => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);

@@ -21,8 +21,13 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             {
                 return true;
             }
-            // The default object hash is used here, so separate instances are never equal.
             return Equals(other.GetHashCode(), GetHashCode());
+        }
+
+        public override int GetHashCode()
+        {
+            // No fields, so every instance hashes alike and equals another of its kind.
+            return 0;
         }
 
         public override bool Equals(object obj)

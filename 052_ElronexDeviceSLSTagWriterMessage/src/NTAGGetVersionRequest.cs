@@ -19,9 +19,13 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             {
                 return true;
             }
-            // This type does not override GetHashCode, so the object's default hash is used and
-            // two separate instances compare unequal.
             return Equals(other.GetHashCode(), GetHashCode());
+        }
+
+        public override int GetHashCode()
+        {
+            // No fields, so every instance hashes alike and equals another of its kind.
+            return 0;
         }
 
         public override bool Equals(object obj)

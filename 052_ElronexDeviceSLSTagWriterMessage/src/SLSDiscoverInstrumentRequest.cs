@@ -21,9 +21,13 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             {
                 return true;
             }
-            // With no GetHashCode override this uses the default hash, so two distinct empty
-            // requests are not equal.
             return Equals(other.GetHashCode(), GetHashCode());
+        }
+
+        public override int GetHashCode()
+        {
+            // No fields, so every instance hashes alike and equals another of its kind.
+            return 0;
         }
 
         public override bool Equals(object obj)

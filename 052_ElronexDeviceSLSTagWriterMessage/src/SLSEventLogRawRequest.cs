@@ -21,8 +21,13 @@ namespace Elronex.Device.SLS.TagWriter.Messages
             {
                 return true;
             }
-            // Without a GetHashCode override, two separate requests compare unequal.
             return Equals(other.GetHashCode(), GetHashCode());
+        }
+
+        public override int GetHashCode()
+        {
+            // No fields, so every instance hashes alike and equals another of its kind.
+            return 0;
         }
 
         public override bool Equals(object obj)

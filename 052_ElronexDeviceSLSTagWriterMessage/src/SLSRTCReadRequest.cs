@@ -26,9 +26,13 @@ namespace Elronex.Device.SLS.TagWriter.Messages
 			if ((object)this == other) {
 				return true;
 			}
-			// This class does not override GetHashCode, so the default per-object hash is used and
-			// two separate instances compare unequal.
 			return Equals(other.GetHashCode(), GetHashCode());
+		}
+
+		public override int GetHashCode()
+		{
+			// No fields, so every instance hashes alike and equals another of its kind.
+			return 0;
 		}
 
 		public override bool Equals(object obj)

@@ -9,14 +9,19 @@ namespace Elronex.Device.SLS.TagWriter.Messages
 	{
 		private global::ProtoBuf.IExtension extensionObject;
 		/// <summary>
-		/// Two distinct instances count as equal only when their hash codes match. This class does
-		/// not override GetHashCode, so it uses the one inherited from object.
+		/// Two distinct instances count as equal only when their hash codes match.
 		/// </summary>
 		public bool Equals(SLSRTCWriteResponse other)
 		{
 			if (other == null) return false;
 			if (object.ReferenceEquals(this, other)) return true;
 			return object.Equals(other.GetHashCode(), GetHashCode());
+		}
+
+		public override int GetHashCode()
+		{
+			// No fields, so every instance hashes alike and equals another of its kind.
+			return 0;
 		}
 
 		public override bool Equals(object obj)

@@ -33,6 +33,20 @@ namespace Elronex.Device.SLS.TagWriter.Tests
         }
 
         [TestMethod]
+        public void MessagesWithoutFieldsEqualAnotherOfTheirKind()
+        {
+            Assert.AreEqual(new NTAGGetVersionRequest(), new NTAGGetVersionRequest());
+            Assert.AreEqual(new SLSInfoRequest(), new SLSInfoRequest());
+            Assert.AreEqual(new SLSRTCReadRequest(), new SLSRTCReadRequest());
+            Assert.AreEqual(new SLSRTCWriteResponse(), new SLSRTCWriteResponse());
+            Assert.AreEqual(new SLSDiscoverInstrumentRequest(), new SLSDiscoverInstrumentRequest());
+            Assert.AreEqual(new SLSEventLogRawRequest(), new SLSEventLogRawRequest());
+            Assert.AreEqual(new M1TagConfigurationReadRequest(), new M1TagConfigurationReadRequest());
+            Assert.AreEqual(new ISO15693ReadRequest(), new ISO15693ReadRequest());
+            Assert.AreEqual(new ISO15693GetSystemInformationRequest(), new ISO15693GetSystemInformationRequest());
+        }
+
+        [TestMethod]
         public void SlsInfoRunsThroughTheNtagMailboxOfTheReader()
         {
             var reader = new FakeReader();
