@@ -40,8 +40,8 @@ namespace Elronex.Link.UI
 			{
 				OnStartup();
 			}
-			InitWindowStyle();
 			InitializeComponent();
+			InitWindowStyle();
 		}
 
 		public bool DesignMode
