@@ -183,6 +183,10 @@ namespace Elronex.Link.UI
                 }
                 catch( TimeoutException )
                 {}
+                catch( Exception )
+                {
+                    // GetApi throws a plain Exception when no detector answers the model query
+                }
                 finally
                 {
                     querying = false;

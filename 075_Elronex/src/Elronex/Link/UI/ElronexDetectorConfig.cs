@@ -214,6 +214,10 @@ namespace Elronex.Link.UI
                 {
                     // this should happen rarely and due to bad electrical noise
                 }
+                catch (Exception)
+                {
+                    // GetApi throws a plain Exception when no detector answers the model query
+                }
                 finally
                 {
                     // Cleared before the UI call. finally always reports, passing null whenever an
