@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Ports;
 using System.Linq;
 using System.Threading;
 using Elronex.Device.AlphaBase.Messages;
+using Elronex.Device.Base;
 using Elronex.Device.Contracts;
 using Elronex.Library;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -95,6 +97,49 @@ namespace Elronex.Device.AlphaBase.Tests
             communication.Send(new AlphaBaseMessage(new AlphaBaseAlive()));
 
             Assert.IsNull(communication.Receive(50));
+        }
+
+        [TestMethod]
+        public void AReplyComingInPiecesOnTheSerialLineIsReadWhole()
+        {
+            var line = new SerialLine();
+            line.Open(); // as the serial port discovery opens it
+            var communication = new AlphaBaseCommunication(line, new Serializer(Surrogates()), new Deserializer(Surrogates()), new AlphaBaseBuffer());
+
+            communication.Send(new AlphaBaseMessage(new AlphaBaseAlive()));
+            line.Pieces.Enqueue(BaseInformationFrame.Take(6).ToArray());
+            line.Pieces.Enqueue(BaseInformationFrame.Skip(6).ToArray());
+
+            var reply = (AlphaBaseMessage)communication.Receive(500);
+            Assert.IsNotNull(reply);
+            Assert.AreEqual("0A0B0C", ((AlphaBaseBaseInformation)reply.Objects.Single()).serial_id);
+            Assert.IsTrue(line.IsOpen);
+        }
+
+        /// <summary>
+        /// The polling serial device of a box on a serial line, with the port itself left out: each
+        /// poll hands over the next piece of what the box sent.
+        /// </summary>
+        private class SerialLine : PollingSerialPortDevice
+        {
+            public readonly Queue<byte[]> Pieces = new Queue<byte[]>();
+            private bool _open;
+
+            public SerialLine() : base(new SerialPort()) { }
+
+            public override bool IsOpen => _open;
+            public override void Open() { _open = true; }
+            public override void Close() { _open = false; }
+
+            protected override int InternalReceive()
+            {
+                if (Pieces.Count == 0) return 0;
+                var piece = Pieces.Dequeue();
+                _byteBuffer.Push(piece);
+                return piece.Length;
+            }
+
+            protected override void InternalSend(byte[] bytes) { }
         }
 
         /// <summary>

@@ -15,9 +15,14 @@ namespace Elronex.Device.Base
 	{
         /// <summary>
         /// Number of sends not yet matched by a Receive; the port opens when it goes from 0 and
-        /// closes when it returns to 0.
+        /// closes when it returns to 0, unless the caller had opened it.
         /// </summary>
         private int sendBeforeReadCount;
+        /// <summary>
+        /// Set when Send opened the port, so a port the caller opened stays open while the rest of
+        /// a reply arrives.
+        /// </summary>
+        private bool openedBySend;
 		protected SerialPort _serialPort;
 
 		public SerialPortDeviceBase(SerialPort serialPort)
@@ -113,7 +118,10 @@ namespace Elronex.Device.Base
 
             // Opens the port on the first send of a pair; later sends reuse the open port.
             if (sendBeforeReadCount == 0)
+            {
+                openedBySend = !IsOpen;
                 Open();
+            }
             sendBeforeReadCount++;
             
 		    try
@@ -156,9 +164,9 @@ namespace Elronex.Device.Base
             finally
             {
                 // Every Receive that gets past the availability check decrements the counter, even
-                // after an exception, and closes the port when it reaches 0.
+                // after an exception, and closes the port when it reaches 0 if Send opened it.
                 sendBeforeReadCount--;
-                if (sendBeforeReadCount == 0)
+                if (sendBeforeReadCount == 0 && openedBySend)
                     Close();
             }
 		}
