@@ -1411,7 +1411,7 @@ namespace Elronex.Internationalization.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to はい.
+        ///   Looks up a localized string similar to いいえ.
         /// </summary>
         internal static string resFalseValue {
             get {

@@ -1416,7 +1416,7 @@ namespace Elronex.Internationalization.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Verdadeiro.
+        ///   Looks up a localized string similar to Falso.
         /// </summary>
         internal static string resFalseValue {
             get {
