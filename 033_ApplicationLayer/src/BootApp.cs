@@ -199,7 +199,15 @@ namespace ApplicationLayer
             }
             finally
             {
-                WaitHandle.Set();
+                try
+                {
+                    WaitHandle.Set();
+                }
+                catch (ObjectDisposedException)
+                {
+                    // Dispose closed the handle while the update ran; it set it first, so the
+                    // waiter is released.
+                }
             }
         }
 

@@ -37,22 +37,30 @@ namespace ApplicationLayer
 
         private void DoDummyBoot()
         {
-            // The loop runs iterations - 1 times before completing. An iterations value of 1 or
-            // less completes on the first pass.
-            for (var i = 1; !disposed && !cancelled; i++)
+            try
             {
-                if (i >= iterations)
+                // The loop runs iterations - 1 times before completing. An iterations value of 1
+                // or less completes on the first pass.
+                for (var i = 1; !disposed && !cancelled; i++)
                 {
-                    Completed = true;
-                    resetEvent.Set();
-                    break;
+                    if (i >= iterations)
+                    {
+                        Completed = true;
+                        resetEvent.Set();
+                        break;
+                    }
+                    Thread.Yield();
                 }
-                Thread.Yield();
+                // On cancel the event is set but Completed stays false. After a dispose the event
+                // may never be set by this thread.
+                if (cancelled)
+                    resetEvent.Set();
             }
-            // On cancel the event is set but Completed stays false. After a dispose the event may
-            // never be set by this thread.
-            if (cancelled)
-                resetEvent.Set();
+            catch (ObjectDisposedException)
+            {
+                // Dispose closed the event while this thread ran; it set it first, so the waiter is
+                // released.
+            }
         }
 
         public override void Cancel()
