@@ -1237,8 +1237,8 @@ namespace Elronex.Database.Installer
             }
 
             // The old column is renamed to COLTEMP, a new column is added with the target
-            // definition, the data is copied and COLTEMP is dropped. The data is kept only if the
-            // copy converts. A leftover COLTEMP from an earlier failure would block the rename.
+            // definition, the data is copied and COLTEMP is dropped. A leftover COLTEMP from an
+            // earlier failure would block the rename.
             sql = "ALTER TABLE " + ConvertName( table.Name ) + " ALTER " + ConvertName( column.Name ) + " TO " + ConvertName( "COLTEMP" ) + ";";
             ExecuteCommand( sql );
 
@@ -1247,9 +1247,17 @@ namespace Elronex.Database.Installer
             AddColumn( table, column );
 
             sql = "UPDATE " + ConvertName( table.Name ) + " SET " + ConvertName( column.Name ) + " = " + ConvertName( "COLTEMP" ) + ";";
-            ExecuteCommand( sql );
-
-            sql = "ALTER TABLE " + ConvertName( table.Name ) + " DROP " + ConvertName( "COLTEMP" ) + ";";
+            if ( ExecuteCommand( sql ) == ExecuteCommandResult.Ok )
+            {
+                sql = "ALTER TABLE " + ConvertName( table.Name ) + " DROP " + ConvertName( "COLTEMP" ) + ";";
+            }
+            else
+            {
+                // The new column could not be added or filled, so it goes and the original column
+                // gets its name back with its data.
+                DeleteColumn( table, column );
+                sql = "ALTER TABLE " + ConvertName( table.Name ) + " ALTER " + ConvertName( "COLTEMP" ) + " TO " + ConvertName( column.Name ) + ";";
+            }
             ExecuteCommand( sql );
 
             foreach ( var index in indexes )

@@ -76,6 +76,26 @@ namespace Elronex.AlphaService.Database.Tests
         }
 
         [TestMethod]
+        public void Update_KeepsTheDataOfAColumnItCannotChange()
+        {
+            var path = FirebirdServer.NewDatabasePath("alter");
+            Assert.IsTrue(FirebirdServer.CreateDatabase(path));
+            try
+            {
+                // A wider column than the current one: the narrower NOT NULL column cannot be added to the filled table.
+                Scalar(path, "ALTER TABLE \"GlobalSetting\" ALTER COLUMN \"Value\" TYPE VARCHAR(1000)");
+
+                RunTool("update firebird", path, FirebirdServer.Password, "language en");
+
+                Assert.AreEqual(Scalar(path, "SELECT COUNT(*) FROM \"GlobalSetting\""), Scalar(path, "SELECT COUNT(\"Value\") FROM \"GlobalSetting\""));
+            }
+            finally
+            {
+                FirebirdServer.Installer(path).DeleteDatabase();
+            }
+        }
+
+        [TestMethod]
         public void Delete_DropsTheDatabase_OnlyWithTheRightPassword()
         {
             var path = FirebirdServer.NewDatabasePath("delete");
