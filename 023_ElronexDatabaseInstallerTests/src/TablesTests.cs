@@ -124,6 +124,19 @@ namespace Elronex.Database.Installer.Tests
         }
 
         [TestMethod]
+        public void Tables_GlobalSetting_SeedsEachKeyOnceInEveryLanguage()
+        {
+            var tables = new Elronex.Database.Installer.Tables.Tables().TableList;
+            var defaultKeys = tables.First(x => x.Name.Equals("GlobalSetting")).Data.Select(x => x.Split(';')[2]).ToList();
+            // English replaces the seed rows with its own.
+            Elronex.Database.Installer.Data.CustomData.SetCustomData(tables, "en");
+            var englishKeys = tables.First(x => x.Name.Equals("GlobalSetting")).Data.Select(x => x.Split(';')[2]).ToList();
+
+            CollectionAssert.AllItemsAreUnique(defaultKeys);
+            CollectionAssert.AllItemsAreUnique(englishKeys);
+        }
+
+        [TestMethod]
         public void Tables_BottleSetting_ExpectedColumnNumber()
         {
             var tables = new Elronex.Database.Installer.Tables.Tables().TableList;

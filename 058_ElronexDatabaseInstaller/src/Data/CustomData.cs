@@ -56,7 +56,7 @@ namespace Elronex.Database.Installer.Data
                         tableGlobalSettingEn.Data.Add("00000000-0000-0000-0000-000000000005;0;MinuteForRemaingTimeAlarm;10");
                         tableGlobalSettingEn.Data.Add("00000000-0000-0000-0000-000000000006;0;IsSingleEvacuationEnabled;false");
                         tableGlobalSettingEn.Data.Add("00000000-0000-0000-0000-000000000007;0;TelemetryMiddlePressureThreshold;100");
-                        tableGlobalSettingEn.Data.Add("00000000-0000-0000-0000-000000000008;0;DisplayTimerType;60");
+                        tableGlobalSettingEn.Data.Add("00000000-0000-0000-0000-000000000008;0;TelemetryLowPressureThreshold;60");
                         tableGlobalSettingEn.Data.Add("00000000-0000-0000-0000-000000000009;0;DisplayTimerType;TimerCountDown");
                         // IDs run in hexadecimal, so ...000A and ...000B follow ...0009.
                         tableGlobalSettingEn.Data.Add("00000000-0000-0000-0000-00000000000A;0;PressureThresholdNfpaAlarm;High");

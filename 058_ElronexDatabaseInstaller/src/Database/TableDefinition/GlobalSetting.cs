@@ -42,8 +42,8 @@ namespace Elronex.Database.Installer.Database.TableDefinition
                 Precision = 10,
                 Scale = 0
             });
-            // Key is not declared unique. Only ID identifies a row, so the same key can appear in
-            // more than one seed row.
+            // Key is not declared unique. Only ID identifies a row, so each seed row has to bring a
+            // key of its own.
             retTable.Columns.Add(new Column
             {
                 Name = "Key",
@@ -72,7 +72,7 @@ namespace Elronex.Database.Installer.Database.TableDefinition
             retTable.Data.Add("00000000-0000-0000-0000-000000000005;0;MinuteForRemaingTimeAlarm;10");
             retTable.Data.Add("00000000-0000-0000-0000-000000000006;0;IsSingleEvacuationEnabled;false");
             retTable.Data.Add("00000000-0000-0000-0000-000000000007;0;TelemetryMiddlePressureThreshold;100");
-            retTable.Data.Add("00000000-0000-0000-0000-000000000008;0;DisplayTimerType;60");
+            retTable.Data.Add("00000000-0000-0000-0000-000000000008;0;TelemetryLowPressureThreshold;60");
             retTable.Data.Add("00000000-0000-0000-0000-000000000009;0;DisplayTimerType;TimerCountDown");
             retTable.Data.Add("00000000-0000-0000-0000-00000000000A;0;PressureThresholdNfpaAlarm;High");
             retTable.Data.Add("00000000-0000-0000-0000-00000000000B;0;PressureThresholdCompliance;En");
