@@ -134,6 +134,7 @@ namespace Elronex.Database.Installer.Tests
 
             CollectionAssert.AllItemsAreUnique(defaultKeys);
             CollectionAssert.AllItemsAreUnique(englishKeys);
+            CollectionAssert.AreEquivalent(defaultKeys, englishKeys);
         }
 
         [TestMethod]

@@ -39,6 +39,10 @@ namespace Elronex.AlphaService.Database.Tests
             Assert.IsTrue(FirebirdServer.CreateDatabase(path));
             try
             {
+                // A database from before the data versions holds no version row.
+                var installer = FirebirdServer.Installer(path);
+                installer.ExecuteCommand("DELETE FROM \"GlobalSetting\" WHERE \"Key\" = @P0", new[] { installer.CreateParameter("@P0", "DatabaseMigrationVersion") });
+                FbConnection.ClearAllPools();
                 Assert.AreEqual(0, Scalar(path, "SELECT COUNT(*) FROM \"GlobalSetting\" WHERE \"Key\" = 'DatabaseMigrationVersion'"));
 
                 Assert.AreEqual(0, RunTool("update firebird", path, FirebirdServer.Password, "language en"));

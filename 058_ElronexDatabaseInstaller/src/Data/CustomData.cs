@@ -61,6 +61,8 @@ namespace Elronex.Database.Installer.Data
                         // IDs run in hexadecimal, so ...000A and ...000B follow ...0009.
                         tableGlobalSettingEn.Data.Add("00000000-0000-0000-0000-00000000000A;0;PressureThresholdNfpaAlarm;High");
                         tableGlobalSettingEn.Data.Add("00000000-0000-0000-0000-00000000000B;0;PressureThresholdCompliance;Nfpa");
+                        // A new database holds data of the current version, so no data patch is due for it.
+                        tableGlobalSettingEn.Data.Add($"{Database.TableDefinition.GlobalSetting.DatabaseMigrationVersionId};0;{Database.TableDefinition.GlobalSetting.DatabaseMigrationVersionName};{Database.TableDefinition.GlobalSetting.DatabaseMigrationVersion}");
                     }
                     var tableUserSettingEn = tables.FirstOrDefault(x => x.Name == nameof(Database.TableDefinition.UserSetting));
                     if (tableUserSettingEn != null)
