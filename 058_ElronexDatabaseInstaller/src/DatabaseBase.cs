@@ -83,8 +83,8 @@ namespace Elronex.Database.Installer
             sbValues.Append(")");
             sbInsert.Append(sbValues);
 
-            // The loop result carries over, so only the last record's outcome is returned, except
-            // that an Error stops the loop at once.
+            // A record already there is skipped or updated and counts as success; an Error stops
+            // the loop at once and is returned as failure.
             foreach (var record in table.Data)
             {
                 if (IsRecordInDatabase(table, record))
@@ -103,9 +103,6 @@ namespace Elronex.Database.Installer
                 {
                     if (!table.Columns.Any(col => col.Name.Equals(DatasetVersionColumnName)))
                     {
-                        // A skipped existing record leaves result at
-                        // CannotInsertExistingKeyTryUpdating, so if it is the last record
-                        // InsertData returns false.
                         continue; // cannot update database
                     }
                     // The update's return value is ignored, so result keeps the duplicate-key
@@ -118,7 +115,7 @@ namespace Elronex.Database.Installer
                     break;
                 }
             }
-            return result == ExecuteCommandResult.Ok;
+            return result != ExecuteCommandResult.Error;
         }
 
         /// <summary>
@@ -405,14 +402,14 @@ namespace Elronex.Database.Installer
                     }
 
                     LogWriteLine("Check for tables");
-                    // Most results from here on are ignored; only an exception marks the upgrade
-                    // as failed.
+                    // A table, index, seed record or foreign key that fails marks the upgrade as
+                    // failed; the steps after it still run.
                     foreach (var table in tableData.TableList)
                     {
                         if (!IsTableInDatabase(table.Name))
                         {
-                            CreateTable(table);
-                            CreateIndex(table);
+                            result &= CreateTable(table);
+                            result &= CreateIndex(table);
                         }
                     }
 
@@ -429,16 +426,17 @@ namespace Elronex.Database.Installer
                     {
                         // Runs after the column changes, so the seed data meets the current
                         // schema.
-                        InsertData(table);
+                        result &= InsertData(table);
                     }
 
                     LogWriteLine("Add all foreign keys");
                     foreach (var table in tableData.TableList)
                     {
-                        CreateForeignKeysOfTable(table);
+                        result &= CreateForeignKeysOfTable(table);
                     }
 
-                    ts.Complete();
+                    if (result)
+                        ts.Complete();
                 }
                 catch (Exception ex)
                 {

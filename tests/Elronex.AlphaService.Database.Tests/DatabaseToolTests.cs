@@ -100,6 +100,27 @@ namespace Elronex.AlphaService.Database.Tests
         }
 
         [TestMethod]
+        public void Update_FailsWhenAForeignKeyCannotBeAddedAgain()
+        {
+            var path = FirebirdServer.NewDatabasePath("foreignkey");
+            Assert.IsTrue(FirebirdServer.CreateDatabase(path));
+            try
+            {
+                // Bottle sizes of a standard that is not there, in a database without the key.
+                Scalar(path, "ALTER TABLE \"BottleSize\" DROP CONSTRAINT \"FK_BottleSize_BottleStandard\"");
+                var installer = FirebirdServer.Installer(path);
+                installer.ExecuteCommand("UPDATE \"BottleSize\" SET \"BottleStandardID\" = @P0", new[] { installer.CreateParameter("@P0", Guid.NewGuid().ToByteArray()) });
+                FbConnection.ClearAllPools();
+
+                Assert.AreEqual(1, RunTool("update firebird", path, FirebirdServer.Password, "language en"));
+            }
+            finally
+            {
+                FirebirdServer.Installer(path).DeleteDatabase();
+            }
+        }
+
+        [TestMethod]
         public void Delete_DropsTheDatabase_OnlyWithTheRightPassword()
         {
             var path = FirebirdServer.NewDatabasePath("delete");
