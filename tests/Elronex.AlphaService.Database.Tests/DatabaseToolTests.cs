@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using Elronex.Database.Installer.Migration;
+using Elronex.Library.Threading;
 using FirebirdSql.Data.FirebirdClient;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -116,6 +119,38 @@ namespace Elronex.AlphaService.Database.Tests
             }
             finally
             {
+                FirebirdServer.Installer(path).DeleteDatabase();
+            }
+        }
+
+        [TestMethod]
+        public void Update_ReportsTelemetryStatesItCannotConvert()
+        {
+            var path = FirebirdServer.NewDatabasePath("convert");
+            Assert.IsTrue(FirebirdServer.CreateDatabase(path));
+            try
+            {
+                FirebirdServer.UseDatabase(path);
+                var incident = new Incident { TimeStamp = DateTime.Now, StartedAt = DateTime.Now };
+                // A state cut short: its first field announces five bytes that do not follow.
+                incident.IncidentProtoBufs.Add(new IncidentProtoBuf { TimeStamp = DateTime.Now, TelemetryState = new byte[] { 0x0A, 0x05 }, TelemetryStateHashMd5 = "a" });
+                using (var repository = new DatabaseRepository<Incident>())
+                {
+                    repository.Insert(incident);
+                    repository.SaveChanges();
+                }
+                var installer = FirebirdServer.Installer(path);
+                var lines = new List<string>();
+                installer.LogWriteLineEvent += lines.Add;
+
+                // The data patch the update applies to a database of data version 0.
+                new MigrationPatchTelemetryStateUtc(new BackgroundFactory()).Execute(installer);
+
+                CollectionAssert.Contains(lines, "1 of 1 telemetry states could not be converted");
+            }
+            finally
+            {
+                FbConnection.ClearAllPools();
                 FirebirdServer.Installer(path).DeleteDatabase();
             }
         }

@@ -84,7 +84,10 @@ namespace Elronex.Database.Installer.Migration
 					var telemetryState = this.GetTelemetryState(record);
 					this.TransformTelemetryState(telemetryState);
 					this.SetTelemetryState(record, telemetryState);
-					database.ExecuteBufferedCommand(SQL_UPDATE, new List<IDbDataParameter> { database.CreateParameter("@P0", record.TelemetryState), database.CreateParameter("@P1", record.ID) });
+					if (database.ExecuteBufferedCommand(SQL_UPDATE, new List<IDbDataParameter> { database.CreateParameter("@P0", record.TelemetryState), database.CreateParameter("@P1", record.ID) }) != ExecuteCommandResult.Ok)
+					{
+						errors++;
+					}
 				}
 				catch
 				{
@@ -97,6 +100,12 @@ namespace Elronex.Database.Installer.Migration
 			TypeExtensions.SafeDispose(ref background);
 			this.Update(total, current, database);
 			database.LogWriteLine(string.Empty);
+			// The version still moves on afterwards, since the rows already converted must not be
+			// converted a second time.
+			if (errors > 0)
+			{
+				database.LogWriteLine(string.Format("{0} of {1} telemetry states could not be converted", errors, current));
+			}
 		}
 
 		private Elronex.AlphaService.Telemetry.Messages.TelemetryState GetTelemetryState(IncidentProtoBuf record)
