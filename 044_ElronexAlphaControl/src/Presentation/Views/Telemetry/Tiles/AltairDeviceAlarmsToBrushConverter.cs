@@ -14,12 +14,12 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
     public class AltairDeviceAlarmsToBrushConverter : IValueConverter
     {
         /// <summary>
-        /// Gets or sets Brush used for when AltairDeviceAlarms contains 'CoWarning'.
+        /// Gets or sets Brush used for when AltairDeviceAlarms contains 'Diagnostic'.
         /// </summary>
         public Brush WarningBrush { get; set; }
 
         /// <summary>
-        /// Gets or sets Brush used for when AltairDeviceAlarms contains 'CoAlarmUpper'.
+        /// Gets or sets Brush used for when AltairDeviceAlarms contains 'Fault'.
         /// </summary>
         public Brush AlarmBrush { get; set; }
 
@@ -46,10 +46,10 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
                 // fallback instead of throwing.
                 var alarms = (IEnumerable<AltairDeviceAlarm>)value;
 
-                // Both CO alarms give WarningBrush; only the order of the checks differs.
+                // A fault gives AlarmBrush and wins over a diagnostic alarm, which gives WarningBrush.
                 if (alarms.Contains(AltairDeviceAlarm.Fault))
                 {
-                    return WarningBrush;
+                    return AlarmBrush;
                 }
 
                 if (alarms.Contains(AltairDeviceAlarm.Diagnostic))

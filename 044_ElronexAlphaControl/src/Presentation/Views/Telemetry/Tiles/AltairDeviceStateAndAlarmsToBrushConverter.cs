@@ -16,12 +16,12 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
     public class AltairDeviceStateAndAlarmsToBrushConverter : IMultiValueConverter
     {
         /// <summary>
-        /// Gets or sets Brush used for when AltairDeviceAlarms contains 'CoWarning'.
+        /// Gets or sets Brush used for when AltairDeviceAlarms contains 'Diagnostic'.
         /// </summary>
         public Brush WarningBrush { get; set; }
 
         /// <summary>
-        /// Gets or sets Brush used for when AltairDeviceAlarms contains 'CoAlarmUpper'.
+        /// Gets or sets Brush used for when AltairDeviceAlarms contains 'Fault'.
         /// </summary>
         public Brush AlarmBrush { get; set; }
 
@@ -70,7 +70,7 @@ namespace Elronex.AlphaControl.Presentation.Views.Telemetry.Tiles
 
                 if (alarms.Contains(AltairDeviceAlarm.Fault))
                 {
-                    return this.WarningBrush;
+                    return this.AlarmBrush;
                 }
 
                 if (alarms.Contains(AltairDeviceAlarm.Diagnostic))
