@@ -114,8 +114,7 @@ namespace Elronex.AlphaControl.Services.Validation
         }
         private bool _disposed = false;
         /// <summary>
-        /// Returns true when errors exist, which is the opposite of the per-property Validate,
-        /// where true can mean no validators.
+        /// Returns true when errors exist, as the per-property Validate does for its property.
         /// </summary>
         public bool Validate()
         {
@@ -127,12 +126,12 @@ namespace Elronex.AlphaControl.Services.Validation
         }
 
         /// <summary>
-        /// Properties with no registered validators report true without reading the value.
+        /// Properties with no registered validators report false (no errors) without reading the value.
         /// </summary>
         public bool Validate(string propertyName)
         {
             if (!_validators.ContainsKey(propertyName))
-                return true;
+                return false;
 
             // Requires a public getter with exactly this name. Otherwise GetProperty returns null
             // and the call chain throws.
