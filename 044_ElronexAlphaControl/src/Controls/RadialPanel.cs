@@ -615,9 +615,10 @@ namespace Elronex.AlphaControl.Controls
 
             var children = GetVisibleChildren().ToList();
 
-            var angle = 360.0 / children.Sum(child => GetWeight(child));
+            var angle = Angle / children.Sum(child => GetWeight(child));
             // Lines fall on slice boundaries. The first sits half of child 0's share before -90°,
-            // moved by StartAngle. With four weight-1 children it is at -135°.
+            // moved by StartAngle. With four weight-1 children and the defaults it is at -135°.
+            // Counter-clockwise mirrors each line about the vertical axis, as it does the children.
             var radialAngle = -angle * GetWeight(children[0]) / 2.0 - 90.0;
             radialAngle += StartAngle;
             for (int i = 0; i < _sectors.Count; i++)
@@ -637,7 +638,7 @@ namespace Elronex.AlphaControl.Controls
 
                 if (draw)
                 {
-                    var radialAngleRad = Math.PI * 2.0 * radialAngle / 360.0;
+                    var radialAngleRad = Math.PI * 2.0 * (IsClockwise ? radialAngle : -180.0 - radialAngle) / 360.0;
                     var point = new Point(
                         centerPoint.X + InnerRadius * Math.Cos(radialAngleRad),
                         centerPoint.Y + InnerRadius * Math.Sin(radialAngleRad));
@@ -819,13 +820,16 @@ namespace Elronex.AlphaControl.Controls
                 var weightSum = children.Sum(child => GetWeight(child));
                 var weightPrevSum = children.Take(index).Sum(child => GetWeight(child));
 
-                var angle = 360.0 / weightSum;
+                var angle = panel.Angle / weightSum;
 
-                // Slices start at -90° (straight up, since screen y grows downward) and step back
-                // half of child 0's span, so child 0 is centred on top. With weights 1,2,1 each
-                // unit is 90°, so index 1 starts at -90 - 45 + 90 = -45° and spans 180°.
-                var radialAngle = -90.0 - angle * GetWeight(children[0]) / 2.0 + angle * weightPrevSum;
+                // Slices start at StartAngle from straight up (-90°, since screen y grows downward)
+                // and step back half of child 0's span, so child 0 is centred where ArrangeOverride
+                // puts it. With weights 1,2,1 and the defaults each unit is 90°, so index 1 starts at
+                // -90 - 45 + 90 = -45° and spans 180°. Counter-clockwise mirrors the slice about the
+                // vertical axis, as it does the children.
+                var radialAngle = panel.StartAngle - angle * GetWeight(children[0]) / 2.0 + angle * weightPrevSum;
                 angle *= GetWeight(children[index]);
+                radialAngle = -90.0 + (panel.IsClockwise ? radialAngle : -radialAngle - angle);
 
                 angle = angle * 2.0 * Math.PI / 360.0;
                 radialAngle = radialAngle * 2.0 * Math.PI / 360.0;
@@ -900,7 +904,7 @@ namespace Elronex.AlphaControl.Controls
                 var transform = new TransformGroup();
 
                 // 1. need rotate so that Arrow geometry is directed from center
-                var angle = -90 + index * (360.0 / panel.GetVisibleChildren().Count());
+                var angle = -90 + (panel.IsClockwise ? 1 : -1) * (panel.StartAngle + index * (panel.Angle / panel.GetVisibleChildren().Count()));
                 transform.Children.Add(new RotateTransform(angle));
 
                 angle = angle * 2.0 * Math.PI / 360.0;
