@@ -62,30 +62,30 @@ namespace Elronex.A2.Tests
             return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(time).ToLocalTime();
         }
 
+        /// <summary>A downloaded log of session 5 with one pressure sensor: its records between the header and the end.</summary>
+        private static byte[] PressureLog(params byte[][] records)
+        {
+            var config = new DatalogConfig { sessionID = 5, serialNumber = 4711 };
+            config.AddSensorInfoItem(new SensorInfo { sensor = SensorInfo.SensorType.SENSOR_PRESSURE, fullScale = 4500, redPercent = 20, yellowPercent = 50, serialNumber = 0 });
+            var log = new MemoryStream();
+            foreach (var part in new[] { new byte[] { 0xFC, 0xCF, 0xFC, 0xCF }, Frame(86, config) }.Concat(records).Concat(new[] { new byte[16] }))
+                log.Write(part, 0, part.Length);
+            return log.ToArray();
+        }
+
         [TestMethod]
         public void DownloadedLog_GivesTheScreensAlarmLines_AndExportsItsEvents()
         {
             var locator = PsiNfpaSettings();
 
-            var config = new DatalogConfig { sessionID = 5, serialNumber = 4711 };
-            config.AddSensorInfoItem(new SensorInfo { sensor = SensorInfo.SensorType.SENSOR_PRESSURE, fullScale = 4500, redPercent = 20, yellowPercent = 50, serialNumber = 0 });
-            var log = new MemoryStream();
-            foreach (var part in new[]
-                     {
-                         new byte[] { 0xFC, 0xCF, 0xFC, 0xCF },
-                         Frame(86, config),
-                         Periodic(T0, 4500),
-                         Event(T0 + 20, DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON, DatalogEvent.AlarmType.ALARMTYPE_DEFICIENCY, DatalogEvent.AlarmPriority.ALARM_PRIORITY_ALARM),
-                         Event(T0 + 30, DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_ON, DatalogEvent.AlarmType.ALARMTYPE_EVACUATION),
-                         Event(T0 + 35, DatalogEvent.Purpose.PURPOSE_BATTERY_LOW, DatalogEvent.AlarmType.ALARMTYPE_NONE),
-                         Event(T0 + 40, DatalogEvent.Purpose.PURPOSE_ALARM_RESET, DatalogEvent.AlarmType.ALARMTYPE_DEFICIENCY, DatalogEvent.AlarmPriority.ALARM_PRIORITY_ALARM),
-                         Periodic(T0 + 60, 900),
-                         new byte[16]
-                     })
-                log.Write(part, 0, part.Length);
-
             var g1Log = new G1Log(locator);
-            Assert.IsTrue(g1Log.ReadLog(log.ToArray(), null));
+            Assert.IsTrue(g1Log.ReadLog(PressureLog(
+                Periodic(T0, 4500),
+                Event(T0 + 20, DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON, DatalogEvent.AlarmType.ALARMTYPE_DEFICIENCY, DatalogEvent.AlarmPriority.ALARM_PRIORITY_ALARM),
+                Event(T0 + 30, DatalogEvent.Purpose.PURPOSE_EXTERNAL_ALARM_ON, DatalogEvent.AlarmType.ALARMTYPE_EVACUATION),
+                Event(T0 + 35, DatalogEvent.Purpose.PURPOSE_BATTERY_LOW, DatalogEvent.AlarmType.ALARMTYPE_NONE),
+                Event(T0 + 40, DatalogEvent.Purpose.PURPOSE_ALARM_RESET, DatalogEvent.AlarmType.ALARMTYPE_DEFICIENCY, DatalogEvent.AlarmPriority.ALARM_PRIORITY_ALARM),
+                Periodic(T0 + 60, 900)), null));
 
             var session = g1Log.Data.Single();
             Assert.AreEqual("5", session.SessionNumber);
@@ -110,6 +110,21 @@ namespace Elronex.A2.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        [TestMethod]
+        public void RemainingPressureBandInTheLog_UnderNfpa_IsPassedOverAndTheLowAirAlarmDrawn()
+        {
+            var g1Log = new G1Log(PsiNfpaSettings());
+            Assert.IsTrue(g1Log.ReadLog(PressureLog(
+                Periodic(T0, 4500),
+                Event(T0 + 10, DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON, DatalogEvent.AlarmType.ALARMTYPE_DEFICIENCY, DatalogEvent.AlarmPriority.ALARM_PRIORITY_CAUTION),
+                Event(T0 + 20, DatalogEvent.Purpose.PURPOSE_SENSOR_ALARM_ON, DatalogEvent.AlarmType.ALARMTYPE_DEFICIENCY, DatalogEvent.AlarmPriority.ALARM_PRIORITY_ALARM),
+                Periodic(T0 + 60, 900)), null));
+
+            var session = g1Log.Data.Single();
+            CollectionAssert.AreEqual(new[] { Local(T0 + 20), Local(T0 + 60) }, session.LowAirAlarm.Where(v => v.Value.HasValue).Select(v => v.TimeStamp).ToArray());
+            Assert.IsFalse(session.RemainingPressureBelow75Percent.Any());
         }
 
         [TestMethod]

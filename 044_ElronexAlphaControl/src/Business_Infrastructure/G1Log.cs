@@ -393,8 +393,8 @@ namespace Elronex.AlphaControl.Business_Infrastructure
             InitializeSetPressureAlarmEvents(alarmPriosUsed, data, alarmPrioTypeMappings, currentEventState, graphsOpened);
 
             // Events sharing a timestamp are handled together so that a set and a clear at the
-            // same instant act as one state change.
-            foreach (var groupedByTime in session.PressureDeficiencyEvents.Events.Where(x => x.Event != null).GroupBy(x => x.TimeStamp))
+            // same instant act as one state change. Events at a priority not in use are passed over.
+            foreach (var groupedByTime in session.PressureDeficiencyEvents.Events.Where(x => x.Event != null && alarmPriosUsed.Contains(x.Event.alarmPriority)).GroupBy(x => x.TimeStamp))
             {
                 foreach (var item in groupedByTime)
                 {
