@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Elronex.A2.Core.AlphaPersonalNetwork;
+using Elronex.AlphaControl.Application.ViewModels.Settings;
 using Elronex.AlphaControl.Application.ViewModels.Telemetry;
 using Elronex.AlphaControl.Domain.AlphaService;
 using Elronex.AlphaControl.Domain.Mapper;
@@ -140,6 +141,29 @@ namespace Elronex.A2.Tests
 
                 Assert.AreEqual(4000, person.Peripherals.OfType<ICylinder>().Single().CurrentPressure.Psi);
             }
+        }
+
+        [TestMethod]
+        public void ClosedMonitoringDisposedOnceMore_LeavesTheOpenMonitoringBlockingTheApplicationsClose()
+        {
+            var closed = MonitoringShell();
+            closed.Dispose();
+            using (MonitoringShell())
+            {
+                // The closed shell's finalizer disposes it once more while the new one is open.
+                closed.Dispose();
+                Assert.IsTrue(SettingsSingleton.Instance.PreventClose);
+            }
+            Assert.IsFalse(SettingsSingleton.Instance.PreventClose);
+        }
+
+        /// <summary>The monitoring shell on stand-ins for its locator, telemetry service and pages.</summary>
+        private static TelemetryShellViewModel MonitoringShell()
+        {
+            var locator = new Mock<IServiceLocator> { DefaultValue = DefaultValue.Mock };
+            var telemetry = new Mock<Elronex.A2.Core.Telemetry.ITelemetryService> { DefaultValue = DefaultValue.Mock };
+            var content = new Mock<ITelemetryShellViewModelContentFactory> { DefaultValue = DefaultValue.Mock };
+            return new TelemetryShellViewModel(locator.Object, telemetry.Object, new Mock<ITelemetrySettings>().Object, content.Object);
         }
 
         private static TelemetryServiceSettings Settings()

@@ -454,17 +454,17 @@ namespace Elronex.AlphaControl.Application.ViewModels.Telemetry
         }
 
         /// <summary>
-        /// PreventClose is released before the disposed check so that a repeated call still
-        /// unblocks closing.
+        /// PreventClose is released by the first call only, so a repeated call or the finalizer of
+        /// a disposed shell does not unblock closing while another shell is open.
         /// </summary>
         public void Dispose(bool disposing, ref bool disposed)
         {
-            SettingsSingleton.Instance.PreventClose = false;
-
             if (disposed)
             {
                 return;
             }
+
+            SettingsSingleton.Instance.PreventClose = false;
 
             // The settings registered in the constructor are removed through the global
             // ServiceLocator instance, not through the injected locator.
