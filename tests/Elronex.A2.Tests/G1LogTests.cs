@@ -128,6 +128,18 @@ namespace Elronex.A2.Tests
         }
 
         [TestMethod]
+        public void PressureErrorSampleBetweenReadings_IsPassedOverByTheBreathingRate()
+        {
+            var g1Log = new G1Log(PsiNfpaSettings());
+            // 1800 L on a 4500 psi sensor: 100 psi over the two minutes is 40 L, 20 L/min.
+            Assert.IsTrue(g1Log.ReadLog(PressureLog(Periodic(T0, 4500), Periodic(T0 + 60, 9999), Periodic(T0 + 120, 4400)), new BottleSize { VolumeLiter = 1800 }));
+
+            var session = g1Log.Data.Single();
+            CollectionAssert.AreEqual(new int?[] { 20, 20, null }, session.BreathingRate.Select(v => v.Value).ToArray());
+            Assert.IsFalse(session.CutOffBreathingRate.Any());
+        }
+
+        [TestMethod]
         public void PeriodicExportOfTwoLogs_GivesASensorOnlyTheSecondLogHasItsOwnColumn()
         {
             var locator = PsiNfpaSettings();

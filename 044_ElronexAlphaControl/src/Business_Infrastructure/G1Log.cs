@@ -254,8 +254,10 @@ namespace Elronex.AlphaControl.Business_Infrastructure
                     // Points are sorted by time here because the rate is computed from consecutive
                     // differences. Leading samples of exactly 0 are treated as "not yet connected"
                     // and produce 0 rate points until the first non-zero reading sets cut, after
-                    // which zeros are handled like any other value.
-                    foreach (var item in session.PressurePeriodics.PlotPoints().OrderBy(point => point.TimeStamp).ToList())
+                    // which zeros are handled like any other value. Samples of the 9999 psi sensor
+                    // error marker (-1 after Handle9999Psi) are passed over, as the pressure line
+                    // leaves them out.
+                    foreach (var item in GetPlotPoints(session).Where(point => !point.Value.Equals(-1)).OrderBy(point => point.TimeStamp).ToList())
                     {
                         if (!cut)
                         {
