@@ -852,13 +852,15 @@ namespace Elronex.AlphaControl.Controls
 
                 // Path order: inner start, line to outer start, clockwise outer arc (sweep 1),
                 // line to inner end, then counter-clockwise inner arc (sweep 0) back to the start.
-                return string.Format("M{0},{1} L{2},{3} A{4},{5},0,0,1,{6},{7} L{8},{9} A{10},{11},0,0,0,{0},{1}",
+                // Both arcs take the long way (large-arc 1) when the slice spans more than 180°.
+                return string.Format("M{0},{1} L{2},{3} A{4},{5},0,{12},1,{6},{7} L{8},{9} A{10},{11},0,{12},0,{0},{1}",
                     point3.X.ToCoords(), point3.Y.ToCoords(),
                     point1.X.ToCoords(), point1.Y.ToCoords(),
                     outerRadius.ToCoords(), outerRadius.ToCoords(),
                     point2.X.ToCoords(), point2.Y.ToCoords(),
                     point4.X.ToCoords(), point4.Y.ToCoords(),
-                    innerRadius.ToCoords(), innerRadius.ToCoords());
+                    innerRadius.ToCoords(), innerRadius.ToCoords(),
+                    angle > Math.PI ? 1 : 0);
             }
 
             private string Ring(RadialPanel panel, Point centerPoint, double innerRadius, double outerRadius)
