@@ -1262,9 +1262,8 @@ namespace Elronex.Database.Installer
 
             foreach ( var index in indexes )
             {
-                // Recreated with CreateIndex even for a primary key, so a key comes back as a
-                // plain index, not a constraint.
-                ExecuteCommand( CreateIndex( table.Name, index ) );
+                // Recreated through AddIndex, so a primary key comes back as a key constraint.
+                AddIndex( table, index );
             }
         }
 
@@ -1457,9 +1456,11 @@ namespace Elronex.Database.Installer
 
         public override void DeleteIndex( Table extTable, Index index )
         {
-            // DROP INDEX does not remove a primary-key constraint's index, so AlterIndex on a
-            // primary key fails at the drop step.
+            // DROP INDEX does not remove a primary-key constraint's index, so a primary key is
+            // dropped as its constraint.
             string sql = "DROP INDEX " + ConvertName( index.Name ) + ";";
+            if ( index.IsPrimary )
+                sql = "ALTER TABLE " + ConvertName( extTable.Name ) + " DROP CONSTRAINT " + ConvertName( index.Name ) + ";";
             ExecuteCommand( sql );
         }
 

@@ -103,6 +103,30 @@ namespace Elronex.AlphaService.Database.Tests
         }
 
         [TestMethod]
+        public void Update_KeepsThePrimaryKeyOfAColumnItChanges()
+        {
+            var path = FirebirdServer.NewDatabasePath("key");
+            Assert.IsTrue(FirebirdServer.CreateDatabase(path));
+            try
+            {
+                // A key column wider than the current one.
+                Scalar(path, "ALTER TABLE \"TeamLog\" DROP CONSTRAINT \"PK_Team\"");
+                Scalar(path, "ALTER TABLE \"TeamLog\" ALTER COLUMN \"ID\" TYPE CHAR(20) CHARACTER SET OCTETS");
+                Scalar(path, "ALTER TABLE \"TeamLog\" ADD CONSTRAINT \"PK_Team\" PRIMARY KEY (\"ID\")");
+
+                Assert.AreEqual(0, RunTool("update firebird", path, FirebirdServer.Password, "language en"));
+
+                Assert.AreEqual(1, Scalar(path, "SELECT COUNT(*) FROM RDB$RELATION_CONSTRAINTS WHERE RDB$RELATION_NAME = 'TeamLog' AND RDB$CONSTRAINT_TYPE = 'PRIMARY KEY'"));
+                Assert.AreEqual(16, Scalar(path, "SELECT f.RDB$FIELD_LENGTH FROM RDB$RELATION_FIELDS r JOIN RDB$FIELDS f ON f.RDB$FIELD_NAME = r.RDB$FIELD_SOURCE " +
+                                                 "WHERE r.RDB$RELATION_NAME = 'TeamLog' AND r.RDB$FIELD_NAME = 'ID'"));
+            }
+            finally
+            {
+                FirebirdServer.Installer(path).DeleteDatabase();
+            }
+        }
+
+        [TestMethod]
         public void Update_FailsWhenAForeignKeyCannotBeAddedAgain()
         {
             var path = FirebirdServer.NewDatabasePath("foreignkey");
