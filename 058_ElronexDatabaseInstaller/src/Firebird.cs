@@ -1552,9 +1552,9 @@ namespace Elronex.Database.Installer
 
         private void GetIndexes( Table table )
         {
-            // Joins the segments without distinct, so an index with several columns yields one row
-            // per column. Each of those rows adds a duplicate Index entry.
-            string sql = @" SELECT a.RDB$INDEX_NAME as Name, a.RDB$INDEX_TYPE as Type, a.RDB$UNIQUE_FLAG AS IsUnique
+            // Joins the segments, so an index with several columns yields one row per column;
+            // distinct keeps one row, and one Index entry, per index.
+            string sql = @" SELECT DISTINCT a.RDB$INDEX_NAME as Name, a.RDB$INDEX_TYPE as Type, a.RDB$UNIQUE_FLAG AS IsUnique
                                FROM RDB$INDICES a left join RDB$INDEX_SEGMENTS s on a.RDB$INDEX_NAME = s.RDB$INDEX_NAME
                                 LEFT JOIN rdb$relation_constraints AS rc ON rc.rdb$index_name = a.rdb$index_name       
                                     where rc.rdb$constraint_type is null and a.RDB$RELATION_NAME = @tableName;";

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Elronex.Database.Installer.Migration;
 using Elronex.Library.Threading;
 using FirebirdSql.Data.FirebirdClient;
@@ -122,6 +123,24 @@ namespace Elronex.AlphaService.Database.Tests
             }
             finally
             {
+                FirebirdServer.Installer(path).DeleteDatabase();
+            }
+        }
+
+        [TestMethod]
+        public void Update_ReadsAnIndexOfTwoColumnsBackOnce()
+        {
+            var path = FirebirdServer.NewDatabasePath("index");
+            Assert.IsTrue(FirebirdServer.CreateDatabase(path));
+            try
+            {
+                var table = FirebirdServer.Installer(path).GetTableInfo(new Elronex.Database.Installer.Database.TableDefinition.IncidentLink().GetDefinition());
+
+                Assert.AreEqual(1, table.Indexes.Count(index => index.Name == "IX_MasterDetail"));
+            }
+            finally
+            {
+                FbConnection.ClearAllPools();
                 FirebirdServer.Installer(path).DeleteDatabase();
             }
         }
