@@ -50,7 +50,7 @@ namespace Elronex.Database.Installer {
 
             foreach (Microsoft.SqlServer.Management.Smo.Table tableObject in db.Tables) {
               if (!tableObject.IsSystemObject && !tableObject.Name.ToLower().StartsWith("xxx") && !tableObject.Name.ToLower().StartsWith("test")) {
-                var table = GetTableInfo(db, tableObject.Name);
+                var table = GetTableInfo(db, tableObject.Name, tableObject.Schema);
 
                 Console.WriteLine("Generate table " + tableObject.Name);
                 tablesFile.WriteLine();
@@ -80,7 +80,7 @@ namespace Elronex.Database.Installer {
                   tablesFile.Write(col.GetCode());
                   tablesFile.WriteLine(");");
                 }
-                SetTableContent(server.ConnectionContext, table.Name, tablesFile);
+                SetTableContent(server.ConnectionContext, tableObject.Schema, table.Name, tablesFile);
 
                 tablesFile.Write("      TableList.Add(");
                 tablesFile.Write(table.Name);
@@ -199,10 +199,10 @@ namespace Elronex.Database.Installer {
       sw.WriteLine("    };");
     }
 
-    private static void SetTableContent(ServerConnection conn, string name, StreamWriter sw) {
-      string strSQL = "SELECT COUNT(*) FROM [" + name.Replace("]", "]]") + "];";
+    private static void SetTableContent(ServerConnection conn, string schema, string name, StreamWriter sw) {
+      string strSQL = "SELECT COUNT(*) FROM [" + schema.Replace("]", "]]") + "].[" + name.Replace("]", "]]") + "];";
       if (Convert.ToInt32(conn.ExecuteScalar(strSQL)) > 0) {
-        strSQL = "SELECT * FROM [" + name.Replace("]", "]]") + "];";
+        strSQL = "SELECT * FROM [" + schema.Replace("]", "]]") + "].[" + name.Replace("]", "]]") + "];";
         var dataSet = conn.ExecuteWithResults(strSQL);
         if (dataSet != null) {
           if (dataSet.Tables.Count > 0) {
@@ -219,13 +219,13 @@ namespace Elronex.Database.Installer {
       }
     }
 
-    internal static Table GetTableInfo(Microsoft.SqlServer.Management.Smo.Database db, string name) {
+    internal static Table GetTableInfo(Microsoft.SqlServer.Management.Smo.Database db, string name, string schema = null) {
       var table = new Table {
         Name = name
       };
 
-      if (db.Tables.Contains(name)) {
-        var tab = db.Tables[name];
+      if (schema == null ? db.Tables.Contains(name) : db.Tables.Contains(name, schema)) {
+        var tab = schema == null ? db.Tables[name] : db.Tables[name, schema];
         foreach (Microsoft.SqlServer.Management.Smo.ForeignKey key in tab.ForeignKeys) {
           table.ForeignKeys.Add(Installer.ForeignKey.Create(key));
         }
