@@ -385,7 +385,7 @@ namespace Elronex.Database.Installer
                     }
                 case SqlDataType.Float:
                     {
-                        return "float";
+                        return "double precision";
                     }
                 case SqlDataType.Int:
                     {
@@ -412,7 +412,7 @@ namespace Elronex.Database.Installer
 
                 case SqlDataType.Real:
                     {
-                        return "double precision";
+                        return "float";
                     }
                 case SqlDataType.SmallInt:
                     {
@@ -1086,10 +1086,10 @@ namespace Elronex.Database.Installer
                         col.Scale = 3;
                         break;
                     case "double":
-                        col.DbType = SqlDataType.Real;
+                        col.DbType = SqlDataType.Float;
                         break;
                     case "float":
-                        col.DbType = SqlDataType.Float;
+                        col.DbType = SqlDataType.Real;
                         col.MaxLength = Convert.ToInt32( dr["LENGTH"] );
                         col.Precision = dr["FIELDPRECISION"] == DBNull.Value ? 0 : Convert.ToInt32( dr["FIELDPRECISION"] );
                         col.Scale = Convert.ToInt32( dr["SCALE"] );

@@ -28,6 +28,7 @@ namespace Elronex.AlphaService.Database.Tests
                 Assert.AreEqual(33, Scalar(path, "SELECT COUNT(*) FROM \"Events\""));
                 Assert.AreEqual(109, Scalar(path, "SELECT COUNT(*) FROM \"AltairGasSetting\""));
                 Assert.AreEqual(1124, Scalar(path, "SELECT CAST(\"Multiplier\" * 1000 AS INTEGER) FROM \"AltairGasSetting\" WHERE \"GasNumber\" = 35"));
+                Assert.AreEqual(1, Scalar(path, "SELECT COUNT(*) FROM \"BottleSize\" WHERE \"VolumeLiter\" = CAST(1274.26 AS DOUBLE PRECISION)"));
                 Assert.AreEqual(1, Scalar(path, "SELECT COUNT(*) FROM SEC$USERS WHERE SEC$USER_NAME = 'APN'"));
             }
             finally
