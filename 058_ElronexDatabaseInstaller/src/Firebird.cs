@@ -1312,6 +1312,11 @@ namespace Elronex.Database.Installer
                         return false;
                     break;
 
+                // A database made when Float was created as single precision keeps that column:
+                // rebuilding a filled NOT NULL column fails in AlterColumn.
+                case SqlDataType.Float when extColumn.DbType == SqlDataType.Real:
+                    break;
+
                 case SqlDataType.BigInt:
                 case SqlDataType.Float:
                 case SqlDataType.Int:
