@@ -1053,6 +1053,15 @@ namespace Elronex.Database.Installer
                         // copied over so the comparison does not flag it.
                         col.Collation = extTable.Columns.Where( x => x.Name == col.Name ).Select( x => x.Collation ).FirstOrDefault() ?? string.Empty;
                         break;
+                    case "long" when dr["SUBTYPE"].ToString().ToLower().Trim() == "text":
+                    case "short" when dr["SUBTYPE"].ToString().ToLower().Trim() == "text":
+                        // numeric(p,s) with p up to 9 is stored as an integer or smallint of the
+                        // numeric sub-type; MaxLength 5 is SQL Server's size for such a decimal.
+                        col.DbType = SqlDataType.Numeric;
+                        col.Precision = Convert.ToInt32( dr["FIELDPRECISION"] );
+                        col.Scale = Convert.ToInt32( dr["SCALE"] ) * -1;
+                        col.MaxLength = 5;
+                        break;
                     case "long":
                         col.DbType = SqlDataType.Int;
                         col.MaxLength = Convert.ToInt32( dr["LENGTH"] );

@@ -7,6 +7,7 @@ using Elronex.Database.Installer.Migration;
 using Elronex.Library.Threading;
 using FirebirdSql.Data.FirebirdClient;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using SqlDataType = Microsoft.SqlServer.Management.Smo.SqlDataType;
 
 namespace Elronex.AlphaService.Database.Tests
 {
@@ -81,6 +82,26 @@ namespace Elronex.AlphaService.Database.Tests
             finally
             {
                 FirebirdServer.Installer(path).DeleteDatabase();
+            }
+        }
+
+        [TestMethod]
+        public void Update_LeavesADecimalOfNineDigitsAsItIs()
+        {
+            var installer = FirebirdServer.Installer(FirebirdServer.NewDatabasePath("decimal"));
+            Assert.IsTrue(installer.CreateDatabase());
+            try
+            {
+                var column = new Elronex.Database.Installer.Column { Name = "Value", DbType = SqlDataType.Decimal, MaxLength = 5, Precision = 9, Scale = 2 };
+                var table = new Elronex.Database.Installer.Table { Name = "Amount", Columns = { column } };
+                Assert.IsTrue(installer.CreateTable(table));
+
+                Assert.IsTrue(installer.CompareColumns(column, installer.GetTableInfo(table).Columns[0]));
+            }
+            finally
+            {
+                FbConnection.ClearAllPools();
+                installer.DeleteDatabase();
             }
         }
 
