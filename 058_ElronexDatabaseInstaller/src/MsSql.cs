@@ -806,7 +806,7 @@ namespace Elronex.Database.Installer
                 if (column.HasDefault)
                 {
                     col.AddDefaultConstraint(column.DefaultName);
-                    col.DefaultConstraint.Text = column.Default;
+                    col.DefaultConstraint.Text = column.Default.ToLower() == "getdate" ? "getdate()" : "'" + column.Default + "'";
                 }
 
                 if (column.HasIdentity)
@@ -819,11 +819,10 @@ namespace Elronex.Database.Installer
                 col.Create();  
 
                 // The existing rows are filled with the default before the column is made NOT
-                // NULL; otherwise the Alter fails on the null values. column.Default is inserted
-                // without quotes, so for text types it must already hold a quoted literal.
+                // NULL; otherwise the Alter fails on the null values.
                 if (column.Nullable == false)
                 {
-                    var sql = "UPDATE " + ConvertName(table.Name) + " SET " + ConvertName(column.Name) + " = " + column.Default;
+                    var sql = "UPDATE " + ConvertName(table.Name) + " SET " + ConvertName(column.Name) + " = DEFAULT";
                     ExecuteCommand(sql);
 
                     col.Nullable = false;
