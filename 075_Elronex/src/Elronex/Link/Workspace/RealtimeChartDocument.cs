@@ -92,10 +92,9 @@ namespace Elronex.Link.Workspace
         #region IDisposable Members
 
         /// <summary>
-        /// Because this is declared with "new", it hides the base Dispose. A call through a
-        /// base-class reference does not reach it.
+        /// Overrides the base Dispose, so a call through a base-class reference reaches it too.
         /// </summary>
-        public new void Dispose()
+        public override void Dispose()
         {
             Dispose(true);
         }

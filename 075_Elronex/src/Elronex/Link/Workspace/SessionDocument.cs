@@ -96,7 +96,7 @@ namespace Elronex.Link.Workspace
 		/// <summary>
 		/// Sole public method for cleaning up subsources.
 		/// </summary>
-		public void Dispose()
+		public override void Dispose()
 		{
 			Dispose(true);
 		}
