@@ -45,10 +45,10 @@ namespace Elronex.Link
                 // closes.
                 elronexLinkUI.ShowDialog();
             }
-            catch (Exception)
+            catch (Exception exception)
             {
                 //Application had unrecoverable error.
-                
+                CurrentDomainOnUnhandledException(AppDomain.CurrentDomain, new UnhandledExceptionEventArgs(exception, true));
             }
         }
 
