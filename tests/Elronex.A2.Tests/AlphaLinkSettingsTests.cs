@@ -7,6 +7,7 @@ using Elronex.AlphaControl.Domain.Mapper;
 using Elronex.AlphaControl.Infrastructure.AlphaService.TagWriter;
 using Elronex.AlphaService.Database.Tests;
 using Elronex.Device.TagWriter.Messages;
+using Elronex.Library.Measures;
 using Elronex.Library.Settings;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
@@ -63,6 +64,14 @@ namespace Elronex.A2.Tests
             var request = (AlphaScoutSetSettingsRequest)page.GetData();
             Assert.AreEqual(255, request.high_level);
             Assert.AreEqual(254, request.medium_level);
+        }
+
+        [TestMethod]
+        public void ATemperatureBelowAbsoluteZero_IsNoTemperature()
+        {
+            Temperature temperature;
+            Assert.IsFalse(Temperature.TryParse("-300 °C", System.Globalization.CultureInfo.InvariantCulture, out temperature));
+            Assert.IsFalse(Temperature.TryParse("-500 °F", System.Globalization.CultureInfo.InvariantCulture, out temperature));
         }
     }
 }

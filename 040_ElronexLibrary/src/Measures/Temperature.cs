@@ -195,9 +195,15 @@ namespace Elronex.Library.Measures
                 // provider means the current culture.
                 if (decimal.TryParse(valuePartString, NumberStyles.Any, provider, out valuePart))
                 {
-                    // A value below absolute zero throws ArgumentOutOfRangeException here instead
-                    // of returning false.
-                    return GetTemperatureFromFormat(valuePart, scalePartString, out result);
+                    try
+                    {
+                        return GetTemperatureFromFormat(valuePart, scalePartString, out result);
+                    }
+                    catch (ArgumentOutOfRangeException)
+                    {
+                        // A value below absolute zero for its scale is no temperature: it fails
+                        // below as any other string that is none.
+                    }
                 }
             }
 
