@@ -43,11 +43,12 @@ namespace Elronex.Device.SLS.TagWriter.Messages
         }
 
         /// <summary>
-        /// Copies result only; data keeps its current value.
+        /// Copies result and data; both instances then share the same array.
         /// </summary>
         public void Copy(ISO15693ReadResponse source)
         {
             this.result = source.result;
+            this.data = source.data;
         }
 
         /// <summary>

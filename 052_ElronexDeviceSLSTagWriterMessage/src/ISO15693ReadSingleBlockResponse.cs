@@ -43,11 +43,12 @@ namespace Elronex.Device.SLS.TagWriter.Messages
         }
 
         /// <summary>
-        /// Copies result only; block_data is left unchanged.
+        /// Copies result and block_data; both instances then share the same array.
         /// </summary>
         public void Copy(ISO15693ReadSingleBlockResponse source)
         {
             this.result = source.result;
+            this.block_data = source.block_data;
         }
 
         /// <summary>

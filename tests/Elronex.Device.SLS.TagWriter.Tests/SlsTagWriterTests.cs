@@ -47,6 +47,20 @@ namespace Elronex.Device.SLS.TagWriter.Tests
         }
 
         [TestMethod]
+        public void AReadReplyCopiedIntoAnotherCarriesItsData()
+        {
+            var block = new ISO15693ReadSingleBlockResponse { result = true, block_data = new byte[] { 1, 2, 3, 4 } };
+            var blockCopy = new ISO15693ReadSingleBlockResponse();
+            blockCopy.Copy(block);
+            Assert.AreEqual(block, blockCopy);
+
+            var read = new ISO15693ReadResponse { result = true, data = new byte[] { 5, 6 } };
+            var readCopy = new ISO15693ReadResponse();
+            readCopy.Copy(read);
+            Assert.AreEqual(read, readCopy);
+        }
+
+        [TestMethod]
         public void SlsInfoRunsThroughTheNtagMailboxOfTheReader()
         {
             var reader = new FakeReader();
