@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using Elronex.Device.AlphaBase.Messages;
 using Elronex.Device.Base;
@@ -114,6 +116,39 @@ namespace Elronex.Device.AlphaBase.Tests
             Assert.IsNotNull(reply);
             Assert.AreEqual("0A0B0C", ((AlphaBaseBaseInformation)reply.Objects.Single()).serial_id);
             Assert.IsTrue(line.IsOpen);
+        }
+
+        [TestMethod]
+        public void ABoxOnTcpIsOpenedAgainAfterItsConnectionDroppedOrWasClosed()
+        {
+            var box = new TcpListener(IPAddress.Loopback, 0);
+            box.Start();
+            try
+            {
+                using (var device = new TcpDevice(new TcpClient("127.0.0.1", ((IPEndPoint)box.LocalEndpoint).Port)))
+                {
+                    box.AcceptTcpClient().Close();
+                    Assert.IsTrue(SpinWait.SpinUntil(() => !device.IsOpen, 5000));
+
+                    device.Open();
+                    using (box.AcceptTcpClient())
+                    {
+                        device.Close();
+                    }
+                    device.Open();
+                    using (var connection = box.AcceptTcpClient())
+                    {
+                        device.Send(AliveFrame);
+                        var frame = new byte[AliveFrame.Length];
+                        Assert.AreEqual(AliveFrame.Length, connection.GetStream().Read(frame, 0, frame.Length));
+                        CollectionAssert.AreEqual(AliveFrame, frame);
+                    }
+                }
+            }
+            finally
+            {
+                box.Stop();
+            }
         }
 
         /// <summary>

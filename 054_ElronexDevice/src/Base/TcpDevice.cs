@@ -14,7 +14,8 @@ namespace Elronex.Device.Base
 	public class TcpDevice : IDevice
 	{
 		private static readonly NLog.Logger Logger = NLogManager.GetLogger(typeof(TcpDevice));
-		private readonly TcpClient _tcpClient;
+		private TcpClient _tcpClient;
+		private readonly System.Net.IPEndPoint _remoteEndPoint;
 
 		public TcpDevice(TcpClient tcpClient)
 		{
@@ -22,6 +23,7 @@ namespace Elronex.Device.Base
 				throw new ArgumentNullException("TCP client not set");
 
 			_tcpClient = tcpClient;
+			_remoteEndPoint = (System.Net.IPEndPoint)tcpClient.Client.RemoteEndPoint;
 		}
 
 		~TcpDevice()
@@ -38,6 +40,10 @@ namespace Elronex.Device.Base
 		{
 			get
 			{
+				// A client closed by Close has no socket, or a disposed one, to ask.
+				if (_tcpClient.Client == null || !_tcpClient.Connected)
+					return false;
+
 				// A readable socket with nothing to peek means the peer closed the connection;
 				// Peek leaves the data in the socket.
 				if (_tcpClient.Client.Poll(0, SelectMode.SelectRead) == true)
@@ -80,17 +86,20 @@ namespace Elronex.Device.Base
 			if (IsOpen)
 				return;
 
-			Logger.Info("Opening device {0}", _tcpClient.Client.RemoteEndPoint);
+			Logger.Info("Opening device {0}", _remoteEndPoint);
 			try
 			{
-				// Reconnects to the endpoint the socket already has, which requires RemoteEndPoint
-				// to be set.
-				_tcpClient.Connect((System.Net.IPEndPoint)_tcpClient.Client.RemoteEndPoint);
+				// A socket connects only once, so a new client of the same address family connects
+				// to the endpoint the device was made with; a client that was never connected gives
+				// none, and opening it fails.
+				_tcpClient.Close();
+				_tcpClient = new TcpClient(_remoteEndPoint.AddressFamily);
+				_tcpClient.Connect(_remoteEndPoint);
 				Logger.Debug("Device opened successfully {0}", _tcpClient.Client.RemoteEndPoint);
 			}
 			catch (Exception ex)
 			{
-				Logger.FatalException(String.Format("Opening device failed {0}", _tcpClient.Client.RemoteEndPoint), ex);
+				Logger.FatalException(String.Format("Opening device failed {0}", _remoteEndPoint), ex);
 				throw;
 			}
 		}
